@@ -1,0 +1,18 @@
+namespace App
+{
+    internal static class Utility
+    {
+        /// <summary>
+        /// Logs and pauses the editor on false; returns the input for branching.
+        /// </summary>
+        public static bool Assert(bool isValid)
+        {
+            if (!isValid) {
+                UnityEngine.Debug.LogError("Assert Failed");
+                UnityEngine.Debug.Break();
+            }
+
+            return isValid;
+        }
+    }
+}

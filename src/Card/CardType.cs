@@ -1,0 +1,17 @@
+using UnityEngine;
+using DEFINE;
+
+using Output = DataStructures.cGenericData;
+
+namespace Card
+{
+    /// <summary>
+    /// FrontCard is zero, so default(CardType) is FrontCard unless set otherwise.
+    /// </summary>
+    public enum CardType
+    {
+        FrontCard = 0,
+        BackCard,
+        SmallCard,
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+namespace Club
+{
+	public enum AccessType
+	{
+		Public = 0,
+		Private,
+		Max,
+	}
+
+	public enum ConnectState
+	{
+		None = 0,
+		Create,
+		Enter,
+	}
+
+	public enum JoinType
+	{
+		Signup = 0,
+		Auto,
+		Reject,
+		Max,
+
+		/// <summary>
+		/// All is 100, set apart from the counted values, so Max stays 3.
+		/// </summary>
+		All = 100,
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using Manage;
+using Localized.GAME.COMMON;
+
+/// <summary>
+/// One row pairing the number uID with its text value.
+/// </summary>
+public class CommonSlangData
+{
+	public int uID;
+	public string value;
+}

@@ -1,0 +1,447 @@
+/// <summary>
+/// The values are positions counted from eDR_NONE at 0, so inserting an action shifts the value of
+/// every action after it.
+/// </summary>
+public enum DEFENSE_ACTION
+{
+	eDR_NONE = 0,
+	eDR_PITCHER_LOOK_THE_BALL,
+	eDR_JUST_LOOK_THE_BALL,
+	eDR_GIVEUP,
+	eDR_GIVEUP_BASE,
+	eDR_OUTFIELDER_HOMERUN_FOLLOW,
+	eDR_PITCHER_CATCHER_DELAY,
+	eDR_CATCH_FLY_BALL,
+	eDR_DIVING_CATCH_FLY_BALL,
+	eDR_CATCH_LINEDRIVE_FLY_BALL,
+	eDR_JUMP_CATCH,
+	eDR_DIVING_CATCH_GROUND_BALL,
+	eDR_RUNNING_CATCH_GROUND_BALL,
+	eDR_CATCH_LINEDRIVE_GROUND_BALL,
+	eDR_CATCH_GROUND_BALL_REACH_BEFORE_BALL,
+	eDR_DIVING_MISS,
+	eDR_JUMP_CATCH_MISS,
+	eDR_CATCH_LINEDRIVE_MISS,
+	eDR_RUNNING_CATCH_GROUND_BALL_MISS,
+	eDR_MUF_FLY_BALL,
+	eDR_FUMBLE_TUNNEL,
+	eDR_PITCHER_BACKUP,
+	eDR_OUTFIELDER_JUST_FOLLOW,
+	eDR_OUTFIELDER_FENSEPLAY_FOLLOW,
+	eDR_RELAY,
+	eDR_HOME_CUT_MAN,
+	eDR_BASE_FAST_COVER,
+	eDR_BASE_FAST_COVER_WITHOUT_DELAY,
+	eDR_BASE_COVER_SLOW_DOWN,
+	eDR_BASE_REACHING,
+	eDR_BASE_REACH_END,
+	eDR_BASE_CLEAR,
+	eDR_FAST_MOVE_NEAR_BASE,
+	eDR_SLOW_MOVE_NEAR_BASE,
+	eDR_BASE_ROAMING,
+	eDR_ON_BASE,
+	eDR_START_TOWARD_BALL,
+	eDR_FENCE_PLAY_TRACKING,
+	eDR_FENCE_PLAY_CATCH,
+	eDR_FENCE_PLAY_CATCH_REACH_BEFORE_BALL,
+	eDR_FENCE_JUMP_CATCH,
+	eDR_FENCE_JUMP_CATCH_FAIL,
+	eDR_FENCE_JUMP_CATCH_GIVEUP,
+	eDR_CATCH_BALL_DELAY_WAIT,
+	eDR_CATCH_BALL_DELAY_STEP,
+	eDR_CATCH_BACKUP,
+	eDR_BASE_SLOW_WALK_COVER,
+	eDR_THROW_BALL,
+	eDR_THROW_BALL_DELAY_STEP,
+	eDR_CATCH_THROW_BALL,
+	eDR_MOVE_CATCH_THROW_ERROR_BALL,
+	eDR_JUMP_CATCH_THROW_ERROR_BALL,
+	eDR_TAG,
+	eDR_BASE_RUN_AND_STEP,
+	eDR_BASE_STEP,
+	eDR_BASE_RUN_AND_TAG,
+	eDR_RUN_CATCH_THROW_BALL,
+	eDR_CATCHER_LOOK_THROW_TARGET,
+	eDR_SLOW_DOWN,
+	eDR_SLOW_DOWN_STOP,
+	eDR_END_RETURN,
+	eDR_GO_DUGOUT,
+	eDR_1B_SITUATION_END_THROW,
+	eDR_1B_CATCH_GO_DUGOUT,
+}
+
+public enum DEFENSE_ACTION_BASE
+{
+	None = 0,
+	Base1,
+	Base2,
+	Base3,
+	BaseH,
+	Relay,
+	CutMan,
+}
+
+public enum DEFENSE_PLAY_TEST_TYPE
+{
+	None = 0,
+	FAST_THROW_2B_TO_1B,
+	SPIN_THROW_2B_TO_1B,
+	SIDE_THROW_2B_TO_1B,
+	SIDE_SLIDE_CATCH_2B,
+	TURN_JUMP_THROW_SS_TO_1B,
+	BACK_STEP_FLY_CATCH_2B,
+	DIVING_TURN_THROW_SS_TO_1B,
+	SLOW_THROW_1B_TO_P,
+	CF_SLIDING_FLY_CATCH,
+	LF_SLIDING_FLY_CATCH,
+	SS_JUMP_CATCH,
+	TOSS_DOUBLE_PLAY,
+	SS_HAND_CATCH,
+	TURNING_2B_DOUBLE_PLAY,
+	SS_STEP_BASE_DOUBLE_PLAY,
+}
+
+public enum DEFENSE_SITUATION
+{
+	None = 0,
+	Pitcher_Hold,
+	Runner_Steal,
+	In_Play,
+}
+
+public enum DOUBLE_PLAY_TRY_LEVEL
+{
+	NONE = 0,
+	FIRST_OUT_POSSIBLE,
+	SECOND_OUT_POSSIBLE,
+	POSSIBLE,
+}
+
+public enum DefenseValueType
+{
+	Run = 0,
+	Catch,
+	Throw,
+	Stop,
+	Tag,
+	Ready,
+	SlowDown,
+	ErrorCatch,
+	OnBaseStepMotion,
+	OnCatchMotion,
+	RunThrowCatch,
+	FensePlayDirect,
+}
+
+public enum E_BASE_COVER_LEVEL
+{
+	NONE = 0,
+	WALK_TO_NEAR,
+	HARD_TO_NEAR,
+	HARD_TO_BASE,
+}
+
+/// <summary>
+/// Zero-based positions; the order has to stay as listed, since each name maps to its value.
+/// </summary>
+public enum E_DEF_ANIMATOR_PARAM
+{
+	TurnType = 0,
+	RunType,
+	StepType,
+	StopRunType,
+	CatchType,
+	SpecialCatchEnd,
+	CatchFail,
+	StepCatch,
+	StepCatchEndType,
+	ThrowType,
+	BaseCatchType,
+	TouchBaseType,
+	RunCatchThrowType,
+	BaseCatchEndMotion,
+	JumpCatchThrowBall,
+	FastBaseCatch,
+	RunBlend,
+	SituationEndType,
+	ChangeRunToFront,
+	TagCatchWaitType,
+	LookHitBallType,
+	WaitToRestType,
+	StepBlend,
+	Pitcher,
+	Catcher,
+}
+
+/// <summary>
+/// The triggers run from Wait at 0 to Max at 24.
+/// </summary>
+public enum E_DEF_ANIMATOR_TRIGGER
+{
+	Wait = 0,
+	StartTurn,
+	Ready,
+	StartRun,
+	StartStep,
+	StopRun,
+	StartCatch,
+	StartThrow,
+	WaitBaseCatch,
+	StartBaseCatch,
+	StartBaseTagWait,
+	StartBaseTag,
+	TouchBase,
+	RunCatchThrow,
+	PitcherWait,
+	StartPitcherHold,
+	StartStealSituation,
+	StartPitcherLookHitBall,
+	StartCatchFail,
+	ThrowReady,
+	StartCheckRunner,
+	SituationEnd,
+	StartTagCatchWait,
+	LookHitBall,
+	Max,
+}
+
+/// <summary>
+/// The explicit values leave gaps at 1, 6, 9 and 10, so a number in one of the gaps has no name
+/// here.
+/// </summary>
+public enum E_DEF_BASE_CATCH_TYPE_NEW
+{
+	CATCH_RELAY = 0,
+	BASECATCH_2 = 2,
+	BASECATCH_3,
+	BASECATCH_4,
+	BASECATCH_5,
+	BASECATCH_7 = 7,
+	BASECATCH_8,
+	BASECATCH_11 = 11,
+	BASECATCH_12,
+	BASECATCH_13,
+	BASECATCH_14,
+}
+
+/// <summary>
+/// Values start at 1, so 0 is no failure.
+/// </summary>
+public enum E_DEF_CATCH_FAIL_TYPE
+{
+	RUN_CATCH_FAIL_FOREHAND = 1,
+	RUN_CATCH_FAIL_BACKHAND,
+	JUMP_CATCH_FAIL_FRONT,
+	JUMP_CATCH_FAIL_FOREHAND,
+	JUMP_CATCH_FAIL_BACKHAND,
+	SLIDNG_CATCH_FAIL,
+	DIVING_CATCH_FAIL_FOREHAND,
+	DIVING_CATCH_FAIL_BACKHAND,
+	FENSE_FAIL1,
+	FENSE_FAIL2,
+	FENSE_STOP,
+}
+
+/// <summary>
+/// Each catch style has its own hundreds block, NORMAL at 101 and up, STEP at 301 and up and so on;
+/// the block over 100 is the style and the remainder is the variant, so STEP3 is 303. Variants
+/// within a block can skip numbers, as STAND4 does at 404.
+/// </summary>
+public enum E_DEF_CATCH_TYPE_NEW
+{
+	none = 0,
+	NORMAL1 = 101,
+	NORMAL2,
+	NORMAL3,
+	NORMAL4,
+	NORMAL5,
+	DOUBLE_STEP1 = 201,
+	DOUBLE_STEP2,
+	DOUBLE_STEP3,
+	DOUBLE_STEP4,
+	DOUBLE_STEP5,
+	DOUBLE_STEP6,
+	STEP1 = 301,
+	STEP2,
+	STEP3,
+	STEP4,
+	STEP5,
+	STEP6,
+	STEP7,
+	STEP8,
+	STEP9,
+	STAND1 = 401,
+	STAND2,
+	STAND4 = 404,
+	SIDE_STEP1 = 501,
+	SIDE_STEP2,
+	SIDE_STEP3,
+	DIVING1 = 601,
+	DIVING2,
+	DIVING3,
+	HAND = 701,
+	BACK_STEP1 = 801,
+	BACK_STEP2,
+	SLIDING1 = 901,
+	SIDE_SLIDE1 = 1001,
+	SIDE_SLIDE2,
+	LINEDRIVE1 = 1101,
+	LINEDRIVE2,
+	LINEDRIVE3,
+	LINEDRIVE4,
+	LINEDRIVE5,
+	LINEDRIVE6,
+	LINEDRIVE7,
+	LINEDRIVE8,
+	JUMP = 1201,
+	FENSE_JUMP1 = 1301,
+	FENSE_JUMP2,
+}
+
+public enum E_DEF_LOOK_HIT_BALL_TYPE
+{
+	None = 0,
+	Right,
+	Left,
+}
+
+public enum E_DEF_RUN_CATCH_THROW_TYPE
+{
+	RUN_CATCH_THROW_FRONT = 1,
+	RUN_CATCH_THROW_BACKHAND,
+	RUN_CATCH_THROW_FOREHAND,
+	RUN_CATCH_THROW_BACKHAND2,
+	RUN_CATCH_THROW_FOREHAND2,
+}
+
+/// <summary>
+/// The groups start at 10, 20, 30, 100, 200 and 300; FRONT_NORMAL is 11, and the other entries
+/// follow their group base.
+/// </summary>
+public enum E_DEF_RUN_START_TYPE
+{
+	NONE = 0,
+	FRONT,
+	BACK,
+	WATCH_FOREHAND,
+	WATCH_BACKHAND,
+	BACK_WATCH_FOREHAND,
+	BACK_WATCH_BACKHAND,
+	NORMALSPEED_START = 10,
+	FRONT_NORMAL,
+	BACK_NORMAL,
+	WATCH_FOREHAND_NORMAL,
+	WATCH_BACKHAND_NORMAL,
+	FRONT_LESS_TRANSITION = 20,
+	SUPER_SLOW = 30,
+	INSTANT_FAST = 100,
+	INSTANT_NORMAL,
+	WALK = 200,
+	WALK_SLOW,
+	SIDESTEP_FOREHAND = 300,
+	SIDESTEP_BACKHAND,
+}
+
+/// <summary>
+/// The explicit values leave gaps: 11 and 12 are unnamed, and FAST_STOP_BACKHAND is 13.
+/// </summary>
+public enum E_DEF_RUN_STOP_TYPE
+{
+	NORMAL_STOP = 1,
+	NORMAL_SLOW_STOP,
+	STOP_END_SITUATION,
+	STOP_INNING_END_RUN,
+	STOP_INNING_END_RUN2,
+	STOP_INNING_END_RUN3,
+	STOP_INNING_END_CEREMONY,
+	STOP_INNING_END_CEREMONY2,
+	STOP_INNING_END_CEREMONY3,
+	STOP_INNING_END_CEREMONY4,
+	FAST_STOP_BACKHAND = 13,
+	FAST_STOP_FOREHAND,
+	INSTANT_STOP = 20,
+	INSTANT_STOP_READY,
+	SLOW_STOP,
+	BASE_CLEAR = 30,
+	REACH_BASE,
+	FENCE_PLAY_STOP_FOREHAND = 40,
+	FENCE_PLAY_STOP_BACKHAND,
+}
+
+public enum E_DEF_SITUATION_TYPE
+{
+	eST_NONE = 0,
+	eST_CHANGE_INNING,
+	TOTAL,
+}
+
+/// <summary>
+/// STEP_AROUND is 20 and CALL_PLAY1 is 30, so STEP_WAIT is 21 and CALL_PLAY2 is 31.
+/// </summary>
+public enum E_DEF_STEP_TYPE
+{
+	STEP_FRONT = 1,
+	STEP_BACK_FOREHAND,
+	STEP_BACK_BACKHAND,
+	STEP_FRONT_STOP,
+	STEP_BACK_FOREHAND_STOP,
+	STEP_BACK_BACKHAND_STOP,
+	STAND_WAIT,
+	STEP_FOREHAND,
+	STEP_FOREHAND_STOP,
+	STEP_BACKHAND,
+	STEP_BACKHAND_STOP,
+	STEP_BACK,
+	STEP_AROUND = 20,
+	STEP_WAIT,
+	CALL_PLAY1 = 30,
+	CALL_PLAY2,
+}
+
+/// <summary>
+/// Throws use hundreds blocks as the catch types do; THROW_ONESTEP4_2 takes 306, the value after
+/// THROW_ONESTEP5, rather than a number tied to ONESTEP4.
+/// </summary>
+public enum E_DEF_THROW_TYPE_NEW
+{
+	None = 0,
+	THROW_NORMAL1 = 101,
+	THROW_HALFSTEP1 = 201,
+	THROW_HALFSTEP2,
+	THROW_HALFSTEP3,
+	THROW_HALFSTEP4,
+	THROW_HALFSTEP5,
+	THROW_ONESTEP1 = 301,
+	THROW_ONESTEP2,
+	THROW_ONESTEP3,
+	THROW_ONESTEP4,
+	THROW_ONESTEP5,
+	THROW_ONESTEP4_2,
+	THROW_BACKSIDE1 = 401,
+	THROW_BACKSIDE2,
+	THROW_SIDESTEP1 = 501,
+	THROW_SIDESTEP3 = 503,
+	THROW_TOSS2 = 602,
+	THROW_TOSS3,
+	THROW_TOSS4,
+	THROW_TOSS5,
+	THROW_TOSS6,
+	THROW_TOSS8 = 608,
+	THROW_TOSS9,
+	THROW_TOSS10,
+	THROW_TOSS11,
+	THROW_TURN1 = 701,
+	THROW_TURN3 = 703,
+	THROW_TURN4,
+	THROW_BASESTEP = 801,
+	THROW_DOUBLESTEP1 = 901,
+	THROW_KNEE1 = 1001,
+	THROW_KNEE2,
+	THROW_HAND1 = 1101,
+	THROW_EASY = 1201,
+	THROW_EASY2,
+	THROW_STANDUP1 = 1301,
+	THROW_STANDUP2,
+	THROW_BASEJUMP1 = 1401,
+	THROW_JUGGLE1 = 1501,
+}

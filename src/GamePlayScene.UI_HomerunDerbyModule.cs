@@ -1,0 +1,85 @@
+using UnityEngine;
+using Event;
+using Match;
+
+///////////////////////////////////////////////////////////////////////////
+// 라이브 플레이 모듈 UI 클래스.
+///////////////////////////////////////////////////////////////////////////
+public class HomerunDerbyModuleUI : ModuleUI
+{
+    /////////////////////////////////////////////////////////////////////
+    // 클래스 생성자.
+    /////////////////////////////////////////////////////////////////////
+    public HomerunDerbyModuleUI() { sceneUI = null; }
+    /// <summary>
+    /// Use this constructor. The parameterless one leaves sceneUI null, and every override below
+    /// dereferences it.
+    /// </summary>
+    public HomerunDerbyModuleUI(GamePlaySceneUI sUI)
+    {
+        sceneUI = sUI;
+    }
+
+    /////////////////////////////////////////////////////////////////////
+    public GamePlaySceneUI sceneUI { get; protected set; }
+
+    /////////////////////////////////////////////////////////////////////
+    public override PlayModuleType GetModuleType()
+    {
+        return PlayModuleType.HomerunDerby;
+    }
+
+    /////////////////////////////////////////////////////////////////////
+    public override bool Initialize()
+    {
+        // 플레이 UI 활성.
+        sceneUI.ActiveGamePlayUI();
+        // Order matters: the play panels are set up first, then SetActiveAll(false) turns controls
+        // off, and only the stadium widgets are switched back on.
+        sceneUI.ActiveHRDerbyPlayUI();
+        sceneUI.ActiveBatterControl();
+
+        // 모두 비활성화.
+        sceneUI.SetActiveAll(false);
+
+        // Stadium.
+        sceneUI.ActiveStadiumDisplayUI();
+        // The derby uses the regular stadium display, unlike homerun mode.
+        sceneUI.ActiveStadiumTimeUI();
+
+        return true;
+    }
+
+    /////////////////////////////////////////////////////////////////////
+    public override void Destroy()
+    {
+        // 모든 게임 UI 정지.
+        sceneUI.gameStateUI.Clear();
+        // 모든 컨트롤 UI 비활성화.
+        sceneUI.SetActiveAll(false);
+    }
+
+    /////////////////////////////////////////////////////////////////////
+    public override void OnEnter(StateType state)
+    {
+        // State callbacks pass straight through to the scene UI.
+        sceneUI.OnEnter(state);
+    }
+
+    /////////////////////////////////////////////////////////////////////
+    public override void OnUpdate(StateType state)
+    {
+        sceneUI.OnUpdate(state);
+    }
+
+    /////////////////////////////////////////////////////////////////////
+    public override void OnExit(StateType state)
+    {
+        sceneUI.OnExit(state);
+    }
+
+    /////////////////////////////////////////////////////////////////////
+    public override void OnModuleChanged(PlayModuleType module)
+    {
+    }
+}

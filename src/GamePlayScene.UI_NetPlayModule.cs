@@ -1,0 +1,89 @@
+using UnityEngine;
+using Event;
+using Match;
+
+///////////////////////////////////////////////////////////////////////////
+// 라이브 플레이 모듈 UI 클래스.
+///////////////////////////////////////////////////////////////////////////
+public class NetPlayModuleUI : ModuleUI
+{
+    /////////////////////////////////////////////////////////////////////
+    // 클래스 생성자.
+    /////////////////////////////////////////////////////////////////////
+    public NetPlayModuleUI() { sceneUI = null; }
+    /// <summary>
+    /// Use this constructor. The parameterless one leaves sceneUI null, and every override below
+    /// dereferences it.
+    /// </summary>
+    public NetPlayModuleUI(GamePlaySceneUI sUI)
+    {
+        sceneUI = sUI;
+    }
+
+    /////////////////////////////////////////////////////////////////////
+    public GamePlaySceneUI sceneUI { get; protected set; }
+
+    /////////////////////////////////////////////////////////////////////
+    public override PlayModuleType GetModuleType()
+    {
+        return PlayModuleType.Network;
+    }
+
+    /////////////////////////////////////////////////////////////////////
+    public override bool Initialize()
+    {
+        // 플레이 UI 활성.
+        sceneUI.ActiveGamePlayUI();
+        // The network play layout prepares all four control sets: batter, pitcher, defender and
+        // runner.
+        sceneUI.ActiveActionPlayUI();
+        sceneUI.ActiveVersusPlayUI();
+        sceneUI.ActiveBatterControl();
+        sceneUI.ActivePitcherControl();
+        sceneUI.ActiveDefenderControl();
+        sceneUI.ActiveRunnerControl();
+
+        // 모두 비활성화.
+        sceneUI.SetActiveAll(false);
+
+        // Stadium.
+        sceneUI.ActiveStadiumDisplayUI();
+        sceneUI.ActiveStadiumTimeUI();
+
+        // Only the stadium display and time widgets are visible after Initialize.
+        return true;
+    }
+
+    /////////////////////////////////////////////////////////////////////
+    public override void Destroy()
+    {
+        // 모든 게임 UI 정지.
+        sceneUI.gameStateUI.Clear();
+        // 모든 컨트롤 UI 비활성화.
+        sceneUI.SetActiveAll(false);
+    }
+
+    /////////////////////////////////////////////////////////////////////
+    public override void OnEnter(StateType state)
+    {
+        // State callbacks pass straight through to the scene UI.
+        sceneUI.OnEnter(state);
+    }
+
+    /////////////////////////////////////////////////////////////////////
+    public override void OnUpdate(StateType state)
+    {
+        sceneUI.OnUpdate(state);
+    }
+
+    /////////////////////////////////////////////////////////////////////
+    public override void OnExit(StateType state)
+    {
+        sceneUI.OnExit(state);
+    }
+
+    /////////////////////////////////////////////////////////////////////
+    public override void OnModuleChanged(PlayModuleType module)
+    {
+    }
+}

@@ -1,0 +1,7 @@
+public interface IVersusMode
+{
+	/// <summary>
+	/// roster is a plain int, matching ILineupInfo.roster.
+	/// </summary>
+	void SetRoster (int roster);
+}

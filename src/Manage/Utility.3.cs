@@ -1,0 +1,481 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Collections.Generic;
+using UnityEngine;
+using Manage;
+using Legend;
+
+namespace Manage
+{
+	public static partial class Utility
+	{
+		/// <summary>
+		/// Returns an empty string, not null, when the value has no table row.
+		/// </summary>
+		public static string GetGradeRating(int value)
+		{
+			PlayerDefinePitchGradeData data = PlayerDefinePitchColorTBL.GetData(value);
+			bool flag = data != null;
+			string result;
+			if (flag)
+			{
+				result = data.grade;
+			}
+			else
+			{
+				result = string.Empty;
+			}
+			return result;
+		}
+
+		public static string GetPositionGrade(int value)
+		{
+			PlayerDefinePositionGradeData data = PlayerDefinePositionColorTBL.GetData(value);
+			bool flag = data != null;
+			string result;
+			if (flag)
+			{
+				result = data.grade;
+			}
+			else
+			{
+				result = string.Empty;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Returns null when nItemUID is not in ItemTBL.
+		/// </summary>
+		public static Texture2D GetItemIcon(int nItemUID)
+		{
+			ItemTBLData data = ItemTBL.GetData(nItemUID);
+			bool flag = data != null;
+			Texture2D result;
+			if (flag)
+			{
+				result = Utility.GetItemIcon(data.itemIcon);
+			}
+			else
+			{
+				result = null;
+			}
+			return result;
+		}
+
+		public static Texture2D GetItemIcon(string strIconName)
+		{
+			return AssetLoader.LoadAsset<Texture2D>("Image/Item/Icon/" + strIconName);
+		}
+
+		public static Texture2D GetTrophyIcon(string strTrophyName)
+		{
+			return AssetLoader.LoadAsset<Texture2D>("Image/Trophy/" + strTrophyName);
+		}
+
+		/// <summary>
+		/// Scales by 100 and 10^precision, truncates toward zero, then scales back by
+		/// 10^-precision. Example: value 0.12345, precision 1 gives 123.45, then 123, then 12.3.
+		/// Fractions beyond precision are dropped, not rounded.
+		/// </summary>
+		public static string GetPercentString(float value, int precision = 0)
+		{
+			string text;
+			string result = string.Empty;
+			float num = value * (float)Math.Pow(10.0, (double)precision) * 100f;
+			int num2 = (int)num;
+			double num3 = Math.Pow(10.0, (double)(-(double)precision));
+			double num4 = (double)num2 * num3;
+			// The format string is built from the precision digit itself, so it changes with
+			// precision.
+			text = "##0." + precision.ToString() + "%";
+			result = string.Format(text, num4);
+			return result;
+		}
+
+		public static string GetPercentString(int minValue, int maxValue, int precision = 0)
+		{
+			// The ratio is clamped to 0..1, so minValue above maxValue counts as 1. Example: 1 of
+			// 3 at precision 1 gives 333.33, then 333, then 33.3.
+			double num = (double)Mathf.Clamp01((float)minValue / (float)maxValue);
+			int num2 = (int)(num * Math.Pow(10.0, (double)precision) * 100.0);
+			double num3 = Math.Pow(10.0, (double)(-(double)precision));
+			double num4 = (double)num2 * num3;
+			string str = "##0." + precision.ToString() + "%";
+			return string.Format(str, num4);
+		}
+
+		public static Texture2D GetEventDaily7DBGTexture()
+		{
+			return AssetLoader.LoadAsset<Texture2D>("Image/UIScene/MainMenuScene/daily7_info_bg");
+		}
+
+		public static Texture2D GetEventDailyBGTexture()
+		{
+			return AssetLoader.LoadAsset<Texture2D>("Image/UIScene/MainScene/BTN/T_MainMenu_Event_BG");
+		}
+
+		/// <summary>
+		/// Without a space, results come in this order: full names matching only once blanks are
+		/// removed (when Name_Language is 0), then first-name matches, then last-name matches. Each
+		/// group is sorted by CompareString, and a name already listed is not repeated. With a
+		/// space, only full names are searched. name must not be null.
+		/// </summary>
+		public static List<string> GetPlayerListByInputString(string name)
+		{
+			List<string> list = new List<string>();
+			List<string> list2 = new List<string>();
+			List<string> list3 = new List<string>();
+			List<string> list4 = new List<string>();
+			bool contains = name.Contains(" ");
+			Dictionary<int, PlayerData> playerDataList = PlayerTBL.GetPlayerDataList();
+			using (Dictionary<int, PlayerData>.ValueCollection.Enumerator enumerator = playerDataList.Values.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					PlayerData player = enumerator.Current;
+					bool flag = !contains;
+					if (flag)
+					{
+						// Matches only when removing blanks is what makes the match. A plain
+						// full-name hit is left to the first-name and last-name checks.
+						bool flag2 = 0 == GameSetting.Name_Language && Utility.ReplaceBlank(player.fullName).Contains(Utility.ReplaceBlank(name)) && !player.fullName.Contains(name);
+						if (flag2)
+						{
+							if (!list4.Contains(player.fullName))
+							{
+								list4.Add(player.fullName);
+							}
+							list4.Sort(Utility.CompareString);
+						}
+						bool flag3 = Utility.ReplaceBlank(player.firstName).Contains(Utility.ReplaceBlank(name));
+						if (flag3)
+						{
+							if (!list3.Contains(player.fullName))
+							{
+								list3.Add(player.fullName);
+							}
+							list3.Sort(Utility.CompareString);
+						}
+						bool flag4 = Utility.ReplaceBlank(player.lastName).Contains(Utility.ReplaceBlank(name));
+						if (flag4)
+						{
+							if (!list2.Contains(player.fullName))
+							{
+								list2.Add(player.fullName);
+							}
+							list2.Sort(Utility.CompareString);
+						}
+					}
+					else
+					{
+						bool flag5 = Utility.ReplaceBlank(player.fullName).Contains(Utility.ReplaceBlank(name));
+						if (flag5)
+						{
+							if (!list.Contains(player.fullName))
+							{
+								list.Add(player.fullName);
+							}
+							list.Sort(Utility.CompareString);
+						}
+					}
+				}
+			}
+			// In the no-space case, list is still empty here, so the blank-only full-name group
+			// comes first.
+			foreach (string current in list4)
+			{
+				bool flag6 = !list.Contains(current);
+				if (flag6)
+				{
+					list.Add(current);
+				}
+			}
+			foreach (string current2 in list3)
+			{
+				bool flag7 = !list.Contains(current2);
+				if (flag7)
+				{
+					list.Add(current2);
+				}
+			}
+			foreach (string current3 in list2)
+			{
+				bool flag8 = !list.Contains(current3);
+				if (flag8)
+				{
+					list.Add(current3);
+				}
+			}
+			return list;
+		}
+
+		/// <summary>
+		/// Blank-insensitive substring match, so one name can return several IDs. They come in
+		/// table enumeration order.
+		/// </summary>
+		public static List<int> GetPlayerListByFullName(string name)
+		{
+			List<int> list = new List<int>();
+			Dictionary<int, PlayerData> playerDataList = PlayerTBL.GetPlayerDataList();
+			using (Dictionary<int, PlayerData>.ValueCollection.Enumerator enumerator = playerDataList.Values.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					PlayerData playerData = enumerator.Current;
+					bool flag = Utility.ReplaceBlank(playerData.fullName).Contains(Utility.ReplaceBlank(name));
+					if (flag)
+					{
+						list.Add(playerData.playerID);
+					}
+				}
+			}
+			return list;
+		}
+
+		public static List<LegendPlayerTBLData> GetLegendPlayerTBLDataByTeamNo(int teamNo)
+		{
+			List<LegendPlayerTBLData> dataList = LegendPlayerListTBL.GetDataList();
+			List<LegendPlayerTBLData> list = new List<LegendPlayerTBLData>();
+			using (List<LegendPlayerTBLData>.Enumerator enumerator = dataList.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					LegendPlayerTBLData legendPlayerTBLData = enumerator.Current;
+					// Legend rows whose playerID has no PlayerTBL entry are skipped.
+					PlayerData data = PlayerTBL.GetData(legendPlayerTBLData.playerID);
+					bool flag = data == null;
+					if (!flag)
+					{
+						bool flag2 = teamNo != data.teamNo;
+						if (!flag2)
+						{
+							list.Add(legendPlayerTBLData);
+						}
+					}
+				}
+			}
+			return list;
+		}
+
+		public static List<LegendPlayerTBLData> GetLegendPlayerTBLDataByPosNo(int positionNo)
+		{
+			List<LegendPlayerTBLData> dataList = LegendPlayerListTBL.GetDataList();
+			List<LegendPlayerTBLData> list = new List<LegendPlayerTBLData>();
+			using (List<LegendPlayerTBLData>.Enumerator enumerator = dataList.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					LegendPlayerTBLData legendPlayerTBLData = enumerator.Current;
+					PlayerData data = PlayerTBL.GetData(legendPlayerTBLData.playerID);
+					bool flag = data == null;
+					if (!flag)
+					{
+						bool flag2 = positionNo != data.mainPosition;
+						if (!flag2)
+						{
+							list.Add(legendPlayerTBLData);
+						}
+					}
+				}
+			}
+			return list;
+		}
+
+		/// <summary>
+		/// Returns null when no release exists at this index. Callers must check for null.
+		/// </summary>
+		public static List<LegendPlayerTBLData> GetLegendPlayerTBLDataByIndex(int index)
+		{
+			LegendLaunchTBLData dataListByIndex = LegendLaunchTBL.GetDataListByIndex(index);
+			bool flag = dataListByIndex == null;
+			List<LegendPlayerTBLData> result;
+			if (flag)
+			{
+				result = null;
+			}
+			else
+			{
+				result = LegendPlayerListTBL.GetDataListByReleaseNo(dataListByIndex.launchNo);
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Any filter type other than Position or Team treats index as a release index. Returns
+		/// true at the first legend with a registerable material.
+		/// </summary>
+		public static bool CheckLegendMaterialRegist(Legend.FilterType type, int index)
+		{
+			List<LegendPlayerTBLData> list = new List<LegendPlayerTBLData>();
+			bool result = false;
+			bool flag = type == Legend.FilterType.Position;
+			if (flag)
+			{
+				list = Utility.GetLegendPlayerTBLDataByPosNo(index);
+			}
+			else
+			{
+				bool flag2 = type == Legend.FilterType.Team;
+				if (flag2)
+				{
+					list = Utility.GetLegendPlayerTBLDataByTeamNo(index);
+				}
+				else
+				{
+					list = Utility.GetLegendPlayerTBLDataByIndex(index);
+				}
+			}
+			if (list == null)
+			{
+				return result;
+			}
+			using (List<LegendPlayerTBLData>.Enumerator enumerator = list.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					LegendPlayerTBLData legendPlayerTBLData = enumerator.Current;
+					bool flag3 = Utility.CheckLegendMaterialRegist(legendPlayerTBLData.legendUID);
+					if (flag3)
+					{
+						result = true;
+						break;
+					}
+				}
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// False when there is no material entry, no player list, or no card, or when the card is
+		/// already Active. Otherwise true if any material that is not FixEnchant is Possible.
+		/// </summary>
+		public static bool CheckLegendMaterialRegist(int legendUID)
+		{
+			CardInfo cardInfo = Singleton<LegendManager>.Inst.FindCard(legendUID);
+			MaterialInfo materialInfo = Singleton<LegendManager>.Inst.FindMaterial(legendUID);
+			bool flag = materialInfo == null;
+			bool result;
+			if (flag)
+			{
+				result = false;
+			}
+			else
+			{
+				List<PlayerMaterial> lstPlayer = materialInfo.lstPlayer;
+				bool flag2 = lstPlayer == null;
+				if (flag2)
+				{
+					result = false;
+				}
+				else
+				{
+					bool flag3 = cardInfo == null;
+					if (flag3)
+					{
+						result = false;
+					}
+					else
+					{
+						bool flag4 = cardInfo.cardState == CardState.Active;
+						if (flag4)
+						{
+							result = false;
+						}
+						else
+						{
+							bool flag5 = false;
+							using (List<PlayerMaterial>.Enumerator enumerator = lstPlayer.GetEnumerator())
+							{
+								while (enumerator.MoveNext())
+								{
+									PlayerMaterial current = enumerator.Current;
+									// FixEnchant materials never make a card registerable.
+									bool flag6 = current.cardType == CardType.FixEnchant;
+									if (!flag6)
+									{
+										bool flag7 = current.registerState == RegisterState.Possible;
+										if (flag7)
+										{
+											flag5 = true;
+										}
+									}
+								}
+							}
+							result = flag5;
+						}
+					}
+				}
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Fielding (C_) types map to batter (B_) stats, and B_Contact maps to B_LContact. Any
+		/// unlisted type returns Max, so callers must treat Max as "no stat".
+		/// </summary>
+		public static PlayerAddStat GetPlayerAddState(AddStatType statType)
+		{
+			AddStatType addStatType = statType;
+			switch (addStatType)
+			{
+			case AddStatType.B_Contact:
+			{
+				return PlayerAddStat.B_LContact;
+			}
+			case AddStatType.B_Power:
+			{
+				return PlayerAddStat.B_Power;
+			}
+			case AddStatType.B_BattingEye:
+			{
+				return PlayerAddStat.B_Eye;
+			}
+			case AddStatType.C_Speed:
+			{
+				return PlayerAddStat.B_Speed;
+			}
+			case AddStatType.C_Defense:
+			{
+				return PlayerAddStat.B_Defense;
+			}
+			case AddStatType.C_Throw:
+			{
+				return PlayerAddStat.B_Throw;
+			}
+			case AddStatType.P_Control:
+			{
+				return PlayerAddStat.P_Control;
+			}
+			case AddStatType.P_Movement:
+			{
+				return PlayerAddStat.P_Movement;
+			}
+			case AddStatType.P_Power:
+			{
+				return PlayerAddStat.P_Power;
+			}
+			case AddStatType.P_Speed:
+			{
+				return PlayerAddStat.P_Speed;
+			}
+			case AddStatType.P_Stamina:
+			{
+				return PlayerAddStat.P_Stamina;
+			}
+			case AddStatType.P_Spirits:
+			{
+				return PlayerAddStat.P_Spirits;
+			}
+			case AddStatType.P_Recovery:
+			{
+				return PlayerAddStat.P_Recovery;
+			}
+			default:
+			{
+				return PlayerAddStat.Max;
+			}
+			}
+		}
+	}
+}

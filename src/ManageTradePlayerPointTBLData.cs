@@ -1,0 +1,9 @@
+/// <summary>
+/// Pairs a player kind with a PlayerPoint value.
+/// </summary>
+public class ManageTradePlayerPointTBLData
+{
+    public int playerKind;
+
+    public int PlayerPoint;
+}

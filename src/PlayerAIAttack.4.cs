@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public partial class PlayerAIAttack : PlayerAI {
+
+	#region S_OVERRUN
+
+	private void OnExitrun()
+	{
+		
+
+	}
+	#endregion
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+ 
+using System.Security.Cryptography;
+
+using TalkPlusUnityHive;
+
+namespace SecuDef
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// All covers both pitchers and batters.
+/// </summary>
+public enum TeamAbilityPlayerType
+{
+	Pitcher,
+	Batter,
+	All
+}
