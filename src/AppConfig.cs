@@ -35,7 +35,7 @@ public static class AppConfig
             if (platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer)
                 return true;
 #endif
-            return true;
+            return false;
         }
 
     }

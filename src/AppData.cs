@@ -1,10 +1,8 @@
 using UnityEngine;
 
-using Garlania.Utility;
 
 using Card;
 
-using Room;
 
 /// <summary>
 /// 데이터 저장소

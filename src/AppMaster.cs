@@ -3,10 +3,7 @@ using System.Diagnostics;
 using ShopID = System.String;
 
 using UnityEngine;
-using Garlania.Utility;
-using Hot;
 using hive;
-using Global;
 using Card;
 
 /// <summary>

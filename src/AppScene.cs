@@ -1,6 +1,5 @@
 using System.Collections;
 using System;
-using FSNetwork;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -34,9 +33,9 @@ public class AppScene : Singleton<AppScene>
 	/// Non-forced changes start a coroutine on the current scene, so that scene must be a
 	/// MonoBehaviour.
 	/// </summary>
-	public static void Load(SceneType type, bool force) { Inst.OnNextScene(scene as MonoBehaviour, type, 0, force); }
-	public static void Load(SceneType type, int subType, bool force) { Inst.OnNextScene(scene as MonoBehaviour, type, subType, force); }
-	public static void Back(bool force) { Inst.OnPrevScene(scene as MonoBehaviour, force); }
+	public static void Load(SceneType type, bool force = false) { Inst.OnNextScene(scene as MonoBehaviour, type, 0, force); }
+	public static void Load(SceneType type, int subType, bool force = false) { Inst.OnNextScene(scene as MonoBehaviour, type, subType, force); }
+	public static void Back(bool force = false) { Inst.OnPrevScene(scene as MonoBehaviour, force); }
 	/// <summary>
 	/// Each scene registers itself here when it starts; this closes the waiting indicator and
 	/// resets the time scale to normal speed.

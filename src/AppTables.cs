@@ -1,5 +1,6 @@
 using UnityEngine;
 using App;
+using jp.melbemex.sptable;
 
 public static class AppTables
 {

@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 using UnityEngine;
 using Match;
-using Match.Defines;
 
 public partial class AttackAIManager
 {

@@ -2,10 +2,7 @@ using System;
 using LitJson;
 using UnityEngine;
 
-using Event.GameEvent;
-using PlayerDataInfo;
 using Match;
-using Data;
 
 /// <summary>
 /// 공격 컴터의 AI

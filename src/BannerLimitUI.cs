@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Manage;
-using Manage.Data;
 using Net;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using Unit;
 using UnityEngine;
-using Manager;
-using cc;
 
 /// <summary>
 /// Base for card widgets. It holds the shown PlayerBase. Most setters here are empty hooks that

@@ -89,8 +89,3 @@ public class ClubBattlePointTBL : Singleton<ClubBattlePointTBL>, ITable
 		return null;
 	}
 }
-
-public class ClubBattlePointData
-{
-	public List<ClubBattleClassPointInfo> lstData;
-}

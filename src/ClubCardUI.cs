@@ -3,6 +3,7 @@ using UnityEngine;
 using Club;
 using Unit;
 using Manage;
+using Utility = Manage.Utility;
 
 // <summary>
 // 클럽 카드를 보여주는 UI

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Manage;
-using TBLResc;
 
 /// <summary>
 /// 클럽 채팅 아이템

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using Club;
 using Manage;
-using TBLResc;
 
 /// <summary>
 /// 클럽 경매 목록

@@ -38,4 +38,6 @@ public enum ClubNoticeType
 	None = -1,
 	ClubWeeklyMission,
 	Max,
+	FIRST = ClubWeeklyMission,
+	END = Max,
 }

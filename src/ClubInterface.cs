@@ -1,4 +1,3 @@
-using Structs;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -19,7 +18,7 @@ public class ClubInterface
     /// or if currentObject is not a ClubMainScene, this is null and main-screen refreshes do
     /// nothing.
     /// </summary>
-    private static ClubMainScene    mainScene   { get { if (clubScene == null) return null; if (clubScene.sceneMgr.currentScene != SceneDataBase.CurrentScene.Main) return null; return clubScene.sceneMgr.currentObject as ClubMainScene; } }
+    private static ClubMainScene    mainScene   { get { if (clubScene == null) return null; if (clubScene.sceneMgr.currentScene != ClubSubScene.Type.Main) return null; return clubScene.sceneMgr.currentObject as ClubMainScene; } }
     private static ClubManager      clubMgr     { get { return Singleton<ClubManager>.Inst; } }
     private static NetworkManager   netMgr  { get { return Singleton<NetworkManager>.Inst; } }
     #endregion

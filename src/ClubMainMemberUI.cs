@@ -1,7 +1,4 @@
 using Club;
-using GameDataEnum;
-using Manage.Tutorial;
-using MiniJSONDecode;
 using System;
 using System.Collections.Generic;
 using Unit;

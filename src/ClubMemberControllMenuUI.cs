@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 
 using Unit;
-using Manage.Local;
-using Unit.Local;
 
 /// <summary>
 /// Holds the action items for one member. Apply decides which items are visible, and a chosen

@@ -1,6 +1,6 @@
 using UnityEngine;
+using Club;
 
-using Club.Mission;
 using Unit;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Manage;
-using Manage.Data;
+using Utility = Manage.Utility;
 using System;
 using Unit;
 

@@ -347,4 +347,7 @@ public partial class ClubSceneProtocol : IProtocol
         GProtocol.OnSend_R_CLUB_JOIN_SEND_CANCEL(clubKey);
     }
     #endregion // 클럽 가입 신청 취소 요청
+
+    /// <summary> Unity object inequality (a destroyed object counts as null). </summary>
+    static bool acc(UnityEngine.Object lhs, UnityEngine.Object rhs) { return lhs != rhs; }
 }

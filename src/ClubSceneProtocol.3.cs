@@ -1,4 +1,3 @@
-using Protocol;
 using Sfs2X.Entities;
 using Sfs2X.Logging;
 using Sfs2X.Requests;

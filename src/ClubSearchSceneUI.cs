@@ -1,4 +1,3 @@
-using GameDataEnum;
 
 
 public class ClubSearchSceneUI : UIManager

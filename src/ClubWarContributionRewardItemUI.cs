@@ -1,6 +1,7 @@
 using Unit;
 using UnityEngine;
 using Manage;
+using Utility = Manage.Utility;
 
 /// <summary>
 /// Row for one contribution point range and the items it rewards; the drag script lets the row

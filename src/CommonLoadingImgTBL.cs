@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using Manage;
 using System.Collections.Generic;
-using Localized.GAME.COMMON;
 
 /// <summary>
 /// Lookup by image number or at random. The list keeps file order, and only rows that name a file

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using Manage;
 using System.Collections.Generic;
-using Localized.GAME.COMMON;
 
 public class CommonMailTypeData
 {

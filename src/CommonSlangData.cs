@@ -1,6 +1,5 @@
 using UnityEngine;
 using Manage;
-using Localized.GAME.COMMON;
 
 /// <summary>
 /// One row pairing the number uID with its text value.

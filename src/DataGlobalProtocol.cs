@@ -1,6 +1,5 @@
 using LitJson;
 using Manage;
-using CaldeRex.Notification;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

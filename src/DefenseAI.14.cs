@@ -1,6 +1,5 @@
 using LitJson;
 using Match;
-using Mobile.UI3D;
 using System;
 using UnityEngine;
 

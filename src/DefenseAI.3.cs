@@ -1,7 +1,5 @@
-using Footstep;
 using Match;
 using UnityEngine;
-using DataTable;
 
 public partial class DefenseAI : PlayerAI
 {	

@@ -6,7 +6,6 @@ using Match;
 /// 모든 수비수가 동일하게 필요한 기능 차원의 Public Member 변수들과 멤버 함수들을 정의한다.
 /// </summary>
 public partial class DefenseAI : PlayerAI {
-	public delegate bool GetValue(DefenseValueType type);
 
 	#region SetupEnd
 	/// <summary>

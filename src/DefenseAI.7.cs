@@ -55,7 +55,7 @@ public partial class DefenseAI : PlayerAI
     {
         Vector3 turnTargetPos = this.GetTurnTargetPos();
         float num = 0f;
-        Match.BALL_CATCH_DIRECTION direction = this.Is_Forehand_Or_BackHand_Or_Front_Or_Back2(turnTargetPos - this.m_Player.GetFootStepPos_YZero(), out num);
+        BALL_CATCH_DIRECTION direction = this.Is_Forehand_Or_BackHand_Or_Front_Or_Back2(turnTargetPos - this.m_Player.GetFootStepPos_YZero(), out num);
         // A NaN angle yields no turn, and ReachTime and Ready are left as they were.
         if (float.IsNaN(num))
         {
@@ -68,9 +68,9 @@ public partial class DefenseAI : PlayerAI
         int turnType;
         switch (direction)
         {
-            case Match.BALL_CATCH_DIRECTION.Front:
-            case Match.BALL_CATCH_DIRECTION.ForeHand:
-            case Match.BALL_CATCH_DIRECTION.BackHand:
+            case BALL_CATCH_DIRECTION.Front:
+            case BALL_CATCH_DIRECTION.ForeHand:
+            case BALL_CATCH_DIRECTION.BackHand:
                 // Small angles are ignored unless forced, so a fielder already roughly facing the
                 // target does not fidget.
                 if (Mathf.Abs(num) < DefenseConst_No_TBL.Stand_Turn_Minimum_Angle && !bForce)
@@ -92,7 +92,7 @@ public partial class DefenseAI : PlayerAI
                 this.Rotator.SetRotate(turnTargetPos - footStepPos, 0.5f, 0.1f);
                 this.AddValueDelegate(DefenseValueType.Ready, false);
                 break;
-            case Match.BALL_CATCH_DIRECTION.Back:
+            case BALL_CATCH_DIRECTION.Back:
                 turnType = (num >= 0f) ? 3 : 6;
                 this.m_Player.parameter.SetParameterINT(E_DEF_ANIMATOR_PARAM.TurnType.ToString(), turnType);
                 this.m_Player.parameter.SetParameterTRIGGER(E_DEF_ANIMATOR_TRIGGER.StartTurn.ToString(), false, 0);
@@ -256,7 +256,7 @@ public partial class DefenseAI : PlayerAI
                     {
                         this.m_TargetPos = UnityEngine.Vector3.Lerp(new UnityEngine.Vector3(-25f, 0f, 5f), new UnityEngine.Vector3(-30f, 0f, 10f), UnityEngine.Random.Range(0f, 1f));
                     }
-                    Match.INNING_END_EMOTION_TYPE inningEndEmotionType = Match.Utility.GetInningEndEmotionType(this.gameMgr.gameInfo.homeScore, this.gameMgr.gameInfo.awayScore, this.gameMgr.gameInfo.inningScore, this.m_Player.isHomeTeam, this.gameMgr.gameInfo.inning);
+                    INNING_END_EMOTION_TYPE inningEndEmotionType = Match.Utility.GetInningEndEmotionType(this.gameMgr.gameInfo.homeScore, this.gameMgr.gameInfo.awayScore, this.gameMgr.gameInfo.inningScore, this.m_Player.isHomeTeam, this.gameMgr.gameInfo.inning);
                     int value = 0;
                     E_DEF_ANIMATOR_TRIGGER value2 = E_DEF_ANIMATOR_TRIGGER.SituationEnd;
                     if (this.m_Manager.CatchPlayerPosition == this.m_Player.playerRole)

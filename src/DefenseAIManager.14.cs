@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using Match;
-using AI;
 
 public partial class DefenseAIManager
 {
@@ -57,7 +56,7 @@ public partial class DefenseAIManager
       }
 
       //最端
-      if (Match.PhysicsUtil.GetNearestPosition(Ball, m_DefensePlayerList[i].Position, out T_KeepPos, out T_KeepTime) == false)
+      if (PhysicsUtil.GetNearestPosition(Ball, m_DefensePlayerList[i].Position, out T_KeepPos, out T_KeepTime) == false)
       {
         continue;
       }

@@ -1,27 +1,8 @@
-using Evolution.Util;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class DefenseAIManager
+public partial class DefenseAIManager
 {
-    private Dictionary<E_PLAYER_POSITION, float> LineDriveBoundCatchDictionary;
-
-    private Dictionary<E_PLAYER_POSITION, float> StopAndBoundCatchDictionary;
-
-    private Dictionary<E_PLAYER_POSITION, float> RunningBoundCatchDictionary;
-
-    private Dictionary<E_PLAYER_POSITION, float> DivingBoundCatchDictionary;
-
-    private Dictionary<E_PLAYER_POSITION, DefenseFencePlay> FencePlayDictionary;
-
-    public E_PLAYER_POSITION CatchPlayerPosition { get; set; }
-
-    public float CatchTargetTime { get; set; }
-
-    public Match.GameInfo gameInfo { get; }
-
-    public PlayerManager playerMgr { get; }
-
     /// <summary>
     /// Picks the ground-ball fielder in four steps: line-drive bound time, running bound with
     /// position rules, stop-and-bound or diving fallback, then a fence play that overrides all of

@@ -1,6 +1,4 @@
 using System;
-using DefaultValue;
-using DefenseCommand;
 using Match;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Match;
-using MathEx;
 
 public partial class DefenseAIManager : MonoBehaviour
 {

@@ -10,7 +10,7 @@ public partial class DefenseAIManager
     /// FIRST_OUT_POSSIBLE means only the first does, and SECOND_OUT_POSSIBLE means only the relay
     /// does.
     /// </summary>
-    private DOUBLE_PLAY_TRY_LEVEL _DoublePlayPossible( DefenseAI Thrower , int firstBase = (int)DEFENSE_ACTION_BASE.SECOND , int secondBase = (int)DEFENSE_ACTION_BASE.FIRST)
+    private DOUBLE_PLAY_TRY_LEVEL _DoublePlayPossible( DefenseAI Thrower , int firstBase = (int)DEFENSE_ACTION_BASE.Base2 , int secondBase = (int)DEFENSE_ACTION_BASE.Base1)
     {
         PlayerAIAttack FirstBaseRunner = GetBaseAheadRunner((DEFENSE_ACTION_BASE)firstBase, false);
         PlayerAIAttack SecondBaseRunner = GetBaseAheadRunner((DEFENSE_ACTION_BASE)secondBase, false);

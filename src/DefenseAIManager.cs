@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Match;
 using UnityEngine;
 
-public class DefenseAIManager
+public partial class DefenseAIManager
 {
 	public float ThrowActionStartTime = float.MaxValue;
 

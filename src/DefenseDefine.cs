@@ -68,6 +68,11 @@ public enum DEFENSE_ACTION
 	eDR_GO_DUGOUT,
 	eDR_1B_SITUATION_END_THROW,
 	eDR_1B_CATCH_GO_DUGOUT,
+	// Other names the code uses for the same actions: no action, and the run to a base to step on
+	// it or to tag there.
+	None = eDR_NONE,
+	BASE_GET_TO_BASE = eDR_BASE_RUN_AND_STEP,
+	BASE_GET_TO_BASE_TAG = eDR_BASE_RUN_AND_TAG,
 }
 
 public enum DEFENSE_ACTION_BASE

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Net;
-using Select;
-using Manage.Contents;
-using Manage.Contents.PowerRank;
 using Manage.Localize;
 
 

@@ -1,10 +1,7 @@
 using System;
 using UnityEngine;
 using DG.Tweening;
-using Manage.Server;
 using Manage;
-using Manage.Player;
-using Embeded;
 
 /// <summary>
 /// Result screen for a crafted legend card: shows the card, its legend and team-ability bonus

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Equip;
 using TeamManage.Equip;
 using UnityEngine;
 

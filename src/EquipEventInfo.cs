@@ -2,22 +2,12 @@ using System;
 using UnityEngine;
 using DG.Tweening;
 using LitJson;
-using LitJson.Extensions;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using ActionPattern;
-using BuffStructure;
-using SynergigCondition;
 using Synergy;
 using SystemStructure;
-using BattleTest;
-using AI;
 using Random2 = System.Random;
 
-using ServerInfo;
-using GameJolt.API;
-using GameJolt.API.Objects;
-using GameJolt.API.Manager;
 
 /// <summary>
 /// 장비, 약정보

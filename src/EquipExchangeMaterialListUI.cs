@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Equip;
 using TeamManage.Equip;
-using EquipUpgrade;
 using Net;
 
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Equip;
 using TeamManage.Equip;
 using Net;
 

@@ -1,6 +1,4 @@
 using Manage;
-using Manage.Define;
-using Manage.Save;
 using TeamManage.Equip;
 using UnityEngine;
 

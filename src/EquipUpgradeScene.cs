@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Net.GProtocol;
 
 
 public class EquipUpgradeScene : TeamManageSubScene, EquipManageScene.IRefresh

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameDataEnum;
 
 public class EquipmentEquipSelectEquipListUI :UIBase {
     public System.Action<EquipBase> onEquipSelect;

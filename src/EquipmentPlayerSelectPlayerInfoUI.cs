@@ -1,5 +1,4 @@
 using System;
-using EBG.Item;
 using UnityEngine;
 using Unit;
 

@@ -1,4 +1,3 @@
-using Core.Net;
 using Net;
 using System.Collections.Generic;
 using UnityEngine;

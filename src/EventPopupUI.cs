@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Net;
-using Shared;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

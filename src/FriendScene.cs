@@ -126,7 +126,7 @@ public class FriendScene : MonoBehaviour, IScene
 		{
 			((FriendRelationScene)this.sceneMgr.currentScene).Apply();
 		}
-		else if (this.sceneMgr.currentScene.sceneType == FriendSubScene.Type.list)
+		else if (this.sceneMgr.currentScene.sceneType == FriendSubScene.Type.List)
 		{
 			((FriendListScene)this.sceneMgr.currentScene).Apply();
 		}

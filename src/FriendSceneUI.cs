@@ -1,4 +1,3 @@
-using TBLClass;
 using System.Collections.Generic;
 using UnityEngine;
 

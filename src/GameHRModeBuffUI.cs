@@ -1,7 +1,6 @@
 using Match;
 using System;
 using UnityEngine;
-using Manage.Data;
 using Unit;
 using Manage;
 

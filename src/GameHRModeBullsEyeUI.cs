@@ -1,4 +1,3 @@
-using Manage.Data;
 using Match;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using UICommon;
 using UnityEngine;
 
 public class GamePlaySceneUI : UIManager, Match.IGameStateUI

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using Manage.Local;
 using Unit;
-using Game;
 
 // 선수변경 창.
 public class GamePlayerChangeViewUI : UIBase, Match.IGameStateUI {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Match;
 using Unit;
-using Asset;
 
 // 中継ゲーム点数取得UI
 public class GameRelayGetScoreUI : UIBase, RelayEffect, Match.IGameStateUI

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Manage;
-using Manage.Local;
 
 public class GameStaminaMessageUI : UIBase, Match.IGameStateUI {
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Manage.Local;
 
 // 도루 or 투구
 public class GameStealThrowUI : UIBase, Match.IGameStateUI {

@@ -5,7 +5,7 @@ using UnityEngine;
 /// ARM_SPEED, row 1 sets ARM_SPEED_ACCEL, and so on. Inserting, removing or reordering members
 /// moves every later constant onto a different row. Only ordinals 0 to 89 have storage.
 /// </summary>
-public enum GlobalConstType
+public enum GlobalConstTBLType
 {
     // Arm
     ARM_SPEED,
@@ -295,7 +295,7 @@ public enum GlobalConstType
 /// The ordinal selects the column that GetValue reads. Easy reads column 0, Normal reads column 1
 /// and Hard reads column 2 of each row.
 /// </summary>
-public enum GlobalConstLevel
+public enum GlobalConstTBLLevel
 {
     Easy,       // 타격 쉬움
     Normal,

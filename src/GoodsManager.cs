@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using System.Linq;
 
-using AdBrixRev.Native.Core;
 using Garlania;
 using Garlania.IAP;
 using Garlania.Wrapper;

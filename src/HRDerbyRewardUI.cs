@@ -1,4 +1,3 @@
-using Cs;
 using Manage;
 using Match;
 using Unit;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using UnitDefine;
 using Manage;
-using Manage.Data;
 using Match;
 using System;
 

@@ -1,5 +1,4 @@
-using Homerun;
-using Manage.Localize;
+using static Homerun;
 using Unit;
 using UnityEngine;
 

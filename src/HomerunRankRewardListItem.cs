@@ -1,4 +1,3 @@
-using Homerun;
 using UnityEngine;
 using Unit;
 

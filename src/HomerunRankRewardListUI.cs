@@ -1,6 +1,6 @@
 using UnityEngine;
 using Unit;
-using Homerun;
+using static Homerun;
 using System.Collections.Generic;
 
 public class HomerunRankRewardListUI : UIBase

@@ -1,4 +1,4 @@
-using Homerun;
+using static Homerun;
 using System;
 using UnityEngine;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using Homerun;
+using static Homerun;
 
 /// <summary>
 /// Shows this round's point, home run, combo and distance results, and marks each one that beats

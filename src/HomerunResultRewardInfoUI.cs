@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-using Homerun;
+using static Homerun;
 
 /// <summary>
 /// Shows the base reward for the round's points, raised when the club gold buff is active, and

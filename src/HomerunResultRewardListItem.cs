@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Homerun;
 
 /// <summary>
 /// One row of a reward list, showing the item's icon and its name with count. itemData must be

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WRPacketProtocol;
 
 /// <summary>
 /// Receives the home-run mode messages while its scene is loaded, and hands the receiver back to

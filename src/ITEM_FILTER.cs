@@ -13,4 +13,5 @@ public enum ITEM_FILTER
 	Cash = 102,
 	Mileage = 103,
 	UserPack = 104,
+	MAX,
 }

@@ -8,7 +8,7 @@ public struct ItemUnit
     public int itemID;
     public long itemCount;
 
-    public ItemUnit(int id, long count)
+    public ItemUnit(int id, long count = 1)
     {
         itemID = id;
         itemCount = count;

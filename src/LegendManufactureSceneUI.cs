@@ -38,14 +38,14 @@ public class LegendManufactureSceneUI : UIBase
         public void SetStaticUI()
         {
             // Label slots 0 to 7 take consecutive string ids, 940006 to 940013.
-            stringUIs.SetLabel(0, Manage.Utility.GetString(940006));
-            stringUIs.SetLabel(1, Manage.Utility.GetString(940007));
-            stringUIs.SetLabel(2, Manage.Utility.GetString(940008));
-            stringUIs.SetLabel(3, Manage.Utility.GetString(940009));
-            stringUIs.SetLabel(4, Manage.Utility.GetString(940010));
-            stringUIs.SetLabel(5, Manage.Utility.GetString(940011));
-            stringUIs.SetLabel(6, Manage.Utility.GetString(940012));
-            stringUIs.SetLabel(7, Manage.Utility.GetString(940013));
+            Unit.StringUIs.SetLabel(stringUIs, 0, Manage.Utility.GetString(940006));
+            Unit.StringUIs.SetLabel(stringUIs, 1, Manage.Utility.GetString(940007));
+            Unit.StringUIs.SetLabel(stringUIs, 2, Manage.Utility.GetString(940008));
+            Unit.StringUIs.SetLabel(stringUIs, 3, Manage.Utility.GetString(940009));
+            Unit.StringUIs.SetLabel(stringUIs, 4, Manage.Utility.GetString(940010));
+            Unit.StringUIs.SetLabel(stringUIs, 5, Manage.Utility.GetString(940011));
+            Unit.StringUIs.SetLabel(stringUIs, 6, Manage.Utility.GetString(940012));
+            Unit.StringUIs.SetLabel(stringUIs, 7, Manage.Utility.GetString(940013));
         }
 
         public void Apply(int legendUID)

@@ -2,10 +2,6 @@ using UnityEngine;
 
 using Net;
 
-using Com.TheFallenGames.OSA.Core;
-using UI;
-using CameraManage;
-using LoginKeys;
 using Manage;
 
 public class LoginStateAccountLogin : LoginState

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using Garlania.Service.Patch;
+using MilaTix;
 using hive;
 using UnityEngine;
 

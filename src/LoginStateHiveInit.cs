@@ -2,7 +2,6 @@ using LitJson;
 using Garlania.Social;
 using hive;
 using UnityEngine;
-using LoginKeys;
 using Manage;
 
 /// <summary>

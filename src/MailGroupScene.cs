@@ -1,4 +1,3 @@
-using Packet;
 using System.Collections.Generic;
 
 public class MailGroupScene : MailBoxSubScene

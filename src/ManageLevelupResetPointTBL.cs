@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DB;
 
 public class ManageLevelupResetPointTBL : Singleton<ManageLevelupResetPointTBL>, ITable {
     Dictionary<int/*playerKind*/, int/*pt_base*/> dicData;

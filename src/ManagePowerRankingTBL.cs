@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Resources;
-using DB;
 
 ///***************
 ///戦力ランキングテーブル

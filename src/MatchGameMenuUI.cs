@@ -1,11 +1,7 @@
 using UnityEngine;
-using Manage.Localize;
 using System;
 
-using Match.PopUp;
-using Manage.DI;
 using Module;
-using Module.Log;
 
 
 /// <summary>

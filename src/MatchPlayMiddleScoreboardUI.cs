@@ -1,5 +1,4 @@
 using Manage;
-using Model;
 
 public class MatchPlayMiddleScoreboardUI : UnityEngine.MonoBehaviour
 {

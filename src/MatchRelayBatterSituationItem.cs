@@ -1,6 +1,5 @@
 using LitJson;
 using System.Runtime.InteropServices;
-using UniLinq;
 using UnityEngine;
 
 public class MatchRelayBatterSituationItem : MatchBatterSituationItem

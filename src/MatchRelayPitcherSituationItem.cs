@@ -1,5 +1,4 @@
 using LitJson;
-using UniLinq;
 using UnityEngine;
 
 public class MatchRelayPitcherSituationItem : MatchPitcherSituationItem

@@ -1,7 +1,5 @@
 using UnityEngine;
-using AppDefine;
 using Manage;
-using Model;
 
 /// <summary>
 /// 試合詳細 - 前試合情報

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Manage;
-using Manage.Data;
 using Net;
 
 /// <summary>

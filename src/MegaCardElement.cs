@@ -1,6 +1,5 @@
 using UnityEngine;
 using Manage;
-using Manage.Data;
 using Net;
 
 /// <summary>

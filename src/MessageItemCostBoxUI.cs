@@ -131,7 +131,7 @@ public class MessageItemCostBoxUI : UIBase
 	/// </summary>
 	private void OnMessage(MsgID msgID)
 	{
-		SetActive(enable: false);
+		SetActive(active: false);
 		if (onMessage != null)
 		{
 			onMessage(msgID);

@@ -3,15 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-/// <summary>
-/// One row of the club weekly table. The level column sits next to the shared mission fields.
-/// </summary>
-public class MissionClubWeeklyData
-{
-	public MissionDefaultData defaultData = new MissionDefaultData();
-	public int level;
-}
-
 public class MissionClubWeeklyTBL : Singleton<MissionClubWeeklyTBL>, ITable
 {
 	private List<MissionClubWeeklyData> lstData;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using ClientCommon;
 
 public class MissionPackageItemUI : UIDragScrollView
 {

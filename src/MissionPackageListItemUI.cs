@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using GameTable;
-using Event;
 
 public class MissionPackageListItemUI : UIBase 
 {

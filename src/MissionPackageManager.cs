@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Garlania.Database.Client;
-using Lib.Web;
 using LitJson;
 public class PackagePurchaseData
 {

@@ -1,4 +1,3 @@
-using GamePreLoad;
 
 /// <summary>
 /// 메시지 박스의 종류입니다.
@@ -10,4 +9,6 @@ public enum MsgType
     /// </summary>
     Ok, // 확인 버튼만 표시하는 메시지 박스(약식, 오류 파악용)
     OkCancel, // 확인, 취소 버튼을 표시하는 메시지 박스(기본)
+    OK = Ok,
+    YESNO = OkCancel,
 };

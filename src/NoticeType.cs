@@ -39,4 +39,6 @@ public enum NoticeType
     /// Max is 34, the count of entries from Auction onward, since None is -1 and Auction is 0.
     /// </summary>
     Max,
+    FIRST = Auction,
+    END = Max,
 }

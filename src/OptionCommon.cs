@@ -1,5 +1,4 @@
 using UnityEngine;
-using Modules;
 
 
 public class OptionCommon : OptionSubScene 
@@ -60,8 +59,8 @@ public class OptionCommon : OptionSubScene
 	{
 		PlayerSearch.Refresh();
 		Refresh();
-		Manage.MainTopUI.RefreshTitle(string.Empty, Manage.Utility.GetString(991030));
-		Manage.MainUI.CleanInactiveUIs();
+		MainTopUI.RefreshTitle(string.Empty, Manage.Utility.GetString(991030));
+		MainUI.CleanInactiveUIs();
 	}
 
 	public void OnClickPushBoxOK() {

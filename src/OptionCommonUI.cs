@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Garlania.Plugins;
 using Manage;
-using Manage.Localization;
 using Net;
 using System;
 using System.Text;

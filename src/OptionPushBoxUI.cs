@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Net.Lobby;
 using Net;
 using Manage;
-using Manage.Localization;
 
 public class OptionPushBoxUI : UIBase
 {

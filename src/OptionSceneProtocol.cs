@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Net;
-using Net.Event;
 
 /// @file OptionSceneProtocol.cs
 /// @brief オプションのプロトコルクラスのソースファイル

@@ -1,5 +1,4 @@
 using Manage;
-using Manage.Local;
 using UnityEngine;
 
 /// <summary>

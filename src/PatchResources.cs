@@ -5,8 +5,9 @@ using Manage;
 using UnityEngine;
 using UnityEngine.Networking;
 using Garlania.Service.Patch;
+using MilaTix;
 
-public class PatchResources : LoginState
+public partial class PatchResources : LoginState
 {
     const float TIME_OUT = 5.0f;
 

@@ -1,4 +1,3 @@
-using Delegate;
 using Match;
 using UnityEngine;
 

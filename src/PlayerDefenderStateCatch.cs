@@ -1,7 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using Dorvitra;
 using DG.Tweening;
 using LitJson;
 using UnityEngine.Video;

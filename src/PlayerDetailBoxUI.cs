@@ -2,7 +2,6 @@ using Manage;
 using System;
 using UnityEngine;
 using Auction;
-using Master;
 using Net;
 
 /// <summary>

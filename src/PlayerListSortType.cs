@@ -1,6 +1,5 @@
 using System.Net.Sockets;
 using UnityEngine;
-using ClientMessage;
 using DG.Tweening;
 using LitJson;
 

@@ -1,4 +1,3 @@
-using DanceArena;
 using System.Collections.Generic;
 using UnityEngine;
 

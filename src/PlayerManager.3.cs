@@ -306,7 +306,7 @@ public partial class PlayerManager
                     tCatcher.parameter.SetParameterBOOL(E_PARAMETER_DEFENDER.bHit.ToString(), (gameInfo.isHit) ? true : false);
 
                 if (!gameInfo.isHit)
-                    runnerMgr.SetRunnerActionState(E_PLAYER_POSITION.TOTAL, Match.Data.Attack.AttackStatus.returnbase, false, false);
+                    runnerMgr.SetRunnerActionState(E_PLAYER_POSITION.TOTAL, AttackStatus.returnbase, false, false);
 
                 // The catcher is cleared before the runner judgment is made at hit time.
                 catchPlayer = E_PLAYER_POSITION.ePP_NONE;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using Match;
 using DG.Tweening;
-using GameDB;
 
 public partial class PlayerManager
 {
@@ -13,7 +12,7 @@ public partial class PlayerManager
     {
         // Bunts only register while the ball is being pitched; any other ball state leaves
         // gameInfo untouched.
-        if (ballMgr.ballType != BallManager.BallType.Pitching)
+        if (ballMgr.ballType != BallType.PitchBall)
             return;
 
         // The swing is recorded before any miss check, so a bunt that returns early below still

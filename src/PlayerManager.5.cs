@@ -11,7 +11,7 @@ public partial class PlayerManager
 	{
 		// A swing is handled only while no ball type is set; otherwise the call returns before any
 		// state in gameInfo changes.
-		if (ballMgr.ballType != ScriptableSettings.BallType.None)
+		if (ballMgr.ballType != BallType.None)
 		{
 			return;
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Monster;
 using Auction;
 using PlayerPiece;
 
@@ -29,6 +28,7 @@ public partial class PlayerRecruitCommonPopupUI : UIBase
     AuctionManager auctionMgr { get { return Singleton<AuctionManager>.Inst; } }
     ScoutManager   scoutMgr   { get { return Singleton<ScoutManager>.Inst; } }
     PlayerPieceManager playerPieceMgr { get { return Singleton<PlayerPieceManager>.Inst; } }
+    const string PrefabPath = "UI/PlayerRecruitScene/PlayerRecruitCommonPopupUI";
 
     #region Static Method
 

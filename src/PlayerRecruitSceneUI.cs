@@ -1,6 +1,4 @@
 using UnityEngine;
-using game.service.protocol;
-using SERVICE;
 
 public class PlayerRecruitSceneUI :UIManager {
 

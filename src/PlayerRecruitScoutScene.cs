@@ -1,6 +1,4 @@
 using UnityEngine;
-using Protocols;
-using Define;
 
 /// <summary>
 /// The scouting sub-screen. Each frame it counts down scout and free-event timers against per-kind

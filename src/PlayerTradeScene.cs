@@ -1,4 +1,3 @@
-using Decelerator;
 using Manage;
 using System.Collections.Generic;
 using TeamManage.PlayerEnchant;

@@ -1,7 +1,4 @@
 using Manage;
-using Manage.Contents;
-using Manage.Localize;
-using Manage.Sound;
 using Net;
 using System;
 using System.Text;

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 
-using SheetEnums;
-using TeamManage;
+namespace TeamManage {
 
 /// <summary>
 /// Position filter entry with fixed colours. Its label and the value it reports both come from
@@ -172,4 +171,5 @@ public class PositionFilterItem : UIBase
         }
     }
 
+}
 }

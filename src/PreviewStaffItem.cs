@@ -1,5 +1,4 @@
 using UnityEngine;
-using Staff.Skill;
 
 public class PreviewStaffItem : UIBase
 {

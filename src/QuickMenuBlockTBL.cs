@@ -5,6 +5,7 @@ using System.Collections.Generic;
 /// </summary>
 public class QuickMenuBlockTBL : Singleton<QuickMenuBlockTBL>, ITable
 {
+    private const string fileName = "QuickMenuBlock";
     private List<QuickMenuBlockData> lstData = null;
     public QuickMenuBlockTBL()
     {

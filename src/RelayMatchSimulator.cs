@@ -243,7 +243,7 @@ public class RelayMatchSimulator : MatchSimulator {
             // batter and fielder changes.
             bool bHomePitcher = (this.defenseTeam.teamInfo.fieldType == FieldType.Away);
             List<Match.ChangeData> pitcherChangeData = new List<Match.ChangeData>();
-            pitcherChangeData.Add(new Match.ChangeData(playerIn.playerID, playerOut.playerID));
+            pitcherChangeData.Add(new Match.ChangeData(playerOut.playerID, playerIn.playerID));
 
             // The change is sent only in SingleAI or NetworkAI mode. In any other mode nothing is
             // sent, but true is still returned.
@@ -267,7 +267,7 @@ public class RelayMatchSimulator : MatchSimulator {
 
             bool bHomeBatter = (this.attackTeam.teamInfo.fieldType == FieldType.Away);
             List<Match.ChangeData> batterChangeData = new List<Match.ChangeData>();
-            batterChangeData.Add(new Match.ChangeData(playerIn.playerID, playerOut.playerID));
+            batterChangeData.Add(new Match.ChangeData(playerOut.playerID, playerIn.playerID));
 
             if (gameMgr.curModuleType.Equals(Match.PlayModuleType.SingleAI))
             {
@@ -293,7 +293,7 @@ public class RelayMatchSimulator : MatchSimulator {
 
             bool bHomeDefender = (this.defenseTeam.teamInfo.fieldType == FieldType.Away);
             List<Match.ChangeData> defenderChangeData = new List<Match.ChangeData>();
-            defenderChangeData.Add(new Match.ChangeData(playerIn.playerID, playerOut.playerID));
+            defenderChangeData.Add(new Match.ChangeData(playerOut.playerID, playerIn.playerID));
 
             if (gameMgr.curModuleType.Equals(Match.PlayModuleType.SingleAI))
             {

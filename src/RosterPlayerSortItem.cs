@@ -1,5 +1,5 @@
 using UnityEngine;
-using TeamManage;
+namespace TeamManage {
 
 /// <summary>
 /// Sort entry whose press and release visuals come from FrameFilterSortItem. A click reports
@@ -106,4 +106,5 @@ public class RosterPlayerSortItem : FrameFilterSortItem
 
         return string.Empty;
     }
+}
 }

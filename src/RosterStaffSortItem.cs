@@ -1,7 +1,5 @@
 using System;
-using Logic;
 using Manage;
-using Ptc;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using Manage;
-using Manage.Billing;
-using Manage.Network;
 using Net;
 using System;
 

@@ -1,5 +1,4 @@
 using Manage;
-using Manage.Localizing;
 using System;
 using UnityEngine;
 

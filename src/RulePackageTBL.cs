@@ -20,6 +20,7 @@ public class RulePackageData
 
 public class RulePackageTBL : Singleton<RulePackageTBL>, ITable
 {
+    private const string fileName = "RulePackage";
     private List<RulePackageData> lstData = null;
 
     /// <summary>

@@ -13,6 +13,7 @@ public class RulePlayerMarketListData
 /// </summary>
 public class RulePlayerMarketListTBL : Singleton<RulePlayerMarketListTBL>, ITable
 {
+    private const string fileName = "RulePlayerMarketList";
     private List<RulePlayerMarketListData> lstData = null;
     public RulePlayerMarketListTBL()
     {

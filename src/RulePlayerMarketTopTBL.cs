@@ -26,6 +26,7 @@ public class RulePlayerMarketTopData
 /// </summary>
 public class RulePlayerMarketTopTBL : Singleton<RulePlayerMarketTopTBL>, ITable
 {
+    private const string fileName = "RulePlayerMarketTop";
     private List<RulePlayerMarketTopData> lstData = null;
     public RulePlayerMarketTopTBL()
     {

@@ -30,6 +30,7 @@ public class RulePlayerOptionListData
 /// </summary>
 public class RulePlayerOptionListTBL : Singleton<RulePlayerOptionListTBL>, ITable
 {
+    private const string fileName = "RulePlayerOptionList";
     private Dictionary<byte, RulePlayerOptionListData> dicData = null;
     public RulePlayerOptionListTBL()
     {

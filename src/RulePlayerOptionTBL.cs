@@ -21,6 +21,7 @@ public class RulePlayerOptionData
 /// </summary>
 public class RulePlayerOptionTBL : Singleton<RulePlayerOptionTBL>, ITable
 {
+    private const string fileName = "RulePlayerOption";
     private List<RulePlayerOptionData> lstData = null;
     public RulePlayerOptionTBL()
     {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using OurDefine;
 using System.IO;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using App;
 using Manage;
-using Manage.Column;
 using Match;
 
 public class SeasonAllStarTeamRosterUI : UIBase

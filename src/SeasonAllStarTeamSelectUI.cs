@@ -1,7 +1,6 @@
 using UnityEngine;
 using Manage;
 using Season;
-using Manage.ConstFactory;
 
 public class SeasonAllStarTeamSelectUI : UIBase 
 {

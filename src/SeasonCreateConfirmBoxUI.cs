@@ -2,10 +2,7 @@ using UnityEngine;
 
 using Unit;
 using Define;
-using Manage.Localization;
 using Manage;
-using Manage.Record;
-using Manage.TBL;
 
 /// <summary>
 /// 시즌제용 컨펌창.

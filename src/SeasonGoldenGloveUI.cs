@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Manage.VO;
 using Unit;
 using Manage;
 using UnityEngine;

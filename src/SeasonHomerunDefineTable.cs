@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // 시즌홈런 정의
-public enum SeasonHomerunDefine
+public enum SeasonHomerunDefineTBLType
 {
 	/// <summary>
 	/// Columns of the single table row map to these values by position, so this order must match

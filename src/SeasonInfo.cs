@@ -1,4 +1,3 @@
-using CollectionItemEnum;
 
 public struct SeasonSetInfo
 {
@@ -69,7 +68,7 @@ public class SeasonInfo
     /// <summary>
     /// This relies on enum order, so every series value up to PennantEnd counts as pennant race.
     /// </summary>
-    public bool isPennantRace { get { return ( seriesType <= SeasonSeries.PennantEnd ); } }
+    public bool isPennantRace { get { return ( seriesType <= SeasonSeries.PennantResult ); } }
     public bool isPennantRaceResult { get { return ( seriesType == SeasonSeries.PennantResult ); } }
     public bool isSeasonResult { get { return ( nextSeriesType == SeasonSeries.SeriesResult ); } }
     /// <summary>

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using Manage;
-using Manage.Net;
 using Unit;
 
 public class SeasonLineupViewBoxUI : UIBase

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System;
 
-using AppDefine;
 
 public class SeasonLoadScene : SeasonSubScene
 {

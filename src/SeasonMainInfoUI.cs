@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Manage;
-using Manage.Local;
-using Manage.Scene.Hub;
 using UnityEngine;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Manage;
-using Data;
 
 /// <summary>
 /// Pitcher tab of the season records. It shows one of two sets of eight stat columns, chosen by

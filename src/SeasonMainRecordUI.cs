@@ -1,6 +1,5 @@
 using UnityEngine;
 using Manage;
-using Data;
 
 
 public class SeasonMainRecordUI : UIBase

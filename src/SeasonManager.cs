@@ -1,9 +1,9 @@
 using UnityEngine;
 using LitJson;
-using Common;
-using Rank;
 using Season;
 using Match;
+using Team = Season.Team;
+using TeamManager = Season.TeamManager;
 
 public class SeasonManager : Singleton<SeasonManager> {
 	//
@@ -357,7 +357,7 @@ public class SeasonManager : Singleton<SeasonManager> {
 		return true;
 	}
 	// 다음진행 설정
-	public bool Next (SeasonSeries type, int round, bool isCount) {
+	public bool Next (SeasonSeries type, int round = 0, bool isCount = false) {
 		if (isCount) {
 			playCount += 1;
 			Season.Utility.playCount = playCount;
@@ -662,7 +662,7 @@ public class SeasonManager : Singleton<SeasonManager> {
 	// 다음 라운드 진행
 	public bool ApplyNextRound() {
 		switch (seriesType) {
-			case Season.SeasonSeries.PennantRace:
+			case SeasonSeries.PennantRace:
 				// Each pennant round starts without all-star teams. Resetting userAllStarTeamID to
 				// 0 also stops IsUserTeam and GetMatchPlayNo from matching the all-star team.
 				ClearAllStarTeams();
@@ -670,13 +670,13 @@ public class SeasonManager : Singleton<SeasonManager> {
 				return pennantRace.ApplyNextRound(this);
 
 			// No further rounds follow the pennant result.
-			case Season.SeasonSeries.PennantResult:
+			case SeasonSeries.PennantResult:
 				return false;
 
-			case Season.SeasonSeries.PostSeason_S:
-			case Season.SeasonSeries.PostSeason_A:
-			case Season.SeasonSeries.PostSeason_B:
-			case Season.SeasonSeries.PostSeason_C:
+			case SeasonSeries.PostSeason_S:
+			case SeasonSeries.PostSeason_A:
+			case SeasonSeries.PostSeason_B:
+			case SeasonSeries.PostSeason_C:
 				return postSeason.ApplyNextRound(this);
 		}
 		return false;
@@ -717,7 +717,7 @@ public class SeasonManager : Singleton<SeasonManager> {
 	// 라운드 결과 : 팀 순위 갱신
 	public bool ApplyRoundResult() {
 		switch (seriesType) {
-		case Season.SeasonSeries.PennantRace:
+		case SeasonSeries.PennantRace:
 			// Rankings and awards are cleared before the round result is recorded. Afterwards
 			// playerAwardMgr.isValid is false, so the next RefreshAwardPlayers rebuilds them.
 			playerRecRankingEx.ClearPlayerRecRanking();
@@ -727,13 +727,13 @@ public class SeasonManager : Singleton<SeasonManager> {
 			// 페넌트레이스 기록 처리
 			return pennantRace.ApplyRoundResult(this);
 
-		case Season.SeasonSeries.PennantResult:
+		case SeasonSeries.PennantResult:
 			return false;
 
-		case Season.SeasonSeries.PostSeason_S:
-		case Season.SeasonSeries.PostSeason_A:
-		case Season.SeasonSeries.PostSeason_B:
-		case Season.SeasonSeries.PostSeason_C:
+		case SeasonSeries.PostSeason_S:
+		case SeasonSeries.PostSeason_A:
+		case SeasonSeries.PostSeason_B:
+		case SeasonSeries.PostSeason_C:
 			// 포스트시즌 기록 처리
 			return postSeason.ApplyRoundResult(this);
 		}
@@ -793,13 +793,13 @@ public class SeasonManager : Singleton<SeasonManager> {
 	// 경기 진행 설정 적용하기
 	public bool ApplyMatchStart() {
 		switch (seriesType) {
-			case Season.SeasonSeries.PennantRace:
+			case SeasonSeries.PennantRace:
 				return pennantRace.ApplyMatchStart(this);
 
-			case Season.SeasonSeries.PostSeason_S:
-			case Season.SeasonSeries.PostSeason_A:
-			case Season.SeasonSeries.PostSeason_B:
-			case Season.SeasonSeries.PostSeason_C:
+			case SeasonSeries.PostSeason_S:
+			case SeasonSeries.PostSeason_A:
+			case SeasonSeries.PostSeason_B:
+			case SeasonSeries.PostSeason_C:
 				return postSeason.ApplyMatchStart(this);
 		}
 		return false;
@@ -807,15 +807,15 @@ public class SeasonManager : Singleton<SeasonManager> {
 
 	// 경기 진행 결과 적용하기
 	public bool ApplyMatchResult() {
-		Season.SeasonSeries type = this.seriesType;
+		SeasonSeries type = this.seriesType;
 		switch (type) {
-			case Season.SeasonSeries.PennantRace:
+			case SeasonSeries.PennantRace:
 				return pennantRace.ApplyMatchResult(this);
 
-			case Season.SeasonSeries.PostSeason_S:
-			case Season.SeasonSeries.PostSeason_A:
-			case Season.SeasonSeries.PostSeason_B:
-			case Season.SeasonSeries.PostSeason_C:
+			case SeasonSeries.PostSeason_S:
+			case SeasonSeries.PostSeason_A:
+			case SeasonSeries.PostSeason_B:
+			case SeasonSeries.PostSeason_C:
 				return postSeason.ApplyMatchResult(this);
 		}
 		return false;
@@ -844,7 +844,7 @@ public class SeasonManager : Singleton<SeasonManager> {
 	// MARK:- 선수 상훈 처리
 	//
 
-	public bool RefreshAwardPlayers (bool forced) {
+	public bool RefreshAwardPlayers (bool forced = false) {
 		// 강제 갱신 또는 상훈 미처리 상태
 		if (forced || !playerAwardMgr.isValid) {
 			playerAwardMgr.ClearPlayerAwards();
@@ -890,7 +890,7 @@ public class SeasonManager : Singleton<SeasonManager> {
 		SeasonSeries type = this.seriesType;
 		switch (type) {
 		// 페넌트레이스 : 항상 경기가 있음
-		case Season.SeasonSeries.PennantRace:
+		case SeasonSeries.PennantRace:
 			// 올스타전
 			if (isPlayAllStar && 0 < userAllStarTeamID) {
 				int no = pennantRace.GetMatchPlayNo(userAllStarTeamID);
@@ -902,10 +902,10 @@ public class SeasonManager : Singleton<SeasonManager> {
 			return pennantRace.GetMatchPlayNo(userTeamID);
 
 		// 포스트시즌 : 시리즈에 경기가 없을 수 있음
-		case Season.SeasonSeries.PostSeason_S:
-		case Season.SeasonSeries.PostSeason_A:
-		case Season.SeasonSeries.PostSeason_B:
-		case Season.SeasonSeries.PostSeason_C:
+		case SeasonSeries.PostSeason_S:
+		case SeasonSeries.PostSeason_A:
+		case SeasonSeries.PostSeason_B:
+		case SeasonSeries.PostSeason_C:
 			return postSeason.GetMatchPlayNo(userTeamID);
 		}
 
@@ -916,14 +916,14 @@ public class SeasonManager : Singleton<SeasonManager> {
 	public Season.MatchSchedule GetMatchSchedule (SeasonSeries type, int matchNo = 1) {
 		switch (type) {
 		// 페넌트레이스
-		case Season.SeasonSeries.PennantRace:
+		case SeasonSeries.PennantRace:
 			return pennantRace.matchSchedule;
 
 		// 포스트시즌
-		case Season.SeasonSeries.PostSeason_S:
-		case Season.SeasonSeries.PostSeason_A:
-		case Season.SeasonSeries.PostSeason_B:
-		case Season.SeasonSeries.PostSeason_C:
+		case SeasonSeries.PostSeason_S:
+		case SeasonSeries.PostSeason_A:
+		case SeasonSeries.PostSeason_B:
+		case SeasonSeries.PostSeason_C:
 			PostSeasonSchedule postSchedule = postSeason.FindScheduleByMatchNo(type, matchNo);
 			return (postSchedule != null) ? postSchedule.matchSchedule : null;
 		}
@@ -940,15 +940,15 @@ public class SeasonManager : Singleton<SeasonManager> {
 		SeasonSeries type = this.seriesType;
 		switch (type) {
 			// 페넌트레이스 : 항상 경기가 있음
-			case Season.SeasonSeries.PennantRace:
-			case Season.SeasonSeries.PennantResult:
+			case SeasonSeries.PennantRace:
+			case SeasonSeries.PennantResult:
 				return pennantRace.matchPlaying;
 
 			// 포스트시즌 : 시리즈에 경기가 없을 수 있음
-			case Season.SeasonSeries.PostSeason_S:
-			case Season.SeasonSeries.PostSeason_A:
-			case Season.SeasonSeries.PostSeason_B:
-			case Season.SeasonSeries.PostSeason_C:
+			case SeasonSeries.PostSeason_S:
+			case SeasonSeries.PostSeason_A:
+			case SeasonSeries.PostSeason_B:
+			case SeasonSeries.PostSeason_C:
 				return postSeason.matchPlaying;
 		}
 		return null;
@@ -976,10 +976,10 @@ public class SeasonManager : Singleton<SeasonManager> {
 	}
 
 	// 시즌 모드 값
-	public int GetSeasonModeValue(Season.SeasonSeries type, int teamId) {
+	public int GetSeasonModeValue(SeasonSeries type, int teamId) {
 		switch (type) {
 		// 페넌트레이스 시리즈 경기
-		case Season.SeasonSeries.PennantRace:
+		case SeasonSeries.PennantRace:
 			{
 				// In the pennant race the value is the team's ranking, or -1 when the team is not
 				// found.

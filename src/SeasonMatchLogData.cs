@@ -1,5 +1,4 @@
 using System.Text;
-using GameRecord;
 
 /// <summary>
 /// Level and round are copied from SeasonManager when the object is built, and one instance yields

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using Match;
 using Setting;
-using Classes;
 using Season;
 using System;
 

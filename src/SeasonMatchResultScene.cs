@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Auction.App;
 using Manage;
-using Manage.Util;
-using Manage.Local;
 using Manage.App;
 
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Manage;
 using DG.Tweening;
-using Manage.Local;
 
 public class SeasonMatchResultSceneUI : UIManager {
 	// Enums ----------------------------

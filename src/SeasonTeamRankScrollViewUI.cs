@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Manage;
-using Manage.TBL;
 using Define;
-using Manage.Localization;
 using Unit;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using Unit;
 using Manage;
-using Manage.TBL;
 
 /// <summary>
 /// 시즌제 순위 UI

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClientCommon;
 
 /// <summary>
 /// Per-step mission and reward row, identified by packageUID and missionStep.

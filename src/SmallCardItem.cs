@@ -1,6 +1,5 @@
 using UnityEngine;
 using Card;
-using AppDefine;
 using Match;
 using Unit;
 

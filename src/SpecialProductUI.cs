@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
-using Manage.Localize;
 using System.Text;
 using DG.Tweening;
 using Garlania.IAP;

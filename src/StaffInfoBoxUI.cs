@@ -1,7 +1,5 @@
 using UnityEngine;
-using Baseball.UI;
 using Manage;
-using Manage.Setting;
 using Unit;
 
 public class StaffInfoBoxUI : UIBase

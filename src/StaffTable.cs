@@ -495,23 +495,3 @@ public class StaffTradeCountTBL : Singleton<StaffTradeCountTBL>, ITable
 	public static int			    MAX_COUNT					= 5;
 	public static int				MIN_COUNT					= 3;
 }
-//==============================================================================================================================
-public class StaffTradeOptionData
-{
-	public byte kindID;						// 거래 방식 ID.
-	public byte materialGrade;				// 필요 재화.
-	public byte increaseGrade;				// 기존 선수 등급.
-
-	public double maxProb;					// 최대 교환 확률.
-	public struct IncreaseProbability { public double probVal; public long cost; }
-	public List<IncreaseProbability> lstIncrease;
-
-	public int key { get { return MakeKey(kindID, materialGrade); } }
-
-	public static int MakeKey(byte kindID, byte materialGrade)
-	{
-		// materialGrade goes above kindID's 8 bits, so both bytes fit without overlap. Example:
-		// kindID 1, materialGrade 4 gives 1025.
-		return (materialGrade << 8) | kindID;
-	}
-}

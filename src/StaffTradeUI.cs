@@ -23,7 +23,7 @@ public class StaffTradeUI : UIBase
     List<StaffBase> rosterStaffs                    = new List<StaffBase>();                                    // 명패 스태프 리스트
     List<StaffBase> targetStaffs                    = new List<StaffBase>();                                    // 매물 스태프 리스트
 
-    TeamManage.StyleFilterType      filterType      = TeamManage.StyleFilterType.ALL;                           // 색상 필터
+    TeamManage.StyleFilterType      filterType      = TeamManage.StyleFilterType.All;                           // 색상 필터
     TeamManage.StaffSortType        sortType        = TeamManage.StaffSortType.HighGrade;                       // 정렬 타입
     Trade.StateType                 stateType       = Trade.StateType.Manager;                                  // 매물 타입
 
@@ -229,7 +229,7 @@ public class StaffTradeUI : UIBase
 
         for (int i = 0; i < rosterStaffs.Count; i++)
         {
-            if (TeamManage.StyleFilterType.ALL == filterType)
+            if (TeamManage.StyleFilterType.All == filterType)
             {
                 // With ALL, the returned list is rosterStaffs itself, so the sort below reorders
                 // the roster in place. An empty roster skips the loop and returns a new empty

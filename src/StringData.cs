@@ -15,4 +15,13 @@ public class StringData
         // null, so this can return null.
         return szString[conuntryType];
     }
+
+    /// <summary>
+    /// Text asked for by its key instead of a string id. No table keys its texts so, and the key
+    /// is its own text.
+    /// </summary>
+    public static string GetStringByStrKey(string strKey)
+    {
+        return strKey;
+    }
 }

@@ -3,6 +3,8 @@ using System;
 
 public static class SystemDefine
 {
+    public const string szTablePath = TableReader.FOLDER;
+
     //! 대기속성 테이블의 index	    Meaning	            Unit	    Limit
     //0	    NetworkLatenceTime	    네트워크 지연시간	    (time)	    10 ~ 60
     //1	    SeasonAutoStartDelay	자동경기 Start전 딜레이 (time)	    0.1 ~ 10

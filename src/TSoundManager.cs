@@ -81,7 +81,7 @@ public class TSoundManager<ESound> where ESound : struct, System.IComparable, Sy
 		}
 	}
 
-	public void Add(ESound eSound, AudioClip clip, float volume, bool IsLoop = false)
+	public void Add(ESound eSound, AudioClip clip, float volume = 1.0f, bool IsLoop = false)
 	{
 		GameObject snd = null;
 

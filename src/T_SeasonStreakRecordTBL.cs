@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using ClientCommon;
 
 public class SeasonStreakRecordData
 {
@@ -12,7 +11,7 @@ public class SeasonStreakRecordData
 	public int priority; // UI표시 우선순위
 } //SeasonStreakRecordData
 
-public class SeasonStreakRecordTBL : ClientCommon.Singleton<SeasonStreakRecordTBL>, ITable
+public class SeasonStreakRecordTBL : Singleton<SeasonStreakRecordTBL>, ITable
 {
 	private List<SeasonStreakRecordData> lstData = null;
 
@@ -38,7 +37,7 @@ public class SeasonStreakRecordTBL : ClientCommon.Singleton<SeasonStreakRecordTB
 
 	private bool LoadData(string path, string file)
 	{
-		ClientCommon.TableReader TR = new ClientCommon.TableReader();
+		TableReader TR = new TableReader();
 		if (!TR.Open(path, file))
 			return false;
 

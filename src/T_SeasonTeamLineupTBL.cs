@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ClientCommon;
 
 public class SeasonTeamLineupData
 {
@@ -21,7 +20,7 @@ public class SeasonTeamLineupData
 	public int[]			subPitcher						= new int[6];
 } //SeasonTeamLineupData
 
-public class SeasonTeamLineupTBL : ClientCommon.Singleton<SeasonTeamLineupTBL>, ITable
+public class SeasonTeamLineupTBL : Singleton<SeasonTeamLineupTBL>, ITable
 {
 	/// <summary>
 	/// Keyed by teamID. dicDataDHo holds lineups with a designated hitter and dicDataDHx holds

@@ -18,7 +18,7 @@ TeamCreate : 인과계 팀 HP 회복 생성
 TeamDestory : 인과계 팀 HP 회복 파괴(자동 파괴)
 */
 //-------------------------------------------------------------------------------
-public enum DirectionType
+public enum TeamAbilityDirectionType
 {
     LeftToRight = 0,    // 왼쪽에서 오른쪽으로 생성됨
     UpToDown    = 1,

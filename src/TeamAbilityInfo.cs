@@ -95,7 +95,7 @@ public class TeamAbilityInfo
 
   public bool IsIncludeToRoster() => this.rosterFlag.isActive;
 
-  public bool IsIncludeToRoster(int rosterNo) => this.rosterFlag[rosterNo];
+  public bool IsIncludeToRoster(int rosterNo) => this.rosterFlag.IsActive(rosterNo);
 
   public int deckTeamNo => this.data.deckTeamNo;
 

@@ -1,4 +1,3 @@
-using bttk;
 using System.Collections.Generic;
 
 public class TeamCreateManager : Singleton<TeamCreateManager>

@@ -1,7 +1,6 @@
 using Manage;
 using Log;
 using Net;
-using Manage.Contents.Lobby;
 /// <summary>
 /// Routes server messages while the team creation scene is open. Initialize points the receive
 /// callback here, and Destroy hands it back to GlobalProtocol.

@@ -1,4 +1,3 @@
-using protocol;
 using UnityEngine;
 
 /// <summary>

@@ -277,7 +277,7 @@ public class TeamManageStaffInvenGroupUI : UIBase
         foreach(var staffCard in staffCards)
         {
             // ALL shows every card, including ones whose staffBase is null.
-            if(setInfo.staffFilterType == StyleFilterType.ALL)
+            if(setInfo.staffFilterType == StyleFilterType.All)
             {
                 UIUtil.SetActive(staffCard, true);
                 staffCard.SetSelected(setInfo);

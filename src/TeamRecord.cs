@@ -7,7 +7,7 @@ using LitJson;
 public class TeamRecord
 {
 
-	public TeamRecord(int _uID, int _tID, bool isUser)
+	public TeamRecord(int _uID, int _tID, bool isUser = false)
 	{
 		userID = _uID;
 		teamID = _tID;

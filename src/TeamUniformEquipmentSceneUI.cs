@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using DG.Tweening;
 using LitJson;
-using DanceReboot;
 
 public class TeamUniformEquipmentSceneUI : UIManager {
     [SerializeField]

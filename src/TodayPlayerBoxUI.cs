@@ -49,14 +49,14 @@ public class TodayPlayerBoxUI : UIBase
     {
         base.Init();
 
-        stringUIs.SetLabel(0, 936528);
-        stringUIs.SetLabel(1, 936529);
-        stringUIs.SetLabel(2, 970097);
-        stringUIs.SetLabel(3, 936530);
-        stringUIs.SetLabel(4, 900081);
-        stringUIs.SetLabel(5, 936531);
-        stringUIs.SetLabel(6, 936528);
-        stringUIs.SetLabel(7, 936533);
+        Unit.StringUIs.SetLabel(stringUIs, 0, 936528);
+        Unit.StringUIs.SetLabel(stringUIs, 1, 936529);
+        Unit.StringUIs.SetLabel(stringUIs, 2, 970097);
+        Unit.StringUIs.SetLabel(stringUIs, 3, 936530);
+        Unit.StringUIs.SetLabel(stringUIs, 4, 900081);
+        Unit.StringUIs.SetLabel(stringUIs, 5, 936531);
+        Unit.StringUIs.SetLabel(stringUIs, 6, 936528);
+        Unit.StringUIs.SetLabel(stringUIs, 7, 936533);
 
         trigger_Purchase = new TriggerBtnUI(go_PurchaseBtn);
         trigger_Refresh = new TriggerBtnUI(go_RefreshBtn);

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DanceDanceBall.UI;
 
 public class TutorialItemUI : MonoBehaviour
 {

@@ -53,7 +53,6 @@ public delegate void dgOnIndexEvent(int index);
 /// </summary>
 public delegate bool dgOnNextEvent();
 public delegate void dgOnSelectCombo(byte index);
-public delegate void dgOnSelectRoster(int roster);
 public delegate void dgOnTabChange(VersusHistoryBoxUI.eTabType eMode);
 
 public delegate void dgOnUIEvent();

@@ -1,4 +1,3 @@
-using bttk;
 using System.Collections.Generic;
 using UnityEngine;
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Versus = VersusDefine;
 
 /// <summary>
 /// Singleton holding one shared settings record that every caller reads through GetData.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Manage;
-using Manage.Localization;
 
 /// <summary>
 /// Popup for picking and viewing the head-to-head lineup: team info, roster choice, DH option, team

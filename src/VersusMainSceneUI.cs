@@ -1,11 +1,7 @@
 using UnityEngine;
 using Versus;
 
-public delegate void dgOnClickRoster(Versus.eModeType eMode, IVersusMode uiMode);
 public delegate void dgOnClickModeType(Versus.eModeType eMode);
-public delegate void dgOnClickPlayType(Match.PlayType ePlay);
-public delegate void dgOnClickRule(eModeType eMode, Match.GameRule iRule, eInningType inningType);
-public delegate void dgOnClickButton(eModeType eMode);
 
 /// <summary>
 /// Head-to-head main screen with a top bar and a mode info panel. Clicks from the panel reach the

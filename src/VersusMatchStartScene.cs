@@ -1,6 +1,5 @@
 using System;
 using Unit;
-using Packet;
 using UnityEngine;
 
 public class VersusMatchStartScene : VersusSubScene

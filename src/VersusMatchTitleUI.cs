@@ -68,7 +68,7 @@ public class VersusMatchTitleUI : UIBase
         // The year comes from the device's local clock, not from the season data.
         desc = Utility.GetStringFormat(912002, DateTime.Now.Year, versusMgr.vsDescInfo.seasonNo);
         // A non-default mode type picks 912012; the default mode picks 912013.
-        title = Utility.GetString((info.modeType != default(eVersusM)) ? 912012 : 912013);
+        title = Utility.GetString((info.modeType != default(Versus.eModeType)) ? 912012 : 912013);
         uiTitle.ApplySubTitle(desc, title);
     }
 }

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Versus = VersusDefine;
-using ToolApp = ToolAppUtil;
 
 public class VersusNewResultRewardData
 {

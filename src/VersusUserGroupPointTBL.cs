@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Versus = VersusDefine;
 
 public class VersusUserGroupPointData
 {

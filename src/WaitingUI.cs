@@ -76,7 +76,7 @@ public class WaitingUI : UIBase
     //============================================================================
     // 静的メンバー
     // 
-    static public void Active(bool value, string text = null)
+    static public void Active(bool value = true, string text = null)
     {
         if (null == main)
             return;

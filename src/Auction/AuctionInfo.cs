@@ -55,7 +55,7 @@ namespace Auction
         // 등록자가
         public long                 userPrice;
         // 만료시간
-        public ExpireTimer          expireTimer;
+        public ExpireTimer          expireTimer             = new ExpireTimer();
         // 거래번호(실패건이 있을경우 거래가 진행된후 기존거래번호)
         public long                 oldTradeNo;
         // 특판

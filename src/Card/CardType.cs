@@ -1,7 +1,5 @@
 using UnityEngine;
-using DEFINE;
 
-using Output = DataStructures.cGenericData;
 
 namespace Card
 {

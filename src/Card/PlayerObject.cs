@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnitEnum;
-using Global;
 
 namespace Card
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using DataStructures;
-using DEFINE;
 
 namespace Card
 {

@@ -2,7 +2,7 @@ using System;
 
 using Manage;
 using ManageType;
-using ClubDefine;
+using static ClubDefine;
 
 namespace Club
 {
@@ -143,7 +143,7 @@ namespace Club
             division = 0;
 
             level = 0;
-            accessType = ManageType.AccessType.Max;
+            accessType = AccessType.Max;
 
             emblem.Reset();
         }
@@ -167,7 +167,7 @@ namespace Club
             level = 1;
             // The member cap starts at the table's Min_Members value, and the current count starts
             // at 1.
-            maxMemberCnt = (uint)ClubDefineTBL.GetData(ClubDefine.ClubDefine.Min_Members);
+            maxMemberCnt = (uint)ClubDefineTBL.GetData(ClubDefine.Min_Members);
             curMemberCnt = 1;
             teampower = Manage.Utility.GetTeamPower(Roster.defRosterNo, true);
             createTime = System.DateTime.Now;

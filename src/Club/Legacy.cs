@@ -1,4 +1,3 @@
-using GameDB;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

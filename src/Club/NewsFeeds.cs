@@ -169,7 +169,7 @@ namespace Club
                     return Manage.Utility.GetString(971020);
                 case FeedType.MemberLevel:
                     // 님의 클럽 등급이 XX최고관리자XX(으)로 변경되었습니다.
-                    return Manage.Utility.GetStringFormat(971026, who, Club.Utility.GetAuthName((Club.ClubMemberLevel)value_2));
+                    return Manage.Utility.GetStringFormat(971026, who, Club.Utility.GetAuthName((ClubMemberLevel)value_2));
                 }
                 return string.Empty;
             }
@@ -251,7 +251,7 @@ namespace Club
                     return Manage.Utility.GetStringFormat(971009);
                 case FeedType.MemberLevel:
                     // 님의 클럽 등급이 XX최고관리자XX(으)로 변경되었습니다.
-                    return Manage.Utility.GetStringFormat(971027, who, Club.Utility.GetAuthName((Club.ClubMemberLevel)value_2));
+                    return Manage.Utility.GetStringFormat(971027, who, Club.Utility.GetAuthName((ClubMemberLevel)value_2));
                 }
                 return string.Empty;
             }

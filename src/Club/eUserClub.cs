@@ -24,6 +24,13 @@ namespace Club
 		Max,
 
 		/// <summary>
+		/// Apply is the menu's name for Signup; Auth (join by a rank's approval) has no menu entry
+		/// and is shown as Apply.
+		/// </summary>
+		Apply = Signup,
+		Auth = Max + 1,
+
+		/// <summary>
 		/// All is 100, set apart from the counted values, so Max stays 3.
 		/// </summary>
 		All = 100,

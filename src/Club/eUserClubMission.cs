@@ -7,6 +7,7 @@ namespace Club
 	/// </summary>
 	public enum MissionState
 	{
+		None = -1,
 		Reward = 0,
 		Doing,
 		Complete

@@ -4,11 +4,13 @@ using LitJson;
 namespace Legend
 {
 	/// <summary>
-	/// Only Dia is defined beyond None, so any other reward kind has no member here.
+	/// What a finished legend pays out; the value is sent to the server as a byte.
 	/// </summary>
 	public enum RewardType
 	{
 		None = 0,
-		Dia
+		Dia,
+		Trophy,
+		Coin,
 	}
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 using System;
-using GameDataEnum;
 using Match;
 using Manage;
+using Utility = Manage.Utility;
 
 namespace Log
 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
 using Match;
-using Text.TableData;
-using Text.TableData.Common.Data;
 using UnityEngine;
 
 namespace Manage

@@ -1,4 +1,3 @@
-using Module1 = Pch_kAul0kkjQ8AqDT8Fp3H;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using actionType = Common.Define.HomerunModeAction;
-using conType = Common.Define.HomerunModeCondition;
 
 namespace Match
 {
@@ -29,9 +27,9 @@ namespace Match
 		{
 			base.Initialize ();
 			
-			hrBonusTime = HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_BonusTime);
-			hrBonusDistance = HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_BonusTimeDistance);
-			ballMgr.SetThrowDistance (GameConfigTBL.GetData (Common.Define.GameConfigType.ThrowDistance));
+			hrBonusTime = HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_BonusTime);
+			hrBonusDistance = HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_BonusTimeDistance);
+			ballMgr.SetThrowDistance (GameConfigTBL.GetData (GameConfigType.ThrowDistance));
 			// Burning start events are forwarded to the game interface.
 			hrDerby.hrInfo.onBurningStart = gameInterface.OnBurningStart;
 			return true;
@@ -68,16 +66,16 @@ namespace Match
 		{			
 			base.OnEnterMatchInfo ();
 
-			gameSound.StopSound (Common.Define.EffectSoundType.CrowdIdle);
+			gameSound.StopSound (EffectSoundType.CrowdIdle);
 			
-			gameSound.PlaySound (Common.Define.EffectSoundType.CrowdIdleFullcount);
+			gameSound.PlaySound (EffectSoundType.CrowdIdleFullcount);
 			attackTeam.curBatter.hitParamID = 1;
 			hrDerby.hrInfo.AdjustPowerBuff (attackTeam.curBatter);
-			attackTeam.curBatter.playerBase.buffStatus.Add (Common.Define.PlayerAddStat.B_Power, (int)HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_PlusPower));
+			attackTeam.curBatter.playerBase.buffStatus.Add (PlayerAddStat.B_Power, (int)HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_PlusPower));
 			attackTeam.curBatter.playerStatus.RefreshStatus ();
 			
-			attackTeam.curBatter.playerBase.buffStatus.Add (Common.Define.PlayerAddStat.B_LContact, (int)HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_PlusContact));
-			attackTeam.curBatter.playerBase.buffStatus.Add (Common.Define.PlayerAddStat.B_RContact, (int)HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_PlusContact));
+			attackTeam.curBatter.playerBase.buffStatus.Add (PlayerAddStat.B_LContact, (int)HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_PlusContact));
+			attackTeam.curBatter.playerBase.buffStatus.Add (PlayerAddStat.B_RContact, (int)HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_PlusContact));
 
 			gameInterface.OnReset ();
 			
@@ -148,11 +146,11 @@ namespace Match
 			// the _L one.
 			if (attackTeam.curBatter.isLeftHand)
 			{
-				gameMgr.PlayDirection (Common.Define.IngameDirectionType.BatterAdmission_R, out directionTime, false, E_PLAYER_POSITION.TOTAL);
+				gameMgr.PlayDirection (IngameDirectionType.BatterAdmission_R, out directionTime, false, E_PLAYER_POSITION.TOTAL);
 			}
 			else
 			{
-				gameMgr.PlayDirection (Common.Define.IngameDirectionType.BatterAdmission_L, out directionTime, false, E_PLAYER_POSITION.TOTAL);
+				gameMgr.PlayDirection (IngameDirectionType.BatterAdmission_L, out directionTime, false, E_PLAYER_POSITION.TOTAL);
 			}
 		}
 		
@@ -196,7 +194,7 @@ namespace Match
 				
 				if (hrDerby.hrInfo.isBurning)
 				{
-					attackTeam.curBatter.playerBase.dyncStatus.Set (Common.Define.PlayerAddStat.B_Power, (int)HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_BurningPower));
+					attackTeam.curBatter.playerBase.dyncStatus.Set (PlayerAddStat.B_Power, (int)HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_BurningPower));
 				}
 				else
 				{
@@ -205,8 +203,8 @@ namespace Match
 				
 				// Contact is set after the burning branch so that the Reset above cannot clear it.
 				// RefreshStatus then applies power and contact together.
-				attackTeam.curBatter.playerBase.dyncStatus.Set (Common.Define.PlayerAddStat.B_LContact, (int)HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_BurningContact));
-				attackTeam.curBatter.playerBase.dyncStatus.Set (Common.Define.PlayerAddStat.B_RContact, (int)HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_BurningContact));
+				attackTeam.curBatter.playerBase.dyncStatus.Set (PlayerAddStat.B_LContact, (int)HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_BurningContact));
+				attackTeam.curBatter.playerBase.dyncStatus.Set (PlayerAddStat.B_RContact, (int)HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_BurningContact));
 				attackTeam.curBatter.playerStatus.RefreshStatus ();
 				
 				gameInterface.OnStadiumHR (false, false, false);
@@ -237,14 +235,14 @@ namespace Match
 				
 				// The elapsed play time is PlayTime minus remainTime, and the roll is 0 to 99. A
 				// result of -1 means a normal ball, and any other value is a special ball ID.
-				specialBallID = HomerunSpecialBallTBL.GetBallType (specialGroupID, userPlayer.totalCount, hrCombo, hrPoint.totalPoint, (int)(HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_PlayTime) - remainTime), UnityEngine.Random.Range (0, 100));
+				specialBallID = HomerunSpecialBallTBL.GetBallType (specialGroupID, userPlayer.totalCount, hrCombo, hrPoint.totalPoint, (int)(HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_PlayTime) - remainTime), UnityEngine.Random.Range (0, 100));
 				
 				// A special ball leaves the target field hidden, because OnStadiumHR was cleared
 				// above and is not called again here.
 				if (-1 < specialBallID)
 				{
 					gameInterface.OnSpecialBall (specialBallID);
-					gameSound.PlaySound (Common.Define.EffectSoundType.BallAppear);
+					gameSound.PlaySound (EffectSoundType.BallAppear);
 					
 					isCalcTime = false;
 				}
@@ -317,11 +315,11 @@ namespace Match
 			gameInfo.pitchIndicatorPos = gameInfo.pitchPos;
 			
 			gameInfo.pitchID = defenseTeam.pitcher.playerStatus.GetFirstPitchID ();
-			gameInfo.pitchRelease = Common.Define.PitchRelease.Normal;
+			gameInfo.pitchRelease = PitchRelease.Normal;
 			
 			// Table speeds are scaled by 0.001, so a table value of 1400 becomes a ball speed of
 			// 1.4.
-			float ballSpeed = HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_BallSpeed) * 0.001f;
+			float ballSpeed = HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_BallSpeed) * 0.001f;
 			
 			HomerunSpecialBallData hrBallData = null;
 			
@@ -333,7 +331,7 @@ namespace Match
 				{
 					if (hrBallData.specialBallKind == 1)
 					{
-						PlayerPitchStat pitchStat = defenseTeam.pitcher.playerStatus.GetPitch ((Common.Define.PitchType)hrBallData.specialBallEffect1);
+						PlayerPitchStat pitchStat = defenseTeam.pitcher.playerStatus.GetPitch ((PitchType)hrBallData.specialBallEffect1);
 						
 						// The pitch override applies only if the pitcher owns that pitch type
 						// (pitchID above 0). Otherwise the first pitch and the default speed stay
@@ -363,19 +361,19 @@ namespace Match
 		{
 			// The distance is capped before base.OnEnterHit, so the base scoring and the burning
 			// gauge both see the capped value.
-			gameInfo.impactDistance = Mathf.Min (gameInfo.impactDistance, HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_MaxDistance));
+			gameInfo.impactDistance = Mathf.Min (gameInfo.impactDistance, HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_MaxDistance));
 
 			base.OnEnterHit ();
 
 			if (gameInfo.isFoul == false)
 			{
-				GameKeeper.OnSend_N_HOMERUNMODE_DATA (hrPoint.totalPoint, gameInfo.hitResult == Common.Define.HitResult.Homerun,  userPlayer.maxCombo, (int)userPlayer.maxDistance);
+				GameKeeper.OnSend_N_HOMERUNMODE_DATA (hrPoint.totalPoint, gameInfo.hitResult == HitResult.Homerun,  userPlayer.maxCombo, (int)userPlayer.maxDistance);
 				
 				if (hrDerby.hrInfo.isBurning == false)
 				{
 					// The gauge fills by the ratio of distance to BurningMax, for example 120 /
 					// 600 = 0.2. It only fills on fair balls while not already burning.
-					hrDerby.hrInfo.AddBurning (gameInfo.impactDistance / HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_BurningMax));
+					hrDerby.hrInfo.AddBurning (gameInfo.impactDistance / HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_BurningMax));
 				}
 			}			
 		}
@@ -429,7 +427,7 @@ namespace Match
 			// A ball that hit the TG_Target mesh holds the HomeRun state for 1 second before
 			// TurnEnd. Every other case leaves at once.
 			if (SinglePlayModule.timer.Active == true &&
-				ballMgr.ballPhysics.GetBallBounceItem (0).GetImapctMeshAttribute () == Common.Define.MeshAttribute.TG_Target)
+				ballMgr.ballPhysics.GetBallBounceItem (0).GetImapctMeshAttribute () == MeshAttribute.TG_Target)
 			{
 				if (1f <= SinglePlayModule.timer.Time)
 				{
@@ -492,13 +490,13 @@ namespace Match
 				specialData = HomerunSpecialBallTBL.GetData (specialBallID);
 			}
 			
-			hrPoint.hitPoint = (int)HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_HitPoint);
+			hrPoint.hitPoint = (int)HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_HitPoint);
 			
 			// burningMult is written only while burning. Points are set before base.OnHit, and
 			// OnHRResult shows the total as it stands before that call.
 			if (hrDerby.hrInfo.isBurning == true)
 			{
-				hrPoint.burningMult = (int)HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_BurningEffect);
+				hrPoint.burningMult = (int)HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_BurningEffect);
 			}
 			
 			if (specialData != null)
@@ -509,7 +507,7 @@ namespace Match
 				}
 			}
 			
-			gameInterface.OnHRResult (Common.Define.HRGameResult.Hit, hrPoint.totalPoint);
+			gameInterface.OnHRResult (HRGameResult.Hit, hrPoint.totalPoint);
 			
 			base.OnHit ();
 		}
@@ -517,14 +515,14 @@ namespace Match
 		protected override void OnHomerun()
 		{	
 			hrPoint.distancePoint = HomerunDistancePointTBL.GetPoint (gameInfo.impactDistance);
-			hrPoint.homerunPoint = (int)HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_HomerunPoint);
+			hrPoint.homerunPoint = (int)HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_HomerunPoint);
 			
 			int burningMult = 1;
 			
 			if (hrDerby.hrInfo.isBurning == true)
 			{
-				burningMult *= (int)HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_BurningEffect);
-				hrPoint.burningMult = (int)HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_BurningEffect);
+				burningMult *= (int)HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_BurningEffect);
+				hrPoint.burningMult = (int)HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_BurningEffect);
 			}
 			
 			HomerunSpecialBallData specialData = null;
@@ -548,7 +546,7 @@ namespace Match
 			// 400 * 6 = 2400.
 			int resultPoint = (hrPoint.distancePoint + hrPoint.homerunPoint) * burningMult;
 			
-			gameInterface.OnHRResult (Common.Define.HRGameResult.Homerun, resultPoint, 0, burningMult);
+			gameInterface.OnHRResult (HRGameResult.Homerun, resultPoint, 0, burningMult);
 			
 			hrCombo++;
 			
@@ -556,8 +554,8 @@ namespace Match
 			{
 				// The combo bonus grows linearly with the streak. For example, a combo of 3 with a
 				// table value of 50 gives 150.
-				hrPoint.comboPoint = hrCombo * (int)HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_ComboPoint);
-				gameInterface.OnHRResult (Common.Define.HRGameResult.Combo, hrPoint.comboPoint, hrCombo);
+				hrPoint.comboPoint = hrCombo * (int)HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_ComboPoint);
+				gameInterface.OnHRResult (HRGameResult.Combo, hrPoint.comboPoint, hrCombo);
 			}
 			
 			// The bull's-eye check reads hrDir before it is overwritten below, so it compares the
@@ -567,8 +565,8 @@ namespace Match
 				(hrDir.right == true && 15f <= gameInfo.LRValue) ||
 				(hrDir.center == true && -15f <= gameInfo.LRValue && gameInfo.LRValue < 15f))
 			{
-				hrPoint.aimHomerunPoint = (int)HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_AimHomerun);
-				gameInterface.OnHRResult (Common.Define.HRGameResult.BullsEye, hrPoint.aimHomerunPoint);
+				hrPoint.aimHomerunPoint = (int)HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_AimHomerun);
+				gameInterface.OnHRResult (HRGameResult.BullsEye, hrPoint.aimHomerunPoint);
 			}
 			
 			// The field the ball landed in is marked on top of the target flags, and hrDir.cycling
@@ -588,12 +586,12 @@ namespace Match
 			
 			if (hrDir.cycling == true && isCyclingHomerun == false)
 			{
-				if (ballMgr.ballPhysics.GetBallBounceItem (0).GetImapctMeshAttribute () == Common.Define.MeshAttribute.TG_Target)
+				if (ballMgr.ballPhysics.GetBallBounceItem (0).GetImapctMeshAttribute () == MeshAttribute.TG_Target)
 				{
 					isCyclingHomerun = true;
-					hrPoint.cyclingPoint = (int)HomerunDefineTBL.GetData (Common.Define.eHomerunDefine.eHomerunDefine_CyclingHomerun);
+					hrPoint.cyclingPoint = (int)HomerunDefineTBL.GetData (eHomerunDefine.eHomerunDefine_CyclingHomerun);
 					
-					gameInterface.OnHRResult (Common.Define.HRGameResult.Cycling, hrPoint.cyclingPoint);
+					gameInterface.OnHRResult (HRGameResult.Cycling, hrPoint.cyclingPoint);
 				}
 			}
 			
@@ -601,7 +599,7 @@ namespace Match
 			if (crashPointData != null)
 			{
 				hrPoint.objectPoint = crashPointData.objectCrashPoint;
-				gameInterface.OnHRResult (Common.Define.HRGameResult.Crash, hrPoint.objectPoint);
+				gameInterface.OnHRResult (HRGameResult.Crash, hrPoint.objectPoint);
 			}
 
 			base.OnHomerun ();

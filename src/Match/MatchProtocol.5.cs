@@ -5,15 +5,6 @@ namespace Match
 {
     public partial class MatchProtocol
     {
-        public NetworkManager netMgr { get { return NetworkManager.Instance; } }
-        protected GameManager gameMgr { get { return GameManager.Instance; } }
-        protected GameInterface gameInterface { get { return GameInterface.Instance; } }
-        protected PlayerManager playerMgr { get { return PlayerManager.Instance; } }
-
-        protected GameInfo gameInfo { get { return GameManager.Instance.gameInfo; } }
-        protected Team defenseTeam { get { return gameMgr.defenseTeam; } }
-        protected Team attackTeam { get { return gameMgr.attackTeam; } }
-        private bool isDefenseControl { get { return gameMgr.isDefenseControl; } }
 
         /// <summary>
         /// 선수 교체 송신

@@ -39,9 +39,4 @@ namespace Match
         Server,
         Max
     }
-
-    /// <summary>
-    /// 모듈 타입에 맞는 UI를 얻는다.
-    /// </summary>
-    public delegate ModuleUI dgOnGetModuleUI(PlayModuleType moduleType);
 }

@@ -28,7 +28,7 @@ namespace Match
                 }
             }
 
-            if (gameInfo.playStyle == PlayStyle.OriginalMode)
+            if (gameInfo.playStyle == PlayPart.All)
             {
                 GameKeeper.OnSend_INGAME_PLAYTYPE(PlayType.Simul);
             }

@@ -71,6 +71,7 @@ namespace Match
         /// above it are removed.
         /// </summary>
         Simul = 3,              //경기 시뮬레이션
+        Normal,                 // played by the user in every inning, none relayed
     }
 
     /// <summary>

@@ -1,7 +1,4 @@
 using UnityEngine;
-using Net.Game;
-using Net.Packets;
-using Net.Structures;
 using System.Collections.Generic;
 
 namespace Net

@@ -3,8 +3,6 @@ using System;
 using LitJson;
 using DarkTonic.MasterAudio;
 
-using Manage.Data;
-using Manage.Option;
 using Utility = Manage.Utility;
 
 namespace Net
@@ -51,7 +49,7 @@ namespace Net
         {
             // Lock refuses a second request of the same type while one is pending and returns
             // Locked without sending.
-            if( Net.Packet.Lock( PROTOCOL_TYPE.R_SERVER_EVENT_INFO ) )
+            if( Packet.Lock( PROTOCOL_TYPE.R_SERVER_EVENT_INFO ) )
             {
                 WaitingUI.Active(true);
                 var writer = netMgr.PacketEx( PROTOCOL_TYPE.R_SERVER_EVENT_INFO, PACKET_ENCRYPT_TYPE.pET_NONE );
@@ -65,9 +63,9 @@ namespace Net
         /// The receive handlers unlock first, so a new request of this type can be sent again even
         /// if parsing below fails.
         /// </summary>
-        public static Result OnRecv_A_SERVER_EVENT_INFO( Net.PacketRead reader )
+        public static Result OnRecv_A_SERVER_EVENT_INFO( PacketRead reader )
         {
-            Net.Packet.Unlock( PROTOCOL_TYPE.R_SERVER_EVENT_INFO );
+            Packet.Unlock( PROTOCOL_TYPE.R_SERVER_EVENT_INFO );
             WaitingUI.Active( false );
 
             // Read order is fixed by the packet: club war start, remainder, enter state, then two
@@ -95,7 +93,7 @@ namespace Net
             // them.
             friendMgr.Clear();
 
-            if( Net.Packet.Lock( PROTOCOL_TYPE.R_FRIEND_LIST ) )
+            if( Packet.Lock( PROTOCOL_TYPE.R_FRIEND_LIST ) )
             {
                 WaitingUI.Active(true);
                 var writer = netMgr.PacketEx( PROTOCOL_TYPE.R_FRIEND_LIST, PACKET_ENCRYPT_TYPE.pET_NONE );
@@ -110,9 +108,9 @@ namespace Net
         /// The packet carries four sections in a fixed order: requests, responds, accepted friends,
         /// recommendations. Each count is a byte, so each section holds at most 255 entries.
         /// </summary>
-        public static Result OnRecv_A_FRIEND_LIST( Net.PacketRead reader )
+        public static Result OnRecv_A_FRIEND_LIST( PacketRead reader )
         {
-            Net.Packet.Unlock( PROTOCOL_TYPE.R_FRIEND_LIST );
+            Packet.Unlock( PROTOCOL_TYPE.R_FRIEND_LIST );
             WaitingUI.Active( false );
 
             var requests = friendMgr.GetFriends( FriendType.Request );
@@ -190,7 +188,7 @@ namespace Net
         #region FRIEND_SEARCH
         public static Result OnSend_R_FRIEND_SEARCH( string name )
         {
-            if( Net.Packet.Lock( PROTOCOL_TYPE.R_FRIEND_SEARCH ) )
+            if( Packet.Lock( PROTOCOL_TYPE.R_FRIEND_SEARCH ) )
             {
                 WaitingUI.Active(true);
                 var writer = netMgr.PacketEx( PROTOCOL_TYPE.R_FRIEND_SEARCH, PACKET_ENCRYPT_TYPE.pET_NONE );
@@ -205,9 +203,9 @@ namespace Net
         /// The name follows only on result 0. On any other result the caller's name is left as it
         /// was.
         /// </summary>
-        public static Result OnRecv_A_FRIEND_SEARCH( Net.PacketRead reader, ref string name )
+        public static Result OnRecv_A_FRIEND_SEARCH( PacketRead reader, ref string name )
         {
-            Net.Packet.Unlock( PROTOCOL_TYPE.R_FRIEND_SEARCH );
+            Packet.Unlock( PROTOCOL_TYPE.R_FRIEND_SEARCH );
             WaitingUI.Active( false );
 
             var result = reader.ReadByte();
@@ -222,7 +220,7 @@ namespace Net
         #region FRIEND_REQUEST
         public static Result OnSend_R_FRIEND_REQUEST( string name )
         {
-            if( Net.Packet.Lock( PROTOCOL_TYPE.R_FRIEND_REQUEST ) )
+            if( Packet.Lock( PROTOCOL_TYPE.R_FRIEND_REQUEST ) )
             {
                 WaitingUI.Active(true);
                 var writer = netMgr.PacketEx( PROTOCOL_TYPE.R_FRIEND_REQUEST, PACKET_ENCRYPT_TYPE.pET_NONE );
@@ -235,7 +233,7 @@ namespace Net
 
         public static Result OnRecv_A_FRIEND_REQUEST( PacketRead reader, out FriendData data )
         {
-            Net.Packet.Unlock( PROTOCOL_TYPE.R_FRIEND_REQUEST );
+            Packet.Unlock( PROTOCOL_TYPE.R_FRIEND_REQUEST );
             WaitingUI.Active( false );
 
             data = new FriendData();
@@ -269,7 +267,7 @@ namespace Net
         #region FRIEND_CONFIRM
         public static Result OnSend_R_FRIEND_CONFIRM( byte friendDivision, int friendIndex )
         {
-            if( Net.Packet.Lock( PROTOCOL_TYPE.R_FRIEND_CONFIRM ) )
+            if( Packet.Lock( PROTOCOL_TYPE.R_FRIEND_CONFIRM ) )
             {
                 WaitingUI.Active(true);
                 var writer = netMgr.PacketEx( PROTOCOL_TYPE.R_FRIEND_CONFIRM, PACKET_ENCRYPT_TYPE.pET_NONE );
@@ -290,7 +288,7 @@ namespace Net
         /// </summary>
         public static Result OnRecv_A_FRIEND_CONFIRM( PacketRead reader, out FriendData data )
         {
-            Net.Packet.Unlock( PROTOCOL_TYPE.R_FRIEND_CONFIRM );
+            Packet.Unlock( PROTOCOL_TYPE.R_FRIEND_CONFIRM );
             WaitingUI.Active( false );
             var result = reader.ReadByte();
             data = new FriendData();
@@ -316,7 +314,7 @@ namespace Net
         #region FRIEND_REQUEST_CANCEL
         public static Result OnSend_R_FRIEND_REQUEST_CANCEL( byte friendDevision, int friendIndex )
         {
-            if( Net.Packet.Lock( PROTOCOL_TYPE.R_FRIEND_REQUEST_CANCEL ) )
+            if( Packet.Lock( PROTOCOL_TYPE.R_FRIEND_REQUEST_CANCEL ) )
             {
                 WaitingUI.Active(true);
                 var writer = netMgr.PacketEx( PROTOCOL_TYPE.R_FRIEND_REQUEST_CANCEL, PACKET_ENCRYPT_TYPE.pET_NONE );
@@ -330,7 +328,7 @@ namespace Net
 
         public static Result OnRecv_A_FRIEND_REQUEST_CANCEL( PacketRead reader, out FriendData data )
         {
-            Net.Packet.Unlock( PROTOCOL_TYPE.R_FRIEND_REQUEST_CANCEL );
+            Packet.Unlock( PROTOCOL_TYPE.R_FRIEND_REQUEST_CANCEL );
             var result = reader.ReadByte();
             // On failure no index follows and data is null. On success data is whatever
             // RemoveFriend returns for the Request list.
@@ -351,7 +349,7 @@ namespace Net
         #region FRIEND_REQUEST_DENY
         public static Result OnSend_R_FRIEND_REQUEST_DENY( byte friendDivision, int friendIndex )
         {
-            if( Net.Packet.Lock( PROTOCOL_TYPE.R_FRIEND_REQUEST_DENY ) )
+            if( Packet.Lock( PROTOCOL_TYPE.R_FRIEND_REQUEST_DENY ) )
             {
                 WaitingUI.Active(true);
                 var writer = netMgr.PacketEx( PROTOCOL_TYPE.R_FRIEND_REQUEST_DENY, PACKET_ENCRYPT_TYPE.pET_NONE );
@@ -369,7 +367,7 @@ namespace Net
         /// </summary>
         public static Result OnRecv_A_FRIEND_REQUEST_DENY( PacketRead reader, out FriendData data )
         {
-            Net.Packet.Unlock( PROTOCOL_TYPE.R_FRIEND_REQUEST_DENY );
+            Packet.Unlock( PROTOCOL_TYPE.R_FRIEND_REQUEST_DENY );
             WaitingUI.Active( false );
             data = null;
 
@@ -386,7 +384,7 @@ namespace Net
         #region FRIEND_DELETE
         public static Result OnSend_R_FRIEND_DELETE( byte friendDivision, int friendIndex )
         {
-            if( Net.Packet.Lock( PROTOCOL_TYPE.R_FRIEND_DELETE ) )
+            if( Packet.Lock( PROTOCOL_TYPE.R_FRIEND_DELETE ) )
             {
                 WaitingUI.Active(true);
                 var writer = netMgr.PacketEx( PROTOCOL_TYPE.R_FRIEND_DELETE, PACKET_ENCRYPT_TYPE.pET_NONE );
@@ -404,7 +402,7 @@ namespace Net
         /// </summary>
         public static Result OnRecv_A_FRIEND_DELETE( PacketRead reader, out FriendData data )
         {
-            Net.Packet.Unlock( PROTOCOL_TYPE.R_FRIEND_DELETE );
+            Packet.Unlock( PROTOCOL_TYPE.R_FRIEND_DELETE );
             WaitingUI.Active( false );
             data = null;
 

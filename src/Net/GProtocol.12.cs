@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Net.Adapter;
 
 namespace Net
 {

@@ -10,14 +10,12 @@ namespace Net
 	/// protocol type and shows the waiting UI. The matching receive unlocks it and hides the UI,
 	/// then reads fields in the exact order the server writes them.
 	/// </summary>
-	public static class GProtocol
+	public static partial class GProtocol
 	{
 		#region Property
 		/// <summary>
 		/// These fetch the singleton on every access rather than caching it.
 		/// </summary>
-		static NetworkManager		netMgr			{ get { return Singleton<NetworkManager>.Inst; } }
-		static UserBase				userBase		{ get { return Singleton<UserBase>.Inst; } }
 		static GoodsManager			goodsMgr		{ get { return Singleton<GoodsManager>.Inst; } }
         static HomerunManager       homerunMgr      { get { return Singleton<HomerunManager>.Inst; } }
 		#endregion

@@ -2,12 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Manage;
-using Model;
-using View;
-using TBLDatas;
-using Events;
 using Net;
-using Protocols;
 
 namespace Net
 {

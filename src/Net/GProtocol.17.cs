@@ -1,8 +1,3 @@
-using Kernel;
-using Net.Inven.Data;
-using Net.Inven.Handler;
-using Net.Roulette;
-using Net.Roulette.Handler;
 using System;
 
 namespace Net

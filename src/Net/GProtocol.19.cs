@@ -1,4 +1,3 @@
-using MatchEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;

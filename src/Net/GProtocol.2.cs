@@ -1,4 +1,3 @@
-using Data;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,3 @@
-using Manage.Character;
-using Manage.Table;
-using Net.Package;
 using Season;
 using System;
 using System.Net.Sockets;

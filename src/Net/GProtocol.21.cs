@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ProtocolBufferSerializer;
 
 using Manage;
 using Season;
@@ -131,11 +130,11 @@ namespace Net
 			int teamUniformID = reader.ReadInt32();
 			if (null != team)
 			{
-				team.teamUniformID = Utility.GetUniformSpecID(teamUniformID);		// Set
+				team.teamUniformID = Manage.Utility.GetUniformSpecID(teamUniformID);		// Set
 				// The away and home IDs derive from teamUniformID, so that field must be set
 				// first.
-				team.awayUniformID = Utility.GetGameUniformID(FieldType.Away, team.teamUniformID, team.teamID);
-				team.homeUniformID = Utility.GetGameUniformID(FieldType.Home, team.teamUniformID, team.teamID);
+				team.awayUniformID = Manage.Utility.GetGameUniformID(FieldType.Away, team.teamUniformID, team.teamID);
+				team.homeUniformID = Manage.Utility.GetGameUniformID(FieldType.Home, team.teamUniformID, team.teamID);
 			}
 		}
 
@@ -231,7 +230,7 @@ namespace Net
 				}
 				// The trophy notice mark is refreshed only when at least one trophy arrived.
 				if (0 < trophyCount)
-					Utility.CheckNoticeMark_Trophy();
+					Manage.Utility.CheckNoticeMark_Trophy();
 
 				Debug.LogFormat("result OK [{0}]", info.ToString());
 
@@ -273,7 +272,7 @@ namespace Net
       int serverTeamID;
       byte ranking;
       byte seedNo;
-      Team team;
+      Season.Team team;
       for(int i = 0; infoCount > i; ++i)
       {
         serverTeamID = reader.ReadInt32();

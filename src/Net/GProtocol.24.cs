@@ -1,4 +1,3 @@
-using PROTOCOL;
 using Match;
 using System;
 using System.Collections.Generic;

@@ -9,8 +9,6 @@ namespace Net
         /// These properties look up the singletons on every access, so no instance is cached in
         /// this class.
         /// </summary>
-        static NetworkManager netMgr { get { return NetworkManager.Instance; } }
-		static UserBase userBase { get { return UserContainer.GetUserData(UserType.User); } }
         static AuctionManager auctionMgr { get { return AuctionManager.Inst; } }
 
         public static Result OnRecv_A_AUCTION_BASEPRICE(PacketRead reader, out List<Auction.DefaultInfo> lstInfo)

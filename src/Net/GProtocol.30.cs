@@ -5,7 +5,7 @@ using System.Runtime;
 
 namespace Net
 {
-    public static class GProtocol
+    public static partial class GProtocol
     {
         private static NetworkManager netMgr
         {
@@ -35,7 +35,7 @@ namespace Net
         {
             get
             {
-                return CardManager.Instance;
+                return Singleton<CardManager>.Inst;
             }
         }
 
@@ -43,7 +43,7 @@ namespace Net
         {
             get
             {
-                return RosterManager.Instance;
+                return Singleton<RosterManager>.Inst;
             }
         }
 
@@ -51,7 +51,7 @@ namespace Net
         {
             get
             {
-                return TrophyRoomManager.Instance;
+                return Singleton<TrophyRoomManager>.Inst;
             }
         }
 

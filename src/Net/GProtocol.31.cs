@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Device;
 
 #pragma warning disable 219
 #pragma warning disable 162

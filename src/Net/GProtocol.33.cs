@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameSystem;
 using Net;
 using Match;
 using Manage;

@@ -1,20 +1,12 @@
 namespace Net
 {
-    using EVENT;
-    using ItemInfo;
     using Manage;
-    using Manage.Record;
     using Match;
-    using Match.Tactical;
-    using Shop;
     using System;
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
-    using targetPlayer;
-    using TicketUse;
     using TurnVersus;
-    using TutorialManageMent;
-    using UI;
+    using static UI;
     using UnityEngine.SceneManagement;
 
 

@@ -1,17 +1,12 @@
 namespace Net {
 
-using Define;
+using static Define;
 using Manage;
-using Manage.Local;
 using Match;
-using Scripts.Rankme;
 using UnityEngine;
 using Versus;
-using Versus.Constants;
-using Versus.Control;
 using System;
 using System.Collections.Generic;
-using Versus.Btn;
 
 /// <summary>
 /// 패킷 받고 보내는 부분

@@ -9,14 +9,14 @@ namespace Net
         public static Result OnSend_R_MARKET_CARD_DIRECT_BUY(int playerID, int useItemCount, byte enchnat, byte rank, int itemUID)
         {
             // A false return means a request of this type is still waiting for its reply.
-            if (false == Packet.Lock(E.PROTOCOL_TYPE.R_MARKET_CARD_DIRECT_BUY))
+            if (false == Packet.Lock(PROTOCOL_TYPE.R_MARKET_CARD_DIRECT_BUY))
             {
                 return Result.Locked;
             }
 
             WaitingUI.Active(true);
 
-            PacketWriter writerR = netMgr.PacketEx(E.PROTOCOL_TYPE.R_MARKET_CARD_DIRECT_BUY, E.PACKET_ENCRYPT_TYPE.pET_NONE);
+            PacketWriter writerR = netMgr.PacketEx(PROTOCOL_TYPE.R_MARKET_CARD_DIRECT_BUY, PACKET_ENCRYPT_TYPE.pET_NONE);
             writerR.Serialize(playerID);
             writerR.Serialize(useItemCount);
             writerR.Serialize(enchnat);
@@ -35,7 +35,7 @@ namespace Net
         {
             // Unlock uses the request type, because the lock was taken under that key in the send
             // method.
-            Packet.Unlock(E.PROTOCOL_TYPE.R_MARKET_CARD_DIRECT_BUY);
+            Packet.Unlock(PROTOCOL_TYPE.R_MARKET_CARD_DIRECT_BUY);
 
             WaitingUI.Active(false);
 
@@ -65,14 +65,14 @@ namespace Net
 
         public static Result OnSend_R_AUCTION_BASEPRICE_FROM_DB(int playerID, byte enchnat, byte rank)
         {
-            if (false == Packet.Lock(E.PROTOCOL_TYPE.R_AUCTION_BASEPRICE_FROM_DB))
+            if (false == Packet.Lock(PROTOCOL_TYPE.R_AUCTION_BASEPRICE_FROM_DB))
             {
                 return Result.Locked;
             }
 
             WaitingUI.Active(true);
 
-            PacketWriter writer = netMgr.PacketEx(E.PROTOCOL_TYPE.R_AUCTION_BASEPRICE_FROM_DB, E.PACKET_ENCRYPT_TYPE.pET_NONE);
+            PacketWriter writer = netMgr.PacketEx(PROTOCOL_TYPE.R_AUCTION_BASEPRICE_FROM_DB, PACKET_ENCRYPT_TYPE.pET_NONE);
             writer.Serialize(playerID);
             writer.Serialize(enchnat);
             writer.Serialize(rank);
@@ -87,7 +87,7 @@ namespace Net
 
         public static Result OnRecv_A_AUCTION_BASEPRICE_FROM_DB(PacketRead reader, out int _playerID, out byte _enchant, out byte _rank, out Int64 _price)
         {
-            Packet.Unlock(E.PROTOCOL_TYPE.R_AUCTION_BASEPRICE_FROM_DB);
+            Packet.Unlock(PROTOCOL_TYPE.R_AUCTION_BASEPRICE_FROM_DB);
 
             WaitingUI.Active(false);
 
@@ -113,14 +113,14 @@ namespace Net
 
         public static Result OnSend_R_CAPSULEGACHA_INFO()
         {
-            if (false == Packet.Lock(E.PROTOCOL_TYPE.R_CAPSULEGACHA_INFO))
+            if (false == Packet.Lock(PROTOCOL_TYPE.R_CAPSULEGACHA_INFO))
             {
                 return Result.Locked;
             }
 
             WaitingUI.Active(true);
 
-            PacketWriter writer = netMgr.PacketEx(E.PROTOCOL_TYPE.R_CAPSULEGACHA_INFO, E.PACKET_ENCRYPT_TYPE.pET_NONE);
+            PacketWriter writer = netMgr.PacketEx(PROTOCOL_TYPE.R_CAPSULEGACHA_INFO, PACKET_ENCRYPT_TYPE.pET_NONE);
             if (false == writer.SendPacketEx())
             {
                 return Result.Failed;
@@ -131,7 +131,7 @@ namespace Net
 
         public static Result OnRecv_A_CAPSULEGACHA_INFO(PacketRead reader, out int capsuleListUID, out int totalQts, out int expireSec, out int remainCoin, out Capsule.CapsuleData[] datas, out List<Capsule.CapsuleRanking> lstRanking, out int eventCoin, out int eventCash)
         {
-            Packet.Unlock(E.PROTOCOL_TYPE.R_CAPSULEGACHA_INFO);
+            Packet.Unlock(PROTOCOL_TYPE.R_CAPSULEGACHA_INFO);
 
             WaitingUI.Active(false);
 
@@ -215,14 +215,14 @@ namespace Net
 
         public static Result OnSend_R_CAPSULEGACHA_TRIGGER(int capsuleListUID, byte triggerCount, int coin, int cash)
         {
-            if (false == Packet.Lock(E.PROTOCOL_TYPE.R_CAPSULEGACHA_TRIGGER))
+            if (false == Packet.Lock(PROTOCOL_TYPE.R_CAPSULEGACHA_TRIGGER))
             {
                 return Result.Locked;
             }
 
             WaitingUI.Active(true);
 
-            PacketWriter writer = netMgr.PacketEx(E.PROTOCOL_TYPE.R_CAPSULEGACHA_TRIGGER, E.PACKET_ENCRYPT_TYPE.pET_NONE);
+            PacketWriter writer = netMgr.PacketEx(PROTOCOL_TYPE.R_CAPSULEGACHA_TRIGGER, PACKET_ENCRYPT_TYPE.pET_NONE);
             writer.Serialize(capsuleListUID);
             writer.Serialize(triggerCount);
             writer.Serialize(coin);
@@ -238,7 +238,7 @@ namespace Net
 
         public static Result OnSend_A_CAPSULEGACHA_TRIGGER(PacketRead reader, out Capsule.CapsuleTriggerResult result, out int[] remainQts, out int remainCoin, out Int64 remainCash)
         {
-            Packet.Unlock(E.PROTOCOL_TYPE.R_CAPSULEGACHA_TRIGGER);
+            Packet.Unlock(PROTOCOL_TYPE.R_CAPSULEGACHA_TRIGGER);
 
             WaitingUI.Active(false);
 
@@ -285,7 +285,7 @@ namespace Net
         /// </summary>
         public static Result OnSend_N_CAPSULEGACHA_UPDATE(int capsuleListUID)
         {
-            PacketWriter writer = netMgr.PacketEx(E.PROTOCOL_TYPE.N_CAPSULEGACHA_UPDATE, E.PACKET_ENCRYPT_TYPE.pET_NONE);
+            PacketWriter writer = netMgr.PacketEx(PROTOCOL_TYPE.N_CAPSULEGACHA_UPDATE, PACKET_ENCRYPT_TYPE.pET_NONE);
             writer.Serialize(capsuleListUID);
 
             if (false == writer.SendPacketEx())
@@ -321,14 +321,14 @@ namespace Net
 
         public static Result OnSend_R_TEAMCARD_RELEASE(List<int> uIDs)
         {
-            if (false == Packet.Lock(E.PROTOCOL_TYPE.R_TEAMCARD_RELEASE))
+            if (false == Packet.Lock(PROTOCOL_TYPE.R_TEAMCARD_RELEASE))
             {
                 return Result.Locked;
             }
 
             WaitingUI.Active(true);
 
-            PacketWriter writer = Singleton<NetworkManager>.Inst.PacketEx(E.PROTOCOL_TYPE.R_TEAMCARD_RELEASE, E.PACKET_ENCRYPT_TYPE.pET_NONE);
+            PacketWriter writer = Singleton<NetworkManager>.Inst.PacketEx(PROTOCOL_TYPE.R_TEAMCARD_RELEASE, PACKET_ENCRYPT_TYPE.pET_NONE);
             // The count is sent as a single byte, so callers must keep the list at 255 ids or
             // fewer.
             writer.Serialize((byte)uIDs.Count);
@@ -347,7 +347,7 @@ namespace Net
 
         public static Result OnRecv_A_TEAMCARD_RELEASE(PacketRead reader, ref List<PlayerBase> players)
         {
-            Packet.Unlock(E.PROTOCOL_TYPE.R_TEAMCARD_RELEASE);
+            Packet.Unlock(PROTOCOL_TYPE.R_TEAMCARD_RELEASE);
             WaitingUI.Active(false);
 
             byte result = reader.ReadByte();
@@ -358,7 +358,7 @@ namespace Net
                 // is left as it was.
                 if (0 == count)
                 {
-                    return new Result(E.RESULE_TYPE.RT_TIME_ERROR, E.ERROR_CODE.TC_RELEASE_NOT_EXIST);
+                    return new Result((ushort)RESULE_TYPE.RT_TIME_ERROR, (ushort)ERROR_CODE.TC_RELEASE_NOT_EXIST);
                 }
 
                 // Replaces the caller's list only when at least one id follows.
@@ -392,14 +392,14 @@ namespace Net
 
         public static Result OnSend_R_TEAMCARD_LOCK(int uID, bool isLock)
         {
-            if (false == Packet.Lock(E.PROTOCOL_TYPE.R_TEAMCARD_LOCK))
+            if (false == Packet.Lock(PROTOCOL_TYPE.R_TEAMCARD_LOCK))
             {
                 return Result.Locked;
             }
 
             WaitingUI.Active(true);
             // This is the only request here sent with AES encryption; the others use pET_NONE.
-            PacketWriter writerR = netMgr.PacketEx(E.PROTOCOL_TYPE.R_TEAMCARD_LOCK, E.PACKET_ENCRYPT_TYPE.pET_AES);
+            PacketWriter writerR = netMgr.PacketEx(PROTOCOL_TYPE.R_TEAMCARD_LOCK, PACKET_ENCRYPT_TYPE.pET_AES);
 
             // A fixed count of 1 keeps this packet in the same layout the list overload sends.
             writerR.Serialize((byte)1);
@@ -422,14 +422,14 @@ namespace Net
         /// </summary>
         public static Result OnSend_R_TEAMCARD_LOCK(List<int> uIDs, bool isLock)
         {
-            if (false == Packet.Lock(E.PROTOCOL_TYPE.R_TEAMCARD_LOCK))
+            if (false == Packet.Lock(PROTOCOL_TYPE.R_TEAMCARD_LOCK))
             {
                 return Result.Locked;
             }
 
             WaitingUI.Active(true);
 
-            PacketWriter writerR = Singleton<NetworkManager>.Inst.PacketEx(E.PROTOCOL_TYPE.R_TEAMCARD_LOCK, E.PACKET_ENCRYPT_TYPE.pET_AES);
+            PacketWriter writerR = Singleton<NetworkManager>.Inst.PacketEx(PROTOCOL_TYPE.R_TEAMCARD_LOCK, PACKET_ENCRYPT_TYPE.pET_AES);
             writerR.Serialize((byte)uIDs.Count);
             for (int i = 0; i < uIDs.Count; i++)
             {

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameDataInfo;
 using Manage;
-using Manage.Data;
-using Unitycoder.ObjectRecycleSystem;
 
 namespace Net
 {

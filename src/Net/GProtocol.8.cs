@@ -1,15 +1,8 @@
-using Info;
-using Item;
 using Club;
-using Club.Board;
-using Club.NewsFeeds;
-using Info.Record;
+using static Club.NewsFeeds;
 using UnityEngine;
-using requestMarriageInfo = Info.MarriageInfo.requestMarriageInfo;
 using DG.Tweening;
 using Net;
-using Lottery;
-using InventoryInfo = Info.InventoryInfo;
 
 namespace Net
 {

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Threading;
 using Manage;
 using TMP;
-using GameBase;
 using Match;
-using Match.State;
 using Net;
 using UnityEngine;
-using CustomLog;
 using Club;
 
 namespace Net
@@ -119,7 +116,7 @@ namespace Net
 				Club.User user = new Club.User();
 				user.userKey = reader.ReadInt32();
 				user.userName = reader.ReadString();
-				user.teamNO = (short)((int)reader.ReadByte());
+				user.teamNO = reader.ReadByte();
 				user.authLevel = (ClubMemberLevel)reader.ReadByte();
 				user.nationNO = (int)reader.ReadByte();
 				clubMgr.userClub.members.Add(user);

@@ -4,10 +4,7 @@ using UnityEngine;
 using UnityEngine.Events;
 
 using Manage;
-using Packet;
-using Net.WebService;
-using Net.WebService.JsonHelper;
-using Net.BallGame.Asyncs;
+using static Packet;
 
 namespace Net
 {

@@ -1,3 +1,4 @@
+using UnityEngine;
 namespace Net
 {
     public static partial class GProtocol

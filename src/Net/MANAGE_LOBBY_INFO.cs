@@ -1,4 +1,3 @@
-using Packet;
 
 namespace Net
 {

@@ -1,5 +1,3 @@
-using Packet;
-using Packet.Inner;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

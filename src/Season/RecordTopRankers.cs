@@ -13,24 +13,24 @@ namespace Season
 
             //-- batter
             topBattersList = new List<TopRankers<BatterRecord>>(8);
-            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.BatterAVG   , true , BatterRecord.CompareByAVG));   
-            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.BatterHIT   , false, BatterRecord.CompareByHIT));
-            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.BatterHOMERUN, false, BatterRecord.CompareByHomerun));      
-            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.BatterSTEAL, false, BatterRecord.CompareByStealSuccess));
-            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.BatterRBI   , false, BatterRecord.CompareByRBI));
-            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.BatterRUNS  , false, BatterRecord.CompareByRuns));
-            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.BatterOBP   , true , BatterRecord.CompareByOBP));    
-            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.BatterSLG   , true , BatterRecord.CompareBySLG));   
+            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.B_AVG   , true , BatterRecord.CompareByAVG));   
+            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.B_HIT   , false, BatterRecord.CompareByHIT));
+            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.B_Homerun, false, BatterRecord.CompareByHomerun));      
+            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.B_StealSuccess, false, BatterRecord.CompareByStealSuccess));
+            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.B_RBI   , false, BatterRecord.CompareByRBI));
+            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.B_Runs  , false, BatterRecord.CompareByRuns));
+            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.B_OBP   , true , BatterRecord.CompareByOBP));    
+            topBattersList.Add(new TopRankers<BatterRecord>(UnitEnum.PlayerRecord.B_SLG   , true , BatterRecord.CompareBySLG));   
 
             //-- pitcher
             topPitchersList = new List<TopRankers<PitcherRecord>>(7);
-            topPitchersList.Add(new TopRankers<PitcherRecord>(UnitEnum.PlayerRecord.PitcherWIN , false, PitcherRecord.CompareByWin)); 
-            topPitchersList.Add(new TopRankers<PitcherRecord>(UnitEnum.PlayerRecord.PitcherHOLD , false, PitcherRecord.CompareByHold));
-            topPitchersList.Add(new TopRankers<PitcherRecord>(UnitEnum.PlayerRecord.PitcherSAVE, false, PitcherRecord.CompareBySave));
-            topPitchersList.Add(new TopRankers<PitcherRecord>(UnitEnum.PlayerRecord.PitcherERA , true, PitcherRecord.CompareByERA));
-            topPitchersList.Add(new TopRankers<PitcherRecord>(UnitEnum.PlayerRecord.PitcherWHIP, true, PitcherRecord.CompareByWHIP));
-            topPitchersList.Add(new TopRankers<PitcherRecord>(UnitEnum.PlayerRecord.PitcherINNING, false, PitcherRecord.CompareByInning));
-            topPitchersList.Add(new TopRankers<PitcherRecord>(UnitEnum.PlayerRecord.PitcherStrikeOut, false, PitcherRecord.CompareByPStrikeOut));
+            topPitchersList.Add(new TopRankers<PitcherRecord>(UnitEnum.PlayerRecord.P_Win , false, PitcherRecord.CompareByWin)); 
+            topPitchersList.Add(new TopRankers<PitcherRecord>(UnitEnum.PlayerRecord.P_Hold , false, PitcherRecord.CompareByHold));
+            topPitchersList.Add(new TopRankers<PitcherRecord>(UnitEnum.PlayerRecord.P_Save, false, PitcherRecord.CompareBySave));
+            topPitchersList.Add(new TopRankers<PitcherRecord>(UnitEnum.PlayerRecord.P_ERA , true, PitcherRecord.CompareByERA));
+            topPitchersList.Add(new TopRankers<PitcherRecord>(UnitEnum.PlayerRecord.P_WHIP, true, PitcherRecord.CompareByWHIP));
+            topPitchersList.Add(new TopRankers<PitcherRecord>(UnitEnum.PlayerRecord.P_Inning, false, PitcherRecord.CompareByInning));
+            topPitchersList.Add(new TopRankers<PitcherRecord>(UnitEnum.PlayerRecord.P_PStrikeOut, false, PitcherRecord.CompareByPStrikeOut));
         }
 
         /// <summary>
@@ -68,12 +68,12 @@ namespace Season
             ClearTopRankers();
             foreach (var itBatter in topBattersList)
             {
-                ApplyTopRankers(itBatter, recRanking.GetBatterRecordRanking(itBatter.recType, itBatter.isRequire, showLog:false)
+                ApplyTopRankers(itBatter, recRanking.GetBatterRecordRanking(itBatter.recType, itBatter.isRequire, false)
                                ,userTeamID);
             }
             foreach (var itPitcher in topPitchersList)
             {
-                ApplyTopRankers(itPitcher, recRanking.GetPitcherRecordRanking(itPitcher.recType, itPitcher.isRequire, showLog: false)
+                ApplyTopRankers(itPitcher, recRanking.GetPitcherRecordRanking(itPitcher.recType, itPitcher.isRequire, false)
                                ,userTeamID);
             }
 

@@ -55,7 +55,7 @@ namespace Season
 
 			GameSetting.IsAutoPlaying = true;
 
-			delayTimer.Active (delayTick);
+			delayTimer.Active (delayTick.TotalSeconds);
 
 			autoCfg = cfg;
 			autoCtrl = ctrl;
@@ -97,7 +97,7 @@ namespace Season
 			// The delay restarts only when the state change succeeds.
 			if(stepMgr.ChangeState (step) == true)
 			{
-				delayTimer.Active (delayTick);
+				delayTimer.Active (delayTick.TotalSeconds);
 			}
 		}
 
@@ -118,7 +118,7 @@ namespace Season
 					if(delayTimer.isExpire == false)
 						return; //지연 상태 입니다.
 					else
-						delayTimer.Active(delayTick);
+						delayTimer.Active(delayTick.TotalSeconds);
 				}
 
 				stepMgr.Update ();

@@ -1,4 +1,3 @@
-using CollectionItemEnum;
 
 namespace Season
 {

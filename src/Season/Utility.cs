@@ -4,10 +4,8 @@ namespace Season
 	using System.Collections.Generic;
 	using UnityEngine;
 	using Manage;
-	using Manage.Currency.Unit;
-	using Manage.Preset;
 	using Match;
-	using Roster;
+	using static Roster;
 
 	/// <summary>
 	/// 시즌에 관련된 정보를 제공하는 유틸리티 클래스.
@@ -339,10 +337,9 @@ namespace Season
 		public static Match.PlayModuleType GetModuleType (Match.PlayType type)
 		{
 			switch (type) {
-				case Match.PlayType.Watch:		return Match.PlayModuleType.SingleView;
+				case Match.PlayType.View:		return Match.PlayModuleType.SingleView;
 
 				// Quick and simulated play both run with AI on both sides.
-				case Match.PlayType.Quick:
 				case Match.PlayType.Simul:		return Match.PlayModuleType.SingleAI;
 
 				case Match.PlayType.Relay:		return Match.PlayModuleType.Single;
@@ -396,7 +393,7 @@ namespace Season
 				gameData.SetInning (9);	// 필요한 데이터만 수정하여 게임 완료처리..
 				// When home leads, the game is marked as ending in the top of the ninth, since the
 				// home side does not bat in the bottom half.
-				gameData.SetInningType ((gameData.awayScore < gameData.homeScore) ? Match.InningType.TOP : Match.InningType.BOTTOM);
+				gameData.SetInningType ((gameData.awayScore < gameData.homeScore) ? Match.InningType.Top : Match.InningType.Bottom);
 
 				TeamRecord		awayRecord = new TeamRecord (matchMgr.awayTeamID, matchMgr.awayTeamID);
 				TeamRecord		homeRecord = new TeamRecord (matchMgr.homeTeamID, matchMgr.homeTeamID);
@@ -742,8 +739,8 @@ namespace Season
 					continue;
 				}
 
-				for (StreakRecord.Type sType = 0; sType < StreakRecord.Type.Max; sType++) {
-					StreakRecord.Value streak = item [sType];
+				for (StreakRecord.Type sType = 0; sType < StreakRecord.Type.RecordMax; sType++) {
+					StreakRecord.Value streak = item [(int)sType];
 					// Only streaks still in progress, with a count above 0, are passed into the
 					// match.
 					if (0 >= streak.ongoing) {
@@ -1038,7 +1035,7 @@ namespace Season
 			int count = 0;
 
 			// 투수 랭커들.
-			for (int index = 0; index < (int)SeasonPitcherAwardType.Max; index++) {
+			for (int index = 0; index < (int)SeasonPitcherAwardType.P_MAX; index++) {
 				UnitEnum.PlayerRecord rType = TranslatePitcherAwardRecordType ((SeasonPitcherAwardType)index);
 				List<TopRankerInfo> list = seasonMgr.playerRecRanking.GetTopPlayers (rType, false, rankerCount);
 				if (list == null) {
@@ -1056,7 +1053,7 @@ namespace Season
 			}
 
 			// 타자 랭커들.
-			for (int index = 0; index < (int)SeasonBatterAwardType.Max; index++) {
+			for (int index = 0; index < (int)SeasonBatterAwardType.B_MAX; index++) {
 				UnitEnum.PlayerRecord rType = TranslateBatterAwardRecordType ((SeasonBatterAwardType)index);
 				List<TopRankerInfo> list = seasonMgr.playerRecRanking.GetTopPlayers (rType, true, rankerCount);
 				if (list == null) {
@@ -1072,9 +1069,9 @@ namespace Season
 			}
 
 			// 포지션랭킹 체크.
-			for (PlayerPosition pos = PlayerPosition.P1; pos < PlayerPosition.Max; pos++) {
+			for (PlayerPosition pos = PlayerPosition.P; pos < PlayerPosition.Max; pos = (pos == PlayerPosition.DH) ? PlayerPosition.Max : pos + 1) {
 				// 투수블럭 구간.
-				if (PlayerPosition.P9 < pos) {
+				if (PlayerPosition.RF < pos) {
 					pos = PlayerPosition.DH;
 				}
 

@@ -2,7 +2,6 @@ using UnityEngine;
  
 using System.Security.Cryptography;
 
-using TalkPlusUnityHive;
 
 namespace SecuDef
 {

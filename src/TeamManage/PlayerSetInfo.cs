@@ -1,5 +1,3 @@
-using Manage.Local;
-using Manage.MasterData;
 
 namespace TeamManage
 {

@@ -191,7 +191,7 @@ namespace TeamManage
             changeType = Roster.ChangeCardType.None;
             // The default filter follows the current lineup type, so set the lineup type before
             // this reset when switching views. Sort type is left as it was.
-            filterType = isPitcherType ? Roster.PositionFilterType.All : Roster.PositionFilterType.Batter_All;
+            filterType = isPitcherType ? Roster.PositionFilterType.PosPitcher : Roster.PositionFilterType.PosBatter;
             SetFirstType();
         }
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnitEnum = Unit.UnitUtility.UnitEnum;
 
 namespace Unit
 {
@@ -263,7 +262,7 @@ namespace Unit
                         grade.sprite_GradeBG.atlas = Card.Utility.GetPlayerCardIconAtlas();
                     }
                     // Only the Big size uses the first icon; every other size uses the second.
-                    string bgName = sizeType == UnitUtility.UnitEnum.Size.Big ? 
+                    string bgName = sizeType == UnitEnum.Size.Big ? 
                         "Player_Card_Icon_01" : 
                         "Player_Card_Icon_02";
                     

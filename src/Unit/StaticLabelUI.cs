@@ -1,5 +1,4 @@
 using Manage;
-using Manage.Localize;
 using UnityEngine;
 
 namespace Unit
@@ -103,6 +102,16 @@ namespace Unit
 			}
 			Debug.LogErrorFormat("Failed StringUI.SetLabel _idx:{0} _str:{1}", index, strText);
 			return false;
+		}
+
+		public bool SetLabel(int index, int numText)
+		{
+			return SetLabel(this, index, numText);
+		}
+
+		public bool SetLabel(int index, string strText)
+		{
+			return SetLabel(this, index, strText);
 		}
 		
 	}

@@ -1,10 +1,4 @@
-using Global;
 using Manage;
-using Manage.Collection;
-using Manage.Record;
-using Manage.Service.League;
-using Manage.Table;
-using Manage.Traning;
 
 using Match;
 using UnityEngine;

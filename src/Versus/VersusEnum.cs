@@ -48,6 +48,7 @@ namespace Versus
         Rank = 0,
         Challenger,
         Demotion,
+        Promote,
     }
 
     public enum eInningType
@@ -69,6 +70,7 @@ namespace Versus
         Simulation,
         Friendly,
         Max,
+        Single,
     }
 
     public enum eModeRecordType

@@ -44,6 +44,8 @@ namespace hive {
         CAFE,
         INQUIRY,
         MESSAGE,
+        TYPE_CALL_CENTER,
+        TYPE_MY,
     }
 	/** @} */ // end of interface_common
 
@@ -69,6 +71,7 @@ namespace hive {
 		BANNER		= 0,		/**< \~Korean 배너 @~English Banner */
 		NEWS		= 1,		/**< \~Korean 뉴스 및 이벤트. @~English News and Event. */
 		NOTICE		= 2,		/**< \~Korean 공지 사항. @~English Notice */
+		PROMOTION	= 3,
 	};
 
 	/**
@@ -87,6 +90,7 @@ namespace hive {
 		BOARD   = 1,			/**< \~Korean 인터넷에 있는 url을 브라우저로 출력. */
 		SPOT    = 2,			/**< \~Korean 게임의 기능을 실행 또는 웹브라우저 실행. */
 		DIRECT  = 3,			/**< \~Korean 인터넷에 있는 url을 브라우저로 바로 출력. (웹브라우저의 기능을 사용하지 못함.) */
+		DIRECTBANNER = 4,
 	}
 
 	/**
@@ -148,6 +152,7 @@ namespace hive {
 		ENABLED          = 0,	/**< \~Korean 오퍼월이 활성화 상태가 되었다. */
 		DISABLED         = 1,	/**< \~Korean 오퍼월이 비활성화 상태가 되었다. */
 		UNKNOWN          = 2,	/**< \~Korean 상태를 기다리는 중이다. */
+		NONE             = 3,
 	};
 
 	/** @} */ // end of interface_offerwall

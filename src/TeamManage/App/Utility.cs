@@ -5,7 +5,6 @@ namespace TeamManage.App
 	using System;
 
 	using Manage;
-	using GameData;
 
 	static class Utility
 	{

@@ -19,5 +19,7 @@ namespace TeamManage.Equip
         None = 0,
         RosterA,
         RosterB,
+        RosterC,
+        All,
     }
 }

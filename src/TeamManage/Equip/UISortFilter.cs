@@ -19,7 +19,9 @@ namespace TeamManage.Equip
         High = 0,                   // 오버롤 높은 순
         Low,                        // 오버롤 낮은 순
         Latest,                     // 최근장착순
-        Oldest                      // 오래된 순
+        Oldest,                     // 오래된 순
+        Default = High,
+        Normal = High,
     }
 
     /// <summary>
@@ -31,5 +33,6 @@ namespace TeamManage.Equip
         Latest = 0,                   // 최근선수 순
         HighOverall,                   // 오버롤 높은 순
         LowOverall,                    // 오버롤 낮은 순
+        Ascending = Latest,
     }
 }

@@ -1,20 +1,9 @@
 using System;
-using Global;
 using Manage;
-using Manage.Collection;
-using Manage.Local;
-using Manage.Master;
-using Manage.Record;
-using Manage.Table;
-using Manage.Traning;
-using Module.Log;
 using Unit;
 using DG.Tweening;
-using GameEvent;
-using Manage.Service.Information;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using Manage.Service.Contract;
 
 namespace Unit.UnitSub
 {

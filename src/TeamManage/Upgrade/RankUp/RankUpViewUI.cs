@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
-using Garlania.Reference;
 using Garlania.Helper;
-using Garlania.Timeline;
 using DG.Tweening;
 using Manage;
 using Net;

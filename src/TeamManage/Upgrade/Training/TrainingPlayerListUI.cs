@@ -1,7 +1,6 @@
 using Garlania.Helper;
 using System;
 using System.Collections.Generic;
-using TeamManage.Upgrade.Scene;
 using Unit;
 using UnityEngine;
 

@@ -15,6 +15,7 @@ public enum ITEM_EFFECT_CATEGORY
     Uniform = 5,
     TeamEquip = 6,
     PlayerEquip = 7,
+    EQUIPMENT = PlayerEquip, // equipment items
     Skill = 8,
     Condition = 10,
     StaminaItem = 11, // 체력 포인트 아이템

@@ -1,0 +1,20 @@
+public enum AddStatType
+{
+	None,
+	P_Power,
+	P_Control,
+	P_Movement,
+	P_Speed,
+	P_Stamina,
+	P_Spirits,
+	P_Recovery,
+	B_Contact,
+	B_Power,
+	B_BattingEye,
+	C_Speed,
+	C_Defense,
+	C_Throw,
+	B_AllStat,
+	P_AllStat,
+	AllStat,
+}

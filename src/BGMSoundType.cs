@@ -1,0 +1,9 @@
+/// <summary>
+/// Background music of the match.
+/// </summary>
+public enum BGMSoundType
+{
+	InGameStart,
+	InGameInning,
+	InGamePlayerChange
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// What the match camera follows.
+/// </summary>
+public enum CameraActionType
+{
+	None,
+	TraceTarget,
+	BatterLink,
+	TraceHit,
+	TraceHomerun
+}

@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The default receive handler's switch: each protocol goes to its handler in the other pieces of
+/// this class, a request type sent back by the server frees that request, and the rest go to
+/// OnRecv_UnknownProtocol.
+/// </summary>
+public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
+{
+	private static List<int> tempRelStaffUIDs;
+
+	private dgMsgInvoke bir;
+
+	private static UserBase userBase { get { return Singleton<UserBase>.Inst; } }
+
+	public void OnRecvMessage(PROTOCOL_TYPE type, PacketRead reader)
+	{
+		switch (type)
+		{
+		case PROTOCOL_TYPE.E_LOAD_GAMEINFO:				Net.GProtocol.OnRecv_E_LOAD_GAMEINFO(reader); break;
+		case PROTOCOL_TYPE.E_LOAD_CARDINFO:				Net.GProtocol.OnRecv_E_LOAD_CARDINFO(reader); break;
+		case PROTOCOL_TYPE.E_LOAD_CARDINFO_EX:			Net.GProtocol.OnRecv_E_LOAD_CARDINFO_EX(reader); break;
+		case PROTOCOL_TYPE.E_LOAD_CLUBINFO:				Net.GProtocol.OnRecv_E_LOAD_CLUBINFO(reader); break;
+		case PROTOCOL_TYPE.E_LOAD_ITEMINFO:				Net.GProtocol.OnRecv_E_LOAD_ITEMINFO(reader); break;
+		case PROTOCOL_TYPE.E_USER_LOGOUT:				Net.GProtocol.OnRecv_E_USER_LOGOUT(reader); break;
+		case PROTOCOL_TYPE.E_DAILY_UPDATE:				OnRecv_E_DAILY_UPDATE(reader); break;
+		case PROTOCOL_TYPE.E_DAILY_MISSION_CHECK:		OnRecv_E_DAILY_MISSION_CHECK(reader); break;
+		case PROTOCOL_TYPE.E_BROADCAST_MESSAGE:			OnRecv_E_BROADCAST_MESSAGE(reader); break;
+		case PROTOCOL_TYPE.E_NOTICE:					OnRecv_E_NOTICE(reader); break;
+		case PROTOCOL_TYPE.E_SHOP_CHAIN_LIST:			OnRecv_E_SHOP_CHAIN_LIST(reader); break;
+		case PROTOCOL_TYPE.E_CARD_SELECT:				OnRecv_E_CARD_SELECT(reader); break;
+		case PROTOCOL_TYPE.A_USER_CASH_INFO:			OnRecv_A_USER_CASH_INFO(reader); break;
+		case PROTOCOL_TYPE.A_SHOP_EVENT:				OnRecv_A_SHOP_EVENT(reader); break;
+		case PROTOCOL_TYPE.A_SHOP_LIST:					OnRecv_A_SHOP_LIST(reader); break;
+		case PROTOCOL_TYPE.A_SHOP_MONTHLY_LIST:			OnRecv_A_SHOP_MONTHLY_LIST(reader); break;
+		case PROTOCOL_TYPE.A_SHOP_BIGSALE_LIST:			OnRecv_A_SHOP_BIGSALE_LIST(reader); break;
+		case PROTOCOL_TYPE.A_SHOP_PREMIUM_BUFF_LIST:	OnRecv_A_SHOP_PREMIUM_BUFF_LIST(reader); break;
+		case PROTOCOL_TYPE.A_SHOP_COMEBACK_LIST:		OnRecv_A_SHOP_COMEBACK_LIST(reader); break;
+		case PROTOCOL_TYPE.A_SHOP_DAILY_CARD_LIST:		OnRecv_A_SHOP_DAILY_CARD_LIST(reader); break;
+		case PROTOCOL_TYPE.A_SHOP_DAILY_CARD_UPDATE_BUY:	OnRecv_A_SHOP_DAILY_CARD_UPDATE_BUY(reader); break;
+		case PROTOCOL_TYPE.A_SHOP_DAILY_CARD_CHECK:		OnRecv_A_SHOP_DAILY_CARD_CHECK(reader); break;
+		case PROTOCOL_TYPE.A_SHOP_BUY:					OnRecv_A_SHOP_BUY(reader); break;
+		case PROTOCOL_TYPE.A_SHOP_MISSION_LIST:			OnRecv_A_SHOP_MISSION_LIST(reader); break;
+		case PROTOCOL_TYPE.A_SHOP_SPECIAL_LIST:			OnRecv_A_SHOP_SPECIAL_LIST(reader); break;
+		case PROTOCOL_TYPE.A_MISSION_PRODUCT_RECV:		OnRecv_A_MISSION_PRODUCT_RECV(reader); break;
+		case PROTOCOL_TYPE.A_ROSTER_PURCHASE:			OnRecv_A_ROSTER_PURCHASE(reader); break;
+		case PROTOCOL_TYPE.A_TEAMSTAFF_RELEASE:			OnRecv_A_TEAMSTAFF_RELEASE(reader); break;
+		case PROTOCOL_TYPE.A_TEAM_ABILITY_ALL_REGIST:	OnRecv_A_TEAM_ABILITY_ALL_REGIST(reader); break;
+		case PROTOCOL_TYPE.A_SERVER_EVENT_INFO:			OnRecv_A_SERVER_EVENT_INFO(reader); break;
+		case PROTOCOL_TYPE.A_TUTORIAL_COMPLETE:			OnRecv_A_TUTORIAL_COMPLETE(reader); break;
+		default:
+			if (type.ToString().StartsWith("R_"))
+			{
+				// The server answers a request it refuses with the request's own type.
+				Debug.LogWarningFormat("[Recv] {0} refused", type);
+				Packet.Unlock(type);
+				WaitingUI.Active(false);
+			}
+			else
+			{
+				OnRecv_UnknownProtocol(type, reader);
+			}
+			break;
+		}
+	}
+
+	private void OnRecv_E_GOOGLE_ACHIEVEMENT(PacketRead reader)
+	{
+		Net.AchievementCheckInfo checkInfo;
+		Net.GProtocol.OnRecv_E_GOOGLE_ACHIEVEMENT(reader, out checkInfo);
+		Debug.LogFormat("[Recv] E_GOOGLE_ACHIEVEMENT {0} : {1}", checkInfo.uID, checkInfo.count);
+	}
+
+	public bool OnRecv_A_Verify(PacketRead reader)
+	{
+		Packet.Unlock(PROTOCOL_TYPE.R_IAP_VERIFY);
+		WaitingUI.Active(false);
+
+		byte result = reader.ReadByte();
+		if (result != 0)
+		{
+			MessageBoxUI.Open(MsgType.Ok, (dgMsgInvoke)null, NotiType.Notification, string.Empty, Manage.Utility.GetString(936389) + result);
+			return false;
+		}
+		return true;
+	}
+}
+
+/// <summary>
+/// The default receive handler that protocols register when their scene lets go.
+/// </summary>
+public static class GlobalProtocol
+{
+	public static void OnRecvMessage(PROTOCOL_TYPE type, PacketRead reader)
+	{
+		Singleton<DataGlobalProtocol>.Inst.OnRecvMessage(type, reader);
+	}
+
+	public static void OnRecvMessageCX(PROTOCOL_TYPE_CX type, PacketRead reader)
+	{
+		Singleton<DataGlobalProtocol>.Inst.OnRecvMessageCx(type, reader);
+	}
+}

@@ -1,0 +1,145 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Homerun derby mode data; its screens and packets fill it in.
+/// </summary>
+public class HomerunManager : Singleton<HomerunManager>
+{
+	int specialBallGroupID;
+
+	public Homerun.HomerunState sceneState { get; private set; }
+
+	Homerun.BaseInfo baseInfo = new Homerun.BaseInfo();
+	Homerun.RankListInfo rankInfo = new Homerun.RankListInfo();
+	List<Homerun.RankRecordInfo> lstMyRecord = new List<Homerun.RankRecordInfo>();
+	Homerun.SpecialBallEventInfo specialBallInfo = new Homerun.SpecialBallEventInfo();
+	Homerun.GameSetInfo gameSetInfo = new Homerun.GameSetInfo();
+	Homerun.ResultInfo resultInfo = new Homerun.ResultInfo();
+	Homerun.RewardInfo rewardInfo = new Homerun.RewardInfo();
+	Homerun.WeeklyRewardInfo weeklyRewardInfo = new Homerun.WeeklyRewardInfo();
+
+	public void Initialize()
+	{
+		specialBallGroupID = 0;
+		sceneState = Homerun.HomerunState.Main;
+		baseInfo = new Homerun.BaseInfo();
+		rankInfo = new Homerun.RankListInfo();
+		lstMyRecord.Clear();
+		specialBallInfo = new Homerun.SpecialBallEventInfo();
+		gameSetInfo = new Homerun.GameSetInfo();
+		resultInfo = new Homerun.ResultInfo();
+		rewardInfo = new Homerun.RewardInfo();
+		weeklyRewardInfo = new Homerun.WeeklyRewardInfo();
+	}
+
+	public void SetSpecialBallGroupID(int groupID)
+	{
+		specialBallGroupID = groupID;
+		specialBallInfo.specialBallGroupID = groupID;
+	}
+
+	public void Cleanup()
+	{
+		Initialize();
+	}
+
+	/// <summary>
+	/// Remembers which sub-scene HomerunScene opens next time.
+	/// </summary>
+	public void OnStatus(Homerun.HomerunState state)
+	{
+		sceneState = state;
+	}
+
+	public Homerun.BaseInfo GetBaseInfo()						{ return baseInfo; }
+	public Homerun.RankListInfo GetRankInfo()					{ return rankInfo; }
+	public Homerun.SpecialBallEventInfo GetSpecialBallInfo()	{ return specialBallInfo; }
+	public Homerun.GameSetInfo GetGameSetInfo()				{ return gameSetInfo; }
+	public Homerun.ResultInfo GetResult()						{ return resultInfo; }
+	public Homerun.RewardInfo GetRewardInfo()					{ return rewardInfo; }
+	public Homerun.WeeklyRewardInfo GetWeeklyRewardInfo()		{ return weeklyRewardInfo; }
+
+	public Homerun.RankRecordInfo GetMyRankInfo()
+	{
+		return rankInfo.myRankInfo;
+	}
+
+	/// <summary>
+	/// Clears the ranking and my records before a new ranking answer fills them.
+	/// </summary>
+	public void ResetRankInfo()
+	{
+		rankInfo.Clear();
+		lstMyRecord.Clear();
+	}
+
+	public void AddRankInfo(Homerun.RankListInfo info)
+	{
+		rankInfo = info;
+	}
+
+	public void AddRecordInfo(Homerun.RankRecordInfo info)
+	{
+		lstMyRecord.Add(info);
+	}
+
+	/// <summary>
+	/// My weekly record of one HomerunRecordType; a record the server has not sent counts as 0.
+	/// </summary>
+	public Homerun.RankRecordInfo GetMyRecordInfo(int index)
+	{
+		if (index >= 0 && index < lstMyRecord.Count && lstMyRecord[index] != null)
+			return lstMyRecord[index];
+		return new Homerun.RankRecordInfo(0, 0);
+	}
+
+	public int GetSelectBatterUID()
+	{
+		return gameSetInfo.selectBatterUniqueID;
+	}
+
+	/// <summary>
+	/// No packet carries an unlock of the keep item slot, so it stays locked.
+	/// </summary>
+	public bool IsKeepItemUnlockState()
+	{
+		return false;
+	}
+
+	/// <summary>
+	/// What the picked buffs cost in one currency. Buff ids in the table are the effect type + 1.
+	/// </summary>
+	public int GetBuffItemCost(E_GAME_MONEY moneyType)
+	{
+		int cost = 0;
+		for (int i = 0; i < 4; i++)
+		{
+			if (!gameSetInfo.selectBuffItemInfo.GetBuffItemState((BuffItemEffectType)i))
+				continue;
+
+			HomerunBuffItemData data = HomerunBuffItemTBL.GetData(i + 1);
+			if (data == null)
+				continue;
+
+			if (moneyType == E_GAME_MONEY.eGM_POINT)
+				cost += data.buffMoney;
+			else if (moneyType == E_GAME_MONEY.eGM_CASH)
+				cost += data.buffCash;
+		}
+		return cost;
+	}
+
+	/// <summary>
+	/// Readies a new game once the start answer succeeded: the picked batter must still be owned,
+	/// and the last result and rewards are cleared.
+	/// </summary>
+	public bool MatchStart()
+	{
+		if (Manage.Utility.FindPlayerCard(gameSetInfo.selectBatterUniqueID) == null)
+			return false;
+
+		resultInfo = new Homerun.ResultInfo();
+		rewardInfo.Clear();
+		return true;
+	}
+}

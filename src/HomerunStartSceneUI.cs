@@ -1,0 +1,64 @@
+using UnityEngine;
+
+/// <summary>
+/// The start screen of homerun mode: the week and ticket info, the picked batter and buffs, and
+/// the start button.
+/// </summary>
+public class HomerunStartSceneUI : UIBase
+{
+	[SerializeField]
+	HomerunBaseInfoUI	uiBaseInfo;
+	[SerializeField]
+	UILabel				label_BatterName;
+	[SerializeField]
+	UILabel[]			label_Buffs;
+
+	public dgOnUIEvent			onClickStart;
+	public dgOnUIEventArg1		onSelectBatter;
+	public dgOnUIEventArg1		onSelectBuff;
+
+	public override void Init()
+	{
+		base.Init();
+
+		if (uiBaseInfo != null)
+			uiBaseInfo.Init();
+	}
+
+	public void Apply(HomerunManager hMgr)
+	{
+		if (uiBaseInfo != null)
+			uiBaseInfo.ApplyBaseInfo(hMgr);
+
+		Homerun.GameSetInfo info = hMgr.GetGameSetInfo();
+		PlayerBase batter = Manage.Utility.FindPlayerCard(info.selectBatterUniqueID);
+		UIUtil.SetLabel(label_BatterName, batter != null ? batter.name : string.Empty);
+
+		for (int i = 0; label_Buffs != null && i < label_Buffs.Length; i++)
+			UIUtil.SetActive(label_Buffs[i], info.selectBuffItemInfo.GetBuffItemState((BuffItemEffectType)i));
+	}
+
+	public void UpdateTicketInfo(HomerunManager hMgr)
+	{
+		if (uiBaseInfo != null)
+			uiBaseInfo.ApplyBaseInfo(hMgr);
+	}
+
+	public void OnClickStart()
+	{
+		if (onClickStart != null)
+			onClickStart();
+	}
+
+	public void OnClickSelectBatter(int uniqueID)
+	{
+		if (onSelectBatter != null)
+			onSelectBatter(uniqueID);
+	}
+
+	public void OnClickBuff(int buffType)
+	{
+		if (onSelectBuff != null)
+			onSelectBuff(buffType);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Match
+{
+	public class GameRecorder
+	{
+	}
+}

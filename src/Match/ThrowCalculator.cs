@@ -1,0 +1,6 @@
+namespace Match
+{
+	public static class ThrowCalculator
+	{
+	}
+}

@@ -1,0 +1,120 @@
+using UnityEngine;
+
+namespace Net
+{
+    public static partial class GProtocol
+    {
+        #region E_LOAD_*(로비정보)
+        // After a login answered 0 the server sends E_LOAD_GAMEINFO, E_LOAD_CARDINFO,
+        // E_LOAD_CARDINFO_EX, E_LOAD_CLUBINFO and last E_LOAD_ITEMINFO (after a team is created,
+        // the same less E_LOAD_CLUBINFO). Each unlocks its type and counts one load; the last one
+        // marks the login done.
+
+        //	팀, 재화, 배너
+        public static Result OnRecv_E_LOAD_GAMEINFO(PacketRead reader)
+        {
+            Packet.Unlock(PROTOCOL_TYPE.E_LOAD_GAMEINFO);
+            Debug.LogWarning("[Recv] E_LOAD_GAMEINFO");
+
+            userBase.nUserKey = reader.ReadInt32();
+            userBase.TeamName = reader.ReadString();
+            userBase.TeamNo = reader.ReadByte();
+            userBase.nNation = reader.ReadByte();
+
+            long point = reader.ReadInt64();
+            long cash = reader.ReadInt64();
+            long mileage = reader.ReadInt64();
+            userBase.Point_Change(point);
+            userBase.Cash_Change(cash);
+            userBase.Mileage_Change(mileage);
+
+            OnRecv_LOAD_DirectBannerEvent(reader);
+
+            GServer.OnAddLoadDataCount(1);
+            return Result.OK;
+        }
+
+        //	선수카드: the same fields per card as a mailed player
+        public static Result OnRecv_E_LOAD_CARDINFO(PacketRead reader)
+        {
+            Packet.Unlock(PROTOCOL_TYPE.E_LOAD_CARDINFO);
+            Debug.LogWarning("[Recv] E_LOAD_CARDINFO");
+
+            int count = reader.ReadInt16();
+            for (int i = 0; i < count; ++i)
+            {
+                int iIDX = reader.ReadInt32();
+                int iPlayerDBIDX = reader.ReadInt32();
+                byte iBackground = reader.ReadByte();
+                int skillUID = reader.ReadInt32();
+                long price = reader.ReadInt64();
+                byte playStyle = reader.ReadByte();
+                byte isLock = reader.ReadByte();
+
+                PlayerBase card = cardMgr.BuildCard(iIDX, iPlayerDBIDX, iBackground, 0);
+                if (card != null)
+                {
+                    card.price = price;
+                    card.playStyle = (PlayStyle)playStyle;
+                    card.isLock = isLock != 0;
+                    card.skillUID = skillUID;
+                    card.isUserPlayer = true;
+                }
+            }
+
+            GServer.OnAddLoadDataCount(1);
+            return Result.OK;
+        }
+
+        //	코치(스태프)
+        public static Result OnRecv_E_LOAD_CARDINFO_EX(PacketRead reader)
+        {
+            Packet.Unlock(PROTOCOL_TYPE.E_LOAD_CARDINFO_EX);
+            Debug.LogWarning("[Recv] E_LOAD_CARDINFO_EX");
+
+            System.Collections.Generic.List<StaffBase> staffs;
+            OnRead_STAFFINFO(reader, out staffs);
+
+            GServer.OnAddLoadDataCount(1);
+            return Result.OK;
+        }
+
+        //	클럽: a nonzero flag is followed by the club's detail
+        public static Result OnRecv_E_LOAD_CLUBINFO(PacketRead reader)
+        {
+            Packet.Unlock(PROTOCOL_TYPE.E_LOAD_CLUBINFO);
+            Debug.LogWarning("[Recv] E_LOAD_CLUBINFO");
+
+            if (reader.ReadByte() != 0)
+                OnRead_ClubDetail(reader, ref clubMgr.userClub.clubBase);
+
+            GServer.OnAddLoadDataCount(1);
+            return Result.OK;
+        }
+
+        //	아이템, 장비: the last load, after which the login is done
+        public static Result OnRecv_E_LOAD_ITEMINFO(PacketRead reader)
+        {
+            Packet.Unlock(PROTOCOL_TYPE.E_LOAD_ITEMINFO);
+            Debug.LogWarning("[Recv] E_LOAD_ITEMINFO");
+
+            int count = reader.ReadInt16();
+            for (int i = 0; i < count; ++i)
+            {
+                int uid = reader.ReadInt32();
+                int itemNo = reader.ReadInt32();
+                int itemCount = reader.ReadInt32();
+                int expire = reader.ReadInt32();
+                itemMgr.AddItem(uid, itemNo, itemCount, false, expire, 0);
+            }
+
+            OnRead_A_EQUIP_ITEMs(reader);
+            OnRead_A_USED_EQUIPs(reader);
+
+            GServer.OnAddLoadDataCount(1);
+            GServer.OnLogin(true);
+            return Result.OK;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+
+/// <summary>
+/// Season auto play: sits on the app's lasting object and steps Season.AutoPlayer every frame.
+/// AutoPlaying starts a run of games with the season's current play settings. In test mode season
+/// matches start without spending a quick ticket.
+/// </summary>
+public class SeasonAutoTool : MonoBehaviour
+{
+	public static bool isTest { get; set; }
+
+	public static void Active(GameObject go)
+	{
+		if (go.GetComponent<SeasonAutoTool>() == null)
+		{
+			go.AddComponent<SeasonAutoTool>();
+		}
+	}
+
+	/// <summary>
+	/// Starts playing playCount games in a row. False, and nothing starts, when there is no game
+	/// to play.
+	/// </summary>
+	public static bool AutoPlaying(int playCount)
+	{
+		if (playCount <= 0)
+			return false;
+
+		SeasonManager seasonMgr = Singleton<SeasonManager>.Inst;
+		Season.Auto.Config cfg = new Season.Auto.Config();
+		cfg.maxPlayCount = playCount;
+		cfg.playQuick = seasonMgr.playQuick;
+		cfg.playType = seasonMgr.playType;
+
+		Season.AutoPlayer autoPlayer = Singleton<Season.AutoPlayer>.Inst;
+		if (autoPlayer.delayTimer == null)
+		{
+			autoPlayer.delayTimer = new ExpireTimer();
+		}
+		autoPlayer.Play(cfg, null);
+		return true;
+	}
+
+	void Update()
+	{
+		Singleton<Season.AutoPlayer>.Inst.Update();
+	}
+}

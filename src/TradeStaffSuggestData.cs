@@ -1,0 +1,8 @@
+/// <summary>
+/// A trade offer for one of the user's staff: the staff card offered in return.
+/// </summary>
+public class TradeStaffSuggestData
+{
+	public int offerIndex;
+	public StaffBase staff;
+}

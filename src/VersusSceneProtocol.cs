@@ -1,0 +1,225 @@
+using UnityEngine;
+
+/// <summary>
+/// Receives the versus mode messages while its scene is loaded, and hands the receiver back to
+/// GlobalProtocol when destroyed.
+/// </summary>
+public class VersusSceneProtocol : IProtocol
+{
+	static NetworkCallBack.OnRecvMessage _sOnReadyRecvMessage = null;
+
+	VersusScene scene { get; set; }
+	VersusSceneManager sceneMgr { get { return scene.sceneMgr; } }
+	VersusManager versusMgr { get { return Singleton<VersusManager>.Inst; } }
+	NetworkManager netMgr { get { return NetworkManager.Inst; } }
+
+	/// <summary>
+	/// Which history tab the next ranking answer opens: 1 the record tab, otherwise the rank tab.
+	/// </summary>
+	int rankingOpenTab;
+
+	public bool Initialize(IScene obj)
+	{
+		scene = obj as VersusScene;
+		if (null == scene) { Debug.LogError("invalid arg[ IScene ]"); return false; }
+
+		netMgr.CallBackRecv(OnRecvMessage);
+		return true;
+	}
+
+	public void Destroy()
+	{
+		scene = null;
+		netMgr.CallBackRecv((_sOnReadyRecvMessage = _sOnReadyRecvMessage ?? new NetworkCallBack.OnRecvMessage(GlobalProtocol.OnRecvMessage)));
+	}
+
+	public void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
+	{
+		switch (pType)
+		{
+		case PROTOCOL_TYPE.A_VERSUS_HISTORY:		OnRecv_A_VERSUS_HISTORY(reader); break;
+		case PROTOCOL_TYPE.A_VERSUS_TICKET:			OnRecv_A_VERSUS_TICKET(reader); break;
+		case PROTOCOL_TYPE.A_VERSUS_RANKING_USER:	OnRecv_A_VERSUS_RANKING_USER(reader); break;
+		case PROTOCOL_TYPE.A_VERSUS_PLAYER_RECORD:	OnRecv_A_VERSUS_PLAYER_RECORD(reader); break;
+		case PROTOCOL_TYPE.A_VERSUS_JOIN:			OnRecv_A_VERSUS_JOIN(reader); break;
+		case PROTOCOL_TYPE.A_VERSUS_AI_JOIN:		OnRecv_A_VERSUS_AI_JOIN(reader); break;
+		case PROTOCOL_TYPE.A_VERSUS_CANCEL:			Net.GProtocol.OnRecv_A_VERSUS_CANCEL(reader); break;
+		case PROTOCOL_TYPE.E_VERSUS_CANCEL:			OnRecv_E_VERSUS_CANCEL(reader); break;
+		case PROTOCOL_TYPE.E_VERSUS_MATCHING:		OnRecv_E_VERSUS_MATCHING(reader); break;
+		case PROTOCOL_TYPE.E_VERSUS_MATCHSTART:		OnRecv_E_VERSUS_MATCHSTART(reader); break;
+		case PROTOCOL_TYPE.E_VERSUS_WEEKLY_REWARD:	OnRecv_E_VERSUS_WEEKLY_REWARD(reader); break;
+		case PROTOCOL_TYPE.E_VERSUS_REWARD_RESULT:	OnRecv_E_VERSUS_REWARD_RESULT(reader); break;
+
+		// Any type not handled here goes to GlobalProtocol, so shared messages still work in this
+		// scene.
+		default: GlobalProtocol.OnRecvMessage(pType, reader); break;
+		}
+	}
+
+	void RefreshScene()
+	{
+		if (scene != null)
+			scene.RefreshUI();
+	}
+
+	//
+	// Info / Ticket
+	//
+	public void OnSend_R_VERSUS_INFO(Versus.eModeType modeType)
+	{
+		Net.GProtocol.OnSend_R_VERSUS_HISTORY(modeType);
+	}
+
+	void OnRecv_A_VERSUS_HISTORY(PacketRead reader)
+	{
+		Versus.eModeType modeType;
+		Net.Result n = Net.GProtocol.OnRecv_A_VERSUS_HISTORY(reader, out modeType);
+		if (n.isOK)
+			RefreshScene();
+	}
+
+	public void OnSene_R_VERSUS_TICKET(int currentTicketCount)
+	{
+		Net.GProtocol.OnSene_R_VERSUS_TICKET(currentTicketCount);
+	}
+
+	void OnRecv_A_VERSUS_TICKET(PacketRead reader)
+	{
+		Net.Result n = Net.GProtocol.OnRecv_A_VERSUS_TICKET(reader);
+		if (n.isOK)
+			RefreshScene();
+	}
+
+	//
+	// Ranking / Record
+	//
+	public void OnSene_R_VERSUS_RANKING_USER(Match.PlayType playType, Versus.eRankType rankType, int openTab)
+	{
+		rankingOpenTab = openTab;
+		Net.GProtocol.OnSene_R_VERSUS_RANKING_USER(playType, rankType);
+	}
+
+	void OnRecv_A_VERSUS_RANKING_USER(PacketRead reader)
+	{
+		Versus.UserRankList rankInfos;
+		Net.Result n = Net.GProtocol.OnRecv_A_VERSUS_RANKING_USER(reader, out rankInfos);
+		if (!n.isOK)
+			return;
+
+		if (rankingOpenTab == 1)
+			VersusHistoryBoxUI.OpenRecord(rankInfos.modeType);
+		else
+			VersusHistoryBoxUI.OpenRank(rankInfos, Versus.eRankKind.UserRank);
+	}
+
+	public void OnSend_R_VERSUS_PLAYER_RECORD()
+	{
+		Net.GProtocol.OnSend_R_VERSUS_PLAYER_RECORD();
+	}
+
+	void OnRecv_A_VERSUS_PLAYER_RECORD(PacketRead reader)
+	{
+		Net.GProtocol.OnRecv_A_VERSUS_PLAYER_RECORD(reader);
+	}
+
+	//
+	// Join / Cancel / Matching
+	//
+	public void OnSend_R_VERSUS_JOIN(VersusSetInfo setInfo)
+	{
+		Net.GProtocol.OnSend_R_VERSUS_JOIN(setInfo);
+	}
+
+	void OnRecv_A_VERSUS_JOIN(PacketRead reader)
+	{
+		Net.Result n = Net.GProtocol.OnRecv_A_VERSUS_JOIN(reader);
+		if (!n.isOK)
+			MessageBoxUI.Open(MsgType.Ok, null, NotiType.Alert, Manage.Utility.GetString(912000), Manage.Utility.GetStringFormat(914046, n.server));
+	}
+
+	public void OnSend_R_VERSUS_AI_JOIN(VersusSetInfo setInfo)
+	{
+		Net.GProtocol.OnSend_R_VERSUS_AI_JOIN(setInfo);
+	}
+
+	void OnRecv_A_VERSUS_AI_JOIN(PacketRead reader)
+	{
+		Net.Result n = Net.GProtocol.OnRecv_A_VERSUS_AI_JOIN(reader);
+		if (!n.isOK)
+			MessageBoxUI.Open(MsgType.Ok, null, NotiType.Alert, Manage.Utility.GetString(912000), Manage.Utility.GetStringFormat(914046, n.server));
+	}
+
+	public void OnSend_R_VERSUS_CANCEL()
+	{
+		Net.GProtocol.OnSend_R_VERSUS_CANCEL();
+	}
+
+	void OnRecv_E_VERSUS_CANCEL(PacketRead reader)
+	{
+		Net.GProtocol.OnRecv_E_VERSUS_CANCEL(reader);
+		versusMgr.OnStatus(Versus.eStatus.Main);
+		RefreshScene();
+	}
+
+	/// <summary>
+	/// An opponent was found: the match start screen takes over.
+	/// </summary>
+	void OnRecv_E_VERSUS_MATCHING(PacketRead reader)
+	{
+		int eventType;
+		Net.Result n = Net.GProtocol.OnRecv_E_VERSUS_MATCHING(reader, out eventType);
+		if (!n.isOK)
+			return;
+
+		versusMgr.OnStatus(Versus.eStatus.MatchStart);
+		sceneMgr.ChangeState(VersusSubScene.Type.MatchStart, true);
+	}
+
+	void OnRecv_E_VERSUS_MATCHSTART(PacketRead reader)
+	{
+		Net.GProtocol.OnRecv_E_VERSUS_MATCHSTART(reader);
+		RefreshScene();
+	}
+
+	//
+	// Rewards
+	//
+	void OnRecv_E_VERSUS_WEEKLY_REWARD(PacketRead reader)
+	{
+		Versus.eModeType modeType;
+		Net.Result n = Net.GProtocol.OnRecv_E_VERSUS_WEEKLY_REWARD(reader, out modeType);
+		if (!n.isOK)
+			return;
+
+		MainTopUI.RefreshMyMoney();
+		RefreshScene();
+	}
+
+	void OnRecv_E_VERSUS_REWARD_RESULT(PacketRead reader)
+	{
+		Net.Result n = Net.GProtocol.OnRecv_E_VERSUS_REWARD_RESULT(reader);
+		if (n.isOK)
+			RefreshScene();
+	}
+
+	//
+	// Match
+	//
+	public void OnSend_N_MATCH_BUFFITEM()
+	{
+		Net.GProtocol.OnSend_N_MATCH_BUFFITEM();
+	}
+
+	public void OnSend_N_MATCH_STATUS(Match.MatchStatus status)
+	{
+		Net.GProtocol.OnSend_N_MATCH_STATUS(status);
+	}
+
+	//
+	// Friend
+	//
+	public void OnSend_R_FRIEND_REQUEST(string name)
+	{
+		Net.GProtocol.OnSend_R_FRIEND_REQUEST(name);
+	}
+}

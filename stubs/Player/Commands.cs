@@ -1,0 +1,211 @@
+// Stands in for the Unity player's input: the typed commands that take the place of taps on the
+// missing scenes. Each prints plain text.
+//   show [Type]                 live objects with their components and the text of active labels
+//   call Type Method [args...]  invokes a method on the live component of that type
+//   click Name                  sends OnClick to the object of that name (a UIButton runs its onClick)
+//   type Name text              sets the UIInput's value on the object of that name
+//   wait seconds                lets the frames run that long before the next command
+//   quit
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+namespace Player
+{
+	public class Commands
+	{
+		public bool quit { get; private set; }
+		public bool waiting { get { return waitLeft > 0f; } }
+
+		float waitLeft = 0f;
+
+		public void Tick(float seconds)
+		{
+			if (waitLeft > 0f)
+				waitLeft -= seconds;
+		}
+
+		public void Run(string line)
+		{
+			string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+				return;
+
+			Console.WriteLine("> " + line.Trim());
+			try
+			{
+				switch (words[0])
+				{
+				case "show": Show(words.Length > 1 ? words[1] : null); break;
+				case "call": Call(words); break;
+				case "click": Click(Rest(line, 1)); break;
+				case "type": TypeText(words); break;
+				case "wait": waitLeft = float.Parse(words[1], CultureInfo.InvariantCulture); break;
+				case "quit": quit = true; break;
+				default: Console.WriteLine("unknown command: " + words[0]); break;
+				}
+			}
+			catch (Exception e)
+			{
+				Exception inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+				Console.WriteLine("error: " + inner.GetType().Name + ": " + inner.Message);
+			}
+		}
+
+		static string Rest(string line, int skip)
+		{
+			string rest = line.Trim();
+			for (int i = 0; i < skip; i++)
+			{
+				int space = rest.IndexOfAny(new[] { ' ', '\t' });
+				rest = space < 0 ? string.Empty : rest.Substring(space + 1).TrimStart();
+			}
+			return rest;
+		}
+
+		void Show(string typeName)
+		{
+			foreach (GameObject go in EngineLoop.AllObjects)
+			{
+				Component[] components = go.GetComponents<Component>();
+				if (typeName != null && components.Any(c => c != null && c.GetType().Name == typeName) == false)
+					continue;
+
+				int depth = 0;
+				for (Transform t = go.transform.parent; t != null; t = t.parent)
+					depth++;
+
+				StringBuilder sb = new StringBuilder();
+				sb.Append(' ', depth * 2).Append(go.name);
+				if (go.activeInHierarchy == false)
+					sb.Append(" (inactive)");
+				sb.Append(" [").Append(string.Join(", ", components.Where(c => c != null && (c is Transform) == false).Select(c => c.GetType().Name))).Append(']');
+				foreach (Component c in components)
+				{
+					if (c != null && c.GetType().Name == "UILabel" && go.activeInHierarchy)
+						sb.Append(" \"").Append(Get(c, "text")).Append('"');
+				}
+				Console.WriteLine(sb.ToString());
+			}
+		}
+
+		void Call(string[] words)
+		{
+			Component target = FindComponent(words[1]);
+			if (target == null)
+			{
+				Console.WriteLine("no live " + words[1]);
+				return;
+			}
+
+			string[] args = words.Skip(3).ToArray();
+			MethodInfo method = target.GetType()
+				.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy)
+				.FirstOrDefault(m => m.Name == words[2] && m.GetParameters().Count(p => p.IsOptional == false) <= args.Length && m.GetParameters().Length >= args.Length);
+			if (method == null)
+			{
+				Console.WriteLine("no method " + words[1] + "." + words[2] + " taking " + args.Length + " arguments");
+				return;
+			}
+
+			ParameterInfo[] parameters = method.GetParameters();
+			object[] values = new object[parameters.Length];
+			for (int i = 0; i < parameters.Length; i++)
+				values[i] = i < args.Length ? Convert(args[i], parameters[i].ParameterType) : parameters[i].DefaultValue;
+
+			object result = method.Invoke(method.IsStatic ? null : target, values);
+			if (method.ReturnType != typeof(void))
+				Console.WriteLine(result == null ? "null" : result.ToString());
+			Console.WriteLine("called " + target.GetType().Name + "." + method.Name);
+		}
+
+		void Click(string name)
+		{
+			GameObject go = FindObject(name);
+			if (go == null)
+			{
+				Console.WriteLine("no live object " + name);
+				return;
+			}
+
+			// A UIButton runs its onClick from its own OnClick, as a tap would.
+			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			Console.WriteLine("clicked " + name);
+		}
+
+		void TypeText(string[] words)
+		{
+			GameObject go = FindObject(words[1]);
+			Component input = go == null ? null : go.GetComponents<Component>().FirstOrDefault(c => c != null && c.GetType().Name == "UIInput");
+			if (input == null)
+			{
+				Console.WriteLine("no live UIInput on " + words[1]);
+				return;
+			}
+
+			string text = string.Join(" ", words.Skip(2));
+			PropertyInfo value = input.GetType().GetProperty("value");
+			value.SetValue(input, text);
+			Console.WriteLine("typed into " + words[1]);
+		}
+
+		static Component FindComponent(string typeName)
+		{
+			Component inactive = null;
+			foreach (GameObject go in EngineLoop.AllObjects)
+			{
+				foreach (Component c in go.GetComponents<Component>())
+				{
+					if (c == null || c.GetType().Name != typeName)
+						continue;
+					if (go.activeInHierarchy)
+						return c;
+					if (inactive == null)
+						inactive = c;
+				}
+			}
+			return inactive;
+		}
+
+		static GameObject FindObject(string name)
+		{
+			GameObject inactive = null;
+			foreach (GameObject go in EngineLoop.AllObjects)
+			{
+				if (go.name != name)
+					continue;
+				if (go.activeInHierarchy)
+					return go;
+				if (inactive == null)
+					inactive = go;
+			}
+			return inactive;
+		}
+
+		static object Get(object target, string member)
+		{
+			Type type = target.GetType();
+			PropertyInfo property = type.GetProperty(member, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (property != null)
+				return property.GetValue(target);
+			FieldInfo field = type.GetField(member, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			return field == null ? null : field.GetValue(target);
+		}
+
+		static object Convert(string text, Type type)
+		{
+			if (type == typeof(string))
+				return text;
+			if (type.IsEnum)
+				return Enum.Parse(type, text, true);
+			if (type == typeof(bool))
+				return bool.Parse(text);
+			return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+		}
+	}
+}

@@ -1,0 +1,5 @@
+// Stand-in for UniRx (namespace UniRx). HomerunSceneUI.cs only names the namespace in a `using` line
+// and calls none of its members, so the namespace is all that stands here.
+namespace UniRx
+{
+}

@@ -1,0 +1,83 @@
+// Stands in for Unity's engine API: [SerializeField] and the scene/prefab wiring it implies.
+// The scenes and prefabs are not here, so when a component is created each of its serialized fields
+// (public, or [SerializeField]) of a GameObject or Component type that is still null gets a blank child
+// object named after the field; arrays and lists of such types get empty ones. The depth is limited so
+// that field types that refer to each other do not loop.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	// Unity puts no usage limit on it; the game also marks properties with it (which serializes nothing).
+	public sealed class SerializeField : Attribute
+	{
+	}
+
+	internal static class SerializedReferences
+	{
+		const int MaxDepth = 3;
+		static int s_Depth;
+
+		internal static bool IsCoreType(Type t)
+		{
+			return t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(object);
+		}
+
+		internal static bool IsSerialized(FieldInfo f)
+		{
+			return !f.IsStatic && !f.IsLiteral && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+		}
+
+		static bool IsReferenceType(Type t)
+		{
+			return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
+		}
+
+		internal static void Fill(Component c)
+		{
+			Assembly engine = typeof(Object).Assembly;
+			if (s_Depth >= MaxDepth || c.GetType().Assembly == engine) return;
+			s_Depth++;
+			try
+			{
+				for (Type t = c.GetType(); t != null && t.Assembly != engine; t = t.BaseType)
+				{
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (!IsSerialized(f) || f.IsInitOnly || f.GetValue(c) != null) continue;
+						try
+						{
+							object blank = Blank(f.FieldType, f.Name, c);
+							if (blank != null) f.SetValue(c, blank);
+						}
+						catch (Exception e) { Debug.LogException(e); }
+					}
+				}
+			}
+			finally { s_Depth--; }
+		}
+
+		static object Blank(Type type, string name, Component owner)
+		{
+			if (type == typeof(GameObject)) return NewChild(name, owner);
+			if (typeof(Component).IsAssignableFrom(type))
+			{
+				if (type.IsAbstract || type.ContainsGenericParameters) return null;
+				return NewChild(name, owner).AddComponent(type);
+			}
+			if (type.IsArray && type.GetArrayRank() == 1 && IsReferenceType(type.GetElementType()))
+				return Array.CreateInstance(type.GetElementType(), 0);
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && IsReferenceType(type.GetGenericArguments()[0]))
+				return Activator.CreateInstance(type);
+			return null;
+		}
+
+		static GameObject NewChild(string name, Component owner)
+		{
+			var go = new GameObject(name, false, owner.transform);
+			go.m_AutoAdd = true;
+			return go;
+		}
+	}
+}
