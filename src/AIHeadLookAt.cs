@@ -20,6 +20,22 @@ public class AIHeadLookAt : MonoBehaviour
     }
 
     /// <summary>
+    /// Turns the head look on (the default weight) or off (no weight), leaving the component on.
+    /// </summary>
+    public void SetLookAtWeight(bool bLook)
+    {
+        Weight = bLook ? 0.3f : 0f;
+    }
+
+    /// <summary>
+    /// Switches the head look on or off as a whole.
+    /// </summary>
+    public void EnableLookTarget(bool bEnable)
+    {
+        enabled = bEnable;
+    }
+
+    /// <summary>
     /// Unity calls this only when the Animator layer has IK Pass enabled. animator is null until
     /// Start runs.
     /// </summary>

@@ -153,7 +153,7 @@ public class AIRotator
     /// <summary>
     /// Clears any midpoint, so this is always a direct turn.
     /// </summary>
-    public void SetRotate(Vector3 end, float fTime, float fStart = -1f)
+    public void SetRotate(Vector3 end, float fTime = 0.5f, float fStart = -1f)
     {
         end.y = 0.0f;
 

@@ -24,14 +24,30 @@ public static class AppMove
 			return;
 		}
 
-		SceneType sceneType = (SceneType)data.sceneType;
+		Move((SceneType)data.sceneType, data.sceneSubType);
+	}
+
+	/// <summary>
+	/// Moves to the screen that shows the given UI: the badge info is the team manage scene's
+	/// badge page.
+	/// </summary>
+	public static void Action(UI ui)
+	{
+		if (ui == UI.BadgeInfoUI)
+			Move(SceneType.TeamManageScene, (int)TeamManageSubScene.Type.Badge);
+		else
+			Debug.LogWarningFormat("[AppMove] No move for UI {0}", ui);
+	}
+
+	private static void Move(SceneType sceneType, int sceneSubType)
+	{
 		if (AppScene.scene != null && AppScene.sceneType == sceneType)
 		{
-			AppScene.scene.OnMove(data.sceneSubType);
+			AppScene.scene.OnMove(sceneSubType);
 			return;
 		}
 
-		AppScene.Load(sceneType, data.sceneSubType, false);
+		AppScene.Load(sceneType, sceneSubType, false);
 	}
 
 	/// <summary>

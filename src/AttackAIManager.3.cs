@@ -119,13 +119,13 @@ public partial class AttackAIManager
         // Reach motions are set after the situation so they are not overridden. The runner on
         // third takes the full run home.
         if (m_PlayerRunner[1] != null)
-            m_PlayerRunner[1].SetReachMotion(RunnerActive.ReachType.baseIn_normal);
+            m_PlayerRunner[1].SetReachMotion(ReachType.baseIn_normal);
 
         if (m_PlayerRunner[2] != null)
-            m_PlayerRunner[2].SetReachMotion(RunnerActive.ReachType.baseIn_normal);
+            m_PlayerRunner[2].SetReachMotion(ReachType.baseIn_normal);
 
         if (m_PlayerRunner[3] != null)
-            m_PlayerRunner[3].SetReachMotion(RunnerActive.ReachType.fullRun_HB);
+            m_PlayerRunner[3].SetReachMotion(ReachType.fullRun_HB);
     }
 
     /// <summary>

@@ -265,7 +265,7 @@ public class AuctionLineupListUI : UIBase
         if (lstStaff.Count > 1)
             DevLog.Write("[AuctionLineupListUI] There is multiple pitcher on list!!");
 
-        SetStaffCard(lstStaff.Count > 0 ? lstStaff[0] : null, isPitcher ? Staff.Position.Pitching_Coach : Staff.Position.Batting_Coach, staff_Coach);
+        SetStaffCard(lstStaff.Count > 0 ? lstStaff[0] : null, isPitcher ? Staff.Position.Pitcher : Staff.Position.Batter, staff_Coach);
     }
 
     public void ApplyLine(LineupBoxSetInfo setInfo)

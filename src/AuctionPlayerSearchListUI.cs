@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Manage;
+using Utility = Manage.Utility;
 using Unit;
 
 public class AuctionPlayerSearchListUI : UIBase

@@ -162,7 +162,7 @@ public class AuctionRecruitTicketBoxUI : UIBase
     {
         UIUtil.SetActive(eventGroup, true);
 
-        UIUtil.SetLabel(label_OriginCount, info.count); // 사용하려는 뽑기권 갯수
+        UIUtil.SetLabel(label_OriginCount, info.count.ToString()); // 사용하려는 뽑기권 갯수
 
         UIUtil.SetLabel(label_NeedCount, info.eventCount, ContentsColorTBL.GetData(106).color); // 필요한 뽑기권 갯수
     }

@@ -23,6 +23,7 @@ public class BallManager
 	private float m_fThrowDistance = 18.44f;
 	/// <summary> The hand that holds the ball, when a fielder has it. </summary>
 	private GameObject m_Holder;
+	private float m_fDestroyTime;
 
 	public BallManager()
 	{
@@ -146,7 +147,7 @@ public class BallManager
 	/// Throws the ball from vStart on heading vDir at fLH degrees up with fSpeed m/s; bMoveCatch
 	/// when it is thrown on the run.
 	/// </summary>
-	public void MakeThrowBall(Vector3 vStart, Vector3 vDir, float fLH, float fSpeed, bool bMoveCatch)
+	public void MakeThrowBall(Vector3 vStart, Vector3 vDir, float fLH, float fSpeed, bool bMoveCatch = false)
 	{
 		m_Holder = null;
 		vDir.y = 0f;
@@ -177,6 +178,22 @@ public class BallManager
 		}
 	}
 
+	/// <summary> Moves a held ball to another hand (glove to throwing hand). </summary>
+	public void SetParent(GameObject hand)
+	{
+		m_Holder = hand;
+		if (hand != null)
+		{
+			ballObject.transform.position = hand.transform.position;
+		}
+	}
+
+	/// <summary> Takes the ball out of play fTime seconds from now (a throw for show). </summary>
+	public void SetDestroyTime(float fTime)
+	{
+		m_fDestroyTime = fTime;
+	}
+
 	/// <summary> Takes the pitch out of play (caught by the catcher, or gone by). </summary>
 	public void DestroyBall()
 	{
@@ -187,6 +204,12 @@ public class BallManager
 	/// <summary> Moves a flying ball on by the fixed time step, or keeps it in the holder's hand. </summary>
 	public void FixedUpdate()
 	{
+		if (0f < m_fDestroyTime)
+		{
+			m_fDestroyTime -= Time.fixedDeltaTime;
+			if (m_fDestroyTime <= 0f)
+				DestroyBall();
+		}
 		if (m_Holder != null)
 		{
 			ballObject.transform.position = m_Holder.transform.position;

@@ -328,7 +328,7 @@ public class BallPhysics : MonoBehaviour
 	}
 
 	/// <summary> Where bounce index lands; past the last bounce, the last landing. </summary>
-	public Vector3 GetImpactPosition(int index)
+	public Vector3 GetImpactPosition(int index = 0)
 	{
 		if (m_nBounceCount > 0 && index >= m_nBounceCount)
 		{

@@ -33,6 +33,11 @@ public struct Bit32Flag
 		get { return value != 0; }
 	}
 
+	public bool this[int bit]
+	{
+		get { return IsActive(bit); }
+	}
+
 	public void Active(int bit)
 	{
 		value |= Mask(bit);

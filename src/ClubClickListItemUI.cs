@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using Club;
 using Manage;
+using Utility = Manage.Utility;
 
 /// <summary>
 /// 클럽 경매 목록

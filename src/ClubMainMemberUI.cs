@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using Unit;
 using UnityEngine;
+using Utility = Club.Utility;
 
 public class ClubMainMemberUI : UIBase
 {

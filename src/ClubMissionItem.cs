@@ -70,7 +70,7 @@ public class ClubMissionItem : UIBase
 	/// The daily and weekly overloads fill the same layout. Weekly reads its fields from
 	/// defaultData.
 	/// </summary>
-	public void				Apply(MissionDailyData daily)
+	public void				Apply(Club.MissionDailyData daily)
 	{
 		// item
 		if (this.itemUI_Item != null)

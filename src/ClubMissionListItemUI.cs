@@ -1,6 +1,7 @@
 using UnityEngine;
 using Manage;
 using Club;
+using Utility = Manage.Utility;
 
 public class ClubMissionListItemUI : UIBase
 {
@@ -50,7 +51,7 @@ public class ClubMissionListItemUI : UIBase
     }
 
     //일일
-    public void Apply(MissionDailyData daily)
+    public void Apply(Club.MissionDailyData daily)
     {
         SetData(daily.uID, daily.data.scene, daily.data.subScene); 
         SetCondition(daily.condition, daily.data.condition);

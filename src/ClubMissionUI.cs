@@ -59,7 +59,7 @@ public class ClubMissionUI : UIBase
 			item.onClickRecieve = onReward;
 			item.onClickMove = OnClickMove;
 
-			MissionDailyData daily = lstMission[i] as MissionDailyData;
+			Club.MissionDailyData daily = lstMission[i] as Club.MissionDailyData;
 			if (daily != null)
 				item.Apply(daily);
 

@@ -29,7 +29,7 @@ public class ClubWarContributionUserRankInfoUI : UIBase
         }
 
         if (tooltip_Point != null)
-            tooltip_Point.SetString(Utility.GetStringFormat(970571));
+            tooltip_Point.SetString(Manage.Utility.GetStringFormat(970571));
     } 
     #endregion
 
@@ -50,8 +50,8 @@ public class ClubWarContributionUserRankInfoUI : UIBase
             point = memberInfo.clubMemerPoint;
         }
 
-        UIUtil.SetLabel(label_Rank, 0 < rank ? rank.ToString() : AppFunc.GetString(901790));
-        UIUtil.SetLabel(label_PointTotal, Utility.GetStringFormat(970537, Utility.GetMoneyText(point)));
+        UIUtil.SetLabel(label_Rank, 0 < rank ? rank.ToString() : Manage.Utility.GetString(901790));
+        UIUtil.SetLabel(label_PointTotal, Manage.Utility.GetStringFormat(970537, Manage.Utility.GetMoneyText(point)));
 
         SetItemReward(point);
     }

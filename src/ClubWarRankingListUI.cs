@@ -3,6 +3,7 @@ using UnityEngine;
 using Club;
 using System;
 using System.Collections.Generic;
+using Utility = Manage.Utility;
 
 /// <summary>
 /// Paged club ranking list with a detail toggle; page numbers start at 1.

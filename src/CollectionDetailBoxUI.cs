@@ -24,7 +24,7 @@ public class CollectionDetailBoxUI : UIBase
 			CollectionSeriesData collectionData = (data != null) ? data.GetBasicInfo() : null;
 
 			if (label_Title != null)
-				UIUtil.SetLabel(label_Title, collectionData != null ? collectionData.NameEx : "");
+				UIUtil.SetLabel(label_Title, collectionData != null ? Manage.Utility.GetString(collectionData.NameEx) : "");
 
 			if (texture_Logo != null)
 			{

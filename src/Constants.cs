@@ -21,6 +21,7 @@ public enum EquipType
     BatterSpikes = 17,      // 타자 스파이크
     BatterNecklace = 18,    // 타자 목걸이
     BatterGuard = 19,       // 타자 보호대 피부
+    PitcherStart = 20,      // 투수 장비 구간 시작
     PitcherGoggles = 21,    // 투수 보호대(Guard)
     PitcherGlove = 22,      // 투수 장갑
     PitcherSpikes = 23,     // 투수 스파이크
@@ -45,7 +46,10 @@ public enum FieldType
 {
     Away,			// back	view	(앞에서 뒤로 맞을때)
     Home,			// front view	(뒤에서 앞으로 맞을때)
-    Max
+    Max,
+    My = Away,
+    Other = Home,
+    attack = Home,
 }
 
 public enum EffectType
@@ -118,7 +122,8 @@ public enum GameSpeedType
     ManualPlay_Defense_Speed,
     SimulationDefaultSpeed,
     SimulationSlowSpeed,
-    Max
+    Max,
+    x1_00 = SimulationDefaultSpeed,
 }
 
 /// <summary>
@@ -986,7 +991,19 @@ public enum E_PLAYER_POSITION
     /// </summary>
     ePP_RUNNER_TOTAL = 20,
 
-    TOTAL
+    TOTAL,
+
+    // Other names of the same positions.
+    NONE = ePP_NONE,
+    None = ePP_NONE,
+    ePP_NO = ePP_NONE,
+    ePP_PITCHER = ePP_P,
+    E_PLAYER_CATCHER = ePP_C,
+    ePP_OF_CF = ePP_LF,     // the outfield starts here
+    BATTER = ePP_BATTER,
+    ePP_ON_1B = ePP_RUNNER_1B,
+    ePP_ON_2B = ePP_RUNNER_2B,
+    RUNNER01_BASE = ePP_RUNNER_1B
 };
 
 /// <summary>
@@ -1012,7 +1029,16 @@ public enum E_RUN_STATE				// 달리는 상태 체크
     OnBatterBox,
     OnBaseH,
 
-    TOTAL
+    TOTAL,
+
+    // Other names of the same states.
+    RunToHB = RunToH,
+    BackTo1B = Return1B,
+    BackTo2B = Return2B,
+    BackTo3B = Return3B,
+    RunBackTo1B = Return1B,
+    RunBackTo2B = Return2B,
+    RunBackTo3B = Return3B
 };
 
 public enum E_RUNNER_RUN			// 달리는 속도 체크

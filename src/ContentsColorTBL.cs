@@ -4,6 +4,25 @@ using System.Collections.Generic;
 
 public class ContentsColorTBL : Singleton<ContentsColorTBL>, ITable
 {
+	/// <summary>
+	/// Table uIDs of the common colours, passed as ints to GetColor.
+	/// </summary>
+	public static class Type
+	{
+		public const int COMMON = 8;
+		public const int COMMON_YELLOW = 22;
+		public const int BROWN = 7;
+	}
+
+	/// <summary>
+	/// Table uIDs of the club war's colours: open, and not open.
+	/// </summary>
+	public static class CONTENTS_COLOR_TBL
+	{
+		public const int ClubWar = 31;
+		public const int NotActive = 32;
+	}
+
 	Dictionary<int, ContentsColorData> dicData;
 
 	public ContentsColorTBL()

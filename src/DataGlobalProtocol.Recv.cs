@@ -49,6 +49,11 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 		case PROTOCOL_TYPE.A_TEAM_ABILITY_ALL_REGIST:	OnRecv_A_TEAM_ABILITY_ALL_REGIST(reader); break;
 		case PROTOCOL_TYPE.A_SERVER_EVENT_INFO:			OnRecv_A_SERVER_EVENT_INFO(reader); break;
 		case PROTOCOL_TYPE.A_TUTORIAL_COMPLETE:			OnRecv_A_TUTORIAL_COMPLETE(reader); break;
+		case PROTOCOL_TYPE.A_USER_LINEUP:				OnRecv_A_USER_LINEUP(reader); break;
+		case PROTOCOL_TYPE.A_AGENT_UPDATE:				OnRecv_A_AGENT_UPDATE(reader); break;
+		case PROTOCOL_TYPE.A_AUCTION_WEEKLY_GRAPH:		OnRecv_A_AUCTION_WEEKLY_GRAPH(reader); break;
+		case PROTOCOL_TYPE.A_EQUIP_EXCHANGE_UPDATE:		OnRecv_A_EQUIP_EXCHANGE(Net.GProtocol.OnRecv_A_EQUIP_EXCHANGE_UPDATE(reader)); break;
+		case PROTOCOL_TYPE.A_EQUIP_EXCHANGE_REWARD:		OnRecv_A_EQUIP_EXCHANGE(Net.GProtocol.OnRecv_A_EQUIP_EXCHANGE_REWARD(reader)); break;
 		default:
 			if (type.ToString().StartsWith("R_"))
 			{
@@ -63,6 +68,41 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 			}
 			break;
 		}
+	}
+
+	private void OnRecv_A_USER_LINEUP(PacketRead reader)
+	{
+		int userKey;
+		string userName;
+		Net.Result result = Net.GProtocol.OnRecv_A_USER_LINEUP(reader, out userKey, out userName);
+		if (result.isOK)
+			Debug.LogFormat("[Recv] A_USER_LINEUP {0} : {1}", userKey, userName);
+		else
+			MessageUI.Active(Manage.Utility.GetStringFormat(970093, result.server), -1f, true, false, null, true);
+	}
+
+	private void OnRecv_A_AGENT_UPDATE(PacketRead reader)
+	{
+		Net.Result result = Net.GProtocol.OnRecv_A_AGENT_UPDATE(reader);
+		if (result.isOK)
+			MainTopUI.RefreshMyMoney();
+		else
+			MessageUI.Active(Manage.Utility.GetStringFormat(970093, result.server), -1f, true, false, null, true);
+	}
+
+	private void OnRecv_A_AUCTION_WEEKLY_GRAPH(PacketRead reader)
+	{
+		Auction.WeeklyPrice info;
+		if (Net.GProtocol.OnRecv_A_AUCTION_WEEKLY_GRAPH(reader, out info).isOK)
+			AuctionLineupViewBoxUI.RefreshWeeklyAuctionPrice(info);
+	}
+
+	private void OnRecv_A_EQUIP_EXCHANGE(Net.Result result)
+	{
+		if (result.isOK)
+			RefreshUI.Action(RefreshType.Equipment);
+		else
+			MessageUI.Active(Manage.Utility.GetStringFormat(970093, result.server), -1f, true, false, null, true);
 	}
 
 	private void OnRecv_E_GOOGLE_ACHIEVEMENT(PacketRead reader)

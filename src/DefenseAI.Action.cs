@@ -79,12 +79,12 @@ public partial class DefenseAI : PlayerAI
 	public float ReserveDirectionTime;
 
 	protected GameManager gameMgr { get { return Singleton<GameGlobal>.Inst.gameMgr; } }
-	protected BallManager ballMgr { get { return gameMgr.ballMgr; } }
+	public BallManager ballMgr { get { return gameMgr.ballMgr; } }
 	private bool isAI { get { return gameMgr.defenseTeam.isAI; } }
 
 	public Vector3 Position { get { return m_Player.GetFootStepPos_YZero(); } }
 	public Vector3 OrigPosition { get { return m_vOrigPos; } }
-	public Vector3 TargetPosition { get { return m_TargetPos; } }
+	public Vector3 TargetPosition { get { return m_TargetPos; } set { m_TargetPos = value; } }
 
 	/// <summary> Pitcher, catcher and the four infielders. </summary>
 	public bool IsInFielder
@@ -133,9 +133,9 @@ public partial class DefenseAI : PlayerAI
 
 	/// <summary>
 	/// Starts action from where the fielder stands toward vTarget (zero keeps the target he has),
-	/// to be reached at fReachTime; prevAction, when given, is taken as the action before.
+	/// to be reached at fReachTime (none given: now); prevAction, when given, is taken as the action before.
 	/// </summary>
-	public void SetAction(DEFENSE_ACTION action, Vector3 vTarget, float fReachTime, DEFENSE_ACTION prevAction = DEFENSE_ACTION.eDR_NONE)
+	public void SetAction(DEFENSE_ACTION action, Vector3 vTarget, float fReachTime = -1f, DEFENSE_ACTION prevAction = DEFENSE_ACTION.eDR_NONE)
 	{
 		BeforeAction = prevAction != DEFENSE_ACTION.eDR_NONE ? prevAction : CurAction;
 		CurAction = action;
@@ -143,7 +143,7 @@ public partial class DefenseAI : PlayerAI
 			m_vOrigPos = m_Player.GetFootStepPos_YZero();
 		if (vTarget != Vector3.zero)
 			m_TargetPos = vTarget;
-		ReachTime = fReachTime;
+		ReachTime = (fReachTime < 0f && m_Manager != null) ? m_Manager.CurTime : fReachTime;
 		bStart = false;
 		OnEnterAction();
 	}

@@ -334,7 +334,7 @@ public partial class DefenseAIManager
 	bool IsEnableTryDivingFlyCatch()
 	{
 		int iScoreDiff = 0;
-		if( gameMgr.gameInfo.inningType == E_INNINGTYPE.eINT_TOP )
+		if( gameMgr.gameInfo.inningType == InningType.Top )
 			iScoreDiff = gameMgr.gameInfo.homeScore - gameMgr.gameInfo.awayScore;		
 		else			
 			iScoreDiff = gameMgr.gameInfo.awayScore - gameMgr.gameInfo.homeScore;

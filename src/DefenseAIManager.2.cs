@@ -16,7 +16,7 @@ public partial class DefenseAIManager
 		if( ballPhysics == null ) return;
 
 		// The play clock only advances while a ball and its physics exist.
-		CurTime += GameTime.deltaTime;
+		CurTime += Time.deltaTime;
 
 		if( Recheck_Throw )
 		{

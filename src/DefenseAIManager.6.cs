@@ -23,9 +23,9 @@ public partial class DefenseAIManager : MonoBehaviour
 		// while return ends the method with the fly setup complete.
 		do
 		{
-			if		(CheckFencePlayCatch(ballPhysics)) { }
+			if		(FencePlayCatched(ballPhysics)) { }
 			else if	(CheckDivingFlyCatch(ballPhysics)) { }
-			else if	(CheckStopAndBoundCatch(ballPhysics)) { }
+			else if	(StopAndBoundCatched(ballPhysics)) { }
 			else if	(CheckFenseJumpCatch(ballPhysics))
 			{
 				if(FlyCatchDictionary.Count == 0)

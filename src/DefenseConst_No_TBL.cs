@@ -241,4 +241,18 @@ public class DefenseConst_No_TBL
 	/// </summary>
 	public static readonly float Toss_Fly_Time_Max = 0.8f;
 	public static readonly float Move_Target_Toss_Dist_Max = 10f;
+
+	// Catch and throw timings used where a throw's arrival is estimated.
+	public static readonly float Default_Throw_Action_Time = 0.34f;	// same as a normal throw action
+	public static readonly float Base_Catch_Start_Delay = 0.1f;
+	public static readonly float Base_Catch_Delay_Motion = 0.5f;
+	public static readonly float Catch_Pre_Motion_Time = 0.2f;
+
+	// A bounce off the fence loses height: the elevation is divided by these.
+	public static readonly float Fence_Reflect_Angle_Correction = 2f;
+	public static readonly float Fence_Reflect_Angle_Correction_By_Batter = 1.5f;
+	public static readonly float Fence_Reflect_Angle_Correction_By_Pitcher = 1f;
+
+	// Motion ID of the infielder's front fast toss.
+	public static readonly int GP_INFIELD_POSE_FASTTOSS_FRONT = 610;
 }

@@ -84,6 +84,10 @@ public enum DEFENSE_ACTION_BASE
 	BaseH,
 	Relay,
 	CutMan,
+	FIRST = Base1,
+	SECOND = Base2,
+	THIRD = Base3,
+	HOME = BaseH,
 }
 
 public enum DEFENSE_PLAY_TEST_TYPE

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Net;
-using Manage.Localize;
 
 
 public class EffectCardDraft_SE : UIBase

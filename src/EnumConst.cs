@@ -479,7 +479,15 @@ public enum ReachType
 	sld_bent_legHB_1B,
 	finish_safe_normal,
 	return_short_base,
-	Base1B_Compete
+	Base1B_Compete,
+	run,
+	run_1B,
+	run_cast,
+	run_cast_1B,
+	steal,
+	steal_HB,
+	R_TO_1ST,
+	R_TO_2ND
 }
 public enum RecordCount
 {
@@ -501,7 +509,8 @@ public enum RegisterState
 {
 	Default,
 	Possible,
-	Complete
+	Complete,
+	Normal = Default
 }
 public enum RelayEffectType
 {
@@ -723,7 +732,13 @@ public enum SwingType
 	Hut_TL = 30,
 	Hut_TR,
 	Hut_BL,
-	Hut_BR
+	Hut_BR,
+	HomerunModeHomerun,
+	HomerunModeHit,
+	BigHomerun_1,
+	BigHomerun_2,
+	HomerunModeHut_1,
+	HomerunModeHut_2
 }
 public enum TEAM_ABILITY_EFFECT_CATEGORY
 {
@@ -775,7 +790,10 @@ public enum TeamAbilityType
 	Batter,
 	Team,
 	Enchant,
-	All
+	All,
+	Pitching,
+	Hit,
+	Defense
 }
 public enum TeamCheerCount
 {

@@ -172,9 +172,9 @@ public class EquipCombineMainUI : UIBase
                 null,
                 NotiType.Notification,
                 title: null,
-                message: message,
-                left: null,
-                right: null
+                msg: message,
+                ok: null,
+                cancel: null
             );
         }
 

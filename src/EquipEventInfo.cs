@@ -5,7 +5,6 @@ using LitJson;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Synergy;
-using SystemStructure;
 using Random2 = System.Random;
 
 
@@ -20,7 +19,7 @@ public class EquipEventInfo
     /// <summary>
     /// Integer division truncates, so a value of 250 shows as 2.
     /// </summary>
-    public int eventAmount { get { return eventValue == 0 ? 0 : eventValue / 100; } }                     //출력용 레어교환확률
+    public int eventAmount { get { return eventValue == 0 ? 0 : eventValue / 100; } set { eventValue = value * 100; } }                     //출력용 레어교환확률
     public ExpireTimer expireTimer = new ExpireTimer();
     /// <summary>
     /// Follows the timer; remainSecond keeps its starting value and is not counted down here.

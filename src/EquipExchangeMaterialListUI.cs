@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Equip;
+using SetInfo = EquipUpgrade.SetInfo;
 using TeamManage.Equip;
 using Net;
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Equip;
 
 /// <summary>
 /// Tooltip listing the exchange points for each grade, visible only while the tips button is held.

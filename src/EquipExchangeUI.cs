@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Equip;
 using TeamManage.Equip;
 using Net;
 
@@ -268,7 +269,7 @@ public class EquipExchangeUI : UIBase
             lstIDs.Add(setInfo.selItemDatas[i].uniqueID);
         }
 
-        GProtocol.OnSend_R_EQUIP_DELETE(lstIDs);
+        GProtocol.OnSend_R_EQUIP_DELETE(lstIDs.ToArray());
     }
 
     public void OnClick_Reset()

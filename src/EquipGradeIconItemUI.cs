@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// Draws one equipment slot: a grade letter, grade-coloured frame and deco, and a type icon tinted
 /// by whether the piece's set is active. A null unit shows the empty-slot state.
 /// </summary>
-public class EquipGradeIconItemUI : UIBase {
+public partial class EquipGradeIconItemUI : UIBase {
 
 	string GetIconSprite(EquipType type)
 	{

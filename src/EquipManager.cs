@@ -8,14 +8,99 @@ public class EquipManager : Singleton<EquipManager>
 {
 	Dictionary<int, EquipBase> equips = new Dictionary<int, EquipBase>();
 
+	List<EquipExchangeData> exchangeList;
+
+	/// <summary>
+	/// The point-rate event of the exchange (none running until the server tells one).
+	/// </summary>
+	public EquipEventInfo equipEventInfo { get; private set; }
+
+	/// <summary>
+	/// The event exchange slot (kind 2) and its time left.
+	/// </summary>
+	public EquipEventZoneInfo equipEventZoneInfo { get; set; }
+
+	public EquipManager()
+	{
+		Initialize();
+	}
+
 	public void Initialize()
 	{
 		equips.Clear();
+		exchangeList = null;
+		equipEventInfo = new EquipEventInfo(0, 0, 0);
+		equipEventZoneInfo = new EquipEventZoneInfo(0, 0, 0);
 	}
 
 	public void Clear()
 	{
-		equips.Clear();
+		Initialize();
+	}
+
+	/// <summary>
+	/// One entry per slot of the exchange table, each starting with no points.
+	/// </summary>
+	public List<EquipExchangeData> exchangeDatas
+	{
+		get
+		{
+			if (exchangeList == null)
+			{
+				exchangeList = new List<EquipExchangeData>();
+				foreach (EquipExchangeTBLData row in EquipExchangeListTBL.Inst.lstData)
+					exchangeList.Add(new EquipExchangeData(row.slotKind, row.slotNo, 0, row.exchangeNeedPoint));
+			}
+			return exchangeList;
+		}
+	}
+
+	/// <summary>
+	/// The event slot's progress, made from equipEventZoneInfo.
+	/// </summary>
+	public EquipExchangeData GetEventData()
+	{
+		foreach (EquipExchangeData data in exchangeDatas)
+		{
+			if (data.isEvent)
+				return data;
+		}
+
+		EquipExchangeData eventData = new EquipExchangeData(2, equipEventZoneInfo.eventNumber, 0, equipEventZoneInfo.eventNeedPoint, equipEventZoneInfo.eventItemUID, true);
+		exchangeList.Add(eventData);
+		return eventData;
+	}
+
+	public void SetEventInfo(EquipEventInfo info)
+	{
+		if (info != null)
+			equipEventInfo = info;
+	}
+
+	public void AddEquip(int uniqueID, int itemID, int exp, byte transcend)
+	{
+		AddEquip(new EquipBase(uniqueID, itemID, exp, transcend));
+	}
+
+	public void RemoveEquip(int uniqueID)
+	{
+		equips.Remove(uniqueID);
+	}
+
+	/// <summary>
+	/// The piece is now worn by that player.
+	/// </summary>
+	public void OnEquip(int uniqueID, int playerUID)
+	{
+		EquipBase equip = FindEquip(uniqueID);
+		if (equip != null)
+			equip.playerUniqueID = playerUID;
+	}
+
+	public void UnEquip(EquipBase equip)
+	{
+		if (equip != null)
+			equip.playerUniqueID = 0;
 	}
 
 	/// <summary>

@@ -71,7 +71,7 @@ public class EquipSelectEquipInfoItemUI : UIBase
 			if (this.uiItemUnit != null) {
 				this.uiItemUnit.SetItemIconPrefab (new UIResc (AppResc.uiItemIconCMK64), false);
 				// The icon is built from itemID with a count of 1.
-				this.uiItemUnit.Apply (new Unit.ItemUnit (itemID, 1), true);
+				this.uiItemUnit.Apply (new ItemUnit (itemID, 1), true);
 				this.uiItemUnit.SetToolTip (Singleton<ItemToolTip>.Inst, false);
 				this.uiItemUnit.SetViewer (new Unit.ItemUnitUI.Viewer (true, true, 0));
 			}

@@ -106,7 +106,7 @@ public class EquipUpgradeItemListUI : UIBase
     /// <param name="itemID"></param>
     private void SetTexture(int itemID)
     {
-        UIUtil.SetTexture(texture_EquipItem, Utility.GetItemIcon(itemID));
+        UIUtil.SetTexture(texture_EquipItem, Manage.Utility.GetItemIcon(itemID));
     }
 
     /// <summary>
@@ -119,7 +119,7 @@ public class EquipUpgradeItemListUI : UIBase
         PlayerEquipData EquipData = EquipListTBL.GetData(equipData.itemEffValue);
         if (null != EquipData)
         {
-            string StatName = string.Format(Module_UI.String(932132), Utility.GetAddStatName(EquipData.addStat[0].statType), EquipData.addStat[0].statValue);
+            string StatName = string.Format(Module_UI.String(932132), Manage.Utility.GetAddStatName(EquipData.addStat[0].statType), EquipData.addStat[0].statValue);
             UIUtil.SetLabel(label_EquipStat, StatName);
         }
         else
@@ -135,7 +135,7 @@ public class EquipUpgradeItemListUI : UIBase
     /// </summary>
     private void SetEquipGrade()
     {
-        ItemTBLData itemData = Utility.GetItemData(equipData.itemID);
+        ItemTBLData itemData = Manage.Utility.GetItemData(equipData.itemID);
 
         if (itemData != null)
         {
@@ -173,7 +173,7 @@ public class EquipUpgradeItemListUI : UIBase
         // The progress percentage is blank once transcend max is reached.
         UIUtil.SetLabel(label_EquipExp, (false == equipData.isTranscendMax) ? string.Format(Module_UI.String(932153), enchantPrecent) : string.Empty);
 
-        UIUtil.SetLabel(label_UpgradeState, Utility.GetString(textIndex));
+        UIUtil.SetLabel(label_UpgradeState, Manage.Utility.GetString(textIndex));
         UIUtil.SetColor(sprite_UpgradeState, colorIndex);
 
         // The effect only shows at exactly 100. A value above 100 gets the full state text but no
@@ -186,7 +186,7 @@ public class EquipUpgradeItemListUI : UIBase
     /// </summary>
     private void SetItemInfo()
     {
-        UIUtil.SetLabel(label_ItemName, Utility.GetItemName(itemData.nItemID, 0, true));
+        UIUtil.SetLabel(label_ItemName, Manage.Utility.GetItemName(itemData.nItemID, 0, true));
         UIUtil.SetLabel(label_ItemCount, string.Format(Module_UI.String(4184532044), itemData.nStackCount));
     }
 

@@ -1,3 +1,4 @@
+using TranscendItemInfo = Net.GProtocol.TranscendItemInfo;
 using System.Collections.Generic;
 
 

@@ -58,7 +58,7 @@ public class EquipmentPlayerSelectPlayerInfoUI : UIBase
 		SetDeatilView(setInfo);
 	}
 
-	void SetPlayerBase(Unit.PlayerBase player)
+	void SetPlayerBase(PlayerBase player)
 	{
 		// A null player leaves the previous profile on screen instead of clearing it.
 		if (player == null)
@@ -68,7 +68,7 @@ public class EquipmentPlayerSelectPlayerInfoUI : UIBase
 			uiPlayerBase.Apply(player);
 	}
 
-	void SetPlayerStat(Unit.PlayerBase player)
+	void SetPlayerStat(PlayerBase player)
 	{
 		if (player == null)
 			return;
@@ -101,7 +101,7 @@ public class EquipmentPlayerSelectPlayerInfoUI : UIBase
 			uiPlayerStat.Apply(player, noneEquipFlag);
 	}
 
-	void SetAddPlayerStat(Unit.PlayerBase player)
+	void SetAddPlayerStat(PlayerBase player)
 	{
 		if (player == null)
 			return;
@@ -133,7 +133,7 @@ public class EquipmentPlayerSelectPlayerInfoUI : UIBase
 			uiAddStat.Apply(player, addEquipFlag);
 	}
 
-	bool SetAddStatActive(int index, Unit.PlayerBase player, UnitEnum.PlayerStat type)
+	bool SetAddStatActive(int index, PlayerBase player, UnitEnum.PlayerStat type)
 	{
 		var nonEquipValue = player.GetStat(ConvertTo(type), noneEquipFlag);
 		var addStatValue = player.GetStat(ConvertTo(type), addEquipFlag);
@@ -189,7 +189,7 @@ public class EquipmentPlayerSelectPlayerInfoUI : UIBase
 		}
 	}
 
-	void SetPlayerSilhouette(Unit.PlayerBase player)
+	void SetPlayerSilhouette(PlayerBase player)
 	{
 		if (player == null)
 			return;
@@ -208,7 +208,7 @@ public class EquipmentPlayerSelectPlayerInfoUI : UIBase
 	}
 
 
-	ItemUnitEx[] GetItemUnitList(Unit.PlayerBase playerBase)
+	ItemUnitEx[] GetItemUnitList(PlayerBase playerBase)
 	{
 		var equiplst = playerBase.GetEquipList();
 		// Six slots, indexed 0 to 5. A slot with no matching equipped item stays null, and that

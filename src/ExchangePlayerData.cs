@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Every received trade is stored once in the All list and once more in either the Package or the
 /// Item list, so the lists share the same instances.
 /// </summary>
-public class ItemExchangeManager : Singleton<ItemExchangeManager>
+public partial class ItemExchangeManager : Singleton<ItemExchangeManager>
 {
     public class ItemExchangeFilterType
     {
@@ -68,7 +68,7 @@ public class ItemExchangeManager : Singleton<ItemExchangeManager>
     }
 }
 
-public class ItemExchangeData
+public partial class ItemExchangeData
 {
     public enum Type
     {

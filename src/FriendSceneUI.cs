@@ -123,7 +123,7 @@ public class FriendSceneUI : UIManager
     public void RefreshFriendPoint()
     {
         int count = Manage.Utility.GetMyItemCount(ITEM_EFFECT_CATEGORY.FriendPoint);
-        UIUtil.SetLabel(label_FriendPoint, count);
+        UIUtil.SetLabel(label_FriendPoint, count.ToString());
     }
 
     public void RefreshFriendCount()

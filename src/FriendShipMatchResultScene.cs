@@ -228,7 +228,7 @@ public class FriendShipMatchResultScene : VersusSubScene
         var card = Manage.Utility.FindPlayerCard( uID );
         if ( card == null ) return;
 
-        var ui = PlayerDetailBoxUI.Open( card );
+        var ui = PlayerDetailBoxUI.Open( card, null );
     }
 
     void OnClickEquip( int uID )

@@ -250,7 +250,7 @@ public class FrontCardItem : CardUI
         EffectPlayerCardBGUI cardEffUI = default(EffectPlayerCardBGUI);
         // The effect is created under the card background object. If no effect is created, the
         // method returns without error.
-        cardEffUI = UIUtil.GetPrefab<EffectPlayerCardBGUI>(root, Card.Utility.GetEffectCardBG(), false);
+        cardEffUI = UIUtil.GetPrefab<EffectPlayerCardBGUI>(root, Card.Utility.GetEffectCardBG(false), false);
         if (cardEffUI == null) return;
         cardEffUI.Apply(player.cardKind);
     }

@@ -76,11 +76,11 @@ public class GameErrorUI : UIBase, Match.IGameStateUI
 		// 배치
 		if (showType == ShowType.Pitcher)
 		{
-			dad = player.pitchBadRoot;
+			dad = player.pitchBadRoot != null ? player.pitchBadRoot.transform : null;
 		}
 		else if (showType == ShowType.Defender)
 		{
-			dad = player.defenderBadRoot;
+			dad = player.defenderBadRoot != null ? player.defenderBadRoot.transform : null;
 		}
 
 		// 실수

@@ -63,8 +63,8 @@ public class GameFailTutorialUI : UIBase, IGameStateUI
 
     #region private
 
-    private GameManager gameMgr { get { return Koshien_GameManager.Instance.gameMgr; } }
-    private DataManager dataMgr { get { return Koshien_GameManager.Instance.dataMgr; } }
+    private GameManager gameMgr { get { return Match.Instance.gameMgr; } }
+    private DataManager dataMgr { get { return Match.Instance.dataMgr; } }
 
     #endregion private
 
@@ -123,7 +123,7 @@ public class GameFailTutorialUI : UIBase, IGameStateUI
             910365,
             null);
         if (button_Ok != null)
-            UIUtil.SetLabel(button_Ok.gameObject, LocalizeTextTBL.TutorialPageButton_Ok, 911154, null);
+            UIUtil.SetLabel(button_Ok, LocalizeTextTBL.TutorialPageButton_Ok, 911154, null);
     }
     #region PageSprite
 
@@ -333,7 +333,7 @@ public class GameFailTutorialUI : UIBase, IGameStateUI
                     && gameMgr.isManualGame)
                 {
                     // Qualifies only when pitchRelease is None.
-                    this.isShow = gameMgr.gameInfo.pitchRelease == PitchReleaseType.None;
+                    this.isShow = gameMgr.gameInfo.pitchRelease == PitchRelease.Fail;
                     if (isShow)
                         this.Apply();
                 }

@@ -67,7 +67,7 @@ public class GameHRModeRecordUI : UIBase, IGameStateUI
         if (label_GoalPoint != null)
             UIUtil.SetLabel(label_GoalPoint, GetPointString(goalPoint));
         if (label_MyPoint != null)
-            label_MyPoint.Set(myPoint, option : true);
+            label_MyPoint.Set(myPoint, isCurrency : true);
 
         // The cast to HomerunModeModule below relies on this module-type check.
         if (!UIUtil.IsNull(label_CurrPoint) && gameMgr.gameModule.curModule.GetModuleType() == PlayModuleType.HomerunMode)

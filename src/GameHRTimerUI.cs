@@ -39,7 +39,7 @@ public class GameHRTimerUI : UIBase, Match.IGameStateUI
         // Color_15 is used for the last ten seconds (0:10 down to 0:00), Color_07 otherwise.
         UIColor color = (nMin == 0 && nSec <= 10) ? CustomColor.Color_15 : CustomColor.Color_07;
 
-        UIUtil.SetLabel(label_Timer, string.Format(LocalizeTBL.GetData(161), nMin, nSec), color);
+        UIUtil.SetLabel(label_Timer, string.Format(Manage.Utility.GetString(161), nMin, nSec), color);
         UIUtil.MarkAsChanged(label_Timer);
     }
 
@@ -62,7 +62,7 @@ public class GameHRTimerUI : UIBase, Match.IGameStateUI
             return;
         }
         UIUtil.SetActive(label_AddTime, true);
-        UIUtil.SetLabel(label_AddTime, string.Format(LocalizeTBL.GetData(270), (int)fAddTime));
+        UIUtil.SetLabel(label_AddTime, string.Format(Manage.Utility.GetString(270), (int)fAddTime));
     }
 
     public void OnEnter(Match.StateType state)

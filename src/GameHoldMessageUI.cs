@@ -2,6 +2,7 @@ using Manage;
 using Unit;
 using UnityEngine;
 using Match;
+using Utility = Manage.Utility;
 
 public class GameHoldMessageUI : UIBase, IGameStateUI
 {
@@ -12,7 +13,7 @@ public class GameHoldMessageUI : UIBase, IGameStateUI
     private UILabel label_Text;
 
 
-    private GameManager gameMgr { get { return Koshien_GameManager.Instance.gameMgr; } }
+    private GameManager gameMgr { get { return Match.Instance.gameMgr; } }
 
     public override void Init()
     {
@@ -30,7 +31,7 @@ public class GameHoldMessageUI : UIBase, IGameStateUI
             if (this.gameMgr.isNetworkGame)
             {
                 UIUtil.SetLabel(this.label_Text
-                    , Utility.GetStringFormat(910311,
+                    , Manage.Utility.GetStringFormat(910311,
                                               (int)GameRuleTBL.GetData(GameRuleData.PickOffLimitCount),
                                               gameMgr.gameInfo.holdCount));
             }

@@ -11,7 +11,7 @@ public class GameNoticeData
 
     public bool isRegisted = false;            // 등록되어 있는지 여부
 
-    public ExpireTimer remainTimer;           // 종료시간 타이머
+    public ExpireTimer remainTimer = new ExpireTimer();           // 종료시간 타이머
     public ExpireTimer nextTermTimer;         // 다음 공지까지 타이머
 
 
@@ -46,7 +46,7 @@ public class GameNoticeData
         this.uid = uid;
         this.remainTime = remainTime;
         this.repeatTerm = repeatTerm;
-        // remainTimer must be assigned beforehand. The caller's list is stored by reference, so a
+        // The caller's list is stored by reference, so a
         // later Init or Clear empties the caller's list too.
         remainTimer.Active(remainTime);
 

@@ -2,15 +2,15 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Finding children by name or component, and putting an object under another one. A missing
-/// root gives null (or nothing).
+/// Finding children by name or component, and putting an object under another one (also as
+/// extension methods of Transform and GameObject). A missing root gives null (or nothing).
 /// </summary>
 public static class GameObjectUtil
 {
 	/// <summary>
 	/// The first object named name under root (root itself excluded), searched depth first.
 	/// </summary>
-	public static GameObject FindChildByName(GameObject root, string name)
+	public static GameObject FindChildByName(this GameObject root, string name)
 	{
 		if (root == null)
 			return null;
@@ -18,13 +18,13 @@ public static class GameObjectUtil
 		return found != null ? found.gameObject : null;
 	}
 
-	public static T FindChildComponentByName<T>(Transform root, string name) where T : Component
+	public static T FindChildComponentByName<T>(this Transform root, string name) where T : Component
 	{
 		Transform found = FindChild(root, name);
 		return found != null ? found.GetComponent<T>() : null;
 	}
 
-	public static T FindChildComponentByName<T>(GameObject root, string name) where T : Component
+	public static T FindChildComponentByName<T>(this GameObject root, string name) where T : Component
 	{
 		return FindChildComponentByName<T>(root != null ? root.transform : null, name);
 	}
@@ -32,14 +32,14 @@ public static class GameObjectUtil
 	/// <summary>
 	/// The first T on root or under it, hidden children included.
 	/// </summary>
-	public static T FindChildInComponent<T>(Transform root) where T : Component
+	public static T FindChildInComponent<T>(this Transform root) where T : Component
 	{
 		if (root == null)
 			return null;
 		return root.GetComponentInChildren<T>(true);
 	}
 
-	public static T FindChildInComponent<T>(Component root) where T : Component
+	public static T FindChildInComponent<T>(this Component root) where T : Component
 	{
 		return FindChildInComponent<T>(root != null ? root.transform : null);
 	}
@@ -47,12 +47,39 @@ public static class GameObjectUtil
 	/// <summary>
 	/// Fills list with every T on root or under it, hidden children included.
 	/// </summary>
-	public static void FindChildInComponents<T>(Transform root, List<T> list) where T : Component
+	public static void FindChildInComponents<T>(this Transform root, List<T> list) where T : Component
 	{
 		if (root == null || list == null)
 			return;
 		list.Clear();
 		list.AddRange(root.GetComponentsInChildren<T>(true));
+	}
+
+	/// <summary>
+	/// Puts go and everything under it on the layer of that name.
+	/// </summary>
+	public static void SetLayerRecursively(this GameObject go, string layerName)
+	{
+		if (go == null)
+			return;
+		int layer = GetLayer(layerName);
+		foreach (Transform t in go.GetComponentsInChildren<Transform>(true))
+			t.gameObject.layer = layer;
+	}
+
+	// The project's layers: the built-in ones keep their numbers, a game layer gets the next free
+	// number from 8 the first time it is named.
+	static readonly List<string> layerNames = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
+
+	static int GetLayer(string layerName)
+	{
+		int layer = layerNames.IndexOf(layerName);
+		if (layer < 0)
+		{
+			layer = layerNames.Count;
+			layerNames.Add(layerName);
+		}
+		return layer;
 	}
 
 	/// <summary>

@@ -2,6 +2,7 @@ using Manage;
 using Unit;
 using UnityEngine;
 using Match;
+using Utility = Manage.Utility;
 
 public class GamePitcherAdmissionUI : UIBase, IGameStateUI
 {
@@ -14,7 +15,7 @@ public class GamePitcherAdmissionUI : UIBase, IGameStateUI
     [SerializeField]
     private UISprite[] sprite_TeamColors;
 
-    private GameManager gameMgr { get { return Koshien_GameManager.Instance.gameMgr; } }
+    private GameManager gameMgr { get { return Match.Instance.gameMgr; } }
 
     public override void Init()
     {
@@ -38,13 +39,13 @@ public class GamePitcherAdmissionUI : UIBase, IGameStateUI
             ;
 
         if (unit_playerRecord != null)
-            unit_playerRecord.Apply(Utility.GetRecord(false));
+            unit_playerRecord.Apply(Manage.Utility.GetRecord(false));
         else
             ;
 
         if (sprite_TeamColors != null)
         {
-            Color col = Utility.GetTeamColor((byte)gameMgr.defenseTeam.teamInfo.teamNo);
+            Color col = Manage.Utility.GetTeamColor((byte)gameMgr.defenseTeam.teamInfo.teamNo);
             for (int i = 0; i < sprite_TeamColors.Length; i++)
                 UIUtil.SetColor(sprite_TeamColors[i], col);
         }

@@ -12,6 +12,9 @@ public class GameSimulScoreBoardUI : UIBase, Match.IGameStateUI {
 
     bool                isRepositionNow       = true;
 
+    // The game interface key under which score changes are reported.
+    const string        uiHashScore           = "OnRefreshScoreBoard";
+
 
     Match.GameManager   gameMgr { get { return Match.Instance.gameMgr; } }
     Match.GameInfo      gameInfo { get { return gameMgr.gameInfo; } }

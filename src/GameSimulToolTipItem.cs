@@ -57,7 +57,7 @@ public class GameSimulToolTipItem : UIBase
         {
             for(int i = 0; i < 4; i++)
             {
-                GameObject obj = UIManager.MakeOBJ(new UIResc(CommonData.AppResc.Simul_TeamAbilityItem));
+                GameObject obj = UIManager.MakeOBJ(new UIResc(AppResc.Simul_TeamAbilityItem));
 
                 if(obj != null)
                 {

@@ -18,11 +18,11 @@ public class GameTurnVersusPlayUI : UIManager, Match.IGameStateUI {
 
     #region UI
 
-    [HideInInspector]
+    [field: HideInInspector]
     public GameTurnVersusStartUI startUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public GameTurnVersusResultUI resultUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public GameTurnVersusTurnResultUI turnResultUI { get; private set; }
 
     Match.GameStateUI stateUIs { get; set; }

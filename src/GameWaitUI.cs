@@ -40,7 +40,7 @@ public class GameWaitUI : UIBase, Match.IGameStateUI {
             910330,
             nextDefence.teamInfo.teamName, 
             gameScore.inning, 
-            Utility.GetString(gameScore.inningType == GameInfo.Team.Type.Away ? 910020 : 910021),
+            Utility.GetString(gameScore.inningType == Match.InningType.Top ? 910020 : 910021),
             Utility.GetString(bAttack ? 910072 : 910073)
         );
 

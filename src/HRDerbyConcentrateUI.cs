@@ -13,6 +13,7 @@ public class HRDerbyConcentrateUI : UIBase, IGameStateUI
 	[SerializeField] private UIProgressBar progress_Concentrate;	///< 集中力ゲージ
 	[SerializeField] private UISprite sprite_Foreground;			///< スプライトゲージ
 	[SerializeField] private GameObject goWarningGroup;				///< 警告オブジェクト群
+	[SerializeField] private UILabel[] gbl_sprite2DText = new UILabel[3];	///< 静的テキスト
 
 
 	//=========================================================================
@@ -63,11 +64,11 @@ public class HRDerbyConcentrateUI : UIBase, IGameStateUI
 	private void SetStaticUI()
 	{
 		// 残り時間
-		UIUtil.SetLabel( this.gbl_sprite2DText[0], TextUtil.GetModeText( 9051 ) );
+		UIUtil.SetLabel( this.gbl_sprite2DText[0], Manage.Utility.GetString( 9051 ) );
 
 		// 球数
-		UIUtil.SetLabel( this.gbl_sprite2DText[1], TextUtil.GetModeText( 9101 ) );
-		UIUtil.SetLabel( this.gbl_sprite2DText[2], TextUtil.GetModeText( 9103 ) );
+		UIUtil.SetLabel( this.gbl_sprite2DText[1], Manage.Utility.GetString( 9101 ) );
+		UIUtil.SetLabel( this.gbl_sprite2DText[2], Manage.Utility.GetString( 9103 ) );
 	}
 
 	private void SetWarningActive(float per)

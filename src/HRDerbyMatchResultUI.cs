@@ -2,6 +2,7 @@ using UnityEngine;
 using Match;
 using Unit;
 using Manage;
+using Utility = Manage.Utility;
 
 /// <summary>
 /// Result panel for one finished derby round. The user's player always goes on the away side and
@@ -202,7 +203,7 @@ public class HRDerbyMatchResultUI : UIBase
             }
             else
             {
-                awayCard.Apply(userPlayer.player.player);
+                awayCard.Apply(userPlayer.derbyPlayer.player);
             }
 
             awayCard.SetConditionActive(true);
@@ -225,7 +226,7 @@ public class HRDerbyMatchResultUI : UIBase
             }
             else
             {
-                homeCard.Apply(otherPlayer.player.player);
+                homeCard.Apply(otherPlayer.derbyPlayer.player);
             }
 
             homeCard.SetConditionActive(true);

@@ -2,6 +2,7 @@ using UnityEngine;
 using Match;
 using Unit;
 using Manage;
+using Utility = Manage.Utility;
 
 /// <summary>
 /// Live home-run count and hit distances for both players. It is visible only in the states listed

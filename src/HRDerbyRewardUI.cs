@@ -2,6 +2,7 @@ using Manage;
 using Match;
 using Unit;
 using UnityEngine;
+using Utility = Manage.Utility;
 
 public class HRDerbyRewardUI : UIBase, Match.IGameStateUI
 {
@@ -90,8 +91,8 @@ public class HRDerbyRewardUI : UIBase, Match.IGameStateUI
     private void RefreshDistRecord(float currDist, float bestDist)
     {
         // Distances are truncated to whole units, e.g. 123.9 shows as 123.
-        string strCurrDist = Utility.GetStringFormat(910109, (int)(currDist));
-        string strBestDist = Utility.GetStringFormat(910109, (int)(bestDist));
+        string strCurrDist = Manage.Utility.GetStringFormat(910109, (int)(currDist));
+        string strBestDist = Manage.Utility.GetStringFormat(910109, (int)(bestDist));
 
         UIUtil.SetLabel(label_DistanceInfo, string.Format(Info.TB.GetStr(_.S910129_), strCurrDist, strBestDist));
     }

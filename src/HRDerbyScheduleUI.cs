@@ -2,6 +2,7 @@ using Manage;
 using Match;
 using Unit;
 using UnityEngine;
+using Utility = Manage.Utility;
 
 public class HRDerbyScheduleUI : UIBase
 {

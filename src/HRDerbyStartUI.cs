@@ -2,6 +2,7 @@ using UnityEngine;
 using Manage;
 using Match;
 using System;
+using Utility = Manage.Utility;
 
 /// <summary>
 /// Intro panel for a home-run match. It is shown only in the MatchInfo state and is filled from the
@@ -53,7 +54,7 @@ public class HRDerbyStartUI : UIBase, Match.IGameStateUI
             SetTeams(roundInfo);
             SetPlayers(roundInfo);
 
-            UIUtil.SetLabel(label_RoundNo, Utility.GetStringFormat(910105, roundInfo.noRound));
+            UIUtil.SetLabel(label_RoundNo, Manage.Utility.GetStringFormat(910105, roundInfo.noRound));
         }
 
         UIUtil.MarkAsChanged(this);
@@ -63,7 +64,7 @@ public class HRDerbyStartUI : UIBase, Match.IGameStateUI
     {
         // This runs only from Init, so the stadium shown is the one set at that time. Apply does
         // not refresh it.
-        UIUtil.SetLabel(transform, "Label_VS", Utility.GetStadiumName(dataMgr.setInfo.stadiumID));
+        UIUtil.SetLabel(transform, "Label_VS", Manage.Utility.GetStadiumName(dataMgr.setInfo.stadiumID));
     }
 
     void SetTeams(HRDerbyRound roundInfo)

@@ -246,4 +246,24 @@ public class Homerun
 			rewardItemInfo.AddRewardItem(item);
 		}
 	}
+	/// <summary> Name of a rank list item: its rank, then its place in the list. </summary>
+	public const string RankListItemNameFormat = "RankItem_{0}_{1}";
+
+	/// <summary>
+	/// Texts and prefab names the homerun screens share.
+	/// </summary>
+	public static class UnitySource
+	{
+		/// <summary> Shown where a rank or record has no value. </summary>
+		public const string _Nothing = "-";
+		public const string prefabMatchTopTitleUI = "BattleUI_Title";
+	}
+
+	/// <summary>
+	/// Number formats of the homerun lists: ranks padded so list items sort in rank order.
+	/// </summary>
+	public static class Defines
+	{
+		public const string IntegerFormat = "D4";
+	}
 }

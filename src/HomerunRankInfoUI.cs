@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Homerun;
 
 public class HomerunRankInfoUI : UIBase
 {

@@ -89,6 +89,6 @@ public class HomerunRankListItem : UIBase
 
     void SetScore()
     {
-        UIUtil.SetLabel(label_Value, string.Format(GameTBL.GetMessageText(904501), rankInfo.recordInfo.value));
+        UIUtil.SetLabel(label_Value, string.Format(Manage.Utility.GetString(904501), rankInfo.recordInfo.value));
     }
 }

@@ -77,9 +77,9 @@ public class HomerunTopInfoUI : UIBase
     /// </summary>
     public void UpdateTime(int hour, int minute, int second)
     {
-        UIUtil.SetLabel(label_TimeSec, string.Format(GameTBL.GetMessageText(912504), second));
-        UIUtil.SetLabel(label_TimeMinute, string.Format(GameTBL.GetMessageText(912505), minute));
-        UIUtil.SetLabel(label_TimeHour, string.Format(GameTBL.GetMessageText(912506), hour));
+        UIUtil.SetLabel(label_TimeSec, string.Format(Manage.Utility.GetString(912504), second));
+        UIUtil.SetLabel(label_TimeMinute, string.Format(Manage.Utility.GetString(912505), minute));
+        UIUtil.SetLabel(label_TimeHour, string.Format(Manage.Utility.GetString(912506), hour));
     }
 
     public void ApplyTicketInfo()
@@ -90,7 +90,7 @@ public class HomerunTopInfoUI : UIBase
         int freeCount = baseInfo.freeTicketCount;
 
         // Owned tickets and free tickets are summed into one count.
-        string text = string.Format(GameTBL.GetMessageText(904502), 
+        string text = string.Format(Manage.Utility.GetString(904502), 
             itemCount + freeCount, 5);
 
         UIUtil.SetLabel(label_TicketCount, text);

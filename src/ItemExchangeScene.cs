@@ -59,6 +59,6 @@ public class ItemExchangeScene : MailBoxSubScene
     private void OnExchangeAction(ItemExchangeData data, int count)
     {
         // The type is sent as its byte value: Table 0, Evnet 1.
-        sceneProtocol.OnSend_R_ITEM_EXCHANGE((byte)data.type, data.ExchangeUID, count, data.InvenID);
+        sceneProtocol.OnSend_R_ITEM_EXCHANGE((byte)data.type, data.ExchangeUID, count, new int[] { data.InvenID });
     }
 }

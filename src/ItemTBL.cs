@@ -188,6 +188,12 @@ public class ItemTBL : Singleton<ItemTBL>, ITable
         return null;
     }
 
+    static public bool IsPackageItem(int uID)
+    {
+        ItemTBLData data = null;
+        return Singleton<ItemTBL>.Inst.dicData.TryGetValue(uID, out data) && data.filter == ITEM_FILTER.Package;
+    }
+
     static public ItemTBLData GetDataByCategory(ITEM_EFFECT_CATEGORY category)
     {
         ItemTBLData data = null;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using Manage;
+using Utility = Manage.Utility;
 using Unit;
 using System.Linq;
 using Garlania.IAP;
@@ -310,7 +311,7 @@ public class LimitProductUI : UIBase
             case GoodsBuyMethod.Directly:
                 {
                     // The withdrawal notice is only shown for the Korean language setting.
-                    if (GameSetting.Language == Language.KOR)
+                    if (GameSetting.Language == GameSetting.LANGUAGE.KOR)
                     {
                         // The notice JSON is fetched once, the first time a paid item opens while
                         // withdrawalURL is still null.

@@ -7,4 +7,5 @@ public enum MOVE_CATCH_TYPE
     None = 0, // 강습 처리 사용x.
     Step, // 강습 처리 : Step catch.
     Tag, // 강습 처리 : Tag touch.
+    NONE = None,
 };

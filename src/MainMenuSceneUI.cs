@@ -353,7 +353,7 @@ public class MainMenuSceneUI : UIBase
 		TeamPowerChange(2);
 		if (uiTeamPower != null)
 		{
-			uiTeamPower.SetTeamPowerInfo(roster);
+			uiTeamPower.SetTeamPowerInfo(roster, true);
 		}
 	}
 
@@ -368,9 +368,9 @@ public class MainMenuSceneUI : UIBase
 		if (Utility.IsValidRoster(roster))
 		{
 			int teamPower = Singleton<TeamPowerManager>.Inst.GetTeamPower(roster);
-			int teamPower2 = Utility.GetTeamPower(roster);
+			int teamPower2 = Utility.GetTeamPower(roster, true);
 			int pitcherPower = Utility.GetPitcherPower(roster);
-			int batterPower = Utility.GetBatterPower(roster);
+			int batterPower = Utility.GetBatterPower(roster, true);
 			if (teamPower == 0)
 			{
 				Singleton<TeamPowerManager>.Inst.SetTeamPower(roster, pitcherPower, batterPower);
@@ -394,7 +394,7 @@ public class MainMenuSceneUI : UIBase
 		if (clubUser == null)
 		{
 			// With no club, a fixed sprite of width 2 is shown in place of the rank icon.
-			sprite_ClubIcon.spriteName = KW2.kw("9ޏ\u077fٲ\u062bޅژٻٹۑޗ");
+			sprite_ClubIcon.spriteName = string.Empty;
 			sprite_ClubIcon.width = 2;
 		}
 		else if (sprite_ClubIcon != null)

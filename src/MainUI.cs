@@ -59,9 +59,10 @@ public class MainUI : UIManager
 	/// Shows the screen named ui and puts it on top. The first time it is made from resc under the
 	/// UI root and its Init runs; later calls return the same screen. An exclusive screen is not
 	/// the scene's: CleanUIs leaves it (a loading image, an overlay that lives across scenes).
-	/// Returns null when resc gives no prefab or the prefab has no T.
+	/// Returns null when resc gives no prefab or the prefab has no T. A screen is always made
+	/// active, so its Awake runs as it is made (what bAwakeActive asks for).
 	/// </summary>
-	public static T ActiveUI<T>(UI ui, UIResc resc = default(UIResc), bool goMainCamera = true, bool exclusive = false) where T : UIBase
+	public static T ActiveUI<T>(UI ui, UIResc resc = default(UIResc), bool goMainCamera = true, bool exclusive = false, bool bAwakeActive = true) where T : UIBase
 	{
 		MainUI mgr = main;
 		Entry screen = mgr.Find(ui);

@@ -35,35 +35,35 @@ public class MatchActionPlayUI : UIManager, Match.IGameStateUI
     }
     //====================================================
     #region UI정의
-    [HideInInspector]
+    [field: HideInInspector]
     public MatchGameMenuUI gameMenuUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public MatchActionScoreBoardUI scoreBoardUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public MatchPausePopupUI pausePopupUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public MatchHitResultUI hitResultUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public MatchPlayerChangeUI changePlayerUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public GamePlayerInfoUI playerInfoUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public GameGetScoreUI getScoreUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public GamePitcherAdmissionUI pitcherAdmissionUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public GameBatterAdmissionUI batterAdmissionUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public GameActionInningChangeUI inningChangeUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public GameOptionUI optionUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public GamePlayerChangeViewUI changeViewUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public GameErrorUI errorUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public MatchDetailViewUI detailViewUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public MatchMessageUI messageUI { get; private set; }
     #endregion
     #region 변수

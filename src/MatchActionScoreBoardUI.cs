@@ -294,7 +294,7 @@ public class MatchActionScoreBoardUI : UIBase, Match.IGameStateUI
     public void Apply()
     {
         // True only for InningType.TOP. Any other inning type is drawn as the bottom half.
-        bool bTopInning = (gameScore.inningType == InningType.TOP);
+        bool bTopInning = (gameScore.inningType == InningType.Top);
         if (null != item_AwayTeam)
         {
             item_AwayTeam.Apply(awayTeam, gameScore.awayScore);
@@ -331,7 +331,7 @@ public class MatchActionScoreBoardUI : UIBase, Match.IGameStateUI
     /// </summary>
     public void Refresh()
     {
-        bool bTopInning = (gameScore.inningType == InningType.TOP);
+        bool bTopInning = (gameScore.inningType == InningType.Top);
         if (null != item_Innings)
         {
             item_Innings.Apply(gameScore.inning,

@@ -20,15 +20,15 @@ public class MatchDefenderUI : UIManager, Match.IGameStateUI {
     private Match.GameInterface gameInterface { get { return gameMgr.gameInterface; } }
     private Match.GameStateUI stateUIs { get; set; }
 
-    [HideInInspector]
+    [field: HideInInspector]
     public MatchBaseControlUI stealCtrlUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public MatchThrowControlUI throwCtrlUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public MatchMinimapUI minimapUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public GameStealThrowUI stealThrowUI { get; private set; }
-    [HideInInspector]
+    [field: HideInInspector]
     public GameHoldMessageUI holdMsgUI { get; private set; }
 
     public override void Init() {

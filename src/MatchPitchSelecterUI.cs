@@ -14,7 +14,7 @@ public class MatchPitchSelecterUI : UIBase, IGameStateUI
 		public UILabel label_Rank;
 		public UISprite sprite_GradeBG;
 		public UISprite sprite_SelectBG;
-		public PlayerPitchRank uiPitchRank;
+		public Unit.PlayerPitchRankUI uiPitchRank;
 
 		public bool isActive
 		{

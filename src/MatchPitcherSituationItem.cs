@@ -108,7 +108,7 @@ public class MatchPitcherSituationItem : UIBase
     {
         if (unit_PlayerBase != null)
         {
-            unit_PlayerBase.Apply(null);
+            unit_PlayerBase.Apply((PlayerBase)null);
         }
 
         if (progress_Stamina != null)

@@ -22,7 +22,7 @@ public class MatchPlayMiddleScoreboardUI : UnityEngine.MonoBehaviour
 		Set(1, gameResult.homeScore, homeTeam.teamNo, homeTeam.teamName);
 
 		// Any inning type other than TopOfInning is shown as the bottom half.
-		if (gameResult.gameScore.inningType == InningNumberType.TopOfInning)
+		if (gameResult.gameScore.inningType == Match.InningType.Top)
 		{
 			UIUtil.SetLabel(this.label_inning, Manage.Utility.GetStringFormat(915021, gameResult.gameScore.inning.ToString())); // 表
 		}	
@@ -33,7 +33,7 @@ public class MatchPlayMiddleScoreboardUI : UnityEngine.MonoBehaviour
 
 		// The away team bats in the top half and home in the bottom, so the label depends on
 		// whether the batting team is the user's. This replaces the text set in Awake.
-		if (gameResult.gameScore.inningType == InningNumberType.TopOfInning)
+		if (gameResult.gameScore.inningType == Match.InningType.Top)
 		{
 			UIUtil.SetLabel(this.label, awayTeam.isUserTeam ? 915085 : 915086);
 		}

@@ -11,6 +11,7 @@ public class MatchRecordTapUI : UIBase {
 		Match = 0,
 		Pitcher = 1, 
 		Batter = 2,
+		Situation = Match,
 	}
 
 	[SerializeField] UIToggle[]	uiToggle = null;

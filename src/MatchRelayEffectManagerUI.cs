@@ -90,7 +90,7 @@ public class MatchRelayEffectManagerUI : UIManager, Match.IGameStateUI
     {
         // With no priority row for this result, the turn ends at once and lstEffect keeps whatever
         // it held before.
-        SituationPriorityData situationPiority = SituationPriorityTBL.GetData(simulatorResult);
+        SituationPriorityData situationPiority = jp.melbemex.sptable.SituationPriorityTBL.GetData(simulatorResult);
         if (situationPiority == null)
         {
             Match.RelayPlayModule.OnEffectCompleteTurnEnd();

@@ -27,13 +27,13 @@ public class MatchRewardViewFrameUI : UIBase {
 		SetItemValue(itemUnit);
 	}
 
-	public void ApplyItem(int titleStringID, int itemUID, long count, dgOnUIEvent onClickInfo, bool isInfo, double eventValue)
+	public void ApplyItem(int titleStringID, int itemUID, long count, dgOnUIEvent onClickInfo = null, bool isInfo = false, double eventValue = 0)
 	{
 		SetDefault(titleStringID, onClickInfo, isInfo, eventValue);
 		SetItemValue(itemUID, count);
 	}
 
-	public void ApplyItem(int titleStringID, List<ItemUnit> itemUnits, dgOnUIEvent onClickInfo, bool isInfo, double eventValue)
+	public void ApplyItem(int titleStringID, List<ItemUnit> itemUnits, dgOnUIEvent onClickInfo, bool isInfo, double eventValue = 0)
 	{
 		SetDefault(titleStringID, onClickInfo, isInfo, eventValue);
 		SetItemValue(itemUnits);
@@ -57,13 +57,13 @@ public class MatchRewardViewFrameUI : UIBase {
 		SetItemGold(gold);
 	}
 
-	public void ApplyPoint(int titleStringID, int point, dgOnUIEvent onClickInfo, bool isInfo, double eventValue) {
+	public void ApplyPoint(int titleStringID, int point, dgOnUIEvent onClickInfo = null, bool isInfo = false, double eventValue = 0) {
 		SetDefault(titleStringID, onClickInfo, isInfo, eventValue);
 		SetItemPoint(point);
 	}
 
 	// 클럽전 포인트
-	public void ApplyClubWarPoint(int titleStringID, long point, dgOnUIEvent onClickInfo, bool isInfo, double eventValue) {
+	public void ApplyClubWarPoint(int titleStringID, long point, dgOnUIEvent onClickInfo, bool isInfo = false, double eventValue = 0) {
 		SetDefault(titleStringID, onClickInfo, isInfo, eventValue);
 		SetClubWarPoint(point);
 		// The tooltip is applied after SetDefault, because SetDefault has just reset it.
@@ -75,7 +75,7 @@ public class MatchRewardViewFrameUI : UIBase {
 	/// <summary>
 	/// Also resets the club-war tooltip, so each row starts from a cleared tooltip state.
 	/// </summary>
-	public void SetDefault(int titleStringID, dgOnUIEvent onClickInfo, bool isInfo, double eventValue) {
+	public void SetDefault(int titleStringID, dgOnUIEvent onClickInfo, bool isInfo, double eventValue = 0) {
 		SetTitle(titleStringID);
 		SetActiveBtnInfo(isInfo, onClickInfo);
 		SetActiveEvent(eventValue);

@@ -59,7 +59,7 @@ public class MatchTeamBoxItemUI : UIDragScrollView
 		if( match.isMatchEnd )
 			UIUtil.SetLabel( label_score, match.awayTeamScore.ToString() + "-" + match.homeTeamScore.ToString() );
 		else
-			UIUtil.SetLabel( label_score, Manage.Utility.GetString( 3847020807 ) );
+			UIUtil.SetLabel( label_score, Module1.ke<string>( 3847020807 ) );
 	}
 
 	private void Apply( Season.MatchInfo match, int index, Type type )

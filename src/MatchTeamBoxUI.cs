@@ -73,7 +73,7 @@ public class MatchTeamBoxUI : UIBase
 	/// </summary>
 	public void Apply( System.Collections.Generic.List<MatchInfo> matchinfo )
 	{
-		UIUtil.SetLabel( label_count, Manage.Utility.GetStringFormat( 911021, new object[]{ matchinfo[0].roundNumber } ) );
+		UIUtil.SetLabel( label_count, Manage.Utility.GetStringFormat( 911021, new object[]{ matchinfo[0].round } ) );
 
 		string _str = "";
 

@@ -45,9 +45,9 @@ public class MatchTeamOverallUI : MonoBehaviour
 
 		// The user team's name gets a different color from the opponent's.
 		UIUtil.SetLabel(this.label_PlayerName[index], teamInfo.teamName, teamInfo.isUserTeam ? CustomColor.Color_12 : CustomColor.Color_11 );
-		UIUtil.SetLabel(this.label_PitcherPower[index], string.Format(Params.GetText(900170), Manage.Utility.GetString_PowerGrade( PowerRankingType.Pitcher, pitcher ), pitcher ));
-		UIUtil.SetLabel(this.label_BatterPower[index],  string.Format(Params.GetText(900170), Manage.Utility.GetString_PowerGrade( PowerRankingType.Batter, batter ), batter ));
-		UIUtil.SetLabel(this.label_TeamPower[index],    string.Format(Params.GetText( 915029 ), Manage.Utility.GetString_PowerGrade( PowerRankingType.All, all ), all ));
+		UIUtil.SetLabel(this.label_PitcherPower[index], string.Format(Manage.Utility.GetString(900170), Manage.Utility.GetString_PowerGrade( PowerRankingType.Pitcher, pitcher ), pitcher ));
+		UIUtil.SetLabel(this.label_BatterPower[index],  string.Format(Manage.Utility.GetString(900170), Manage.Utility.GetString_PowerGrade( PowerRankingType.Batter, batter ), batter ));
+		UIUtil.SetLabel(this.label_TeamPower[index],    string.Format(Manage.Utility.GetString( 915029 ), Manage.Utility.GetString_PowerGrade( PowerRankingType.All, all ), all ));
 
 		// The nation icon only shows under Config.isCYVERA and is hidden otherwise, but sprite_Nation
 		// still needs an entry for each index.

@@ -11,6 +11,13 @@ public static class Module1
 	public static T kh<T>(uint key) { return Key<T>(key); }
 	public static T ki<T>(uint key) { return Key<T>(key); }
 
+	// Some callers pass a text key; it comes back as it is.
+	public static string ke(string key) { return key; }
+	public static string kf(string key) { return key; }
+	public static string kg(string key) { return key; }
+	public static string kh(string key) { return key; }
+	public static string ki(string key) { return key; }
+
 	private static T Key<T>(uint key)
 	{
 		return (T)(object)key.ToString();

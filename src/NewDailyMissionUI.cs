@@ -55,7 +55,7 @@ public class NewDailyMissionUI : UIBase
 
 		if (goPool_NewDailyMission == null)
 		{
-			goPool_NewDailyMission = GameObjectPool.MakeComponent(gameObject, element_NewDailyMission, 30);
+			goPool_NewDailyMission = GameObjectPool.MakeComponent(gameObject, element_NewDailyMission, 30, 30);
 		}
 
 		// Loaded once per Init; Apply rebuilds the items from this list and does not reload it.

@@ -383,6 +383,25 @@ public partial class OptionCommonUI : UIBase
     /// </summary>
     public static Bit32Flag gamePushFlag = new Bit32Flag(GameSetting.IsPushGame);
 
+    /// <summary>
+    /// The game push bits of a choice: None sets none, ALL every push type's bit, another type only
+    /// its own.
+    /// </summary>
+    int GetGamePushFlag(PushType type)
+    {
+        Bit32Flag flag = new Bit32Flag(0);
+        if (type == PushType.ALL)
+        {
+            for (int i = (int)PushType.ALL; i <= (int)PushType.TURNVERSUS; i++)
+                flag.Active(i);
+        }
+        else if (type != PushType.None)
+        {
+            flag.Active((int)type);
+        }
+        return (int)flag.value;
+    }
+
     public void OnClickOK()
     {
         // The flag bits are stored as an int.

@@ -42,6 +42,21 @@ public class OptionPushBoxItemUI : UIBase
 		}
 	}
 
+	public void Apply(PushType type, bool isPush, string titleText, string descText)
+	{
+		if (!(label_Title == null))
+		{
+			pushType = type;
+			toggle_State.value = isPush;
+			UIUtil.SetLabel(toggle_State.textLabel, (!toggle_State.value) ? 991024 : 991023);
+			if (!(label_Desc == null))
+			{
+				UIUtil.SetLabel(label_Title, titleText);
+				UIUtil.SetLabel(label_Desc, descText);
+			}
+		}
+	}
+
 	public void Refresh(bool isPush)
 	{
 		toggle_State.value = isPush;

@@ -18,6 +18,8 @@ public class OptionSubScene : TSceneManager<OptionSubScene.Type>.IScene, IState
     /// </summary>
     staffroll,
 
+    tutorial,
+
     /// <summary>
     /// Max is the count of types and sizes the UI bases. No sub-scene is registered for it.
     /// </summary>

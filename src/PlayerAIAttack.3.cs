@@ -73,11 +73,11 @@ public partial class PlayerAIAttack : PlayerAI
             isForce = false;
         }
 
-        hif(HeadLookComponent, false);
+        HeadLookComponent.EnableLookTarget(false);
         // Head look stays off during steal and tag-up scenes.
         if (!m_Manager.bStealScene && !m_Manager.bTagupScene)
         {
-            hif(HeadLookComponent, true);
+            HeadLookComponent.EnableLookTarget(true);
         }
 
         // Out runners only clear bMoveComplete. They return before SetOnBaseRunner, so base

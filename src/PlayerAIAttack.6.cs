@@ -89,7 +89,7 @@ public partial class PlayerAIAttack : PlayerAI
     {
         if (false == Match.Instance.gameMgr.gameInfo.isFoul)
         {
-            hif(HeadLookComponent, true);
+            HeadLookComponent.EnableLookTarget(true);
             m_Player.PlayAnimationState("Rprtoup_attack_LP");
         }
         else
@@ -146,7 +146,7 @@ public partial class PlayerAIAttack : PlayerAI
             }
             else
             {
-                hif(HeadLookComponent, true);
+                HeadLookComponent.EnableLookTarget(true);
             }
 
             // A targetBase outside 1 to 3, such as home, leaves runState unchanged.
@@ -163,7 +163,7 @@ public partial class PlayerAIAttack : PlayerAI
                     break;
             }
 
-            hif(HeadLookComponent, true);
+            HeadLookComponent.EnableLookTarget(true);
 
             return;
         }
@@ -275,7 +275,7 @@ public partial class PlayerAIAttack : PlayerAI
             }
         }
 
-        hij(hie(m_Player.playerObject), hii(m_Player.animator));
+        m_Player.playerObject.transform.position = m_Player.animator.rootPosition;
         speed = 45.0f;
 
         SetLinearMove(m_Player.GetPosition(), pos, false);
@@ -323,9 +323,9 @@ public partial class PlayerAIAttack : PlayerAI
     {
         if (m_Timer.Time >= reachTime)
         {
-            if (hic(null, m_Player.playerObject))
+            if (null != m_Player.playerObject)
             {
-                hik(m_Player.playerObject, false);
+                m_Player.playerObject.SetActive(false);
             }
             return;
         }

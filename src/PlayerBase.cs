@@ -296,7 +296,7 @@ public class PlayerBase
 	public string name { get { return (playerData != null) ? playerData.name : string.Empty; } }
 	public PlayerPosition mainPosition { get { return (playerData != null) ? (PlayerPosition)playerData.mainPosition : PlayerPosition.None; } }
 	public PlayerHand batterHand { get { return (playerData != null) ? playerData.hand : PlayerHand.RTRH; } }
-	public PlayerHand pitcherHand { get { return (playerData != null) ? playerData.hand : PlayerHand.RTRH; } }
+	public PlayerPitcherHand pitcherHand { get { return IsLeftThrowHand(true) ? PlayerPitcherHand.L_Over : PlayerPitcherHand.R_Over; } }
 
 	public byte playerEnchant { get; private set; }
 	public byte rank { get; private set; }
@@ -340,6 +340,18 @@ public class PlayerBase
 	public StatUnit trainingStatus { get; private set; } = new StatUnit();
 	public StatUnit staffStatus { get; private set; } = new StatUnit();
 	public StatUnit skillStatus { get; private set; } = new StatUnit();
+	/// <summary> Team ability (badge) bonus, set again at the start of each match. </summary>
+	public StatUnit badgeStatus { get; private set; } = new StatUnit();
+	/// <summary> Bonus for the length of a mode (home run mode), added as it goes. </summary>
+	public StatUnit buffStatus { get; private set; } = new StatUnit();
+	/// <summary> Bonus of the moment (a burning batter), set and reset during play. </summary>
+	public StatUnit dyncStatus { get; private set; } = new StatUnit();
+
+	// 홈런 더비 기록
+	public int homerunCount { get; private set; }
+	public float homerunMaxDistance { get; private set; }
+	public int homerunMaxPoint { get; private set; }
+	public int homerunMaxCombo { get; private set; }
 
 	public bool isPitcher { get { return IsPitcher(); } }
 	public int overall { get { return GetOverall(isPitcher, playerStatus.statusFlag); } }
@@ -453,9 +465,21 @@ public class PlayerBase
 		return position == PlayerPosition.P || position == PlayerPosition.SP || position == PlayerPosition.RP || position == PlayerPosition.CP;
 	}
 
+	/// <summary>
+	/// Adds a home run derby result: count home runs more, and the distance, point and combo kept
+	/// when they beat the best so far.
+	/// </summary>
+	public void AddRecord(int count, float distance, int point, int combo)
+	{
+		homerunCount += count;
+		homerunMaxDistance = Mathf.Max(homerunMaxDistance, distance);
+		homerunMaxPoint = Mathf.Max(homerunMaxPoint, point);
+		homerunMaxCombo = Mathf.Max(homerunMaxCombo, combo);
+	}
+
 	public bool IsLeftThrowHand(bool isPitcher)
 	{
-		PlayerHand hand = isPitcher ? pitcherHand : batterHand;
+		PlayerHand hand = batterHand;
 		return hand == PlayerHand.LTRH || hand == PlayerHand.LTLH || hand == PlayerHand.LTBH;
 	}
 
@@ -520,6 +544,15 @@ public class PlayerBase
 
 		if (flag.IsActive((int)StatusCategory.Skill))
 			value += skillStatus.Get(type);
+
+		if (flag.IsActive((int)StatusCategory.Badge))
+			value += badgeStatus.Get(type);
+
+		if (flag.IsActive((int)StatusCategory.Buff))
+			value += buffStatus.Get(type);
+
+		if (flag.IsActive((int)StatusCategory.Dynamic))
+			value += dyncStatus.Get(type);
 
 		return value;
 	}

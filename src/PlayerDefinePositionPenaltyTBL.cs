@@ -11,7 +11,7 @@ public class PlayerDefinePositionPenaltyTBL : Singleton<PlayerDefinePositionPena
     public PlayerDefinePositionPenaltyTBL()
     {
         // Every entry starts at 0, which is the value for any index the file leaves out.
-        data = new float[(int)PositionPenaltyType.MaxCnt];
+        data = new float[(int)PositionPenaltyType.Max];
     }
 
     public new string ToString()

@@ -65,7 +65,7 @@ public partial class PlayerManager
     /// <param name="ePosition"></param>
     /// <param name="bLeftThrow"></param>
     /// <returns></returns>
-    bool _CreatePlayer(Match.Player player, E_PLAYER_POSITION ePosition, Boolean bLeftThrow, Boolean bAtk)
+    bool _CreatePlayer(Match.Player player, E_PLAYER_POSITION ePosition, Boolean bLeftThrow, Boolean bAtk = false)
     {
         GameObject goPlayer = null;
 

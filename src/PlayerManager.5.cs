@@ -316,7 +316,7 @@ public partial class PlayerManager
 			// a factor of 0.9.
 			hitPower *= 1f - timingOffset / GameConfigTBL.GetData(GameConfigType.Hit_Timing_Power_Variable);
 
-			var pitchPower = pitchStat.power;
+			var pitchPower = (float)pitchStat.power;
 			var releaseMin = 0f;
 			var releaseMax = 0f;
 

@@ -11,6 +11,9 @@ public class PlayerMaterialData
 	public int enchant;
 	public int position;
 	public int rank;
+
+	/// <summary> The recipe uses this slot (an unused one holds playerID -1). </summary>
+	public bool isValid { get { return playerID != -1; } }
 }
 
 /// <summary>

@@ -34,7 +34,7 @@ public class PlayerPartsData
     /// </summary>
     public bool isFaceGuardHelmet
     {
-        get { return nHelmetType == (int)ePlayerPartsHelmetType.FACE_GUARD_HELMET; }
+        get { return nHelmetType == (int)HelmetType.FaceGuard; }
     }
 };
 

@@ -10,7 +10,7 @@ using PlayerPositionUID = System.Int32;
 public class PlayerPositionData
 {
     public PlayerPositionUID                        uID;
-    public int[]                                    position = new int[(int)PlayerPosition.MaxCnt];
+    public int[]                                    position = new int[(int)PlayerPosition.Max];
 }
 
 /// <summary>
@@ -65,7 +65,7 @@ public class PlayerPositionTBL : Singleton<PlayerPositionTBL>, ITable
             // Indices 0 and 1 are never read from the file and stay 0. A row needs 4 + (MaxCnt -
             // 2) columns.
             index = 2;
-            while (index < (int)PlayerPosition.MaxCnt)
+            while (index < (int)PlayerPosition.Max)
             {
                 instance.position[index++] = int.Parse(szWord[pos++]);
             }

@@ -4,9 +4,6 @@ using UnityEngine;
 using Unit;
 using DSM = System.DateTime;
 using TSM = System.TimeSpan;
-using Mono = ClassLibrary.MonoBehaviourExt;
-using LSEE = LocalSettingsExtend;
-using LSE = LocalSettings;
 using Garlania.IAP;
 
 public class PlayerRecruitLobbyShopUI : UIBase
@@ -89,13 +86,13 @@ public class PlayerRecruitLobbyShopUI : UIBase
 
     private void OnOpenShop(int mc, int sc)
     {
-        WaitingUI.Active(isOn: false);
+        WaitingUI.Active(false);
         Singleton<DataGlobalProtocol>.Inst.OnSend_R_SHOP_LIST(GoodsCategory.Hot);
     }
 
     private void OnOpenFail()
     {
-        WaitingUI.Active(isOn: false);
+        WaitingUI.Active(false);
 
         // The empty-state label is shown only when opening the shop fails. Init hides it.
         UIUtil.SetActive(label_EmptyDesc, true);

@@ -16,7 +16,7 @@ public class PlayerReportPitcherData
 
     public PlayerReportPitcherData()
     {
-        courseWeight = new int[(int)ePlayerPitchCourse.MaxCnt];
+        courseWeight = new int[(int)PitchCourse.Max];
         pitchWeight = new int[(int)eClassGrade.MAX];
     }
 }

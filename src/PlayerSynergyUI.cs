@@ -19,7 +19,7 @@ public class PlayerSynergyUI : UIBase
         if(uiSynergyList)
         {
             uiSynergyList.Init();
-            uiSynergyList.onClickSynergy = new dgOnClickSynergy(OnClick_SynergyItem);
+            uiSynergyList.onClickSynergy = new SynergyListItemUI.dgOnClickSynergy(OnClick_SynergyItem);
         }
 
         if (uiSynergyDetail)

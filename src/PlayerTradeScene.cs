@@ -458,7 +458,7 @@ public class PlayerTradeScene : TeamManageSubScene
         uiTradeScene.OpenPopupUI(m_nTradeSelectInven.Count, GetSuggestCnt(), totalOverallPoint, (int)GetAverageOverall(), OnClick_Trade);
     }
 
-    private void OnClick_Trade(byte offerUp, byte overallUp, byte leagueOption, byte divisionOption)
+    private void OnClick_Trade(byte offerUp, byte overallUp, byte leagueOption, byte divisionOption, List<int> lstSelectInven = null)
     {
         sceneProtocol.OnSend_R_TEAMCARD_TRADE(offerUp, overallUp, leagueOption, divisionOption, m_nTradeSelectInven);
     }
@@ -515,7 +515,7 @@ public class PlayerTradeScene : TeamManageSubScene
         // The detail box opens only for a card the manager can find.
         if (card != null)
         {
-            PlayerDetailBoxUI.Open(uID, true, (byte)1, PlayerDetailBoxUI.Type.Defalut, 31);
+            PlayerDetailBoxUI.Open(uID, true, (byte)1, (byte)0, PlayerDetailBoxUI.Type.Defalut, 31);
         }
     }
 

@@ -79,7 +79,7 @@ public class PlayerTradeSceneUI : UIBase
 		PlayerTradePopupUI.Open( offerCnt, totalOverallPoint, averageOvall, dg );
 	}
 
-	public void SetActive_SuggestUI( bool active, List<TradeSuggestData> lstData = null, PlayerTradeSuggestUI.dgOnClickEventIndex dgselect = null, dgOnUIEventArg1 dgreoffer = null, bool reoffer = false )
+	public void SetActive_SuggestUI( bool active, List<TradeSuggestData> lstData = null, System.Action<int> dgselect = null, System.Action<int> dgreoffer = null, bool reoffer = false )
 	{
 		suggest.SetActive( active );
 

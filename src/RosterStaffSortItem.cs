@@ -69,13 +69,13 @@ public class RosterStaffSortItem : UIBase
 		switch (staffSortType)
 		{
 		case TeamManage.StaffSortType.OldStaff:
-			return Utility.GetString(941013u);
+			return Utility.GetString(941013);
 		case TeamManage.StaffSortType.NewStaff:
-			return Utility.GetString(941012u);
+			return Utility.GetString(941012);
 		case TeamManage.StaffSortType.LowGrade:
-			return Utility.GetString(941011u);
+			return Utility.GetString(941011);
 		case TeamManage.StaffSortType.HighGrade:
-			return Utility.GetString(941010u);
+			return Utility.GetString(941010);
 		}
 		// Fallback for an order with no case above.
 		return "错误类型";

@@ -86,6 +86,6 @@ public class RouletteScene : MonoBehaviour, IScene
     {
         //  패킷 전송
         //  돌려버린다신호만 보냄. 아래 if가 약식의 의미도 있다...
-        return sceneProtocol.OnSend_R_ROULETTE_RECV( (uint)rouletteMgr.rouletteIndex, (byte)type, uItemID == 0 ? true : false, uItemID );
+        return sceneProtocol.OnSend_R_ROULETTE_RECV( rouletteMgr.rouletteIndex, (byte)type, uItemID == 0 ? true : false, uItemID );
     }
 }

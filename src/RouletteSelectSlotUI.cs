@@ -122,7 +122,7 @@ public class RouletteSelectSlotUI : UIBase
     }
     void SetConsumeItemGroup()
     {
-        UIUtil.SetLabel(label_ConsumeItemValue, Roulette.App.Utility.GetTicketCount(rouletteType));
+        UIUtil.SetLabel(label_ConsumeItemValue, Roulette.App.Utility.GetTicketCount(rouletteType).ToString());
         UIUtil.SetSprite(sprite_ConsumeItemIcon, Roulette.App.Utility.GetTicketIcon(rouletteType));
     }
     void SetEffectPremium()

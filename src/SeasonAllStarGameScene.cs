@@ -80,7 +80,7 @@ public class SeasonAllStarGameScene : SeasonSubScene
                 if (seasonMgr.playQuick)
                 {
                     // The first quick ticket in the list is the one used.
-                    quickItems = Manage.Utility.GetMyItemList(Base.ITEM_EFFECT_CATEGORY.QuickTicket);
+                    quickItems = Manage.Utility.GetMyItemList(ITEM_EFFECT_CATEGORY.QuickTicket);
 
                     if (0 < quickItems.Count)
                         itemKey = quickItems[0].nUniqueID;

@@ -99,7 +99,7 @@ public class SeasonAllStarGameSceneUI : UIManager
     void OnPlayAllStarFX()
     {
         // Plays for 2.3 seconds, then calls OnShowAllStarTeam.
-        ImageFxUI.Active(AppResc.fxAllStarIntro, 2.3f, OnShowAllStarTeam);
+        ImageFxUI.Active(new UIResc(AppResc.fxAllStarIntro), 2.3f, OnShowAllStarTeam);
     }
 
     void OnShowAllStarTeam()

@@ -42,7 +42,7 @@ public class SeasonBreakTimeStateUI : UIBase, SeasonStateInfoUI.IAction
 
     void SetSeriesName(SeasonSeries series)
     {
-        UIUtil.SetLabel(label_SeasonTitle, App.Utility.GetSeasonSeriesName(series));
+        UIUtil.SetLabel(label_SeasonTitle, Season.App.Utility.GetSeasonSeriesName(series));
         // The localized format string gets one argument, the text of string 911064.
         UIUtil.SetLabel(label_RoundNumber, string.Format(GameUtility.JLocalize(3291556345), Manage.Utility.GetString(911064)));
     }

@@ -135,7 +135,7 @@ public class SeasonCommonInfoUI : UIBase
   private void SetLeagueEmblem(int leagueType)
   {
     string path = leagueType == 1 ? Module1.kg<string>(1027041798U) : Module1.kh<string>(123568523U);
-    string teamEmblemTexture = Manage.Utility.GetTeamEmblemTexture(path);
+    UnityEngine.Texture2D teamEmblemTexture = Manage.Utility.GetTeamEmblemTexture(path);
     UIUtil.SetTexture(this.texture_LeagueEmblem, teamEmblemTexture, false);
   }
 
@@ -194,7 +194,7 @@ public class SeasonCommonInfoUI : UIBase
     // Only Ok continues, and any other choice loads nothing.
     if (id != MsgID.Ok)
       return;
-    WaitingUI.Active(true, (Action) null);
+    WaitingUI.Active(true, null);
     if (this.seasonMgr == null)
       return;
     // Roster 1 passes 1 to the scene, and any other roster passes 2.

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using Unit;
-using Define;
+using Utility = Manage.Utility;
 using Manage;
 
 /// <summary>
@@ -28,7 +28,7 @@ public class SeasonCreateConfirmBoxUI : UIBase
 
 	public static SeasonCreateConfirmBoxUI Open(int level, dgMsgInvoke onMsg)
 	{
-		var ui = MainUI.ActiveUI<SeasonCreateConfirmBoxUI>(UI.SeasonCreateConfirmBoxUI, new UIResc(UI.PATH_PREFAB_UI + UI.SeasonCreateConfirmBoxUI), false, false);
+		var ui = MainUI.ActiveUI<SeasonCreateConfirmBoxUI>(UI.SeasonCreateConfirmBoxUI, new UIResc(UI.SeasonCreateConfirmBoxUI.ToString()), false, false);
         if (ui != null)
         {
 			ui.Apply(level);

@@ -1,4 +1,5 @@
 using Season;
+using UnityEngine;
 using Match;
 
 public class SeasonHRDerbyFinishScene : SeasonSubScene

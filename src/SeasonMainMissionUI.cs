@@ -16,6 +16,14 @@ public class SeasonMainMissionUI : UIBase
         Max
     }
 
+    /// <summary>
+    /// Page opened from the main scene: the week's missions start on the first tab (team missions).
+    /// </summary>
+    public enum Tab
+    {
+        Week = TabType.TeamMission,
+    }
+
     [SerializeField] private SeasonMainMissionTabUI uiMissionTab;
     [SerializeField] private SeasonMainMissionListUI uiMissionList;
     [SerializeField] private SeasonMainMissionRewardUI uiMissionReward;

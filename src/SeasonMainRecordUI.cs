@@ -17,6 +17,14 @@ public class SeasonMainRecordUI : UIBase
         BatterRecord,
         Max
     };
+
+    /// <summary>
+    /// Pages opened from outside: Player is the first player-record tab (TabType.PitcherRecord).
+    /// </summary>
+    public enum Tab
+    {
+        Player = TabType.PitcherRecord,
+    };
     #endregion
 
     #region 내부 변수

@@ -836,6 +836,9 @@ public class SeasonManager : Singleton<SeasonManager> {
 	public void RefreshPlayerRecRanking () {
 		playerRecRankingEx.RefreshPlayerRecRanking(userTeamID, false);
 	}
+	public void RefreshPlayerRecRanking (bool isUsePrevRankRecord) {
+		playerRecRankingEx.RefreshPlayerRecRanking(userTeamID, !isUsePrevRankRecord);
+	}
 	public void RefreshPlayerPosRanking () {
 		playerPosRankingEx.RefreshPlayerPosRanking(false);
 	}

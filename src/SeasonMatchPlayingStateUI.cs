@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Match;
-using Setting;
 using Season;
 using System;
 
@@ -50,7 +49,8 @@ public class SeasonMatchPlayingStateUI : UIBase, SeasonStateInfoUI.IAction
             if (teamListData != null)
                 teamEmblem = teamListData.teamLogo_Temp02;
 
-            return UIUtil.SetTexture(ui, Manage.Utility.GetTeamEmblemTexture(teamEmblem));
+            UIUtil.SetTexture(ui, Manage.Utility.GetTeamEmblemTexture(teamEmblem));
+            return ui;
         }
 
         void SetTeamColor(int teamNo)
@@ -79,7 +79,7 @@ public class SeasonMatchPlayingStateUI : UIBase, SeasonStateInfoUI.IAction
     int awayTeamLeague;
     int homeTeamLeague;
 
-    SeasonManager seasonMgr { get { return Setting.SeasonManager.Inst; } }
+    SeasonManager seasonMgr { get { return SeasonManager.Inst; } }
 
     public override void Init()
     {

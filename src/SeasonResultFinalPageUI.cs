@@ -1,6 +1,7 @@
 using UnityEngine;
 using Manage;
 using Unit;
+using Utility = Manage.Utility;
 
 /// <summary>
 /// シーズン結果確定ページ詳画面UI

@@ -129,7 +129,7 @@ public class SeasonRewardInfoUI : UIBase
 			UIUtil.SetActive(goPostSeasonRewardItemGroup, true);
 
 			// 아이템 그룹
-			ItemUnit unitItem = null;
+			ItemUnit unitItem = default(ItemUnit);
 
 			// Fills all three slots whatever GetRewardCount returns, using what GetRewardItem
 			// outputs for each index.

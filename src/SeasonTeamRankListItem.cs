@@ -5,6 +5,14 @@ using UnityEngine;
 /// </summary>
 public class SeasonTeamRankListItem : UIDragScrollView {
 
+	/// <summary>
+	/// The row's columns; MAX is also the page's starting pool size.
+	/// </summary>
+	public enum UIIndex {
+		Rank, TeamName, Win, Lose, Draw, WinRate, GameBack,
+		MAX
+	}
+
 	[SerializeField]
 	private UILabel label_rank;
 

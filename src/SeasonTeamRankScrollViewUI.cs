@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Manage;
-using Define;
+using Utility = Manage.Utility;
 using Unit;
 
 /// <summary>
@@ -28,7 +28,7 @@ public class SeasonTeamRankScrollViewUI : UIBase
 	{
 		base.Init();
 
-		uiTeamRankList.MakeGameObjectPool<SeasonTeamRankListItem>(5, 5);		// 팀 랭킹
+		uiTeamRankList.MakeGameObjectPool(5, 5);		// 팀 랭킹
 
 		SetDefaultUI();
 	}

@@ -28,7 +28,7 @@ public class SeasonTeamRankUI : MonoBehaviour
 		stringUIs.SetLabel(5, 900157);		// GB
 		
 		// 개별 팀 순위 보기.
-		this.uiScrollView.MakeGameObjectPool<SeasonTeamRankListItem>(5, 1);        // 팀 랭킹
+		this.uiScrollView.MakeGameObjectPool(5, 1);        // 팀 랭킹
 	}
 
 	/// <summary>

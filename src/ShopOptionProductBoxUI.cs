@@ -499,7 +499,7 @@ public class ShopOptionProductBoxUI : UIBase
 		}), null);
 	}
 
-	private string GetOptionItemFilterName(byte optionType, ShopOptionFilterType filterType, byte index)
+	private string GetOptionItemFilterName(byte optionType, ShopOptionFilterType filterType, int index)
 	{
 		string text = string.Empty;
 		string text2 = string.Empty;

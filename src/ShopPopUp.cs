@@ -1,12 +1,34 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The shop pop-up over the lobby screens, opened on a main tab and a sub tab. Inst is the open
-/// one (null when closed).
+/// one (null when closed). A tab lists the goods the server sent for it (a goods' category is its
+/// main tab, its sub category its sub tab); picking one opens ShopProductUI, whose buy button buys
+/// it from the server.
 /// </summary>
 public class ShopPopUp : UIBase
 {
 	public const string PREFAB_PATH = "UI/Shop/ShopPopUp";
+
+	/// <summary>
+	/// Main tab indices.
+	/// </summary>
+	public enum MAIN_ITEMS
+	{
+		/// <summary>
+		/// Today's players and the recruit goods.
+		/// </summary>
+		RECRUIT = 0,
+		/// <summary>
+		/// Items: tickets, materials, equipment.
+		/// </summary>
+		ETC = 3,
+		/// <summary>
+		/// Gold and mystic goods.
+		/// </summary>
+		GOLD = 6,
+	}
 
 	public static ShopPopUp Inst { get; private set; }
 
@@ -14,6 +36,12 @@ public class ShopPopUp : UIBase
 	public int selectSubTabIdx { get; private set; }
 
 	[SerializeField] private UIToggle[] toggle_MainTabs;
+	[SerializeField] private Unit.ScrollViewUI uiProductList;
+
+	/// <summary>
+	/// The goods the open tab lists.
+	/// </summary>
+	public List<GoodsData> productList { get; private set; } = new List<GoodsData>();
 
 	public override void Init()
 	{
@@ -43,6 +71,31 @@ public class ShopPopUp : UIBase
 		if (ui != null)
 			ui.SelectTab(mainTabIdx, subTabIdx);
 		return ui;
+	}
+
+	public static ShopPopUp Open(ShopKind kind, int subTabIdx)
+	{
+		return Open((int)kind, subTabIdx);
+	}
+
+	public static ShopPopUp Open(ShopCategory category, int subTabIdx = 0)
+	{
+		return Open((int)category, subTabIdx);
+	}
+
+	public static ShopPopUp Open(UIShop.dgOnShopPurchase3.TYPE type, int subTabIdx)
+	{
+		return Open((int)type, subTabIdx);
+	}
+
+	public static ShopPopUp Open(Protocol.MARKET_MAIN_TYPE type, int subTabIdx)
+	{
+		return Open((int)type, subTabIdx);
+	}
+
+	public static ShopPopUp Open(TeamManage.Category category, int subTabIdx)
+	{
+		return Open((int)category, subTabIdx);
 	}
 
 	public static void CloseBox()
@@ -86,5 +139,43 @@ public class ShopPopUp : UIBase
 		selectSubTabIdx = subTabIdx;
 		if (toggle_MainTabs != null && 0 <= mainTabIdx && mainTabIdx < toggle_MainTabs.Length)
 			UIUtil.SetToggle(toggle_MainTabs[mainTabIdx], true);
+		ApplyProductList();
+	}
+
+	/// <summary>
+	/// Lists the goods of the open tab, in catalogue order.
+	/// </summary>
+	void ApplyProductList()
+	{
+		productList = Singleton<GoodsManager>.Inst.GetGoodsList((GoodsCategory)selectMainTabIdx);
+		productList.RemoveAll(x => x.subCategory != selectSubTabIdx);
+
+		if (uiProductList == null)
+			return;
+		uiProductList.RemoveAll();
+		for (int i = 0; i < productList.Count; ++i)
+		{
+			ElementShop item = uiProductList.AddItem<ElementShop>();
+			if (item == null)
+				continue;
+			item.onClick_ShopElement = OnClick_Product;
+			item.ApplyElementShop(productList[i]);
+		}
+	}
+
+	void OnClick_Product(GoodsData goods)
+	{
+		ShopProductUI ui = ShopProductUI.Open(goods);
+		if (ui != null)
+			ui.onClickBuy = OnClick_Buy;
+	}
+
+	/// <summary>
+	/// Buys from the server; its answer refreshes the shop (Refresh_Mileage).
+	/// </summary>
+	void OnClick_Buy(GoodsData goods)
+	{
+		PurchaseManager.Purchase(goods);
+		ShopProductUI.Close();
 	}
 }

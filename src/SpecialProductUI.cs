@@ -563,7 +563,7 @@ public class SpecialProductUI : UIBase
                     // The withdrawal notice appears only for store purchases in Korean. The
                     // withdrawal URL JSON is loaded only the first time, while that URL is still
                     // null.
-                    if (GameSetting.Language == GAME_LANGUAGE.KOREAN)
+                    if (GameSetting.Language == GameSetting.LANGUAGE.KOR)
                     {
                         if (null == WithdrawalUI.withdrawalURL)
                             StartCoroutine(WithdrawalUI.AsyncLoadJson(MilaTix.URL.withdrawalJsonURL));

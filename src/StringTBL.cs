@@ -6,7 +6,7 @@ using UnityEngine;
 //====================================================================================================
 // Table에 등록된 문자열 데이터를 관리하는 객체
 //====================================================================================================
-public class StringTBL : Singleton<StringTBL>, ITable
+public partial class StringTBL : Singleton<StringTBL>, ITable
 {
 	/// <summary>
 	/// Logging is off, so a missing system string shows up only as empty text.

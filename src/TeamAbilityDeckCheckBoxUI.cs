@@ -186,7 +186,7 @@ public class TeamAbilityDeckCheckBoxUI : UIBase
 		{
 			foreach (TeamAbilityData eLoopData in lstAbilityData)
 			{
-				roster.ApplyTeamAbility(eLoopData.effCategory);
+				roster.ApplyTeamAbility(eLoopData.effCategory, 0);
 			}
 
 			if (onClickOK != null)

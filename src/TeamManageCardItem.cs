@@ -141,7 +141,7 @@ public class TeamManageCardItem : UIBase
 						if (destPlayer.GetPositionStat(player.pitcherPosition) <= 0)
 							bBlind = true;
 					}
-					else if (player.batterPosition != PlayerPosition.Max && player.batterPosition != PlayerPosition.Pitcher)
+					else if (player.batterPosition != PlayerPosition.Max && player.batterPosition != PlayerPosition.P)
 					{	//	타자 포지션 체크
 						if (destPlayer.GetPositionStat(player.batterPosition) <= 0)
 							bBlind = true;
@@ -304,10 +304,10 @@ public class TeamManageCardItem : UIBase
 
 		// A pitcher can always swap with another pitcher. Otherwise the pitcher needs a positive
 		// stat at the other player's position.
-		if (main.batterPosition == PlayerPosition.Pitcher)
+		if (main.batterPosition == PlayerPosition.P)
 		{
 			//	투-투 체크
-			if (swap.batterPosition == PlayerPosition.Pitcher)
+			if (swap.batterPosition == PlayerPosition.P)
 				return true;
 
 			return main.GetPositionStat(swap.batterPosition) > 0;
@@ -318,7 +318,7 @@ public class TeamManageCardItem : UIBase
 			return false;
 
 		//	투-타 체크
-		if (swap.batterPosition == PlayerPosition.Pitcher)
+		if (swap.batterPosition == PlayerPosition.P)
 			return true;
 
 		return main.GetPositionStat(swap.batterPosition) > 0;

@@ -75,8 +75,11 @@ public class TeamManageSceneProtocol : IProtocol
 			case PROTOCOL_TYPE.A_ITEM_DELETE:					OnRecv_A_ITEM_DELETE(reader); break;
 			case PROTOCOL_TYPE.A_EQUIPEVENT_INFO:				OnRecv_A_EQUIPEVENT_INFO(reader); break;
 			case PROTOCOL_TYPE.A_EQUIP_ITEM_MIX:				OnRecv_A_EQUIP_ITEM_MIX(reader); break;
-			case PROTOCOL_TYPE.A_EQUIP_EXPUP:					OnRecv_A_EQUIP_EXPUP(reader); break;
 			case PROTOCOL_TYPE.A_EQUIP_ENCHANT:					OnRecv_A_EQUIP_ENCHANT(reader); break;
+			case PROTOCOL_TYPE.A_TEAMCARD_ENCHANT_RESTORE:		OnRecv_A_TEAMCARD_ENCHANT_RESTORE(reader); break;
+			case PROTOCOL_TYPE.A_TEAMCARD_TRAINING:				OnRecv_A_TEAMCARD_TRAINING(reader); break;
+			case PROTOCOL_TYPE.A_RANK_UP_ENCHANT_DEST_CHOICE:	OnRecv_A_RANK_UP_ENCHANT_DEST_CHOICE(reader); break;
+			case PROTOCOL_TYPE.A_RANK_UP_ENCHANT:				OnRecv_A_RANK_UP_ENCHANT(reader); break;
 			default:
 				GlobalProtocol.OnRecvMessage(pType, reader);
 				break;
@@ -435,8 +438,81 @@ public class TeamManageSceneProtocol : IProtocol
 		PlayerBase curPlayer;
 		int trainingPoint;
 		bool isSuccess;
-		if (CheckResult(GProtocol.OnRecv_A_TEAMCARD_ENCHANT(reader, out prevPlayer, out curPlayer, out trainingPoint, out isSuccess)))
+		if (!CheckResult(GProtocol.OnRecv_A_TEAMCARD_ENCHANT(reader, out prevPlayer, out curPlayer, out trainingPoint, out isSuccess)))
+			return;
+		PlayerUpgradeScene upgrade = Current<PlayerUpgradeScene>();
+		if (upgrade != null && upgrade.uiScene != null)
+			upgrade.uiScene.uiPlayerEnchant.Recv_Enchant(prevPlayer, curPlayer, isSuccess);
+		else
 			RefreshScene();
+	}
+
+	public void OnSend_R_TEAMCARD_ENCHANT_RESTORE(int uniqueId, byte playerEnchant, int costCash)
+	{
+		GProtocol.OnSend_R_TEAMCARD_ENCHANT_RESTORE(uniqueId, playerEnchant, costCash);
+	}
+
+	/// <summary>
+	/// A restored card shows on the enchant screen as an enchant that succeeded.
+	/// </summary>
+	void OnRecv_A_TEAMCARD_ENCHANT_RESTORE(PacketRead reader)
+	{
+		PlayerBase prevPlayer;
+		PlayerBase curPlayer;
+		if (!CheckResult(GProtocol.OnRecv_A_TEAMCARD_ENCHANT_RESTORE(reader, out prevPlayer, out curPlayer)))
+			return;
+		PlayerUpgradeScene upgrade = Current<PlayerUpgradeScene>();
+		if (upgrade != null && upgrade.uiScene != null)
+			upgrade.uiScene.uiPlayerEnchant.Recv_Enchant(prevPlayer, curPlayer, true);
+		else
+			RefreshScene();
+	}
+
+	void OnRecv_A_TEAMCARD_TRAINING(PacketRead reader)
+	{
+		byte phase = 0;
+		byte grade = 0;
+		PlayerBase prevPlayer = null;
+		PlayerBase curPlayer = null;
+		int[] addStats = null;
+		if (!CheckResult(GProtocol.OnRecv_A_TEAMCARD_TRAINING(reader, ref phase, ref grade, ref prevPlayer, ref curPlayer, ref addStats)))
+			return;
+		PlayerUpgradeScene upgrade = Current<PlayerUpgradeScene>();
+		if (upgrade != null && upgrade.uiScene != null)
+			upgrade.uiScene.uiPlayerTraining.Recv_Training(curPlayer);
+		else
+			RefreshScene();
+	}
+
+	public void OnSend_R_RANK_UP_ENCHANT_DEST_CHOICE(int targetPlayerUid)
+	{
+		GProtocol.OnSend_R_RANK_UP_ENCHANT_DEST_CHOICE(targetPlayerUid);
+	}
+
+	/// <summary>
+	/// The rank-up screen shows the server's code itself, so it gets every answer.
+	/// </summary>
+	void OnRecv_A_RANK_UP_ENCHANT_DEST_CHOICE(PacketRead reader)
+	{
+		Result result = GProtocol.OnRecv_A_RANK_UP_ENCHANT_DEST_CHOICE(reader);
+		PlayerUpgradeScene upgrade = Current<PlayerUpgradeScene>();
+		if (upgrade != null)
+			upgrade.Recv_A_RANK_UP_ENCHANT_DEST_CHOICE(result.server);
+	}
+
+	public void OnSend_R_RANK_UP_ENCHANT(int targetPlayerUid, int materialPlayerUid, int materialStaffUid)
+	{
+		GProtocol.OnSend_R_RANK_UP_ENCHANT(targetPlayerUid, materialPlayerUid, materialStaffUid);
+	}
+
+	void OnRecv_A_RANK_UP_ENCHANT(PacketRead reader)
+	{
+		PlayerBase prevPlayer;
+		PlayerBase resPlayer;
+		Result result = GProtocol.OnRecv_A_RANK_UP_ENCHANT(reader, out prevPlayer, out resPlayer);
+		PlayerUpgradeScene upgrade = Current<PlayerUpgradeScene>();
+		if (upgrade != null)
+			upgrade.Recv_A_RANK_UP_ENCHANT(result.server, resPlayer);
 	}
 
 	//---------- team ability (badge)
@@ -554,22 +630,18 @@ public class TeamManageSceneProtocol : IProtocol
 		GProtocol.OnSend_R_EQUIP_EXPUP(eqUID, srcEquipUIDs);
 	}
 
-	void OnRecv_A_EQUIP_EXPUP(PacketRead reader)
-	{
-		EquipExpUpResultInfo info = null;
-		if (CheckResult(GProtocol.OnRecv_A_EQUIP_EXPUP(reader, ref info)))
-			RefreshScene();
-	}
-
-	public void OnSend_R_EQUIP_ENCHANT(int eqUID, List<TranscendItemInfo> srcItems)
+	public void OnSend_R_EQUIP_ENCHANT(int eqUID, List<GProtocol.TranscendItemInfo> srcItems)
 	{
 		GProtocol.OnSend_R_EQUIP_ENCHANT(eqUID, srcItems);
 	}
 
 	void OnRecv_A_EQUIP_ENCHANT(PacketRead reader)
 	{
-		EquipTranscendResultInfo info = null;
-		if (CheckResult(GProtocol.OnRecv_A_EQUIP_ENCHANT(reader, ref info)))
+		EquipBase eqBase = null;
+		int orgItemID = 0;
+		int resultItemID = 0;
+		byte resultCode;
+		if (CheckResult(GProtocol.OnRecv_A_EQUIP_ENCHANT(reader, ref eqBase, ref orgItemID, ref resultItemID, out resultCode)))
 			RefreshScene();
 	}
 }

@@ -129,6 +129,24 @@ public class TeamManageSceneUI : UIManager
 		return Inactive<TradeSceneUI>(3);
 	}
 
+	/// <summary>
+	/// The player trade screen shares the trade slot (3); only one of the two shows at a time.
+	/// </summary>
+	public PlayerTradeSceneUI ActivePlayerTradeUI()
+	{
+		PlayerTradeSceneUI playerTradeSceneUI = Active<PlayerTradeSceneUI>(3, new UIResc("PlayerTradeSceneUI"), null, false, true);
+		if (playerTradeSceneUI == null)
+		{
+			Debug.LogErrorFormat("TeamManageSceneUI::ActivePlayerTradeUI() Failed to load scene[PlayerTradeSceneUI]", new object[0]);
+		}
+		return playerTradeSceneUI;
+	}
+
+	public PlayerTradeSceneUI InactivePlayerTradeUI()
+	{
+		return Inactive<PlayerTradeSceneUI>(3);
+	}
+
 	public PlayerUpgradeSceneUI ActivePlayerUpgradeUI()
 	{
 		// Uses slot 5, which is the PlayerEnchant ordinal, not PlayerUpgrade (4).

@@ -68,7 +68,7 @@ public class TeamManageSubScene : TSceneManager<TeamManageSubScene.Type>.IScene,
         // Records the active sub-screen so Initialize can restore it.
         AppScene.Change((int)this.sceneType);
 
-        DirectChargeEventBoxUI.Open(Game.UI.SceneType.TeamManageScene, (int)this.sceneType);
+        DirectChargeEventBoxUI.Open(SceneType.TeamManageScene, (int)this.sceneType);
 
         MainBottomUI.Active(MainBottomUI.Type.Default);
 

@@ -38,7 +38,7 @@ public class TeamSelectSceneUI_CYVERA : TeamSelectUI {
 	
 	private TeamGroupData CurrentSelectteamData;
 
-	private Collection.LeagueOption league = Collection.LeagueOption.AL;
+	private TeamManage.PlayerTrade.LeagueOption league = TeamManage.PlayerTrade.LeagueOption.AL;
 
 	/// <summary>
 	/// Order matters: SetState shows StateGroup[(int)state], so Start uses the first group and
@@ -122,7 +122,7 @@ public class TeamSelectSceneUI_CYVERA : TeamSelectUI {
 
 		SetState(State.League_Team);
 
-		this.RefreshTeam(Collection.LeagueOption.AL);
+		this.RefreshTeam(TeamManage.PlayerTrade.LeagueOption.AL);
 	}
 
 	public void OnNL()
@@ -131,16 +131,16 @@ public class TeamSelectSceneUI_CYVERA : TeamSelectUI {
 
 		SetState(State.League_Team);
 
-		this.RefreshTeam(Collection.LeagueOption.NL);
+		this.RefreshTeam(TeamManage.PlayerTrade.LeagueOption.NL);
 	}
 
 	#endregion
 
-	private void RefreshTeam(Collection.LeagueOption _league)
+	private void RefreshTeam(TeamManage.PlayerTrade.LeagueOption _league)
 	{
 		this.league = _league;
 
-		if (league == Collection.LeagueOption.AL)
+		if (league == TeamManage.PlayerTrade.LeagueOption.AL)
 		{
 			// Assumes (int)league - 1 is a valid index into toggle_league.
 			toggle_league[(int)league - 1].value = true;
@@ -240,14 +240,14 @@ public class TeamSelectSceneUI_CYVERA : TeamSelectUI {
 	{
 		AppSound.PlayUISound(UIEffectSound.Ok);
 
-		RefreshTeam(Collection.LeagueOption.AL);
+		RefreshTeam(TeamManage.PlayerTrade.LeagueOption.AL);
 	}
 
 	public void OnToggle_NL()
 	{
 		AppSound.PlayUISound(UIEffectSound.Ok);
 
-		RefreshTeam(Collection.LeagueOption.NL);
+		RefreshTeam(TeamManage.PlayerTrade.LeagueOption.NL);
 	}
 
 	public void OnCenter(GameObject centeredObject)

@@ -4,6 +4,7 @@ using System.Text;
 using UnityEngine;
 using Unit;
 using Manage;
+using Utility = Manage.Utility;
 
 public class TodayPlayerBoxUI : UIBase
 {
@@ -160,7 +161,7 @@ public class TodayPlayerBoxUI : UIBase
         ApplyItemUI(lstInfo);
 
         // The countdown starts from the remaining time reported in goods.
-        timer.Active(goods.expireTimer.remainTime);
+        timer.Active(goods.expireTimer.remainTime.TotalSeconds);
 
         isEvent = GetIsEvent();
     }
@@ -344,7 +345,7 @@ public class TodayPlayerBoxUI : UIBase
         UIUtil.SetActive(go_RefreshEvent, isEvent);
         // The buy button shows the price of the first slot of goods. This requires goods and at
         // least one slot to be present.
-        trigger_Purchase.ApplyCharge(goods, goods.slotData[0]);
+        trigger_Purchase.ApplyCharge(goods, goods.slotData[0], isEvent);
     }
 
     private void SetRefresh()

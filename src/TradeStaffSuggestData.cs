@@ -5,4 +5,10 @@ public class TradeStaffSuggestData
 {
 	public int offerIndex;
 	public StaffBase staff;
+
+	public TradeStaffSuggestData(int offerIndex, StaffBase staff)
+	{
+		this.offerIndex = offerIndex;
+		this.staff = staff;
+	}
 }

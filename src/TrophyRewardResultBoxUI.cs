@@ -13,6 +13,7 @@ public class TrophyRewardResultBoxUI : UIBase
     [SerializeField]
     GameObjectPool goPool;
     public static TrophyRewardResultBoxUI uiBox;
+    enum LabelType { Label_0, Label_1, Label_2 }
 
     public override void Init()
     {

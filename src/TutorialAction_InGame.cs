@@ -307,10 +307,10 @@ public class TutorialAction_InGame : TutorialAction
         // step writes it back to the settings.
         bCatcherLead = Match.Instance.gameMgr.isCatcherLead;
         var sceneUI = UnityEngine.Object.FindObjectOfType<GamePlayScene>();
-        pitcherUI = sceneUI.sceneUI.At((int)SceneUI.Pitcher) as MatchPitcherUI;
-        DefenderUI = sceneUI.sceneUI.At((int)SceneUI.Defender) as MatchDefenderUI;
-        batterUI = sceneUI.sceneUI.At((int)SceneUI.Batter) as MatchBatterUI;
-        RunnerUI = sceneUI.sceneUI.At((int)SceneUI.Runner) as MatchRunnerUI;
+        pitcherUI = sceneUI.sceneUI.At((int)GamePlaySceneUI.UI.PitcherControl) as MatchPitcherUI;
+        DefenderUI = sceneUI.sceneUI.At((int)GamePlaySceneUI.UI.DefenderControl) as MatchDefenderUI;
+        batterUI = sceneUI.sceneUI.At((int)GamePlaySceneUI.UI.BatterControl) as MatchBatterUI;
+        RunnerUI = sceneUI.sceneUI.At((int)GamePlaySceneUI.UI.RunnerControl) as MatchRunnerUI;
         
         pitcherUI.joystickUI.onEndEvent = (e) => OnStickReleased(e);
         pitcherUI.SetCatcherLead(false);

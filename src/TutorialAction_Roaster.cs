@@ -66,7 +66,7 @@ public class TutorialAction_Roaster : TutorialAction
             case Type.DetailPopup:
                 {
                     // Needs SetRoaster to have added at least one pitcher, or this index throws.
-                    PlayerDetailBoxUI.Open(lineuplist[0]);
+                    PlayerDetailBoxUI.Open(lineuplist[0], null);
                     Log.LogSystem.OnSend_TutorialRoster_Log(3);
                 }
                 break;

@@ -109,7 +109,7 @@ public class UIManager : UIBase
 	/// <summary>
 	/// Puts an object already under this screen into slot index and runs its Init.
 	/// </summary>
-	public T Add<T>(int index, GameObject go, GameObject parent, bool active) where T : UIBase
+	public T Add<T>(int index, GameObject go, GameObject parent = null, bool active = true) where T : UIBase
 	{
 		if (IsSlot(index) == false || go == null)
 			return null;
@@ -145,6 +145,11 @@ public class UIManager : UIBase
 		return bases[index] as T;
 	}
 
+	public UIBase At(int index)
+	{
+		return At<UIBase>(index);
+	}
+
 	/// <summary>
 	/// Clears and destroys the panel of slot index.
 	/// </summary>
@@ -155,6 +160,16 @@ public class UIManager : UIBase
 		UIBase ui = bases[index];
 		bases[index] = null;
 		RemoveUI(ui);
+	}
+
+	/// <summary>
+	/// Shows or hides the panel of slot index (nothing when the slot is empty).
+	/// </summary>
+	public void SetActive(bool value, int index)
+	{
+		UIBase ui = At<UIBase>(index);
+		if (ui != null)
+			ui.SetActive(value);
 	}
 
 	public void SetActiveAll(bool value)

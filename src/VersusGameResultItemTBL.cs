@@ -94,7 +94,7 @@ public class VersusGameResultItemTBL : Singleton<VersusGameResultItemTBL>, ITabl
         // Any combination not listed below, including Friendly with another play type, keeps mode
         // 0.
         int mode = 0;
-        if (modeType == Versus.eModeType.VersusResult)
+        if (modeType == Versus.eModeType.Action)
         {
             mode = 1;
         }
@@ -104,7 +104,7 @@ public class VersusGameResultItemTBL : Singleton<VersusGameResultItemTBL>, ITabl
         }
         else if (modeType == Versus.eModeType.Friendly)
         {
-            if (playType == Match.PlayType.Manual)
+            if (playType == Match.PlayType.Play)
             {
                 mode = 3;
             }

@@ -93,7 +93,7 @@ public class VersusMainListItem : UIBase, IVersusMode
 	}
 	private void SetStaticUI()
 	{
-		UIUtil.SetLabel(this.label_NeedMatchTitle, Utility.GetString(912010, new object[0]), null);
+		UIUtil.SetLabel(this.label_NeedMatchTitle, Utility.GetString(912010), null);
 		// Every optional group is hidden here. The later steps re-enable only what applies: the
 		// ranking group when band data exists, and either the inning group or the rule group
 		// depending on the mode.
@@ -101,11 +101,11 @@ public class VersusMainListItem : UIBase, IVersusMode
 		this.go_RankingPointGroup.SetActive(false);
 		this.go_InningTypeGroup.SetActive(false);
 		this.go_RuleTypeGroup.SetActive(false);
-		UIUtil.SetLabel(this.label_InningType, Utility.GetString(912014, new object[0]), null);
-		UIUtil.SetLabel(this.label_NormalTitle, Utility.GetString(912015, new object[0]), null);
-		UIUtil.SetLabel(this.label_Inning1, Utility.GetString(912240, new object[0]), null);
-		UIUtil.SetLabel(this.label_Inning4, Utility.GetString(912241, new object[0]), null);
-		UIUtil.SetLabel(this.label_FullcountTitle, Utility.GetString(912016, new object[0]), null);
+		UIUtil.SetLabel(this.label_InningType, Utility.GetString(912014), null);
+		UIUtil.SetLabel(this.label_NormalTitle, Utility.GetString(912015), null);
+		UIUtil.SetLabel(this.label_Inning1, Utility.GetString(912240), null);
+		UIUtil.SetLabel(this.label_Inning4, Utility.GetString(912241), null);
+		UIUtil.SetLabel(this.label_FullcountTitle, Utility.GetString(912016), null);
 	}
 	private void SetTitleName(Versus.eModeType type)
 	{
@@ -118,7 +118,7 @@ public class VersusMainListItem : UIBase, IVersusMode
 		{
 			num = 912012;
 		}
-		UIUtil.SetLabel(this.label_TitleName, Utility.GetString(num, new object[0]), null);
+		UIUtil.SetLabel(this.label_TitleName, Utility.GetString(num), null);
 	}
 	private void SetBackground(Versus.eModeType type)
 	{
@@ -248,7 +248,7 @@ public class VersusMainListItem : UIBase, IVersusMode
 		// default state shows nowRankPoint.
 		if (this.currVsInfo.GetBalance(true) == Versus.eBalanceType.Challenger)
 		{
-			text = Utility.GetString(912020, new object[0]);
+			text = Utility.GetString(912020);
 			color = CustomColor.Color_17;
 			color2 = CustomColor.Color_17;
 		}
@@ -256,7 +256,7 @@ public class VersusMainListItem : UIBase, IVersusMode
 		{
 			if (this.currVsInfo.GetBalance(true) == Versus.eBalanceType.Demotion)
 			{
-				text = Utility.GetString(912021, new object[0]);
+				text = Utility.GetString(912021);
 				color = new Color(255f, 0f, 0f);
 				color2 = new Color(255f, 0f, 0f);
 			}
@@ -337,8 +337,8 @@ public class VersusMainListItem : UIBase, IVersusMode
 	private void SetPrevButton(bool bPrevResult)
 	{
 		// Exactly one of the join and previous-result buttons is shown at a time.
-		UIUtil.SetButton(this.button_MatchJoin, !bPrevResult, Utility.GetString(912011, new object[0]), null);
-		UIUtil.SetButton(this.button_PrevResult, bPrevResult, Utility.GetString(912018, new object[0]), null);
+		UIUtil.SetButton(this.button_MatchJoin, !bPrevResult, Utility.GetString(912011), null);
+		UIUtil.SetButton(this.button_PrevResult, bPrevResult, Utility.GetString(912018), null);
 		this.button_MatchJoin.gameObject.SetActive(!bPrevResult);
 		this.button_PrevResult.gameObject.SetActive(bPrevResult);
 	}

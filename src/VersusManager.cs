@@ -45,7 +45,8 @@ public class VersusManager : Singleton<VersusManager>
 		matchDataMgr = new Match.DataManager(Match.GameMode.Versus);
 		userStatus.Clear();
 
-		vsInfos = new VersusInfo[(int)Versus.eModeType.Max];
+		// Every mode up to the last one has its info, since the rank screens step through them all.
+		vsInfos = new VersusInfo[(int)Versus.eModeType.Puzzle + 1];
 		for (int i = 0; i < vsInfos.Length; i++)
 			vsInfos[i] = new VersusInfo((Versus.eModeType)i);
 	}

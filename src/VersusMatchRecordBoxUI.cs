@@ -59,7 +59,7 @@ public class VersusMatchRecordBoxUI : UIBase {
         }
 
         if (uiSituationRec != null) {
-            uiSituationRec.Apply(situation, teamRec, otherRec, awayTeam, homeTeam);
+            uiSituationRec.Apply(situation, teamRec, otherRec, awayTeam, homeTeam, false);
         }
 
         if (uiPitcherRec != null) {

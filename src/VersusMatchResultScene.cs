@@ -1,4 +1,3 @@
-using System.ActionExtensions;
 using Match;
 using UnityEngine;
 

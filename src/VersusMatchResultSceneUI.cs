@@ -1,4 +1,3 @@
-using System.ActionExtensions;
 using UnityEngine;
 
 public class VersusMatchResultSceneUI : UIManager

@@ -1,9 +1,6 @@
 using System;
-using System.ActionExtensions;
 using Match;
 using UnityEngine;
-using BGM = AppSoundManager.BGM_TYPE;
-using BGMIdx = AppSoundManager.BGM_IDX;
 
 public class VersusMatchResultViewUI : MatchResultGroupUI
 {

@@ -41,13 +41,13 @@ public class VersusModeSceneUI : UIManager {
         base.NewBases( 3 );
         base.Init();
 
-        this.uiTopBarBox = base.Active<VersusTopbarBoxUI>( (int)VersusModeSceneUI.UI.TopbarBox, new UIResc( "UI/Versus/VersusTopBarBox", 0 ), null, true, false );
+        this.uiTopBarBox = base.Active<VersusTopbarBoxUI>( (int)VersusModeSceneUI.UI.TopbarBox, new UIResc( "UI/Versus/VersusTopBarBox", false ), null, true, false );
         if ( this.uiTopBarBox != null ) {
             this.uiTopBarBox.Init();
             this.uiTopBarBox.SetActive( true );
         }
 
-        this.Active<VersusModeDetailInfoUI>( (int)VersusModeSceneUI.UI.ModeDetailInfo, new UIResc( "UI/Versus/VersusModeDetailInfoUI", 0 ), null, true, false );
+        this.Active<VersusModeDetailInfoUI>( (int)VersusModeSceneUI.UI.ModeDetailInfo, new UIResc( "UI/Versus/VersusModeDetailInfoUI", false ), null, true, false );
         if ( this.uiModeDetailInfo != null ) {
             this.uiModeDetailInfo.Init();
             this.uiModeDetailInfo.SetActive( true );
@@ -57,7 +57,7 @@ public class VersusModeSceneUI : UIManager {
             this.uiModeDetailInfo.onHistory = this.OnClickRecordHistory;
         }
 
-        this.Active<VersusModeRankListUI>( (int)VersusModeSceneUI.UI.ModeDetailInfo, new UIResc( "UI/Versus/VersusModeRankListUI", 0 ), null, true, false );
+        this.Active<VersusModeRankListUI>( (int)VersusModeSceneUI.UI.ModeDetailInfo, new UIResc( "UI/Versus/VersusModeRankListUI", false ), null, true, false );
         if ( this.uiModeRankList != null ) {
             this.uiModeRankList.Init();
             this.uiModeRankList.SetActive( true );
@@ -75,10 +75,10 @@ public class VersusModeSceneUI : UIManager {
     }
 
     private void SetStaticUI() {
-        Common.UIUtil.SetLabel( base.transform, Manage.Utility.GetString( 3366547110u ), 913054, null );
-        Common.UIUtil.SetLabel( base.transform, "LABEL_INGAME_START", 961046, null );
+        UIUtil.SetLabel( base.transform, Module1.ke<string>( 3366547110u ), 913054, null );
+        UIUtil.SetLabel( base.transform, "LABEL_INGAME_START", 961046, null );
 
-        Common.UIUtil.SetButton( (UIButton)this.buttonEx_InGameStart, true, 912011, null );
+        UIUtil.SetButton( (UIButton)this.buttonEx_InGameStart, true, 912011, null );
     }
 
     /// <summary>

@@ -22,7 +22,7 @@ public class VersusModeSelectButtonUI : UIBase {
     protected VersusModeSelectButtonUI.SelectType currSelType;
 
     public void Init() {
-        Common.UIUtil.SetLabel( this.label_Name, this.GetSortName() );
+        UIUtil.SetLabel( this.label_Name, this.GetSortName() );
     }
 
     /// <summary>
@@ -52,7 +52,7 @@ public class VersusModeSelectButtonUI : UIBase {
     }
 
     private void SetSelectBG() {
-        Common.UIUtil.SetActive( this.sprite_SelectBG, this.currSelType == VersusModeSelectButtonUI.SelectType.Select );
+        UIUtil.SetActive( this.sprite_SelectBG, this.currSelType == VersusModeSelectButtonUI.SelectType.Select );
     }
 
     /// <summary>

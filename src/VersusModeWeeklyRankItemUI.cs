@@ -47,8 +47,8 @@ public class VersusModeWeeklyRankItemUI : UIBase {
         if ( _userRank == null )
             return;
 
-        Common.UIUtil.SetLabel( this.label_RankNo, Manage.Utility.GetMoneyText( _userRank.ranking ) );
-        Common.UIUtil.SetColor( this.sprite_RankNoBG, (Color)this.GetColorByRankBG( _userRank.ranking ) );
+        UIUtil.SetLabel( this.label_RankNo, Manage.Utility.GetMoneyText( _userRank.ranking ) );
+        UIUtil.SetColor( this.sprite_RankNoBG, (Color)this.GetColorByRankBG( _userRank.ranking ) );
 
         var _teamData = TeamListTBL.GetDataFromTeamNO( _userRank.userTeamNo );
 
@@ -59,31 +59,31 @@ public class VersusModeWeeklyRankItemUI : UIBase {
 
         this.SetUserNation( _userRank.userNational );
 
-        Common.UIUtil.SetLabel( this.label_UserName, _userRank.userTeamName );
-        Common.UIUtil.SetLabel( this.label_UserRankPoint, Manage.Utility.GetStringFormat( 913051, Manage.Utility.GetMoneyText( _userRank.rankPoint ) ) );
+        UIUtil.SetLabel( this.label_UserName, _userRank.userTeamName );
+        UIUtil.SetLabel( this.label_UserRankPoint, Manage.Utility.GetStringFormat( 913051, Manage.Utility.GetMoneyText( _userRank.rankPoint ) ) );
 
         // A prevRanking of 0 or less means there is no previous rank. The row then shows fixed
         // text and hides the change label and both arrows.
         if ( 0 < _userRank.prevRanking )
         {
-            Common.UIUtil.SetLabel( this.label_PrevRank, Manage.Utility.GetStringFormat( 913061, Manage.Utility.GetMoneyText( _userRank.prevRanking ) ) );
+            UIUtil.SetLabel( this.label_PrevRank, Manage.Utility.GetStringFormat( 913061, Manage.Utility.GetMoneyText( _userRank.prevRanking ) ) );
         }
         else
         {
-            Common.UIUtil.SetLabel( this.label_PrevRank, 913062 );
+            UIUtil.SetLabel( this.label_PrevRank, 913062 );
         }
 
         // The change is prev minus current, so a positive value means the rank improved. For
         // example, going from 5 to 3 shows 2 with the up arrow.
         bool isNoChange = ( _userRank.prevRanking - _userRank.ranking == 0 );
-        Common.UIUtil.SetActive( this.label_CompareRank, ( 0 < _userRank.prevRanking ) );
+        UIUtil.SetActive( this.label_CompareRank, ( 0 < _userRank.prevRanking ) );
 
-        Common.UIUtil.SetLabel( this.label_CompareRank, !isNoChange ? Manage.Utility.GetMoneyText( _userRank.prevRanking - _userRank.ranking ) : Module_localization.GetText( 3541404818u ) );
+        UIUtil.SetLabel( this.label_CompareRank, !isNoChange ? Manage.Utility.GetMoneyText( _userRank.prevRanking - _userRank.ranking ) : Module_localization.GetText( 3541404818u ) );
 
         // A lower number is a better rank. Equal ranks show neither arrow and use the localized
         // no-change text.
-        Common.UIUtil.SetActive( this.goUpArrow, ( _userRank.ranking < _userRank.prevRanking && 0 < _userRank.prevRanking ) );
-        Common.UIUtil.SetActive( this.goDownArrow, ( _userRank.ranking > _userRank.prevRanking && 0 < _userRank.prevRanking ) );
+        UIUtil.SetActive( this.goUpArrow, ( _userRank.ranking < _userRank.prevRanking && 0 < _userRank.prevRanking ) );
+        UIUtil.SetActive( this.goDownArrow, ( _userRank.ranking > _userRank.prevRanking && 0 < _userRank.prevRanking ) );
     }
 
     private void SetUserNation( int nationID, bool bPixelPerfect = true )
@@ -109,7 +109,7 @@ public class VersusModeWeeklyRankItemUI : UIBase {
         } else {
             // With no nation, a fixed sprite is set and narrowed to 2 pixels wide so it takes up
             // almost no space in the row.
-            Common.UIUtil.SetSprite( this.sprite_National, "ui_courtesy_letter_03_bg", true );
+            UIUtil.SetSprite( this.sprite_National, "ui_courtesy_letter_03_bg", true );
             this.sprite_National.width = 2;
         }
     }

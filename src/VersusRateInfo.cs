@@ -23,7 +23,17 @@ public class VersusRateInfo
 	public RankRecord currRankRecord = new RankRecord();
 	public RankRecord prevRankRecord = new RankRecord();
 
-	public int currSeasonCurrPoint;
+	/// <summary>
+	/// Setting a new point keeps the one before in currSeasonPrevPoint, so a result can show
+	/// what the match changed.
+	/// </summary>
+	public int currSeasonCurrPoint
+	{
+		get { return currPoint; }
+		set { currSeasonPrevPoint = currPoint; currPoint = value; }
+	}
+	public int currSeasonPrevPoint;
+	int currPoint;
 	public int nWinCount;
 	public int nLoseCount;
 	public int nDrawCount;

@@ -14,5 +14,13 @@ namespace App
 
             return isValid;
         }
+
+        /// <summary>
+        /// The season series' name, as Season.App.Utility gives it.
+        /// </summary>
+        public static string GetSeasonSeriesName(SeasonSeries series)
+        {
+            return Season.App.Utility.GetSeasonSeriesName(series);
+        }
     }
 }

@@ -162,7 +162,7 @@ namespace Card
 				return string.Empty;
 
 			bool isPitcher = player.isPitcher;
-			PlayerHand hand = isPitcher ? player.pitcherHand : player.batterHand;
+			PlayerHand hand = player.batterHand;
 			if (hand < PlayerHand.RTRH || PlayerHand.TOTAL <= hand)
 				return string.Empty;
 

@@ -269,7 +269,7 @@ namespace Club
                 ClubOccupyBuffData data = ClubOccupyBuffTBL.GetData((ClubOccupyBuffType)idx);
                 if (null != data)
                 {
-                    if (moneyType == E_GAME_MONEY.MONEY_GOLD)
+                    if (moneyType == E_GAME_MONEY.eGM_POINT)
                     {
                         goldValue += data.goldValue;
                     }
@@ -280,7 +280,7 @@ namespace Club
                 }
             }
 
-            if (moneyType == E_GAME_MONEY.MONEY_GOLD)
+            if (moneyType == E_GAME_MONEY.eGM_POINT)
             {
                 return goldValue;
             }

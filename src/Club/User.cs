@@ -28,6 +28,29 @@ namespace Club
         /// The server sends the friend flag as a byte; anything but 0 is a friend.
         /// </summary>
         public bool isFriend { get { return 0 != btFriend; } }
+
+        /// <summary>
+        /// Copies the member's fields from _user into this instance, as the Occupy classes' CopyTo
+        /// do. The last-login timer is shared, not copied.
+        /// </summary>
+        public void CopyTo(User _user)
+        {
+            userKey = _user.userKey;
+            clubKey = _user.clubKey;
+            userName = _user.userName;
+            introduce = _user.introduce;
+            nationNO = _user.nationNO;
+            teamNO = _user.teamNO;
+            divisionNo = _user.divisionNo;
+            teamPower = _user.teamPower;
+            authLevel = _user.authLevel;
+            rank = _user.rank;
+            weekEXP = _user.weekEXP;
+            accExp = _user.accExp;
+            btFriend = _user.btFriend;
+            isLogin = _user.isLogin;
+            lastExpireTime = _user.lastExpireTime;
+        }
     }
 
     /// <summary>

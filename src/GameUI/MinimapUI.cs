@@ -73,7 +73,7 @@ namespace GameUI
 					// This relies on the enum order. From eDA_HIT onward, the batter is drawn as a
 					// runner with speed and field position. Before that, the batter sprite sits at
 					// the minimap origin.
-					if( (int)batter.aiAttack.GetActionStatus() >= (int)DeclareActionType.eDA_HIT )
+					if( (int)batter.aiAttack.GetActionStatus() >= (int)AttackStatus.run )
 					{
 						SetRunnerPlayer( (int)Match.BaseType.eTYPE_BATTER, batter );
 					}
@@ -99,7 +99,7 @@ namespace GameUI
 
 				if( batter.aiAttack != null && availableIndex == true && availableBatter == true )
 				{
-					if( (int)batter.aiAttack.GetActionStatus() >= (int)DeclareActionType.eDA_HIT )
+					if( (int)batter.aiAttack.GetActionStatus() >= (int)AttackStatus.run )
 					{
 						SetRunnerPosition( (int)Match.BaseType.eTYPE_BATTER, batter );
 					}
@@ -218,7 +218,7 @@ namespace GameUI
 				}
 
 				// 베이스드로우시 숨김
-				if( runner.runState == Match.PlayerRunState.BaseDraw )
+				if( runner.runState == E_RUN_STATE.None )
 				{
 					return false;
 				}

@@ -348,7 +348,7 @@ namespace Manage
 
 		/// <summary>
 		/// False when there is no material entry, no player list, or no card, or when the card is
-		/// already Active. Otherwise true if any material that is not FixEnchant is Possible.
+		/// already FinalComplete. Otherwise true if any material that is not FixEnchant is Possible.
 		/// </summary>
 		public static bool CheckLegendMaterialRegist(int legendUID)
 		{
@@ -377,7 +377,7 @@ namespace Manage
 					}
 					else
 					{
-						bool flag4 = cardInfo.cardState == CardState.Active;
+						bool flag4 = cardInfo.cardState == CardState.FinalComplete;
 						if (flag4)
 						{
 							result = false;

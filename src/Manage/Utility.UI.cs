@@ -22,6 +22,14 @@ namespace Manage
 			return GetTeamColorByID(group != null ? group.teamSubColorId : 0);
 		}
 
+		/// <summary>
+		/// 아이템 이름 (개수 표시 없이).
+		/// </summary>
+		public static string GetItemName(int itemID)
+		{
+			return GetItemName(itemID, 0);
+		}
+
 		static Color GetTeamColorByID(int colorID)
 		{
 			TeamColorData data = TeamColorTBL.GetData(colorID);

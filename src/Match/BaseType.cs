@@ -19,6 +19,8 @@ namespace Match
         Base_3,
         Base_H,
 
-        Max
+        Max,
+
+        eTYPE_BATTER = Base_H,     // the batter's slot, at home
     }
 }

@@ -79,6 +79,8 @@ namespace Match
 			hrDerby = null;
 		}
 
+		/// <summary> Puts a home run tournament into the match data (null takes it out). </summary>
+		public void ApplyHRDerby(HRDerby derby) { hrDerby = derby; }
 		public void SetModuleType(PlayModuleType type) { moduleType = type; }
 		public void SetPlayType(PlayType type) { playType = type; }
 		public void SetPlayStyle(PlayPart style) { playStyle = style; }

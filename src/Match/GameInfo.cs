@@ -173,6 +173,7 @@ namespace Match
 
 		public void SetStrikeCount(int value) { strikeCount = value; }
 		public void SetBallCount(int value) { ballCount = value; }
+		public void SetOutCount(int value) { outCount = value; }
 		public void IncStrikeCount() { ++strikeCount; }
 		public void IncBallCount() { ++ballCount; }
 		public void IncOutCount() { ++outCount; }

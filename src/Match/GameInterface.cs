@@ -12,7 +12,13 @@ namespace Match
 	/// </summary>
 	public class GameInterface
 	{
-		private readonly Dictionary<object, Action> handlers = new Dictionary<object, Action>();
+		/// <summary> What a screen attaches: it gets the notification's arguments. </summary>
+		public delegate void InterfaceHandler(params object[] args);
+
+		/// <summary> Key of a time-out reserved from the game menu. </summary>
+		public const string INTERFACE_MENU_RESER = "OnMenuReserve";
+
+		private readonly Dictionary<object, InterfaceHandler> handlers = new Dictionary<object, InterfaceHandler>();
 		private readonly List<IGameStateUI> stateUIs = new List<IGameStateUI>();
 
 		/// <summary> Penalty shown for the last pause: 0 none, 1 or 2 a penalty kind. </summary>
@@ -22,24 +28,24 @@ namespace Match
 
 		#region handlers
 		/// <summary> Replaces the handler under key. </summary>
-		public void AttachDelegate(object key, Action handler)
+		public void AttachDelegate(object key, InterfaceHandler handler)
 		{
 			handlers[key] = handler;
 		}
 
 		/// <summary> Adds a handler under key beside those already there. </summary>
-		public void AddDelegate(object key, Action handler)
+		public void AddDelegate(object key, InterfaceHandler handler)
 		{
-			Action cur;
+			InterfaceHandler cur;
 			handlers.TryGetValue(key, out cur);
 			handlers[key] = cur + handler;
 		}
 
-		private void Notify(object key)
+		private void Notify(object key, params object[] args)
 		{
-			Action handler;
+			InterfaceHandler handler;
 			if (handlers.TryGetValue(key, out handler) && handler != null)
-				handler();
+				handler(args);
 		}
 
 		public void AddStateUI(IGameStateUI ui)
@@ -79,6 +85,19 @@ namespace Match
 		public void OnRefreshScoreBoard() { Notify("OnRefreshScoreBoard"); }
 		public void OnRefreshFormShift() { Notify("OnRefreshFormShift"); }
 		public void OnShield() { Notify("OnShield"); }
+
+		/// <summary> Home run mode: a hit's result kind, its points, a sub value (combo) and the multiplier. </summary>
+		public void OnHRResult(HRGameResult type, int value, int subValue = 0, int rate = 1)
+		{
+			Notify("OnGameHRHitResult", type, value, subValue, rate);
+		}
+
+		/// <summary> Home run mode: which stadium targets (left, center, right) are lit. </summary>
+		public void OnStadiumHR(bool left, bool center, bool right) { Notify("OnStadiumHR", left, center, right); }
+		public void OnBullsEye(bool left, bool center, bool right) { Notify("OnBullsEye", left, center, right); }
+		public void OnSpecialBall(int specialBallID) { Notify(InterfaceToken.AttackHit, specialBallID); }
+		public void OnBurningStart() { Notify("OnGameHRModeBurning"); }
+		public void OnStartTime(float time) { Notify("OnStartTime", time); }
 
 		/// <summary> The result of a turn, and the runner it concerns (null for the batter). </summary>
 		public void OnTurnResult(TurnResult result, Player player)
@@ -129,7 +148,7 @@ namespace Match
 		}
 
 		/// <summary> The user takes over his team's play from the AI. </summary>
-		public void OnManualMode(bool notify)
+		public void OnManualMode(bool notify = true)
 		{
 			Team team = gameMgr.homeTeam.isMyTeam ? gameMgr.homeTeam : gameMgr.awayTeam;
 			team.controlType = ControlType.Player;
@@ -138,7 +157,7 @@ namespace Match
 		}
 
 		/// <summary> The user hands his team's play to the AI. </summary>
-		public void OnSimulataionMode(bool notify)
+		public void OnSimulataionMode(bool notify = true)
 		{
 			Team team = gameMgr.homeTeam.isMyTeam ? gameMgr.homeTeam : gameMgr.awayTeam;
 			team.controlType = ControlType.AI;
@@ -146,11 +165,47 @@ namespace Match
 				Notify("OnSimulataionMode");
 		}
 
+		/// <summary> Runner commands: the runner toward baseType goes (true) or goes back (false). </summary>
+		public void OnRun(BaseType baseType, bool run) { Notify("OnRun", baseType, run); }
+		public void OnRunAll(bool run) { Notify("OnRunAll", run); }
+
+		/// <summary> Fielder command: throw to a base (Max: back to the pitcher). </summary>
+		public void OnThrow(BaseType baseType) { Notify("OnThrow", baseType); }
+		public void OnStealThrow() { Notify("OnStealThrow"); }
+
+		public void OnBatterReady() { Notify("OnBatterReady"); }
+
+		public void OnSwitchDefenseFormation(int formationID)
+		{
+			gameMgr.defenseTeam.defenseForm.formationId = formationID;
+			if (gameMgr.defenseAIMgr != null)
+				gameMgr.defenseAIMgr.SetFormation(formationID, false);
+			Notify("RefreshShift");
+		}
+
+		/// <summary> Substitutions chosen on the change screen. </summary>
+		public void OnPlayerChange(List<ChangeData> datas) { Notify("OnPlayerChange", datas); }
+		public void OnChangePlayer() { Notify("OnChangePlayer"); }
+		public void OnChangePlayerCancel() { Notify("OnChangePlayerCancel"); }
+
+		public void OnCancleModuleChange() { Notify("OnCancleModuleChange"); }
+		public void OnViewMode(bool penalty = false) { Notify("OnViewMode", penalty); }
+		public void OnViewCamChange() { Notify("OnViewCamChange"); }
+		public void OnGameExit(GameMode mode, PlayModuleType moduleType) { Notify("OnGameExit", mode, moduleType); }
+
 		/// <summary> The time-out button: the game stops until it is pressed again. </summary>
 		public void OnTime()
 		{
 			gameMgr.gameInfo.isMyPause = !gameMgr.gameInfo.isMyPause;
 			Notify("OnTime");
+		}
+
+		/// <summary> A screen stops the game (true) or lets it go on (false); decrease is passed to the server as the pause's count flag. </summary>
+		public void OnTime(bool pause, bool decrease = false)
+		{
+			gameMgr.gameInfo.isMyPause = pause;
+			if (gameMgr.isNetworkGame)
+				Instance.matchProtocol.OnSend_N_MATCH_PAUSE(pause, decrease);
 		}
 		#endregion
 	}

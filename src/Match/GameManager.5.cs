@@ -153,11 +153,11 @@ namespace Match
                     {
                         // Target 99 follows the ball object instead of a player.
                         if (camTargetType == 99)
-                            gameCamera.ActiveCamera(camType, unscaleTime: false, target: ballMgr.ballObject);
+                            gameCamera.ActiveCamera(camType, target: ballMgr.ballObject);
                         else if (target != null)
-                            gameCamera.ActiveCamera(camType, unscaleTime: false, target: target.playerBody);
+                            gameCamera.ActiveCamera(camType, target: target.playerBody);
                         else
-                            gameCamera.ActiveCamera(camType, unscaleTime: false);
+                            gameCamera.ActiveCamera(camType);
                     }
                 }
 

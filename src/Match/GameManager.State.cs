@@ -54,6 +54,8 @@ namespace Match
 		public bool isViewGame { get { return curModuleType == PlayModuleType.SingleView || curModuleType == PlayModuleType.NetworkView; } }
 		public bool isManualGame { get { return curModuleType == PlayModuleType.Single || curModuleType == PlayModuleType.Network || curModuleType == PlayModuleType.Tutorial || curModuleType == PlayModuleType.TurnVersus; } }
 		public bool isTutorial { get { return curModuleType == PlayModuleType.Tutorial; } }
+		public bool isGameStop { get { return gameInfo.isGameStop; } }
+		public PlayType playType { get { return dataMgr.playType; } }
 		public bool isTurnVersus { get { return curModuleType == PlayModuleType.TurnVersus; } }
 		public bool isHomerunDerby { get { return curModuleType == PlayModuleType.HomerunDerby; } }
 		public bool isHomerunMode { get { return curModuleType == PlayModuleType.HomerunMode; } }
@@ -100,7 +102,7 @@ namespace Match
 			gameModule = new GameModule();
 			gameModuleUI = new GameModuleUI();
 			gameKeeper = new GameKeeper();
-			gameRecorder = new GameRecorder();
+			gameRecorder = new GameRecorder(homeTeam, awayTeam);
 			gameSituation = new GameSituation();
 			sendSituation = new List<GameSituationInfo>();
 			gameForce = new GameForce();
@@ -264,6 +266,23 @@ namespace Match
 				case AI_REPORT.eAR_DEFENDER_BASE_TAG:
 					OnJudgeRunnerOut(player.playerRole, true);
 					break;
+			}
+		}
+
+		/// <summary>
+		/// The sides have changed: the runners leave the bases and, outside a simulation, the new
+		/// fielding side takes the field and its batter steps in.
+		/// </summary>
+		public void ChangeInning(InningType inningType, bool simul)
+		{
+			if (playerMgr == null)
+				return;
+			playerMgr.runnerMgr.ChangeInning();
+			if (simul == false)
+			{
+				playerMgr.CreatePitcher();
+				playerMgr.CreateDefender();
+				playerMgr.CreateBatter();
 			}
 		}
 

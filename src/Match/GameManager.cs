@@ -244,7 +244,7 @@ namespace Match
                 case StateType.None:
                     // If either team has already reached END, report InPlayEnd instead of going
                     // back to Wait.
-                    if (homeTeam.matchPlayerState != E_MATCH_STATE.END && awayTeam.matchPlayerState != E_MATCH_STATE.END)
+                    if (homeTeam.matchPlayerState != MatchPlayerStatus.End && awayTeam.matchPlayerState != MatchPlayerStatus.End)
                         SetGameState(StateType.Wait, true);
                     else
                         Instance.matchProtocol.OnSend_N_MATCH_STATUS(MatchStatus.InPlayEnd);

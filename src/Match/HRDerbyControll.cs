@@ -58,6 +58,8 @@ namespace Match
         GroundBall,
         GroundDouble,
         Homerun,
-        Foul
+        Foul,
+
+        Nothing = None,     // no result yet
     }
 }

@@ -252,7 +252,7 @@ namespace Match
 
         protected override void OnEnterThrowStart()
         {
-            BallData ballData = BallDataTBL.GetBallData(gameInfo.pitchID);
+            BallData ballData = BallDataTBL.GetBallData(gameInfo.pitchID, defenseTeam.isAI);
             ballMgr.BuildSplinePoint_Sample(ballData, gameInfo.ballMovement, defenseTeam.pitcher.playerThrowHand.transform.position, gameInfo.pitchPos, false);
 
             if (defenseTeam.pitcher != null)
@@ -271,7 +271,7 @@ namespace Match
         {
             base.OnEnterThrow();
 
-            BallData ballData = BallDataTBL.GetBallData(gameInfo.pitchID);
+            BallData ballData = BallDataTBL.GetBallData(gameInfo.pitchID, defenseTeam.isAI);
             ballMgr.BuildSplinePoint(ballData, gameInfo.ballMovement, defenseTeam.pitcher.playerThrowHand.transform.position, gameInfo.pitchPos, false);
         }
 

@@ -10,6 +10,8 @@ namespace Match
 		protected const float specialEffectTime = 2f;
 		protected bool isBurningStat = false;
 		protected const float homerunEndTime = 2f;
+		protected float directionPlayTime;
+		protected float directionTime;
 		
 		/// <summary>
 		/// A value of -1 means no special ball for the current pitch.
@@ -311,7 +313,7 @@ namespace Match
 			
 			// The pitch lands within 0.1 of the strike zone center, and the indicator shows that
 			// same spot.
-			gameInfo.pitchPos = (Vector2)Core.Utility.strikeZoneCenter + UnityEngine.Random.insideUnitCircle * 0.1f;
+			gameInfo.pitchPos = (Vector2)Utility.strikeZoneCenter + UnityEngine.Random.insideUnitCircle * 0.1f;
 			gameInfo.pitchIndicatorPos = gameInfo.pitchPos;
 			
 			gameInfo.pitchID = defenseTeam.pitcher.playerStatus.GetFirstPitchID ();

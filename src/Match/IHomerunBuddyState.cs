@@ -41,7 +41,8 @@ namespace Match
         /// <summary>
         /// Max is the count sentinel and must stay last.
         /// </summary>
-        Max
+        Max,
+        Ready = None,
     }
 
     /// <summary>

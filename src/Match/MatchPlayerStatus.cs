@@ -21,6 +21,8 @@ namespace Match
         /// <summary>
         /// Max is the count sentinel.
         /// </summary>
-        Max
+        Max,
+        Adjust = Wait,          // 조정 (대기까지)
+        End,                    // 종료
     }
 }

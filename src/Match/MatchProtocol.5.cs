@@ -182,8 +182,8 @@ namespace Match
                 // While my team's state is at or before Adjust, the players are rebuilt and both
                 // change lists are cleared. The pause flags and the completion report are then
                 // skipped.
-                if ((gameMgr.homeTeam.isMyTeam && gameMgr.homeTeam.matchPlayerState <= MatchPlayerState.Adjust)
-                    || (gameMgr.awayTeam.isMyTeam && gameMgr.awayTeam.matchPlayerState <= MatchPlayerState.Adjust))
+                if ((gameMgr.homeTeam.isMyTeam && gameMgr.homeTeam.matchPlayerState <= MatchPlayerStatus.Adjust)
+                    || (gameMgr.awayTeam.isMyTeam && gameMgr.awayTeam.matchPlayerState <= MatchPlayerStatus.Adjust))
                 {
                     playerMgr.CreatePitcher();
                     playerMgr.CreateBatter();
@@ -352,7 +352,7 @@ namespace Match
         {
             if (!isDefenseControl) return;
 
-            int count = gameMgr.sendSituation.count;
+            int count = gameMgr.sendSituation.Count;
             // Nothing is sent when there are no situations.
             if (count == 0) return;
 

@@ -107,7 +107,7 @@ namespace Match
                 defenseTeam.changePlayerRole = E_PLAYER_POSITION.ePP_NONE;
                 attackTeam.changePlayerRole = E_PLAYER_POSITION.ePP_NONE;
 
-                Debug.LogErrorFormat(Grp.LocalUtility.GetStringFromStringTable_WithParam("kr", result.ToString()));
+                Debug.LogErrorFormat(result.ToString());
 
                 gameMgr.SetGameState(StateType.TurnEnd, true);
             }

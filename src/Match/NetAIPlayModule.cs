@@ -165,7 +165,7 @@ namespace Match
         protected override void OnEnterThrow()
         {
             ballMgr.SetBallType(BallType.PitchBall);
-            BallData data = BallDataTBL.GetBallData(gameInfo.pitchID);
+            BallData data = BallDataTBL.GetBallData(gameInfo.pitchID, defenseTeam.isAI);
             // The spline starts at the point stored by the previous throw. The pitcher's current
             // hand position is stored only afterwards, for the next pitch. Swapping these lines
             // would start this pitch from the current hand instead.

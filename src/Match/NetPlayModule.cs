@@ -9,6 +9,17 @@ namespace Match
 	/// </summary>
 	public class NetPlayModule : SinglePlayModule
 	{
+		/// <summary> Time the home run direction plays before the host moves play on. </summary>
+		protected float homerunTime = 4f;
+
+		/// <summary> Set when a pitch ends in the third strike: the strikeout direction plays once. </summary>
+		protected bool throwEndDirection;
+
 		public override PlayModuleType GetModuleType() { return PlayModuleType.Network; }
+
+		protected override void OnEnterThrowEnd()
+		{
+			throwEndDirection = gameInfo.strikeCount >= 3;
+		}
 	}
 }

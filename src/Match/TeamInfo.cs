@@ -70,6 +70,34 @@ namespace Match
 			return list.ToArray();
 		}
 
+		/// <summary> The team's player of that player ID, or null. </summary>
+		public PlayerBase FindPlayer(int playerID)
+		{
+			foreach (PlayerBase player in players)
+			{
+				if (player != null && player.playerID == playerID)
+					return player;
+			}
+			return null;
+		}
+
+		/// <summary> The team's staff card in that position (StaffBaseList's tests), or null. </summary>
+		public StaffBase GetStaffManager() { return FindStaff(StaffBaseList.IsManager); }
+		public StaffBase GetStaffPitcherCoach() { return FindStaff(StaffBaseList.IsPitcher); }
+		public StaffBase GetStaffBatterCoach() { return FindStaff(StaffBaseList.IsBatter); }
+
+		StaffBase FindStaff(StaffBaseList.dgIsEqualCard isEqualCard)
+		{
+			if (staffs == null)
+				return null;
+			foreach (StaffBase staff in staffs)
+			{
+				if (staff != null && isEqualCard(staff))
+					return staff;
+			}
+			return null;
+		}
+
 		/// <summary> Sum of the overalls of the batting order, or of the pitching staff. </summary>
 		public int GetLineupTotalOverall(bool isPitcher)
 		{

@@ -72,6 +72,7 @@ namespace Match
         /// </summary>
         Simul = 3,              //경기 시뮬레이션
         Normal,                 // played by the user in every inning, none relayed
+        Manual,                 // 직접 플레이 (season title)
     }
 
     /// <summary>
@@ -106,6 +107,11 @@ namespace Match
  
         R_SpeedTime,
         R_NextBaserunningDistance,
+
+        B_ContactRight = B_ContactR,
+        B_ContactLeft = B_ContactL,
+        Right_BuntLine = B_ContactR,
+        Left_BuntFoul = B_ContactL,
  
         /// <summary>
         /// Max (19) equals the number of status types and can size a per-stat array.
@@ -143,7 +149,8 @@ namespace Match
         CHANGE_IN,
         CHANGE_OUT,
 
-        Max
+        Max,
+        F_RO,
     }
 
     /// <summary>

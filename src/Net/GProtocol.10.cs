@@ -33,7 +33,7 @@ namespace Net
 
 		public static Result OnSend_R_DAILY_MISSION_INFO()
 		{
-			if (Packet.Lock(PROTOCOL_TYPE.R_DAILY_MISSION_INFO))
+			if (!Packet.Lock(PROTOCOL_TYPE.R_DAILY_MISSION_INFO))
 			{
 				return Result.Locked;
 			}

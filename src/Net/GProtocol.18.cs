@@ -215,7 +215,7 @@ namespace Net
 
                     int playStyle = Season.Utility.GetAIPlayStyle(batterID);
                     int position = (int)Manage.Utility.GetPlayerMainPosition(batterID);
-                    batterRecord.SetBaseInfo(playerEnchant, rank, playStyle, position);
+                    batterRecord.SetBaseInfo(playerEnchant, rank, (byte)playStyle, position);
 
                     for (int i = 0; i < 15; i++)
                     {
@@ -246,7 +246,7 @@ namespace Net
 
                     int playStyle = Season.Utility.GetAIPlayStyle(pitcherID);
                     int position = (int)Manage.Utility.GetPlayerMainPosition(pitcherID);
-                    pitcherRecord.SetBaseInfo(playerEnchant, rank, playStyle, position);
+                    pitcherRecord.SetBaseInfo(playerEnchant, rank, (byte)playStyle, position);
 
                     team.recordInfo.InsertPitcherRecord(pitcherRecord, true);
                 }

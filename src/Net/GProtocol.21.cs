@@ -226,7 +226,7 @@ namespace Net
 				for (int i = 0; trophyCount > i; ++i)
 				{
 					trophyDataID = reader.ReadInt32();
-					trophyMgr.AddTrophyData(trophyDataID);
+					trophyMgr.AddTrophyData(trophyDataID, 1);
 				}
 				// The trophy notice mark is refreshed only when at least one trophy arrived.
 				if (0 < trophyCount)

@@ -51,8 +51,8 @@ namespace Net
 
                 Match.GameReward gameReward = new Match.GameReward();
                 gameReward.SetEventRate(eventRate);
-                gameReward.AddRewardPoint(rewardTotalPoint, rewardBonusPoint); // 추가보상
-                gameReward.AddRewardPointEx(rewardTotalPointEx);
+                gameReward.AddRewardPoint(rewardTotalPoint, rewardBonusPoint, 0); // 추가보상
+                gameReward.AddRewardPointEx(rewardTotalPointEx, 0);
                 gameReward.AddActionPoint(actionPoint);
                 gameReward.SetPremiumBuff(premiumBuff, premiumBuffEx); // 프리미엄 수당
 

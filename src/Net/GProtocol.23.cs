@@ -4,6 +4,7 @@ namespace Net {
     using Match;
     using Season;
     using System.Collections.Generic;
+    using Utility = Season.Utility;
 
     public static partial class GProtocol {
         /// <summary>

@@ -208,7 +208,7 @@ namespace Net
 				byte nextInning = reader.ReadByte();
 				// A mismatch is only logged, and resume info is still taken from the local keeper,
 				// not from the bytes the server sent.
-				if (gKeeper.playInning != nextInning || gKeeper.playInningType != (KeeperUtil.TYPE)nextInningType) {
+				if (gKeeper.playInning != nextInning || gKeeper.playInningType != (InningType)nextInningType) {
 					Debug.LogError("# Not Match !! #");
 				}
 

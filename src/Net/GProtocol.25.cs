@@ -95,7 +95,7 @@ namespace Net
 					for (int uid_n = 0; uid_n < uids.Length; ++uid_n)
 					{
 						if (uids[uid_n] > 0)
-							player.OnEquip(equipSlot++, uids[uid_n]);
+							player.OnEquip((EquipType)equipSlot++, uids[uid_n]);
 					}
 
 					sHRDerbyMgr.ApplyRanker(player, rank, teamID, (seasonMgr.userTeamID == teamID) ? true : false);
@@ -294,7 +294,7 @@ namespace Net
 				Match.HRDerbyPlayer derbyPlayer = players.GetPlayer(derbyNumber);
 				// An entry must match an existing derby player by both number and player ID.
 				// Otherwise the whole reply is rejected.
-				if (derbyPlayer != null && derbyPlayer.playerID == playerID)
+				if (derbyPlayer != null && derbyPlayer.player != null && derbyPlayer.player.playerID == playerID)
 					player = derbyPlayer.player;
 
 				if (player == null)
@@ -306,7 +306,7 @@ namespace Net
 				{
 					int equipUID = reader.ReadInt32();
 					if (equipUID > 0)
-						player.OnEquip(equipSlot++, equipUID);
+						player.OnEquip((EquipType)equipSlot++, equipUID);
 				}
 
 				byte rank = reader.ReadByte();

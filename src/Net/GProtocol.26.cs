@@ -256,7 +256,7 @@ namespace Net
 			int awayPlayerNumber = reader.ReadByte();
 			int reward = reader.ReadInt32();
 
-			sHRDerbyMgr.ApplyInfo(playResult, homePlayerNumber, awayPlayerNumber, reward);
+			sHRDerbyMgr.ApplyMatchEnd(playResult, homePlayerNumber, awayPlayerNumber, reward);
 
 			return Result.OK;
 		}

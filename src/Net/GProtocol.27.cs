@@ -121,10 +121,10 @@ namespace Net
                 // With DH in use, a pitcher moving in hands the DH slot to the other card. If both
                 // cards are pitchers, the second check runs last and dest ends up as DH.
                 if (dest.isPitcher && false == Config.isWithoutDH)
-                    roster.ApplyLineup((byte)ePosition.DH, PlayerPosition.DH, src, false);
+                    roster.ApplyLineup((byte)PlayerPosition.DH, PlayerPosition.DH, src, false);
 
                 if (src.isPitcher && false == Config.isWithoutDH)
-                    roster.ApplyLineup((byte)ePosition.DH, PlayerPosition.DH, dest, false);
+                    roster.ApplyLineup((byte)PlayerPosition.DH, PlayerPosition.DH, dest, false);
             }
 
             return new Result(errorCheck);
@@ -355,9 +355,9 @@ namespace Net
                 byte playStyle = reader.ReadByte();
                 byte remainRecharter = reader.ReadByte();
 
-                PlayerBase newCard = cardMgr.BuildCard(playerID, playStyle, remainRecharter);
-
                 int cardUID = reader.ReadInt32();
+
+                PlayerBase newCard = cardMgr.BuildCard(cardUID, playerID, 0, 0);
 
                 long nCash = reader.ReadInt64();
                 userBase.Point_Change((long) usePoint); //유저가 사용한 포인트

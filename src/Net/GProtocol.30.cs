@@ -195,7 +195,7 @@ namespace Net
 
                 // The card is looked up by the full playerUID from the packet, not the two-digit
                 // value decoded from productIndex.
-                Card card = cardMgr.FindCard(playerUID);
+                PlayerBase card = cardMgr.FindCard(playerUID);
 
                 Manage.Utility.RemovePlayerCard(card);
 
@@ -265,7 +265,7 @@ namespace Net
                 // The state moves to TimeChecking only for a positive remaining time; zero or less
                 // updates the timer but leaves the state unchanged.
                 if (remainingTimeUTC > 0)
-                    teamAbilityMgr.SetTeamAbilityInfoState(teamAbilityID, (int)TeamAbilityState.TimeChecking);
+                    teamAbilityMgr.SetTeamAbilityInfoState(teamAbilityID, (int)TeamAbilityState.Progress);
             }
             else if (result == 100)
             {

@@ -268,7 +268,7 @@ namespace Net
                     byte lockOnOff = reader.ReadByte();
                     byte kind = reader.ReadByte();
 
-                    StaffBase staff = StaffBase.BuildCard(uid, uniqueId, kind);
+                    StaffBase staff = StaffBase.BuildCard(uniqueId, uid);
                     staff.SetLock(lockOnOff);
                               
                     lstSuggestData.Add(new TradeStaffSuggestData(offerIdx, staff));

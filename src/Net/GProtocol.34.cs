@@ -8,6 +8,7 @@ namespace Net
     using TurnVersus;
     using static UI;
     using UnityEngine.SceneManagement;
+    using Utility = Manage.Utility;
 
 
     public static partial class GProtocol
@@ -123,12 +124,12 @@ namespace Net
 
             if ( isAway == true )
             {
-                team = FieldType.AWAY;
+                team = FieldType.Away;
                 condition = gameMgr.gameRecorder.awayTeam.holdCondition;
             }
             else
             {
-                team = FieldType.HOME;
+                team = FieldType.Home;
                 condition = gameMgr.gameRecorder.homeTeam.holdCondition;
             }
 
@@ -392,7 +393,7 @@ namespace Net
             for (int i = 0; i < trophyCnt; i++)
             {
                 trophyID_add = reader.ReadInt32();
-                trophyMgr.AddTrophyData(trophyID_add);
+                trophyMgr.AddTrophyData(trophyID_add, 1);
                 matchReward.lstTrophy.Add(trophyID_add);
             }
 

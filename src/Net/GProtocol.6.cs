@@ -195,7 +195,7 @@ namespace Net
 
         private static void ApplyPitcherRecord( PlayerBase player , Int32[] vecRecord , out PitcherRecord record )
         {
-            record = new PitcherRecord ( player.uniqueID , player.playerID );
+            record = new PitcherRecord ( player.uniqueID , player.playerID , player.teamID );
 
             for( int i = 0 ; i < 18 ; i++ )
                 record.SetRecord ( ( PitcherRecord.Type ) i , vecRecord[ i ] );
@@ -209,7 +209,7 @@ namespace Net
         /// </summary>
         private static void ApplyBatterRecord( PlayerBase player , Int32[] vecRecord , out BatterRecord record )
         {
-            record = new BatterRecord ( player.uniqueID , player.playerID );
+            record = new BatterRecord ( player.uniqueID , player.playerID , player.teamID );
 
             for( int i = 0 ; i < 15 ; i++ )
                 record.SetRecord ( ( BatterRecord.Type ) i , vecRecord[ i ] );

@@ -403,7 +403,7 @@ namespace Net
         //클럽 채팅브로드
         public static Result OnRecv_E_CLUB_CHAT(PacketRead reader)
         {
-            Line line = new Line();
+            Club.Board.Line line = new Club.Board.Line();
             // clubKey is not used but must be read to reach the line fields.
             int clubKey = reader.ReadInt32();
             line.idx = reader.ReadInt32();

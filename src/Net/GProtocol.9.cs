@@ -7,6 +7,7 @@ using Match;
 using Net;
 using UnityEngine;
 using Club;
+using Utility = Manage.Utility;
 
 namespace Net
 {

@@ -93,7 +93,7 @@ namespace Net
 			// One byte is read per training stat even when the pitcher card could not be built, so
 			// the reader stays aligned with the away team's style, rank and uniform fields that
 			// follow.
-			for (int nTS = 0; nTS < (int)PlayerAddStat.NUM; nTS++)
+			for (int nTS = 0; nTS < (int)PlayerAddStat.Max; nTS++)
 			{
 				Int32 trainValue = reader.ReadByte();
 				if (pitcher != null)
@@ -135,7 +135,7 @@ namespace Net
 
 			// As with the away side, every training byte is consumed whether or not a pitcher
 			// exists, so the home style, rank and uniform stay in step.
-			for (int nTS = 0; nTS < (int)PlayerAddStat.NUM; nTS++)
+			for (int nTS = 0; nTS < (int)PlayerAddStat.Max; nTS++)
 			{
 				Int32 trainValue = reader.ReadByte();
 				if (pitcher != null)
@@ -260,7 +260,7 @@ namespace Net
 			if (pitcher != null)
 				pitcher.SetEnchant(btEnchant);
 
-			for (int nTS = 0; nTS < (int)PlayerAddStat.NUM; nTS++)
+			for (int nTS = 0; nTS < (int)PlayerAddStat.Max; nTS++)
 			{
 				Int32 trainValue = reader.ReadByte();
 				if (pitcher != null)
@@ -295,7 +295,7 @@ namespace Net
 			if (pitcher != null)
 				pitcher.SetEnchant(btEnchant);
 
-			for (int nTS = 0; nTS < (int)PlayerAddStat.NUM; nTS++)
+			for (int nTS = 0; nTS < (int)PlayerAddStat.Max; nTS++)
 			{
 				Int32 trainValue = reader.ReadByte();
 				if (pitcher != null)

@@ -220,7 +220,7 @@ namespace Net
 
                     if (gLoader.ApplyMatchResult(matchDataMgr)) // Applying is OK
                     {
-                        seasonMgr.OnStatus(Season.SeasonStatus.MatchFinish);
+                        seasonMgr.OnStatus(SeasonStatus.MatchFinish);
                         // The extra 1001 code tells a match finished on resume apart from a plain
                         // resume. Both use result 0.
                         return new Result(0, 1001);

@@ -4,6 +4,7 @@ namespace Net
     using Match;
     using System.Collections.Generic;
     using UnityEngine;
+    using Utility = Manage.Utility;
 
     static public partial class
         GProtocol

@@ -4,6 +4,7 @@ using Club;
 using Match;
 using Versus;
 using UnityEngine;
+using Utility = Versus.Utility;
 
 namespace Net
 {

@@ -353,7 +353,7 @@ namespace PlayerEquipManage
 			public bool isSetEquip
 			{
 				// True only when the player has at least one counted equipped item.
-				get { return player != null && 0 < player.equipment.GetSetCount(); }
+				get { return player != null && 0 < player.equipment.GetEquipList().Count; }
 			}
 
 			public void SetCard(PlayerBase _player)

@@ -60,6 +60,12 @@ namespace Season
 			hrDerby.ApplyInfo(roundNo, roundCount, roundState, pitcherCount);
 		}
 
+		// 경기 종료 응답 : 경기 결과, 홈/원정 선수 번호, 보상
+		public void ApplyMatchEnd(int playResult, int homeNumber, int awayNumber, int reward)
+		{
+			hrDerby.ApplyMatchEnd(playResult, homeNumber, awayNumber, reward);
+		}
+
 		public void ApplyStatus(Match.HRDerbyStatus status)
 		{
 			hrDerby.ApplyStatus(status);

@@ -53,6 +53,40 @@ namespace Season
 			homePitcherUID = 0;
 			isMatchEnd = false;
 		}
+
+		// 팀을 다시 정한다 (올스타전처럼 서버가 팀을 정할 때). clearResult 면 결과도 지운다.
+		public void ResetAwayTeamID(int teamID, bool clearResult)
+		{
+			awayTeamID = teamID;
+			if (clearResult) ClearResult();
+		}
+
+		public void ResetHomeTeamID(int teamID, bool clearResult)
+		{
+			homeTeamID = teamID;
+			if (clearResult) ClearResult();
+		}
+	}
+
+	// 서버가 보낸 포스트시즌 경기 결과 한 건
+	public class MatchInfoEx
+	{
+		public SeasonSeries seriesType;
+		public int roundNumber;
+		public int homeTeamID;
+		public int awayTeamID;
+		public int homePitcherID;
+		public int awayPitcherID;
+		public int homeTeamScore;
+		public int awayTeamScore;
+
+		// 시리즈 순서, 그다음 라운드 순서
+		public static int Compare(MatchInfoEx a, MatchInfoEx b)
+		{
+			if (a.seriesType != b.seriesType)
+				return a.seriesType.CompareTo(b.seriesType);
+			return a.roundNumber.CompareTo(b.roundNumber);
+		}
 	}
 
 	// 시리즈의 경기 일정

@@ -490,6 +490,18 @@ namespace Season
 			return records.Count > 0;
 		}
 
+		/// <summary>
+		/// Unless the kept record list is to be used, the pitchers' records are gathered again first.
+		/// </summary>
+		public List<PitcherRecord> GetPitcherRecordRanking(UnitEnum.PlayerRecord type, bool isRequireInning, bool isSkipValidCheck, bool isUsePrevRankRecord)
+		{
+			if (!isUsePrevRankRecord)
+			{
+				this.RefreshPitcherRecords();
+			}
+			return this.GetPitcherRecordRanking(type, isRequireInning, isSkipValidCheck);
+		}
+
 		public List<PitcherRecord> GetPitcherRecordRanking(UnitEnum.PlayerRecord type, bool isRequireInning, bool isSkipValidCheck)
 		{
 			List<PitcherRecord> result;

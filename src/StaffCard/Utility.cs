@@ -201,7 +201,7 @@ namespace StaffCard
 			string result = string.Empty;
 			switch (pos)
 			{
-			case Staff.Position.Unknown:
+			case Staff.Position.None:
 				return string.Empty;
 			case Staff.Position.Manager:
 				result = Module1.kf<string>(2352582552u);
@@ -262,7 +262,7 @@ namespace StaffCard
 				break;
 			}
 			// Every size other than s_cardSmall gets the large suffix.
-			if (cardSize == UnitEnum.Size.s_cardSmall)
+			if (cardSize == UnitEnum.Size.Small)
 			{
 				stringBuilder.Append(Module1.ke<string>(3383832166u));
 			}
@@ -303,7 +303,7 @@ namespace StaffCard
 			}
 			// Unlike border names, only small cards get a suffix here; an unlisted style keeps
 			// only the prefix.
-			if (cardSize == UnitEnum.Size.s_cardSmall)
+			if (cardSize == UnitEnum.Size.Small)
 			{
 				stringBuilder.Append(csv.cbc(16630));
 			}

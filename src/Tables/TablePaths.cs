@@ -124,6 +124,9 @@ namespace AB
 		public const string CASE_RES_PATH_AIBATTERCHANGECONSTTBL = "AIBatterChangeConstTBL";
 		public const string CASE_RES_PATH_AIBUNTCONDITIONTBL = "AIBuntConditionTBL";
 		public const string CASE_RES_PATH_AIDEFENSECHANGECONSTTBL = "AIDefenseChangeConstTBL";
+		public const string CASE_AIBATTERCHANGECONSTTBL = "AIBatterChangeConstTBL({0})";
+		public const string CASE_AIBUNTCONDITIONTBL = "AIBuntConditionTBL({0})";
+		public const string CASE_AIDEFENSECHANGECONSTTBL = "AIDefenseChangeConstTBL({0})";
 	}
 }
 
@@ -241,6 +244,16 @@ public enum eTextTable
 
 public static partial class StringTable
 {
+	/// <summary>
+	/// The club's join requests box.
+	/// </summary>
+	public const string ClubJoinRecvBoxResc = "Prefabs/UI/Club/ClubJoinRecvBoxUI";
+
+	/// <summary>
+	/// A page count: the coloured current page, then the maximum in its own colour ({2}).
+	/// </summary>
+	public const string PageFormat = "{0}/{2}{1}";
+
 	/// <summary>
 	/// The text lists that these keys name are not among the game's data here, so the key itself
 	/// is given (tables use it only to label their ToString).

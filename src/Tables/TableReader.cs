@@ -101,3 +101,21 @@ public class TableReader
 		lineNo = 0;
 	}
 }
+
+public static class TableReaderExtension
+{
+	/// <summary>
+	/// Gives the next row whole, as one text (for tables that keep one value a line). An extension,
+	/// so that ReadLine(out var) still means the row's cells.
+	/// </summary>
+	public static bool ReadLine(this TableReader reader, out string line)
+	{
+		string[] tokens;
+		line = null;
+		if (reader.ReadLine(out tokens) == false)
+			return false;
+
+		line = string.Join("\t", tokens);
+		return true;
+	}
+}

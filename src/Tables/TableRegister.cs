@@ -33,12 +33,19 @@ public static class TableRegister
 		Singleton<TableManager>.Inst.Register(Singleton<StadiumOptionColorTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<StadiumOptionTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<StadiumTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<TeamUniformTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<AutoDefenseFormationTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<AISituationTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<AnimationShadowTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<ScaleDataTBL>.Inst);
 	}
 
 	public static void OnTutorialTBLs()
 	{
 		Singleton<TableManager>.Inst.Register(Singleton<BeginnerCareTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<TutorialInGameTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<TutorialCompleteRewardTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<TutorialGameConfigTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<TutorialInfoTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<TutorialPitchingGuideTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<TutorialRosterLineupTBL>.Inst);
@@ -208,6 +215,8 @@ public static class TableRegister
 		Singleton<TableManager>.Inst.Register(Singleton<SeasonGameMissionComboRewardTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<SeasonGameMissionTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<SeasonGameRewardItemTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<SeasonPitchingGuideTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<SeasonBattingGuideTBL>.Inst);
 	}
 
 	public static void OnVersusTBLs()
@@ -225,7 +234,8 @@ public static class TableRegister
 
 	public static void OnTurnVersusTBLs()
 	{
-		// The turn-versus mode reads no table of its own yet.
+		Singleton<TableManager>.Inst.Register(Singleton<TurnVersusPointResultItemTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<TurnVersusActivePointGradeTBL>.Inst);
 	}
 
 	public static void OnHomerunTBLs()

@@ -10,7 +10,7 @@ namespace TeamManage
 	/// Static helpers for the team-management screens: labels, filters, sort comparers,
 	/// skill-change and recharge confirmation, and team-ability deck checks.
 	/// </summary>
-	public static class Utility
+	public static partial class Utility
 	{
 		public static CardManager cardMgr { get { return Singleton<CardManager>.Inst; } }
 

@@ -81,7 +81,7 @@ namespace Unit
 			{
 			case UnitEnum.CardKind.BigCard:		{ return kindData.frontEffectPrefab; }
 			case UnitEnum.CardKind.SmallCard:	{ return kindData.smallEffectPrefab; }
-			case UnitEnum.CardKind.BackCard:	{ return kindData.backEffectPrefab;  }
+			case UnitEnum.CardKind.BackCard:	{ return kindData.frontEffectPrefab; }
 			}
 			return "";
 		}

@@ -1,4 +1,4 @@
-using Define;
+using static Define;
 using UnityEngine;
 
 namespace Unit

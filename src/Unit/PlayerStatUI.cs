@@ -31,6 +31,17 @@ namespace Unit
 		}
 
 		/// <summary>
+		/// Shows or hides slot index (its name and value).
+		/// </summary>
+		public void SetActive(int index, bool active)
+		{
+			if (stats == null || index < 0 || stats.Length <= index)
+				return;
+			UIUtil.SetActive(stats[index].label_StatName, active);
+			UIUtil.SetActive(stats[index].label_StatValue, active);
+		}
+
+		/// <summary>
 		/// The player's stats with everything that applies to the player now.
 		/// </summary>
 		public void Apply(PlayerBase player)

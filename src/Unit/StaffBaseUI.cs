@@ -261,8 +261,8 @@ namespace Unit
                     {
                         grade.sprite_GradeBG.atlas = Card.Utility.GetPlayerCardIconAtlas();
                     }
-                    // Only the Big size uses the first icon; every other size uses the second.
-                    string bgName = sizeType == UnitEnum.Size.Big ? 
+                    // Only the Large size uses the first icon; every other size uses the second.
+                    string bgName = sizeType == UnitEnum.Size.Large ? 
                         "Player_Card_Icon_01" : 
                         "Player_Card_Icon_02";
                     

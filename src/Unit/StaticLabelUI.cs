@@ -70,7 +70,7 @@ namespace Unit
 		public bool Apply(int index, int numText)
 		{
 			// The id is resolved to text before the index is checked.
-			return Apply(index, Utility.GetString(numText));
+			return Apply(index, Manage.Utility.GetString(numText));
 		}
 
 		public bool Apply(int index, string strText)
@@ -89,7 +89,7 @@ namespace Unit
 					return true;
 			}
 			// Reached when ui is null or index is outside labels.
-			Debug.LogErrorFormat("Failed StringUI.SetLabel _idx:{0} _numText:{1} _str:{2}", index, numText, Utility.GetString(numText));
+			Debug.LogErrorFormat("Failed StringUI.SetLabel _idx:{0} _numText:{1} _str:{2}", index, numText, Manage.Utility.GetString(numText));
 			return false;
 		}
 

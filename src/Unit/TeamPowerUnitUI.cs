@@ -21,7 +21,7 @@ namespace Unit{
 			if( teamPowerInfo == null )
 				return;
 
-			int teamPowerValue = Utility.GetTeamPower(rosterNo, isWithDH ); //DHランキング加味ありのチーム戦力
+			int teamPowerValue = Manage.Utility.GetTeamPower(rosterNo, isWithDH ); //DHランキング加味ありのチーム戦力
 
 			// Grade and range come from the All ranking, so the bar and team label colour follow
 			// the overall grade. Batter and pitcher lines are graded against their own ranking
@@ -31,7 +31,7 @@ namespace Unit{
 			PowerRankingData rankingData = ManagePowerRankingTBL.GetData(
 				PowerRankingType.All, grade );
 
-			Color gradeColor = Utility.GetColor_PowerGrade( grade );
+			Color gradeColor = Manage.Utility.GetColor_PowerGrade( grade );
 
 
 			//チーム戦力
@@ -41,10 +41,10 @@ namespace Unit{
 			SetProgressbar( teamPowerValue, rankingData, gradeColor );
 
 			//打者戦力
-			SetBatterPowerInfo( Utility.GetBatterPower( rosterNo, isWithDH ) );
+			SetBatterPowerInfo( Manage.Utility.GetBatterPower( rosterNo, isWithDH ) );
 			
 			//投手戦力
-			SetPitcherPowerInfo( Utility.GetPitcherPower( rosterNo ) );
+			SetPitcherPowerInfo( Manage.Utility.GetPitcherPower( rosterNo ) );
 		}
 
 
@@ -58,14 +58,14 @@ namespace Unit{
 				return;
 
 			//チーム戦力
-			int teamPowerValue = Utility.GetTeamPower(teamInfo);
+			int teamPowerValue = Manage.Utility.GetTeamPower(teamInfo);
 
 			PowerRankingGrade grade = ManagePowerRankingTBL.GetGrade( PowerRankingType.All, teamPowerValue);
 
 			PowerRankingData rankingData = ManagePowerRankingTBL.GetData(
 				PowerRankingType.All, grade );
 
-			Color gradeColor = Utility.GetColor_PowerGrade( grade );
+			Color gradeColor = Manage.Utility.GetColor_PowerGrade( grade );
 
 
 			//チーム戦力
@@ -75,10 +75,10 @@ namespace Unit{
 			SetProgressbar( teamPowerValue, rankingData, gradeColor );
 
 			//打者戦力
-			SetBatterPowerInfo( Utility.GetBatterPower( teamInfo ) );
+			SetBatterPowerInfo( Manage.Utility.GetBatterPower( teamInfo ) );
 			
 			//投手戦力
-			SetPitcherPowerInfo( Utility.GetPitcherPower( teamInfo ) );
+			SetPitcherPowerInfo( Manage.Utility.GetPitcherPower( teamInfo ) );
 		}
 
 
@@ -99,7 +99,7 @@ namespace Unit{
 				PowerRankingType.All, grade );
 			// The order of the setters differs from the other overloads, but each writes its own
 			// widgets, so the order does not change the result.
-			Color gradeColor = Utility.GetColor_PowerGrade( grade );
+			Color gradeColor = Manage.Utility.GetColor_PowerGrade( grade );
 
 
 			//打者戦力
@@ -130,7 +130,7 @@ namespace Unit{
 			PowerRankingGrade grade = ManagePowerRankingTBL.GetGrade( PowerRankingType.All, teamPowerValue);
 			PowerRankingData rankingData = ManagePowerRankingTBL.GetData(
 				PowerRankingType.All, grade );
-			Color gradeColor = Utility.GetColor_PowerGrade( grade );
+			Color gradeColor = Manage.Utility.GetColor_PowerGrade( grade );
 
 			//チーム戦力
 			SetTeamInfo( teamPowerValue, gradeColor );
@@ -152,7 +152,7 @@ namespace Unit{
 			UIUtil.SetLabel( teamPowerInfo.label_TeamPowerPoint, teamPowerValue );
 			// The grade text is looked up again from the raw value, apart from the grade used for
 			// the colour.
-			UIUtil.SetLabel( teamPowerInfo.label_TeamPowerGrade, Utility.GetString_PowerGrade(PowerRankingType.All, teamPowerValue), color );
+			UIUtil.SetLabel( teamPowerInfo.label_TeamPowerGrade, Manage.Utility.GetString_PowerGrade(PowerRankingType.All, teamPowerValue), color );
 		}
 
 		//プログレスバーの設定
@@ -174,14 +174,14 @@ namespace Unit{
 		//打者戦力値の設定
 		private void	SetBatterPowerInfo( int batterPowerValue ){
 
-			string str = string.Format(Utility.GetBatterPowerformat_str(), Utility.GetString_PowerGrade(PowerRankingType.Batter, batterPowerValue), batterPowerValue);
+			string str = string.Format(Manage.Utility.GetBatterPowerformat_str(), Manage.Utility.GetString_PowerGrade(PowerRankingType.Batter, batterPowerValue), batterPowerValue);
 			UIUtil.SetLabel( teamPowerInfo.label_BatterPowerInfo, str);
 		}
 
 		//投手戦力値の設定
 		private void	SetPitcherPowerInfo( int pitcherPowerValue ){
 
-			string str = string.Format(Utility.GetPitcherPowerformat_str(), Utility.GetString_PowerGrade(PowerRankingType.Pitcher, pitcherPowerValue), pitcherPowerValue);
+			string str = string.Format(Manage.Utility.GetPitcherPowerformat_str(), Manage.Utility.GetString_PowerGrade(PowerRankingType.Pitcher, pitcherPowerValue), pitcherPowerValue);
 			UIUtil.SetLabel( teamPowerInfo.label_PitcherPowerInfo, str);
 		}
     }

@@ -68,11 +68,11 @@ namespace Unit
 
 
 		private void SetTrophyIcon(string iconName){
-			UIUtil.SetTexture (trophyInfo.texture_TrophyIcon, Utility.GetTrophyIcon (iconName));
+			UIUtil.SetTexture (trophyInfo.texture_TrophyIcon, Manage.Utility.GetTrophyIcon (iconName));
 		}
 
 		private void SetTrophyName(int trophyStringID){
-			UIUtil.SetLabel (trophyInfo.label_Name, Utility.GetStringFormat (trophyStringID));
+			UIUtil.SetLabel (trophyInfo.label_Name, Manage.Utility.GetStringFormat (trophyStringID));
 		}
 
 		private void SetTrophyCount(int count){
@@ -82,7 +82,7 @@ namespace Unit
 
 		private void SetTrophyDesc(int descStringID, int condition){
 			// The condition value fills the format argument of the description string.
-			UIUtil.SetLabel (trophyInfo.label_Desc, Utility.GetStringFormat (descStringID, condition));
+			UIUtil.SetLabel (trophyInfo.label_Desc, Manage.Utility.GetStringFormat (descStringID, condition));
 		}
 	}
 }

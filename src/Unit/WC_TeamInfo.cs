@@ -49,7 +49,7 @@ namespace Unit
 			// name, not an owner name.
 			if (null != userBase.label_UserName)
 			{
-				strTeamName = Utility.GetTeamNameFromID(team.teamID, UnitEnum.Language.Korean, UnitEnum.Length.Full);
+				strTeamName = Manage.Utility.GetTeamNameFromID(team.teamID, UnitEnum.Language.Korean, UnitEnum.Length.Full);
 				SetUserName(strTeamName);
 				SetUserNation(0);
 				SetIsUserTeam(team.isUserTeam);
@@ -314,7 +314,7 @@ namespace Unit
 			}
             // Clearing the texture first means an unknown team ID leaves the emblem blank instead
             // of keeping the previous team's emblem.
-            UIUtil.SetTexture(teamBase.texture_TeamEmblem, null);
+            UIUtil.SetTexture(teamBase.texture_TeamEmblem, (Texture)null);
             TeamListData teamListData = TeamListTBL.GetData(teamID);
             Texture2D emblemTexture = null;
             string emblemKey = null;

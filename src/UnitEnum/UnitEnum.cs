@@ -41,6 +41,8 @@ namespace UnitEnum
     {
         Symbol_32 = 0,
         Symbol_64,
+        Away,                   // side variants: neither 32 nor 64, SetTeamSymbolFromTeamID keeps the sprite as it is
+        Home,
     }
 
     /// <summary>
@@ -51,6 +53,9 @@ namespace UnitEnum
         English = 0, 
         Korean,
         Max,
+        Origin,                 // the team's own (common) name, as the CYVERA build shows it
+        Jp,                     // regional names: not Korean, so the common name
+        EnUs,
     }
 
 	public enum Length
@@ -108,6 +113,8 @@ namespace UnitEnum
 		B_Defense	= 13,	//batter type_Defence
 		B_Throw		= 14,	//batter type_Throw
 		Max			= 15,	//max
+		B_Catch		= B_Defense,	//fielder catching the ball
+		B_Hit		= B_Throw,		//fielder playing the ball on
 	}
 	
 	public enum PlayerRecord
@@ -178,5 +185,7 @@ namespace UnitEnum
 		FrontCard,
 		BackCard,
 		SmallCard,
+		BigCard = FrontCard,
+		LargeCard = FrontCard,
 	}
 }

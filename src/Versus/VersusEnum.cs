@@ -71,6 +71,8 @@ namespace Versus
         Friendly,
         Max,
         Single,
+        Ranking,
+        Puzzle,
     }
 
     public enum eModeRecordType

@@ -30,7 +30,7 @@ namespace Manage.App {
             // An inventory item, when present, overrides the table entry, so the request names a
             // held item. These fields are static and only assigned when a source is found, so
             // values from an earlier call stay otherwise.
-            if (Singleton<ItemManager>.Inst.GatherItemByEffCategory(Item.ItemEffectCategory.Card_PlayStyleChange, out itemDataList) && 0 < itemDataList.Count) {
+            if (Singleton<ItemManager>.Inst.GatherItemByEffCategory((int)ITEM_EFFECT_CATEGORY.PlayStyleChangeItem, out itemDataList) && 0 < itemDataList.Count) {
                 useItemUID = itemDataList[0].nItemID;
                 useItemInvenUID = itemDataList[0].nUniqueID;
                 useItemCount = 1;

@@ -1,6 +1,6 @@
 namespace Manage.App
 {
-	internal static class Utility
+	internal static partial class Utility
 	{
 		private static int goldItemID;
 

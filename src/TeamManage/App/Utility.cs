@@ -68,7 +68,7 @@ namespace TeamManage.App
 				if (bCheckRosterNo == true)
 					rosterNo	= GetRosterNo();
 
-				AppScene.Load(SceneType.TeamManageScene, TeamManageScene.Type.TabProduct, true);
+				AppScene.Load(SceneType.TeamManageScene, (int)TeamManageSubScene.Type.Roster_A, true);
 			}
 		}
 
@@ -126,7 +126,7 @@ namespace TeamManage.App
 
 			if (selPlayer != null)
 			{
-				AppScene.Load(SceneType.TeamManageScene, TeamManageScene.Type.TabEnchant, true);
+				AppScene.Load(SceneType.TeamManageScene, (int)TeamManageSubScene.Type.PlayerEnchant, true);
 			}
 		}
 
@@ -145,7 +145,7 @@ namespace TeamManage.App
 
 				if (selPlayer != null)
 				{
-					AppScene.Load(SceneType.TeamManageScene, TeamManageScene.Type.TabTraining, true);
+					AppScene.Load(SceneType.TeamManageScene, (int)TeamManageSubScene.Type.PlayerTraining, true);
 				}
 			}
 		}

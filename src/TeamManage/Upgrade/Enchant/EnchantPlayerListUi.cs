@@ -275,7 +275,7 @@ namespace TeamManage.Upgrade.Enchant
 							card.SetActive( false );
 					}
 					else
-						DebugHelper.LogError( "EnchantPlayerListUI:ApplyPlayer() - Card is not EnchantPlayerListClardItem. container : {0}, i : {1}", container, i );
+						Debug.LogErrorFormat( "EnchantPlayerListUI:ApplyPlayer() - Card is not EnchantPlayerListClardItem. container : {0}, i : {1}", container, i );
 
 					// The index advances for every slot, even one that is not a card, so slot i
 					// always maps to player realIdx * 4 + i.

@@ -93,7 +93,7 @@ namespace TeamManage.Upgrade.Enchant
 
 		public void SetLabel_Max(float value)
 		{
-			UIUtil.SetLabel(label_MaterialMax, Utility.GetStringFormat(925610, value.ToString("F1")));
+			UIUtil.SetLabel(label_MaterialMax, Manage.Utility.GetStringFormat(925610, value.ToString("F1")));
 		}
 
 		public void SetSlider_Material(float value)
@@ -115,7 +115,7 @@ namespace TeamManage.Upgrade.Enchant
 			// and 0.3 show 70.0.
 			float num = Mathf.Clamp(slider_Trainer.value - slider_Material.value, 0f, 1f);
 			float num2 = (slider_Material.value + num) * 100f;
-			UIUtil.SetLabel(label_Value, Utility.GetStringFormat(925525, ((num2 > 100f) ? 100f : num2).ToString("0.0")));
+			UIUtil.SetLabel(label_Value, Manage.Utility.GetStringFormat(925525, ((num2 > 100f) ? 100f : num2).ToString("0.0")));
 		}
 	}
 }

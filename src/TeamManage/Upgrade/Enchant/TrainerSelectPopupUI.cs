@@ -54,7 +54,7 @@ namespace TeamManage.Upgrade.Enchant
             UIUtil.SetLabel(label_PopupDesc, 925618);
 
             if (goPool == null)
-                goPool = GameObjectPool.MakeComponent(this.gameObject, prefab_TrainerItem, 4);
+                goPool = GameObjectPool.MakeComponent(this.gameObject, prefab_TrainerItem, 4, 4);
             UIUtil.SetLabel(label_BtnMoveToShop, 925724);
             UIUtil.SetLabel(label_BtnCancel, 900082);
             UIUtil.SetLabel(label_BtnOk, 900081);
@@ -127,7 +127,7 @@ namespace TeamManage.Upgrade.Enchant
         private void Set_Event(int evtRate)
         {
             UIUtil.SetActive(go_Event, evtRate > 0);
-            UIUtil.SetLabel(label_EvtDesc, Utility.GetStringFormat(925609, evtRate.ToString()));
+            UIUtil.SetLabel(label_EvtDesc, Manage.Utility.GetStringFormat(925609, evtRate.ToString()));
         }
 
         // 역순 정렬용
@@ -159,7 +159,7 @@ namespace TeamManage.Upgrade.Enchant
 
                         // A negative result is shown as 0%.
                         var str = string.Format("{0}%", (bonusRatio >= 0 ? bonusRatio : 0f).ToString());
-                        UIUtil.SetLabel(label_TrainerDesc, Utility.GetStringFormat(925678, str));
+                        UIUtil.SetLabel(label_TrainerDesc, Manage.Utility.GetStringFormat(925678, str));
                     }
                 }
                 else
@@ -171,7 +171,7 @@ namespace TeamManage.Upgrade.Enchant
         public void OnClick_MoveToShop()
         {
             AppSound.PlayUISound(UIEffectSound.Ok);
-            ShopPopUp.Open(ShopPopUp.MAIN_ITEMS.ETC);
+            ShopPopUp.Open((int)ShopPopUp.MAIN_ITEMS.ETC);
             Close();
 
         }

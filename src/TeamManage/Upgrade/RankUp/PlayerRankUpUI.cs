@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using GameDB;
-using DB = GameDB;
 using Staff;
 using UnityEngine.Events;
 using Spine;
@@ -439,6 +437,27 @@ namespace TeamManage.Upgrade.RankUp
 		}
 
 		/// <summary>
+		/// The players of a category that may be ranked up, in the order of sort.
+		/// </summary>
+		PlayerBase[]		GetPlayer(Category category, Sort sort)
+		{
+			List<PlayerBase> list = (scene != null) ? scene.GetPlayerList(category) : null;
+			if (list == null)
+				return null;
+
+			List<PlayerBase> result = new List<PlayerBase>(list);
+			result.RemoveAll(player => player.rank >= GameCommonTBL.GetData(GameCommonData.DEFAULT_PLAYER_RANK_MAX));
+			switch (sort)
+			{
+			case Sort.LowPrice:		result.Sort((l, r) => l.price.CompareTo(r.price));			break;
+			case Sort.HighOverall:	result.Sort((l, r) => r.overall.CompareTo(l.overall));		break;
+			case Sort.LowOverall:	result.Sort((l, r) => l.overall.CompareTo(r.overall));		break;
+			default:				result.Sort((l, r) => r.price.CompareTo(l.price));			break;
+			}
+			return result.ToArray();
+		}
+
+		/// <summary>
 		/// 강화 대상 선수 보여주기
 		/// </summary>
 		/// <param name="category">카테고리.</param>
@@ -541,7 +560,7 @@ namespace TeamManage.Upgrade.RankUp
 
 			// The max-rank check repeats in UpdateTargetPlayer, which can be called directly
 			// without this path.
-			if (player.rank >= DB.GameCommonTBL.GetData(GameCommonData.DEFAULT_PLAYER_RANK_MAX))
+			if (player.rank >= GameCommonTBL.GetData(GameCommonData.DEFAULT_PLAYER_RANK_MAX))
 			{
 				//최고 강화 레벨의 선수입니다.
 				MessageUI.Active(925588);
@@ -586,7 +605,7 @@ namespace TeamManage.Upgrade.RankUp
 			if (null == player)
 				return;
 
-			if (player.rank >= DB.GameCommonTBL.GetData(GameCommonData.DEFAULT_PLAYER_RANK_MAX))
+			if (player.rank >= GameCommonTBL.GetData(GameCommonData.DEFAULT_PLAYER_RANK_MAX))
 			{
 				return;
 			}

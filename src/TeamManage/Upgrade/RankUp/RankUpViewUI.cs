@@ -411,7 +411,7 @@ namespace TeamManage.Upgrade.RankUp
                 {
                     // The condition text is formatted with the required overall and minimum rank
                     // in that order.
-                    UIUtil.SetLabel(conditionDesc, Utility.GetStringFormat(925584, condition_OVR.ToString(), condition_MinEnchant.ToString()));
+                    UIUtil.SetLabel(conditionDesc, Manage.Utility.GetStringFormat(925584, condition_OVR.ToString(), condition_MinEnchant.ToString()));
                 }
 
                 if (go_Desc != null) go_Desc.SetActive(true);
@@ -496,9 +496,9 @@ namespace TeamManage.Upgrade.RankUp
                 if (conditionDesc == null) return;
 
                 // The wording of the staff condition depends on whether the target is a pitcher.
-                UIUtil.SetLabel(conditionDesc, Utility.GetStringFormat(925586 , 
+                UIUtil.SetLabel(conditionDesc, Manage.Utility.GetStringFormat(925586 , 
                                 data.matStaffRankMin ,
-                                (!isPitcher) ? Utility.GetString(910009) : Utility.GetString(910010)
+                                (!isPitcher) ? Manage.Utility.GetString(910009) : Manage.Utility.GetString(910010)
                                 ));
             }
             public void UpdateStaff(StaffBase staff, float rate)
@@ -559,7 +559,7 @@ namespace TeamManage.Upgrade.RankUp
                     }
                     else if(sprite_RankStarBG.atlas.texture == null)
                     {
-                        if(sprite_RankStarBG.atlas.name == AppAtlas.cardCommonAtlas_New)
+                        if(sprite_RankStarBG.atlas.name == "cardCommonAtlas_New")
                         {
                             sprite_RankStarBG.atlas = AppAtlas.Utility.GetCardCommonAtlas();
                         }
@@ -672,7 +672,7 @@ namespace TeamManage.Upgrade.RankUp
                     // The event badge shows only for a positive rate; its text is still updated
                     // when hidden.
                     evt_Base.SetActive(rate > 0);
-                    evt_Base.SetString(Utility.GetStringFormat(925563, rate.ToString("N0")));
+                    evt_Base.SetString(Manage.Utility.GetStringFormat(925563, rate.ToString("N0")));
                 }
             }
             public void Set_Evt_Bonus(int rate)
@@ -681,7 +681,7 @@ namespace TeamManage.Upgrade.RankUp
                 if (evt_Bonus != null)
                 {
                     evt_Bonus.SetActive(rate > 0);
-                    evt_Bonus.SetString(Utility.GetStringFormat(925564, rate.ToString("N0")));
+                    evt_Bonus.SetString(Manage.Utility.GetStringFormat(925564, rate.ToString("N0")));
                 }
             }
             #endregion

@@ -101,6 +101,19 @@ namespace TeamManage.Upgrade.Training
             Bit32Flag noneTrainingFlag;
             Bit32Flag addTrainingFlag;
 
+            /// <summary>
+            /// The first row counts no training, the second counts training; both rows start empty.
+            /// </summary>
+            public void Init()
+            {
+                noneTrainingFlag = new Bit32Flag();
+                addTrainingFlag = new Bit32Flag();
+                addTrainingFlag.Active((int)PlayerBase.StatusCategory.Training);
+
+                if (uiPlayerStat != null) uiPlayerStat.Apply(null, noneTrainingFlag);
+                if (uiAddStat != null) uiAddStat.SetActive(false);
+            }
+
             public void Apply(PlayerBase pb)
             {
                 if (pb == null) return;

@@ -1,0 +1,7 @@
+public static partial class Define
+{
+	/// <summary>
+	/// Folder of the shared box frames (SmallBoxBaseFrame ...).
+	/// </summary>
+	public const string ResourcesFrameUIPath = "Prefabs/UI/Common/Base/";
+}

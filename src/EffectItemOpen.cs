@@ -1,0 +1,15 @@
+/// <summary>
+/// Opening a box item from the mailbox: what came out of it, shown in the item box under the
+/// opened item's name.
+/// </summary>
+public static class EffectItemOpen
+{
+	public static MessageItemBoxExtendUI Open(int openItemID, ItemUnitsEx obtainItems)
+	{
+		ItemTBLData itemData = ItemTBL.GetData(openItemID);
+		string title = (itemData != null) ? Manage.Utility.GetString(itemData.itemName) : null;
+
+		AppSound.PlayUISound(UIEffectSound.Card_Draft_Open);
+		return MessageItemBoxUI.OpenDialog(obtainItems != null ? obtainItems.items : null, null, MsgType.Ok, null, NotiType.Notification, title);
+	}
+}

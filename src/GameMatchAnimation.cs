@@ -1,0 +1,7 @@
+/// <summary>
+/// Clip names of the in-game record panels.
+/// </summary>
+public static class GameMatchAnimation
+{
+	public const string HRScoreApply = "HRScoreApply";
+}

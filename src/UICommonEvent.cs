@@ -1,0 +1,7 @@
+/// <summary>
+/// RefreshUI keys shared by the screens.
+/// </summary>
+public static class UICommonEvent
+{
+	public const string uniformEquipRefresh = "uniformEquipRefresh";
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The sign shown before a positive stat bonus.
+/// </summary>
+public static class ePlayerAddStatShowRate
+{
+	public const string PlayerAddStatShowRate = "+";
+}
