@@ -19,6 +19,7 @@ public class LoginScene : MonoBehaviour, IScene
 
 		sceneProtocol = new LoginSceneProtocol();
 		sceneProtocol.Initialize(this);
+		uiLogin.onEnterGame = OnEnterGame;
 
 		stateMgr = new TStateManager<LoginSceneSeq>();
 		stateMgr.Add(LoginSceneSeq.CDNCheck, new LoginStateCDNCheck(stateMgr, this));
@@ -55,6 +56,21 @@ public class LoginScene : MonoBehaviour, IScene
 			sceneProtocol.Destroy();
 			sceneProtocol = null;
 		}
+	}
+
+	/// <summary>
+	/// Once logged in: an account with no team yet creates one (the team creation scene marks the
+	/// tutorial's first-team run), any other goes to the lobby.
+	/// </summary>
+	void OnEnterGame()
+	{
+		if (Net.GServer.isLogin == false)
+			return;
+
+		if (string.IsNullOrEmpty(Singleton<UserBase>.Inst.TeamName))
+			AppScene.Load(SceneType.TeamCreateScene, (int)TeamCreateSubScene.Type.TeamSelect, false);
+		else
+			AppScene.Load(SceneType.MainMenuScene, false);
 	}
 
 	/// <summary>

@@ -13,6 +13,9 @@ public class LoginSceneUI : UIBase
 	[SerializeField]
 	private GameObject	goEnterGame		= null;
 
+	/// <summary> The enter-game button's action, set by the scene. </summary>
+	public System.Action	onEnterGame		{ get; set; }
+
 	public void UpdateStateMsg(string msg)
 	{
 		label_State.text = msg;
@@ -29,5 +32,11 @@ public class LoginSceneUI : UIBase
 	public void UpdateEnterGame()
 	{
 		goEnterGame.SetActive(true);
+	}
+
+	public void OnClick_EnterGame()
+	{
+		if (onEnterGame != null)
+			onEnterGame();
 	}
 }

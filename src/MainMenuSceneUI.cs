@@ -122,6 +122,8 @@ public class MainMenuSceneUI : UIBase
 		}
 		// Each index is bound to a fixed text id, so the label array must hold at least 19 entries
 		// in this exact inspector order.
+		if (label.Length >= 19)
+		{
 		UIUtil.SetLabel(label[0], 900910);
 		UIUtil.SetLabel(label[1], 900923);
 		UIUtil.SetLabel(label[2], 900911);
@@ -141,6 +143,7 @@ public class MainMenuSceneUI : UIBase
 		UIUtil.SetLabel(label[16], 900903);
 		UIUtil.SetLabel(label[17], 901071);
 		UIUtil.SetLabel(label[18], 901072);
+		}
 		UIUtil.SetLabel(label_RosterInfo, 901073);
 		// Runs last so that it sees the Google and Achievement visibility set above.
 		SetClubBuffOpenState();

@@ -9,7 +9,7 @@ using Garlania.Wrapper;
 
 public partial class OptionCommonUI : UIBase
 {
-    [SerializeField] private UILabel[] label;
+    [SerializeField] private UILabel[] label = new UILabel[26];
     [SerializeField] private UILabel label_version;
     [SerializeField] private UILabel label_LoginReward;
 

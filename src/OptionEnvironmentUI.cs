@@ -5,7 +5,7 @@ using UnityEngine;
 public class OptionEnvironmentUI : UIBase
 {
 	[SerializeField]
-	private UILabel[] label;
+	private UILabel[] label = new UILabel[11];
 
 	[SerializeField]
 	private UILabel label_cpu;
@@ -14,10 +14,10 @@ public class OptionEnvironmentUI : UIBase
 	private UILabel label_ram;
 
 	[SerializeField]
-	private UIToggleEx[] Toggle_Graphic;
+	private UIToggleEx[] Toggle_Graphic = new UIToggleEx[(int)GameSetting.GrapicQuality.total];
 
 	[SerializeField]
-	private UIToggleEx[] Toggle_Frame;
+	private UIToggleEx[] Toggle_Frame = new UIToggleEx[3];
 
 	[SerializeField]
 	private UIToggleEx Toggle_shadow;
@@ -26,10 +26,10 @@ public class OptionEnvironmentUI : UIBase
 	private UIToggleEx Toggle_vibrate;
 
 	[SerializeField]
-	private UIToggleEx[] Toggle_volume;
+	private UIToggleEx[] Toggle_volume = new UIToggleEx[(int)GameSetting.VOLUME.MAX];
 
 	[SerializeField]
-	private UISlider[] Slider_volume;
+	private UISlider[] Slider_volume = new UISlider[(int)GameSetting.VOLUME.MAX];
 
 	public override void Init()
 	{

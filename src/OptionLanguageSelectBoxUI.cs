@@ -4,8 +4,8 @@ public class OptionLanguageSelectBoxUI : UIBase
 {
 	// UIインスペクター用変数
 	[SerializeField] private Unit.StringUIs stringUIs;
-	[SerializeField] private UIToggle[] Toggle_Language;
-	[SerializeField] private UIToggle[] Toggle_NameLanguage;
+	[SerializeField] private UIToggle[] Toggle_Language = new UIToggle[(int)GameSetting.LANGUAGE.MAX];
+	[SerializeField] private UIToggle[] Toggle_NameLanguage = new UIToggle[(int)GameSetting.LANGUAGE.MAX];
 	
 	// 小箱ベース
 	private SmallBoxBaseFrameUI uiBoxFrame;

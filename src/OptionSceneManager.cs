@@ -48,6 +48,8 @@ public class OptionSceneManager : TSceneManager<OptionSubScene.Type>
     // スタッフロール.
     Add(OptionSubScene.Type.staffroll, new OptionStaffRoll(scene, false, true));
 
+    Add(OptionSubScene.Type.tutorial, new OptionTutorial(scene, false, true));
+
     return true;
   }
 

@@ -20,11 +20,11 @@ public class OptionSceneUI : UIManager
 
   //! 各UIベースのコンポーネント群
   [SerializeField]
-  UIToggle[] Toggle_main;
+  UIToggle[] Toggle_main = new UIToggle[(int)OptionSubScene.Type.Max];
 
   //! 各テキストのUILabel群
   [SerializeField]
-  UILabel[] label;
+  UILabel[] label = new UILabel[3];
 
   //====================================================================
   // アクション.
@@ -113,6 +113,10 @@ public class OptionSceneUI : UIManager
       {
         return Active<OptionStaffRollUI>((int)OptionSubScene.Type.staffroll, new UIResc(@"Prefabs/Option/OptionStaffRollUI"), gameObject, false);
       }
+      case OptionSubScene.Type.tutorial:
+      {
+        return Active<OptionTutorialUI>((int)OptionSubScene.Type.tutorial, new UIResc(@"Prefabs/Option/OptionTutorialUI"), gameObject, false);
+      }
     }
 
     return null;
@@ -142,6 +146,11 @@ public class OptionSceneUI : UIManager
           Inactive<OptionStaffRollUI>((int)OptionSubScene.Type.staffroll);
           break;
         }
+      case OptionSubScene.Type.tutorial:
+        {
+          Inactive<OptionTutorialUI>((int)OptionSubScene.Type.tutorial);
+          break;
+        }
     }
   }
 
@@ -165,11 +174,13 @@ public class OptionSceneUI : UIManager
   }
 
   /// <summary>
-  /// Only plays the sound. No sub-scene is registered for this tab.
+  /// Opens the tutorial replay list (OptionTutorial).
   /// </summary>
   public void OnChangeTutorialTab()
   {
     AppSound.PlayUISound(UIEffectSound.Ok);
+
+    SceneChangeAction(OptionSubScene.Type.tutorial);
   }
 
   public void OnChangeStaffrollTab()

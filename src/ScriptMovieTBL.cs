@@ -140,7 +140,7 @@ public class StadiumOptionColorTBL : Singleton<StadiumOptionColorTBL>, ITable {
         string value = null;
         // Record layout is one line each for stadium ID, graphic level and colour count, then that
         // many blend rows.
-        if (!tr.ReadLine(out value)) return false;
+        if (!tr.ReadLine(out value)) return true; // no record left: data stays null, the end LoadData looks for
         data = new StadiumColor();
         data.stadiumID = int.Parse(value);
         if (!tr.ReadLine(out value)) return false;

@@ -27,14 +27,14 @@ public class TeamCreateScene : MonoBehaviour, IScene
 			sceneProtocol.Destroy();
 			sceneProtocol = null;
 		}
-		if (sceneUI != null)
-		{
-			sceneUI = null;
-		}
 		if (sceneMgr != null)
 		{
 			sceneMgr.Destroy();
 			sceneMgr = null;
+		}
+		if (sceneUI != null)
+		{
+			sceneUI = null;
 		}
 
 		// sceneUI is only dropped here, and CleanUIs clears the UIs themselves.

@@ -62,7 +62,8 @@ public class TeamNationSelectSceneUI : UIBase
 
         // Toggles are indexed by continent value minus one, so the toggle array must follow the
         // enum order.
-        toggle[(int)eContinent - 1].value = true;
+        if (toggle.Length >= (int)eContinent)
+            toggle[(int)eContinent - 1].value = true;
         // Cleared first so that the label stays blank if the default nation has no table entry.
         label_select.SetLabel(string.Empty);
         SetState(eContinent);

@@ -16,6 +16,14 @@ public class TeamSelectUI : UIBase {
 		Debug.LogFormat("default team = {0}", teamNo);
 	}
 
+	/// <summary>
+	/// A team's button in the list: the team number goes to the owner.
+	/// </summary>
+	public void OnSelectTeam(int teamNo)
+	{
+		TeamSelectAction(teamNo);
+	}
+
 	public void HideBottom()
 	{
 		if (Bottom != null)

@@ -113,6 +113,9 @@ namespace Match
 			resourceCacheMgr = new ResourceCacheManager();
 			skillCasting = new SkillCasting();
 			teamAbilityCasting = new TeamAbilityCasting();
+			// The runners are kept in a simulated match too; only their models are not loaded.
+			playerMgr = new PlayerManager();
+			playerMgr.Initialize(simulator);
 			// The 3D side of the match (players, ball, defense AI, camera, sound) is built by the
 			// scene's loader; a simulated match runs without it.
 			if (simulator == false)
@@ -120,7 +123,6 @@ namespace Match
 				gameSound = new GameSound();
 				gameCamera = new GameCamera();
 				ballMgr = new BallManager();
-				playerMgr = new PlayerManager();
 				defenseAIMgr = new DefenseAIManager();
 				commentaryMgr = new CommentaryManager();
 			}
@@ -130,7 +132,8 @@ namespace Match
 
 			gameState = StateType.None;
 			queueState.Clear();
-			ChangeModule(data.moduleType, false);
+			// The play module is set by the scene's loader once the match is loaded (a simulated
+			// match is played by the MatchSimulator alone and has none).
 			return true;
 		}
 

@@ -12,7 +12,8 @@ namespace Match
 		public const int PITCH_COUNT = 4;
 
 		private Player player;
-		private readonly float[] status = new float[(int)PlayerStatusType.Max];
+		// Max follows the aliases at the enum's end (it is B_ContactL + 1), so the array is sized by the last type.
+		private readonly float[] status = new float[(int)PlayerStatusType.R_NextBaserunningDistance + 1];
 		private readonly PlayerPitchStat[] pitches = new PlayerPitchStat[(int)PitchType.Max];
 		/// <summary> In the home run derby a simulated batter's power counts for more. </summary>
 		private float derbyRate = 1f;

@@ -40,7 +40,8 @@ namespace Match
 		public TeamInfo()
 		{
 			teamName = string.Empty;
-			teamAbilityIDs = new int[0];
+			// The packet always carries five ability slots (0 = none); the match reads all but the last two.
+			teamAbilityIDs = new int[5];
 			players = new PlayerBase[0];
 		}
 

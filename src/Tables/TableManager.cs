@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Holds the registered tables and loads them in the order they were registered.
+/// Holds the registered tables and loads them in the order they were registered; a table
+/// registered again (a second login) is kept once and loaded afresh.
 /// isValid is true only when every table loaded; each table that did not is logged by name.
 /// </summary>
 public class TableManager : Singleton<TableManager>
@@ -14,7 +15,8 @@ public class TableManager : Singleton<TableManager>
 
 	public void Register(ITable table)
 	{
-		lstTable.Add(table);
+		if (lstTable.Contains(table) == false)
+			lstTable.Add(table);
 	}
 
 	public void Initialize()
@@ -26,6 +28,7 @@ public class TableManager : Singleton<TableManager>
 			bool loaded = false;
 			try
 			{
+				table.Destroy();
 				loaded = table.Initialize();
 			}
 			catch (Exception e)

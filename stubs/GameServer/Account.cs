@@ -1,5 +1,6 @@
 // Stands in for the game's server (not part of the game): the accounts it keeps in memory, one per
 // user id, made on first login with no team and no goods.
+using System;
 using System.Collections.Generic;
 
 namespace GameServer
@@ -14,6 +15,8 @@ namespace GameServer
 		public long point;
 		public long cash;
 		public long mileage;
+		public byte attendanceCount;		// days attended
+		public DateTime lastAttendance;		// the day the last attendance reward was taken
 
 		public bool hasTeam { get { return string.IsNullOrEmpty(teamName) == false; } }
 	}
@@ -35,6 +38,20 @@ namespace GameServer
 					byUserID.Add(userID, account);
 				}
 				return account;
+			}
+		}
+
+		/// <summary>Team names are told apart without regard to case.</summary>
+		public bool IsTeamNameTaken(string teamName, Account asking)
+		{
+			lock (byUserID)
+			{
+				foreach (Account account in byUserID.Values)
+				{
+					if (account != asking && string.Equals(account.teamName, teamName, StringComparison.OrdinalIgnoreCase))
+						return true;
+				}
+				return false;
 			}
 		}
 	}

@@ -20,7 +20,7 @@ namespace GameServer
 			return 0;
 		}
 
-		static int ConfigPort()
+		public static int ConfigPort()
 		{
 			string path = Path.Combine(AppContext.BaseDirectory, "serverConfig.json");
 			if (File.Exists(path) == false)

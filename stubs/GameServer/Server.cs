@@ -26,6 +26,8 @@ namespace GameServer
 		static Server()
 		{
 			Login.Register(handlers);
+			TeamCreate.Register(handlers);
+			Attendance.Register(handlers);
 		}
 
 		Server(int port)

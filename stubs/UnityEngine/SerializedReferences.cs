@@ -1,7 +1,8 @@
 // Stands in for Unity's engine API: [SerializeField] and the scene/prefab wiring it implies.
 // The scenes and prefabs are not here, so when a component is created each of its serialized fields
 // (public, or [SerializeField]) of a GameObject or Component type that is still null gets a blank child
-// object named after the field; arrays and lists of such types get empty ones. The depth is limited so
+// object named after the field; arrays and lists of such types get empty ones, and an array the script
+// sized itself gets a blank in each empty slot. The depth is limited so
 // that field types that refer to each other do not loop.
 using System;
 using System.Collections.Generic;
@@ -45,9 +46,19 @@ namespace UnityEngine
 				{
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						if (!IsSerialized(f) || f.IsInitOnly || f.GetValue(c) != null) continue;
+						if (!IsSerialized(f) || f.IsInitOnly) continue;
 						try
 						{
+							// An array the script sized itself (as its prefab would) gets a blank in each empty slot.
+							Array sized = f.GetValue(c) as Array;
+							if (sized != null && sized.Rank == 1 && IsReferenceType(sized.GetType().GetElementType()))
+							{
+								for (int i = 0; i < sized.Length; i++)
+									if (sized.GetValue(i) == null) sized.SetValue(Blank(sized.GetType().GetElementType(), f.Name + i, c), i);
+								continue;
+							}
+							if (f.GetValue(c) != null) continue;
+
 							object blank = Blank(f.FieldType, f.Name, c);
 							if (blank != null) f.SetValue(c, blank);
 						}
