@@ -24,7 +24,7 @@ public class GoodsManager : Singleton<GoodsManager> {
     public byte todayPlayerEvtPer;
 
     public int nMileageRemainTime { set { mileageRemainTime.Active(value); } }
-    public ExpireTimer mileageRemainTime; 
+    public ExpireTimer mileageRemainTime = new ExpireTimer();
 
     public void Initialize() {
         goodsList = new List<GoodsData>();

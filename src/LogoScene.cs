@@ -17,6 +17,8 @@ public class LogoScene : MonoBehaviour, IScene
 	void Start()
 	{
 		AppMaster.Initialize();
+		// The settings kept from the last run come back once the config is set.
+		GameSetting.LoadSetting();
 
 		AppScene.Push(this);
 

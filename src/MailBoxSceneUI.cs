@@ -19,10 +19,10 @@ public class MailBoxSceneUI : UIManager
     private Unit.SceneUnitUI uiSceneUnit;
 
     [SerializeField]
-    private UILabel[] label;
+    private UILabel[] label = new UILabel[3];
 
     [SerializeField]
-    private UIToggle[] toggle;
+    private UIToggle[] toggle = new UIToggle[3];
 
 	public Action<MailBoxSubScene.Type, bool> stateChangeAction;
 

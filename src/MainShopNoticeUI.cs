@@ -35,7 +35,7 @@ public class MainShopNoticeUI : UIBase
 
 	private void Update()
 	{
-		if (!bPlayNotice)
+		if (!bPlayNotice && lstNotice != null)
 		{
 			UpdateNoticeString();
 		}

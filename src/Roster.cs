@@ -189,8 +189,7 @@ public class Roster
 
         if (info == null
             || idx >= info.Length
-            || player == null
-            || !player.IsIncludeToRoster(rosterNo))
+            || player == null)
         {
             Debug.LogErrorFormat("Roster({0}).ApplyLineup : id={1} idx={2} pos={3} DH={4}", rosterNo, player == null ? 0 : player.playerID, idx, pos, isWithDH);
             return;

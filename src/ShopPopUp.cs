@@ -5,7 +5,7 @@ using UnityEngine;
 /// The shop pop-up over the lobby screens, opened on a main tab and a sub tab. Inst is the open
 /// one (null when closed). A tab lists the goods the server sent for it (a goods' category is its
 /// main tab, its sub category its sub tab); picking one opens ShopProductUI, whose buy button buys
-/// it from the server.
+/// it from the server. The goods are asked of the server when a tab opens.
 /// </summary>
 public class ShopPopUp : UIBase
 {
@@ -47,12 +47,14 @@ public class ShopPopUp : UIBase
 	{
 		base.Init();
 		Inst = this;
+		RefreshUI.Register(PREFAB_PATH, RefreshType.Shop_ReqeustList, ApplyProductList);
 	}
 
 	public override void Clear()
 	{
 		if (Inst == this)
 			Inst = null;
+		RefreshUI.Remove(PREFAB_PATH);
 		base.Clear();
 	}
 
@@ -139,6 +141,8 @@ public class ShopPopUp : UIBase
 		selectSubTabIdx = subTabIdx;
 		if (toggle_MainTabs != null && 0 <= mainTabIdx && mainTabIdx < toggle_MainTabs.Length)
 			UIUtil.SetToggle(toggle_MainTabs[mainTabIdx], true);
+		// The tab's goods come from the server; its answer lists them again (Shop_ReqeustList).
+		Singleton<DataGlobalProtocol>.Inst.OnSend_R_SHOP_LIST((GoodsCategory)mainTabIdx);
 		ApplyProductList();
 	}
 

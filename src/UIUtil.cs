@@ -24,6 +24,20 @@ public static class UIUtil
 		label.color = color;
 	}
 
+	/// <summary>
+	/// A UIColor argument: a null one leaves the label's colour as it is. (Generic so that a bare
+	/// null still goes to the overloads above.)
+	/// </summary>
+	public static void SetLabel<T>(UILabel label, string text, T color) where T : UIColor
+	{
+		SetLabel(label, text, color != null ? (Color?)color : null);
+	}
+
+	public static void SetLabel<T>(UILabel label, int stringID, T color) where T : UIColor
+	{
+		SetLabel<T>(label, GetText(stringID), color);
+	}
+
 	public static void SetLabel(this UILabel label, int stringID)
 	{
 		SetLabel(label, GetText(stringID));

@@ -62,6 +62,22 @@ namespace Net
                 }
             }
 
+            // The rosters follow the cards: each slot as A_LINEUP_OPTIMIZE carries it.
+            int rosterCount = reader.ReadByte();
+            for (int r = 0; r < rosterCount; ++r)
+            {
+                Roster roster = rosterMgr.BuildRoster(reader.ReadByte());
+                int slotCount = reader.ReadByte();
+                for (int i = 0; i < slotCount; ++i)
+                {
+                    PlayerBase card = cardMgr.FindCard(reader.ReadInt32());
+                    PlayerPosition position = (PlayerPosition)reader.ReadByte();
+                    byte lineupIndex = reader.ReadByte();
+                    bool isDH = reader.ReadByte() == 1;
+                    roster.ApplyLineup(lineupIndex, position, card, isDH);
+                }
+            }
+
             GServer.OnAddLoadDataCount(1);
             return Result.OK;
         }

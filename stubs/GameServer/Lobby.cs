@@ -22,7 +22,7 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.E_LOAD_GAMEINFO, game);
 
 			Answer cards = new Answer();
-			cards.Write((short)0);				// player cards
+			Team.WriteCards(account, cards);	// player cards and the lineup
 			session.Send(PROTOCOL_TYPE.E_LOAD_CARDINFO, cards);
 
 			Answer staffs = new Answer();

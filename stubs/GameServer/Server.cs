@@ -28,6 +28,10 @@ namespace GameServer
 			Login.Register(handlers);
 			TeamCreate.Register(handlers);
 			Attendance.Register(handlers);
+			Team.Register(handlers);
+			Mail.Register(handlers);
+			Shop.Register(handlers);
+			Season.Register(handlers);
 		}
 
 		Server(int port)

@@ -1,7 +1,8 @@
 // Stands in for the Unity player's input: the typed commands that take the place of taps on the
 // missing scenes. Each prints plain text.
 //   show [Type]                 live objects with their components and the text of active labels
-//   call Type Method [args...]  invokes a method on the live component of that type
+//   call Type Method [args...]  invokes a method on the live component of that type; with none live,
+//                               a public static method of that name on the type (call AppMaster OnBack)
 //   click Name                  sends OnClick to the object of that name (a UIButton runs its onClick)
 //   type Name text              sets the UIInput's value on the object of that name
 //   wait seconds                lets the frames run that long before the next command
@@ -97,19 +98,23 @@ namespace Player
 		void Call(string[] words)
 		{
 			Component target = FindComponent(words[1]);
-			if (target == null)
+			Type type = target != null ? target.GetType() : FindType(words[1]);
+			if (type == null)
 			{
 				Console.WriteLine("no live " + words[1]);
 				return;
 			}
 
+			// With no live component only a public static method is reached.
+			BindingFlags flags = target != null
+				? BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy
+				: BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy;
 			string[] args = words.Skip(3).ToArray();
-			MethodInfo method = target.GetType()
-				.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy)
+			MethodInfo method = type.GetMethods(flags)
 				.FirstOrDefault(m => m.Name == words[2] && m.GetParameters().Count(p => p.IsOptional == false) <= args.Length && m.GetParameters().Length >= args.Length);
 			if (method == null)
 			{
-				Console.WriteLine("no method " + words[1] + "." + words[2] + " taking " + args.Length + " arguments");
+				Console.WriteLine((target == null ? "no live " + words[1] + " and no static method " : "no method ") + words[1] + "." + words[2] + " taking " + args.Length + " arguments");
 				return;
 			}
 
@@ -121,7 +126,7 @@ namespace Player
 			object result = method.Invoke(method.IsStatic ? null : target, values);
 			if (method.ReturnType != typeof(void))
 				Console.WriteLine(result == null ? "null" : result.ToString());
-			Console.WriteLine("called " + target.GetType().Name + "." + method.Name);
+			Console.WriteLine("called " + type.Name + "." + method.Name);
 		}
 
 		void Click(string name)
@@ -170,6 +175,21 @@ namespace Player
 				}
 			}
 			return inactive;
+		}
+
+		// The type of that name (without namespace) in the loaded assemblies.
+		static Type FindType(string typeName)
+		{
+			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type[] types;
+				try { types = assembly.GetTypes(); }
+				catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+				Type found = types.FirstOrDefault(t => t.Name == typeName);
+				if (found != null)
+					return found;
+			}
+			return null;
 		}
 
 		static GameObject FindObject(string name)

@@ -2,8 +2,11 @@
 // The scenes and prefabs are not here, so when a component is created each of its serialized fields
 // (public, or [SerializeField]) of a GameObject or Component type that is still null gets a blank child
 // object named after the field; arrays and lists of such types get empty ones, and an array the script
-// sized itself gets a blank in each empty slot. The depth is limited so
-// that field types that refer to each other do not loop.
+// sized itself gets a blank in each empty slot. A serialized field of a plain class (non-abstract,
+// [Serializable], with a parameterless constructor, not an engine object) that is still null gets a new
+// instance, as Unity makes it, and that instance's own reference fields get blanks in turn; plain classes
+// inside it are left null (one level, so classes that refer to each other do not loop). The depth is
+// limited so that field types that refer to each other do not loop.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -59,7 +62,7 @@ namespace UnityEngine
 							}
 							if (f.GetValue(c) != null) continue;
 
-							object blank = Blank(f.FieldType, f.Name, c);
+							object blank = IsPlainSerializable(f.FieldType) ? NewPlain(f.FieldType, c) : Blank(f.FieldType, f.Name, c);
 							if (blank != null) f.SetValue(c, blank);
 						}
 						catch (Exception e) { Debug.LogException(e); }
@@ -67,6 +70,30 @@ namespace UnityEngine
 				}
 			}
 			finally { s_Depth--; }
+		}
+
+		// A class of the game's own that Unity serializes inline: not the runtime's or the engine's.
+		static bool IsPlainSerializable(Type t)
+		{
+			return t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters && (t.Attributes & TypeAttributes.Serializable) != 0
+				&& !typeof(Object).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly && t.Assembly != typeof(Object).Assembly
+				&& t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+		}
+
+		// The plain class's own serialized reference fields that are still null get blanks under the owner.
+		static object NewPlain(Type type, Component owner)
+		{
+			object plain = Activator.CreateInstance(type, true);
+			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!IsSerialized(f) || f.IsInitOnly || IsPlainSerializable(f.FieldType) || f.GetValue(plain) != null) continue;
+					object blank = Blank(f.FieldType, f.Name, owner);
+					if (blank != null) f.SetValue(plain, blank);
+				}
+			}
+			return plain;
 		}
 
 		static object Blank(Type type, string name, Component owner)

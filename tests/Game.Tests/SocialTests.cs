@@ -1,0 +1,149 @@
+extern alias server;
+
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The lobby's mailbox and shop, against the stand-in server, from a user with a team in the lobby.
+	public class SocialTests
+	{
+		static T Live<T>() where T : Component
+		{
+			return EngineLoop.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<T>()).FirstOrDefault();
+		}
+
+		static void StepUntil(Func<bool> done)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (done() == false && watch.Elapsed.TotalSeconds < 10)
+			{
+				EngineLoop.Step();
+				Thread.Sleep(5);
+			}
+			Assert.True(done());
+		}
+
+		// As LoginTests' UserWithATeamGoesToTheLobby: the server of the settings, a user with a team.
+		static server::GameServer.Account ToLobby(server::GameServer.Server server, string userID, long point)
+		{
+			EngineLoop.Reset();
+			PlayerPrefs.DeleteAll();
+			PlayerPrefs.SetString("hive.localPlayerId", userID);
+			server::GameServer.Account account = server.accounts.FindOrCreate(userID);
+			account.teamName = "Social Team";
+			account.point = point;
+			Singleton<ItemManager>.Inst.Clear();
+			Net.GServer.OnDefault();
+			AppScene.Load(SceneType.LogoScene, true);
+			StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
+			Live<LoginSceneUI>().OnClick_EnterGame();
+			StepUntil(() => Live<MainMenuSceneUI>() != null);
+			return account;
+		}
+
+		static void Stop(server::GameServer.Server server)
+		{
+			Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+			server.Stop();
+		}
+
+		static int ItemCount(int itemID)
+		{
+			ItemData item = Singleton<ItemManager>.Inst.GetItemByItemID(itemID);
+			return item != null ? item.nStackCount : 0;
+		}
+
+		[Fact]
+		public void MailIsTakenOneAndAllAndAnExpiredMailGoes()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				server::GameServer.Account account = ToLobby(server, "social-mail", 0);
+				var mails = server::GameServer.Mail.Of(account);
+				Live<MainMenuSceneUI>().OnMail();
+				MailGroupScene group = null;
+				StepUntil(() => Live<MailBoxScene>() != null && Live<MailBoxScene>().sceneMgr != null
+					&& (group = (MailGroupScene)Live<MailBoxScene>().sceneMgr.Find(MailBoxSubScene.Type.Mail)).recvCount == 3);
+
+				// Take one: the first mail's two items.
+				Live<MailGroupUI>().OnRecv(0);
+				StepUntil(() => group.recvCount == 2);
+				Assert.Equal(2, ItemCount(72000001));
+
+				// The one-minute notice runs out: taking all is refused as expired and nothing is taken.
+				mails.Last().expires = DateTime.Now.AddSeconds(-1);
+				Live<MailGroupUI>().OnRecvAll();
+				StepUntil(() => mails.Count == 1);
+				Assert.Equal(2, group.recvCount);
+				Assert.Equal(0, ItemCount(71000001));
+
+				// The tab again: the expired mail is gone, and taking all takes the rest.
+				Live<MailBoxScene>().StateChange(MailBoxSubScene.Type.Mail, true);
+				StepUntil(() => group.recvCount == 1);
+				Live<MailGroupUI>().OnRecvAll();
+				StepUntil(() => group.recvCount == 0);
+				Assert.Equal(1, ItemCount(71000001));
+				Assert.Empty(mails);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void GoodsBuyIsPaidFromTheAccountAndRefusedWhenShort()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				server::GameServer.Account account = ToLobby(server, "social-shop", 800);
+				Live<MainMenuSceneUI>().OnShop();
+				StepUntil(() => ShopPopUp.Inst != null && ShopPopUp.Inst.productList.Count == 3);
+				GoodsData goods = ShopPopUp.Inst.productList.First(x => x.buyMethod == GoodsBuyMethod.Gold);
+
+				PurchaseManager.Purchase(goods);
+				StepUntil(() => ItemCount(goods.itemUID) == 1);
+				Assert.Equal(300, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
+
+				// 300 left of a 500 price: the server refuses and nothing changes.
+				PurchaseManager.Purchase(goods);
+				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_SHOP_BUY); Packet.Unlock(PROTOCOL_TYPE.R_SHOP_BUY); return answered; });
+				Assert.Equal(1, ItemCount(goods.itemUID));
+				Assert.Equal(300, account.point);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void RealMoneyProductIsRefusedAsUnpaid()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				ToLobby(server, "social-iap", 0);
+				Live<MainMenuSceneUI>().OnShop();
+				StepUntil(() => ShopPopUp.Inst != null && ShopPopUp.Inst.productList.Count == 3);
+				GoodsData goods = ShopPopUp.Inst.productList.First(x => x.buyMethod == GoodsBuyMethod.Directly);
+
+				PurchaseManager.Purchase(goods);
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Assert.Equal(0, ItemCount(goods.itemUID));
+				Assert.Contains(EngineLoop.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<UILabel>()), l => l.text != null && l.text.Contains("not paid"));
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+	}
+}
