@@ -23,7 +23,7 @@ public class FriendRelationSceneUI : UIBase
 	private UIScrollView scroll;
 
 	[SerializeField]
-	private UIToggleEx[] toggle;
+	private UIToggleEx[] toggle = new UIToggleEx[3];
 
 	[SerializeField]
 	private Unit.StringUIs stringUIs;

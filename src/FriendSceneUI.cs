@@ -10,7 +10,7 @@ public class FriendSceneUI : UIManager
 #region SerializeField Inspector속성
 	[SerializeField] private Unit.SceneUnitUI uiSceneUnit;
 
-    [SerializeField] private UIToggle[] toggle;                 // 하단버튼 토글
+    [SerializeField] private UIToggle[] toggle = new UIToggle[3];                 // 하단버튼 토글
     [SerializeField] private Unit.StringUIs stringUIs;
 
     [SerializeField] private UILabel    label_friend;

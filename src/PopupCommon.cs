@@ -68,7 +68,7 @@ public class VersusSceneUI : UIManager
 
     public VersusMainSceneUI ActiveVersusMainUI()
     {
-        var ui = base.Active<VersusMainSceneUI>((int)UIType.VersusMain, new UIResc(AppResc.uiVersusMain));
+        var ui = base.Active<VersusMainSceneUI>((int)UIType.VersusMain, new UIResc(AppResc.uiVersusMain), null, At<VersusMainSceneUI>((int)UIType.VersusMain) == null);
         if(ui == null)
             Debug.LogErrorFormat("ActiveVersusMainUI Error!");
 
@@ -84,7 +84,7 @@ public class VersusSceneUI : UIManager
     {
         // The mode view uses the VersusMain slot, the same index as ActiveVersusMainUI. UIType has
         // no separate entry for it.
-        var ui = base.Active<VersusModeSceneUI>((int)UIType.VersusMain, new UIResc(AppResc.uiVersusMode));
+        var ui = base.Active<VersusModeSceneUI>((int)UIType.VersusMain, new UIResc(AppResc.uiVersusMode), null, At<VersusModeSceneUI>((int)UIType.VersusMain) == null);
         if(ui == null)
             Debug.LogErrorFormat("ActiveVersusModeUI Error!");
 

@@ -11,7 +11,7 @@ using Manage;
 public class SeasonCreateConfirmBoxUI : UIBase
 {
     [SerializeField]
-    private StringUIs unit_Strings;
+    private StringUIs unit_Strings = new StringUIs(4);
 
 	[SerializeField]
 	private UILabel label_LevelName;			// 난이도 이름

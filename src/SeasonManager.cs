@@ -344,6 +344,8 @@ public class SeasonManager : Singleton<SeasonManager> {
 	public bool Start (SeasonSetInfo setInfo, bool isCount) {
 		// playCount is kept in three places: this property, Season.Utility (read back by RegLoad)
 		// and matchDataMgr. All three are updated together.
+		seasonInfo.Start(setInfo);
+
 		if (isCount) {
 			playCount += 1;
 			Season.Utility.playCount = playCount;
@@ -353,7 +355,6 @@ public class SeasonManager : Singleton<SeasonManager> {
 			this.InitSeasonTeams();
 		}
 
-		seasonInfo.Start(setInfo);
 		return true;
 	}
 	// 다음진행 설정

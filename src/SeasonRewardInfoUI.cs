@@ -17,7 +17,7 @@ public class SeasonRewardInfoUI : UIBase
 	private UIGrid grid_PennantRaceItems = null;
 
 	[SerializeField]
-	private Unit.ItemUnitUX[] uxPennantRaceRewardItems = null;
+	private Unit.ItemUnitUX[] uxPennantRaceRewardItems = new Unit.ItemUnitUX[0];
 
 
 	[SerializeField]
@@ -26,7 +26,7 @@ public class SeasonRewardInfoUI : UIBase
 	[SerializeField]
 	private GameObject goPostSeasonRewardItemGroup = null;
 	[SerializeField]
-	private Unit.ItemUnitUX[] uxPostSeasonRewardItems = null;
+	private Unit.ItemUnitUX[] uxPostSeasonRewardItems = new Unit.ItemUnitUX[0];
 
 	[SerializeField]
 	private GameObject goPostSeasonRewardEmptyGroup = null;

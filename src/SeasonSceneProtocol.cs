@@ -85,7 +85,9 @@ public class SeasonSceneProtocol : IProtocol
 	void OnRecv_A_SEASON_INFO(PacketRead reader)
 	{
 		Result n = GProtocol.OnRecv_A_SEASON_INFO(reader);
-		if (n.isOK == false) {
+		// No season yet (client code 1001) and a finished one (1002) come back with the status
+		// set to Create or Ending; only other codes stop here.
+		if (n.isOK == false && n.client != 1001 && n.client != 1002) {
 			return;
 		}
 		switch (seasonMgr.status) {

@@ -61,8 +61,8 @@ namespace Club
         /// A field rather than a property so that Active works on the stored timer itself. Wrapping
         /// it in a property would hand back a copy if ExpireTimer is a struct.
         /// </summary>
-        public ExpireTimer openTime = default(ExpireTimer);   //이벤트 오픈 남은시간
-        public ExpireTimer closeTime = default(ExpireTimer);   //이벤트 종료 남은시간
+        public ExpireTimer openTime = new ExpireTimer();   //이벤트 오픈 남은시간
+        public ExpireTimer closeTime = new ExpireTimer();   //이벤트 종료 남은시간
 
         public ClubWarRewardInfo rewardInfo { get; private set; } = null;   //보상정보
 

@@ -78,7 +78,7 @@ namespace Net
 
 		public static Result OnSend_R_DAILY_MISSION_REWARD(List<int> nMissionUID)
 		{
-			if (Packet.Lock(PROTOCOL_TYPE.R_DAILY_MISSION_REWARD))
+			if (!Packet.Lock(PROTOCOL_TYPE.R_DAILY_MISSION_REWARD))
 			{
 				return Result.Locked;
 			}
@@ -146,7 +146,7 @@ namespace Net
 
 		public static Result OnSend_R_DAILY_MISSION_EVENT_REWARD()
 		{
-			if (Packet.Lock(PROTOCOL_TYPE.R_DAILY_MISSION_EVENT_REWARD))
+			if (!Packet.Lock(PROTOCOL_TYPE.R_DAILY_MISSION_EVENT_REWARD))
 			{
 				return Result.Locked;
 			}

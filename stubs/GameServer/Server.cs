@@ -32,6 +32,12 @@ namespace GameServer
 			Mail.Register(handlers);
 			Shop.Register(handlers);
 			Season.Register(handlers);
+			Recruit.Register(handlers);
+			Upgrade.Register(handlers);
+			Club.Register(handlers);
+			Versus.Register(handlers);
+			Friend.Register(handlers);
+			Mission.Register(handlers);
 		}
 
 		Server(int port)

@@ -116,6 +116,7 @@ namespace TeamManage.Upgrade.Enchant
 		private void InitMenu()
 		{
 			menuSort.count											= 5;
+			menuSort.Apply();
 			for ( int i = 0; i < menuSort.count; i++ )
 			{
 				var item											= menuSort.Get<PlayerListMenuItem>( i );
@@ -130,7 +131,6 @@ namespace TeamManage.Upgrade.Enchant
 			menuSort.Get<PlayerListMenuItem>( 4 ).SetLabel( 925600 );
 
 			UIUtil.SetLabel( sortTitle, title.text );
-			menuSort.Apply();
 			menuSort.OnCloseMenu();
 
 			menuCategory.count										= 3;
