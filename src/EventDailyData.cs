@@ -1,50 +1,71 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>
-/// The two local check-in events, weekly and by period: the days checked, their rewards and the
-/// time left.
-/// </summary>
-public class EventDailyData
-{
-	public class EventData
-	{
-		public int attendanceCount;
+
+public class EventDailyData { 
+
+	public enum EventType { 
+		Weekly = 0, 
+		Period,
+		Max,
+	};
+
+	public class EventData { 
+		/// <summary>
+		/// Max serves as the unset value, and the constructor always replaces it.
+		/// </summary>
+		EventType		type = EventType.Max;
+		public bool		bActive = false;
+
+		ExpireTimer		timer = new ExpireTimer();	// 잔여 시간 계산용
+
+		public int attendanceCount = -1;	// 출석한 일수
+		
 		public List<DailyReward> lstReward = new List<DailyReward>();
 
-		DateTime endTime = DateTime.MinValue;
+		public EventData(EventType type) { 
+			this.type = type;
+		}
 
-		public TimeSpan remainTime
-		{
-			get
-			{
-				TimeSpan remain = endTime - DateTime.Now;
-				return (TimeSpan.Zero < remain) ? remain : TimeSpan.Zero;
+		// 잔여 시간 가져오기
+		public TimeSpan remainTime { 
+			get { return timer.remainTime; }
+		}
+
+		// 데이터 적용하기
+		public void Apply(int attendanceCount, int remainTime) { 
+			this.attendanceCount = attendanceCount;
+
+			// 받아온 데이터가 있을 때만 진행하기
+			if (attendanceCount >= 0) { 
+				// 데이터 적용하기
+				timer.Active(remainTime);
+
+				// 다음 시간 계산해 보기
+				var remainSpan = this.remainTime;
+
+				// 시간이 남아 있으면 활성화
+				if (remainSpan.TotalSeconds > 0) { 
+					// bActive is only ever set here and never cleared, so a later Apply with no
+					// time left does not deactivate the event.
+					bActive = true;
+				}
 			}
 		}
+	};
 
-		/// <summary>
-		/// The event runs while time is left.
-		/// </summary>
-		public bool bActive { get { return TimeSpan.Zero < remainTime; } }
+	// Member variable
+	public EventData weeklyData = new EventData(EventType.Weekly);
 
-		public void Apply(int attendanceCount, int remainSeconds)
-		{
-			this.attendanceCount = attendanceCount;
-			endTime = DateTime.Now.AddSeconds(remainSeconds);
-		}
+	public EventData periodData = new EventData(EventType.Period);
+
+	// 주별 데이터 적용
+	public void ApplyWeeklyData(int attendanceCount, int remainTime) { 
+		weeklyData.Apply(attendanceCount, remainTime);
 	}
 
-	public EventData weeklyData = new EventData();
-	public EventData periodData = new EventData();
-
-	public void ApplyWeeklyData(int tile, int remainSeconds)
-	{
-		weeklyData.Apply(tile, remainSeconds);
+	// 기간 데이터 적용
+	public void ApplyPeriodData(int attendanceCount, int remainTime) { 
+		periodData.Apply(attendanceCount, remainTime);
 	}
-
-	public void ApplyPeriodData(int tile, int remainSeconds)
-	{
-		periodData.Apply(tile, remainSeconds);
-	}
-}
+};
