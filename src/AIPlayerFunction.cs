@@ -6,19 +6,80 @@ using UnityEngine;
 /// </summary>
 public partial class AIPlayerFunction
 {
-	/// <summary> Below this stamina the pitcher on the mound is relieved. </summary>
+	/// <summary> Below this stamina an all-star pitcher is relieved before his three innings. </summary>
 	public const float PITCHER_CHANGE_STAMINA = 20f;
 
 	private Match.GameManager gameMgr { get { return Match.Instance.gameMgr; } }
 
-	/// <summary> The staff index of the rested reliever who comes in; -1 for no change. </summary>
+	/// <summary> A condition of the AI tables: -1 takes any value. </summary>
+	private static bool Any(int condition, int value) { return condition == -1 || condition == value; }
+
+	/// <summary> A least-count condition of the AI tables: -1 takes any value. </summary>
+	private static bool AtLeast(int condition, int value) { return condition == -1 || value >= condition; }
+
+	/// <summary> Whether side leads, is tied with or trails the other (AISituationTBL.ScoreType), and by how much. </summary>
+	private AISituationTBL.ScoreType ScoreOf(Match.Team team, out int gap)
+	{
+		Match.GameInfo info = gameMgr.gameInfo;
+		gap = team == gameMgr.homeTeam ? info.homeScore - info.awayScore : info.awayScore - info.homeScore;
+		return gap > 0 ? AISituationTBL.ScoreType.Win : gap < 0 ? AISituationTBL.ScoreType.Lose : AISituationTBL.ScoreType.Draw;
+	}
+
+	/// <summary> The situation of a change row (AISituationTBL): 0 is any situation. </summary>
+	private bool IsSituation(int situationID, Match.Team team)
+	{
+		if (situationID <= 0)
+			return true;
+		int gap;
+		AISituationTBL.ScoreType type = ScoreOf(team, out gap);
+		return gameMgr.IsEqualSituation(situationID, (int)type, gap);
+	}
+
+	/// <summary>
+	/// The staff index of the reliever who comes in; -1 for no change. The pitcher on the mound
+	/// is relieved by the first row of AIPlayerChangeConstTBL whose conditions all hold (mode,
+	/// his role, from the inning, the count, the runners, the score and what he has given up,
+	/// his stamina at or below); the row's pitcherType lists the roles that may relieve him, the
+	/// first with a rested pitcher comes in.
+	/// </summary>
 	public int CheckPitcherChange()
 	{
 		Match.Team team = gameMgr.defenseTeam;
 		Match.Player pitcher = team.pitcher;
-		if (pitcher == null || pitcher.StaminaValue > PITCHER_CHANGE_STAMINA)
+		if (pitcher == null || pitcher.recorder == null)
 			return -1;
-		return FindReliever(team, pitcher);
+
+		Match.GameInfo info = gameMgr.gameInfo;
+		PitcherRecord record = pitcher.recorder.pitcherRecord;
+		Match.GameRecorder.InningRecord inning = Match.GameRecorder.InningPitcherRecord();
+		int gap;
+		AISituationTBL.ScoreType score = ScoreOf(team, out gap);
+		foreach (AIPlayerChangeData data in AIPlayerChangeConstTBL.GetData())
+		{
+			if (!Any(data.mode, (int)AISimulationDataTBL.simulType) || !Any(data.position, (int)pitcher.pitcherPos)
+				|| !AtLeast(data.inning, info.inning) || !Any(data.outCount, info.outCount)
+				|| !Any(data.strikeCount, info.strikeCount) || !Any(data.ballCount, info.ballCount)
+				|| !Any(data.runnerState, (int)gameMgr.playerMgr.runnerMgr.GetBaseRunnerState())
+				|| !Any(data.lead, (int)score) || (data.scoreGap != -1 && Mathf.Abs(gap) > data.scoreGap)
+				|| !AtLeast(data.hits, record.GetRecord(PitcherRecord.Type.PHit))
+				|| !AtLeast(data.homerun, record.GetRecord(PitcherRecord.Type.PHomerun))
+				|| !AtLeast(data.BSD, record.GetRecord(PitcherRecord.Type.BallD))
+				|| (data.stamina != -1f && pitcher.StaminaValue > data.stamina)
+				|| !AtLeast(data.inningRuns, inning.runs)
+				|| !AtLeast(data.runs, record.GetRecord(PitcherRecord.Type.PRuns))
+				|| !AtLeast(data.outs, record.GetRecord(PitcherRecord.Type.Outs)))
+				continue;
+
+			foreach (int type in data.pitcherType)
+			{
+				if (type == -1)
+					break;
+				int index = FindReliever(team, pitcher, (PlayerPosition)type);
+				if (index != -1)
+					return index;
+			}
+		}
+		return -1;
 	}
 
 	/// <summary> In the all-star game each pitcher works three innings at most. </summary>
@@ -28,59 +89,98 @@ public partial class AIPlayerFunction
 		Match.Player pitcher = team.pitcher;
 		if (pitcher == null)
 			return -1;
-		if (pitcher.StaminaValue > PITCHER_CHANGE_STAMINA && pitcher.recorder != null && pitcher.recorder.GetRecord(PitcherRecord.Type.Outs) < 9)
+		if (pitcher.StaminaValue > PITCHER_CHANGE_STAMINA && pitcher.recorder != null && pitcher.recorder.pitcherRecord.GetRecord(PitcherRecord.Type.Outs) < 9)
 			return -1;
-		return FindReliever(team, pitcher);
+		return FindReliever(team, pitcher, PlayerPosition.Max);
 	}
 
-	private int FindReliever(Match.Team team, Match.Player pitcher)
+	/// <summary> A rested pitcher of the staff in that role (Max: any role) who has not pitched yet. </summary>
+	private int FindReliever(Match.Team team, Match.Player pitcher, PlayerPosition role)
 	{
 		for (int i = 0; i < team.pitchers.Length; ++i)
 		{
 			Match.Player relief = team.pitchers[i];
 			if (relief == pitcher || relief.recorder == null || relief.recorder.isOut || relief.recorder.pitcherOrder != 0)
 				continue;
+			if (role != PlayerPosition.Max && relief.pitcherPos != role)
+				continue;
 			return i;
 		}
 		return -1;
 	}
 
-	/// <summary> A bench player (one past the batting order) who may come in; -1 when none. </summary>
-	private int FindBench(Match.Team team)
+	/// <summary>
+	/// The bench player (past the batting order) still in the game who is best at stat, and plays
+	/// position when it is not Max; -1 when none.
+	/// </summary>
+	private int FindBench(Match.Team team, PlayerAddStat stat, PlayerPosition position)
 	{
+		int best = -1;
 		for (int i = Match.Team.BATTER_COUNT; i < team.batters.Length; ++i)
 		{
 			Match.Player player = team.batters[i];
-			if (player != null && (player.recorder == null || player.recorder.isOut == false))
-				return i;
+			if (player == null || (player.recorder != null && player.recorder.isOut))
+				continue;
+			if (position != PlayerPosition.Max && player.playerBase.mainPosition != position)
+				continue;
+			if (best == -1 || player.playerBase.GetStat(stat) > team.batters[best].playerBase.GetStat(stat))
+				best = i;
+		}
+		return best;
+	}
+
+	/// <summary>
+	/// A pinch hitter for the batter up; -1 for none. By the first row of AIBatterChangeConstTBL
+	/// for batters that holds (from the inning, in its situation, the batter with no more hits
+	/// today than hitCondition), the bench player best at the row's stat comes in when he is
+	/// better at it than the batter (and, with positionMatching, plays the batter's position).
+	/// </summary>
+	public int CheckBatterChange()
+	{
+		Match.Team team = gameMgr.attackTeam;
+		Match.Player batter = team.curBatter;
+		if (batter == null || batter.recorder == null)
+			return -1;
+
+		Match.GameInfo info = gameMgr.gameInfo;
+		BatterRecord record = batter.recorder.batterRecord;
+		int hits = record.GetRecord(BatterRecord.Type.Hit1) + record.GetRecord(BatterRecord.Type.Hit2) + record.GetRecord(BatterRecord.Type.Hit3) + record.GetRecord(BatterRecord.Type.Homerun);
+		foreach (AIBatterChangeData data in AIBatterChangeConstTBL.GetData())
+		{
+			if (data.batter == false || !AtLeast(data.inning, info.inning) || (data.hitCondition != -1 && hits > data.hitCondition) || !IsSituation(data.situationID, team))
+				continue;
+			PlayerAddStat stat = (PlayerAddStat)data.statType;
+			int index = FindBench(team, stat, data.positionMatching ? batter.batterPos : PlayerPosition.Max);
+			if (index != -1 && team.batters[index].playerBase.GetStat(stat) > batter.playerBase.GetStat(stat))
+				return index;
 		}
 		return -1;
 	}
 
-	/// <summary> A pinch hitter for a batter much weaker than the best bench player. </summary>
-	public int CheckBatterChange()
-	{
-		Match.Team team = gameMgr.attackTeam;
-		int index = FindBench(team);
-		if (index == -1 || team.curBatter == null)
-			return -1;
-		return team.batters[index].gameOverall > team.curBatter.gameOverall + 20 ? index : -1;
-	}
-
-	/// <summary> A fielder replaced by a bench player at his position; -1 and Max when none. </summary>
+	/// <summary>
+	/// A fielder replaced by a bench player; -1 and Max when none. By the first row of
+	/// AIDefenseChangeConstTBL that holds (its position, from the inning, in its situation), the
+	/// bench player best at the row's stat comes in when he is better at it than the fielder.
+	/// </summary>
 	public int CheckDefenderChange(out PlayerPosition position)
 	{
 		position = PlayerPosition.Max;
 		Match.Team team = gameMgr.defenseTeam;
-		int index = FindBench(team);
-		if (index == -1)
-			return -1;
-		Match.Player bench = team.batters[index];
-		Match.Player fielder = team.GetDefender(bench.batterPos);
-		if (fielder == null || bench.gameOverall <= fielder.gameOverall + 20)
-			return -1;
-		position = bench.batterPos;
-		return index;
+		Match.GameInfo info = gameMgr.gameInfo;
+		foreach (AIDefenseChangeData data in AIDefenseChangeConstTBL.GetData())
+		{
+			Match.Player fielder = team.GetDefender((PlayerPosition)data.position);
+			if (fielder == null || fielder == team.pitcher || !AtLeast(data.inning, info.inning) || !IsSituation(data.situationID, team))
+				continue;
+			PlayerAddStat stat = (PlayerAddStat)data.statType;
+			int index = FindBench(team, stat, data.positionMatching ? (PlayerPosition)data.position : PlayerPosition.Max);
+			if (index != -1 && team.batters[index].playerBase.GetStat(stat) > fielder.playerBase.GetStat(stat))
+			{
+				position = (PlayerPosition)data.position;
+				return index;
+			}
+		}
+		return -1;
 	}
 
 	/// <summary> A pinch runner for the slowest runner on base; -1 when none. </summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 public class AchievementDetailInfo : MonoBehaviour
 {
     //Label
-    [SerializeField] private UILabel[] label;
+    [SerializeField] private UILabel[] label = new UILabel[2];
     [SerializeField] private UILabel label_detailTitle;
     [SerializeField] private UILabel label_detailDesc;
     [SerializeField] private UILabel label_detailCountCurrent;
@@ -13,7 +13,7 @@ public class AchievementDetailInfo : MonoBehaviour
     //Button
     [SerializeField] private UIButton button_Reward;
     //Container
-    [SerializeField] private AchievementDetail_Item[] detailItem;
+    [SerializeField] private AchievementDetail_Item[] detailItem = new AchievementDetail_Item[5];
 
     public System.Action<int, int> rewardAction;
     AchievementData CurrentData;

@@ -5,7 +5,7 @@ public class AchievementDetail_Item : MonoBehaviour
     [SerializeField] private UILabel label_level;
     [SerializeField] private UILabel label_count;
 
-    [SerializeField] private UISprite[] sprite_state;
+    [SerializeField] private UISprite[] sprite_state = new UISprite[2];
 
     [SerializeField] private UISprite sprite_select;
     [SerializeField] private UISprite sprite_complete;

@@ -14,12 +14,12 @@ public class AchievementUI : UIBase
 		article,
 	}
 
-	[SerializeField] private UILabel[] label;
+	[SerializeField] private UILabel[] label = new UILabel[2];
 	[SerializeField] private UILabel label_rewardablecount;
 	[SerializeField] private UILabel label_totalcount;
-	[SerializeField] private UIScrollView[] Scroll;
-	[SerializeField] private UIGrid[] Grid;
-	[SerializeField] private GameObjectPool[] pool;
+	[SerializeField] private UIScrollView[] Scroll = new UIScrollView[3];
+	[SerializeField] private UIGrid[] Grid = new UIGrid[3];
+	[SerializeField] private GameObjectPool[] pool = new GameObjectPool[3];
 	[SerializeField] private AchievementDetailInfo detailInfo;
 	
 

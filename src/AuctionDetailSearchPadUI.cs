@@ -10,7 +10,7 @@ public class AuctionDetailSearchPadUI : UIBase
 	// ---------------------------------------------------------------------------------
 	#region Unit Edit 
 
-	public	PlayerPositionPadKeyUI[]	padKeyUIs;
+	public	PlayerPositionPadKeyUI[]	padKeyUIs = new PlayerPositionPadKeyUI[(int)PlayerPositionPadKeyUI.KeyType.Max];
 	
 	#endregion
 	#region Property

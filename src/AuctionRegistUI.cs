@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -8,6 +9,7 @@ using UnityEngine;
 public class AuctionRegistUI : UIBase
 {
 	[SerializeField]	UILabel		label_RegistCount;
+	[SerializeField]	Unit.ScrollViewUI	uiRecordList;
 
 	public dgAuctionPageChange		onChange			{ get; set; }
 	public dgAuctionFavorite		onClickFavorite		{ get; set; }
@@ -19,6 +21,30 @@ public class AuctionRegistUI : UIBase
 	public void AdjustRegistCount(int currCount, int maxCount)
 	{
 		UIUtil.SetLabel(label_RegistCount, string.Format("{0}/{1}", currCount, maxCount));
+	}
+
+	/// <summary>
+	/// The user's listings, a row each; a row's fail button takes its card back.
+	/// </summary>
+	public void ApplyRecord(List<Auction.DefaultRegistInfo> lstInfo)
+	{
+		uiRecordList.RemoveAll();
+		foreach (Auction.DefaultRegistInfo info in lstInfo)
+		{
+			AuctionRecruitRegistListItem item = uiRecordList.AddItem<AuctionRecruitRegistListItem>();
+			if (item == null)
+				continue;
+			item.onClickFail = OnClickFail;
+			item.Apply(info);
+		}
+		uiRecordList.Reposition();
+	}
+
+	// The row has copied its listing into the manager's selection before this runs.
+	void OnClickFail()
+	{
+		if (onClickRegistItem != null)
+			onClickRegistItem(Singleton<AuctionManager>.Inst.registInfo.selectInfo);
 	}
 
 	public void OnClickRecruitTap()

@@ -34,12 +34,12 @@ public class ClubBoxBaseFrameRC : MonoBehaviour {
 		label_Title = GameObjectUtil.FindChildComponentByName<UILabel>(transform, "Lable_Title");
 
 		go_OneBtnGroup = GameObjectUtil.FindChildByName(gameObject, "OneBtnGroup");
-		button_OK_1 = GameObjectUtil.FindChildComponentByName<UIButton>(go_OneBtnGroup.transform, "button_OK1");
+		button_OK_1 = GameObjectUtil.FindChildComponentByName<UIButton>(go_OneBtnGroup != null ? go_OneBtnGroup.transform : null, "button_OK1");
 		// Passes null as the search root when the button was not found.
 		label_OKName_1 = GameObjectUtil.FindChildComponentByName<UILabel>(button_OK_1 != null ? button_OK_1.transform : null, "OKName");
 
 		go_TwoBtnGroup = GameObjectUtil.FindChildByName(gameObject, "TwoBtnGroup");
-		button_OK_2 = GameObjectUtil.FindChildComponentByName<UIButton>(go_TwoBtnGroup.transform, "button_OK2");
+		button_OK_2 = GameObjectUtil.FindChildComponentByName<UIButton>(go_TwoBtnGroup != null ? go_TwoBtnGroup.transform : null, "button_OK2");
 		label_OKName_2 = GameObjectUtil.FindChildComponentByName<UILabel>(button_OK_2 != null ? button_OK_2.transform : null, "OKName");
 		
 		button_Cancel = GameObjectUtil.FindChildComponentByName<UIButton>(transform, "button_Cancel");

@@ -17,7 +17,7 @@ public class DailyCheckBoxUI : UIBase
 	[SerializeField]
 	private UIGrid uiGrid;
 	[SerializeField]
-	private UIToggle[] toggleGroup;
+	private UIToggle[] toggleGroup = new UIToggle[5];
 
 	[SerializeField]
 	private UILabel label_DailyCheck;

@@ -123,6 +123,8 @@ public class GameLoadScene : IState
             return;
         }
 
+        // 경기장 (카메라, 수비 AI, 사운드).
+        RescLoader.ADD(RescType.Match, scene.LoadStage);
         // 플레이 관련 내용 파일들.
         RescLoader.ADD(RescType.Match, LoadMatch01);
         // LoadMatch01 is added before LoadMatch02; LoadMatch02 only reports success.

@@ -26,6 +26,13 @@ public class GamePlayScene : MonoBehaviour, IScene
 	{
 		AppScene.Push(this);
 
+		// The scene's own objects: the match camera and the parents the players are placed under.
+		new GameObject("GameCamera", typeof(Camera));
+		new GameObject("HomePlayer");
+		new GameObject("AwayPlayer");
+		new GameObject("Judge");
+		new GameObject("Bench");
+
 		// UI 는 로딩 상태보다 먼저 있어야 합니다: LoadMatch01 이 sceneUI.CreateModuleUI 를 등록합니다.
 		sceneUI = UIBase.MakeUI<GamePlaySceneUI>(gameObject, new UIResc("UI/Match/GamePlaySceneUI"), true);
 
@@ -79,6 +86,18 @@ public class GamePlayScene : MonoBehaviour, IScene
 			sceneUI = null;
 			MainUI.CleanUIs();
 		}
+	}
+
+	/////////////////////////////////////////////////////////////////////
+	// 로딩 단계: 경기장의 3D 부분 (씬의 카메라, 수비 AI, 사운드, 중계) 을 준비합니다.
+	public bool LoadStage()
+	{
+		if (gameMgr.gameCamera.Initialize() == false)
+			return false;
+		gameMgr.defenseAIMgr.Initialize();
+		gameMgr.gameSound.Initialize();
+		gameMgr.commentaryMgr.Initialize();
+		return true;
 	}
 
 	/////////////////////////////////////////////////////////////////////

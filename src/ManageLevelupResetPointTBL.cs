@@ -12,7 +12,7 @@ public class ManageLevelupResetPointTBL : Singleton<ManageLevelupResetPointTBL>,
     }
 
     public bool Initialize() {
-        return LoadData(Application.streamingAssetsPath + "/data", "Asset_Database.db");
+        return LoadData(Application.streamingAssetsPath + "/data", "ManageLevelupResetPoint");
     }
 
     public void Destroy() {

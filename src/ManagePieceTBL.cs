@@ -17,7 +17,7 @@ public class ManagePieceAddTBL : Singleton<ManagePieceAddTBL> , ITable {
     }
 
     public bool Initialize() {
-        return LoadData(Application.streamingAssetsPath + "/data", "Asset_Database.db");
+        return LoadData(Application.streamingAssetsPath + "/data", "ManagePieceAdd");
     }
 
     public void Destroy() {

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Plays a match out with no models and no input: each at-bat is decided pitch by pitch from the
-/// batter's and the pitcher's stats, runners move base by base, and the score, counts, outs,
+/// batter's and the pitcher's stats by the rates of AISimulationDataTBL, the AI managers make
+/// their substitutions by the AI tables, runners move base by base, and the score, counts, outs,
 /// innings and records are kept as in a played match.
 /// </summary>
 public class MatchSimulator
@@ -226,6 +227,24 @@ public class MatchSimulator
 		return Mathf.Clamp(value, min, max);
 	}
 
+	/// <summary> A rate of the simulation table, in the column of the mode being played (season or versus). </summary>
+	protected static float Rate(AISimulationDataType type)
+	{
+		return AISimulationDataTBL.GetData(type);
+	}
+
+	/// <summary> The chance named by the table's rows: its base, plus its slope for each point of value, within its bounds. </summary>
+	protected static float Chance(AISimulationDataType baseType, AISimulationDataType slopeType, float value, AISimulationDataType minType, AISimulationDataType maxType)
+	{
+		return Mathf.Clamp(Rate(baseType) + Rate(slopeType) * value, Rate(minType), Rate(maxType));
+	}
+
+	/// <summary> An unbounded chance of the table: its base plus its slope for each point of value. </summary>
+	protected static float Chance(AISimulationDataType baseType, AISimulationDataType slopeType, float value)
+	{
+		return Mathf.Clamp01(Rate(baseType) + Rate(slopeType) * value);
+	}
+
 	/// <summary>
 	/// The at-bat of the current batter against the pitcher on the mound, pitch by pitch: the
 	/// pitcher's control puts the ball in the zone, the batter's eye lays off balls, his contact
@@ -253,24 +272,27 @@ public class MatchSimulator
 		float power = Stat(batter, PlayerAddStat.B_Power);
 		float eye = Stat(batter, PlayerAddStat.B_Eye);
 		float speed = Stat(batter, PlayerAddStat.B_Speed);
+		float mid = Rate(AISimulationDataType.Stat_Mid);
 		// A tired pitcher loses his control and his stuff.
-		float tired = pitcher.StaminaValue < 20f ? 10f : 0f;
+		float tired = pitcher.StaminaValue < Rate(AISimulationDataType.Tired_Stamina) ? Rate(AISimulationDataType.Tired_Penalty) : 0f;
 
 		AtBatResult atBat;
 		while (true)
 		{
 			++pitcher.playerBase.pitchCount;
-			// A pitcher of stamina 50 lasts about a hundred pitches.
-			pitcher.StaminaValue = Mathf.Max(0f, pitcher.StaminaValue - Chance(1.25f - Stat(pitcher, PlayerAddStat.P_Stamina) / 200f, 0.5f, 1.25f));
+			// The more stamina, the less each pitch takes of it.
+			pitcher.StaminaValue = Mathf.Max(0f, pitcher.StaminaValue - Chance(Rate(AISimulationDataType.Stamina_Pitch_Max) - Stat(pitcher, PlayerAddStat.P_Stamina) * Rate(AISimulationDataType.Stamina_Pitch_Slope), Rate(AISimulationDataType.Stamina_Pitch_Min), Rate(AISimulationDataType.Stamina_Pitch_Max)));
 
-			if (Random.value < 0.008f)
+			if (Random.value < Rate(AISimulationDataType.HitByPitch_Rate))
 			{
 				atBat = AtBatResult.HitByPitch;
 				break;
 			}
 
-			bool inZone = Random.value < Chance(0.50f + (control - tired - 50f) / 250f, 0.30f, 0.70f);
-			bool swing = Random.value < (inZone ? Chance(0.65f + (eye - 50f) / 400f, 0.5f, 0.85f) : Chance(0.30f - (eye - 50f) / 300f, 0.1f, 0.45f));
+			bool inZone = Random.value < Chance(AISimulationDataType.InZone_Base, AISimulationDataType.InZone_Slope, control - tired - mid, AISimulationDataType.InZone_Min, AISimulationDataType.InZone_Max);
+			bool swing = Random.value < (inZone
+				? Chance(AISimulationDataType.SwingInZone_Base, AISimulationDataType.SwingInZone_Slope, eye - mid, AISimulationDataType.SwingInZone_Min, AISimulationDataType.SwingInZone_Max)
+				: Chance(AISimulationDataType.SwingOutZone_Base, AISimulationDataType.SwingOutZone_Slope, eye - mid, AISimulationDataType.SwingOutZone_Min, AISimulationDataType.SwingOutZone_Max));
 			if (swing == false)
 			{
 				if (inZone)
@@ -280,10 +302,10 @@ public class MatchSimulator
 			}
 			else
 			{
-				float contactRate = Chance(0.78f + (contact - (movement + pitchSpeed) * 0.5f + tired) / 250f, 0.55f, 0.95f) * (inZone ? 1f : 0.7f);
+				float contactRate = Chance(AISimulationDataType.Contact_Base, AISimulationDataType.Contact_Slope, contact - (movement + pitchSpeed) * 0.5f + tired, AISimulationDataType.Contact_Min, AISimulationDataType.Contact_Max) * (inZone ? 1f : Rate(AISimulationDataType.Contact_OutZone_Rate));
 				if (Random.value >= contactRate)
 					gameInfo.IncStrikeCount();
-				else if (Random.value < 0.45f)
+				else if (Random.value < Rate(AISimulationDataType.Foul_Rate))
 				{
 					// A foul is a strike only before the second.
 					if (gameInfo.strikeCount < 2)
@@ -314,19 +336,20 @@ public class MatchSimulator
 	/// <summary> Where a ball put in play goes: a hit of some length or an out on the ground or in the air. </summary>
 	protected AtBatResult BallInPlay(float contact, float power, float speed, float pitchPower, bool inZone)
 	{
-		float hitRate = Chance(0.30f + (contact - pitchPower) / 300f + (inZone ? 0f : -0.06f), 0.18f, 0.42f);
+		float mid = Rate(AISimulationDataType.Stat_Mid);
+		float hitRate = Chance(AISimulationDataType.Hit_Base, AISimulationDataType.Hit_Slope, contact - pitchPower, AISimulationDataType.Hit_Min, AISimulationDataType.Hit_Max) - (inZone ? 0f : Rate(AISimulationDataType.Hit_OutZone_Penalty));
 		if (Random.value < hitRate)
 		{
 			float r = Random.value;
-			float hr = Chance(0.04f + (power - 50f) / 350f, 0.01f, 0.25f);
-			float triple = Chance(0.02f + (speed - 50f) / 1500f, 0.005f, 0.05f);
-			float dbl = Chance(0.18f + (power - 50f) / 600f, 0.1f, 0.3f);
+			float hr = Chance(AISimulationDataType.Homerun_Base, AISimulationDataType.Homerun_Slope, power - mid, AISimulationDataType.Homerun_Min, AISimulationDataType.Homerun_Max);
+			float triple = Chance(AISimulationDataType.Triple_Base, AISimulationDataType.Triple_Slope, speed - mid);
+			float dbl = Chance(AISimulationDataType.Double_Base, AISimulationDataType.Double_Slope, power - mid);
 			if (r < hr) return AtBatResult.Homerun;
 			if (r < hr + triple) return AtBatResult.Triple;
 			if (r < hr + triple + dbl) return AtBatResult.Double;
 			return AtBatResult.Single;
 		}
-		return Random.value < Chance(0.40f + (power - 50f) / 300f, 0.25f, 0.65f) ? AtBatResult.FlyOut : AtBatResult.GroundOut;
+		return Random.value < Chance(AISimulationDataType.FlyOut_Base, AISimulationDataType.FlyOut_Slope, power - mid) ? AtBatResult.FlyOut : AtBatResult.GroundOut;
 	}
 
 	/// <summary> A runner on first (with second open) may try to steal second on the catcher's arm. </summary>
@@ -336,13 +359,13 @@ public class MatchSimulator
 		if (runner == null || runnerMgr.GetRunner(1) != null || gameInfo.outCount >= 2)
 			return false;
 		float runSpeed = Stat(runner, PlayerAddStat.B_Speed);
-		if (runSpeed < 60f || Random.value >= 0.15f)
+		if (runSpeed < Rate(AISimulationDataType.Steal_Speed_Min) || Random.value >= Rate(AISimulationDataType.Steal_Try_Rate))
 			return false;
 
 		bSteal = true;
 		Match.Player catcher = defenseTeam.catcher;
-		float arm = catcher != null ? Stat(catcher, PlayerAddStat.B_Throw) : 50f;
-		if (Random.value < Chance(0.60f + (runSpeed - arm) / 150f, 0.3f, 0.9f))
+		float arm = catcher != null ? Stat(catcher, PlayerAddStat.B_Throw) : Rate(AISimulationDataType.Stat_Mid);
+		if (Random.value < Chance(AISimulationDataType.Steal_Base, AISimulationDataType.Steal_Slope, runSpeed - arm))
 		{
 			runnerMgr.Move(0, 1);
 			Match.GameRecorder.OnSituation(Match.GameSituationType.SB, runner, 0);
@@ -386,7 +409,7 @@ public class MatchSimulator
 		case AtBatResult.Single:
 			runnerMgr.Move(2, 1);
 			// A runner from second scores on a single more often than not.
-			runnerMgr.Move(1, Random.value < 0.6f ? 2 : 1);
+			runnerMgr.Move(1, Random.value < Rate(AISimulationDataType.Single_2B_Home_Rate) ? 2 : 1);
 			runnerMgr.Move(0, 1);
 			runnerMgr.PutBatter(batter, 1);
 			attackRecord.AddHits(1);
@@ -395,7 +418,7 @@ public class MatchSimulator
 		case AtBatResult.Double:
 			runnerMgr.Move(2, 2);
 			runnerMgr.Move(1, 2);
-			runnerMgr.Move(0, Random.value < 0.4f ? 3 : 2);
+			runnerMgr.Move(0, Random.value < Rate(AISimulationDataType.Double_1B_Home_Rate) ? 3 : 2);
 			runnerMgr.PutBatter(batter, 2);
 			attackRecord.AddHits(1);
 			Match.GameRecorder.OnSituation(Match.GameSituationType.HIT_2B, batter, 0);
@@ -423,7 +446,7 @@ public class MatchSimulator
 			}
 			gameInfo.IncOutCount();
 			// With a runner on first and less than two out, the grounder may turn two.
-			if (runnerOn1B && outsBefore < 2 && Random.value < 0.35f)
+			if (runnerOn1B && outsBefore < 2 && Random.value < Rate(AISimulationDataType.DoublePlay_Rate))
 			{
 				runnerMgr.Out(0);
 				gameInfo.IncOutCount();
@@ -449,7 +472,7 @@ public class MatchSimulator
 			}
 			gameInfo.IncOutCount();
 			// A runner on third tags up and scores on a fly with less than two out.
-			if (runnerOn3B && gameInfo.outCount < 3 && Random.value < 0.6f)
+			if (runnerOn3B && gameInfo.outCount < 3 && Random.value < Rate(AISimulationDataType.SacrificeFly_Rate))
 			{
 				runnerMgr.Move(2, 1);
 				Match.GameRecorder.OnSituation(Match.GameSituationType.SF, batter, 0);
@@ -549,8 +572,9 @@ public class MatchSimulator
 			defense += Stat(player, PlayerAddStat.B_Defense);
 			++count;
 		}
-		defense = count > 0 ? defense / count : 50f;
-		if (Random.value >= Chance(0.03f - (defense - 50f) / 3000f, 0.005f, 0.05f))
+		float mid = Rate(AISimulationDataType.Stat_Mid);
+		defense = count > 0 ? defense / count : mid;
+		if (Random.value >= Chance(AISimulationDataType.Error_Base, AISimulationDataType.Error_Slope, defense - mid))
 			return;
 
 		bError = true;
@@ -559,29 +583,48 @@ public class MatchSimulator
 	}
 
 	/// <summary>
-	/// A tired starter is relieved by the first pitcher of the staff not yet used. True when a
-	/// change was made.
+	/// The AI managers' substitutions as a played match makes them (GameManager.CheckPlayerChange):
+	/// a reliever, then a fielder, then a pinch hitter, each by the AI tables, put through the
+	/// change manager and applied at once. At most one a turn; true when one was made.
 	/// </summary>
 	protected virtual bool CheckChangePlayer()
 	{
-		Match.Player pitcher = defenseTeam.pitcher;
-		if (pitcher == null || pitcher.StaminaValue > 20f)
-			return false;
-
-		foreach (Match.Player relief in defenseTeam.pitchers)
+		AIPlayerFunction ai = gameMgr.aiPlayerFunc;
+		int index = gameMgr.isAllStar ? ai.CheckPitcherChange_AllStar() : ai.CheckPitcherChange();
+		if (index != -1)
 		{
-			if (relief == pitcher || relief.recorder == null || relief.recorder.pitcherOrder != 0 || relief.recorder.isOut)
-				continue;
+			Match.Player pitcher = defenseTeam.pitcher;
+			Match.Player relief = defenseTeam.pitchers[index];
 			int order = pitcher.recorder != null ? pitcher.recorder.pitcherOrder + 1 : 2;
-			if (defenseTeam.ChangePlayer(pitcher.playerID, relief.playerID))
+			if (ChangePlayer(defenseTeam, relief, pitcher, false))
 			{
 				relief.recorder.pitcherOrder = order;
-				Match.GameRecorder.OnSituation(Match.GameSituationType.CHANGE_OUT, pitcher, 0);
-				Match.GameRecorder.OnSituation(Match.GameSituationType.CHANGE_IN, relief, 0);
 				return true;
 			}
 		}
+
+		PlayerPosition position;
+		index = ai.CheckDefenderChange(out position);
+		if (index != -1 && position != PlayerPosition.Max && ChangePlayer(defenseTeam, defenseTeam.batters[index], defenseTeam.defender[position], false))
+			return true;
+
+		index = ai.CheckBatterChange();
+		if (index != -1 && ChangePlayer(attackTeam, attackTeam.batters[index], attackTeam.curBatter, true))
+			return true;
 		return false;
+	}
+
+	/// <summary> inPlayer comes in for outPlayer on team's side, through the change manager. </summary>
+	protected bool ChangePlayer(Match.Team team, Match.Player inPlayer, Match.Player outPlayer, bool attack)
+	{
+		List<Match.ChangeData> data;
+		gameMgr.changeMgr.Start(attack);
+		if (!gameMgr.changeMgr.Change(inPlayer.playerID, outPlayer.playerID) || !gameMgr.changeMgr.ChangeComplete(out data))
+			return false;
+		gameMgr.ChangePlayer(team.teamInfo.fieldType, data, null);
+		Match.GameRecorder.OnSituation(Match.GameSituationType.CHANGE_OUT, outPlayer, 0);
+		Match.GameRecorder.OnSituation(Match.GameSituationType.CHANGE_IN, inPlayer, 0);
+		return true;
 	}
 
 	/// <summary> The match is over: the decisions are written and the result gathered. </summary>

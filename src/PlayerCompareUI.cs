@@ -7,11 +7,11 @@ public class PlayerCompareUI : MonoBehaviour
 	[SerializeField] PlayerDetailStateUI DetailStateUI2;
 	[SerializeField] TeamManagePlayerStatCompareUI uiStatCompare;
 
-	[SerializeField] UILabel[] label;
+	[SerializeField] UILabel[] label = new UILabel[2];
 	[SerializeField] UIButton button_ChangePosition;
 	[SerializeField] UIButton button_ChangePlayer;
-	[SerializeField] GameObject[] RootFrontCard;
-	[SerializeField] GameObject[] RootBackCard;
+	[SerializeField] GameObject[] RootFrontCard = new GameObject[2];
+	[SerializeField] GameObject[] RootBackCard = new GameObject[2];
 	
 	Action<int,int,int>	PositionChangeAction;
 	Action<int,int,int>	PlayerChangeAction;

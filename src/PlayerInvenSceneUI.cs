@@ -13,7 +13,7 @@ public class PlayerInvenSceneUI : UIBase
 	public dgOnUIEvent onClickRelease;
 	public dgOnUIEvent onClickLock;
 
-	[SerializeField] PlayerInvenListUI uiList = new PlayerInvenListUI();
+	[SerializeField] PlayerInvenListUI uiList;
 	[SerializeField] UILabel label_Count;
 	[SerializeField] UIToggle toggle_RosterA;
 	[SerializeField] UIToggle toggle_RosterB;

@@ -33,12 +33,14 @@ public class PlayerRecruitAuctionScene : PlayerRecruitSubScene
 			auctionSceneUI.onClickFavorite = OnClickFavorite;
 			auctionSceneUI.onClickSearchClear = OnClickSearchClear;
 			auctionSceneUI.onSelectSearchList = OnSelectSearchList;
+			auctionSceneUI.onClickSearchDetail = OnClickSearchDetail;
 			auctionSceneUI.Apply();
 		}
 
 		MainBottomUI.Active(MainBottomUI.Type.Default);
 		MainTopUI.Active(true, Manage.Utility.GetString(933093), Manage.Utility.GetString(933094));
 
+		sceneProtocol.OnSend_R_AUCTION_REGIST_COUNT();
 		// A player chosen on another screen is looked up directly; otherwise the market's list.
 		if (auctionMgr.recruitInfo.isSearchPlayerID)
 			sceneProtocol.OnSend_R_AUCTION_BASEPRICE(auctionMgr.recruitInfo.lstPlayerID);
@@ -97,11 +99,9 @@ public class PlayerRecruitAuctionScene : PlayerRecruitSubScene
 	{
 		if (lstInfo.Count > 0)
 			auctionMgr.recruitInfo.selectInfo.Copy(lstInfo[0]);
-		if (auctionSceneUI == null || auctionSceneUI.recuitUI == null)
-			return;
-		if (lstInfo.Count > 0)
-			auctionSceneUI.recuitUI.ApplyGoodsList(lstInfo);
 		ApplyWeeklyPrice(graph);
+		if (auctionSceneUI != null && auctionSceneUI.recuitUI != null && lstInfo.Count > 0)
+			auctionSceneUI.recuitUI.ApplyGoodsList(lstInfo);
 	}
 
 	public void ApplyWeeklyPrice(Auction.WeeklyPrice graph)
@@ -124,6 +124,8 @@ public class PlayerRecruitAuctionScene : PlayerRecruitSubScene
 	public void RefreshRegist()
 	{
 		auctionSceneUI?.AdjustRegistCount(auctionMgr.registCount, auctionMgr.registCountMax);
+		if (auctionSceneUI != null && auctionSceneUI.registUI != null)
+			auctionSceneUI.registUI.ApplyRecord(auctionMgr.registRecord.lstRecordInfo);
 	}
 
 	void RefreshFavorite()
@@ -225,6 +227,26 @@ public class PlayerRecruitAuctionScene : PlayerRecruitSubScene
 	{
 		auctionMgr.recruitInfo.ClearListPlayerID();
 		sceneProtocol.OnSend_R_AUCTION_INITIAL_LIST();
+	}
+
+	/// <summary>
+	/// The detail search: the players of the table that fit every filter chosen (a filter left
+	/// empty or 0 takes all), at most the 255 one request holds.
+	/// </summary>
+	void OnClickSearchDetail(Auction.SearchInfo info)
+	{
+		List<int> lst = new List<int>();
+		foreach (PlayerData data in PlayerTBL.GetPlayerDataList().Values)
+		{
+			if ((info.year == 0 || data.year == info.year)
+				&& (info.kind == 0 || data.kind == info.kind)
+				&& (info.lstTeam.Count == 0 || info.lstTeam.Contains(data.teamNo))
+				&& (info.lstPosition.Count == 0 || info.lstPosition.Contains(data.mainPosition))
+				&& (string.IsNullOrEmpty(info.name) || Manage.Utility.ReplaceBlank(data.fullName).Contains(Manage.Utility.ReplaceBlank(info.name)))
+				&& lst.Count < byte.MaxValue)
+				lst.Add(data.playerID);
+		}
+		OnSelectSearchList(lst);
 	}
 
 	void OnSelectSearchList(List<int> lst)

@@ -60,6 +60,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
 			case PROTOCOL_TYPE.A_AUCTION_GOODS_GRAPH:		OnRecv_A_AUCTION_GOODS_GRAPH(reader); break;
 			case PROTOCOL_TYPE.A_AUCTION_WEEKLY_PRICE:		OnRecv_A_AUCTION_WEEKLY_PRICE(reader); break;
 			case PROTOCOL_TYPE.A_AUCTION_BUY:				OnRecv_A_AUCTION_BUY(reader); break;
+			case PROTOCOL_TYPE.A_AUCTION_REGIST_COUNT:		OnRecv_A_AUCTION_REGIST_COUNT(reader); break;
 			case PROTOCOL_TYPE.A_AUCTION_REGIST_INFO:		OnRecv_A_AUCTION_REGIST_INFO(reader); break;
 			case PROTOCOL_TYPE.A_AUCTION_REGIST:			OnRecv_A_AUCTION_REGIST(reader); break;
 			case PROTOCOL_TYPE.A_AUCTION_REGIST_HISTORY:	OnRecv_A_AUCTION_REGIST_HISTORY(reader); break;
@@ -307,6 +308,20 @@ public class PlayerRecruitSceneProtocol : IProtocol
 			auction.OnBuyComplete(info);
 	}
 
+	public void OnSend_R_AUCTION_REGIST_COUNT()
+	{
+		GProtocol.OnSend_R_AUCTION_REGIST_COUNT();
+	}
+
+	void OnRecv_A_AUCTION_REGIST_COUNT(PacketRead reader)
+	{
+		if (!CheckResult(GProtocol.OnRecv_A_AUCTION_REGIST_COUNT(reader)))
+			return;
+		PlayerRecruitAuctionScene auction = Current<PlayerRecruitAuctionScene>();
+		if (auction != null)
+			auction.RefreshRegist();
+	}
+
 	public void OnSend_R_AUCTION_REGIST_INFO(int uniqueID, int playerID, byte enchant, byte rank)
 	{
 		GProtocol.OnSend_R_AUCTION_REGIST_INFO(uniqueID, playerID, enchant, rank);
@@ -370,6 +385,10 @@ public class PlayerRecruitSceneProtocol : IProtocol
 		Auction.DefaultInfo info;
 		if (!CheckResult(GProtocol.OnRecv_A_AUCTION_FAILED_RECV(reader, out info)))
 			return;
+		// The card taken back returns to the inventory under the id it was listed with.
+		Auction.DefaultRegistInfo record = auctionMgr.registRecord.lstRecordInfo.Find(r => r.defInfo.tradeNo == info.tradeNo);
+		if (record != null && record.uID != 0)
+			cardMgr.BuildCard(record.uID, info.playerID, info.enchant, info.rank);
 		auctionMgr.registRecord.lstRecordInfo.RemoveAll(r => r.defInfo.tradeNo == info.tradeNo);
 		PlayerRecruitAuctionScene auction = Current<PlayerRecruitAuctionScene>();
 		if (auction != null)

@@ -474,7 +474,7 @@ public class TeamManageSceneProtocol : IProtocol
 		byte grade = 0;
 		PlayerBase prevPlayer = null;
 		PlayerBase curPlayer = null;
-		int[] addStats = null;
+		int[] addStats = new int[14];	// GProtocol fills the 14 add-stats
 		if (!CheckResult(GProtocol.OnRecv_A_TEAMCARD_TRAINING(reader, ref phase, ref grade, ref prevPlayer, ref curPlayer, ref addStats)))
 			return;
 		PlayerUpgradeScene upgrade = Current<PlayerUpgradeScene>();

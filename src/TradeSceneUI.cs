@@ -4,7 +4,7 @@ using UnityEngine;
 public class TradeSceneUI : UIBase 
 {
 	[SerializeField]
-	private UIToggle[] toggle_Type;
+	private UIToggle[] toggle_Type = new UIToggle[3];
 
 	[SerializeField]
 	private PlayerTradeUI uiPlayerTrade;

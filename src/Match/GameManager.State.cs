@@ -179,12 +179,14 @@ namespace Match
 			{
 				gameModule.Exit(prev);
 				gameInterface.OnExit(prev);
+				gameModuleUI.Exit(prev);
 			}
 
 			gameState = state;
 			Time.timeScale = gameModule.curModule != null ? gameModule.curModule.CalcTimeScale(state) : 1f;
 			gameInterface.OnEnter(state);
 			gameModule.Enter(state);
+			gameModuleUI.Enter(state);
 		}
 
 		public void Update()
@@ -197,6 +199,7 @@ namespace Match
 
 			gameModule.Update(gameState);
 			gameInterface.OnUpdate(gameState);
+			gameModuleUI.Update(gameState);
 		}
 
 		public void FixedUpdate()

@@ -41,6 +41,7 @@ namespace Match
 		public bool isPitcherChange { get; private set; }
 
 		private readonly List<Player> allPlayers = new List<Player>();
+		private readonly int lineupCount;
 
 		public Team(TeamInfo info)
 		{
@@ -53,6 +54,7 @@ namespace Match
 			defender = new Dictionary<PlayerPosition, Player>();
 
 			var battingOrder = new List<Player>();
+			var bench = new List<Player>();
 			var staff = new List<Player>();
 			foreach (PlayerBase playerBase in info.players)
 			{
@@ -62,15 +64,20 @@ namespace Match
 				allPlayers.Add(player);
 				if (0 <= player.batterIdx && player.batterIdx < BATTER_COUNT && player.batterPos != PlayerPosition.None && player.batterPos != PlayerPosition.Max)
 					battingOrder.Add(player);
+				else if (player.lineupData.IsSubPosition())
+					bench.Add(player);
 				if (player.pitcherPos == PlayerPosition.SP || player.pitcherPos == PlayerPosition.RP || player.pitcherPos == PlayerPosition.CP)
 					staff.Add(player);
 			}
 			battingOrder.Sort((a, b) => a.batterIdx.CompareTo(b.batterIdx));
 			staff.Sort((a, b) => a.pitcherIdx.CompareTo(b.pitcherIdx));
+			lineupCount = battingOrder.Count;
+			// The bench follows the batting order: a pinch hitter or fielder comes from there.
+			battingOrder.AddRange(bench);
 			batters = battingOrder.ToArray();
 			pitchers = staff.ToArray();
 
-			for (int i = 0; i < batters.Length; ++i)
+			for (int i = 0; i < lineupCount; ++i)
 			{
 				if (batters[i].batterPos != PlayerPosition.DH)
 					defender[batters[i].batterPos] = batters[i];
@@ -86,7 +93,7 @@ namespace Match
 		/// </summary>
 		public bool IsValidLineup()
 		{
-			if (batters.Length != BATTER_COUNT)
+			if (lineupCount != BATTER_COUNT)
 				return false;
 			for (PlayerPosition pos = PlayerPosition.P; pos <= PlayerPosition.RF; ++pos)
 			{
@@ -104,7 +111,7 @@ namespace Match
 
 		public void SetBattingOrder(int order)
 		{
-			curBattingOrder = batters.Length > 0 ? order % batters.Length : 0;
+			curBattingOrder = order % BATTER_COUNT;
 		}
 
 		/// <summary> The next batter comes up; after the ninth the order starts again. </summary>
@@ -119,14 +126,16 @@ namespace Match
 		}
 
 		/// <summary>
-		/// The incoming player takes the outgoing one's batting slot and field position. False
-		/// when either is not on this team, or the incoming one is already in the game.
+		/// The incoming player takes the outgoing one's batting slot and field position; one who
+		/// came from the bench leaves his bench place to the outgoing one. False when either is
+		/// not on this team, or the incoming one is already in the game.
 		/// </summary>
 		public bool ChangePlayer(int outPlayerID, int inPlayerID)
 		{
 			Player outPlayer = FindPlayer(outPlayerID);
 			Player inPlayer = FindPlayer(inPlayerID);
-			if (outPlayer == null || inPlayer == null || System.Array.IndexOf(batters, inPlayer) >= 0 || defender.ContainsValue(inPlayer))
+			int benchSlot = System.Array.IndexOf(batters, inPlayer);
+			if (outPlayer == null || inPlayer == null || (0 <= benchSlot && benchSlot < BATTER_COUNT) || defender.ContainsValue(inPlayer))
 				return false;
 
 			isPitcherChange = outPlayer == pitcher;
@@ -135,6 +144,9 @@ namespace Match
 			{
 				batters[slot] = inPlayer;
 				inPlayer.batterIdx = slot;
+				inPlayer.batterPos = outPlayer.batterPos;
+				if (benchSlot >= 0)
+					batters[benchSlot] = outPlayer;
 			}
 			foreach (PlayerPosition pos in new List<PlayerPosition>(defender.Keys))
 			{

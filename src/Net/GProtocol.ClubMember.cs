@@ -50,6 +50,19 @@ namespace Net
 				user.isLogin = reader.ReadByte() != 0;
 				memberInfo.users.Add(user);
 			}
+
+			// The list of the player's own club is the club's members; the player's own line gives the grade.
+			if (clubMgr.clubBase != null && clubMgr.clubBase.clubKey == memberInfo.clubKey)
+			{
+				clubMgr.members.Clear();
+				foreach (Club.User user in memberInfo.users)
+				{
+					clubMgr.members.Add(user);
+					if (user.userKey == userBase.nUserKey)
+						clubMgr.myMemberInfo = user;
+				}
+				clubMgr.clubBase.curMemberCnt = (uint)clubMgr.members.length;
+			}
 			return new Result(result);
 		}
 		#endregion

@@ -529,7 +529,7 @@ namespace Net {
         public int expireTime;
 
         public GoodsBuyData() {
-
+            remainPoint = remainCash = remainMileage = remainClubGold = -1;
         }
     }
     /// <summary>

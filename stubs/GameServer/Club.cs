@@ -19,7 +19,28 @@ namespace GameServer
 		public byte level = 1;
 		public Account master;
 		public readonly List<Account> members = new List<Account>();
+		public readonly Dictionary<Account, byte> grades = new Dictionary<Account, byte>();		// ClubMemberLevel
+		public readonly List<JoinRequest> requests = new List<JoinRequest>();
+		public readonly Dictionary<Account, DateTime> attended = new Dictionary<Account, DateTime>();	// the day of the daily gift
+		public readonly int[] buffIDs = new int[Club.BUFF_COUNT];
+		public readonly HashSet<int> missionsTaken = new HashSet<int>();
+		public long clubPoint;
+		public long exp;
+		public int warPoint;
 		public DateTime created;
+
+		public byte GradeOf(Account account)
+		{
+			byte grade;
+			return grades.TryGetValue(account, out grade) ? grade : (byte)0;
+		}
+	}
+
+	/// <summary>A player's request to join a club, with the words the player wrote.</summary>
+	public class JoinRequest
+	{
+		public Account account;
+		public string introduce;
 	}
 
 	public static class Club
@@ -36,13 +57,15 @@ namespace GameServer
 
 		static readonly List<ClubEntry> clubs = new List<ClubEntry>();
 		static int lastClubKey;
-		static Server clubServer;
+		static readonly Dictionary<Server, Server> clubServers = new Dictionary<Server, Server>();
+		static readonly Dictionary<Server, Server> gameServers = new Dictionary<Server, Server>();	// club listener -> its game server
 
 		public static void Register(Dictionary<PROTOCOL_TYPE, Handler> handlers)
 		{
 			handlers[PROTOCOL_TYPE.R_CLUB_CREATE] = OnCreate;
 			handlers[PROTOCOL_TYPE.R_CLUB_SEARCH] = OnSearch;
 			handlers[PROTOCOL_TYPE.R_CLUB_CONNECT] = OnConnect;
+			ClubChannel.Register(handlers);
 		}
 
 		public static ClubEntry Find(string name)
@@ -88,8 +111,15 @@ namespace GameServer
 					club.nation = nation;
 					club.master = session.account;
 					club.members.Add(session.account);
+					club.grades[session.account] = ClubChannel.MANAGER;
 					club.created = DateTime.UtcNow;
 					clubs.Add(club);
+					// Two players the server keeps ask to join a club that takes requests.
+					if (joinType == ClubChannel.JOIN_SIGNUP)
+					{
+						for (int i = 0; i < 2; ++i)
+							club.requests.Add(new JoinRequest { account = ClubChannel.KeptAccount("Applicant " + club.clubKey + "-" + (i + 1)), introduce = "Hello" });
+					}
 				}
 			}
 			if (club != null)
@@ -133,7 +163,7 @@ namespace GameServer
 		}
 
 		// GProtocol.OnRead_ClubDetail
-		static void WriteDetail(Answer answer, ClubEntry club)
+		public static void WriteDetail(Answer answer, ClubEntry club)
 		{
 			answer.Write(club.clubKey);
 			answer.Write(club.name);
@@ -143,7 +173,7 @@ namespace GameServer
 			answer.Write((byte)club.members.Count);
 			answer.Write(MAX_MEMBER);
 			answer.Write(0);			// team power
-			answer.Write(0L);			// exp
+			answer.Write(club.exp);
 			answer.Write(0L);			// action point
 			answer.Write(club.description);
 			answer.Write((int)(club.created - new DateTime(1970, 1, 1)).TotalSeconds);
@@ -152,17 +182,69 @@ namespace GameServer
 			answer.Write(0);			// ranking
 		}
 
-		// The club server's address: this process's second listener.
-		static void OnConnect(Session session, PacketRead request)
+		public static List<ClubEntry> All()
+		{
+			lock (clubs)
+				return new List<ClubEntry>(clubs);
+		}
+
+		public static ClubEntry ByKey(int clubKey)
+		{
+			lock (clubs)
+				return clubs.Find(x => x.clubKey == clubKey);
+		}
+
+		/// <summary>A club made by the server for a player it keeps (a club to join).</summary>
+		public static ClubEntry Add(string name, Account master, byte joinType)
+		{
+			ClubEntry club = new ClubEntry();
+			club.name = name;
+			club.description = string.Empty;
+			club.joinType = joinType;
+			club.master = master;
+			club.members.Add(master);
+			club.grades[master] = ClubChannel.MANAGER;
+			club.created = DateTime.UtcNow;
+			lock (clubs)
+			{
+				club.clubKey = ++lastClubKey;
+				clubs.Add(club);
+			}
+			return club;
+		}
+
+		public static void Remove(ClubEntry club)
+		{
+			lock (clubs)
+				clubs.Remove(club);
+		}
+
+		/// <summary>The game server whose accounts a session's server serves (itself, or the game server of a club listener).</summary>
+		public static Server GameServerOf(Server server)
 		{
 			lock (clubs)
 			{
-				if (clubServer == null)
+				Server game;
+				return gameServers.TryGetValue(server, out game) ? game : server;
+			}
+		}
+
+		// The club server's address: this game server's second listener, on a free port.
+		static void OnConnect(Session session, PacketRead request)
+		{
+			Server clubServer;
+			lock (clubs)
+			{
+				if (clubServers.TryGetValue(session.server, out clubServer) == false)
+				{
 					clubServer = Server.Start(0);
+					clubServers.Add(session.server, clubServer);
+					gameServers.Add(clubServer, session.server);
+				}
 			}
 			Answer answer = new Answer();
 			answer.Write(OK);
-			answer.WriteA(session.LocalEndPoint.Address.ToString());
+			answer.WriteA("127.0.0.1");
 			answer.Write((ushort)clubServer.Port);
 			session.Send(PROTOCOL_TYPE.A_CLUB_CONNECT, answer);
 		}

@@ -1,8 +1,11 @@
 // Stands in for the game's server (not part of the game): friends, R_FRIEND_LIST, R_FRIEND_SEARCH,
-// R_FRIEND_REQUEST, R_FRIEND_CONFIRM, R_FRIEND_REQUEST_CANCEL, R_FRIEND_REQUEST_DENY and
-// R_FRIEND_DELETE, answered the way the client's GProtocol.OnRecv_A_FRIEND_* read them. The users
-// that can be found are a few teams of the server's own and every team that has opened its friend
-// list; a new player finds one friendship request waiting, from the first of the server's teams.
+// R_FRIEND_REQUEST, R_FRIEND_CONFIRM, R_FRIEND_REQUEST_CANCEL, R_FRIEND_REQUEST_DENY,
+// R_FRIEND_DELETE, R_FRIEND_SEND_MILEAGE and R_FRIEND_RECV_MILEAGE, answered the way the client's
+// GProtocol.OnRecv_A_FRIEND_* read them. The users that can be found are a few teams of the
+// server's own and every team that has opened its friend list; a new player finds one friendship
+// request waiting, from the first of the server's teams. A friend may be sent one gift of
+// friendship points a day; a server's team sends its gift as soon as the friendship is made. A gift
+// taken puts its points in the taker's mailbox, and a player takes at most RECV_MAX a day.
 using System;
 using System.Collections.Generic;
 
@@ -15,12 +18,21 @@ namespace GameServer
 		public const byte ALREADY = 2;			// already a friend or already asked
 		public const byte SELF = 3;
 		public const byte NO_RELATION = 4;		// nothing to accept, cancel, deny or delete
+		public const byte GIFT_DONE = 5;		// already sent today, nothing to receive, or no receives left
+
+		public const int RECV_MAX = 30;
+		public const int FRIEND_POINT_ITEM = 73000001;	// the client's item of ITEM_EFFECT_CATEGORY.FriendPoint
+		public const int FRIEND_POINT_GIFT = 10;
 
 		class Relations
 		{
 			public readonly List<Account> friends = new List<Account>();
 			public readonly List<Account> requested = new List<Account>();		// asked by this player
 			public readonly List<Account> requesting = new List<Account>();		// asking this player
+			public readonly List<Account> sentToday = new List<Account>();		// friends sent a gift today
+			public readonly List<Account> giftsFrom = new List<Account>();		// friends whose gift waits
+			public int receivedToday;
+			public DateTime day = DateTime.Today;
 		}
 
 		static readonly List<Account> users = new List<Account>();
@@ -49,6 +61,8 @@ namespace GameServer
 			handlers[PROTOCOL_TYPE.R_FRIEND_REQUEST_CANCEL] = OnCancel;
 			handlers[PROTOCOL_TYPE.R_FRIEND_REQUEST_DENY] = OnDeny;
 			handlers[PROTOCOL_TYPE.R_FRIEND_DELETE] = OnDelete;
+			handlers[PROTOCOL_TYPE.R_FRIEND_SEND_MILEAGE] = OnSendGift;
+			handlers[PROTOCOL_TYPE.R_FRIEND_RECV_MILEAGE] = OnRecvGift;
 		}
 
 		static Relations Of(Account account)
@@ -65,6 +79,12 @@ namespace GameServer
 					first.requested.Add(account);
 					mine.requesting.Add(users[0]);
 				}
+			}
+			if (mine.day != DateTime.Today)
+			{
+				mine.day = DateTime.Today;
+				mine.sentToday.Clear();
+				mine.receivedToday = 0;
 			}
 			return mine;
 		}
@@ -107,8 +127,8 @@ namespace GameServer
 					WriteEntry(answer, user);
 					answer.Write((byte)0);			// not online
 					answer.Write(0);				// no club
-					answer.Write((byte)1);			// a gift may be sent
-					answer.Write((byte)0);			// none to receive
+					answer.Write((byte)(mine.sentToday.Contains(user) ? 0 : 1));	// a gift may be sent
+					answer.Write((byte)(mine.giftsFrom.Contains(user) ? 1 : 0));	// a gift to receive
 					answer.Write(0);				// elapsed login time
 				}
 				List<Account> recommend = users.FindAll(x => x != session.account && mine.friends.Contains(x) == false
@@ -191,6 +211,8 @@ namespace GameServer
 					Of(other).requested.Remove(session.account);
 					mine.friends.Add(other);
 					Of(other).friends.Add(session.account);
+					if (other.userID.StartsWith("server-team-"))
+						mine.giftsFrom.Add(other);
 					answer.Write(OK);
 					WriteEntry(answer, other);
 					answer.Write(0);				// no club
@@ -240,6 +262,85 @@ namespace GameServer
 		static void OnDelete(Session session, PacketRead request)
 		{
 			Drop(session, request, PROTOCOL_TYPE.A_FRIEND_DELETE, x => x.friends, x => x.friends);
+		}
+
+		static List<int> ReadFriends(PacketRead request)
+		{
+			byte count = request.ReadByte();
+			List<int> userKeys = new List<int>();
+			for (int i = 0; i < count; ++i)
+			{
+				userKeys.Add(request.ReadInt32());
+				request.ReadByte();				// division
+			}
+			return userKeys;
+		}
+
+		/// <summary>Each friend's gift: result 0 when sent, else GIFT_DONE; then the gifts left today.</summary>
+		static void OnSendGift(Session session, PacketRead request)
+		{
+			List<int> userKeys = ReadFriends(request);
+			Answer answer = new Answer();
+			lock (users)
+			{
+				Relations mine = Of(session.account);
+				List<byte> results = new List<byte>();
+				foreach (int userKey in userKeys)
+				{
+					Account other = FindByKey(userKey);
+					bool sent = other != null && mine.friends.Contains(other) && mine.sentToday.Contains(other) == false;
+					if (sent)
+					{
+						mine.sentToday.Add(other);
+						if (Of(other).giftsFrom.Contains(session.account) == false)
+							Of(other).giftsFrom.Add(session.account);
+					}
+					results.Add(sent ? OK : GIFT_DONE);
+				}
+				answer.Write(OK);
+				answer.Write((byte)userKeys.Count);
+				answer.Write((byte)(mine.friends.Count - mine.sentToday.Count));
+				for (int i = 0; i < userKeys.Count; ++i)
+				{
+					answer.Write(results[i]);
+					answer.Write(userKeys[i]);
+				}
+				Console.WriteLine("friend gift send " + session.account.userID + " " + mine.sentToday.Count + " today");
+			}
+			session.Send(PROTOCOL_TYPE.A_FRIEND_SEND_MILEAGE, answer);
+		}
+
+		/// <summary>Each waiting gift taken puts FRIEND_POINT_GIFT points in the mailbox; then the receives left today.</summary>
+		static void OnRecvGift(Session session, PacketRead request)
+		{
+			List<int> userKeys = ReadFriends(request);
+			Answer answer = new Answer();
+			lock (users)
+			{
+				Relations mine = Of(session.account);
+				List<byte> results = new List<byte>();
+				foreach (int userKey in userKeys)
+				{
+					Account other = FindByKey(userKey);
+					bool taken = other != null && mine.receivedToday < RECV_MAX && mine.giftsFrom.Remove(other);
+					if (taken)
+					{
+						++mine.receivedToday;
+						Mail.Give(session.account, FRIEND_POINT_ITEM, FRIEND_POINT_GIFT);
+					}
+					results.Add(taken ? OK : GIFT_DONE);
+				}
+				answer.Write(OK);
+				answer.Write((byte)userKeys.Count);
+				answer.Write((byte)(RECV_MAX - mine.receivedToday));
+				for (int i = 0; i < userKeys.Count; ++i)
+				{
+					answer.Write(results[i]);
+					answer.Write(userKeys[i]);
+				}
+				Console.WriteLine("friend gift receive " + session.account.userID + " " + mine.receivedToday + " today");
+			}
+			session.Send(PROTOCOL_TYPE.A_FRIEND_RECV_MILEAGE, answer);
 		}
 	}
 }

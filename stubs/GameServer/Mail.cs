@@ -63,6 +63,14 @@ namespace GameServer
 			return mail;
 		}
 
+		/// <summary>A week's mail carrying an item, given by another part of the server (a friend's gift, a reward).</summary>
+		public static void Give(Account account, int itemUID, int itemCount)
+		{
+			List<MailEntry> mails = Of(account);
+			lock (mailboxes)
+				mails.Add(New(itemUID, itemCount, DateTime.Now.AddDays(7)));
+		}
+
 		/// <summary>A new inventory slot id for an item given to an account.</summary>
 		public static int NewInvenUID()
 		{

@@ -22,6 +22,22 @@ namespace GameServer
 
 		public const int SCOUT_SECONDS = 3600;	// the client counts 3600 seconds from a dispatch
 		public const int REPORT_PLAYERS = 3;
+		public const ushort START_PIECES = 30;	// a new account's pieces
+		public const int PIECE_OFFERS = 3;
+		public const ushort TODAY_MAX_PIECES = 100;
+		public const byte REGIST_MAX = 5;		// an account's listings on sale at once
+		public const int NO_LISTING = 1;		// the auction's refusals (an int on the wire)
+		public const int NO_POINT = 2;
+		public const int NOT_FOR_SALE = 3;		// not the account's card, or one in the lineup
+		public const int BAD_PRICE = 4;
+		public const int REGIST_FULL = 5;
+		public const int GRAPH_DAYS = 7;
+		public const int CAPSULE_UID = 1;		// the one capsule machine
+		public const byte CAPSULE_SOLD_OUT = 2;	// the client's CAPSULE_ERROR
+		public const byte CAPSULE_NO_MONEY = 3;
+		public const int START_CAPSULE_COINS = 3;
+		public const int CAPSULE_COST_COIN = 1;	// the client's CapsuleDefine.txt: a draw costs a coin, or cash
+		public const int CAPSULE_COST_CASH = 50;
 
 		// The client's ManageScoutSend table rows (1936692537.txt): the points a dispatch costs, by kind 1 to 4.
 		static readonly int[] sendCost = { 1000, 5000, 20000, 50000 };
@@ -43,12 +59,62 @@ namespace GameServer
 			public readonly List<ScoutPlayer> players = new List<ScoutPlayer>();
 		}
 
+		public class PieceOffer
+		{
+			public byte slotNo;
+			public int playerID;
+			public byte needPiece;
+			public long needGold;
+			public bool exchanged;
+		}
+
 		public class Data
 		{
 			public readonly List<Scout> scouts = new List<Scout>();
 			public int scoutCount;
 			public byte freeRoulette = 1;
+			public ushort pieces = START_PIECES;
+			public readonly List<PieceOffer> pieceOffers = new List<PieceOffer>();
+			public int capsuleCoins = START_CAPSULE_COINS;
+			public readonly List<byte> capsuleDraws = new List<byte>();	// the slots drawn, in order
 		}
+
+		/// <summary>The capsule machine's seven prize slots (the client's CapsuleInfo.txt types 0 to 6): the item, its count, its weight and how many are left.</summary>
+		public class Capsule
+		{
+			public readonly int[] items = { 71000001, 72000001, 71000001, 72000001, 71000001, 72000001, 72000001 };
+			public readonly int[] counts = { 10, 10, 5, 5, 2, 2, 1 };
+			public readonly int[] weights = { 10, 10, 30, 30, 60, 60, 100 };
+			public readonly int[] remain = { 1, 1, 5, 5, 20, 20, 50 };
+			public readonly List<KeyValuePair<string, byte>> ranking = new List<KeyValuePair<string, byte>>();
+		}
+
+		public static readonly Capsule capsule = new Capsule();
+
+		/// <summary>A card for sale: by an account, or by the market itself (seller null).</summary>
+		public class Listing
+		{
+			public long tradeNo;
+			public Account seller;
+			public int cardUID;
+			public int playerID;
+			public byte enchant;
+			public byte rank;
+			public long price;
+			public byte stat;					// the client's AuctionRegistState: 0 on sale, 2 sold
+			public DateTime end;
+		}
+
+		/// <summary>The market every account sees: its listings, each player's base price and its prices of the days before.</summary>
+		public class Market
+		{
+			public readonly List<Listing> listings = new List<Listing>();
+			public readonly Dictionary<int, long> basePrices = new Dictionary<int, long>();
+			public readonly Dictionary<int, long[]> dayPrices = new Dictionary<int, long[]>();
+			public long tradeCount;
+		}
+
+		public static readonly Market market = new Market();
 
 		static readonly ConditionalWeakTable<Account, Data> datas = new ConditionalWeakTable<Account, Data>();
 		static readonly Random random = new Random();
@@ -69,6 +135,21 @@ namespace GameServer
 			handlers[PROTOCOL_TYPE.R_SCOUT_RELEASE] = OnScoutRelease;
 			handlers[PROTOCOL_TYPE.R_ROULETTE_INFO] = OnRouletteInfo;
 			handlers[PROTOCOL_TYPE.R_ROULETTE_RECV] = OnRouletteRecv;
+			handlers[PROTOCOL_TYPE.R_PIECE_INFO] = OnPieceInfo;
+			handlers[PROTOCOL_TYPE.R_PIECE_EXCHANGE] = OnPieceExchange;
+			handlers[PROTOCOL_TYPE.R_AUCTION_INITIAL_LIST] = OnAuctionInitialList;
+			handlers[PROTOCOL_TYPE.R_AUCTION_BASEPRICE] = OnAuctionBasePrice;
+			handlers[PROTOCOL_TYPE.R_AUCTION_GOODS_GRAPH] = OnAuctionGoodsGraph;
+			handlers[PROTOCOL_TYPE.R_AUCTION_WEEKLY_PRICE] = OnAuctionWeeklyPrice;
+			handlers[PROTOCOL_TYPE.R_AUCTION_BUY] = OnAuctionBuy;
+			handlers[PROTOCOL_TYPE.R_AUCTION_REGIST_COUNT] = OnAuctionRegistCount;
+			handlers[PROTOCOL_TYPE.R_AUCTION_REGIST_INFO] = OnAuctionRegistInfo;
+			handlers[PROTOCOL_TYPE.R_AUCTION_REGIST] = OnAuctionRegist;
+			handlers[PROTOCOL_TYPE.R_AUCTION_REGIST_HISTORY] = OnAuctionRegistHistory;
+			handlers[PROTOCOL_TYPE.R_AUCTION_FAILED_RECV] = OnAuctionFailedRecv;
+			handlers[PROTOCOL_TYPE.R_CAPSULEGACHA_INFO] = OnCapsuleInfo;
+			handlers[PROTOCOL_TYPE.R_CAPSULEGACHA_TRIGGER] = OnCapsuleTrigger;
+			handlers[PROTOCOL_TYPE.N_CAPSULEGACHA_UPDATE] = OnCapsuleUpdate;
 		}
 
 		public static Data Of(Account account)
@@ -92,6 +173,14 @@ namespace GameServer
 			return playerIDs = ids.ToArray();
 		}
 
+		static int NextCardUID(Team.Data team)
+		{
+			int uid = 0;
+			foreach (Team.Card c in team.cards)
+				uid = Math.Max(uid, c.uid);
+			return uid + 1;
+		}
+
 		static string FindPlayerTable()
 		{
 			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
@@ -112,8 +201,8 @@ namespace GameServer
 		{
 			Data data = Of(session.account);
 			Answer answer = new Answer();
-			answer.Write((byte)0);					// auction: on sale
-			answer.Write((byte)0);					// auction: sale slots
+			answer.Write((byte)RegistCount(session.account));	// auction: on sale
+			answer.Write(REGIST_MAX);				// auction: sale slots
 			answer.Write((ushort)0);				// auction: sold
 			answer.Write((byte)0);					// event rate
 			answer.Write((byte)0);					// event sale
@@ -132,7 +221,8 @@ namespace GameServer
 			}
 			answer.Write((byte)0);					// scouter events
 			answer.Write((byte)0);					// piece sort
-			answer.Write(0);						// pieces held
+			lock (data)
+				answer.Write((int)data.pieces);		// pieces held
 			answer.Write((ushort)0);				// piece price
 			session.Send(PROTOCOL_TYPE.A_RECRUIT_LOBBY_INFO, answer);
 		}
@@ -265,10 +355,7 @@ namespace GameServer
 				{
 					account.point -= player.cost;
 					player.recruited = true;
-					int uid = 0;
-					foreach (Team.Card c in team.cards)
-						uid = Math.Max(uid, c.uid);
-					card = new Team.Card { uid = uid + 1, playerID = player.playerID };
+					card = new Team.Card { uid = NextCardUID(team), playerID = player.playerID };
 					team.cards.Add(card);
 					data.scouts.Remove(scout);
 					Console.WriteLine("scout recruit " + account.userID + " " + kind + " player " + player.playerID);
@@ -367,6 +454,578 @@ namespace GameServer
 				answer.Write(account.mileage);
 			}
 			session.Send(PROTOCOL_TYPE.A_ROULETTE_RECV, answer);
+		}
+
+		/// <summary>The day's offers: PIECE_OFFERS players of the server's random choice over Player.txt, each with its pieces and gold.</summary>
+		static void OnPieceInfo(Session session, PacketRead request)
+		{
+			Account account = session.account;
+			Data data = Of(account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				if (data.pieceOffers.Count == 0)
+				{
+					int[] ids = PlayerIDs();
+					for (byte slot = 1; slot <= PIECE_OFFERS; ++slot)
+					{
+						data.pieceOffers.Add(new PieceOffer {
+							slotNo = slot,
+							playerID = ids[random.Next(ids.Length)],
+							needPiece = (byte)(10 * random.Next(1, 7)),
+							needGold = 100 * random.Next(1, 11) });
+					}
+				}
+				answer.Write(OK);
+				answer.Write(account.userKey);
+				answer.Write(account.teamName);
+				answer.Write(data.pieces);
+				answer.Write(TODAY_MAX_PIECES);
+				answer.Write((ushort)0);			// today's extensions
+				List<PieceOffer> offers = data.pieceOffers.FindAll(o => o.exchanged == false);
+				answer.Write((byte)offers.Count);
+				foreach (PieceOffer offer in offers)
+				{
+					answer.Write(offer.slotNo);
+					answer.Write(offer.playerID);
+					answer.Write(offer.needPiece);
+					answer.Write(offer.needGold);
+					answer.Write((ushort)1);		// left for the user
+					answer.Write(1);				// in all
+					answer.Write((ushort)1);		// left in all
+					answer.Write((byte)0);			// sale
+					answer.Write((byte)0);			// recommended
+				}
+			}
+			session.Send(PROTOCOL_TYPE.A_PIECE_INFO, answer);
+		}
+
+		/// <summary>An offer's player joins the team's cards for its pieces and gold, once.</summary>
+		static void OnPieceExchange(Session session, PacketRead request)
+		{
+			byte slotNo = request.ReadByte();
+
+			Account account = session.account;
+			Data data = Of(account);
+			Team.Data team = Team.Of(account);
+			Answer answer = new Answer();
+			lock (account)
+			lock (data)
+			lock (team)
+			{
+				PieceOffer offer = data.pieceOffers.Find(o => o.slotNo == slotNo && o.exchanged == false);
+				byte result = offer == null ? NO_SCOUT
+					: data.pieces < offer.needPiece || account.point < offer.needGold ? NOT_ENOUGH : OK;
+				answer.Write(result);
+				if (result != OK)
+				{
+					Console.WriteLine("piece exchange " + account.userID + " slot " + slotNo + " refused " + result);
+					session.Send(PROTOCOL_TYPE.A_PIECE_EXCHANGE, answer);
+					return;
+				}
+				data.pieces -= offer.needPiece;
+				account.point -= offer.needGold;
+				offer.exchanged = true;
+				team.cards.Add(new Team.Card { uid = NextCardUID(team), playerID = offer.playerID });
+				Console.WriteLine("piece exchange " + account.userID + " slot " + slotNo + " player " + offer.playerID);
+
+				answer.Write(offer.slotNo);
+				answer.Write(offer.playerID);
+				answer.Write((byte)0);				// enchant
+				answer.Write((ushort)offer.needPiece);
+				answer.Write((byte)0);				// rank
+				answer.Write((byte)0);				// play style
+				answer.Write(account.point);
+				answer.Write((int)offer.needGold);
+				answer.Write(0L);					// the player's price
+			}
+			session.Send(PROTOCOL_TYPE.A_PIECE_EXCHANGE, answer);
+		}
+
+		static int RegistCount(Account account)
+		{
+			lock (market)
+				return market.listings.FindAll(l => l.seller == account && l.stat == 0).Count;
+		}
+
+		/// <summary>Made on first use: a base price for each player of Player.txt, his prices of the days before, and one to three cards of his on sale, at prices of the server's random choice.</summary>
+		static void SeedMarket()
+		{
+			if (market.basePrices.Count > 0)
+				return;
+			foreach (int id in PlayerIDs())
+			{
+				long basePrice = 100 * random.Next(10, 51);
+				market.basePrices[id] = basePrice;
+				long[] days = new long[GRAPH_DAYS];
+				for (int d = 0; d < days.Length; ++d)
+					days[d] = basePrice * random.Next(80, 121) / 100;
+				market.dayPrices[id] = days;
+				int count = random.Next(1, 4);
+				for (int i = 0; i < count; ++i)
+				{
+					market.listings.Add(new Listing {
+						tradeNo = ++market.tradeCount,
+						playerID = id,
+						price = basePrice * random.Next(90, 131) / 100 / 100 * 100,
+						end = DateTime.Now.AddDays(1) });
+				}
+			}
+		}
+
+		static int DayNo(DateTime day)
+		{
+			return day.Year * 10000 + day.Month * 100 + day.Day;
+		}
+
+		static void WriteDays(Answer answer, int playerID)
+		{
+			long[] days = market.dayPrices[playerID];
+			answer.Write((byte)days.Length);
+			for (int d = 0; d < days.Length; ++d)
+			{
+				answer.Write(DayNo(DateTime.Today.AddDays(-days.Length + d)));
+				answer.Write(days[d]);
+			}
+		}
+
+		/// <summary>The players with cards on sale.</summary>
+		static void OnAuctionInitialList(Session session, PacketRead request)
+		{
+			Answer answer = new Answer();
+			lock (market)
+			{
+				SeedMarket();
+				List<int> ids = new List<int>();
+				foreach (Listing listing in market.listings)
+				{
+					if (listing.stat == 0 && ids.Contains(listing.playerID) == false && ids.Count < 255)
+						ids.Add(listing.playerID);
+				}
+				answer.Write((byte)ids.Count);
+				foreach (int id in ids)
+					answer.Write(id);
+			}
+			session.Send(PROTOCOL_TYPE.A_AUCTION_INITIAL_LIST, answer);
+		}
+
+		/// <summary>Each asked player's price: his cheapest card on sale, else his base price.</summary>
+		static void OnAuctionBasePrice(Session session, PacketRead request)
+		{
+			byte count = request.ReadByte();
+			List<int> ids = new List<int>();
+			for (int i = 0; i < count; ++i)
+				ids.Add(request.ReadInt32());
+			Answer answer = new Answer();
+			lock (market)
+			{
+				SeedMarket();
+				ids.RemoveAll(id => market.basePrices.ContainsKey(id) == false);
+				answer.Write((byte)ids.Count);
+				foreach (int id in ids)
+				{
+					long price = market.basePrices[id];
+					foreach (Listing listing in market.listings)
+					{
+						if (listing.playerID == id && listing.stat == 0 && listing.price < price)
+							price = listing.price;
+					}
+					answer.Write(id);
+					answer.Write(price);
+				}
+			}
+			session.Send(PROTOCOL_TYPE.A_AUCTION_BASEPRICE, answer);
+		}
+
+		/// <summary>A player's cards on sale, by enchant, price and rank with their count, and his price graph.</summary>
+		static void OnAuctionGoodsGraph(Session session, PacketRead request)
+		{
+			int playerID = request.ReadInt32();
+			byte enchant = request.ReadByte();
+			byte rank = request.ReadByte();
+			Answer answer = new Answer();
+			lock (market)
+			{
+				SeedMarket();
+				if (market.basePrices.ContainsKey(playerID) == false)
+				{
+					answer.Write(NO_LISTING);
+					session.Send(PROTOCOL_TYPE.A_AUCTION_GOODS_GRAPH, answer);
+					return;
+				}
+				List<Listing> onSale = market.listings.FindAll(l => l.playerID == playerID && l.stat == 0);
+				onSale.Sort((a, b) => a.price.CompareTo(b.price));
+				List<Listing> groups = new List<Listing>();
+				List<int> counts = new List<int>();
+				foreach (Listing listing in onSale)
+				{
+					int g = groups.FindIndex(l => l.enchant == listing.enchant && l.rank == listing.rank && l.price == listing.price);
+					if (g < 0)
+					{
+						groups.Add(listing);
+						counts.Add(1);
+					}
+					else
+						++counts[g];
+				}
+				answer.Write(0);
+				answer.Write(playerID);
+				answer.Write(enchant);
+				answer.Write(DayNo(DateTime.Today));
+				answer.Write(market.basePrices[playerID]);
+				answer.Write((byte)groups.Count);
+				for (int g = 0; g < groups.Count; ++g)
+				{
+					answer.Write(groups[g].enchant);
+					answer.Write(groups[g].price);
+					answer.Write(counts[g]);
+					answer.Write(groups[g].rank);
+				}
+				WriteDays(answer, playerID);
+				answer.Write(rank);
+			}
+			session.Send(PROTOCOL_TYPE.A_AUCTION_GOODS_GRAPH, answer);
+		}
+
+		static void OnAuctionWeeklyPrice(Session session, PacketRead request)
+		{
+			int playerID = request.ReadInt32();
+			byte enchant = request.ReadByte();
+			byte rank = request.ReadByte();
+			Answer answer = new Answer();
+			lock (market)
+			{
+				SeedMarket();
+				bool known = market.basePrices.ContainsKey(playerID);
+				answer.Write(known ? 0 : NO_LISTING);
+				if (known)
+				{
+					answer.Write(playerID);
+					answer.Write(enchant);
+					answer.Write(rank);
+					answer.Write(market.basePrices[playerID]);
+					answer.Write(DayNo(DateTime.Today));
+					WriteDays(answer, playerID);
+				}
+			}
+			session.Send(PROTOCOL_TYPE.A_AUCTION_WEEKLY_PRICE, answer);
+		}
+
+		/// <summary>The cheapest card on sale of that player, enchant and rank at no more than the price offered, not the buyer's own, joins the buyer's cards.</summary>
+		static void OnAuctionBuy(Session session, PacketRead request)
+		{
+			int playerID = request.ReadInt32();
+			byte enchant = request.ReadByte();
+			long price = request.ReadInt64();
+			byte rank = request.ReadByte();
+
+			Account account = session.account;
+			Team.Data team = Team.Of(account);
+			Answer answer = new Answer();
+			lock (account)
+			lock (team)
+			lock (market)
+			{
+				SeedMarket();
+				Listing best = null;
+				foreach (Listing listing in market.listings)
+				{
+					if (listing.stat == 0 && listing.seller != account && listing.playerID == playerID && listing.enchant == enchant
+						&& listing.rank == rank && listing.price <= price && (best == null || listing.price < best.price))
+						best = listing;
+				}
+				int result = best == null ? NO_LISTING : account.point < best.price ? NO_POINT : 0;
+				answer.Write(result);
+				if (result != 0)
+				{
+					Console.WriteLine("auction buy " + account.userID + " player " + playerID + " refused " + result);
+					session.Send(PROTOCOL_TYPE.A_AUCTION_BUY, answer);
+					return;
+				}
+				account.point -= best.price;
+				best.stat = 2;
+				team.cards.Add(new Team.Card { uid = NextCardUID(team), playerID = best.playerID });
+				Console.WriteLine("auction buy " + account.userID + " trade " + best.tradeNo + " player " + playerID + " for " + best.price);
+				answer.Write(best.tradeNo);
+				answer.Write(best.playerID);
+				answer.Write(best.enchant);
+				answer.Write(best.rank);
+				answer.Write(best.price);
+				answer.Write(account.point);
+			}
+			session.Send(PROTOCOL_TYPE.A_AUCTION_BUY, answer);
+		}
+
+		static void OnAuctionRegistCount(Session session, PacketRead request)
+		{
+			Answer answer = new Answer();
+			answer.Write(REGIST_MAX);
+			answer.Write((byte)RegistCount(session.account));
+			session.Send(PROTOCOL_TYPE.A_AUCTION_REGIST_COUNT, answer);
+		}
+
+		/// <summary>A card of the account's, not in its lineup, may be put up: its price range (half to twice the base price) and the same player's cards on sale.</summary>
+		static void OnAuctionRegistInfo(Session session, PacketRead request)
+		{
+			int uid = request.ReadInt32();
+			int playerID = request.ReadInt32();
+			byte enchant = request.ReadByte();
+			byte rank = request.ReadByte();
+
+			Account account = session.account;
+			Team.Data team = Team.Of(account);
+			Answer answer = new Answer();
+			lock (team)
+			lock (market)
+			{
+				SeedMarket();
+				int result = ForSale(team, uid, playerID);
+				answer.Write(result);
+				if (result != 0)
+				{
+					Console.WriteLine("auction regist info " + account.userID + " card " + uid + " refused " + result);
+					session.Send(PROTOCOL_TYPE.A_AUCTION_REGIST_INFO, answer);
+					return;
+				}
+				long basePrice = market.basePrices[playerID];
+				answer.Write(uid);
+				answer.Write(playerID);
+				answer.Write(rank);
+				answer.Write(basePrice);
+				answer.Write(basePrice * 2);
+				answer.Write(basePrice / 2);
+				List<Listing> onSale = market.listings.FindAll(l => l.playerID == playerID && l.stat == 0);
+				answer.Write((byte)onSale.Count);
+				foreach (Listing listing in onSale)
+				{
+					answer.Write(listing.enchant);
+					answer.Write(listing.price);
+					answer.Write(1);
+				}
+			}
+			session.Send(PROTOCOL_TYPE.A_AUCTION_REGIST_INFO, answer);
+		}
+
+		/// <summary>The fee of a listing, by its price: the client's market price table (3492839105.txt) bands.</summary>
+		static long RegistFee(long price)
+		{
+			return price < 10000 ? 100 : 1000;
+		}
+
+		static int ForSale(Team.Data team, int uid, int playerID)
+		{
+			Team.Card card = team.cards.Find(c => c.uid == uid);
+			if (card == null || card.playerID != playerID || team.lineup.Exists(s => s.uid == uid) || market.basePrices.ContainsKey(playerID) == false)
+				return NOT_FOR_SALE;
+			return 0;
+		}
+
+		/// <summary>The card leaves the account's cards and goes on sale for a day, at a price within its range, while the account has a free slot.</summary>
+		static void OnAuctionRegist(Session session, PacketRead request)
+		{
+			int uid = request.ReadInt32();
+			long price = request.ReadInt64();
+			request.ReadByte();						// locked: not kept here
+
+			Account account = session.account;
+			Team.Data team = Team.Of(account);
+			Answer answer = new Answer();
+			lock (account)
+			lock (team)
+			lock (market)
+			{
+				SeedMarket();
+				Team.Card card = team.cards.Find(c => c.uid == uid);
+				int result = card == null ? NOT_FOR_SALE : ForSale(team, uid, card.playerID);
+				if (result == 0 && (price < market.basePrices[card.playerID] / 2 || market.basePrices[card.playerID] * 2 < price))
+					result = BAD_PRICE;
+				if (result == 0 && REGIST_MAX <= market.listings.FindAll(l => l.seller == account && l.stat == 0).Count)
+					result = REGIST_FULL;
+				if (result == 0 && account.point < RegistFee(price))
+					result = NO_POINT;
+				answer.Write(result);
+				if (result != 0)
+				{
+					Console.WriteLine("auction regist " + account.userID + " card " + uid + " refused " + result);
+					session.Send(PROTOCOL_TYPE.A_AUCTION_REGIST, answer);
+					return;
+				}
+				team.cards.Remove(card);
+				account.point -= RegistFee(price);
+				Listing listing = new Listing {
+					tradeNo = ++market.tradeCount, seller = account, cardUID = uid, playerID = card.playerID,
+					price = price, end = DateTime.Now.AddDays(1) };
+				market.listings.Add(listing);
+				Console.WriteLine("auction regist " + account.userID + " card " + uid + " trade " + listing.tradeNo + " for " + price);
+				answer.Write(uid);
+				answer.Write(listing.tradeNo);
+				answer.Write(listing.playerID);
+				answer.Write(listing.enchant);
+				answer.Write((byte)market.listings.FindAll(l => l.seller == account && l.stat == 0).Count);
+				answer.Write(account.point);
+			}
+			session.Send(PROTOCOL_TYPE.A_AUCTION_REGIST, answer);
+		}
+
+		static void OnAuctionRegistHistory(Session session, PacketRead request)
+		{
+			Account account = session.account;
+			Answer answer = new Answer();
+			lock (market)
+			{
+				List<Listing> own = market.listings.FindAll(l => l.seller == account);
+				answer.Write(0);
+				answer.Write((byte)own.FindAll(l => l.stat == 0).Count);
+				answer.Write((byte)own.Count);
+				foreach (Listing listing in own)
+				{
+					answer.Write(listing.playerID);
+					answer.Write(listing.enchant);
+					answer.Write(listing.rank);
+					answer.Write(listing.price);
+					answer.Write(listing.tradeNo);
+					answer.Write((byte)0);			// event sale
+					answer.Write(listing.stat);
+					answer.Write((int)Math.Max(0, (listing.end - DateTime.Now).TotalSeconds));
+				}
+				answer.Write((byte)0);				// event sale
+			}
+			session.Send(PROTOCOL_TYPE.A_AUCTION_REGIST_HISTORY, answer);
+		}
+
+		/// <summary>An own listing not sold is taken back: the card returns to the account's cards.</summary>
+		static void OnAuctionFailedRecv(Session session, PacketRead request)
+		{
+			long tradeNo = request.ReadInt64();
+
+			Account account = session.account;
+			Team.Data team = Team.Of(account);
+			Answer answer = new Answer();
+			lock (team)
+			lock (market)
+			{
+				Listing listing = market.listings.Find(l => l.tradeNo == tradeNo && l.seller == account && l.stat != 2);
+				answer.Write(listing == null ? NO_LISTING : 0);
+				if (listing != null)
+				{
+					market.listings.Remove(listing);
+					team.cards.Add(new Team.Card { uid = listing.cardUID, playerID = listing.playerID });
+					Console.WriteLine("auction cancel " + account.userID + " trade " + tradeNo);
+					answer.Write(listing.playerID);
+					answer.Write(listing.enchant);
+					answer.Write(listing.rank);
+					answer.Write(listing.tradeNo);
+				}
+			}
+			session.Send(PROTOCOL_TYPE.A_AUCTION_FAILED_RECV, answer);
+		}
+
+		static void WriteCapsuleRemain(Answer answer)
+		{
+			foreach (int left in capsule.remain)
+				answer.Write(left);
+		}
+
+		static void OnCapsuleInfo(Session session, PacketRead request)
+		{
+			Data data = Of(session.account);
+			Answer answer = new Answer();
+			lock (data)
+			lock (capsule)
+			{
+				int total = 0;
+				foreach (int left in capsule.remain)
+					total += left;
+				answer.Write(CAPSULE_UID);
+				answer.Write(total);
+				foreach (int weight in capsule.weights)
+					answer.Write(weight);
+				WriteCapsuleRemain(answer);
+				foreach (int left in capsule.remain)
+					answer.Write(0);				// extra left
+				answer.Write((int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds);
+				answer.Write(data.capsuleCoins);
+				answer.Write((byte)capsule.ranking.Count);
+				foreach (KeyValuePair<string, byte> rank in capsule.ranking)
+				{
+					answer.Write(rank.Value);		// the slot drawn
+					answer.Write(rank.Key);
+					answer.Write((byte)(capsule.ranking.IndexOf(rank) + 1));
+				}
+				answer.Write(-1);					// no event coin cost
+				answer.Write(-1);					// no event cash cost
+			}
+			session.Send(PROTOCOL_TYPE.A_CAPSULEGACHA_INFO, answer);
+		}
+
+		/// <summary>One draw, paid with a capsule coin or else with cash: a slot of the server's random choice, by weight among those with prizes left.</summary>
+		static void OnCapsuleTrigger(Session session, PacketRead request)
+		{
+			int uid = request.ReadInt32();
+			request.ReadByte();						// draws asked: the client asks one at a time
+			request.ReadInt32();					// the coin cost the client shows
+			request.ReadInt32();					// the cash cost the client shows
+
+			Account account = session.account;
+			Data data = Of(account);
+			Answer answer = new Answer();
+			lock (account)
+			lock (data)
+			lock (capsule)
+			{
+				int total = 0;
+				for (int i = 0; i < capsule.remain.Length; ++i)
+					total += capsule.remain[i] > 0 ? capsule.weights[i] : 0;
+				byte result = uid != CAPSULE_UID ? (byte)1 : total == 0 ? CAPSULE_SOLD_OUT
+					: data.capsuleCoins < CAPSULE_COST_COIN && account.cash < CAPSULE_COST_CASH ? CAPSULE_NO_MONEY : OK;
+				answer.Write(result);
+				if (result != OK)
+				{
+					Console.WriteLine("capsule " + account.userID + " refused " + result);
+					session.Send(PROTOCOL_TYPE.A_CAPSULEGACHA_TRIGGER, answer);
+					return;
+				}
+				if (data.capsuleCoins >= CAPSULE_COST_COIN)
+					data.capsuleCoins -= CAPSULE_COST_COIN;
+				else
+					account.cash -= CAPSULE_COST_CASH;
+
+				int pick = random.Next(total);
+				byte slot = 0;
+				for (; slot < capsule.remain.Length; ++slot)
+				{
+					if (capsule.remain[slot] <= 0)
+						continue;
+					if (pick < capsule.weights[slot])
+						break;
+					pick -= capsule.weights[slot];
+				}
+				--capsule.remain[slot];
+				data.capsuleDraws.Add(slot);
+				if (slot < 3)
+					capsule.ranking.Insert(0, new KeyValuePair<string, byte>(account.teamName, slot));
+				Console.WriteLine("capsule " + account.userID + " slot " + slot + " item " + capsule.items[slot] + " x" + capsule.counts[slot]);
+
+				answer.Write(CAPSULE_UID);
+				answer.Write(slot);
+				answer.Write(capsule.items[slot]);
+				answer.Write(capsule.counts[slot]);
+				WriteCapsuleRemain(answer);
+				answer.Write(data.capsuleCoins);
+				answer.Write(account.cash);
+			}
+			session.Send(PROTOCOL_TYPE.A_CAPSULEGACHA_TRIGGER, answer);
+		}
+
+		/// <summary>The client watches the machine: it hears how many prizes are left.</summary>
+		static void OnCapsuleUpdate(Session session, PacketRead request)
+		{
+			int uid = request.ReadInt32();
+			Answer answer = new Answer();
+			answer.Write(uid);
+			lock (capsule)
+				WriteCapsuleRemain(answer);
+			session.Send(PROTOCOL_TYPE.E_CAPSULEGACHA_UPDATE, answer);
 		}
 	}
 }

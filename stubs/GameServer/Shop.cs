@@ -2,7 +2,9 @@
 // R_IAP_INIT, answered the way the client's GProtocol.OnRecv_A_SHOP_LIST, OnRecv_A_SHOP_BUY and
 // DataGlobalProtocol.OnRecv_A_Init read them. Goods sold for the game's goods are paid from the
 // account and refused when it is short; a real-money goods is only made known to the store, whose
-// payment (the billing stand-in) decides it.
+// payment (the billing stand-in) decides it. The shop's tabs are the client's GoodsCategory: the
+// main shop (0), the packages (Special) and the monthly pass (Monthly). A package's bonus item goes
+// to the mailbox, as the buy answer carries one item.
 using System;
 using System.Collections.Generic;
 
@@ -16,6 +18,9 @@ namespace GameServer
 		public int itemCount;
 		public int price;
 		public int chargeID;			// the client's Charge table row, for real money
+		public int bonusItemUID;		// a package's second item
+		public int bonusCount;
+		public byte chargeTag;			// the client's MonthlyPassTag for a monthly pass
 	}
 
 	public static class Shop
@@ -24,6 +29,8 @@ namespace GameServer
 		public const byte NOT_ENOUGH = 1;
 		public const byte NO_GOODS = 9;
 		public const byte SOURCE_SHOP = 0;		// the client's G_PurchasePlaceID.eShop
+		public const byte SPECIAL = 2;			// the client's GoodsCategory.Special: packages
+		public const byte MONTHLY = 4;			// the client's GoodsCategory.Monthly
 
 		/// <summary>The main shop (category 0, first tab): an item for points, one for cash, one for real money.</summary>
 		public static readonly ShopGoods[] goods =
@@ -32,6 +39,29 @@ namespace GameServer
 			new ShopGoods { goodsID = 1002, buyMethod = 2, itemUID = 71000001, itemCount = 1, price = 30 },
 			new ShopGoods { goodsID = 1003, buyMethod = 4, itemUID = 72000001, itemCount = 10, price = 1, chargeID = 1 },
 		};
+
+		/// <summary>The packages: one for points, one for real money.</summary>
+		public static readonly ShopGoods[] packages =
+		{
+			new ShopGoods { goodsID = 2001, buyMethod = 1, itemUID = 71000001, itemCount = 1, price = 1000, bonusItemUID = 72000001, bonusCount = 3 },
+			new ShopGoods { goodsID = 2002, buyMethod = 4, itemUID = 71000001, itemCount = 3, price = 5, chargeID = 3, bonusItemUID = 72000001, bonusCount = 10 },
+		};
+
+		/// <summary>The monthly pass, for real money.</summary>
+		public static readonly ShopGoods[] monthly =
+		{
+			new ShopGoods { goodsID = 3001, buyMethod = 4, itemUID = 72000001, itemCount = 30, price = 5, chargeID = 2, chargeTag = 1 },
+		};
+
+		static ShopGoods[] Of(byte category)
+		{
+			return category == 0 ? goods : category == SPECIAL ? packages : category == MONTHLY ? monthly : new ShopGoods[0];
+		}
+
+		static ShopGoods Find(int goodsID)
+		{
+			return Array.Find(goods, x => x.goodsID == goodsID) ?? Array.Find(packages, x => x.goodsID == goodsID) ?? Array.Find(monthly, x => x.goodsID == goodsID);
+		}
 
 		public static void Register(Dictionary<PROTOCOL_TYPE, Handler> handlers)
 		{
@@ -43,7 +73,7 @@ namespace GameServer
 		static void OnShopList(Session session, PacketRead request)
 		{
 			byte category = request.ReadByte();
-			ShopGoods[] list = category == 0 ? goods : new ShopGoods[0];
+			ShopGoods[] list = Of(category);
 
 			Answer answer = new Answer();
 			answer.Write(0);							// mileage shop time left
@@ -61,11 +91,11 @@ namespace GameServer
 					answer.Write(slot == 0 ? g.itemCount : 0);	// count
 					answer.Write(slot == 0 ? g.price : 0);		// sale price
 					answer.Write(slot == 0 ? g.price : 0);		// price
-					answer.Write(0);							// bonus item
-					answer.Write(0);							// bonus count
+					answer.Write(slot == 0 ? g.bonusItemUID : 0);	// bonus item
+					answer.Write(slot == 0 ? g.bonusCount : 0);		// bonus count
 					answer.Write(0);							// bonus mileage
 				}
-				answer.Write((byte)0);					// charge tag
+				answer.Write(g.chargeTag);				// charge tag
 				answer.Write((byte)0);					// tag
 				answer.Write(string.Empty);				// tag text
 				answer.Write(string.Empty);				// tag title
@@ -93,7 +123,7 @@ namespace GameServer
 			request.ReadByte();							// club rank
 
 			Account account = session.account;
-			ShopGoods g = Array.Find(goods, x => x.goodsID == goodsID);
+			ShopGoods g = Find(goodsID);
 			Answer answer = new Answer();
 			if (g == null || g.buyMethod < 1 || 3 < g.buyMethod)
 			{
@@ -119,6 +149,8 @@ namespace GameServer
 				else
 					account.mileage -= g.price;
 			}
+			if (g.bonusItemUID != 0)
+				Mail.Give(account, g.bonusItemUID, g.bonusCount);
 
 			Console.WriteLine("shop buy " + account.userID + " " + goodsID);
 			answer.Write(BOUGHT);

@@ -1,8 +1,9 @@
 // Stands in for the game's server (not part of the game): the team's cards and its lineup, sent in
-// E_LOAD_CARDINFO, and the team management requests R_MANAGE_LOBBY_INFO and R_TEAMCARD_SWAPLINEUP,
-// answered the way TeamManageSceneProtocol's GProtocol.OnRecv_* read them. An account with a team
-// and no cards gets the 13 players of src/Resources/Table/Player.txt and a lineup of them by their
-// main position; the server keeps the lineup, so a swap is there at the next load.
+// E_LOAD_CARDINFO, and the team management requests (lobby info, lineup swaps, a bench card in for a
+// lineup card, release, player trade), answered the way TeamManageSceneProtocol's GProtocol.OnRecv_*
+// read them. An account with a team and no cards gets the 13 players of src/Resources/Table/Player.txt
+// and a lineup of them by their main position; the server keeps the lineup, so a swap is there at the
+// next load. Cards outside the lineup (the bench) come from recruiting.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -17,6 +18,17 @@ namespace GameServer
 
 		public const byte ROSTER_NO = 1;
 
+		// A refused release or trade (a card not held, in the lineup or locked; fewer than 3 to trade).
+		public const byte REFUSED = 1;
+
+		// A_TEAMCARD_OFFER_CHECK: offers waiting for a choice.
+		const byte OFFERS_WAITING = 1;
+
+		// Cards traded for one offer.
+		const int CARDS_PER_OFFER = 3;
+
+		static readonly Random random = new Random();
+
 		// PlayerPosition: DH 0, P 1, C 2 .. RF 9, SP 10, RP 11, CP 12.
 		const byte SP = 10, RP = 11, CP = 12;
 
@@ -30,6 +42,14 @@ namespace GameServer
 		{
 			public int uid;
 			public int playerID;
+			public bool isLock;
+		}
+
+		/// <summary>A player offered for traded cards, until one is chosen.</summary>
+		public class Offer
+		{
+			public int playerID;
+			public long price;
 		}
 
 		/// <summary>A lineup slot: pitchers and batters (with DH) keep their own order.</summary>
@@ -45,6 +65,7 @@ namespace GameServer
 		{
 			public readonly List<Card> cards = new List<Card>();
 			public readonly List<Slot> lineup = new List<Slot>();
+			public readonly List<Offer> offers = new List<Offer>();
 		}
 
 		static readonly ConditionalWeakTable<Account, Data> teams = new ConditionalWeakTable<Account, Data>();
@@ -53,6 +74,13 @@ namespace GameServer
 		{
 			handlers[PROTOCOL_TYPE.R_MANAGE_LOBBY_INFO] = OnManageLobbyInfo;
 			handlers[PROTOCOL_TYPE.R_TEAMCARD_SWAPLINEUP] = OnSwapLineup;
+			handlers[PROTOCOL_TYPE.R_TEAMCARD_SWAPLINEUP_POSITION] = OnSwapLineupPosition;
+			handlers[PROTOCOL_TYPE.R_TEAMCARD_SWAPINVEN] = OnSwapInven;
+			handlers[PROTOCOL_TYPE.R_TEAMCARD_RELEASE] = OnRelease;
+			handlers[PROTOCOL_TYPE.R_TEAMCARD_OFFER_CHECK] = OnOfferCheck;
+			handlers[PROTOCOL_TYPE.R_TEAMCARD_TRADE] = OnTrade;
+			handlers[PROTOCOL_TYPE.R_TEAMCARD_TRADE_SELECT] = OnTradeSelect;
+			handlers[PROTOCOL_TYPE.R_TEAMSTAFF_TRADE_CHECK] = OnStaffTradeCheck;
 		}
 
 		/// <summary>The account's cards and lineup, made on first use for an account with a team.</summary>
@@ -93,7 +121,7 @@ namespace GameServer
 					answer.Write(0);				// skill uid
 					answer.Write(0L);				// price
 					answer.Write((byte)0);			// play style
-					answer.Write((byte)0);			// lock
+					answer.Write(card.isLock);
 				}
 
 				answer.Write((byte)(data.lineup.Count == 0 ? 0 : 1));
@@ -162,6 +190,311 @@ namespace GameServer
 				answer.Write(dh);
 			}
 			session.Send(PROTOCOL_TYPE.A_TEAMCARD_SWAPLINEUP, answer);
+		}
+			/// <summary>Two batters of the lineup trade their field positions and keep their batting order.</summary>
+		static void OnSwapLineupPosition(Session session, PacketRead request)
+		{
+			// The fields in the order GProtocol.OnSend_R_TEAMCARD_SWAPLINEUP_POSITION writes them.
+			byte rosterNo = request.ReadByte();
+			int destUID = request.ReadInt32();
+			request.ReadInt32();
+			int srcUID = request.ReadInt32();
+			request.ReadInt32();
+			byte dh = request.ReadByte();
+
+			Data data = Of(session.account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				Slot dest = data.lineup.Find(s => s.uid == destUID);
+				Slot src = data.lineup.Find(s => s.uid == srcUID);
+				if (rosterNo != ROSTER_NO || dest == null || src == null || dest == src || dest.isPitcher || src.isPitcher)
+				{
+					Console.WriteLine("swap position " + destUID + " " + srcUID + " refused");
+					answer.Write(SWAP_REFUSED);
+					session.Send(PROTOCOL_TYPE.A_TEAMCARD_SWAPLINEUP_POSITION, answer);
+					return;
+				}
+
+				byte position = dest.position;
+				dest.position = src.position;
+				src.position = position;
+				Console.WriteLine("swap position " + destUID + " " + srcUID);
+
+				answer.Write(SWAPPED);
+				answer.Write(rosterNo);
+				answer.Write(dest.uid);
+				answer.Write(dest.position);
+				answer.Write(dest.index);
+				answer.Write(src.uid);
+				answer.Write(src.position);
+				answer.Write(src.index);
+				answer.Write((byte)0);				// the league is the same
+			}
+			session.Send(PROTOCOL_TYPE.A_TEAMCARD_SWAPLINEUP_POSITION, answer);
+		}
+
+		/// <summary>A bench card takes the place and order of a lineup card of its kind; the lineup card goes to the bench.</summary>
+		static void OnSwapInven(Session session, PacketRead request)
+		{
+			// The fields in the order GProtocol.OnSend_R_TEAMCARD_SWAPINVEN writes them.
+			byte rosterNo = request.ReadByte();
+			int destUID = request.ReadInt32();
+			request.ReadInt32();
+			int srcUID = request.ReadInt32();
+			request.ReadInt32();
+
+			Data data = Of(session.account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				Slot dest = data.lineup.Find(s => s.uid == destUID);
+				Card src = data.cards.Find(c => c.uid == srcUID);
+				int srcPosition = src == null ? -1 : MainPosition(src.playerID);
+				bool srcIsPitcher = srcPosition == SP || srcPosition == RP || srcPosition == CP;
+				if (rosterNo != ROSTER_NO || dest == null || src == null || data.lineup.Exists(s => s.uid == srcUID) || dest.isPitcher != srcIsPitcher)
+				{
+					Console.WriteLine("swap inven " + destUID + " " + srcUID + " refused");
+					// The client applies whatever roster the answer names, so a refusal names none.
+					answer.Write(SWAP_REFUSED);
+					answer.Write((byte)0);
+					answer.Write(destUID);
+					answer.Write((byte)0);
+					answer.Write((byte)0);
+					answer.Write(srcUID);
+					answer.Write((byte)0);
+					answer.Write((byte)0);
+					session.Send(PROTOCOL_TYPE.A_TEAMCARD_SWAPINVEN, answer);
+					return;
+				}
+
+				data.lineup.Remove(dest);
+				data.lineup.Add(new Slot { uid = src.uid, position = dest.position, index = dest.index });
+				Console.WriteLine("swap inven " + destUID + " " + srcUID);
+
+				answer.Write(SWAPPED);
+				answer.Write(rosterNo);
+				answer.Write(destUID);
+				answer.Write(unchecked((byte)-1));	// out of the lineup: no position
+				answer.Write(byte.MaxValue);		// and no order
+				answer.Write(src.uid);
+				answer.Write(dest.position);
+				answer.Write(dest.index);
+			}
+			session.Send(PROTOCOL_TYPE.A_TEAMCARD_SWAPINVEN, answer);
+		}
+
+		static int MainPosition(int playerID)
+		{
+			for (int i = 0; i < players.GetLength(0); ++i)
+				if (players[i, 0] == playerID)
+					return players[i, 1];
+			return -1;
+		}
+
+		/// <summary>The cards may go when each is held, on the bench and not locked.</summary>
+		static List<Card> BenchCards(Data data, List<int> uids)
+		{
+			List<Card> cards = new List<Card>();
+			foreach (int uid in uids)
+			{
+				Card card = data.cards.Find(c => c.uid == uid);
+				if (card == null || card.isLock || data.lineup.Exists(s => s.uid == uid) || cards.Contains(card))
+					return null;
+				cards.Add(card);
+			}
+			return cards;
+		}
+
+		static List<int> ReadUIDs(PacketRead request)
+		{
+			List<int> uids = new List<int>();
+			byte count = request.ReadByte();
+			for (int i = 0; i < count; ++i)
+				uids.Add(request.ReadInt32());
+			return uids;
+		}
+
+		/// <summary>Bench cards are released; a card in the lineup, locked or not held is refused and nothing goes.</summary>
+		static void OnRelease(Session session, PacketRead request)
+		{
+			List<int> uids = ReadUIDs(request);
+			Data data = Of(session.account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				List<Card> cards = BenchCards(data, uids);
+				if (cards == null || cards.Count == 0)
+				{
+					Console.WriteLine("release " + string.Join(",", uids) + " refused");
+					answer.Write(REFUSED);
+					session.Send(PROTOCOL_TYPE.A_TEAMCARD_RELEASE, answer);
+					return;
+				}
+
+				answer.Write((byte)0);
+				answer.Write((byte)cards.Count);
+				foreach (Card card in cards)
+				{
+					data.cards.Remove(card);
+					answer.Write(card.uid);
+				}
+				answer.Write(session.account.point);
+				Console.WriteLine("release " + string.Join(",", uids));
+			}
+			session.Send(PROTOCOL_TYPE.A_TEAMCARD_RELEASE, answer);
+		}
+
+		/// <summary>The offers as the offer check and re-offer answers read them.</summary>
+		static void WriteOffers(Answer answer, List<Offer> offers)
+		{
+			for (int i = 0; i < offers.Count; ++i)
+			{
+				answer.Write((byte)i);				// offer index
+				answer.Write((byte)0);				// offer type
+				answer.Write(0);					// money obtained
+				answer.Write(offers[i].playerID);
+				answer.Write(offers[i].price);
+				answer.Write((byte)0);				// play style
+			}
+		}
+
+		/// <summary>The offers as the trade answer reads them: type and index, then the player before the money.</summary>
+		static void WriteTradeOffers(Answer answer, List<Offer> offers)
+		{
+			for (int i = 0; i < offers.Count; ++i)
+			{
+				answer.Write((byte)0);				// offer type
+				answer.Write((byte)i);				// offer index
+				answer.Write(offers[i].playerID);
+				answer.Write(0);					// money obtained
+				answer.Write(offers[i].price);
+				answer.Write((byte)0);				// play style
+			}
+		}
+
+		/// <summary>Offers of an earlier trade still waiting for a choice, or none.</summary>
+		static void OnOfferCheck(Session session, PacketRead request)
+		{
+			Data data = Of(session.account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				answer.Write(data.offers.Count == 0 ? (byte)0 : OFFERS_WAITING);
+				answer.Write((byte)data.offers.Count);
+				WriteOffers(answer, data.offers);
+			}
+			session.Send(PROTOCOL_TYPE.A_TEAMCARD_OFFER_CHECK, answer);
+		}
+
+		/// <summary>
+		/// Bench cards traded three for an offer: the cards go and the server draws a player of
+		/// Player.txt for each offer. Fewer than three, or a card that may not go, is refused.
+		/// </summary>
+		static void OnTrade(Session session, PacketRead request)
+		{
+			// The fields in the order GProtocol.OnSend_R_TEAMCARD_TRADE writes them.
+			byte offerUp = request.ReadByte();
+			byte overallUp = request.ReadByte();
+			byte league = request.ReadByte();
+			byte region = request.ReadByte();
+			List<int> uids = ReadUIDs(request);
+
+			Account account = session.account;
+			Data data = Of(account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				List<Card> cards = BenchCards(data, uids);
+				bool refused = cards == null || cards.Count < CARDS_PER_OFFER || data.offers.Count != 0;
+				answer.Write(refused ? REFUSED : (byte)0);
+				answer.Write(offerUp);
+				answer.Write(overallUp);
+				answer.Write(league);
+				answer.Write(region);
+				answer.Write(account.point);
+				answer.Write(account.cash);
+				if (refused)
+				{
+					Console.WriteLine("trade " + string.Join(",", uids) + " refused");
+					session.Send(PROTOCOL_TYPE.A_TEAMCARD_TRADE, answer);
+					return;
+				}
+
+				for (int i = 0; i < cards.Count / CARDS_PER_OFFER; ++i)
+				{
+					int row = random.Next(players.GetLength(0));
+					data.offers.Add(new Offer { playerID = players[row, 0], price = 1000 * (row + 1) });
+				}
+				answer.Write((byte)data.offers.Count);
+				WriteTradeOffers(answer, data.offers);
+
+				answer.Write((byte)cards.Count);
+				foreach (Card card in cards)
+				{
+					data.cards.Remove(card);
+					answer.Write(card.uid);
+				}
+				Console.WriteLine("trade " + string.Join(",", uids) + " -> " + data.offers.Count + " offers");
+			}
+			session.Send(PROTOCOL_TYPE.A_TEAMCARD_TRADE, answer);
+		}
+
+		/// <summary>The chosen offer joins the team as a new card; the other offers are gone.</summary>
+		static void OnTradeSelect(Session session, PacketRead request)
+		{
+			byte index = request.ReadByte();
+
+			Account account = session.account;
+			Data data = Of(account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				if (index >= data.offers.Count)
+				{
+					Console.WriteLine("trade select " + index + " refused");
+					answer.Write(REFUSED);
+					answer.Write((byte)0);
+					answer.Write(account.point);
+					session.Send(PROTOCOL_TYPE.A_TEAMCARD_TRADE_SELECT, answer);
+					return;
+				}
+
+				Offer offer = data.offers[index];
+				data.offers.Clear();
+				int uid = 0;
+				foreach (Card c in data.cards)
+					uid = Math.Max(uid, c.uid);
+				Card card = new Card { uid = uid + 1, playerID = offer.playerID };
+				data.cards.Add(card);
+				Console.WriteLine("trade select " + index + " -> card " + card.uid + " player " + card.playerID);
+
+				answer.Write((byte)0);
+				answer.Write((byte)0);				// not a rental
+				answer.Write(account.point);
+				answer.Write(card.playerID);
+				answer.Write(0);					// overall: the client's own
+				answer.Write((byte)0);				// play style
+				answer.Write((byte)0);				// recharters left
+				answer.Write(card.uid);
+				answer.Write(account.cash);
+				answer.Write((byte)0);				// play style
+				answer.Write((byte)0);				// recharters left
+				answer.Write(0);					// skill uid
+			}
+			session.Send(PROTOCOL_TYPE.A_TEAMCARD_TRADE_SELECT, answer);
+		}
+
+		/// <summary>No staff offers are waiting.</summary>
+		static void OnStaffTradeCheck(Session session, PacketRead request)
+		{
+			Answer answer = new Answer();
+			answer.Write((byte)0);
+			answer.Write((byte)0);					// kind
+			answer.Write((byte)0);					// not a re-offer
+			answer.Write((byte)0);					// offers
+			answer.Write((byte)0);					// stats
+			session.Send(PROTOCOL_TYPE.A_TEAMSTAFF_TRADE_CHECK, answer);
 		}
 	}
 }

@@ -1,9 +1,12 @@
 // Stands in for the game's server (not part of the game): the player enchant, R_TEAMCARD_ENCHANT_CARD_PRICE
-// and R_TEAMCARD_ENCHANT, answered the way GProtocol.OnRecv_A_TEAMCARD_ENCHANT_CARD_PRICE and
-// OnRecv_A_TEAMCARD_ENCHANT read them. The server prices the cards itself; an enchant succeeds by its own
+// and R_TEAMCARD_ENCHANT, and the training, R_TEAMCARD_TRAINING, answered the way
+// GProtocol.OnRecv_A_TEAMCARD_ENCHANT_CARD_PRICE, OnRecv_A_TEAMCARD_ENCHANT and OnRecv_A_TEAMCARD_TRAINING
+// read them. The server prices the cards itself; an enchant succeeds by its own
 // roll against the rate of the enchant rows (the rows of src/Resources/Table/ManageEnchantPer.txt): the
 // materials' price against the target's price times the row's price rate, up to the row's cap. The
 // materials leave the account either way.
+// A training phase (the rows of src/Resources/Table/120163591.txt: the phase the card's enchant opens
+// and its cost in points) is done once; the server draws its grade and, by the grade, the stats it adds.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -26,9 +29,19 @@ namespace GameServer
 			{ 100, 50000000 }, { 120, 45000000 }, { 140, 40000000 }, { 160, 35000000 }, { 180, 30000000 },
 			{ 200, 25000000 }, { 220, 20000000 }, { 240, 15000000 }, { 260, 10000000 }, { 280, 5000000 } };
 
+		// ManageTrainingStep rows: the phase's enchant and point cost (the same for pitchers and batters).
+		static readonly int[,] trainingStep = { { 0, 0 }, { 1, 3000 }, { 2, 6000 } };
+
+		// TrainingGrade.Nomal to Perfect.
+		const byte GRADE_MIN = 1, GRADE_MAX = 4;
+
+		// PlayerAddStat: the stats a training phase adds to.
+		const int ADD_STAT_COUNT = 14;
+
 		class Level
 		{
 			public byte enchant;
+			public readonly byte[] trained = new byte[3];	// grade of each phase, 0 until trained
 		}
 
 		static readonly ConditionalWeakTable<Team.Card, Level> levels = new ConditionalWeakTable<Team.Card, Level>();
@@ -38,12 +51,19 @@ namespace GameServer
 		{
 			handlers[PROTOCOL_TYPE.R_TEAMCARD_ENCHANT_CARD_PRICE] = OnEnchantCardPrice;
 			handlers[PROTOCOL_TYPE.R_TEAMCARD_ENCHANT] = OnEnchant;
+			handlers[PROTOCOL_TYPE.R_TEAMCARD_TRAINING] = OnTraining;
 		}
 
 		/// <summary>The enchant the server keeps for a card.</summary>
 		public static byte EnchantOf(Team.Card card)
 		{
 			return levels.GetOrCreateValue(card).enchant;
+		}
+
+		/// <summary>Gives a card the enchant an account already holds (an account made with enchanted cards).</summary>
+		public static void SetEnchant(Team.Card card, byte enchant)
+		{
+			levels.GetOrCreateValue(card).enchant = enchant;
 		}
 
 		static long PriceOf(byte enchant)
@@ -149,6 +169,56 @@ namespace GameServer
 				answer.Write(0);					// no training points
 			}
 			session.Send(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT, answer);
+		}
+
+		/// <summary>
+		/// A phase the card's enchant opens, not trained yet, paid in points at the row's cost. The
+		/// account keeps no training points, so the answer carries none.
+		/// </summary>
+		static void OnTraining(Session session, PacketRead request)
+		{
+			// The fields in the order GProtocol.OnSend_R_TEAMCARD_TRAINING writes them.
+			int uid = request.ReadInt32();
+			byte phase = request.ReadByte();
+			request.ReadInt32();					// the client's cost: the server prices itself
+
+			Account account = session.account;
+			Team.Data data = Team.Of(account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				Team.Card card = data.cards.Find(c => c.uid == uid);
+				Level level = card != null ? levels.GetOrCreateValue(card) : null;
+				if (level == null || phase < 1 || trainingStep.GetLength(0) <= phase || level.enchant < trainingStep[phase, 0]
+					|| level.trained[phase] != 0 || account.point < trainingStep[phase, 1])
+				{
+					Console.WriteLine("training " + uid + " phase " + phase + " refused");
+					answer.Write(REFUSED);
+					session.Send(PROTOCOL_TYPE.A_TEAMCARD_TRAINING, answer);
+					return;
+				}
+
+				account.point -= trainingStep[phase, 1];
+				byte grade;
+				byte[] addStats = new byte[ADD_STAT_COUNT];
+				lock (random)
+				{
+					grade = (byte)random.Next(GRADE_MIN, GRADE_MAX + 1);
+					for (int i = 0; i < addStats.Length; ++i)
+						addStats[i] = (byte)random.Next(0, grade + 1);
+				}
+				level.trained[phase] = grade;
+				Console.WriteLine("training " + uid + " phase " + phase + " grade " + grade);
+
+				answer.Write(OK);
+				answer.Write(card.uid);
+				answer.Write(phase);
+				answer.Write(grade);
+				foreach (byte add in addStats)
+					answer.Write(add);
+				answer.Write(0);					// no training points
+			}
+			session.Send(PROTOCOL_TYPE.A_TEAMCARD_TRAINING, answer);
 		}
 	}
 }

@@ -1,12 +1,13 @@
 // Stands in for Unity's engine API: [SerializeField] and the scene/prefab wiring it implies.
 // The scenes and prefabs are not here, so when a component is created each of its serialized fields
 // (public, or [SerializeField]) of a GameObject or Component type that is still null gets a blank child
-// object named after the field; arrays and lists of such types get empty ones, and an array the script
+// object named after the field; serialized arrays and lists get empty ones, and an array the script
 // sized itself gets a blank in each empty slot. A serialized field of a plain class (non-abstract,
 // [Serializable], with a parameterless constructor, not an engine object) that is still null gets a new
 // instance, as Unity makes it, and that instance's own reference fields get blanks in turn; plain classes
-// inside it are left null (one level, so classes that refer to each other do not loop). The depth is
-// limited so that field types that refer to each other do not loop.
+// inside it are left null (one level, so classes that refer to each other do not loop). A component type
+// that is already being filled further up the chain gets no blank objects again, so field types that refer
+// to each other do not loop; the depth is limited too.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -20,8 +21,9 @@ namespace UnityEngine
 
 	internal static class SerializedReferences
 	{
-		const int MaxDepth = 3;
+		const int MaxDepth = 8;
 		static int s_Depth;
+		static readonly List<Type> s_Filling = new List<Type>();
 
 		internal static bool IsCoreType(Type t)
 		{
@@ -41,8 +43,12 @@ namespace UnityEngine
 		internal static void Fill(Component c)
 		{
 			Assembly engine = typeof(Object).Assembly;
-			if (s_Depth >= MaxDepth || c.GetType().Assembly == engine) return;
+			if (c.GetType().Assembly == engine) return;
+			// Past MaxDepth, or inside a component of the same type, only the plain parts are filled (inline
+			// classes, empty arrays): no more blank objects.
+			bool shallow = s_Depth >= MaxDepth || s_Filling.Contains(c.GetType());
 			s_Depth++;
+			s_Filling.Add(c.GetType());
 			try
 			{
 				for (Type t = c.GetType(); t != null && t.Assembly != engine; t = t.BaseType)
@@ -56,20 +62,22 @@ namespace UnityEngine
 							Array sized = f.GetValue(c) as Array;
 							if (sized != null && sized.Rank == 1 && IsReferenceType(sized.GetType().GetElementType()))
 							{
+								if (shallow) continue;
 								for (int i = 0; i < sized.Length; i++)
 									if (sized.GetValue(i) == null) sized.SetValue(Blank(sized.GetType().GetElementType(), f.Name + i, c), i);
 								continue;
 							}
 							if (f.GetValue(c) != null) continue;
+							if (shallow && (IsReferenceType(f.FieldType) || f.FieldType.IsAbstract)) continue;
 
-							object blank = IsPlainSerializable(f.FieldType) ? NewPlain(f.FieldType, c) : Blank(f.FieldType, f.Name, c);
+							object blank = IsPlainSerializable(f.FieldType) ? (shallow ? Activator.CreateInstance(f.FieldType, true) : NewPlain(f.FieldType, c)) : Blank(f.FieldType, f.Name, c);
 							if (blank != null) f.SetValue(c, blank);
 						}
 						catch (Exception e) { Debug.LogException(e); }
 					}
 				}
 			}
-			finally { s_Depth--; }
+			finally { s_Depth--; s_Filling.RemoveAt(s_Filling.Count - 1); }
 		}
 
 		// A class of the game's own that Unity serializes inline: not the runtime's or the engine's.
@@ -104,9 +112,9 @@ namespace UnityEngine
 				if (type.IsAbstract || type.ContainsGenericParameters) return null;
 				return NewChild(name, owner).AddComponent(type);
 			}
-			if (type.IsArray && type.GetArrayRank() == 1 && IsReferenceType(type.GetElementType()))
+			if (type.IsArray && type.GetArrayRank() == 1)
 				return Array.CreateInstance(type.GetElementType(), 0);
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && IsReferenceType(type.GetGenericArguments()[0]))
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 				return Activator.CreateInstance(type);
 			return null;
 		}

@@ -84,6 +84,13 @@ namespace UnityEngine
 				if (part.Length == 0) continue;
 				Transform found = null;
 				foreach (Transform c in t.m_Children) if (c.name == part) { found = c; break; }
+				// A blank placeholder (a prefab or wiring that is not here) has every child asked of it, blank too.
+				if ((object)found == null && t.m_GameObject.m_AutoAdd && !t.m_GameObject.m_Destroyed)
+				{
+					GameObject blank = new GameObject(part, false, t);
+					blank.m_AutoAdd = true;
+					found = blank.transform;
+				}
 				if ((object)found == null) return null;
 				t = found;
 			}

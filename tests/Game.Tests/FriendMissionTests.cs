@@ -87,6 +87,48 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void FriendshipPointsAreSentAndReceived()
+		{
+			server::GameServer.Server server = null;
+			try
+			{
+				server = ToLobby("friend-gift-team", "Gift Team");
+				FriendList responds = Singleton<FriendManager>.Inst.GetFriends(FriendType.Respond);
+				FriendList friends = Singleton<FriendManager>.Inst.GetFriends(FriendType.Accept);
+				Live<MainMenuSceneUI>().OnFriend();
+				StepUntil(() => AppScene.scene is FriendScene && responds.friendCount == 1 && Live<FriendListSceneUI>() != null);
+				FriendScene scene = (FriendScene)AppScene.scene;
+				scene.sceneProtocol.OnSend_R_FRIEND_CONFIRM(responds[0].friendDivision, responds[0].friendIndex);
+				StepUntil(() => friends.friendCount == 1);
+
+				// The list again: the new friend's gift waits, and one may be sent back.
+				FriendListSceneUI list = Live<FriendListSceneUI>();
+				list.onRefresh();
+				StepUntil(() => friends.friendCount == 1 && friends[0].isRecvOK);
+				Assert.True(friends[0].isSendOK);
+
+				list.onSend(friends[0]);
+				StepUntil(() => friends[0].isSendOK == false && Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => Live<MessageBoxUI>() == null);
+				// Sending to all with none left to send is stopped by the client's own check.
+				list.onSendAll();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+
+				list.onReceive(friends[0]);
+				StepUntil(() => friends[0].isRecvOK == false);
+				server::GameServer.Account account = server.accounts.FindOrCreate("friend-gift-team");
+				Assert.Contains(server::GameServer.Mail.Of(account), x => x.itemUID == server::GameServer.Friend.FRIEND_POINT_ITEM);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				if (server != null)
+					server.Stop();
+			}
+		}
+
+		[Fact]
 		public void DailyMissionsAreShownAndARewardIsTaken()
 		{
 			server::GameServer.Server server = null;
@@ -106,6 +148,153 @@ namespace Game.Tests
 				// A done mission's reward is taken once.
 				UnityEngine.Object.FindObjectOfType<DailyMissionUI>().OnReward(1);
 				StepUntil(() => missions.GetMissionDailyData(1).isReward);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				if (server != null)
+					server.Stop();
+			}
+		}
+
+		[Fact]
+		public void AchievementStepsAreTakenAndAnUnreachedOneIsRefused()
+		{
+			server::GameServer.Server server = null;
+			try
+			{
+				server = ToLobby("achievement-test-team", "Achievement Team");
+				Live<MainMenuSceneUI>().OnAchievement();
+				AchievementManager achievements = Singleton<AchievementManager>.Inst;
+				StepUntil(() => Live<AchievementUI>() != null && achievements.GetAchievementData(3010101).nProgress == 3);
+				Assert.Equal(1, achievements.RewardableCount);
+
+				// Taking all: three games played reach the first two steps of the first achievement.
+				Live<AchievementUI>().AllReceive();
+				StepUntil(() => achievements.GetAchievementData(3010101).nClearLevel == 2);
+				server::GameServer.Account account = server.accounts.FindOrCreate("achievement-test-team");
+				Assert.Equal(2, server::GameServer.Mission.AchievementsOf(account)[3010101].clearLevel);
+				Assert.Equal(5, server::GameServer.Mail.Of(account).Count);
+
+				// The second achievement's first step is not reached: the server refuses and nothing is taken.
+				((Achievement)((MissionScene)AppScene.scene).sceneMgr.Find(MissionSubScene.Type.Achievement)).SendReward(3010102, 0);
+				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_ACHIEVEMENT_REWARD); Packet.Unlock(PROTOCOL_TYPE.R_ACHIEVEMENT_REWARD); return answered; });
+				Assert.Equal(0, achievements.GetAchievementData(3010102).nClearLevel);
+				Assert.Equal(5, server::GameServer.Mail.Of(account).Count);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				if (server != null)
+					server.Stop();
+			}
+		}
+
+		[Fact]
+		public void TrophyRoomShowsTheTrophiesHeldAndTheirRanking()
+		{
+			server::GameServer.Server server = null;
+			try
+			{
+				server = ToLobby("trophy-test-team", "Trophy Team");
+				Live<MainMenuSceneUI>().OnMission();
+				StepUntil(() => AppScene.scene is MissionScene && Live<DailyMissionUI>() != null);
+				// The mission lobby (as a link moves there), and its trophy room.
+				AppScene.scene.OnMove((int)MissionSubScene.Type.Lobby);
+				StepUntil(() => Live<MissionLobbyUI>() != null);
+				Live<MissionLobbyUI>().OnTrophyRoom();
+				TrophyRoomManager trophies = Singleton<TrophyRoomManager>.Inst;
+				StepUntil(() => Live<TrophyRoomUI>() != null && trophies.GetTrophyData(1) != null);
+				Assert.Equal(1, trophies.GetTrophyData(1).totalCount);
+				Assert.Equal(1, trophies.GetTrophyData(1).rank);
+				Assert.Null(trophies.GetTrophyData(3));
+
+				Live<TrophyRoomUI>().OnClickTrophyItem(1);
+				StepUntil(() => Live<TrophyRoomBoxUI>() != null);
+				Live<TrophyRoomBoxUI>().OnClose();
+				StepUntil(() => Live<TrophyRoomBoxUI>() == null);
+
+				// A trophy no team holds has no ranking: its box is not shown.
+				Live<TrophyRoomUI>().OnClickTrophyItem(3);
+				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_TROPHY_RANKING_LIST); Packet.Unlock(PROTOCOL_TYPE.R_TROPHY_RANKING_LIST); return answered; });
+				EngineLoop.Step();
+				Assert.Null(Live<TrophyRoomBoxUI>());
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				if (server != null)
+					server.Stop();
+			}
+		}
+
+		[Fact]
+		public void DailyEventRewardIsTakenOnceItsMissionsAreRewarded()
+		{
+			server::GameServer.Server server = null;
+			try
+			{
+				server = ToLobby("event-test-team", "Event Team");
+				Live<MainMenuSceneUI>().OnMission();
+				StepUntil(() => AppScene.scene is MissionScene && Singleton<MissionDailyManager>.Inst.GetMissionDailyData(1) != null);
+				MissionDailyManager missions = Singleton<MissionDailyManager>.Inst;
+				DailyMissionUI ui = UnityEngine.Object.FindObjectOfType<DailyMissionUI>();
+				server::GameServer.Account account = server.accounts.FindOrCreate("event-test-team");
+
+				// Asked before two missions are rewarded: refused, nothing given.
+				ui.OnEventReward();
+				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_DAILY_MISSION_EVENT_REWARD); Packet.Unlock(PROTOCOL_TYPE.R_DAILY_MISSION_EVENT_REWARD); return answered; });
+				Assert.NotEqual(MissionDailyData.STATE_REWARD, missions.eventState);
+
+				ui.OnReward(1);
+				StepUntil(() => missions.GetMissionDailyData(1).isReward);
+				ui.OnReward(2);
+				StepUntil(() => missions.GetMissionDailyData(2).isReward && missions.eventState == MissionDailyData.STATE_COMPLETE);
+
+				int mails = server::GameServer.Mail.Of(account).Count;
+				ui.OnEventReward();
+				StepUntil(() => missions.eventState == MissionDailyData.STATE_REWARD);
+				Assert.Equal(mails + 1, server::GameServer.Mail.Of(account).Count);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				if (server != null)
+					server.Stop();
+			}
+		}
+
+		[Fact]
+		public void CollectionOfHeldCardsIsRewardedAndAnUnfinishedOneIsRefused()
+		{
+			server::GameServer.Server server = null;
+			try
+			{
+				server = ToLobby("collection-test-team", "Collection Team");
+				Live<MainMenuSceneUI>().OnMission();
+				StepUntil(() => AppScene.scene is MissionScene && Live<DailyMissionUI>() != null);
+				AppScene.scene.OnMove((int)MissionSubScene.Type.Lobby);
+				StepUntil(() => Live<MissionLobbyUI>() != null);
+				Live<MissionLobbyUI>().OnCollection();
+				StepUntil(() => Live<CollectionUI>() != null);
+				CollectionManager collections = Singleton<CollectionManager>.Inst;
+				// The new team's cards hold both players of the first series, one of the second's.
+				Assert.Equal(CollectionSeriesData.State.NeedReward, collections.GetMyCollectionInfo(1).State);
+				Assert.Equal(CollectionSeriesData.State.Normal, collections.GetMyCollectionInfo(2).State);
+				server::GameServer.Account account = server.accounts.FindOrCreate("collection-test-team");
+				int mails = server::GameServer.Mail.Of(account).Count;
+
+				Live<CollectionUI>().OnReward(1);
+				StepUntil(() => collections.GetMyCollectionInfo(1).State == CollectionSeriesData.State.Complete && Live<MessageBoxUI>() != null);
+				Assert.Equal(mails + 1, server::GameServer.Mail.Of(account).Count);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => Live<MessageBoxUI>() == null);
+
+				// The second series lacks a player: the server refuses, with its notice.
+				Live<CollectionUI>().OnReward(2);
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Assert.Equal(CollectionSeriesData.State.Normal, collections.GetMyCollectionInfo(2).State);
+				Assert.Equal(mails + 1, server::GameServer.Mail.Of(account).Count);
 			}
 			finally
 			{

@@ -59,5 +59,35 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void LobbyGaugeGradesTheTeamPowerByTheRankingTable()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EngineLoop.Reset();
+				PlayerPrefs.DeleteAll();
+				PlayerPrefs.SetString("hive.localPlayerId", "lobby-test-power");
+				server.accounts.FindOrCreate("lobby-test-power").teamName = "Power Team";
+				Net.GServer.OnDefault();
+				AppScene.Load(SceneType.LogoScene, true);
+				StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
+				Live<LoginSceneUI>().OnClick_EnterGame();
+				StepUntil(() => AppScene.scene is MainMenuScene);
+
+				// The gauge's grade and its range: the All band of ManagePowerRankingTBL that holds the team's power.
+				int power = Manage.Utility.GetTeamPower(Roster.defRosterNo, true);
+				PowerRankingGrade grade = ManagePowerRankingTBL.GetGrade(PowerRankingType.All, power);
+				Assert.True(ManagePowerRankingTBL.GetData(PowerRankingType.All, grade).IsGrade(power));
+				// The lobby goes on past the gauge: it asks for the attendance and opens the daily check box.
+				StepUntil(() => MainUI.GetUI<DailyCheckBoxUI>(UI.DailyCheckBox) != null);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
 	}
 }

@@ -54,6 +54,20 @@ namespace Game.Tests
 			return team;
 		}
 
+		/// <summary> A side whose ninth batter is a pitcher's card as the designated hitter, with the slugger on the bench. </summary>
+		static Match.xTeamLoadData SideWithBench(int teamID, int firstUnique)
+		{
+			Match.xTeamLoadData team = Side(teamID, firstUnique);
+			Match.xPlayerData slugger = team.players.Find(p => p.playerID == 100013);
+			slugger.batter_pos = (byte)PlayerPosition.Max;
+			slugger.batter_idx = 9;
+			Match.xPlayerData dh = team.players.Find(p => p.playerID == 100002);
+			dh.batter_pos = (byte)PlayerPosition.DH;
+			dh.batter_idx = 8;
+			dh.pitcher_pos = (byte)PlayerPosition.Max;
+			return team;
+		}
+
 		/// <summary> The season's match data of two AI teams, set up as the season's start packet sets it. </summary>
 		static Match.DataManager SeasonMatch(Match.xTeamLoadData away, Match.xTeamLoadData home)
 		{
@@ -199,7 +213,56 @@ namespace Game.Tests
 			}
 			Assert.Fail("the home side never scored in the bottom of the ninth");
 		}
-			[Fact]
+		[Fact]
+		public void TiredStarterIsRelievedByTheAITable()
+		{
+			Assert.True(Match.Instance.Initialize(SeasonMatch(Side(101, 1000), Side(102, 2000)), null, true));
+			Match.GameManager gm = Match.Instance.gameMgr;
+			MatchSimulator sim = Match.Instance.matchSimulator;
+			sim.GameStart();
+			// Both starters are spent: the table's first row sends a reliever in for the side in the field.
+			Match.Player starter = gm.homeTeam.pitcher;
+			gm.homeTeam.pitcher.StaminaValue = 10f;
+			gm.awayTeam.pitcher.StaminaValue = 10f;
+
+			SimulationTurnResult result;
+			Assert.True(sim.GameUpdate(out result));
+			Match.Team fielding = gm.defenseTeam;
+			Assert.Equal(100003, fielding.pitcher.playerID);
+			Assert.Equal(PlayerPosition.RP, fielding.pitcher.pitcherPos);
+			Assert.Equal(2, fielding.pitcher.recorder.pitcherOrder);
+			Assert.True(fielding.FindPlayer(100001).recorder.isOut);
+		}
+
+		[Fact]
+		public void TrailingLateTheAISendsAPinchHitter()
+		{
+			Assert.True(Match.Instance.Initialize(SeasonMatch(SideWithBench(101, 1000), Side(102, 2000)), null, true));
+			Match.GameManager gm = Match.Instance.gameMgr;
+			Match.GameInfo info = gm.gameInfo;
+			MatchSimulator sim = Match.Instance.matchSimulator;
+			sim.GameStart();
+			// Top of the seventh, the away side three down; its eighth batter is up, a pitcher bats ninth.
+			info.gameScore.SetInning(6);
+			info.ChangeInning();
+			info.AddScore(3);
+			info.ChangeInning();
+			Assert.Equal(7, info.inning);
+			Match.Team away = gm.awayTeam;
+			away.SetBattingOrder(7);
+			Assert.Equal(100002, away.batters[8].playerID);
+
+			SimulationTurnResult result;
+			Assert.True(sim.GameUpdate(out result));
+			// The slugger hits for him and the pitcher's card goes to the bench, out of the game.
+			Assert.Equal(8, away.curBattingOrder);
+			Assert.Equal(100013, away.curBatter.playerID);
+			Assert.Equal(PlayerPosition.DH, away.curBatter.batterPos);
+			Assert.Equal(100002, away.batters[9].playerID);
+			Assert.True(away.batters[9].recorder.isOut);
+		}
+
+		[Fact]
 		public void RelaySimulatorReportsEachPlay()
 		{
 			Assert.True(Match.Instance.Initialize(SeasonMatch(Side(101, 1000), Side(102, 2000)), null, true));

@@ -122,5 +122,128 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void PiecesFromTheLobbyAreExchangedForAPlayer()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				server::GameServer.Account account = EnterLobby(server, "recruit-test-piece", 10000);
+				server::GameServer.Recruit.Data data = server::GameServer.Recruit.Of(account);
+				data.pieces = 5;
+				Live<MainMenuSceneUI>().OnScout();
+				StepUntil(() => AppScene.scene is PlayerRecruitScene && Live<PlayerRecruitLobbySceneUI>() != null);
+				Live<PlayerRecruitLobbySceneUI>().OnClickScene(PlayerRecruitLobbySceneUI.ButtonType.PlayerPiece);
+				StepUntil(() => Live<PlayerRecruitPlayerPieceSceneUI>() != null);
+				PlayerPiece.PlayerPieceData pieceData = Singleton<PlayerPieceManager>.Inst.playerPieceData;
+				Assert.Equal(data.pieceOffers.Select(o => o.playerID), pieceData.lstPiecePlayer.Select(p => p.playerUID));
+				PlayerPiece.PiecePlayerInfo offer = pieceData.lstPiecePlayer[0];
+				int cards = server::GameServer.Team.Of(account).cards.Count;
+
+				// Five pieces buy no offer (each needs ten or more): the server refuses and nothing changes.
+				Live<PlayerRecruitPlayerPieceSceneUI>().OnClickExchange(offer.slotNo);
+				StepUntil(() => Live<PlayerRecruitCommonPopupUI>() != null);
+				Live<PlayerRecruitCommonPopupUI>().OnClick1stBtn();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Assert.Equal(cards, server::GameServer.Team.Of(account).cards.Count);
+				Assert.Equal(5, data.pieces);
+
+				data.pieces = 100;
+				Live<PlayerRecruitPlayerPieceSceneUI>().OnClickExchange(offer.slotNo);
+				StepUntil(() => Live<PlayerRecruitCommonPopupUI>() != null);
+				Live<PlayerRecruitCommonPopupUI>().OnClick1stBtn();
+				StepUntil(() => Singleton<PlayerPieceManager>.Inst.playerPieceData.lstPiecePlayer.Count == 2);
+				Assert.Equal(100 - offer.needPiece, data.pieces);
+				Assert.Equal(10000 - offer.needGold, account.point);
+				Assert.Equal(account.point, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
+				Assert.Contains(server::GameServer.Team.Of(account).cards, c => c.playerID == offer.playerUID);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void AuctionSearchesShowsAGraphBuysRegistersAndCancels()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				// A bench card (not in the lineup) the account may sell.
+				server::GameServer.Account account = server.accounts.FindOrCreate("recruit-test-auction");
+				account.teamName = "Recruit Team";
+				server::GameServer.Team.Of(account).cards.Add(new server::GameServer.Team.Card { uid = 100, playerID = 100005 });
+				EnterLobby(server, account.userID, 100000);
+				Live<MainMenuSceneUI>().OnScout();
+				StepUntil(() => AppScene.scene is PlayerRecruitScene && Live<PlayerRecruitLobbySceneUI>() != null);
+				Live<PlayerRecruitLobbySceneUI>().OnClickScene(PlayerRecruitLobbySceneUI.ButtonType.Auction);
+				AuctionManager auctionMgr = Singleton<AuctionManager>.Inst;
+				StepUntil(() => Live<PlayerRecruitAuctionSceneUI>() != null && auctionMgr.recruitInfo.lstDefInfo.Count == 13 && auctionMgr.registCountMax == 5);
+
+				// The detail search for pitchers lists the four pitchers of the table.
+				Live<AuctionRecruitUI>().OnClickDetailSearch();
+				StepUntil(() => Live<AuctionDetailSearchBoxUI>() != null);
+				auctionMgr.searchInfo.lstPosition.Clear();
+				auctionMgr.searchInfo.lstPosition.AddRange(new[] { 10, 11, 12 });
+				Live<AuctionDetailSearchBoxUI>().OnClickSearch();
+				StepUntil(() => auctionMgr.recruitInfo.lstDefInfo.Count == 4);
+				Assert.Equal(new[] { 100001, 100002, 100003, 100004 }, auctionMgr.recruitInfo.lstDefInfo.Select(d => d.playerID).OrderBy(id => id));
+
+				// A player's offers and price graph: the cheapest offer is selected.
+				PlayerRecruitAuctionSceneUI sceneUI = Live<PlayerRecruitAuctionSceneUI>();
+				sceneUI.onClickRecruitValueListItem(100002);
+				StepUntil(() => auctionMgr.recruitInfo.selectInfo.playerID == 100002);
+				long cheapest;
+				lock (server::GameServer.Recruit.market)
+					cheapest = server::GameServer.Recruit.market.listings.Where(l => l.playerID == 100002 && l.stat == 0).Min(l => l.price);
+				Assert.Equal(cheapest, auctionMgr.recruitInfo.selectInfo.price);
+				Assert.Equal(server::GameServer.Recruit.GRAPH_DAYS, Live<AuctionGraphUI>().curData.lst.Count);
+
+				// Buy it.
+				int cards = server::GameServer.Team.Of(account).cards.Count;
+				sceneUI.onClickRecruit(auctionMgr.recruitInfo.selectInfo);
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT) == 100000 - cheapest);
+				Assert.Equal(100000 - cheapest, account.point);
+				Assert.Equal(cards + 1, server::GameServer.Team.Of(account).cards.Count);
+
+				// A lineup card may not be sold: the server refuses it.
+				sceneUI.OnClickPage(PlayerRecruit.AuctionState.Regist);
+				Live<AuctionRegistUI>().OnClickRegist(1);
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				Assert.Null(Live<AuctionRegistBoxUI>());
+
+				// The bench card goes on sale at its average price, then is taken back.
+				Live<AuctionRegistUI>().OnClickRegist(100);
+				StepUntil(() => Live<AuctionRegistBoxUI>() != null);
+				Live<AuctionRegistBoxUI>().OnClickRegist();
+				StepUntil(() => Live<PlayerRecruitCommonPopupUI>() != null);
+				Live<PlayerRecruitCommonPopupUI>().OnClick1stBtn();
+				StepUntil(() => Singleton<CardManager>.Inst.FindCard(100) == null && Live<AuctionRecruitRegistListItem>() != null);
+				server::GameServer.Recruit.Listing listing;
+				lock (server::GameServer.Recruit.market)
+					listing = server::GameServer.Recruit.market.listings.Single(l => l.seller == account);
+				Assert.DoesNotContain(server::GameServer.Team.Of(account).cards, c => c.uid == 100);
+				Assert.Equal(100000 - cheapest - 100, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));	// the listing fee
+
+				Live<AuctionRecruitRegistListItem>().OnClickFail();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => Singleton<CardManager>.Inst.FindCard(100) != null);
+				Assert.Contains(server::GameServer.Team.Of(account).cards, c => c.uid == 100);
+				lock (server::GameServer.Recruit.market)
+					Assert.DoesNotContain(listing, server::GameServer.Recruit.market.listings);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
 	}
 }

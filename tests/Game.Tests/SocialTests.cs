@@ -117,6 +117,7 @@ namespace Game.Tests
 				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_SHOP_BUY); Packet.Unlock(PROTOCOL_TYPE.R_SHOP_BUY); return answered; });
 				Assert.Equal(1, ItemCount(goods.itemUID));
 				Assert.Equal(300, account.point);
+				Assert.Equal(300, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
 			}
 			finally
 			{
@@ -139,6 +140,39 @@ namespace Game.Tests
 				StepUntil(() => Live<MessageBoxUI>() != null);
 				Assert.Equal(0, ItemCount(goods.itemUID));
 				Assert.Contains(EngineLoop.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<UILabel>()), l => l.text != null && l.text.Contains("not paid"));
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void PackagesAndTheMonthlyPassAreShown()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				server::GameServer.Account account = ToLobby(server, "social-package", 1500);
+				Live<MainMenuSceneUI>().OnShop();
+				StepUntil(() => ShopPopUp.Inst != null && ShopPopUp.Inst.productList.Count == 3);
+
+				// The packages' tab: one for points, one for real money; the points one brings its bonus by mail.
+				ShopPopUp.Open((int)GoodsCategory.Special);
+				StepUntil(() => ShopPopUp.Inst.productList.Count == 2);
+				GoodsData package = ShopPopUp.Inst.productList.First(x => x.buyMethod == GoodsBuyMethod.Gold);
+				PurchaseManager.Purchase(package);
+				StepUntil(() => ItemCount(package.itemUID) == 1);
+				Assert.Equal(500, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
+				Assert.Contains(server::GameServer.Mail.Of(account), x => x.itemUID == package.slotData[0].bonusItemUID && x.itemCount == package.slotData[0].bonusCount);
+
+				// The monthly pass's tab (once the bought tab is listed again): a real-money goods whose charge is a monthly pass.
+				StepUntil(() => { bool listed = Packet.Lock(PROTOCOL_TYPE.R_SHOP_LIST); Packet.Unlock(PROTOCOL_TYPE.R_SHOP_LIST); return listed; });
+				ShopPopUp.Open((int)GoodsCategory.Monthly);
+				StepUntil(() => ShopPopUp.Inst.productList.Count == 1);
+				GoodsData pass = ShopPopUp.Inst.productList[0];
+				Assert.Equal(GoodsBuyMethod.Directly, pass.buyMethod);
+				Assert.Equal((byte)ChargeType.MontylyPass, ChargeTBL.GetData(pass.chargeID, AppConfig.goodsMarket).chargeType);
 			}
 			finally
 			{

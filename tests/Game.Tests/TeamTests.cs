@@ -31,7 +31,11 @@ namespace Game.Tests
 		// A user with a team logs in on the server of the settings and reaches the lobby.
 		static server::GameServer.Server StartInLobby(string userID)
 		{
-			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			return StartInLobby(server::GameServer.Server.Start(server::GameServer.Program.ConfigPort()), userID);
+		}
+
+		static server::GameServer.Server StartInLobby(server::GameServer.Server server, string userID)
+		{
 			EngineLoop.Reset();
 			PlayerPrefs.DeleteAll();
 			PlayerPrefs.SetString("hive.localPlayerId", userID);
@@ -59,6 +63,30 @@ namespace Game.Tests
 		{
 			Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
 			server.Stop();
+		}
+
+		// Players the user recruited earlier sit on the bench (outside the lineup).
+		static void Bench(server::GameServer.Server server, string userID, params int[] playerIDs)
+		{
+			server::GameServer.Account account = server.accounts.FindOrCreate(userID);
+			account.teamName = "Team " + userID;
+			server::GameServer.Team.Data team = server::GameServer.Team.Of(account);
+			foreach (int playerID in playerIDs)
+				team.cards.Add(new server::GameServer.Team.Card { uid = team.cards.Count + 1, playerID = playerID });
+		}
+
+		static server::GameServer.Team.Data Kept(server::GameServer.Server server, string userID)
+		{
+			return server::GameServer.Team.Of(server.accounts.FindOrCreate(userID));
+		}
+
+		static TeamManageSubScene Move(TeamManageSubScene.Type type)
+		{
+			StepUntil(() => Live<MainMenuScene>() != null && Live<MainMenuScene>().sceneUI != null);
+			Live<MainMenuScene>().sceneUI.OnTeamManageMent();
+			StepUntil(() => Live<TeamManageScene>() != null && Live<TeamManageScene>().sceneMgr != null);
+			Live<TeamManageScene>().OnMove((int)type);
+			return (TeamManageSubScene)Live<TeamManageScene>().sceneMgr.currentObject;
 		}
 
 		[Fact]
@@ -124,6 +152,109 @@ namespace Game.Tests
 				Assert.Equal(new[] { 1, 2, 3, 4 }, roster.lineupList.Select(p => p.uniqueID));
 				server::GameServer.Team.Data kept = server::GameServer.Team.Of(server.accounts.FindOrCreate("team-test-refuse"));
 				Assert.Equal(0, kept.lineup.Find(s => s.uid == 1).index);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+			[Fact]
+		public void PlayerDetailOpensFromTheRoster()
+		{
+			server::GameServer.Server server = StartInLobby("team-test-detail");
+			try
+			{
+				TeamManageRosterScene roster = OpenRoster();
+				roster.OnClickDetail(roster.lineupList[0].uniqueID);
+				StepUntil(() => Live<PlayerDetailBoxUI>() != null);
+
+				Assert.Same(roster.lineupList[0], Live<PlayerDetailBoxUI>().setInfo.mainPlayer);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void BenchPitcherBecomesTheStarter()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			Bench(server, "team-test-starter", 100002);
+			StartInLobby(server, "team-test-starter");
+			try
+			{
+				TeamManageRosterScene roster = OpenRoster();
+				roster.ChangeLineupType(TeamManage.Roster.LineupType.Pitcher, true);
+				roster.OnClickLineupCard(roster.lineupList[0]);
+				roster.OnClickInvenCard(roster.invenList.Find(p => p.uniqueID == 14));
+				roster.ApplyChangeStep();
+				StepUntil(() => roster.lineupList[0].uniqueID == 14);
+
+				Assert.Contains(roster.invenList, p => p.uniqueID == 1);
+				Assert.Equal(0, Kept(server, "team-test-starter").lineup.Find(s => s.uid == 14).index);
+				Assert.DoesNotContain(Kept(server, "team-test-starter").lineup, s => s.uid == 1);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void BenchPlayerIsReleasedAndALineupPlayerIsRefused()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			Bench(server, "team-test-release", 100005);
+			StartInLobby(server, "team-test-release");
+			try
+			{
+				PlayerInvenScene inven = (PlayerInvenScene)Move(TeamManageSubScene.Type.PlayerInven);
+				inven.OnClickCard(1);
+				inven.OnClickRelease();
+				inven.OnClickCard(1);
+				inven.OnClickCard(14);
+				inven.OnClickRelease();
+				StepUntil(() => Singleton<CardManager>.Inst.FindCard(14) == null);
+
+				Assert.NotNull(Singleton<CardManager>.Inst.FindCard(1));
+				Assert.Equal(13, Kept(server, "team-test-release").cards.Count);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void ThreeBenchPlayersAreTradedForAnOfferAndALockedOneIsRefused()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			Bench(server, "team-test-trade", 100002, 100005, 100006, 100007);
+			Kept(server, "team-test-trade").cards.Find(c => c.uid == 17).isLock = true;
+			StartInLobby(server, "team-test-trade");
+			try
+			{
+				TradeScene trade = (TradeScene)Move(TeamManageSubScene.Type.PlayerTrade);
+				PlayerTradeUI ui = Live<PlayerTradeUI>();
+				ui.OnClickCard(17);
+				Assert.Empty(ui.m_nTradeSelectInven);
+
+				ui.OnClickCard(14);
+				ui.OnClickCard(15);
+				ui.OnClickCard(16);
+				ui.OnClick_TradeBtn();
+				Live<PlayerTradePopupUI>().OnClick_OK();
+				StepUntil(() => trade.lstPlayerSuggest != null && trade.lstPlayerSuggest.Count == 1);
+				Assert.Null(Singleton<CardManager>.Inst.FindCard(14));
+
+				int offered = trade.lstPlayerSuggest[0].nplayerUID;
+				Live<TradeSceneUI>().OnClick_Trade_Select(0);
+				StepUntil(() => Singleton<CardManager>.Inst.FindCard(18) != null);
+
+				Assert.Equal(offered, Singleton<CardManager>.Inst.FindCard(18).playerID);
+				Assert.Empty(Kept(server, "team-test-trade").offers);
+				Assert.Equal(15, Kept(server, "team-test-trade").cards.Count);
 			}
 			finally
 			{

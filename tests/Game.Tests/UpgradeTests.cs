@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using TeamManage.Upgrade.Enchant;
+using TeamManage.Upgrade.Training;
 using UnityEngine;
 using Xunit;
 
@@ -46,6 +47,15 @@ namespace Game.Tests
 			Live<TeamManageScene>().OnMove((int)TeamManageSubScene.Type.PlayerEnchant);
 			PlayerUpgradeScene upgrade = (PlayerUpgradeScene)Live<TeamManageScene>().sceneMgr.currentObject;
 			return upgrade.uiScene.uiPlayerEnchant;
+		}
+
+		// The same, then the training tab of the upgrade screen.
+		static PlayerTrainingUI OpenTraining(server::GameServer.Server server, string userID)
+		{
+			OpenEnchant(server, userID);
+			PlayerUpgradeSceneUI upgrade = ((PlayerUpgradeScene)Live<TeamManageScene>().sceneMgr.currentObject).uiScene;
+			upgrade.OnTraining();
+			return upgrade.uiPlayerTraining;
 		}
 
 		static void Stop(server::GameServer.Server server)
@@ -101,6 +111,61 @@ namespace Game.Tests
 
 				Assert.Equal(0, Singleton<CardManager>.Inst.FindCard(13).playerEnchant);
 				Assert.Equal(13, server::GameServer.Team.Of(server.accounts.FindOrCreate("upgrade-test-refuse")).cards.Count);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void TrainingAPhaseTheEnchantOpensTakesTheServersGrade()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				server::GameServer.Account account = server.accounts.FindOrCreate("upgrade-test-training");
+				account.teamName = "Team upgrade-test-training";
+				account.point = 5000;
+				server::GameServer.Upgrade.SetEnchant(server::GameServer.Team.Of(account).cards.Find(c => c.uid == 13), 1);
+				PlayerTrainingUI training = OpenTraining(server, "upgrade-test-training");
+				Singleton<CardManager>.Inst.FindCard(13).SetEnchant(1);
+				training.OnClickCardItem(13);
+				Assert.Equal(3000, training.GetCost());
+				training.OnClickTraining();
+				StepUntil(() => Singleton<CardManager>.Inst.FindCard(13).IsTrainingComplete(TrainingPhase.Phase_1));
+
+				Assert.Equal(2000, account.point);
+				Assert.InRange((int)Singleton<CardManager>.Inst.FindCard(13).training.GetGrade(TrainingPhase.Phase_1), 1, 4);
+				// The phase is done once; the next needs a higher enchant.
+				Assert.False(Singleton<CardManager>.Inst.FindCard(13).IsTrainingPossible(TrainingPhase.Phase_2));
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void TrainingWithTooFewPointsIsNotSent()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				server::GameServer.Account account = server.accounts.FindOrCreate("upgrade-test-poor");
+				account.teamName = "Team upgrade-test-poor";
+				server::GameServer.Upgrade.SetEnchant(server::GameServer.Team.Of(account).cards.Find(c => c.uid == 13), 1);
+				PlayerTrainingUI training = OpenTraining(server, "upgrade-test-poor");
+				Singleton<CardManager>.Inst.FindCard(13).SetEnchant(1);
+				training.OnClickCardItem(13);
+				training.OnClickTraining();
+				for (int i = 0; i < 20; ++i)
+				{
+					EngineLoop.Step();
+					Thread.Sleep(5);
+				}
+
+				Assert.False(Singleton<CardManager>.Inst.FindCard(13).IsTrainingComplete(TrainingPhase.Phase_1));
 			}
 			finally
 			{
