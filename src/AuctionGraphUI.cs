@@ -12,7 +12,7 @@ public class AuctionGraphUI : UIBase
     public Auction.WeeklyPrice curData { get; private set; }
 
     [SerializeField]
-    private UILabel[] label_GoldGroup;
+    private UILabel[] label_GoldGroup = new UILabel[3];
     [SerializeField]
     private UILabel[] label_DateGroup;
     [SerializeField]

@@ -145,8 +145,8 @@ public class DailyCheckUI : UIBase
 		{
 			this.AdjustCheck();
 		}
-		// Sent on every Apply whose count has reached the month's last day, not only once.
-		if (loginCount >= dailyList.maxDay)
+		// Sent on the first open (today's attendance is waiting) while the month has a day left.
+		if (firstOpen && loginCount < dailyList.maxDay)
 		{
 			Net.GProtocol.OnSend_R_DAILY_UPDATE_ATTENDANCE();
 		}
@@ -195,10 +195,8 @@ public class DailyCheckUI : UIBase
 				if (gameObject != null)
 				{
 					Element_Daily component = gameObject.GetComponent<Element_Daily>();
-					// Day numbers come from list position, not from nDay. The AdjustCheck methods
-					// look elements up by nDay, so lstData must be ordered with nDay equal to
-					// position plus one.
-					component.day = num + 1;
+					// Keyed by nDay, as the AdjustCheck methods look elements up by nDay.
+					component.day = dailyGiftData.nDay;
 					this.dailyObjList.Add(component.day, gameObject);
 				}
 				num++;

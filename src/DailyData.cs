@@ -17,9 +17,15 @@ public class DailyData
 	/// </summary>
 	public bool isLoadDailyCheck;
 
+	/// <summary>
+	/// notice: today's attendance is waiting to be taken (the attendance mark the check box reads);
+	/// newWeek: the weekly event's day is waiting (the mark its 7-day tab reads).
+	/// </summary>
 	public void SetLoginData(byte notice, byte newWeek, byte attendaceCnt)
 	{
 		loginCount = attendaceCnt;
+		Manage.Utility.SetNoticeMarkData(NoticeType.Attendance, notice);
+		Manage.Utility.SetNoticeMarkData(NoticeType.Attendance_EventWeekly, newWeek);
 	}
 
 	public void SetLogintCount(int count)

@@ -33,6 +33,7 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 		case PROTOCOL_TYPE.A_USER_CASH_INFO:			OnRecv_A_USER_CASH_INFO(reader); break;
 		case PROTOCOL_TYPE.A_SHOP_EVENT:				OnRecv_A_SHOP_EVENT(reader); break;
 		case PROTOCOL_TYPE.A_SHOP_LIST:					OnRecv_A_SHOP_LIST(reader); break;
+		case PROTOCOL_TYPE.A_ITEM_EXCHANGE_INFO:		Net.GProtocol.OnRecv_A_ITEM_EXCHANGE_INFO(reader); break;
 		case PROTOCOL_TYPE.A_SHOP_MONTHLY_LIST:			OnRecv_A_SHOP_MONTHLY_LIST(reader); break;
 		case PROTOCOL_TYPE.A_SHOP_BIGSALE_LIST:			OnRecv_A_SHOP_BIGSALE_LIST(reader); break;
 		case PROTOCOL_TYPE.A_SHOP_PREMIUM_BUFF_LIST:	OnRecv_A_SHOP_PREMIUM_BUFF_LIST(reader); break;

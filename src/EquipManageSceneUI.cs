@@ -4,7 +4,7 @@ public class EquipManageSceneUI : UIManager
 {
     #region UIObj
     [UnityEngine.SerializeField]
-    public UIToggle[] tapList;
+    public UIToggle[] tapList = new UIToggle[3];
     #endregion
 
     public Action<int> onChange;

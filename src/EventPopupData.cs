@@ -13,7 +13,7 @@ public class EventPopupData
     public int mainLink;
     public int subLink;
     public string url;
-    public ExpireTimer expireTimer = default(ExpireTimer);
+    public ExpireTimer expireTimer = new ExpireTimer();
     /// <summary>
     /// Web view opens url, game opens the service event screen, cafe moves in-game; any other type
     /// does nothing.

@@ -28,7 +28,7 @@ public class FriendListSceneUI : UIBase
 	[SerializeField]
 	private UIButton btn_Refresh;
 
-	private ExpireTimer refreshTimer = default(ExpireTimer);
+	private ExpireTimer refreshTimer = new ExpireTimer();
 
 	public Action<int> match;
 

@@ -50,7 +50,7 @@ public class FriendRelationSceneUI : UIBase
 
 	public Action onRefresh;
 
-	private ExpireTimer refreshTimer = default(ExpireTimer);
+	private ExpireTimer refreshTimer = new ExpireTimer();
 
 	public override void Init()
 	{

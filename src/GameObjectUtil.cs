@@ -14,13 +14,13 @@ public static class GameObjectUtil
 	{
 		if (root == null)
 			return null;
-		Transform found = FindChild(root.transform, name);
+		Transform found = FindChild(root.transform, name) ?? root.transform.Find(name);
 		return found != null ? found.gameObject : null;
 	}
 
 	public static T FindChildComponentByName<T>(this Transform root, string name) where T : Component
 	{
-		Transform found = FindChild(root, name);
+		Transform found = FindChild(root, name) ?? (root != null ? root.Find(name) : null);
 		return found != null ? found.GetComponent<T>() : null;
 	}
 

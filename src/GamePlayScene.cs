@@ -108,6 +108,15 @@ public class GamePlayScene : MonoBehaviour, IScene
 	}
 
 	/////////////////////////////////////////////////////////////////////
+	// 경기 포기: 정지 팝업의 나가기 (GameInterface.OnGameExit). 경기는 여기서 끝나고 들어온 씬으로 돌아갑니다;
+	// 시즌은 마지막 턴 종료에서 받은 이어하기 정보를 갖고 있습니다.
+	private void OnGameExit(params object[] args)
+	{
+		gameMgr.gameInfo.isMyPause = false;
+		gameMgr.SetGameState(StateType.GameExit, true);
+	}
+
+	/////////////////////////////////////////////////////////////////////
 	// IScene: 경기 중의 뒤로 가기는 받지 않습니다 (메뉴의 경기 포기로만 나갑니다).
 	public bool OnBack()
 	{
@@ -133,6 +142,7 @@ public class GamePlayScene : MonoBehaviour, IScene
 
 		public void Enter()
 		{
+			scene.gameMgr.gameInterface.AttachDelegate("OnGameExit", scene.OnGameExit);
 		}
 
 		public void Execute()
@@ -163,6 +173,13 @@ public class GamePlayScene : MonoBehaviour, IScene
 
 		public void Enter()
 		{
+			// 끝까지 치른 시즌 경기는 시즌에서 경기 종료로 (빠른 경기가 끝날 때처럼); 포기한 경기는 진행 중으로 남습니다.
+			GameManager gameMgr = scene.gameMgr;
+			SeasonManager seasonMgr = Singleton<SeasonManager>.Inst;
+			if (Instance.gameMode == GameMode.Season && seasonMgr.status == SeasonStatus.Playing &&
+				gameMgr.dataMgr.gameResult != null && gameMgr.gameInfo.IsGameEnd())
+				seasonMgr.OnStatus(SeasonStatus.MatchFinish);
+
 			Time.timeScale = 1.0f;
 			AppScene.Back(true);
 		}

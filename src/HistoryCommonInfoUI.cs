@@ -4,7 +4,7 @@ public class HistoryCommonInfoUI : UIBase
 {
     public dgOnTabChange onTabChange;
 
-    [SerializeField] private UIToggle[] uiToggleTab;
+    [SerializeField] private UIToggle[] uiToggleTab = new UIToggle[2];
     [SerializeField] private UILabel    label_RankTab;
     [SerializeField] private UILabel    label_RecordTab;
 													

@@ -62,6 +62,11 @@ public class HomerunScene : MonoBehaviour, IScene
     private void Destroy()
     {
         MainTopUI.Active(false, string.Empty, string.Empty);
+        if (sceneMgr != null)
+        {
+            sceneMgr.Destroy();
+            sceneMgr = null;
+        }
         // Each field is nulled, so a repeated call skips its teardown.
         if (sceneProtocol != null)
         {
@@ -73,11 +78,6 @@ public class HomerunScene : MonoBehaviour, IScene
                 sceneUI = null;
                 MainUI.CleanUIs();
             }
-        }
-        if (sceneMgr != null)
-        {
-            sceneMgr.Destroy();
-            sceneMgr = null;
         }
     }
 

@@ -39,6 +39,21 @@ public class MainMenuScene : MonoBehaviour, IScene
 		Net.GProtocol.OnSend_R_ATTENDANCE_INFO();
 	}
 
+	void Update()
+	{
+		// A new team's first daily check box is gone (its OnDestroy asks for it, as when the lobby
+		// was left) or closed (a closed box is only hidden, so in the lobby it is gone once it is
+		// no longer shown): the lobby offers the tutorial once.
+		TutorialManager tutorial = Singleton<TutorialManager>.Inst;
+		if (tutorial.bCreate && MainUI.GetUI<DailyCheckBoxUI>(UI.DailyCheckBox) != null && MainUI.IsActiveUI(UI.DailyCheckBox) == false)
+			tutorial.bForceTutorialTry = true;
+		if (tutorial.bForceTutorialTry)
+		{
+			tutorial.bForceTutorialTry = false;
+			tutorial.OnTutorialTry();
+		}
+	}
+
 	void OnDestroy()
 	{
 		if (sceneProtocol != null)

@@ -44,6 +44,13 @@ public class MainUI : UIManager
 			if (WaitingUI.main != null)
 				WaitingUI.main.SetActive(false);
 		}
+		// The app's short notice (MessageUI.Active) lives on the root too.
+		if (MessageUI.main == null)
+		{
+			MessageUI.main = MakeUI<MessageUI>(gameObject, new UIResc("MessageUI"));
+			if (MessageUI.main != null)
+				MessageUI.main.SetActive(false);
+		}
 	}
 
 	void OnDestroy()

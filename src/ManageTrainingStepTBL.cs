@@ -93,7 +93,7 @@ public class ManageTrainingStepTBL : Singleton<ManageTrainingStepTBL>, ITable
 	}
 
 	/// <summary>
-	/// Maps an enchant level to the phase of the first row with that enchant, whatever its role.
+	/// Maps an enchant level to the highest phase of the rows that enchant reaches, whatever its role.
 	/// Below 1, or with no such row, the result is None.
 	/// </summary>
 	public static TrainingPhase GetEnableMaxPhaseByEnchant(int enchant)
@@ -102,13 +102,14 @@ public class ManageTrainingStepTBL : Singleton<ManageTrainingStepTBL>, ITable
 		{
 			return TrainingPhase.None;
 		}
+		TrainingPhase max = TrainingPhase.None;
 		foreach (TrainingStepData data in Singleton<ManageTrainingStepTBL>.Inst.lst)
 		{
-			if (data != null && data.enchant == enchant)
+			if (data != null && data.enchant <= enchant && max < (TrainingPhase)data.phase)
 			{
-				return (TrainingPhase)data.phase;
+				max = (TrainingPhase)data.phase;
 			}
 		}
-		return TrainingPhase.None;
+		return max;
 	}
 }

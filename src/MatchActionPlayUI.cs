@@ -88,6 +88,7 @@ public class MatchActionPlayUI : UIManager, Match.IGameStateUI
         // This must be created before any LoadUI call. LoadUI registers a panel only while
         // stateUIs is non-null, so panels loaded earlier would never receive state changes.
         stateUIs = new Match.GameStateUI();
+        NewBases(16);
 
         gameMenuUI = LoadUI<MatchGameMenuUI>(MatchUI.GameMenu, "Match/MatchActionPlay/UI_MatchGameMenu");
         scoreBoardUI = LoadUI<MatchActionScoreBoardUI>(MatchUI.ScoreBoard, "Match/MatchActionPlay/UI_MatchScoreBoard");
@@ -130,7 +131,6 @@ public class MatchActionPlayUI : UIManager, Match.IGameStateUI
         // follows the same tutorial and popup checks as the menu button.
         gameMgr.gameInterface.AttachDelegate("callTime", OnTime);
 
-        NewBases(16);
         base.Init();
     }
     //----------------------------------------

@@ -193,7 +193,7 @@ public class MatchActionScoreBoardUI : UIBase, Match.IGameStateUI
     {
         public UILabel label_BallCount;
 
-        public UIToggle[] toggle_Bases; 
+        public UIToggle[] toggle_Bases = new UIToggle[3]; 
 
         public void Apply(bool bFB, bool bSB, bool bTB, int ballCount)
         {

@@ -7,13 +7,13 @@ public class MatchDefenceLineupUI : UIBase, IGameStateUI {
 	/// <summary>
 	/// One slot per fielder; card i shows the player at PlayerPosition i.
 	/// </summary>
-	[SerializeField] private GameObject[] object_CardRoots;
+	[SerializeField] private GameObject[] object_CardRoots = new GameObject[10];
 	[SerializeField] private GameObject object_CardPrefab;
 	[SerializeField] private TeamInfoUI unit_teamInfo;				// チーム情報
 
 	[SerializeField] private StringUIs unit_StringUIs;				// 文字列情報
 
-	[SerializeField] private TeamAbilityUnitUI[] unit_TeamAbility;	// チーム特性
+	[SerializeField] private TeamAbilityUnitUI[] unit_TeamAbility = new TeamAbilityUnitUI[4];	// チーム特性
 
 	// スタッフ
 	[Header("Staff")]

@@ -21,7 +21,7 @@ public class MatchOffenceLineupUI : UIBase, Match.IGameStateUI
 	private Unit.StringUIs unit_StringUIs;
 
 	[SerializeField]
-	private Unit.TeamAbilityUnitUI[] unit_TeamAbility;
+	private Unit.TeamAbilityUnitUI[] unit_TeamAbility = new Unit.TeamAbilityUnitUI[4];
 
 	[Header("Staff")]
 	[SerializeField]

@@ -13,7 +13,7 @@ public class MatchPitchGaugeUI : UIBase, IGameStateUI
 	public class GaugeGroup
 	{
 		public GameObject gameObject;
-		public UISprite[] sprite_Gauge;
+		public UISprite[] sprite_Gauge = new UISprite[4];
 
 		private float[]	widths = new float[ 4 ];
 

@@ -96,7 +96,7 @@ public class MatchPitchSelecterUI : UIBase, IGameStateUI
 	}
 
 	[SerializeField] private GameObject			object_Selecter;
-	[SerializeField] private PitchItemUI[]		item_pitches;
+	[SerializeField] private PitchItemUI[]		item_pitches = new PitchItemUI[(int)PitchType.Max];
 	[SerializeField] private PitchItemUI		item_Selected;
 
 	public int selectedIdx { get; private set; }

@@ -4,9 +4,9 @@ using UnityEngine;
 public class MatchRelayMiniMapUI : UIBase, RelayEffect, Match.IGameStateUI
 {
     [SerializeField]
-    private MatchMiniMapRunner[] runnerUI;
+    private MatchMiniMapRunner[] runnerUI = new MatchMiniMapRunner[4];
     [SerializeField]
-    private MatchMiniMapRunner[] moveRunnerUI;
+    private MatchMiniMapRunner[] moveRunnerUI = new MatchMiniMapRunner[4];
     private Vector3[] initPos;
     [SerializeField]
     private GameObject go;

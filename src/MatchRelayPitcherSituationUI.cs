@@ -68,6 +68,11 @@ public class MatchRelayPitcherSituationUI : UIBase, IGameStateUI
 
         switch (state)
         {
+            // The match's first pitcher; Apply follows the defense team's pitcher from then on.
+            case StateType.MatchInfo:
+                SetPlayer();
+                break;
+
             case StateType.BatterAdmission:
                 Apply();
 

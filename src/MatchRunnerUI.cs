@@ -49,13 +49,13 @@ public class MatchRunnerUI : UIManager, Match.IGameStateUI
 		// Must exist before the LoadUI calls below. LoadUI only registers a panel for state
 		// callbacks when stateUIs is non-null, so a panel loaded earlier would never receive them.
 		stateUIs = new Match.GameStateUI();
+		NewBases(3);
 
 		base.Init();
 
 		stealCtrlUI	= LoadUI<MatchBaseControlUI>(MatchUI.StealControl,	"Prefabs/minigame/common/MatchControlThrow");
 		runCtrlUI	= LoadUI<MatchRunControlUI>( MatchUI.RunControl,	"Prefabs/minigame/common/MatchControlRun");
 		
-		NewBases(3);
 		minimapUI	= LoadUI<MatchMinimapUI>(	MatchUI.Minimap,		"Prefabs/common/MatchMinimap");
 	}
 	

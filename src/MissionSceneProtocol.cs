@@ -368,9 +368,9 @@ public class MissionSceneProtocol : IProtocol
         ushort server = result.server;
 
 
-        // Here server codes 0 and 1 send the player back to the lobby. Every other value is taken
-        // as success and reapplies the club mission UI.
-        if (server == 0)
+        // Server codes other than 0 send the player back to the lobby, code 1 with its own notice; 0
+        // is success and reapplies the club mission UI.
+        if (server > 1)
         {
 			scene.sceneMgr.Change(MissionSubScene.Type.Lobby, false);
 

@@ -487,12 +487,6 @@ public class Roster
 
         if (staff != null)
         {
-            if (!staff.IsIncludeToRoster(rosterNo))
-            {
-                Debug.LogErrorFormat("Roster({0}).ApplyStaffLineup : id={1} idx={2}", rosterNo, staff == null ? 0 : staff.staffID, idx);
-                return;
-            }
-
             for (int i = 0; i < lineupStaffs.Length; ++i)
             {
                 if (lineupStaffs[i].uniqueID == staff.uniqueID)

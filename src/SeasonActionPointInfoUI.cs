@@ -112,7 +112,7 @@ public class SeasonActionPointInfoUI : MonoBehaviour
 //========	UI	====================================
 
 	[SerializeField]
-	private UILabel[] label;
+	private UILabel[] label = new UILabel[6];
 
 	[SerializeField]
 	private UILabel label_point;

@@ -13,7 +13,7 @@ public class SeasonMainAwardRankUI : UIBase
 	byte					currScrollOrder		= 0;
 	ExpireTimer				timer;
 
-	[SerializeField] Unit.StringUIs		stringUIs;
+	[SerializeField] Unit.StringUIs		stringUIs = new Unit.StringUIs(1);
 	[SerializeField]	Unit.ScrollViewUI 	uiAwardRankList;	// 로테이션
 
 	SeasonManager seasonMgr { get { return Singleton<SeasonManager>.Inst; } }

@@ -113,11 +113,17 @@ public class SeasonMainScene : SeasonSubScene
 	}
 
 	/// <summary>
-	/// Starts what the round holds. A round without a match of the user's team (a post-season
+	/// Starts what the round holds; after the pennant race, its result. A round without a match of the user's team (a post-season
 	/// series the team is out of) moves the season on.
 	/// </summary>
 	public void OnMatchStart()
 	{
+		// The pennant race is over: its awards are asked for, the reply moves the season on.
+		if (seasonInfo.isPennantRaceResult) {
+			sceneProtocol.OnSend_R_SEASON_REWARD();
+			return;
+		}
+
 		switch (mode) {
 		case Mode.HomerunDerby:
 			// The derby is asked for first when it is not known yet; the reply opens the box.

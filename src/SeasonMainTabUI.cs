@@ -7,7 +7,7 @@ public class SeasonMainTabUI : UIBase
 {
     public dgOnChangePage       onChangePage;
 
-    [SerializeField] private UIToggle[]         uiToggleTab;
+    [SerializeField] private UIToggle[]         uiToggleTab = new UIToggle[(int)SeasonMainScene.Page.Max];
     [SerializeField] UILabel    label_SeasonInfoTab;
     [SerializeField] UILabel    label_SeasonRecordTab;
     [SerializeField] UILabel    label_SeasonMissionTab;

@@ -108,7 +108,7 @@ public class SeasonMatchResultScene : SeasonSubScene {
 		Page newPage = currPage + 1;
 
 		if(newPage == Page.Max) {
-			scene.OnNextRound();
+			scene.OnNextRound(true);
 		}
 		else {
 			if(isRewardPickEnd && newPage == Page.RewardPick) {	// 보상 선택이 끝난 상태에서는 보상 선택 페이지를 건너뜀

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Season awards, one page after another: golden gloves, best control point, best pitcher, best
-/// batter, MVP, pennant race, post-season and the final page. The last page finishes the season.
+/// batter, MVP, pennant race, post-season and the final page. The last page ends the season on the server.
 /// </summary>
 public class SeasonResultScene : SeasonSubScene
 {
@@ -46,7 +46,7 @@ public class SeasonResultScene : SeasonSubScene
 
 	/// <summary>
 	/// The post-season page is skipped when the season had none. After the final page the
-	/// season moves on to its finish.
+	/// season is ended; the reply returns to the main menu.
 	/// </summary>
 	public void OnNextPage()
 	{
@@ -55,8 +55,7 @@ public class SeasonResultScene : SeasonSubScene
 			next++;
 		}
 		if (next >= Page.Max) {
-			seasonMgr.OnStatus(SeasonStatus.Ending);
-			scene.OnMoveMain(MsgID.Ok);
+			sceneProtocol.OnSend_R_SEASON_END();
 			return;
 		}
 		ActivePage(next);

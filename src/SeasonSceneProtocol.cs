@@ -147,6 +147,8 @@ public class SeasonSceneProtocol : IProtocol
 	//---------------------------------------------------------------------
 	public void OnSend_R_SEASON_START(SeasonSetInfo setInfo)	{ GProtocol.OnSend_R_SEASON_START(setInfo); }
 	public void OnSend_R_SEASON_EXIT()							{ GProtocol.OnSend_R_SEASON_EXIT(); }
+	public void OnSend_R_SEASON_REWARD()						{ GProtocol.OnSend_R_SEASON_REWARD(); }
+	public void OnSend_R_SEASON_END()							{ GProtocol.OnSend_R_SEASON_END(); }
 
 	void OnRecv_A_SEASON_START(PacketRead reader)
 	{
@@ -167,7 +169,10 @@ public class SeasonSceneProtocol : IProtocol
 	void OnRecv_A_SEASON_END(PacketRead reader)
 	{
 		int seriesType;
+		// The season is over: the next visit loads it again from the start, which offers a new one.
 		if (GProtocol.OnRecv_A_SEASON_END(reader, out seriesType).isOK) {
+			seasonMgr.Cleanup();
+			seasonMgr.OnStatus(SeasonStatus.None);
 			scene.OnMoveMain(MsgID.Ok);
 		}
 	}
@@ -236,8 +241,10 @@ public class SeasonSceneProtocol : IProtocol
 
 	void OnRecv_A_SEASON_REWARD(PacketRead reader)
 	{
+		// The pennant's awards are given and the series after it is known: the season moves on
+		// into the post-season or to its finish.
 		if (GProtocol.OnRecv_A_SEASON_REWARD(reader).isOK) {
-			sceneMgr.ChangeState(SeasonSubScene.Type.SeasonResult, true);
+			scene.OnNextRound(true);
 		}
 	}
 

@@ -18,7 +18,7 @@ public class SeasonTeamRankScrollViewUI : UIBase
 	[SerializeField]
 	private UILabel			label_LeagueName;					// 리그 이름
 	[SerializeField]
-	private UILabel[]		label_RankInfo;						// 상단 팀 정보 스트링
+	private UILabel[]		label_RankInfo = new UILabel[7];	// 상단 팀 정보 스트링
 
 	private SeasonManager seasonMgr { get { return Singleton<SeasonManager>.Inst; } }
 	/**********************************************************************

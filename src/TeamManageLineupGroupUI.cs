@@ -9,6 +9,8 @@ public class TeamManageLineupGroupUI : UIBase
 {
 	public dgOnUIEventArg1 onClickCard;
 	public dgOnUIEventArg1 onPressCard;
+	public dgOnUIEvent onClickPlayerChange;
+	public dgOnUIEvent onClickPositionChange;
 
 	[SerializeField] UIGrid uiGrid;
 	[SerializeField] GameObject prefab_Card;
@@ -50,6 +52,8 @@ public class TeamManageLineupGroupUI : UIBase
 
 			card.onClickCard = OnClickCard;
 			card.onPressCard = OnPressCard;
+			card.onPlayerChangeEvent = OnClickPlayerChange;
+			card.onPositionChangeEvent = OnClickPositionChange;
 			card.Apply(setInfo, lineupList[i]);
 			card.SetEndLine(i == lineupList.Count - 1);
 			lstCard.Add(card);
@@ -91,5 +95,18 @@ public class TeamManageLineupGroupUI : UIBase
 	{
 		if (onPressCard != null)
 			onPressCard(uID);
+	}
+
+	// The change buttons of the picked cards: swap the two players, or only their field positions.
+	void OnClickPlayerChange()
+	{
+		if (onClickPlayerChange != null)
+			onClickPlayerChange();
+	}
+
+	void OnClickPositionChange()
+	{
+		if (onClickPositionChange != null)
+			onClickPositionChange();
 	}
 }

@@ -93,6 +93,8 @@ public class TeamManageRosterScene : TeamManageSubScene
 		{
 			this.rosterUI.uiLineupGroup.onClickCard = uid => this.OnClickLineupCard(this.FindLineup(uid));
 			this.rosterUI.uiLineupGroup.onPressCard = this.OnClickDetail;
+			this.rosterUI.uiLineupGroup.onClickPlayerChange = this.ApplyChangeStep;
+			this.rosterUI.uiLineupGroup.onClickPositionChange = this.ApplyPositionChange;
 		}
 
 		if (null != this.rosterUI.uiInvenGroup)

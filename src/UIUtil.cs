@@ -304,6 +304,17 @@ public static class UIUtil
 		SetLabel(GameObjectUtil.FindChildInComponent<UILabel>(button.transform), text);
 	}
 
+	/// <summary>
+	/// A UIColor argument: a null one leaves the label's colour as it is.
+	/// </summary>
+	public static void SetButton<T>(UIButton button, bool enable, string text, T color) where T : UIColor
+	{
+		if (color != null)
+			SetButton(button, enable, text, (Color)color);
+		else
+			SetButton(button, enable, text);
+	}
+
 	public static void SetButton(UIButton button, bool enable, string text, Color color)
 	{
 		if (button == null)

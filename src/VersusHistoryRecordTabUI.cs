@@ -8,8 +8,8 @@ public class VersusHistoryRecordTabUI : UIBase {
         Max,
     }
 
-    [SerializeField] private UIToggle[] uiToggleTab;
-    [SerializeField] private UILabel[] uiToggleTitle;
+    [SerializeField] private UIToggle[] uiToggleTab = new UIToggle[(int)eTabType.Max];
+    [SerializeField] private UILabel[] uiToggleTitle = new UILabel[(int)eTabType.Max];
 
     public dgOnIndexEvent onChangeRecordTab;
 

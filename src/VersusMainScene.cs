@@ -65,7 +65,7 @@ public class VersusMainScene : VersusSubScene
     //    
     // Refresh
     //
-    public void Refresh()
+    public override void Refresh()
     {
         if( versusMainUI != null )
             versusMainUI.Refresh();

@@ -134,7 +134,10 @@ public class VersusSceneProtocol : IProtocol
 	{
 		Net.Result n = Net.GProtocol.OnRecv_A_VERSUS_JOIN(reader);
 		if (!n.isOK)
+		{
+			VersusMatchWaitingBoxUI.Close();
 			MessageBoxUI.Open(MsgType.Ok, null, NotiType.Alert, Manage.Utility.GetString(912000), Manage.Utility.GetStringFormat(914046, n.server));
+		}
 	}
 
 	public void OnSend_R_VERSUS_AI_JOIN(VersusSetInfo setInfo)
@@ -146,7 +149,10 @@ public class VersusSceneProtocol : IProtocol
 	{
 		Net.Result n = Net.GProtocol.OnRecv_A_VERSUS_AI_JOIN(reader);
 		if (!n.isOK)
+		{
+			VersusMatchWaitingBoxUI.Close();
 			MessageBoxUI.Open(MsgType.Ok, null, NotiType.Alert, Manage.Utility.GetString(912000), Manage.Utility.GetStringFormat(914046, n.server));
+		}
 	}
 
 	public void OnSend_R_VERSUS_CANCEL()
@@ -171,6 +177,7 @@ public class VersusSceneProtocol : IProtocol
 		if (!n.isOK)
 			return;
 
+		VersusMatchWaitingBoxUI.Close();
 		versusMgr.OnStatus(Versus.eStatus.MatchStart);
 		sceneMgr.ChangeState(VersusSubScene.Type.MatchStart, true);
 	}

@@ -176,6 +176,7 @@ public class VersusUserGroupPointTBL : Singleton<VersusUserGroupPointTBL>, ITabl
 
             AddData(data , ref lstKey , ref lstData);
         }
+        if( lstData != null && dicData.ContainsKey( lstKey ) == false ) dicData.Add( lstKey, lstData );
 
         //================================================================
         /// ソートをかける

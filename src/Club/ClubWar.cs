@@ -254,9 +254,8 @@ namespace Club
             if (info == null)
                 return;
 
-            // This compares the member's clubKey, not userKey, with the local player's user key.
-            // GetUserPoint matches on userKey, so the two lookups can pick different entries.
-            if (info.clubMemberInfo.clubKey == Singleton<UserBase>.Inst.nUserKey)
+            // The local player's own entry, matched on userKey as GetUserPoint does.
+            if (info.clubMemberInfo.userKey == Singleton<UserBase>.Inst.nUserKey)
                 userTeamData = info;
 
             if (lstRankData != null)

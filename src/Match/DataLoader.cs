@@ -30,6 +30,7 @@ namespace Match
 			if (dataMgr == null || awayTeamData.teamID == 0 || homeTeamData.teamID == 0)
 				return false;
 
+			dataMgr.gameNo = gameNo;
 			dataMgr.gameRule = gameRule;
 			dataMgr.inningLimit = (0 < gameInning) ? gameInning : DataManager.DEFAULT_INNING_LIMIT;
 			dataMgr.setInfo.gameLevel = gameLevel;

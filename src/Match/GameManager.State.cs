@@ -186,6 +186,9 @@ namespace Match
 			Time.timeScale = gameModule.curModule != null ? gameModule.curModule.CalcTimeScale(state) : 1f;
 			gameInterface.OnEnter(state);
 			gameModule.Enter(state);
+			// A module that moved on inside its Enter has already shown the newer state.
+			if (gameState != state)
+				return;
 			gameModuleUI.Enter(state);
 		}
 

@@ -11,6 +11,103 @@ namespace Match
 	{
 		protected const float infoTime = 2.0f;
 		protected const float admissionTime = 1.0f;
+		/// <summary> The windup and the release each take this long; the ball's flight twice it. </summary>
+		protected const float throwTime = 0.5f;
+
+		/// <summary>
+		/// The relay's at-bat rules taken one pitch at a time: where the pitch goes and whether the
+		/// batter swings come from the side's player (the user's screens, or the AI's choice for an
+		/// AI side); contact, fouls and the ball in play from the simulation's tables.
+		/// </summary>
+		protected class PitchJudge : RelayMatchSimulator
+		{
+			/// <summary> What the last pitch ended in, for the screens. </summary>
+			public HitResult hitResult { get; private set; }
+
+			/// <summary> One pitch; true when it ended the at-bat, with the turn's result. </summary>
+			public bool Pitch(bool inZone, bool swing, out SimulationTurnResult result)
+			{
+				result = SimulationTurnResult._NONE;
+				Player batter = attackTeam.curBatter;
+				Player pitcher = defenseTeam.pitcher;
+				runnerMgr.Begin();
+
+				bool leftPitcher = pitcher.playerBase.IsLeftThrowHand(true);
+				float movement = Stat(pitcher, PlayerAddStat.P_Movement);
+				float pitchPower = Stat(pitcher, PlayerAddStat.P_Power);
+				float pitchSpeed = Stat(pitcher, PlayerAddStat.P_Speed);
+				float contact = Stat(batter, leftPitcher ? PlayerAddStat.B_LContact : PlayerAddStat.B_RContact);
+				float tired = pitcher.StaminaValue < Rate(AISimulationDataType.Tired_Stamina) ? Rate(AISimulationDataType.Tired_Penalty) : 0f;
+
+				++pitcher.playerBase.pitchCount;
+				pitcher.StaminaValue = Mathf.Max(0f, pitcher.StaminaValue - Chance(Rate(AISimulationDataType.Stamina_Pitch_Max) - Stat(pitcher, PlayerAddStat.P_Stamina) * Rate(AISimulationDataType.Stamina_Pitch_Slope), Rate(AISimulationDataType.Stamina_Pitch_Min), Rate(AISimulationDataType.Stamina_Pitch_Max)));
+
+				AtBatResult atBat = AtBatResult.Walk;
+				bool done = false;
+				hitResult = inZone ? HitResult.Strike : HitResult.Ball;
+				if (swing == false)
+				{
+					if (inZone)
+						gameInfo.IncStrikeCount();
+					else
+						gameInfo.IncBallCount();
+				}
+				else
+				{
+					hitResult = HitResult.Strike;
+					float contactRate = Chance(AISimulationDataType.Contact_Base, AISimulationDataType.Contact_Slope, contact - (movement + pitchSpeed) * 0.5f + tired, AISimulationDataType.Contact_Min, AISimulationDataType.Contact_Max) * (inZone ? 1f : Rate(AISimulationDataType.Contact_OutZone_Rate));
+					if (Random.value >= contactRate)
+						gameInfo.IncStrikeCount();
+					else if (Random.value < Rate(AISimulationDataType.Foul_Rate))
+					{
+						hitResult = HitResult.Foul;
+						if (gameInfo.strikeCount < 2)
+							gameInfo.IncStrikeCount();
+					}
+					else
+					{
+						atBat = BallInPlay(contact, Stat(batter, PlayerAddStat.B_Power), Stat(batter, PlayerAddStat.B_Speed), pitchPower - tired, inZone);
+						done = true;
+					}
+				}
+
+				if (done == false && gameInfo.ballCount >= 4)
+				{
+					atBat = AtBatResult.Walk;
+					done = true;
+				}
+				else if (done == false && gameInfo.strikeCount >= 3)
+				{
+					atBat = AtBatResult.StrikeOut;
+					done = true;
+				}
+				if (done == false)
+					return false;
+
+				switch (atBat)
+				{
+				case AtBatResult.Walk:		hitResult = HitResult.Balls; break;
+				case AtBatResult.StrikeOut:	hitResult = HitResult.StrikeOut; break;
+				case AtBatResult.Homerun:	hitResult = HitResult.Homerun; break;
+				case AtBatResult.FlyOut:	hitResult = HitResult.FlyOut; break;
+				default:					hitResult = HitResult.GroundBall; break;
+				}
+				result = ApplyAtBat(batter, pitcher, atBat);
+				return true;
+			}
+
+			/// <summary> The half inning is over: its score is kept and the bases are cleared. </summary>
+			public void ChangeInning()
+			{
+				gameMgr.gameRecorder.ChangeScore();
+				runnerMgr.Clear();
+				GameRecorder.InningPitcherRecord().Reset();
+				bSteal = false;
+			}
+		}
+
+		/// <summary> The pitch by pitch judge of a played match (a mode that plays otherwise has none). </summary>
+		protected PitchJudge judge { get; private set; }
 
 		protected static CustomTimer timer { get; } = new CustomTimer();
 
@@ -31,10 +128,23 @@ namespace Match
 		{
 			timer.Active = false;
 			timer.Time = 0f;
+			judge = new PitchJudge();
+
+			// A match not yet under way starts from its match info.
+			if (gameMgr.GetGameState() == StateType.None)
+				gameMgr.SetGameState(StateType.MatchInfo);
 			return true;
 		}
 
 		public override PlayModuleType GetModuleType() { return PlayModuleType.Single; }
+
+		/// <summary> A played match runs at the manual play speed; handed to the AI on both sides, at the auto play speed. </summary>
+		public override float CalcTimeScale(StateType state)
+		{
+			if (judge == null)
+				return base.CalcTimeScale(state);
+			return GameSpeedTBL.GetData(gameMgr.homeTeam.isAI && gameMgr.awayTeam.isAI ? GameSpeedType.AutoPlay_Speed : GameSpeedType.ManualPlay_Speed);
+		}
 
 		public override void OnEnter(StateType state)
 		{
@@ -153,7 +263,10 @@ namespace Match
 		protected virtual void OnEnterWait() { }
 		protected virtual void OnUpdateWait() { }
 		protected virtual void OnExitWait() { }
-		protected virtual void OnEnterMatchInfo() { }
+		protected virtual void OnEnterMatchInfo() {
+			if (judge != null)
+				judge.GameStart();
+		}
 		protected virtual void OnUpdateMatchInfo() {
 			if (timer.Time > infoTime)
 				gameMgr.SetGameState(StateType.AttackLineupInfo);
@@ -177,7 +290,15 @@ namespace Match
 				gameMgr.SetGameState(StateType.BatterAdmission);
 		}
 		protected virtual void OnExitPitcherAdmission() { }
-		protected virtual void OnEnterBatterAdmission() { }
+		protected virtual void OnEnterBatterAdmission() {
+			if (judge == null)
+				return;
+			judge.InitBatter();
+			GameRecorder.OnEnterAtBat(attackTeam.curBatter, defenseTeam.pitcher);
+			gameInterface.OnReset();
+			gameInterface.RefreshPlayerStatus();
+			gameInterface.RefreshPlayerRecord();
+		}
 		protected virtual void OnUpdateBatterAdmission() {
 			if (timer.Time > admissionTime)
 				gameMgr.SetGameState(StateType.PitchAndSteal);
@@ -186,23 +307,79 @@ namespace Match
 		protected virtual void OnEnterPlayerStatusView() { }
 		protected virtual void OnUpdatePlayerStatusView() { }
 		protected virtual void OnExitPlayerStatusView() { }
-		protected virtual void OnEnterPitchAndSteal() { }
-		protected virtual void OnUpdatePitchAndSteal() { }
+		/// <summary> An AI pitcher picks his pitch and spot; the user's pitch comes from the pitcher screen. </summary>
+		protected virtual void OnEnterPitchAndSteal() {
+			if (judge == null)
+				return;
+			gameInfo.ResetResult();
+			if (defenseTeam.isAI)
+				gameMgr.CalcAIPitchAndSteal();
+		}
+		protected virtual void OnUpdatePitchAndSteal() {
+			if (judge != null && defenseTeam.isAI && timer.Time > admissionTime)
+				gameMgr.SetGameState(StateType.ThrowWait);
+		}
 		protected virtual void OnExitPitchAndSteal() { }
-		protected virtual void OnEnterThrowWait() { }
-		protected virtual void OnUpdateThrowWait() { }
+		/// <summary> The ball is in the pitcher's hand; an AI batter reads where it is going. </summary>
+		protected virtual void OnEnterThrowWait() {
+			if (judge == null)
+				return;
+			ballMgr.SetBallType(BallType.PitchBall);
+			if (attackTeam.isAI)
+				aiFunc.CalcBatting(attackTeam.curBatter, gameInfo);
+		}
+		protected virtual void OnUpdateThrowWait() {
+			if (judge != null && timer.Time > throwTime)
+				gameMgr.SetGameState(StateType.ThrowStart);
+		}
 		protected virtual void OnExitThrowWait() { }
 		protected virtual void OnEnterThrowStart() { }
-		protected virtual void OnUpdateThrowStart() { }
+		/// <summary> The pitcher's release event moves on to Throw; without it the windup's time does. </summary>
+		protected virtual void OnUpdateThrowStart() {
+			if (judge != null && timer.Time > throwTime)
+				gameMgr.SetGameState(StateType.Throw);
+		}
 		protected virtual void OnExitThrowStart() { }
 		protected virtual void OnEnterThrow() { }
-		protected virtual void OnUpdateThrow() { }
+		/// <summary>
+		/// An AI batter swings halfway through the ball's flight; when it reaches the plate the pitch
+		/// is judged: the count moves on, or the at-bat ends (runs score, or the turn ends).
+		/// </summary>
+		protected virtual void OnUpdateThrow() {
+			if (judge == null)
+				return;
+			if (gameInfo.aiSwing && timer.Time > throwTime)
+			{
+				gameInfo.aiSwing = false;
+				gameInterface.OnSwing(true);
+			}
+			if (timer.Time <= throwTime * 2f)
+				return;
+
+			bool inZone = Mathf.Abs(gameInfo.pitchPos.x) <= 1f && Mathf.Abs(gameInfo.pitchPos.y) <= 1f;
+			SimulationTurnResult result;
+			bool atBatEnd = judge.Pitch(inZone, gameInfo.isSwing, out result);
+			gameInfo.hitResult = judge.hitResult;
+			ballMgr.DestroyBall();
+			gameInterface.OnRefreshScoreBoard();
+
+			if (atBatEnd == false)
+				gameMgr.SetGameState(StateType.ThrowEnd);
+			else
+			{
+				attackTeam.IncBattingOrder();
+				gameMgr.SetGameState(result == SimulationTurnResult._SCORE ? StateType.Score : StateType.TurnEnd);
+			}
+		}
 		protected virtual void OnExitThrow() { }
 		protected virtual void OnEnterHit() { }
 		protected virtual void OnUpdateHit() { }
 		protected virtual void OnExitHit() { }
 		protected virtual void OnEnterThrowEnd() { }
-		protected virtual void OnUpdateThrowEnd() { }
+		protected virtual void OnUpdateThrowEnd() {
+			if (judge != null && timer.Time > admissionTime)
+				gameMgr.SetGameState(StateType.PitchAndSteal);
+		}
 		protected virtual void OnExitThrowEnd() { }
 		protected virtual void OnEnterHold() { }
 		protected virtual void OnUpdateHold() { }
@@ -213,7 +390,10 @@ namespace Match
 		protected virtual void OnEnterControlEnd() { }
 		protected virtual void OnUpdateControlEnd() { }
 		protected virtual void OnExitControlEnd() { }
-		protected virtual void OnEnterTurnEnd() { }
+		protected virtual void OnEnterTurnEnd() {
+			if (judge != null)
+				GameKeeper.OnSend_INGAME_TURNEND();
+		}
 		protected virtual void OnUpdateTurnEnd() {
 			if (timer.Time <= admissionTime)
 				return;
@@ -236,6 +416,8 @@ namespace Match
 		}
 		protected virtual void OnExitScore() { }
 		protected virtual void OnEnterChangeInning() {
+			if (judge != null)
+				judge.ChangeInning();
 			gameInfo.ChangeInning();
 		}
 		protected virtual void OnUpdateChangeInning() {
@@ -248,7 +430,10 @@ namespace Match
 			if (timer.Time > admissionTime)
 				gameMgr.SetGameState(StateType.PitcherAdmission);
 		}
-		protected virtual void OnExitChangeInningEnd() { }
+		protected virtual void OnExitChangeInningEnd() {
+			if (judge != null)
+				judge.InitDefender();
+		}
 		protected virtual void OnEnterChangePlayer() { }
 		protected virtual void OnUpdateChangePlayer() {
 			if (timer.Time > admissionTime)
@@ -258,7 +443,12 @@ namespace Match
 		protected virtual void OnEnterPause() { }
 		protected virtual void OnUpdatePause() { }
 		protected virtual void OnExitPause() { }
-		protected virtual void OnEnterGameEnd() { }
+		protected virtual void OnEnterGameEnd() {
+			if (judge == null)
+				return;
+			judge.GameFinish();
+			GameKeeper.OnSend_INGAME_GAMEEND();
+		}
 		protected virtual void OnUpdateGameEnd() {
 			if (timer.Time > infoTime)
 				gameMgr.SetGameState(StateType.GameExit);

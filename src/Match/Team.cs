@@ -77,11 +77,10 @@ namespace Match
 			batters = battingOrder.ToArray();
 			pitchers = staff.ToArray();
 
+			// Keyed by every line-up position, the designated hitter's too (the defence line-up screen
+			// shows position 0 to the last).
 			for (int i = 0; i < lineupCount; ++i)
-			{
-				if (batters[i].batterPos != PlayerPosition.DH)
-					defender[batters[i].batterPos] = batters[i];
-			}
+				defender[batters[i].batterPos] = batters[i];
 			// With a designated hitter the starting pitcher fields but does not bat.
 			if (defender.ContainsKey(PlayerPosition.P) == false && pitchers.Length > 0)
 				defender[PlayerPosition.P] = pitchers[0];

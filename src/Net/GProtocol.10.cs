@@ -199,7 +199,7 @@ namespace Net
 
 		public static Result OnSend_R_TEAMCARD_EQUIP_ITEM(int pBaseUID, int eqBaseUID)
 		{
-			if (Packet.Lock(PROTOCOL_TYPE.R_TEAMCARD_EQUIP_ITEM))
+			if (!Packet.Lock(PROTOCOL_TYPE.R_TEAMCARD_EQUIP_ITEM))
 			{
 				return Result.Locked;
 			}
@@ -246,7 +246,7 @@ namespace Net
 
 		public static Result OnSend_R_TEAMCARD_UNEQUIP_ITEM(int pBaseUID, int[] eqUIDs)
 		{
-			if (Packet.Lock(PROTOCOL_TYPE.R_TEAMCARD_UNEQUIP_ITEM))
+			if (!Packet.Lock(PROTOCOL_TYPE.R_TEAMCARD_UNEQUIP_ITEM))
 			{
 				return Result.Locked;
 			}
@@ -305,7 +305,7 @@ namespace Net
 
 		public static Result OnSend_R_EQUIP_ITEM_MIX(int[] eqUID)
 		{
-			if (Packet.Lock(PROTOCOL_TYPE.R_EQUIP_ITEM_MIX))
+			if (!Packet.Lock(PROTOCOL_TYPE.R_EQUIP_ITEM_MIX))
 			{
 				return Result.Locked;
 			}

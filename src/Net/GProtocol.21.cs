@@ -153,7 +153,7 @@ namespace Net
         {
 			// It returns Locked before any packet lock is taken, so there is nothing to release on
 			// this path.
-			if (seasonMgr.RefreshAwardPlayers())
+			if (!seasonMgr.RefreshAwardPlayers())
 				return Result.Locked;
 
 			if (Packet.Lock(PROTOCOL_TYPE.R_SEASON_REWARD))

@@ -37,7 +37,11 @@ namespace Net
 				grade = reader.ReadByte();
 
 				// addStats must hold at least 14 entries, because it is filled from the reply
-				// further down.
+				// here, before the grade stores it.
+				for (i = 0; i < 14; ++i)
+				{
+					addStats[i] = reader.ReadByte();
+				}
 				player.training.SetGrade((TrainingPhase)phase, (TrainingGrade)grade, addStats);
 
 				// Each of the 14 add-stats is summed over Phase_1 through Phase_2 inclusive, so a
@@ -58,11 +62,6 @@ namespace Net
 				for(i = 0; i < train_stats.Length; ++i)
 				{
 					player.trainingStatus.Set((PlayerAddStat)i, train_stats[i]);
-				}
-
-				for (i = 0; i < 14; ++i)
-				{
-					addStats[i] = reader.ReadByte();
 				}
 
 				userBase.trainingPoint.Set(reader.ReadInt32());

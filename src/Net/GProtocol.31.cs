@@ -136,7 +136,7 @@ namespace Net
                     // Only the card found by the second id is applied to the lineup, at that
                     // card's own staff position.
                     StaffBase staff1 = staffMgr.FindCard(destUID);
-                    StaffBase staff2 = staffMgr.FindCard(destId);
+                    StaffBase staff2 = staffMgr.FindCard(srcUId);
 
                     if (staff2 != null)
                         roster.ApplyStaffLineup(staff2.staffPosition, staff2);

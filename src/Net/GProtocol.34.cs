@@ -23,7 +23,7 @@ namespace Net
             PacketWriter packetWriter;
             int i;
 
-            if ( Packet.Lock( PROTOCOL_TYPE.R_TURNVERSUS_MATCH_PLAYER_CHANGE ) == false )
+            if ( Packet.Lock( PROTOCOL_TYPE.R_TURNVERSUS_MATCH_PLAYER_CHANGE ) )
             {
                 WaitingUI.Active(true);
 
@@ -264,7 +264,7 @@ namespace Net
 
 
 
-            if ( Packet.Lock( PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INNING_END ) == false )
+            if ( Packet.Lock( PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INNING_END ) )
             {
                 WaitingUI.Active(true);
 
@@ -410,7 +410,7 @@ namespace Net
         {
             PacketWriter packetWriter;
 
-            if ( Packet.Lock( PROTOCOL_TYPE.R_TURNVERSUS_MATCH_SAVE ) == false )
+            if ( Packet.Lock( PROTOCOL_TYPE.R_TURNVERSUS_MATCH_SAVE ) )
             {
                 WaitingUI.Active(true);
 
@@ -442,7 +442,7 @@ namespace Net
         {
             PacketWriter packetWriter;
 
-            if (Packet.Lock(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_PUSH) == false)
+            if (Packet.Lock(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_PUSH))
             {
                 WaitingUI.Active(true);
 

@@ -32,10 +32,10 @@ namespace Net
 			if (result == 0)
 			{
 				Mission mission = clubMgr.mission;
-				mission.Clear();
 				mission.dayTimer.expireTimer = new ExpireTimer();
-				mission.dayTimer.Active(reader.ReadInt32());
 				mission.weeklyTimer.expireTimer = new ExpireTimer();
+				mission.Clear();
+				mission.dayTimer.Active(reader.ReadInt32());
 				mission.weeklyTimer.Active(reader.ReadInt32());
 
 				byte dailyCount = reader.ReadByte();

@@ -88,8 +88,29 @@ namespace Net
             Packet.Unlock(PROTOCOL_TYPE.E_LOAD_CARDINFO_EX);
             Debug.LogWarning("[Recv] E_LOAD_CARDINFO_EX");
 
+            // The staff cards as E_LOAD_CARDINFO carries the players, then the three staff of the
+            // rosters (manager, pitching, batting), each naming a card by its unique id.
+            int count = reader.ReadInt16();
+            for (int i = 0; i < count; ++i)
+            {
+                int uid = reader.ReadInt32();
+                int staffID = reader.ReadInt32();
+                byte playStyle = reader.ReadByte();
+                byte isLock = reader.ReadByte();
+                StaffBase card = staffMgr.BuildCard(uid, staffID);
+                if (card != null)
+                {
+                    card.SetPlayStyle(playStyle);
+                    card.SetLock(isLock);
+                    card.InitStat();
+                }
+            }
+
             System.Collections.Generic.List<StaffBase> staffs;
             OnRead_STAFFINFO(reader, out staffs);
+            for (int r = 0; r < rosterMgr.rosterCount; ++r)
+                foreach (StaffBase staff in staffs)
+                    rosterMgr[r].ApplyStaffLineup(staff.staffPosition, staffMgr.FindCard(staff.uniqueID));
 
             GServer.OnAddLoadDataCount(1);
             return Result.OK;

@@ -325,22 +325,31 @@ namespace Season
 			int enchant = Utility.GetSeasonDifficultEnchant(mgr.seasonLevel);
 			int rank = Utility.GetSeasonDifficultRankup(mgr.seasonLevel);
 			List<PlayerBase> players = new List<PlayerBase>();
-			foreach (int uid in lineup.startingBatterLineUp) AddPlayer(players, uid, enchant, rank);
+			for (int i = 0; i < lineup.startingBatterLineUp.Length; i++) {
+				AddPlayer(players, lineup.startingBatterLineUp[i], enchant, rank, (PlayerPosition)lineup.startingBatterPosition[i], i, PlayerPosition.Max, 0);
+			}
 			int starter = (team != null) ? team.starter : 0;
-			AddPlayer(players, lineup.startingPitcher[starter % lineup.startingPitcher.Length], enchant, rank);
-			foreach (int uid in lineup.subBatter) AddPlayer(players, uid, enchant, rank);
-			foreach (int uid in lineup.subPitcher) AddPlayer(players, uid, enchant, rank);
+			AddPlayer(players, lineup.startingPitcher[starter % lineup.startingPitcher.Length], enchant, rank, PlayerPosition.Max, 9, PlayerPosition.SP, 0);
+			foreach (int uid in lineup.subBatter) AddPlayer(players, uid, enchant, rank, PlayerPosition.Max, 9, PlayerPosition.Max, 0);
+			for (int i = 0; i < lineup.subPitcher.Length; i++) {
+				AddPlayer(players, lineup.subPitcher[i], enchant, rank, PlayerPosition.Max, 9, PlayerPosition.RP, i + 1);
+			}
 			info.players = players.ToArray();
 			return info;
 		}
 
-		static void AddPlayer(List<PlayerBase> players, int uid, int enchant, int rank)
+		// 표의 자리: 타순과 수비 위치, 투수 순서.
+		static void AddPlayer(List<PlayerBase> players, int uid, int enchant, int rank, PlayerPosition batterPos, int batterIdx, PlayerPosition pitcherPos, int pitcherIdx)
 		{
 			if (uid <= 0) {
 				return;
 			}
 			PlayerBase player = PlayerFactory.BuildNewCard(uid, enchant, rank);
 			if (player != null) {
+				player.batterPosition = batterPos;
+				player.batterIndex = batterIdx;
+				player.pitcherPosition = pitcherPos;
+				player.pitcherIndex = pitcherIdx;
 				players.Add(player);
 			}
 		}

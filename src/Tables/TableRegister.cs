@@ -143,6 +143,7 @@ public static class TableRegister
 		Singleton<TableManager>.Inst.Register(Singleton<EquipSetTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<ItemCostsTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<ItemMixTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<ItemExchangeTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<ManageEnchantEqualPlayerTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<ManageEnchantPerTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<ManageEnchantRestoreTBL>.Inst);

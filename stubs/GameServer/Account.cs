@@ -17,6 +17,8 @@ namespace GameServer
 		public long mileage;
 		public byte attendanceCount;		// days attended
 		public DateTime lastAttendance;		// the day the last attendance reward was taken
+		public byte weeklyCount;			// days attended in the weekly (7-day) event
+		public DateTime lastWeekly;			// the day the last weekly event reward was taken
 
 		public bool hasTeam { get { return string.IsNullOrEmpty(teamName) == false; } }
 	}

@@ -23,10 +23,10 @@ namespace GameServer
 		public readonly List<JoinRequest> requests = new List<JoinRequest>();
 		public readonly Dictionary<Account, DateTime> attended = new Dictionary<Account, DateTime>();	// the day of the daily gift
 		public readonly int[] buffIDs = new int[Club.BUFF_COUNT];
-		public readonly HashSet<int> missionsTaken = new HashSet<int>();
+		public readonly Dictionary<Account, Dictionary<int, DateTime>> missionsTaken = new Dictionary<Account, Dictionary<int, DateTime>>();	// the day each mission reward was taken
 		public long clubPoint;
 		public long exp;
-		public int warPoint;
+		public readonly Dictionary<Account, int> warPoints = new Dictionary<Account, int>();	// the members' part in this season's club war
 		public DateTime created;
 
 		public byte GradeOf(Account account)

@@ -52,9 +52,13 @@ namespace GameServer
 		const byte NO_AUTHORITY = 1;			// join requests, grade change, buff: the grade may not
 		const byte ALREADY_TAKEN = 2;			// the daily gift of today; a request already handled
 
-		public const int GIFT_CLUB_POINT = 100;	// a daily gift: club point and exp for the club,
-		public const int GIFT_POINT = 500;		// point for the player
+		// A daily gift, as every row of the client's ClubDailyGift.txt gives it: club point and exp for the club,
+		public const int GIFT_CLUB_POINT = 100;
+		public const int GIFT_ITEM = 72000001;	// an item for the member
+		public const int GIFT_ITEM_COUNT = 1;
 
+		const int NATION_COUNT = 84;			// the rows of the client's NationIcon.txt
+		static readonly Random nationRandom = new Random();
 		static int lastKeptKey = 900000;
 		static readonly Dictionary<Account, Session> gameSessions = new Dictionary<Account, Session>();
 
@@ -88,6 +92,8 @@ namespace GameServer
 			account.userID = "kept-" + account.userKey;
 			account.teamName = teamName;
 			account.teamNo = 1;
+			lock (nationRandom)
+				account.nation = (byte)nationRandom.Next(1, NATION_COUNT + 1);
 			return account;
 		}
 
@@ -549,7 +555,7 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_CLUB_ATTENDANCE_INFO, answer);
 		}
 
-		// The daily gift: once a day a member takes it; the club gains club point and exp, the member point.
+		// The daily gift: once a day a member takes it; the club gains club point and exp, the member an item.
 		static void OnGift(Session session, PacketRead request)
 		{
 			ClubEntry club = ClubOf(session);
@@ -571,7 +577,7 @@ namespace GameServer
 				club.attended[session.account] = DateTime.UtcNow.Date;
 				club.clubPoint += GIFT_CLUB_POINT;
 				club.exp += GIFT_CLUB_POINT;
-				session.account.point += GIFT_POINT;
+				Mail.Give(session.account, GIFT_ITEM, GIFT_ITEM_COUNT);
 				answer.Write(Club.OK);
 				answer.Write(GiftOrder(club).Count);
 				answer.Write((int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds);

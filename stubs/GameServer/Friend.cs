@@ -21,7 +21,7 @@ namespace GameServer
 		public const byte GIFT_DONE = 5;		// already sent today, nothing to receive, or no receives left
 
 		public const int RECV_MAX = 30;
-		public const int FRIEND_POINT_ITEM = 73000001;	// the client's item of ITEM_EFFECT_CATEGORY.FriendPoint
+		public const int FRIEND_POINT_ITEM = 49900009;	// the client's item of ITEM_EFFECT_CATEGORY.FriendPoint, among its money items (4990000N)
 		public const int FRIEND_POINT_GIFT = 10;
 
 		class Relations

@@ -1,6 +1,11 @@
 // Stands in for the game's server (not part of the game): the lobby load, the E_LOAD_* packets
 // that follow a login answered 0 (and a team creation), each written the way the client's
-// GProtocol.OnRecv_E_LOAD_* reads it, from the session's account.
+// GProtocol.OnRecv_E_LOAD_* reads it, from the session's account. The game info carries the
+// server's direct banner event, as OnRecv_LOAD_DirectBannerEvent reads it: one of the client's
+// lobby banner rows (MainBannerTBL.txt, type 1) drawn at random, shown in the lobby until the
+// day ends, its buy button moving to the row's link.
+using System;
+using System.IO;
 namespace GameServer
 {
 	public static class Lobby
@@ -18,7 +23,7 @@ namespace GameServer
 			game.Write(account.point);
 			game.Write(account.cash);
 			game.Write(account.mileage);
-			game.Write((byte)0);				// direct banners
+			WriteDirectBanners(game);
 			session.Send(PROTOCOL_TYPE.E_LOAD_GAMEINFO, game);
 
 			Answer cards = new Answer();
@@ -26,12 +31,7 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.E_LOAD_CARDINFO, cards);
 
 			Answer staffs = new Answer();
-			for (int i = 0; i < 3; ++i)			// three staff slots, empty
-			{
-				staffs.Write(0);				// unique id
-				staffs.Write((byte)0);			// play style
-				staffs.Write(0);				// staff id
-			}
+			Team.WriteStaffs(account, staffs);	// staff cards and the three staff slots
 			session.Send(PROTOCOL_TYPE.E_LOAD_CARDINFO_EX, staffs);
 
 			if (withClub)
@@ -42,10 +42,46 @@ namespace GameServer
 			}
 
 			Answer items = new Answer();
-			items.Write((short)0);				// items
+			Upgrade.WriteItems(account, items);	// items
 			items.Write((short)0);				// equips
 			items.Write((short)0);				// equips worn
 			session.Send(PROTOCOL_TYPE.E_LOAD_ITEMINFO, items);
+		}
+
+		const string BANNER_TABLE = "MainBannerTBL.txt";
+		const int LOBBY_BANNER = 1;
+		const short LOBBY_LINK = 5;				// the client's link (appmovetbl) to the lobby
+
+		static readonly Random random = new Random();
+
+		static void WriteDirectBanners(Answer game)
+		{
+			string[] banner = null;
+			int rows = 0;
+			foreach (string line in File.ReadAllLines(Attendance.FindTable(BANNER_TABLE)))
+			{
+				string[] fields = line.Split('\t');
+				if (line.StartsWith("#") || fields.Length < 6 || fields[0] != LOBBY_BANNER.ToString())
+					continue;
+				lock (random)
+				{
+					if (random.Next(++rows) == 0)
+						banner = fields;
+				}
+			}
+			if (banner == null)
+			{
+				game.Write((byte)0);			// no direct banner
+				return;
+			}
+			game.Write((byte)1);
+			game.Write(int.Parse(banner[1]));				// uIDx
+			game.Write(banner[2]);							// image name
+			game.Write(LOBBY_LINK);							// opens in the lobby
+			game.Write((short)0);
+			game.Write(short.Parse(banner[4]));				// its buy button moves to the row's link
+			game.Write(short.Parse(banner[5]));
+			game.Write((int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds);
 		}
 	}
 }

@@ -4,7 +4,10 @@
 // keeps each account's scouts with their end time; a scout reports players of its own random choice
 // over the rows of src/Resources/Table/Player.txt, and one of them may be recruited for points while
 // the scout lasts. A roulette spin draws one of eight slots at random; the first spin of an
-// account is free.
+// account is free. A legend player (R_LEGEND_INFO, R_LEGEND_MANUFACTURE, R_LEGEND_REWARD, read by
+// GProtocol.OnRecv_A_LEGEND_*) is made from the materials of its row of the client's
+// TBL_LegendMaterial.txt: its item from the inventory and its trophies; it is ready after the row's
+// hours and then joins the team.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -77,6 +80,7 @@ namespace GameServer
 			public readonly List<PieceOffer> pieceOffers = new List<PieceOffer>();
 			public int capsuleCoins = START_CAPSULE_COINS;
 			public readonly List<byte> capsuleDraws = new List<byte>();	// the slots drawn, in order
+			public readonly Dictionary<int, Legend> legends = new Dictionary<int, Legend>();	// by legend UID, once manufactured
 		}
 
 		/// <summary>The capsule machine's seven prize slots (the client's CapsuleInfo.txt types 0 to 6): the item, its count, its weight and how many are left.</summary>
@@ -90,6 +94,36 @@ namespace GameServer
 		}
 
 		public static readonly Capsule capsule = new Capsule();
+
+		public const byte LEGEND_NONE = 0;		// the client's Legend.CardState
+		public const byte LEGEND_MANUFACTURE = 1;
+		public const byte LEGEND_COMPLETE = 2;
+		public const byte LEGEND_FINAL = 3;
+		public const byte NO_LEGEND = 1;		// the legend refusals
+		public const byte NO_MATERIAL = 2;
+		public const byte LEGEND_BUSY = 3;
+		public const int LEGEND_PLAYER_SLOTS = 15;	// the client's LegendMaterialTBL.PLAYER_MAX
+		public const int LEGEND_TROPHY_SLOTS = 4;	// and TROPHY_MAX
+
+		/// <summary>A legend an account manufactures: its state and when it is ready.</summary>
+		public class Legend
+		{
+			public byte state;
+			public DateTime end;
+		}
+
+		/// <summary>A row of the client's TBL_LegendMaterial.txt: the hours it takes, its item, its trophies (UID, count).</summary>
+		public class LegendRow
+		{
+			public int legendUID;
+			public int hours;
+			public int itemID;
+			public int[] trophies = new int[LEGEND_TROPHY_SLOTS];
+			public int[] trophyCounts = new int[LEGEND_TROPHY_SLOTS];
+			public int playerID;				// from LegendPlayerList.txt
+		}
+
+		static List<LegendRow> legendRows;
 
 		/// <summary>A card for sale: by an account, or by the market itself (seller null).</summary>
 		public class Listing
@@ -150,6 +184,9 @@ namespace GameServer
 			handlers[PROTOCOL_TYPE.R_CAPSULEGACHA_INFO] = OnCapsuleInfo;
 			handlers[PROTOCOL_TYPE.R_CAPSULEGACHA_TRIGGER] = OnCapsuleTrigger;
 			handlers[PROTOCOL_TYPE.N_CAPSULEGACHA_UPDATE] = OnCapsuleUpdate;
+			handlers[PROTOCOL_TYPE.R_LEGEND_INFO] = OnLegendInfo;
+			handlers[PROTOCOL_TYPE.R_LEGEND_MANUFACTURE] = OnLegendManufacture;
+			handlers[PROTOCOL_TYPE.R_LEGEND_REWARD] = OnLegendReward;
 		}
 
 		public static Data Of(Account account)
@@ -159,12 +196,12 @@ namespace GameServer
 		}
 
 		/// <summary>The player ids of Player.txt's rows (its first column), found beside the program or up from it.</summary>
-		static int[] PlayerIDs()
+		public static int[] PlayerIDs()
 		{
 			if (playerIDs != null)
 				return playerIDs;
 			List<int> ids = new List<int>();
-			foreach (string line in File.ReadAllLines(FindPlayerTable()))
+			foreach (string line in File.ReadAllLines(FindTable("Player.txt")))
 			{
 				int id;
 				if (line.StartsWith("#") == false && int.TryParse(line.Split('\t')[0], out id))
@@ -181,20 +218,20 @@ namespace GameServer
 			return uid + 1;
 		}
 
-		static string FindPlayerTable()
+		static string FindTable(string name)
 		{
 			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
 			{
 				for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
 				{
-					foreach (string path in new[] { Path.Combine(dir.FullName, "Resources", "Table", "Player.txt"), Path.Combine(dir.FullName, "src", "Resources", "Table", "Player.txt") })
+					foreach (string path in new[] { Path.Combine(dir.FullName, "Resources", "Table", name), Path.Combine(dir.FullName, "src", "Resources", "Table", name) })
 					{
 						if (File.Exists(path))
 							return path;
 					}
 				}
 			}
-			throw new FileNotFoundException("Player.txt");
+			throw new FileNotFoundException(name);
 		}
 
 		static void OnLobbyInfo(Session session, PacketRead request)
@@ -1026,6 +1063,181 @@ namespace GameServer
 			lock (capsule)
 				WriteCapsuleRemain(answer);
 			session.Send(PROTOCOL_TYPE.E_CAPSULEGACHA_UPDATE, answer);
+		}
+
+		/// <summary>The legend rows: TBL_LegendMaterial.txt joined with LegendPlayerList.txt's player of each legend.</summary>
+		static List<LegendRow> LegendRows()
+		{
+			if (legendRows != null)
+				return legendRows;
+			Dictionary<int, int> players = new Dictionary<int, int>();
+			foreach (string line in File.ReadAllLines(FindTable("LegendPlayerList.txt")))
+			{
+				string[] cells = line.Split('\t');
+				if (line.StartsWith("#") == false && 1 < cells.Length)
+					players[int.Parse(cells[0])] = int.Parse(cells[1]);
+			}
+			List<LegendRow> rows = new List<LegendRow>();
+			foreach (string line in File.ReadAllLines(FindTable("TBL_LegendMaterial.txt")))
+			{
+				string[] cells = line.Split('\t');
+				if (line.StartsWith("#") || cells.Length < 3 + LEGEND_TROPHY_SLOTS * 2)
+					continue;
+				LegendRow row = new LegendRow { legendUID = int.Parse(cells[0]), hours = int.Parse(cells[1]), itemID = int.Parse(cells[2]) };
+				for (int i = 0; i < LEGEND_TROPHY_SLOTS; ++i)
+				{
+					row.trophies[i] = int.Parse(cells[3 + i * 2]);
+					row.trophyCounts[i] = int.Parse(cells[4 + i * 2]);
+				}
+				players.TryGetValue(row.legendUID, out row.playerID);
+				rows.Add(row);
+			}
+			return legendRows = rows;
+		}
+
+		/// <summary>A legend of the account, its state moved on to complete when its time is up.</summary>
+		static Legend LegendOf(Data data, int legendUID)
+		{
+			Legend legend;
+			if (data.legends.TryGetValue(legendUID, out legend) == false)
+				data.legends.Add(legendUID, legend = new Legend());
+			if (legend.state == LEGEND_MANUFACTURE && legend.end <= DateTime.Now)
+				legend.state = LEGEND_COMPLETE;
+			return legend;
+		}
+
+		/// <summary>Each legend's state, the seconds until it is ready and its card slots (none registered).</summary>
+		static void OnLegendInfo(Session session, PacketRead request)
+		{
+			Data data = Of(session.account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				List<LegendRow> rows = LegendRows();
+				answer.Write((byte)rows.Count);
+				foreach (LegendRow row in rows)
+				{
+					Legend legend = LegendOf(data, row.legendUID);
+					answer.Write(row.legendUID);
+					answer.Write(legend.state);
+					answer.Write(legend.state == LEGEND_MANUFACTURE ? (legend.end - DateTime.Now).TotalSeconds : 0.0);
+					for (int i = 0; i < LEGEND_PLAYER_SLOTS; ++i)
+						answer.Write(0);				// registered player * 100 + enchant
+				}
+			}
+			session.Send(PROTOCOL_TYPE.A_LEGEND_INFO, answer);
+		}
+
+		/// <summary>Starts a legend: its item (one) and its trophies are taken, or it is refused when one is short.</summary>
+		static void OnLegendManufacture(Session session, PacketRead request)
+		{
+			int legendUID = request.ReadInt32();
+			int itemUID = request.ReadInt32();
+			int itemValue = request.ReadInt32();
+			int[] trophies = new int[LEGEND_TROPHY_SLOTS];
+			for (int i = 0; i < LEGEND_TROPHY_SLOTS; ++i)
+			{
+				trophies[i] = request.ReadInt32();		// the trophy held in the row's place (it may be a harder one)
+				request.ReadInt32();					// its count, the row's
+			}
+
+			Account account = session.account;
+			Data data = Of(account);
+			List<Upgrade.Item> items = Upgrade.ItemsOf(account);
+			Dictionary<int, int> held = Mission.TrophiesOf(account);
+			Answer answer = new Answer();
+			lock (data)
+			lock (items)
+			lock (held)
+			{
+				LegendRow row = LegendRows().Find(r => r.legendUID == legendUID);
+				// The row's item, from the stack the client names or else another of the same item (a gift the client holds apart).
+				Upgrade.Item item = row == null ? null : items.Find(x => x.uid == itemUID && x.itemID == row.itemID) ?? items.Find(x => x.itemID == row.itemID);
+				byte result = row == null ? NO_LEGEND : LegendOf(data, legendUID).state != LEGEND_NONE ? LEGEND_BUSY : OK;
+				if (result == OK && (item == null || item.count < Math.Max(1, itemValue)))
+					result = NO_MATERIAL;
+				for (int i = 0; result == OK && i < LEGEND_TROPHY_SLOTS; ++i)
+				{
+					int count;
+					if (0 < row.trophies[i] && (held.TryGetValue(trophies[i], out count) == false || count < row.trophyCounts[i]))
+						result = NO_MATERIAL;
+				}
+				answer.Write(result);
+				if (result != OK)
+				{
+					Console.WriteLine("legend " + account.userID + " " + legendUID + " refused " + result);
+					session.Send(PROTOCOL_TYPE.A_LEGEND_MANUFACTURE, answer);
+					return;
+				}
+
+				int used = Math.Max(1, itemValue);
+				item.count -= used;
+				if (item.count <= 0)
+					items.Remove(item);
+				Legend legend = LegendOf(data, legendUID);
+				legend.state = LEGEND_MANUFACTURE;
+				legend.end = DateTime.Now.AddHours(row.hours);
+				Console.WriteLine("legend " + account.userID + " " + legendUID + " manufacture " + row.hours + "h");
+
+				answer.Write(legendUID);
+				answer.Write(itemUID);
+				answer.Write(used);
+				for (int i = 0; i < LEGEND_TROPHY_SLOTS; ++i)
+				{
+					int taken = 0 < row.trophies[i] ? row.trophyCounts[i] : 0;
+					if (0 < taken)
+						held[trophies[i]] -= taken;
+					answer.Write(0 < taken ? trophies[i] : -1);
+					answer.Write(taken);
+				}
+				answer.Write(row.hours * 3600);			// seconds until it is ready
+			}
+			session.Send(PROTOCOL_TYPE.A_LEGEND_MANUFACTURE, answer);
+		}
+
+		/// <summary>A ready legend joins the team; one still in the making only for the cash the client offers.</summary>
+		static void OnLegendReward(Session session, PacketRead request)
+		{
+			int legendUID = request.ReadInt32();
+			byte rewardType = request.ReadByte();
+			int costCash = request.ReadInt32();
+
+			Account account = session.account;
+			Data data = Of(account);
+			Team.Data team = Team.Of(account);
+			Answer answer = new Answer();
+			lock (account)
+			lock (team)
+			lock (data)
+			{
+				LegendRow row = LegendRows().Find(r => r.legendUID == legendUID);
+				Legend legend = row == null ? null : LegendOf(data, legendUID);
+				byte result = legend == null || (legend.state != LEGEND_MANUFACTURE && legend.state != LEGEND_COMPLETE) ? NO_LEGEND
+					: legend.state == LEGEND_MANUFACTURE && (costCash <= 0 || account.cash < costCash) ? NOT_ENOUGH : OK;
+				answer.Write(result);
+				if (result != OK)
+				{
+					Console.WriteLine("legend " + account.userID + " " + legendUID + " reward refused " + result);
+					session.Send(PROTOCOL_TYPE.A_LEGEND_REWARD, answer);
+					return;
+				}
+				if (legend.state == LEGEND_MANUFACTURE)
+					account.cash -= costCash;
+				legend.state = LEGEND_FINAL;
+				team.cards.Add(new Team.Card { uid = NextCardUID(team), playerID = row.playerID });
+				Console.WriteLine("legend " + account.userID + " " + legendUID + " player " + row.playerID);
+
+				answer.Write(legendUID);
+				answer.Write(account.cash);
+				answer.Write(rewardType);
+				answer.Write((byte)0);					// not a collection clear
+				answer.Write(row.playerID);
+				answer.Write((byte)1);					// a new card
+				answer.Write((byte)1);					// its enchant
+				answer.Write(0L);						// price
+				answer.Write(0);						// exp
+			}
+			session.Send(PROTOCOL_TYPE.A_LEGEND_REWARD, answer);
 		}
 	}
 }

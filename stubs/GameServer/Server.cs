@@ -36,8 +36,10 @@ namespace GameServer
 			Upgrade.Register(handlers);
 			Club.Register(handlers);
 			Versus.Register(handlers);
+			Homerun.Register(handlers);
 			Friend.Register(handlers);
 			Mission.Register(handlers);
+			Match.Register(handlers);
 		}
 
 		Server(int port)

@@ -3,8 +3,14 @@
 // DataGlobalProtocol.OnRecv_A_Init read them. Goods sold for the game's goods are paid from the
 // account and refused when it is short; a real-money goods is only made known to the store, whose
 // payment (the billing stand-in) decides it. The shop's tabs are the client's GoodsCategory: the
-// main shop (0), the packages (Special) and the monthly pass (Monthly). A package's bonus item goes
-// to the mailbox, as the buy answer carries one item.
+// main shop (0), the packages (Special), the monthly pass (Monthly), and the tabs the client's
+// ShopPopUp.MAIN_ITEMS names: items (ETC, the lobby's mileage shop, for mileage) and gold (GOLD, its
+// star shop, for cash), each goods on its sub tab. A package's bonus item goes to the mailbox, as
+// the buy answer carries one item.
+// Today's player (R_SHOP_DAILY_CARD_LIST, R_SHOP_DAILY_CARD_CHECK, R_SHOP_DAILY_CARD_UPDATE_BUY, read by
+// GProtocol.OnRecv_A_SHOP_DAILY_CARD_*): the hot goods (GoodsCategory.Hot, the recruit lobby's shop)
+// hold the today's player goods; each account is offered three players of the server's random
+// choice over the rows of Player.txt, and may swap the ones it selects for new ones for cash.
 using System;
 using System.Collections.Generic;
 
@@ -21,6 +27,8 @@ namespace GameServer
 		public int bonusItemUID;		// a package's second item
 		public int bonusCount;
 		public byte chargeTag;			// the client's MonthlyPassTag for a monthly pass
+		public byte category;			// the client's GoodsCategory when it is not the tab asked
+		public byte subCategory;		// the tab's sub tab
 	}
 
 	public static class Shop
@@ -31,6 +39,12 @@ namespace GameServer
 		public const byte SOURCE_SHOP = 0;		// the client's G_PurchasePlaceID.eShop
 		public const byte SPECIAL = 2;			// the client's GoodsCategory.Special: packages
 		public const byte MONTHLY = 4;			// the client's GoodsCategory.Monthly
+		public const byte HOT = 1;				// the client's GoodsCategory.Hot
+		public const byte TODAY_PLAYER = 7;		// and GoodsCategory.TodayPlayer
+		public const byte TODAY_PLAYERS = 3;	// the players offered at once
+		public const byte TODAY_SWAP_CASH = 10;	// the cash a swap of one player costs
+		public const byte TODAY_CHANGED = 1;	// the client's A_SHOP_DAILY_CARD_CHECK refusal: the offer is not the one shown
+		public const byte TODAY_NOT_ENOUGH = 1;	// and A_SHOP_DAILY_CARD_UPDATE_BUY's: not enough cash
 
 		/// <summary>The main shop (category 0, first tab): an item for points, one for cash, one for real money.</summary>
 		public static readonly ShopGoods[] goods =
@@ -53,14 +67,70 @@ namespace GameServer
 			new ShopGoods { goodsID = 3001, buyMethod = 4, itemUID = 72000001, itemCount = 30, price = 5, chargeID = 2, chargeTag = 1 },
 		};
 
+		public const byte ETC = 3;				// the client's ShopPopUp.MAIN_ITEMS.ETC, the lobby's mileage shop
+		public const byte GOLD = 6;				// and MAIN_ITEMS.GOLD, its star shop
+
+		/// <summary>The items' tab, for mileage: the first sub tab items, the second equipment.</summary>
+		public static readonly ShopGoods[] etc =
+		{
+			new ShopGoods { goodsID = 5001, buyMethod = 3, itemUID = 72000001, itemCount = 3, price = 30 },
+			new ShopGoods { goodsID = 5002, buyMethod = 3, itemUID = 75000001, itemCount = 1, price = 50 },
+			new ShopGoods { goodsID = 5003, buyMethod = 3, itemUID = 71000001, itemCount = 1, price = 100, subCategory = 1 },
+		};
+
+		/// <summary>The gold tab, for cash: a points pack, and on the second sub tab experience.</summary>
+		public static readonly ShopGoods[] gold =
+		{
+			new ShopGoods { goodsID = 6001, buyMethod = 2, itemUID = 74000002, itemCount = 1, price = 20 },
+			new ShopGoods { goodsID = 6002, buyMethod = 2, itemUID = 75000002, itemCount = 5, price = 10, subCategory = 1 },
+		};
+
+		/// <summary>The hot goods: today's player, sold for cash.</summary>
+		public static readonly ShopGoods[] hot =
+		{
+			new ShopGoods { goodsID = 4001, buyMethod = 2, itemUID = 0, itemCount = 1, price = 100, category = TODAY_PLAYER },
+		};
+
+		static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Account, int[]> todayPlayers = new System.Runtime.CompilerServices.ConditionalWeakTable<Account, int[]>();
+		static readonly Random random = new Random();
+
 		static ShopGoods[] Of(byte category)
 		{
-			return category == 0 ? goods : category == SPECIAL ? packages : category == MONTHLY ? monthly : new ShopGoods[0];
+			return category == 0 ? goods : category == SPECIAL ? packages : category == MONTHLY ? monthly : category == HOT ? hot : category == ETC ? etc : category == GOLD ? gold : new ShopGoods[0];
+		}
+
+		/// <summary>The players an account is offered today, by slot: the server's random choice, made on first sight.</summary>
+		public static int[] TodayPlayersOf(Account account)
+		{
+			lock (todayPlayers)
+			{
+				int[] players;
+				if (todayPlayers.TryGetValue(account, out players) == false)
+				{
+					players = new int[TODAY_PLAYERS];
+					for (int slot = 0; slot < players.Length; ++slot)
+						players[slot] = NewTodayPlayer(players);
+					todayPlayers.Add(account, players);
+				}
+				return players;
+			}
+		}
+
+		/// <summary>A player of Player.txt not offered already.</summary>
+		static int NewTodayPlayer(int[] offered)
+		{
+			int[] ids = Recruit.PlayerIDs();
+			int id;
+			do
+				id = ids[random.Next(ids.Length)];
+			while (Array.IndexOf(offered, id) >= 0);
+			return id;
 		}
 
 		static ShopGoods Find(int goodsID)
 		{
-			return Array.Find(goods, x => x.goodsID == goodsID) ?? Array.Find(packages, x => x.goodsID == goodsID) ?? Array.Find(monthly, x => x.goodsID == goodsID);
+			return Array.Find(goods, x => x.goodsID == goodsID) ?? Array.Find(packages, x => x.goodsID == goodsID) ?? Array.Find(monthly, x => x.goodsID == goodsID)
+				?? Array.Find(etc, x => x.goodsID == goodsID) ?? Array.Find(gold, x => x.goodsID == goodsID);
 		}
 
 		public static void Register(Dictionary<PROTOCOL_TYPE, Handler> handlers)
@@ -68,6 +138,9 @@ namespace GameServer
 			handlers[PROTOCOL_TYPE.R_SHOP_LIST] = OnShopList;
 			handlers[PROTOCOL_TYPE.R_SHOP_BUY] = OnShopBuy;
 			handlers[PROTOCOL_TYPE.R_IAP_INIT] = OnIAPInit;
+			handlers[PROTOCOL_TYPE.R_SHOP_DAILY_CARD_LIST] = OnDailyCardList;
+			handlers[PROTOCOL_TYPE.R_SHOP_DAILY_CARD_CHECK] = OnDailyCardCheck;
+			handlers[PROTOCOL_TYPE.R_SHOP_DAILY_CARD_UPDATE_BUY] = OnDailyCardUpdateBuy;
 		}
 
 		static void OnShopList(Session session, PacketRead request)
@@ -81,8 +154,8 @@ namespace GameServer
 			foreach (ShopGoods g in list)
 			{
 				answer.Write(g.goodsID);
-				answer.Write(category);
-				answer.Write((byte)0);					// sub category: the first tab
+				answer.Write(g.category != 0 ? g.category : category);
+				answer.Write(g.subCategory);				// sub category
 				answer.Write(g.buyMethod);
 				answer.Write(g.itemUID);
 				answer.Write(g.chargeID);
@@ -183,6 +256,98 @@ namespace GameServer
 			answer.WriteA(string.Empty);				// error message
 			answer.WriteA(productID);				// the purchase handed to the store
 			session.Send(PROTOCOL_TYPE.A_IAP_INIT, answer);
+		}
+
+		static void WriteTodayPlayer(Answer answer, byte slot, int playerID)
+		{
+			answer.Write(slot);
+			answer.Write(playerID);
+			answer.Write((byte)1);					// its enchant
+			answer.Write(0L);						// price
+			answer.Write((byte)1);					// a swap is paid in cash (the client's E_GAME_MONEY)
+			answer.Write((int)TODAY_SWAP_CASH);
+			answer.Write((byte)0);					// no discount
+		}
+
+		static void OnDailyCardList(Session session, PacketRead request)
+		{
+			int[] players = TodayPlayersOf(session.account);
+			Answer answer = new Answer();
+			answer.Write((byte)0);					// the event not fixed
+			answer.Write((byte)0);					// no event discount
+			lock (players)
+			{
+				answer.Write((byte)players.Length);
+				for (byte slot = 0; slot < players.Length; ++slot)
+					WriteTodayPlayer(answer, slot, players[slot]);
+			}
+			session.Send(PROTOCOL_TYPE.A_SHOP_DAILY_CARD_LIST, answer);
+		}
+
+		/// <summary>The players the client shows must be the ones offered.</summary>
+		static void OnDailyCardCheck(Session session, PacketRead request)
+		{
+			int[] players = TodayPlayersOf(session.account);
+			byte result = 0;
+			byte count = request.ReadByte();
+			lock (players)
+			{
+				for (int i = 0; i < count; ++i)
+				{
+					byte slot = request.ReadByte();
+					int playerID = request.ReadInt32();
+					if (players.Length <= slot || players[slot] != playerID)
+						result = TODAY_CHANGED;
+				}
+			}
+			Answer answer = new Answer();
+			answer.Write(result);
+			session.Send(PROTOCOL_TYPE.A_SHOP_DAILY_CARD_CHECK, answer);
+		}
+
+		/// <summary>The selected players are swapped for new ones of the server's choice, for cash.</summary>
+		static void OnDailyCardUpdateBuy(Session session, PacketRead request)
+		{
+			Account account = session.account;
+			int[] players = TodayPlayersOf(account);
+			List<byte> selected = new List<byte>();
+			byte count = request.ReadByte();
+			for (int i = 0; i < count; ++i)
+			{
+				byte slot = request.ReadByte();
+				request.ReadInt32();				// the player shown
+				if (request.ReadInt32() != 0 && slot < TODAY_PLAYERS)
+					selected.Add(slot);
+			}
+			request.ReadByte();						// the cost's money kind
+			request.ReadInt32();					// the cost the client shows
+
+			Answer answer = new Answer();
+			lock (account)
+			lock (players)
+			{
+				int cost = selected.Count * TODAY_SWAP_CASH;
+				if (selected.Count == 0 || account.cash < cost)
+				{
+					Console.WriteLine("today player " + account.userID + " swap refused");
+					answer.Write(TODAY_NOT_ENOUGH);
+					session.Send(PROTOCOL_TYPE.A_SHOP_DAILY_CARD_UPDATE_BUY, answer);
+					return;
+				}
+				account.cash -= cost;
+				answer.Write((byte)0);
+				answer.Write((byte)0);				// the event not fixed
+				answer.Write((byte)selected.Count);
+				foreach (byte slot in selected)
+				{
+					players[slot] = NewTodayPlayer(players);
+					Console.WriteLine("today player " + account.userID + " slot " + slot + " player " + players[slot]);
+					WriteTodayPlayer(answer, slot, players[slot]);
+				}
+				answer.Write((byte)1);				// cash
+				answer.Write(account.cash);
+			}
+			session.Send(PROTOCOL_TYPE.A_SHOP_DAILY_CARD_UPDATE_BUY, answer);
 		}
 	}
 }

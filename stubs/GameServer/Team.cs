@@ -3,7 +3,12 @@
 // lineup card, release, player trade), answered the way TeamManageSceneProtocol's GProtocol.OnRecv_*
 // read them. An account with a team and no cards gets the 13 players of src/Resources/Table/Player.txt
 // and a lineup of them by their main position; the server keeps the lineup, so a swap is there at the
-// next load. Cards outside the lineup (the bench) come from recruiting.
+// next load. Cards outside the lineup (the bench) come from recruiting. The team's staff are the five
+// of src/Resources/Table/Staff.txt, the first of each position in the team's three staff slots, sent
+// in E_LOAD_CARDINFO_EX; staff swaps and releases are answered as GProtocol reads them.
+// The team uniform (R_EQUIP_UNIFORM, R_UNEQUIP_UNIFORM, read by GProtocol.OnRecv_A_EQUIP_UNIFORM and
+// OnRecv_A_UNEQUIP_UNIFORM): a uniform item of the account's inventory (the items of TBL_ItemTBL.txt
+// with effect category 5) is worn by a roster; the server keeps which one each roster wears.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -38,6 +43,29 @@ namespace GameServer
 			{ 100005, 2 }, { 100006, 3 }, { 100007, 4 }, { 100008, 5 }, { 100009, 6 },
 			{ 100010, 7 }, { 100011, 8 }, { 100012, 9 }, { 100013, 0 } };
 
+		// Staff.Position: manager 1, pitching 2, batting 3; one staff slot each.
+		const int STAFF_SLOTS = 3;
+
+		// The staff of Staff.txt: id and position.
+		static readonly int[,] staffTable = { { 200001, 1 }, { 200002, 2 }, { 200003, 3 }, { 200004, 2 }, { 200005, 3 } };
+
+		// PlayStyle 1: the style of the staff's Staff_Stat.txt rows.
+		const byte STAFF_STYLE = 1;
+
+		// The uniform items of TBL_ItemTBL.txt (effect category 5).
+		static readonly int[] uniformItems = { 73000001, 73000002 };
+
+		// A_TEAMSTAFF_SWAPINVEN: the card is not held or is in a slot; the same staff is in a slot.
+		const byte STAFF_NOT_HELD = 1, STAFF_SAME = 100;
+
+		public class Staff
+		{
+			public int uid;
+			public int staffID;
+			public byte position;
+			public bool isLock;
+		}
+
 		public class Card
 		{
 			public int uid;
@@ -66,6 +94,11 @@ namespace GameServer
 			public readonly List<Card> cards = new List<Card>();
 			public readonly List<Slot> lineup = new List<Slot>();
 			public readonly List<Offer> offers = new List<Offer>();
+			public readonly List<Staff> staffs = new List<Staff>();
+			// The staff of each slot (position - 1), or null.
+			public readonly Staff[] staffSlots = new Staff[STAFF_SLOTS];
+			// The inventory uid of the uniform each roster wears, by roster number.
+			public readonly Dictionary<byte, int> uniforms = new Dictionary<byte, int>();
 		}
 
 		static readonly ConditionalWeakTable<Account, Data> teams = new ConditionalWeakTable<Account, Data>();
@@ -81,6 +114,10 @@ namespace GameServer
 			handlers[PROTOCOL_TYPE.R_TEAMCARD_TRADE] = OnTrade;
 			handlers[PROTOCOL_TYPE.R_TEAMCARD_TRADE_SELECT] = OnTradeSelect;
 			handlers[PROTOCOL_TYPE.R_TEAMSTAFF_TRADE_CHECK] = OnStaffTradeCheck;
+			handlers[PROTOCOL_TYPE.R_TEAMSTAFF_SWAPINVEN] = OnStaffSwapInven;
+			handlers[PROTOCOL_TYPE.R_TEAMSTAFF_RELEASE] = OnStaffRelease;
+			handlers[PROTOCOL_TYPE.R_EQUIP_UNIFORM] = OnEquipUniform;
+			handlers[PROTOCOL_TYPE.R_UNEQUIP_UNIFORM] = OnUnEquipUniform;
 		}
 
 		/// <summary>The account's cards and lineup, made on first use for an account with a team.</summary>
@@ -101,6 +138,13 @@ namespace GameServer
 						slot.index = slot.isPitcher ? pitchers++ : batters++;
 						data.lineup.Add(slot);
 					}
+					for (int i = 0; i < staffTable.GetLength(0); ++i)
+					{
+						Staff staff = new Staff { uid = i + 1, staffID = staffTable[i, 0], position = (byte)staffTable[i, 1] };
+						data.staffs.Add(staff);
+						if (data.staffSlots[staff.position - 1] == null)
+							data.staffSlots[staff.position - 1] = staff;
+					}
 				}
 				return data;
 			}
@@ -117,9 +161,9 @@ namespace GameServer
 				{
 					answer.Write(card.uid);
 					answer.Write(card.playerID);
-					answer.Write((byte)0);			// enchant
+					answer.Write(Upgrade.EnchantOf(card));
 					answer.Write(0);				// skill uid
-					answer.Write(0L);				// price
+					answer.Write(Upgrade.PriceOf(Upgrade.EnchantOf(card)));
 					answer.Write((byte)0);			// play style
 					answer.Write(card.isLock);
 				}
@@ -137,6 +181,194 @@ namespace GameServer
 					answer.Write((byte)1);			// the lineup with DH
 				}
 			}
+		}
+
+		/// <summary>E_LOAD_CARDINFO_EX: the staff cards, then the three slots as GProtocol.OnRead_STAFFINFO reads them.</summary>
+		public static void WriteStaffs(Account account, Answer answer)
+		{
+			Data data = Of(account);
+			lock (data)
+			{
+				answer.Write((short)data.staffs.Count);
+				foreach (Staff staff in data.staffs)
+				{
+					answer.Write(staff.uid);
+					answer.Write(staff.staffID);
+					answer.Write(STAFF_STYLE);
+					answer.Write(staff.isLock);
+				}
+				foreach (Staff staff in data.staffSlots)
+				{
+					answer.Write(staff == null ? 0 : staff.staffID);
+					answer.Write(STAFF_STYLE);
+					answer.Write(staff == null ? 0 : staff.uid);
+				}
+			}
+		}
+
+		/// <summary>A staff card off the slots takes the slot of its position; the one there goes back to the cards.</summary>
+		static void OnStaffSwapInven(Session session, PacketRead request)
+		{
+			// The fields in the order GProtocol.OnSend_R_TEAMSTAFF_SWAPINVEN writes them.
+			byte rosterNo = request.ReadByte();
+			int destUID = request.ReadInt32();
+			int destID = request.ReadInt32();
+			int srcUID = request.ReadInt32();
+			int srcID = request.ReadInt32();
+
+			Data data = Of(session.account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				Staff src = data.staffs.Find(s => s.uid == srcUID);
+				Staff dest = src == null ? null : data.staffSlots[src.position - 1];
+				byte result = 0;
+				if (rosterNo != ROSTER_NO || src == null || Array.IndexOf(data.staffSlots, src) >= 0 || (dest == null ? 0 : dest.uid) != destUID)
+					result = STAFF_NOT_HELD;
+				else if (Array.Exists(data.staffSlots, s => s != null && s != dest && s.staffID == src.staffID))
+					result = STAFF_SAME;
+				answer.Write(result);
+				if (result != 0)
+				{
+					Console.WriteLine("swap staff " + destUID + " " + srcUID + " refused");
+					session.Send(PROTOCOL_TYPE.A_TEAMSTAFF_SWAPINVEN, answer);
+					return;
+				}
+
+				data.staffSlots[src.position - 1] = src;
+				Console.WriteLine("swap staff " + destUID + " " + srcUID);
+				answer.Write(rosterNo);
+				answer.Write(destUID);
+				answer.Write(destID);
+				answer.Write(srcUID);
+				answer.Write(srcID);
+			}
+			session.Send(PROTOCOL_TYPE.A_TEAMSTAFF_SWAPINVEN, answer);
+		}
+
+		/// <summary>Staff cards off the slots and not locked are released; any other refuses them all.</summary>
+		static void OnStaffRelease(Session session, PacketRead request)
+		{
+			List<int> uids = ReadUIDs(request);
+			Data data = Of(session.account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				List<Staff> staffs = new List<Staff>();
+				foreach (int uid in uids)
+				{
+					Staff staff = data.staffs.Find(s => s.uid == uid);
+					if (staff == null || staff.isLock || Array.IndexOf(data.staffSlots, staff) >= 0 || staffs.Contains(staff))
+					{
+						staffs.Clear();
+						break;
+					}
+					staffs.Add(staff);
+				}
+				if (staffs.Count == 0)
+				{
+					Console.WriteLine("release staff " + string.Join(",", uids) + " refused");
+					answer.Write(REFUSED);
+					session.Send(PROTOCOL_TYPE.A_TEAMSTAFF_RELEASE, answer);
+					return;
+				}
+
+				answer.Write((byte)0);
+				answer.Write((byte)staffs.Count);
+				foreach (Staff staff in staffs)
+				{
+					data.staffs.Remove(staff);
+					answer.Write(staff.uid);
+				}
+				answer.Write(session.account.point);
+				Console.WriteLine("release staff " + string.Join(",", uids));
+			}
+			session.Send(PROTOCOL_TYPE.A_TEAMSTAFF_RELEASE, answer);
+		}
+
+		/// <summary>Each (inventory uid, roster number) of the uniform requests, in the order GProtocol writes them.</summary>
+		static List<KeyValuePair<int, byte>> ReadUniformSlots(PacketRead request)
+		{
+			List<KeyValuePair<int, byte>> slots = new List<KeyValuePair<int, byte>>();
+			byte count = request.ReadByte();
+			for (int i = 0; i < count; ++i)
+			{
+				int invenID = request.ReadInt32();
+				slots.Add(new KeyValuePair<int, byte>(invenID, request.ReadByte()));
+			}
+			return slots;
+		}
+
+		/// <summary>
+		/// The uniform goes on each roster named, in place of the one it wore; a roster the team lacks
+		/// or an item that is not a uniform of the inventory refuses them all.
+		/// </summary>
+		static void OnEquipUniform(Session session, PacketRead request)
+		{
+			List<KeyValuePair<int, byte>> slots = ReadUniformSlots(request);
+			List<Upgrade.Item> items = Upgrade.ItemsOf(session.account);
+			Data data = Of(session.account);
+			Answer answer = new Answer();
+			lock (items)
+			lock (data)
+			{
+				bool refused = slots.Count == 0;
+				foreach (KeyValuePair<int, byte> slot in slots)
+				{
+					Upgrade.Item item = items.Find(i => i.uid == slot.Key);
+					if (slot.Value != ROSTER_NO || item == null || item.count <= 0 || Array.IndexOf(uniformItems, item.itemID) < 0)
+						refused = true;
+				}
+				if (refused)
+				{
+					Console.WriteLine("equip uniform refused");
+					answer.Write(REFUSED);
+					session.Send(PROTOCOL_TYPE.A_EQUIP_UNIFORM, answer);
+					return;
+				}
+
+				answer.Write((byte)0);
+				answer.Write((byte)slots.Count);
+				foreach (KeyValuePair<int, byte> slot in slots)
+				{
+					data.uniforms[slot.Value] = slot.Key;
+					answer.Write(slot.Key);
+					answer.Write(slot.Value);
+					answer.Write(items.Find(i => i.uid == slot.Key).itemID);	// the roster's uniform item
+					Console.WriteLine("equip uniform " + slot.Key + " roster " + slot.Value);
+				}
+			}
+			session.Send(PROTOCOL_TYPE.A_EQUIP_UNIFORM, answer);
+		}
+
+		/// <summary>The uniform comes off each roster named; a roster not wearing it refuses them all.</summary>
+		static void OnUnEquipUniform(Session session, PacketRead request)
+		{
+			List<KeyValuePair<int, byte>> slots = ReadUniformSlots(request);
+			Data data = Of(session.account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				int worn;
+				if (slots.Count == 0 || slots.Exists(s => data.uniforms.TryGetValue(s.Value, out worn) == false || worn != s.Key))
+				{
+					Console.WriteLine("unequip uniform refused");
+					answer.Write(REFUSED);
+					session.Send(PROTOCOL_TYPE.A_UNEQUIP_UNIFORM, answer);
+					return;
+				}
+
+				answer.Write((byte)0);
+				answer.Write((byte)slots.Count);
+				foreach (KeyValuePair<int, byte> slot in slots)
+				{
+					data.uniforms.Remove(slot.Value);
+					answer.Write(slot.Key);
+					answer.Write(slot.Value);
+					Console.WriteLine("unequip uniform " + slot.Key + " roster " + slot.Value);
+				}
+			}
+			session.Send(PROTOCOL_TYPE.A_UNEQUIP_UNIFORM, answer);
 		}
 
 		static void OnManageLobbyInfo(Session session, PacketRead request)

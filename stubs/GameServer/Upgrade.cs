@@ -7,6 +7,21 @@
 // materials leave the account either way.
 // A training phase (the rows of src/Resources/Table/120163591.txt: the phase the card's enchant opens
 // and its cost in points) is done once; the server draws its grade and, by the grade, the stats it adds.
+// A rank-up, R_RANK_UP_ENCHANT_DEST_CHOICE and R_RANK_UP_ENCHANT (GProtocol.OnRecv_A_RANK_UP_ENCHANT_DEST_CHOICE
+// and OnRecv_A_RANK_UP_ENCHANT), takes one card out of the lineup whose enchant the next rank's row asks
+// (src/Resources/Table/ManageRankUpStep.txt), and a coach off the slots if the player adds one, and
+// succeeds by the server's roll against that row's rate; the materials leave the account either way.
+// The inventory: an account with a team starts with a few items of src/Resources/Table/TBL_ItemTBL.txt,
+// sent with the lobby load (E_LOAD_ITEMINFO, GProtocol.OnRecv_E_LOAD_ITEMINFO), and R_ITEM_DELETE
+// (GProtocol.OnRecv_A_ITEM_DELETE) takes some or all of a stack away. The item exchange,
+// R_ITEM_EXCHANGE_INFO and R_ITEM_EXCHANGE (GProtocol.OnRecv_A_ITEM_EXCHANGE_INFO and
+// OnRecv_A_ITEM_EXCHANGE): the exchanges of src/Resources/Table/ItemExchangeTBL.txt with the times each
+// was made; one takes the row's material items from the inventory and gives its reward item.
+// The equipment: an account with a team starts with a few pieces of the equipment rows of TBL_ItemTBL.txt
+// (WriteEquips, the equipment lists of E_LOAD_ITEMINFO: GProtocol.OnRead_A_EQUIP_ITEMs and
+// OnRead_A_USED_EQUIPs). R_TEAMCARD_EQUIP_ITEM (GProtocol.OnRecv_A_TEAMCARD_EQUIP_ITEM) puts a piece on
+// a card; R_EQUIP_ITEM_MIX (GProtocol.OnRecv_A_EQUIP_ITEM_MIX) takes three pieces no card wears and gives
+// one piece the server draws from those rows.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -38,11 +53,60 @@ namespace GameServer
 		// PlayerAddStat: the stats a training phase adds to.
 		const int ADD_STAT_COUNT = 14;
 
+		// GameCommonData.DEFAULT_PLAYER_RANK_MAX
+		const byte RANK_MAX = 5;
+
+		// ManageRankUpStep rows by the rank reached, from 1: material enchant, rate (1/1,000,000).
+		static readonly int[,] rankUpStep = { { 0, 700000 }, { 0, 500000 }, { 1, 300000 }, { 2, 200000 }, { 3, 100000 } };
+
+		// A rank-up the roll lost: the answer carries the rank unchanged.
+		const byte RANK_UP_FAILED = 2;
+
 		class Level
 		{
 			public byte enchant;
+			public byte rank;
 			public readonly byte[] trained = new byte[3];	// grade of each phase, 0 until trained
+			public readonly byte[][] addStats = new byte[3][];	// the stats each phase added
 		}
+
+		/// <summary>A stack of one item in the inventory.</summary>
+		public class Item
+		{
+			public int uid;
+			public int itemID;
+			public int count;
+		}
+
+		// The items an account starts with: stamina and exp items, a package, money packs.
+		static readonly int[,] startItems = { { 75000003, 3 }, { 75000004, 2 }, { 74000003, 1 }, { 74000004, 2 } };
+
+		// ItemExchangeTBL rows: exchange uID, reward item, most exchanges (0: no limit), material item, count.
+		static readonly int[,] exchanges = { { 1, 74000003, 3, 75000003, 3 }, { 2, 75000004, 0, 75000003, 1 } };
+
+		// SERVER_ERRCODE.NOT_ENOUGH_ITEM, ITEMEXCHANGE_MAX
+		const byte NOT_ENOUGH_ITEM = 47, ITEMEXCHANGE_MAX = 49;
+
+		// The exchanges an account made, by exchange uID.
+		static readonly ConditionalWeakTable<Account, Dictionary<int, int>> exchanged = new ConditionalWeakTable<Account, Dictionary<int, int>>();
+
+		/// <summary>A piece of equipment; worn by the card of playerUID, 0 when none.</summary>
+		public class Equip
+		{
+			public int uid;
+			public int itemID;
+			public int playerUID;
+		}
+
+		// TBL_ItemTBL rows of equipment (itemEffectCategory 7): a bat and a batter glove.
+		static readonly int[] equipItems = { 71000001, 71000002 };
+
+		// EquipUpgrade.SetInfo.COMBINE_MAX: the pieces a combine takes.
+		const int COMBINE_COUNT = 3;
+
+		static readonly ConditionalWeakTable<Account, List<Equip>> equipments = new ConditionalWeakTable<Account, List<Equip>>();
+
+		static readonly ConditionalWeakTable<Account, List<Item>> inventories = new ConditionalWeakTable<Account, List<Item>>();
 
 		static readonly ConditionalWeakTable<Team.Card, Level> levels = new ConditionalWeakTable<Team.Card, Level>();
 		static readonly Random random = new Random();
@@ -52,6 +116,90 @@ namespace GameServer
 			handlers[PROTOCOL_TYPE.R_TEAMCARD_ENCHANT_CARD_PRICE] = OnEnchantCardPrice;
 			handlers[PROTOCOL_TYPE.R_TEAMCARD_ENCHANT] = OnEnchant;
 			handlers[PROTOCOL_TYPE.R_TEAMCARD_TRAINING] = OnTraining;
+			handlers[PROTOCOL_TYPE.R_RANK_UP_ENCHANT_DEST_CHOICE] = OnRankUpDestChoice;
+			handlers[PROTOCOL_TYPE.R_RANK_UP_ENCHANT] = OnRankUp;
+			handlers[PROTOCOL_TYPE.R_ITEM_DELETE] = OnItemDelete;
+			handlers[PROTOCOL_TYPE.R_ITEM_EXCHANGE_INFO] = OnItemExchangeInfo;
+			handlers[PROTOCOL_TYPE.R_ITEM_EXCHANGE] = OnItemExchange;
+			handlers[PROTOCOL_TYPE.R_TEAMCARD_EQUIP_ITEM] = OnEquipItem;
+			handlers[PROTOCOL_TYPE.R_EQUIP_ITEM_MIX] = OnEquipMix;
+		}
+
+		/// <summary>The account's items, made on first use for an account with a team.</summary>
+		public static List<Item> ItemsOf(Account account)
+		{
+			lock (inventories)
+			{
+				List<Item> items;
+				if (inventories.TryGetValue(account, out items))
+					return items;
+				items = new List<Item>();
+				if (account.hasTeam == false)
+					return items;
+				for (int i = 0; i < startItems.GetLength(0); ++i)
+					items.Add(new Item { uid = Mail.NewInvenUID(), itemID = startItems[i, 0], count = startItems[i, 1] });
+				inventories.Add(account, items);
+				return items;
+			}
+		}
+
+		/// <summary>E_LOAD_ITEMINFO's item list.</summary>
+		public static void WriteItems(Account account, Answer answer)
+		{
+			List<Item> items = ItemsOf(account);
+			lock (items)
+			{
+				answer.Write((short)items.Count);
+				foreach (Item item in items)
+				{
+					answer.Write(item.uid);
+					answer.Write(item.itemID);
+					answer.Write(item.count);
+					answer.Write(0);				// no expiry
+				}
+			}
+		}
+
+		/// <summary>The account's equipment, made on first use for an account with a team: four pieces no card wears.</summary>
+		public static List<Equip> EquipsOf(Account account)
+		{
+			lock (equipments)
+			{
+				List<Equip> equips;
+				if (equipments.TryGetValue(account, out equips))
+					return equips;
+				equips = new List<Equip>();
+				if (account.hasTeam == false)
+					return equips;
+				for (int i = 0; i < 4; ++i)
+					equips.Add(new Equip { uid = Mail.NewInvenUID(), itemID = equipItems[i % 2] });
+				equipments.Add(account, equips);
+				return equips;
+			}
+		}
+
+		/// <summary>E_LOAD_ITEMINFO's two equipment lists, after the items: the pieces, then the worn ones.</summary>
+		public static void WriteEquips(Account account, Answer answer)
+		{
+			List<Equip> equips = EquipsOf(account);
+			lock (equips)
+			{
+				answer.Write((short)equips.Count);
+				foreach (Equip equip in equips)
+				{
+					answer.Write(equip.uid);
+					answer.Write(equip.itemID);
+					answer.Write(0);				// exp
+					answer.Write((byte)0);			// transcend
+				}
+				List<Equip> worn = equips.FindAll(x => x.playerUID != 0);
+				answer.Write((short)worn.Count);
+				foreach (Equip equip in worn)
+				{
+					answer.Write(equip.playerUID);
+					answer.Write(equip.uid);
+				}
+			}
 		}
 
 		/// <summary>The enchant the server keeps for a card.</summary>
@@ -66,7 +214,20 @@ namespace GameServer
 			levels.GetOrCreateValue(card).enchant = enchant;
 		}
 
-		static long PriceOf(byte enchant)
+		/// <summary>The rank the server keeps for a card.</summary>
+		public static byte RankOf(Team.Card card)
+		{
+			return levels.GetOrCreateValue(card).rank;
+		}
+
+		/// <summary>The stats a training phase added to a card, null until trained.</summary>
+		public static byte[] TrainedStatsOf(Team.Card card, byte phase)
+		{
+			return levels.GetOrCreateValue(card).addStats[phase];
+		}
+
+		/// <summary>A card's price at an enchant.</summary>
+		public static long PriceOf(byte enchant)
 		{
 			return CARD_PRICE * (enchant + 1);
 		}
@@ -208,6 +369,7 @@ namespace GameServer
 						addStats[i] = (byte)random.Next(0, grade + 1);
 				}
 				level.trained[phase] = grade;
+				level.addStats[phase] = addStats;
 				Console.WriteLine("training " + uid + " phase " + phase + " grade " + grade);
 
 				answer.Write(OK);
@@ -219,6 +381,262 @@ namespace GameServer
 				answer.Write(0);					// no training points
 			}
 			session.Send(PROTOCOL_TYPE.A_TEAMCARD_TRAINING, answer);
+		}
+
+		/// <summary>A card of the account below the highest rank.</summary>
+		static void OnRankUpDestChoice(Session session, PacketRead request)
+		{
+			int uid = request.ReadInt32();
+
+			Team.Data data = Team.Of(session.account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				Team.Card card = data.cards.Find(c => c.uid == uid);
+				answer.Write(card != null && RankOf(card) < RANK_MAX ? OK : REFUSED);
+			}
+			session.Send(PROTOCOL_TYPE.A_RANK_UP_ENCHANT_DEST_CHOICE, answer);
+		}
+
+		/// <summary>
+		/// The target below the highest rank and one other card out of the lineup with the enchant the
+		/// next rank's row asks; a coach, if any (0 for none), one held off the slots.
+		/// </summary>
+		static void OnRankUp(Session session, PacketRead request)
+		{
+			// The fields in the order GProtocol.OnSend_R_RANK_UP_ENCHANT writes them.
+			int targetUID = request.ReadInt32();
+			int materialUID = request.ReadInt32();
+			int staffUID = request.ReadInt32();
+
+			Team.Data data = Team.Of(session.account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				Team.Card target = data.cards.Find(c => c.uid == targetUID);
+				Team.Card material = data.cards.Find(c => c.uid == materialUID);
+				Team.Staff staff = data.staffs.Find(s => s.uid == staffUID);
+				Level level = target != null ? levels.GetOrCreateValue(target) : null;
+				if (level == null || level.rank >= RANK_MAX || material == null || material == target
+					|| data.lineup.Exists(s => s.uid == materialUID) || EnchantOf(material) < rankUpStep[level.rank, 0]
+					|| (staffUID != 0 && (staff == null || Array.IndexOf(data.staffSlots, staff) >= 0)))
+				{
+					Console.WriteLine("rank up " + targetUID + " with " + materialUID + " refused");
+					answer.Write(REFUSED);
+					session.Send(PROTOCOL_TYPE.A_RANK_UP_ENCHANT, answer);
+					return;
+				}
+
+				bool success;
+				lock (random)
+					success = random.Next(1000000) < rankUpStep[level.rank, 1];
+				if (success)
+					++level.rank;
+				data.cards.Remove(material);
+				if (staff != null)
+					data.staffs.Remove(staff);
+				Console.WriteLine("rank up " + targetUID + (success ? " succeeded: " : " failed: ") + level.rank);
+
+				answer.Write(success ? OK : RANK_UP_FAILED);
+				answer.Write(target.uid);
+				answer.Write(material.uid);
+				answer.Write(staff == null ? 0 : staff.uid);
+				answer.Write(level.rank);
+				answer.Write(0);					// no event rates
+				answer.Write(0);
+			}
+			session.Send(PROTOCOL_TYPE.A_RANK_UP_ENCHANT, answer);
+		}
+
+		/// <summary>Some or all of a stack the account holds; the answer carries what is left.</summary>
+		static void OnItemDelete(Session session, PacketRead request)
+		{
+			// The fields in the order GProtocol.OnSend_R_ITEM_DELETE writes them.
+			int uid = request.ReadInt32();
+			int count = request.ReadInt32();
+
+			List<Item> items = ItemsOf(session.account);
+			Answer answer = new Answer();
+			lock (items)
+			{
+				Item item = items.Find(x => x.uid == uid);
+				if (item == null || count < 1 || item.count < count)
+				{
+					Console.WriteLine("item delete " + uid + " x" + count + " refused");
+					answer.Write(REFUSED);
+					session.Send(PROTOCOL_TYPE.A_ITEM_DELETE, answer);
+					return;
+				}
+
+				item.count -= count;
+				if (item.count == 0)
+					items.Remove(item);
+				Console.WriteLine("item delete " + uid + " x" + count + ", " + item.count + " left");
+
+				answer.Write(OK);
+				answer.Write(uid);
+				answer.Write(count);
+				answer.Write(item.count);
+			}
+			session.Send(PROTOCOL_TYPE.A_ITEM_DELETE, answer);
+		}
+
+		/// <summary>The table's exchanges with the times each was made; no event exchanges.</summary>
+		static void OnItemExchangeInfo(Session session, PacketRead request)
+		{
+			Dictionary<int, int> made = exchanged.GetOrCreateValue(session.account);
+			Answer answer = new Answer();
+			lock (made)
+			{
+				answer.Write((byte)exchanges.GetLength(0));
+				for (int row = 0; row < exchanges.GetLength(0); ++row)
+				{
+					int count;
+					made.TryGetValue(exchanges[row, 0], out count);
+					answer.Write(exchanges[row, 0]);
+					answer.Write((short)count);
+				}
+				answer.Write((byte)0);				// no event exchanges
+			}
+			session.Send(PROTOCOL_TYPE.A_ITEM_EXCHANGE_INFO, answer);
+		}
+
+		/// <summary>
+		/// count exchanges of a table row, within its limit, from a stack of its material item (the
+		/// client may name the stack or send -1); the rewards join the inventory.
+		/// </summary>
+		static void OnItemExchange(Session session, PacketRead request)
+		{
+			// The fields in the order GProtocol.OnSend_R_ITEM_EXCHANGE writes them.
+			request.ReadByte();						// table, not event
+			int exchangeUID = request.ReadInt32();
+			short count = request.ReadInt16();
+			byte invenCount = request.ReadByte();
+			for (int i = 0; i < invenCount; ++i)
+				request.ReadInt32();				// the server finds the stack itself
+
+			Account account = session.account;
+			List<Item> items = ItemsOf(account);
+			Dictionary<int, int> made = exchanged.GetOrCreateValue(account);
+			Answer answer = new Answer();
+			lock (items)
+			lock (made)
+			{
+				int row = 0;
+				while (row < exchanges.GetLength(0) && exchanges[row, 0] != exchangeUID)
+					++row;
+				int done;
+				made.TryGetValue(exchangeUID, out done);
+				Item material = row < exchanges.GetLength(0) ? items.Find(x => x.itemID == exchanges[row, 3]) : null;
+				byte result = row == exchanges.GetLength(0) || count < 1 || material == null || material.count < exchanges[row, 4] * count ? NOT_ENOUGH_ITEM
+					: exchanges[row, 2] > 0 && exchanges[row, 2] < done + count ? ITEMEXCHANGE_MAX : OK;
+				answer.Write(result);
+				if (result != OK)
+				{
+					Console.WriteLine("item exchange " + exchangeUID + " x" + count + " refused " + result);
+					session.Send(PROTOCOL_TYPE.A_ITEM_EXCHANGE, answer);
+					return;
+				}
+
+				int used = exchanges[row, 4] * count;
+				material.count -= used;
+				if (material.count == 0)
+					items.Remove(material);
+				Item reward = items.Find(x => x.itemID == exchanges[row, 1]);
+				if (reward == null)
+					items.Add(reward = new Item { uid = Mail.NewInvenUID(), itemID = exchanges[row, 1] });
+				reward.count += count;
+				made[exchangeUID] = done + count;
+				Console.WriteLine("item exchange " + exchangeUID + " x" + count + ": " + used + " of item " + material.itemID + " for item " + reward.itemID);
+
+				answer.Write(exchangeUID);
+				answer.Write(count);
+				answer.Write(reward.itemID);
+				answer.Write(account.point);
+				answer.Write((byte)1);				// one material
+				answer.Write(material.itemID);
+				answer.Write(used);
+				answer.Write(material.uid);
+			}
+			session.Send(PROTOCOL_TYPE.A_ITEM_EXCHANGE, answer);
+		}
+
+		/// <summary>A piece the account holds onto one of its cards, in place of what that card wore in its slot.</summary>
+		static void OnEquipItem(Session session, PacketRead request)
+		{
+			// The fields in the order GProtocol.OnSend_R_TEAMCARD_EQUIP_ITEM writes them.
+			int playerUID = request.ReadInt32();
+			int equipUID = request.ReadInt32();
+
+			List<Equip> equips = EquipsOf(session.account);
+			Answer answer = new Answer();
+			lock (equips)
+			{
+				Equip equip = equips.Find(x => x.uid == equipUID);
+				if (equip == null || Team.Of(session.account).cards.Exists(c => c.uid == playerUID) == false)
+				{
+					Console.WriteLine("equip " + equipUID + " on " + playerUID + " refused");
+					answer.Write(REFUSED);
+					session.Send(PROTOCOL_TYPE.A_TEAMCARD_EQUIP_ITEM, answer);
+					return;
+				}
+				// The same item the card wore comes off (each equipment row here is of its own slot).
+				int slot = equip.itemID;
+				foreach (Equip other in equips.FindAll(x => x.playerUID == playerUID && x.itemID == slot))
+					other.playerUID = 0;
+				equip.playerUID = playerUID;
+				Console.WriteLine("equip " + equipUID + " on " + playerUID);
+
+				answer.Write(OK);
+				answer.Write(playerUID);
+				answer.Write(equipUID);
+				answer.Write((byte)0);				// the slot's set step: no set effects
+			}
+			session.Send(PROTOCOL_TYPE.A_TEAMCARD_EQUIP_ITEM, answer);
+		}
+
+		/// <summary>Three pieces no card wears become one the server draws from the equipment rows.</summary>
+		static void OnEquipMix(Session session, PacketRead request)
+		{
+			// The fields in the order GProtocol.OnSend_R_EQUIP_ITEM_MIX writes them.
+			int count = request.ReadByte();
+			List<int> uids = new List<int>();
+			for (int i = 0; i < count; ++i)
+				uids.Add(request.ReadInt32());
+
+			Account account = session.account;
+			List<Equip> equips = EquipsOf(account);
+			Answer answer = new Answer();
+			lock (equips)
+			{
+				List<Equip> materials = equips.FindAll(x => uids.Contains(x.uid) && x.playerUID == 0);
+				if (uids.Count != COMBINE_COUNT || materials.Count != COMBINE_COUNT)
+				{
+					Console.WriteLine("equip mix " + string.Join(",", uids) + " refused");
+					answer.Write(REFUSED);
+					session.Send(PROTOCOL_TYPE.A_EQUIP_ITEM_MIX, answer);
+					return;
+				}
+				Equip made;
+				lock (random)
+					made = new Equip { uid = Mail.NewInvenUID(), itemID = equipItems[random.Next(equipItems.Length)] };
+				foreach (Equip material in materials)
+					equips.Remove(material);
+				equips.Add(made);
+				Console.WriteLine("equip mix " + string.Join(",", uids) + " made " + made.uid + " item " + made.itemID);
+
+				answer.Write(OK);
+				answer.Write(made.uid);
+				answer.Write(made.itemID);
+				answer.Write(0);
+				answer.Write(account.point);
+				answer.Write(0);
+				answer.Write(account.cash);
+				answer.Write((byte)materials.Count);
+				foreach (Equip material in materials)
+					answer.Write(material.uid);
+			}
+			session.Send(PROTOCOL_TYPE.A_EQUIP_ITEM_MIX, answer);
 		}
 	}
 }

@@ -36,6 +36,9 @@ namespace UnityEngine
 				// The default clip has a state even when it was never added.
 				if (state == null && clip != null && clip.name == name)
 					state = AddState(clip, name);
+				// On a blank placeholder (a prefab that is not here) every clip asked of it is a blank clip.
+				if (state == null && gameObject.m_AutoAdd)
+					state = AddState(new AnimationClip { name = name }, name);
 				return state;
 			}
 		}

@@ -2,8 +2,8 @@
 // The scenes and prefabs are not here, so when a component is created each of its serialized fields
 // (public, or [SerializeField]) of a GameObject or Component type that is still null gets a blank child
 // object named after the field; serialized arrays and lists get empty ones, and an array the script
-// sized itself gets a blank in each empty slot. A serialized field of a plain class (non-abstract,
-// [Serializable], with a parameterless constructor, not an engine object) that is still null gets a new
+// sized itself gets a blank (or, of a plain class, a new instance) in each empty slot. A serialized field of a plain class (non-abstract,
+// [Serializable], not an engine object) that is still null gets a new
 // instance, as Unity makes it, and that instance's own reference fields get blanks in turn; plain classes
 // inside it are left null (one level, so classes that refer to each other do not loop). A component type
 // that is already being filled further up the chain gets no blank objects again, so field types that refer
@@ -67,10 +67,17 @@ namespace UnityEngine
 									if (sized.GetValue(i) == null) sized.SetValue(Blank(sized.GetType().GetElementType(), f.Name + i, c), i);
 								continue;
 							}
+							// A sized array of a plain class gets an instance in each empty slot, as Unity makes them.
+							if (sized != null && sized.Rank == 1 && IsPlainSerializable(sized.GetType().GetElementType()))
+							{
+								for (int i = 0; i < sized.Length; i++)
+									if (sized.GetValue(i) == null) sized.SetValue(shallow ? NewInstance(sized.GetType().GetElementType()) : NewPlain(sized.GetType().GetElementType(), c), i);
+								continue;
+							}
 							if (f.GetValue(c) != null) continue;
 							if (shallow && (IsReferenceType(f.FieldType) || f.FieldType.IsAbstract)) continue;
 
-							object blank = IsPlainSerializable(f.FieldType) ? (shallow ? Activator.CreateInstance(f.FieldType, true) : NewPlain(f.FieldType, c)) : Blank(f.FieldType, f.Name, c);
+							object blank = IsPlainSerializable(f.FieldType) ? (shallow ? NewInstance(f.FieldType) : NewPlain(f.FieldType, c)) : Blank(f.FieldType, f.Name, c);
 							if (blank != null) f.SetValue(c, blank);
 						}
 						catch (Exception e) { Debug.LogException(e); }
@@ -83,15 +90,22 @@ namespace UnityEngine
 		// A class of the game's own that Unity serializes inline: not the runtime's or the engine's.
 		static bool IsPlainSerializable(Type t)
 		{
-			return t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters && (t.Attributes & TypeAttributes.Serializable) != 0
-				&& !typeof(Object).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly && t.Assembly != typeof(Object).Assembly
-				&& t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+			return t.IsClass && !t.IsArray && !t.IsAbstract && !t.ContainsGenericParameters && !typeof(Delegate).IsAssignableFrom(t) && (t.Attributes & TypeAttributes.Serializable) != 0
+				&& !typeof(Object).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly && t.Assembly != typeof(Object).Assembly;
+		}
+
+		// Unity makes a serialized class without calling a constructor that takes arguments.
+		static object NewInstance(Type type)
+		{
+			if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				return Activator.CreateInstance(type, true);
+			return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 		}
 
 		// The plain class's own serialized reference fields that are still null get blanks under the owner.
 		static object NewPlain(Type type, Component owner)
 		{
-			object plain = Activator.CreateInstance(type, true);
+			object plain = NewInstance(type);
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

@@ -85,6 +85,20 @@ namespace Game.Tests
 		static server::GameServer.Server EnterOwnClub(string userID)
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterOwnClub(server, userID);
+			}
+			catch
+			{
+				Leave(server);
+				throw;
+			}
+			return server;
+		}
+
+		static void EnterOwnClub(server::GameServer.Server server, string userID)
+		{
 			EngineLoop.Reset();
 			PlayerPrefs.DeleteAll();
 			PlayerPrefs.SetString("hive.localPlayerId", userID);
@@ -104,7 +118,6 @@ namespace Game.Tests
 			StepUntil(() => Live<ClubCreateBoxResultUI>() != null);
 			Live<ClubCreateBoxUI>().OnClickOK();
 			StepUntil(() => Live<ClubMainSceneUI>() != null && Singleton<ClubManager>.Inst.members.length == 1);
-			return server;
 		}
 
 		static void Leave(server::GameServer.Server server)
@@ -154,7 +167,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void MasterGradesAndExpelsAMemberTakesTheGiftOnceSwitchesABuffAndSeesTheWar()
+		public void MasterGradesAndExpelsAMemberTakesTheGiftOnceAndSwitchesABuff()
 		{
 			server::GameServer.Server server = EnterOwnClub("club-test-members");
 			try
@@ -189,10 +202,111 @@ namespace Game.Tests
 				protocol.OnSend_R_CLUB_BUFF_CHANGE_CONFIRM(1, (byte)ClubMemberLevel.Manager, 1, 3, 1);
 				StepUntil(() => Answered(PROTOCOL_TYPE_CX.R_CLUB_BUFF_CHANGE_CONFIRM));
 				Assert.Equal(0, club.buffIDs[1]);
+			}
+			finally
+			{
+				Leave(server);
+			}
+		}
 
-				// The club war ranks the clubs that take part by their war point.
+		// Accepts the first join request: the club then has two members.
+		static int AcceptOne(ClubManager clubMgr)
+		{
+			ClubInterface.OnClubJoinRecvList(1);
+			StepUntil(() => clubMgr.waitingUsers.length == 2);
+			int member = clubMgr.waitingUsers[0].userKey;
+			ClubInterface.OnUserJoinConfirm(member);
+			StepUntil(() => clubMgr.members.Find(member) != null);
+			return member;
+		}
+
+		[Fact]
+		public void ClubMissionsDailyThenWeeklyRewardsFromTheMissionScreenOnce()
+		{
+			server::GameServer.Server server = EnterOwnClub("club-test-missions");
+			try
+			{
+				ClubManager clubMgr = Singleton<ClubManager>.Inst;
+				AcceptOne(clubMgr);
+				ClubInterface.OnDailyCheckRecv();
+				StepUntil(() => clubMgr.dailyCheck.isCheck);
+				server::GameServer.Account account = server.accounts.FindOrCreate("club-test-missions");
+				int mails = server::GameServer.Mail.Of(account).Count;
+
+				StepUntil(() => Live<ClubDailyCheckBoxUI>() != null);		// the gift's box, closed as the player does
+				ClubDailyCheckBoxUI.Close();
+				ClubJoinRecvBoxUI.Close();
+				Assert.True(AppMaster.OnBack());
+				StepUntil(() => AppScene.scene is MainMenuScene && Live<MainMenuSceneUI>() != null);
+				Live<MainMenuSceneUI>().OnMission();
+				StepUntil(() => AppScene.scene is MissionScene);
+				MissionScene scene = (MissionScene)AppScene.scene;
+				scene.OnMove((int)MissionSubScene.Type.ClubMission);
+				StepUntil(() => clubMgr.mission.lstDailyMission.Count == 2 && clubMgr.mission.lstDailyMission.All(x => x.state == Club.MissionState.Reward));
+
+				// Both daily rewards at once; two taken this week reach the first weekly mission.
+				Live<ClubMissionUI>().OnClickRecieveAllDaily();
+				StepUntil(() => clubMgr.mission.lstDailyMission.All(x => x.state == Club.MissionState.Complete) && clubMgr.mission.lstWeeklyMisiion.All(x => x.state == Club.MissionState.Reward));
+				Live<ClubMissionUI>().OnClickRecieveAllWeekly();
+				StepUntil(() => clubMgr.mission.lstWeeklyMisiion.Count == 2 && clubMgr.mission.lstWeeklyMisiion.All(x => x.state == Club.MissionState.Complete));
+				Assert.Equal(mails + 8, server::GameServer.Mail.Of(account).Count);		// each reward and its extra one
+
+				// A reward taken already is refused and the screen stays.
+				Live<ClubMissionUI>().onClickReward_Daily(new System.Collections.Generic.List<int> { 1 });
+				StepUntil(() => Answered(PROTOCOL_TYPE.R_CLUB_MISSION_REWARD));
+				Assert.Equal(MissionSubScene.Type.ClubMission, scene.sceneMgr.currentScene);
+				Assert.Equal(mails + 8, server::GameServer.Mail.Of(account).Count);
+			}
+			finally
+			{
+				Leave(server);
+			}
+		}
+
+		static bool Answered(PROTOCOL_TYPE type)
+		{
+			bool answered = Packet.Lock(type);
+			if (answered)
+				Packet.Unlock(type);
+			return answered;
+		}
+
+		[Fact]
+		public void ClubWithTwoMembersTakesPartInTheWarAndTakesTheSeasonRewardOnce()
+		{
+			server::GameServer.Server server = EnterOwnClub("club-test-war");
+			try
+			{
+				ClubManager clubMgr = Singleton<ClubManager>.Inst;
+				// The master alone: the club is not in the war.
 				ClubInterface.OnClubWarInfo();
-				StepUntil(() => clubMgr.clubWarInfo.warRankingInfo.lstCountAll >= 1 && clubMgr.clubWarInfo.warContributionInfo.lstRankData.Count == 1);
+				StepUntil(() => Answered(PROTOCOL_TYPE.R_CLUB_BATTLE_INFO) && clubMgr.clubWarInfo.warRankingInfo.GetUserRanking() != null);
+				Assert.Equal(0, clubMgr.clubWarInfo.warRankingInfo.GetUserRanking().clubWarRank);
+				ClubWarBoxUI.Close();
+
+				AcceptOne(clubMgr);
+				ClubInterface.OnClubWarInfo();
+				StepUntil(() => Answered(PROTOCOL_TYPE.R_CLUB_BATTLE_INFO) && clubMgr.clubWarInfo.warContributionInfo.lstRankData.Count == 2);
+				Club.ClubWarClubInfo mine = clubMgr.clubWarInfo.warRankingInfo.GetUserRanking();
+				Assert.True(mine.clubWarRank >= 1);
+				Assert.Equal(2, mine.clubWarEnterMemberCnt);
+				Assert.True(clubMgr.clubWarInfo.warContributionInfo.GetUserPoint() > 0);
+				ClubWarBoxUI.Close();
+
+				// The season ends: the war info says a reward waits, and the client takes it.
+				server::GameServer.Account account = server.accounts.FindOrCreate("club-test-war");
+				int mails = server::GameServer.Mail.Of(account).Count;
+				server::GameServer.ClubMissions.EndWarSeason();
+				ClubInterface.OnClubWarInfo();
+				StepUntil(() => clubMgr.clubWarInfo.warBaseInfo.rewardInfo.isAlreadyRecievedReward);
+				Assert.NotEmpty(clubMgr.clubWarInfo.warBaseInfo.resultInfo.rankRewards);
+				int given = server::GameServer.Mail.Of(account).Count;
+				Assert.True(given > mails);
+
+				// Asked again, nothing more is given.
+				Live<ClubScene>().sceneProtocol.OnSend_R_CLUB_BATTLE_REWARD();
+				StepUntil(() => Answered(PROTOCOL_TYPE.R_CLUB_BATTLE_REWARD));
+				Assert.Equal(given, server::GameServer.Mail.Of(account).Count);
 			}
 			finally
 			{

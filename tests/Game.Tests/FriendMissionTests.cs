@@ -101,9 +101,9 @@ namespace Game.Tests
 				scene.sceneProtocol.OnSend_R_FRIEND_CONFIRM(responds[0].friendDivision, responds[0].friendIndex);
 				StepUntil(() => friends.friendCount == 1);
 
-				// The list again: the new friend's gift waits, and one may be sent back.
+				// The list's refresh button: the new friend's gift waits, and one may be sent back.
 				FriendListSceneUI list = Live<FriendListSceneUI>();
-				list.onRefresh();
+				list.OnRefresh();
 				StepUntil(() => friends.friendCount == 1 && friends[0].isRecvOK);
 				Assert.True(friends[0].isSendOK);
 
@@ -114,11 +114,29 @@ namespace Game.Tests
 				// Sending to all with none left to send is stopped by the client's own check.
 				list.onSendAll();
 				StepUntil(() => Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => Live<MessageBoxUI>() == null);
 
 				list.onReceive(friends[0]);
 				StepUntil(() => friends[0].isRecvOK == false);
 				server::GameServer.Account account = server.accounts.FindOrCreate("friend-gift-team");
 				Assert.Contains(server::GameServer.Mail.Of(account), x => x.itemUID == server::GameServer.Friend.FRIEND_POINT_ITEM);
+
+				// The points taken from the mailbox are counted on the friends' screen.
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => Live<MessageBoxUI>() == null);
+				Assert.True(AppMaster.OnBack());
+				StepUntil(() => Live<MainMenuSceneUI>() != null);
+				Live<MainMenuSceneUI>().OnMail();
+				StepUntil(() => Live<MailGroupUI>() != null && ((MailGroupScene)Live<MailBoxScene>().sceneMgr.Find(MailBoxSubScene.Type.Mail)).recvCount == server::GameServer.Mail.Of(account).Count);
+				Live<MailGroupUI>().OnRecvAll();
+				StepUntil(() => server::GameServer.Mail.Of(account).Count == 0);
+				Assert.True(AppMaster.OnBack());
+				StepUntil(() => Live<MainMenuSceneUI>() != null);
+				Live<MainMenuSceneUI>().OnFriend();
+				StepUntil(() => AppScene.scene is FriendScene && Live<FriendSceneUI>() != null);
+				Assert.Equal(server::GameServer.Friend.FRIEND_POINT_GIFT.ToString(), Live<FriendSceneUI>().GetComponentsInChildren<UILabel>(true).First(x => x.name == "label_FriendPoint").text);
 			}
 			finally
 			{

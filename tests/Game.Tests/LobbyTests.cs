@@ -28,6 +28,14 @@ namespace Game.Tests
 			Assert.True(done());
 		}
 
+		// A test before may have left the lobby before its requests were answered: their locks go, as in a fresh start.
+		static void FreeLobbyRequests()
+		{
+			Packet.Unlock(PROTOCOL_TYPE.R_HOTTIME_INFO);
+			Packet.Unlock(PROTOCOL_TYPE.R_ATTENDANCE_INFO);
+			Packet.Unlock(PROTOCOL_TYPE.R_DAILY_UPDATE_ATTENDANCE);
+		}
+
 		[Fact]
 		public void LobbyButtonOpensTheMissionsAndBackReturns()
 		{
@@ -35,6 +43,7 @@ namespace Game.Tests
 			try
 			{
 				EngineLoop.Reset();
+				FreeLobbyRequests();
 				PlayerPrefs.DeleteAll();
 				PlayerPrefs.SetString("hive.localPlayerId", "lobby-test-team");
 				server.accounts.FindOrCreate("lobby-test-team").teamName = "Lobby Team";
@@ -67,6 +76,7 @@ namespace Game.Tests
 			try
 			{
 				EngineLoop.Reset();
+				FreeLobbyRequests();
 				PlayerPrefs.DeleteAll();
 				PlayerPrefs.SetString("hive.localPlayerId", "lobby-test-power");
 				server.accounts.FindOrCreate("lobby-test-power").teamName = "Power Team";
@@ -82,6 +92,46 @@ namespace Game.Tests
 				Assert.True(ManagePowerRankingTBL.GetData(PowerRankingType.All, grade).IsGrade(power));
 				// The lobby goes on past the gauge: it asks for the attendance and opens the daily check box.
 				StepUntil(() => MainUI.GetUI<DailyCheckBoxUI>(UI.DailyCheckBox) != null);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void TheDaysAttendanceIsTakenWhenTheDailyCheckBoxFirstOpens()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EngineLoop.Reset();
+				FreeLobbyRequests();
+				PlayerPrefs.DeleteAll();
+				PlayerPrefs.SetString("hive.localPlayerId", "lobby-test-attendance");
+				server::GameServer.Account account = server.accounts.FindOrCreate("lobby-test-attendance");
+				account.teamName = "Attendance Team";
+				Net.GServer.OnDefault();
+				AppScene.Load(SceneType.LogoScene, true);
+				StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
+				Live<LoginSceneUI>().OnClick_EnterGame();
+
+				// The day's data marks today's attendance as waiting, so the box takes it on opening:
+				// today's day plays its check and, when that ends, the reward box opens.
+				StepUntil(() => Singleton<UserBase>.Inst.dailyData.GetLoginCount() == 1 && Live<EffectAniCheck>() != null);
+				Assert.Equal(1, account.attendanceCount);
+				Assert.Equal(1, Live<EffectAniCheck>().GetComponentInParent<Element_Daily>().day);
+				Live<EffectAniCheck>().End_Animation();
+				StepUntil(() => Live<MessageItemBoxExtendUI>() != null && Singleton<NoticeMarkManager>.Inst.GetActiveNoticeState(NoticeType.Attendance) == false);
+
+				// Opened again the same day, the box only shows the checks: the day is not taken twice.
+				Live<DailyCheckBoxUI>().OnClickClose();
+				Live<MainMenuSceneUI>().OnAttendanceCheck();
+				for (int i = 0; i < 30; ++i)
+					EngineLoop.Step();
+				Assert.Equal(1, account.attendanceCount);
+				Assert.Null(Live<EffectAniCheck>());
 			}
 			finally
 			{

@@ -191,6 +191,8 @@ namespace Game.Tests
 				Live<AuctionDetailSearchBoxUI>().OnClickSearch();
 				StepUntil(() => auctionMgr.recruitInfo.lstDefInfo.Count == 4);
 				Assert.Equal(new[] { 100001, 100002, 100003, 100004 }, auctionMgr.recruitInfo.lstDefInfo.Select(d => d.playerID).OrderBy(id => id));
+				Auction.WeeklyPrice shown = Live<AuctionGraphUI>().curData;
+				StepUntil(() => Live<AuctionGraphUI>().curData != shown);	// the first row's graph comes by itself
 
 				// A player's offers and price graph: the cheapest offer is selected.
 				PlayerRecruitAuctionSceneUI sceneUI = Live<PlayerRecruitAuctionSceneUI>();
@@ -245,5 +247,91 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void CapsuleFromTheLobbyDrawsUntilTheCoinsRunOut()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				// Three capsule coins and no cash: ten draws in a row stop after the third, refused.
+				server::GameServer.Account account = EnterLobby(server, "recruit-test-capsule", 0);
+				server::GameServer.Recruit.Data data = server::GameServer.Recruit.Of(account);
+				Live<MainMenuSceneUI>().OnCapsule();
+				StepUntil(() => AppScene.scene is CapsuleScene && Singleton<Capsule.CapsuleManager>.Inst.uid != 0);
+				CapsuleScene scene = (CapsuleScene)AppScene.scene;
+				Assert.Equal(3, scene.remainCoin);
+
+				scene.sceneUI.OnClickTriggerTen();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Assert.Equal(0, scene.triggerCount);
+				Assert.Equal(0, scene.remainCoin);
+				Assert.Equal(3, data.capsuleDraws.Count);
+				Assert.Equal(0, data.capsuleCoins);
+
+				// The last card drawn is on the screen: its item and count.
+				server::GameServer.Recruit.Capsule machine = server::GameServer.Recruit.capsule;
+				byte last = data.capsuleDraws[2];
+				UILabel itemDesc = scene.sceneUI.effectUI.effResult.gameObject.FindChildComponentByName<UILabel>("ItemDesc");
+				Assert.Equal(Manage.Utility.GetString(ItemTBL.GetData(machine.items[last]).itemName) + " x" + machine.counts[last], itemDesc.text);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void LegendFromTheLobbyIsManufacturedFromItsMaterials()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				// Legend 1 takes the item 72000001 and trophies 1, 2 and 3; the account holds the item and trophy 1.
+				server::GameServer.Account account = server.accounts.FindOrCreate("recruit-test-legend");
+				account.teamName = "Recruit Team";
+				server::GameServer.Upgrade.ItemsOf(account).Add(new server::GameServer.Upgrade.Item { uid = server::GameServer.Mail.NewInvenUID(), itemID = 72000001, count = 1 });
+				server::GameServer.Recruit.Data data = server::GameServer.Recruit.Of(account);
+				EnterLobby(server, account.userID, 0);
+				LegendManager legendMgr = Singleton<LegendManager>.Inst;
+				Live<MainMenuSceneUI>().OnLegend();
+				StepUntil(() => AppScene.scene is LegendScene && Live<LegendMainSceneUI>() != null && legendMgr.FindCard(2) != null && Live<LegendPlayerCardItemUI>() != null);
+				Assert.Equal(new[] { 1, 2 }, EngineLoop.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<LegendPlayerCardItemUI>()).Select(c => c.legendUID).Where(uid => uid != 0).OrderBy(uid => uid));
+
+				Live<LegendMainSceneUI>().OnClickLegendCard(1);
+				StepUntil(() => Live<ManufactureMaterialUI>() != null);
+				Assert.False(legendMgr.FindMaterial(1).bCanRegister);
+
+				// Two of the trophies are missing: the server refuses and takes nothing.
+				Live<ManufactureMaterialUI>().OnClickManufacture();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				Assert.Equal(Legend.CardState.None, legendMgr.FindCard(1).cardState);
+				Assert.Single(server::GameServer.Upgrade.ItemsOf(account), i => i.itemID == 72000001);
+
+				// Trophies 2 and 3 won (as a match would): the legend is made, and it takes no hours.
+				server::GameServer.Mission.AwardTrophy(account, 2);
+				server::GameServer.Mission.AwardTrophy(account, 3);
+				Live<ManufactureMaterialUI>().OnClickManufacture();
+				StepUntil(() => legendMgr.FindCard(1).cardState == Legend.CardState.Manufacture);
+				Assert.DoesNotContain(server::GameServer.Upgrade.ItemsOf(account), i => i.itemID == 72000001);
+
+				// Back to the list, it is complete; its player joins the team.
+				((LegendScene)AppScene.scene).OnBack();
+				StepUntil(() => Live<LegendMainSceneUI>() != null && legendMgr.FindCard(1).cardState == Legend.CardState.Complete);
+				Live<LegendMainSceneUI>().OnClickLegendCard(1);
+				StepUntil(() => Live<ManufactureMaterialUI>() != null);
+				Live<ManufactureMaterialUI>().OnClickComplete();
+				StepUntil(() => data.legends[1].state == server::GameServer.Recruit.LEGEND_FINAL && legendMgr.FindCard(1).cardState == Legend.CardState.None);
+				Assert.Contains(server::GameServer.Team.Of(account).cards, c => c.playerID == 100003);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
 	}
 }

@@ -17,10 +17,10 @@ namespace Game.Tests
 			return EngineLoop.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<T>()).FirstOrDefault();
 		}
 
-		static void StepUntil(Func<bool> done)
+		static void StepUntil(Func<bool> done, int seconds = 10)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
-			while (done() == false && watch.Elapsed.TotalSeconds < 10)
+			while (done() == false && watch.Elapsed.TotalSeconds < seconds)
 			{
 				EngineLoop.Step();
 				Thread.Sleep(5);
@@ -34,43 +34,157 @@ namespace Game.Tests
 			return scene != null && scene.sceneMgr != null ? scene.sceneMgr.currentObject as SeasonSubScene : null;
 		}
 
+		/// <summary>Logs in with a team, enters the season from the mode hub and creates one of the level.</summary>
+		static void CreateSeason(server::GameServer.Server server, string player, int level = 2)
+		{
+			EngineLoop.Reset();
+			PlayerPrefs.DeleteAll();
+			PlayerPrefs.SetString("hive.localPlayerId", player);
+			server.accounts.FindOrCreate(player).teamName = "Season Team";
+			server.accounts.FindOrCreate(player).teamNo = 1;
+			Net.GServer.OnDefault();
+			AppScene.Load(SceneType.LogoScene, true);
+			StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
+			Live<LoginSceneUI>().OnClick_EnterGame();
+			StepUntil(() => AppScene.scene is MainMenuScene);
+
+			Live<MainMenuSceneUI>().OnPlayMode();
+			StepUntil(() => AppScene.scene is GameModeScene);
+			((GameModeScene)AppScene.scene).sceneUI.OnSeason();
+
+			StepUntil(() => SubScene() is SeasonCreateScene);
+			SeasonCreateScene create = (SeasonCreateScene)SubScene();
+			create.OnSelectSeasonLevel(level);
+			Assert.Equal(level, create.seasonSetInfo.seasonLevel);
+			create.OnCreateSeason();
+			StepUntil(() => Live<SeasonCreateConfirmBoxUI>() != null);
+			Live<SeasonCreateConfirmBoxUI>().OnClick1stBtn();
+			StepUntil(() => SubScene() != null && SubScene().sceneType == SeasonSubScene.Type.SeasonMain);
+		}
+
 		[Fact]
 		public void CreatingASeasonFromTheModeHubShowsItsScheduleAndStandings()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
 			{
-				EngineLoop.Reset();
-				PlayerPrefs.DeleteAll();
-				PlayerPrefs.SetString("hive.localPlayerId", "season-test-team");
-				server.accounts.FindOrCreate("season-test-team").teamName = "Season Team";
-				Net.GServer.OnDefault();
-				AppScene.Load(SceneType.LogoScene, true);
-				StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
-				Live<LoginSceneUI>().OnClick_EnterGame();
-				StepUntil(() => AppScene.scene is MainMenuScene);
-
-				Live<MainMenuSceneUI>().OnPlayMode();
-				StepUntil(() => AppScene.scene is GameModeScene);
-				((GameModeScene)AppScene.scene).sceneUI.OnSeason();
-
-				StepUntil(() => SubScene() is SeasonCreateScene);
-				SeasonCreateScene create = (SeasonCreateScene)SubScene();
-				// The level is kept before the bottom panel is drawn; that panel's team power gauge
-				// faults while the shared power-ranking table (Asset_Database) has no rows.
-				try { create.OnSelectSeasonLevel(2); } catch (NullReferenceException) { }
-				Assert.Equal(2, create.seasonSetInfo.seasonLevel);
-				create.OnCreateSeason();
-				StepUntil(() => Live<SeasonCreateConfirmBoxUI>() != null);
-				Live<SeasonCreateConfirmBoxUI>().OnClick1stBtn();
-
-				StepUntil(() => SubScene() != null && SubScene().sceneType == SeasonSubScene.Type.SeasonMain);
+				CreateSeason(server, "season-test-team");
 				Assert.Equal(SeasonStatus.Playing, SeasonManager.Inst.status);
+				Assert.True(SeasonManager.Inst.isValid);
 				Assert.True(SeasonManager.Inst.pennantRace.isValid);
 				Assert.Equal(4, SeasonManager.Inst.teamRanking.rankings.Sum(r => r.teamRanks.Count));
 			}
 			finally
 			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void ASimulatedSeasonGameUpdatesTheStandings()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				CreateSeason(server, "season-simul-team");
+				SeasonManager seasonMgr = SeasonManager.Inst;
+				Assert.Equal(1, seasonMgr.roundNumber);
+				seasonMgr.ApplyPlayType(Match.PlayType.View, Match.PlayPart.All, true);
+
+				// A quick game needs a quick ticket: without one a box says so and nothing is sent.
+				((SeasonMainScene)SubScene()).OnMatchStart();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Assert.True(seasonMgr.seasonInfo.isMatchWaiting);
+				Live<MessageBoxUI>().OnClickOk();
+
+				// The season's test mode plays it without the ticket.
+				SeasonAutoTool.isTest = true;
+				((SeasonMainScene)SubScene()).OnMatchStart();
+				StepUntil(() => SubScene() != null && SubScene().sceneType == SeasonSubScene.Type.MatchResult);
+				Assert.Equal(SeasonStatus.MatchResult, seasonMgr.status);
+				Assert.Equal(4, seasonMgr.teamMgr.teams.Sum(t => t.rankInfo.winCount + t.rankInfo.loseCount + t.rankInfo.drawCount));
+
+				// The result's pages lead back to the season's main screen at the next round.
+				// The reward page's club-war tooltip faults: its Unit.StringUIs field is not made by the engine
+				// (no parameterless constructor); the page is still the current one.
+				for (int page = 0; page < 3 && SubScene() is SeasonMatchResultScene; page++)
+				{
+					try { ((SeasonMatchResultScene)SubScene()).OnNextPage(); } catch (NullReferenceException) { }
+				}
+				StepUntil(() => SubScene() is SeasonMainScene);
+				Assert.Equal(2, seasonMgr.roundNumber);
+				Assert.True(seasonMgr.seasonInfo.isMatchWaiting);
+			}
+			finally
+			{
+				SeasonAutoTool.isTest = false;
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void AutoPlayPlaysSeveralSeasonGames()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				CreateSeason(server, "season-auto-team");
+				SeasonManager seasonMgr = SeasonManager.Inst;
+				seasonMgr.ApplyPlayType(Match.PlayType.View, Match.PlayPart.All, true);
+				SeasonAutoTool.isTest = true;
+
+				Assert.True(SeasonAutoTool.AutoPlaying(2));
+				StepUntil(() => Singleton<Season.AutoPlayer>.Inst.isPlaying == false, 30);
+				Assert.Equal(2, Singleton<Season.AutoPlayer>.Inst.curPlayCount);
+				Assert.Equal(3, seasonMgr.roundNumber);
+				Assert.Equal(8, seasonMgr.teamMgr.teams.Sum(t => t.rankInfo.winCount + t.rankInfo.loseCount + t.rankInfo.drawCount));
+			}
+			finally
+			{
+				SeasonAutoTool.isTest = false;
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void ThePennantsEndGivesItsAwardsAndEndsTheSeason()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				// The first level has no post-season: after the pennant the season's result follows.
+				CreateSeason(server, "season-finish-team", 1);
+				SeasonManager seasonMgr = SeasonManager.Inst;
+				seasonMgr.ApplyPlayType(Match.PlayType.View, Match.PlayPart.All, true);
+				SeasonAutoTool.isTest = true;
+				Assert.True(SeasonAutoTool.AutoPlaying(3));
+				StepUntil(() => Singleton<Season.AutoPlayer>.Inst.isPlaying == false && SubScene() is SeasonMainScene, 30);
+				Assert.Equal(SeasonSeries.PennantResult, seasonMgr.seriesType);
+				Assert.False(seasonMgr.seasonInfo.isHasPostSeason);
+
+				// A second tap while the awards are asked for is held back by the request's lock.
+				((SeasonMainScene)SubScene()).OnMatchStart();
+				((SeasonMainScene)SubScene()).OnMatchStart();
+				StepUntil(() => SubScene() is SeasonResultScene);
+				Assert.Equal(SeasonSeries.SeasonResult, seasonMgr.seriesType);
+				Assert.Equal(SeasonStatus.Result, seasonMgr.status);
+
+				// The award pages lead to the season's end and the main menu; the next visit offers a new season.
+				for (int page = 0; page < 8 && SubScene() is SeasonResultScene; page++)
+					((SeasonResultScene)SubScene()).OnNextPage();
+				StepUntil(() => AppScene.scene is MainMenuScene);
+				Assert.False(seasonMgr.isValid);
+				Live<MainMenuSceneUI>().OnPlayMode();
+				StepUntil(() => AppScene.scene is GameModeScene);
+				((GameModeScene)AppScene.scene).sceneUI.OnSeason();
+				StepUntil(() => SubScene() is SeasonCreateScene);
+			}
+			finally
+			{
+				SeasonAutoTool.isTest = false;
 				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
 				server.Stop();
 			}

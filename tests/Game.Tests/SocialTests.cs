@@ -147,6 +147,54 @@ namespace Game.Tests
 			}
 		}
 
+		static void StepUntilListed()
+		{
+			StepUntil(() => { bool listed = Packet.Lock(PROTOCOL_TYPE.R_SHOP_LIST); Packet.Unlock(PROTOCOL_TYPE.R_SHOP_LIST); return listed; });
+		}
+
+		[Fact]
+		public void MileageAndStarShopTabsListTheirGoodsAndAShortBuyIsRefused()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				server.accounts.FindOrCreate("social-tabs").mileage = 60;
+				server::GameServer.Account account = ToLobby(server, "social-tabs", 0);
+
+				// The lobby's mileage shop: the items' tab, two items on its first sub tab.
+				Live<MainMenuSceneUI>().OnMileageShop();
+				StepUntil(() => ShopPopUp.Inst != null && ShopPopUp.Inst.productList.Count == 2);
+				GoodsData first = ShopPopUp.Inst.productList[0];
+				int firstItem = first.itemUID, firstCount = first.slotData[0].saleCount;
+				int secondID = ShopPopUp.Inst.productList[1].goodsID, secondItem = ShopPopUp.Inst.productList[1].itemUID;
+				PurchaseManager.Purchase(first);
+				StepUntil(() => ItemCount(firstItem) == firstCount);
+				Assert.Equal(30, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_MILEAGE));
+
+				// 30 mileage left of a 50 price: refused, nothing given.
+				StepUntilListed();
+				PurchaseManager.Purchase(ShopPopUp.Inst.productList.First(x => x.goodsID == secondID));
+				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_SHOP_BUY); Packet.Unlock(PROTOCOL_TYPE.R_SHOP_BUY); return answered; });
+				Assert.Equal(0, ItemCount(secondItem));
+				Assert.Equal(30, account.mileage);
+
+				// Its second sub tab, the equipment; then the star shop's gold tab and its second sub tab.
+				StepUntilListed();
+				ShopPopUp.Open((int)ShopPopUp.MAIN_ITEMS.ETC, 1);
+				StepUntil(() => ShopPopUp.Inst.productList.Count == 1 && ShopPopUp.Inst.productList[0].subCategory == 1);
+				StepUntilListed();
+				Live<MainMenuSceneUI>().OnStarShop();
+				StepUntil(() => ShopPopUp.Inst.productList.Count == 1 && ShopPopUp.Inst.productList[0].buyMethod == GoodsBuyMethod.Diamond);
+				StepUntilListed();
+				ShopPopUp.Open((int)ShopPopUp.MAIN_ITEMS.GOLD, 1);
+				StepUntil(() => ShopPopUp.Inst.productList.Count == 1 && ShopPopUp.Inst.productList[0].subCategory == 1);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
 		[Fact]
 		public void PackagesAndTheMonthlyPassAreShown()
 		{

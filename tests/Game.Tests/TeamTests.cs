@@ -227,6 +227,39 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BenchStaffIsAssignedAndReleasedAndALeadingOneIsRefused()
+		{
+			server::GameServer.Server server = StartInLobby("team-test-staff");
+			try
+			{
+				TeamManageRosterScene roster = OpenRoster();
+				Roster team = Singleton<RosterManager>.Inst.FindRoster(1);
+				Assert.Equal(new[] { 1, 2, 3 }, team.GetLineupStaffs().Select(s => s.uniqueID));
+
+				// The bench pitching coach takes the slot of the leading one.
+				roster.OnClickStaffInvenCard(4);
+				roster.ApplyStaffChange();
+				StepUntil(() => team.GetLineupStaffs().Exists(s => s.uniqueID == 4));
+				Assert.DoesNotContain(team.GetLineupStaffs(), s => s.uniqueID == 2);
+
+				// The manager leads the team and stays; the replaced coach goes.
+				roster.OnClickStaffInvenCard(1);
+				roster.ReleaseStaff();
+				roster.OnClickStaffInvenCard(2);
+				roster.ReleaseStaff();
+				StepUntil(() => Singleton<StaffManager>.Inst.FindCard(2) == null);
+
+				Assert.NotNull(Singleton<StaffManager>.Inst.FindCard(1));
+				Assert.Equal(new[] { 1, 3, 4, 5 }, Kept(server, "team-test-staff").staffs.Select(s => s.uid));
+				Assert.Equal(4, Kept(server, "team-test-staff").staffSlots[1].uid);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
 		public void ThreeBenchPlayersAreTradedForAnOfferAndALockedOneIsRefused()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
@@ -255,6 +288,89 @@ namespace Game.Tests
 				Assert.Equal(offered, Singleton<CardManager>.Inst.FindCard(18).playerID);
 				Assert.Empty(Kept(server, "team-test-trade").offers);
 				Assert.Equal(15, Kept(server, "team-test-trade").cards.Count);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void TwoBattersTradeFieldPositionsByThePickedCardsButton()
+		{
+			server::GameServer.Server server = StartInLobby("team-test-position");
+			try
+			{
+				TeamManageRosterScene roster = OpenRoster();
+				roster.ChangeLineupType(TeamManage.Roster.LineupType.Batter, true);
+				roster.ChangeDH(true);
+				roster.Apply();
+				roster.OnClickLineupCard(roster.lineupList[0]);
+				roster.OnClickLineupCard(roster.lineupList[1]);
+				int[] uids = { roster.lineupList[0].uniqueID, roster.lineupList[1].uniqueID };
+				byte[] positions = uids.Select(uid => Kept(server, "team-test-position").lineup.Find(s => s.uid == uid).position).ToArray();
+				EngineLoop.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<TeamManageCardItem>()).First(c => c.uniqueID == uids[0]).OnClickPositionChange();
+				StepUntil(() => Kept(server, "team-test-position").lineup.Find(s => s.uid == uids[0]).position == positions[1]);
+
+				Assert.Equal(positions[0], Kept(server, "team-test-position").lineup.Find(s => s.uid == uids[1]).position);
+				Assert.Equal(uids, roster.lineupList.Take(2).Select(p => p.uniqueID));
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		// The team button, the uniform button of the team lobby (it opens the equipment screen), then its uniform tab.
+		static void OpenUniform()
+		{
+			EquipManageScene equip = (EquipManageScene)Move(TeamManageSubScene.Type.TeamUniform);
+			equip.uiEquipManage.onChange((int)TeamManageSubScene.Type.TeamUniform);
+			StepUntil(() => Live<TeamUniformListInfoUI>() != null);
+		}
+
+		// A uniform row of the uniform screen is picked and put on the selected roster (after the OK).
+		static void PickUniform(int uid)
+		{
+			TeamUniformListItemUI row = EngineLoop.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<TeamUniformListItemUI>()).First(r => r.uID == uid);
+			row.OnClickUniform();
+			Live<TeamUniformListInfoUI>().OnClickChange();
+		}
+
+		[Fact]
+		public void UniformIsChangedAndKeptAfterReEntryAndTheWornOneIsNotPutOnAgain()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			server::GameServer.Account account = server.accounts.FindOrCreate("team-test-uniform");
+			account.teamName = "Team team-test-uniform";
+			int[] uids = { server::GameServer.Mail.NewInvenUID(), server::GameServer.Mail.NewInvenUID() };
+			server::GameServer.Upgrade.ItemsOf(account).Add(new server::GameServer.Upgrade.Item { uid = uids[0], itemID = 73000001, count = 1 });
+			server::GameServer.Upgrade.ItemsOf(account).Add(new server::GameServer.Upgrade.Item { uid = uids[1], itemID = 73000002, count = 1 });
+			StartInLobby(server, "team-test-uniform");
+			try
+			{
+				OpenUniform();
+				Roster team = Singleton<RosterManager>.Inst.FindRoster(1);
+
+				PickUniform(uids[0]);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => team.uniformItemID == 73000001);
+
+				// The uniform the roster wears already: a notice, and nothing is asked.
+				PickUniform(uids[0]);
+				Assert.NotNull(Live<MessageBoxUI>());
+				Live<MessageBoxUI>().OnClickOk();
+
+				PickUniform(uids[1]);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => team.uniformItemID == 73000002);
+
+				// Out to the lobby and back: the roster wears the second uniform.
+				AppScene.Load(SceneType.MainMenuScene);
+				StepUntil(() => Live<MainMenuScene>() != null);
+				OpenUniform();
+				Assert.Equal(uids[1], Live<EquipmentUniformRosterUI>().invenID);
+				Assert.Equal(uids[1], Kept(server, "team-test-uniform").uniforms[1]);
 			}
 			finally
 			{

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using TeamManage.Upgrade.Enchant;
+using TeamManage.Upgrade.RankUp;
 using TeamManage.Upgrade.Training;
 using UnityEngine;
 using Xunit;
@@ -30,11 +31,12 @@ namespace Game.Tests
 			Assert.True(done());
 		}
 
-		// A user with a team logs in, opens the team screen from the lobby and its enchant entry.
-		static PlayerEnchantUI OpenEnchant(server::GameServer.Server server, string userID)
+		// A user with a team logs in and enters the lobby.
+		static void EnterLobby(server::GameServer.Server server, string userID)
 		{
 			EngineLoop.Reset();
 			PlayerPrefs.DeleteAll();
+			Singleton<ItemManager>.Inst.Clear();		// the items of an earlier test's login
 			PlayerPrefs.SetString("hive.localPlayerId", userID);
 			server.accounts.FindOrCreate(userID).teamName = "Team " + userID;
 			Net.GServer.OnDefault();
@@ -42,6 +44,12 @@ namespace Game.Tests
 			StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
 			Live<LoginSceneUI>().OnClick_EnterGame();
 			StepUntil(() => Live<MainMenuScene>() != null && Live<MainMenuScene>().sceneUI != null);
+		}
+
+		// The same, then the team screen from the lobby and its enchant entry.
+		static PlayerEnchantUI OpenEnchant(server::GameServer.Server server, string userID)
+		{
+			EnterLobby(server, userID);
 			Live<MainMenuScene>().sceneUI.OnTeamManageMent();
 			StepUntil(() => Live<TeamManageScene>() != null && Live<TeamManageScene>().sceneMgr != null);
 			Live<TeamManageScene>().OnMove((int)TeamManageSubScene.Type.PlayerEnchant);
@@ -56,6 +64,15 @@ namespace Game.Tests
 			PlayerUpgradeSceneUI upgrade = ((PlayerUpgradeScene)Live<TeamManageScene>().sceneMgr.currentObject).uiScene;
 			upgrade.OnTraining();
 			return upgrade.uiPlayerTraining;
+		}
+
+		// The same, then the rank-up tab of the upgrade screen.
+		static PlayerRankUpUI OpenRankUp(server::GameServer.Server server, string userID)
+		{
+			OpenEnchant(server, userID);
+			PlayerUpgradeSceneUI upgrade = ((PlayerUpgradeScene)Live<TeamManageScene>().sceneMgr.currentObject).uiScene;
+			upgrade.OnRankUp();
+			return upgrade.uiPlayerRankUp;
 		}
 
 		static void Stop(server::GameServer.Server server)
@@ -129,7 +146,6 @@ namespace Game.Tests
 				account.point = 5000;
 				server::GameServer.Upgrade.SetEnchant(server::GameServer.Team.Of(account).cards.Find(c => c.uid == 13), 1);
 				PlayerTrainingUI training = OpenTraining(server, "upgrade-test-training");
-				Singleton<CardManager>.Inst.FindCard(13).SetEnchant(1);
 				training.OnClickCardItem(13);
 				Assert.Equal(3000, training.GetCost());
 				training.OnClickTraining();
@@ -137,6 +153,10 @@ namespace Game.Tests
 
 				Assert.Equal(2000, account.point);
 				Assert.InRange((int)Singleton<CardManager>.Inst.FindCard(13).training.GetGrade(TrainingPhase.Phase_1), 1, 4);
+				// The card keeps the stats the server drew for the phase.
+				byte[] added = server::GameServer.Upgrade.TrainedStatsOf(server::GameServer.Team.Of(account).cards.Find(c => c.uid == 13), 1);
+				for (int i = 0; i < added.Length; ++i)
+					Assert.Equal(added[i], Singleton<CardManager>.Inst.FindCard(13).training.GetStat(TrainingPhase.Phase_1, (PlayerAddStat)i));
 				// The phase is done once; the next needs a higher enchant.
 				Assert.False(Singleton<CardManager>.Inst.FindCard(13).IsTrainingPossible(TrainingPhase.Phase_2));
 			}
@@ -156,7 +176,6 @@ namespace Game.Tests
 				account.teamName = "Team upgrade-test-poor";
 				server::GameServer.Upgrade.SetEnchant(server::GameServer.Team.Of(account).cards.Find(c => c.uid == 13), 1);
 				PlayerTrainingUI training = OpenTraining(server, "upgrade-test-poor");
-				Singleton<CardManager>.Inst.FindCard(13).SetEnchant(1);
 				training.OnClickCardItem(13);
 				training.OnClickTraining();
 				for (int i = 0; i < 20; ++i)
@@ -166,6 +185,180 @@ namespace Game.Tests
 				}
 
 				Assert.False(Singleton<CardManager>.Inst.FindCard(13).IsTrainingComplete(TrainingPhase.Phase_1));
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void RankUpUsesUpTheMaterialAndTakesTheServersRank()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				server::GameServer.Account account = server.accounts.FindOrCreate("upgrade-test-rankup");
+				account.teamName = "Team upgrade-test-rankup";
+				server::GameServer.Team.Data team = server::GameServer.Team.Of(account);
+				team.cards.Add(new server::GameServer.Team.Card { uid = 14, playerID = 100005 });
+				PlayerRankUpUI rankUp = OpenRankUp(server, "upgrade-test-rankup");
+				int overall = Singleton<CardManager>.Inst.FindCard(5).overall;
+				rankUp.OnSelectTargetPlayer(5);
+				rankUp.OnRegisterTargetPlayer();
+				StepUntil(() => rankUp.GetComponentsInChildren<RankUpViewUI>(true)[0].gameObject.activeSelf);
+				rankUp.OnSelectMaterialPlayer(14);
+				rankUp.OnSelectMaterialStaff(5);		// a batting coach off the slots
+				rankUp.OnDoingRankUp();
+				StepUntil(() => Singleton<CardManager>.Inst.FindCard(14) == null);
+
+				Assert.DoesNotContain(team.cards, c => c.uid == 14);
+				Assert.Null(Singleton<StaffManager>.Inst.FindCard(5));
+				Assert.DoesNotContain(team.staffs, s => s.uid == 5);
+				byte rank = server::GameServer.Upgrade.RankOf(team.cards.Find(c => c.uid == 5));
+				Assert.Equal(rank, Singleton<CardManager>.Inst.FindCard(5).rank);
+				// The rank's row adds to the stats only when the roll won.
+				Assert.Equal(rank == 1, Singleton<CardManager>.Inst.FindCard(5).overall > overall);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void RankUpWithoutAMaterialIsRefusedByTheServer()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				PlayerRankUpUI rankUp = OpenRankUp(server, "upgrade-test-rankup-refuse");
+				rankUp.OnSelectTargetPlayer(5);
+				rankUp.OnRegisterTargetPlayer();
+				StepUntil(() => rankUp.GetComponentsInChildren<RankUpViewUI>(true)[0].gameObject.activeSelf);
+				rankUp.OnDoingRankUp();
+				StepUntil(() => rankUp.targetPlayerUid == 0);
+
+				Assert.Equal(0, Singleton<CardManager>.Inst.FindCard(5).rank);
+				Assert.Equal(13, server::GameServer.Team.Of(server.accounts.FindOrCreate("upgrade-test-rankup-refuse")).cards.Count);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void InventoryShowsEachFilterAndDeletesAStack()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterLobby(server, "upgrade-test-inventory");
+				Live<MainMenuSceneUI>().OnMail();
+				StepUntil(() => Live<MailBoxSceneUI>() != null);
+				Live<MailBoxSceneUI>().OnInven();
+				StepUntil(() => Live<InventoryGroupUI>() != null);
+				InventoryGroupUI inventory = Live<InventoryGroupUI>();
+
+				// The package tab first, then the items and the money packs.
+				Assert.Equal(new[] { 74000003 }, inventory.itemListDatas.Select(i => i.nItemID));
+				inventory.OnItem();
+				Assert.Equal(new[] { 75000003, 75000004 }, inventory.itemListDatas.Select(i => i.nItemID).OrderBy(id => id));
+				inventory.OnMoneyPack();
+				Assert.Equal(new[] { 74000004 }, inventory.itemListDatas.Select(i => i.nItemID));
+
+				// The money packs go; a second delete has nothing chosen and sends nothing.
+				inventory.OnSelect(inventory.itemListDatas[0]);
+				inventory.OnDelete();
+				inventory.OnInvenDelete_Ok(MsgID.Ok);
+				StepUntil(() => Singleton<ItemManager>.Inst.GetItemByItemID(74000004) == null);
+				inventory.OnDelete();
+				for (int i = 0; i < 20; ++i)
+				{
+					EngineLoop.Step();
+					Thread.Sleep(5);
+				}
+				Assert.Equal(new[] { 74000003, 75000003, 75000004 }, server::GameServer.Upgrade.ItemsOf(server.accounts.FindOrCreate("upgrade-test-inventory")).Select(i => i.itemID).OrderBy(id => id));
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void ItemsAreExchangedAndTooFewMaterialsAreRefused()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterLobby(server, "upgrade-test-exchange");
+				Live<MainMenuSceneUI>().OnMail();
+				StepUntil(() => Live<MailBoxSceneUI>() != null);
+				Live<MailBoxSceneUI>().OnExchange();
+				StepUntil(() => Live<ItemExchangeUI>() != null && Singleton<ItemExchangeManager>.Inst.Get(ItemExchangeManager.ItemExchangeFilterType.All).Count == 2);
+				Action<ItemExchangeData, int> exchange = Live<ItemExchangeUI>().onExchangeAction;
+
+				// Stamina items for exp items: the box opens at the most the three allow; one less is taken.
+				ItemExchangeBoxUI box = ItemExchangeBoxUI.Open(Singleton<ItemExchangeManager>.Inst.Get(2), exchange);
+				box.OnClickMinus();
+				box.OnClickExchange();
+				StepUntil(() => Singleton<ItemManager>.Inst.GetItemByItemID(75000003).nStackCount == 1);
+				Assert.Equal(2, Singleton<ItemExchangeManager>.Inst.Get(2).CurrentCount);
+
+				// The package takes three stamina items: one is too few.
+				box = ItemExchangeBoxUI.Open(Singleton<ItemExchangeManager>.Inst.Get(1), exchange);
+				box.OnClickExchange();
+				for (int i = 0; i < 20; ++i)
+				{
+					EngineLoop.Step();
+					Thread.Sleep(5);
+				}
+				var items = server::GameServer.Upgrade.ItemsOf(server.accounts.FindOrCreate("upgrade-test-exchange"));
+				Assert.Equal(1, items.Find(i => i.itemID == 75000003).count);
+				Assert.Equal(4, items.Find(i => i.itemID == 75000004).count);
+				Assert.Equal(1, items.Find(i => i.itemID == 74000003).count);
+				Assert.Equal(0, Singleton<ItemExchangeManager>.Inst.Get(1).CurrentCount);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+	
+		[Fact]
+		public void CombineTakesThreePiecesAndIsNotSentWithTwo()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterLobby(server, "upgrade-test-combine");
+				var held = server::GameServer.Upgrade.EquipsOf(server.accounts.FindOrCreate("upgrade-test-combine"));
+				// The lobby load sends no equipment yet (stubs/GameServer/Lobby.cs writes empty lists): the
+				// server's pieces are given to the model as GProtocol.OnRead_A_EQUIP_ITEMs would.
+				foreach (var equip in held)
+					Singleton<EquipManager>.Inst.AddEquip(equip.uid, equip.itemID, 0, 0);
+				int[] picked = held.Take(3).Select(e => e.uid).ToArray();
+
+				Live<MainMenuScene>().sceneUI.OnTeamManageMent();
+				StepUntil(() => Live<TeamManageScene>() != null && Live<TeamManageScene>().sceneMgr != null);
+				Live<TeamManageScene>().OnMove((int)TeamManageSubScene.Type.EquipManage);
+				((EquipManageScene)Live<TeamManageScene>().sceneMgr.currentObject).uiEquipManage.onChange(10);	// the upgrade tab
+				EquipCombineUI combine = Live<EquipCombineUI>();
+
+				// Two pieces are too few: the screen sends nothing.
+				combine.OnSelectEquip(Singleton<EquipManager>.Inst.FindEquip(picked[0]));
+				combine.OnSelectEquip(Singleton<EquipManager>.Inst.FindEquip(picked[1]));
+				combine.OnClickCombine();
+				combine.OnSelectEquip(Singleton<EquipManager>.Inst.FindEquip(picked[2]));
+				combine.OnClickCombine();
+				StepUntil(() => Singleton<EquipManager>.Inst.FindEquip(picked[0]) == null);
+
+				Assert.True(picked.All(uid => Singleton<EquipManager>.Inst.FindEquip(uid) == null));
+				Assert.Equal(2, held.Count);
+				Assert.Equal(held[1].itemID, Singleton<EquipManager>.Inst.FindEquip(held[1].uid).itemID);
+				Assert.Equal(0, combine.setInfo.selItemCount);
 			}
 			finally
 			{

@@ -34,33 +34,182 @@ namespace Game.Tests
 			return scene != null && scene.sceneMgr != null ? scene.sceneMgr.currentScene : null;
 		}
 
+		/// <summary>Logs in with a team, opens versus from the mode hub and then the simulation
+		/// mode's screen (its tab), which asks for the mode's info.</summary>
+		static VersusModeScene EnterSimulation(server::GameServer.Server server, string userID)
+		{
+			EngineLoop.Reset();
+			PlayerPrefs.DeleteAll();
+			PlayerPrefs.SetString("hive.localPlayerId", userID);
+			server.accounts.FindOrCreate(userID).teamName = "Versus Team";
+			Net.GServer.OnDefault();
+			AppScene.Load(SceneType.LogoScene, true);
+			StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
+			Live<LoginSceneUI>().OnClick_EnterGame();
+			StepUntil(() => AppScene.scene is MainMenuScene);
+
+			Live<MainMenuSceneUI>().OnPlayMode();
+			StepUntil(() => AppScene.scene is GameModeScene);
+			((GameModeScene)AppScene.scene).sceneUI.OnVersus();
+			StepUntil(() => SubScene() is VersusMainScene);
+
+			((VersusScene)AppScene.scene).sceneMgr.ChangeState(VersusSubScene.Type.VersusSimul);
+			StepUntil(() => SubScene() is VersusModeScene && Singleton<VersusManager>.Inst.vsSimulation.vsHistory.loadYearMonthDay != 0);
+			return (VersusModeScene)SubScene();
+		}
+
+		static server::GameServer.Versus.Data ServerData(server::GameServer.Server server, string userID)
+		{
+			return server::GameServer.Versus.Of(server.accounts.FindOrCreate(userID));
+		}
+
 		[Fact]
-		public void VersusFromTheModeHubOpensTheSimulationScreen()
+		public void SimulationShowsHistoryAndWeeklyRewardAndFindsTheKeptTeam()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				VersusModeScene mode = EnterSimulation(server, "versus-test-team");
+				VersusManager versusMgr = Singleton<VersusManager>.Inst;
+
+				// The info came with last week's reward: the previous result and its items.
+				StepUntil(() => versusMgr.vsSimulation.isPrevResultValid);
+				Assert.NotEmpty(versusMgr.vsSimulation.rewardInfo.rewardItems);
+				Assert.NotNull(VersusWeeklyRewardBoxUI.Open(versusMgr.vsSimulation));
+
+				// Start: the kept team is found and the match start screen takes over; the server
+				// played the game out into the account's history.
+				mode.versusModeUI.OnClickInGameStart();
+				StepUntil(() => SubScene() is VersusMatchStartScene);
+				Assert.Equal(server::GameServer.Versus.MAX_TICKET - 1, versusMgr.vsDescInfo.ticketCount);
+				Assert.Single(ServerData(server, "versus-test-team").games);
+
+				// The mode's info asked again holds the game and its points.
+				((VersusScene)AppScene.scene).sceneProtocol.OnSend_R_VERSUS_INFO(Versus.eModeType.Simulation);
+				StepUntil(() => versusMgr.vsSimulation.vsHistory.matchResultPoints.Count == 1);
+				Assert.Equal(ServerData(server, "versus-test-team").rankPoint, versusMgr.vsSimulation.vsHistory.dayPoints[0].rankPoint);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void RankHistoryListsTheUserAndTheKeptTeamByPoints()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				VersusModeScene mode = EnterSimulation(server, "versus-rank-team");
+				ServerData(server, "versus-rank-team").rankPoint = 1100;
+
+				mode.versusModeUI.onRankHistory();
+				StepUntil(() => Live<VersusHistoryBoxUI>() != null);
+				Assert.Equal(VersusHistoryBoxUI.eTabType.RankTab, Live<VersusHistoryBoxUI>().selectTab);
+				Assert.Contains(EngineLoop.AllObjects.SelectMany(go => go.GetComponents<UILabel>()), label => label.text == "Versus Team");
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void AJoinWithoutTicketsIsRefusedAndTheScreenStays()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				VersusModeScene mode = EnterSimulation(server, "versus-noticket-team");
+				ServerData(server, "versus-noticket-team").tickets = 0;
+
+				mode.versusModeUI.OnClickInGameStart();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Assert.IsType<VersusModeScene>(SubScene());
+				Assert.Empty(ServerData(server, "versus-noticket-team").games);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void TurnVersusShowsTheWeekAndTheRunningMatchAgainstTheKeptTeam()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
 			{
 				EngineLoop.Reset();
 				PlayerPrefs.DeleteAll();
-				PlayerPrefs.SetString("hive.localPlayerId", "versus-test-team");
-				server.accounts.FindOrCreate("versus-test-team").teamName = "Versus Team";
+				PlayerPrefs.SetString("hive.localPlayerId", "turnversus-test-team");
+				server.accounts.FindOrCreate("turnversus-test-team").teamName = "Turn Team";
 				Net.GServer.OnDefault();
 				AppScene.Load(SceneType.LogoScene, true);
 				StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
 				Live<LoginSceneUI>().OnClick_EnterGame();
 				StepUntil(() => AppScene.scene is MainMenuScene);
 
-				Live<MainMenuSceneUI>().OnPlayMode();
-				StepUntil(() => AppScene.scene is GameModeScene);
-				((GameModeScene)AppScene.scene).sceneUI.OnVersus();
+				AppScene.Load(SceneType.TurnVersusScene);
+				StepUntil(() => Singleton<TurnVersusManager>.Inst.matchInfos.Count == 1);
+				Assert.Equal(server::GameServer.Versus.OPPONENT_NAME, Singleton<TurnVersusManager>.Inst.matchInfos[0].otherTeamName);
+				Assert.Equal(1, Singleton<TurnVersusManager>.Inst.weeklyInfo.weeklyNo);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
 
-				StepUntil(() => SubScene() is VersusMainScene);
+		[Fact]
+		public void ATurnIsPlayedInTheGameSceneAndTheFinishedMatchShowsItsResult()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EngineLoop.Reset();
+				PlayerPrefs.DeleteAll();
+				PlayerPrefs.SetString("hive.localPlayerId", "turnversus-play-team");
+				server.accounts.FindOrCreate("turnversus-play-team").teamName = "Turn Team";
+				server.accounts.FindOrCreate("turnversus-play-team").teamNo = 2;
+				Net.GServer.OnDefault();
+				AppScene.Load(SceneType.LogoScene, true);
+				StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
+				Live<LoginSceneUI>().OnClick_EnterGame();
+				StepUntil(() => AppScene.scene is MainMenuScene);
+				AppScene.Load(SceneType.TurnVersusScene);
+				TurnVersusManager turnVsMgr = Singleton<TurnVersusManager>.Inst;
+				StepUntil(() => turnVsMgr.matchInfos.Count == 1 && AppScene.scene is TurnVersusScene);
+				uint matchIDx = turnVsMgr.matchInfos[0].matchIDx;
 
-				// The simulation mode's screen opens over the main screen's slot.
-				VersusScene scene = (VersusScene)AppScene.scene;
-				scene.sceneMgr.ChangeState(VersusSubScene.Type.VersusSimul);
-				StepUntil(() => SubScene() is VersusModeScene);
-				Assert.NotNull(((VersusModeScene)SubScene()).versusModeUI);
+				// A match id that is not running is refused: the scene stays and says so.
+				((TurnVersusScene)AppScene.scene).sceneUI.OnClickPlay(matchIDx + 50);
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Assert.IsType<TurnVersusScene>(AppScene.scene);
+
+				// The last inning's turn: the match loads into the game scene, the user's half ends
+				// and the inning's end answers the turn's points and the match's end.
+				server::GameServer.Versus.Of(server.accounts.FindOrCreate("turnversus-play-team")).turnMatches[0].inning = server::GameServer.Versus.TURN_INNINGS;
+				((TurnVersusScene)AppScene.scene).sceneUI.OnClickPlay(matchIDx);
+				StepUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).sceneMgr.currentState == GamePlayScene.State.GamePlay);
+				Assert.Equal("Turn Team", turnVsMgr.matchDataMgr.teamMgr.awayTeam.teamName);
+				Match.GameKeeper.OnSend_INGAME_TURNEND();
+				Match.GameKeeper.OnSend_INGAME_INNINGCHANGE();
+				Assert.True(Match.GameKeeper.isPauseInningChange);
+				StepUntil(() => Match.GameKeeper.isPauseInningChange == false);
+				Assert.True(turnVsMgr.curInningPoint > 0);
+
+				// Back on the turn-versus screen the match is a finished one; its record shows the result.
+				AppScene.Load(SceneType.TurnVersusScene);
+				StepUntil(() => AppScene.scene is TurnVersusScene && turnVsMgr.historyMatchInfos.Count == 1);
+				((TurnVersusScene)AppScene.scene).sceneUI.OnClickMatch(matchIDx);
+				StepUntil(() => Live<TurnVersusHistoryBoxUI>() != null);
+				Assert.True(turnVsMgr.GetMatchInfoEx(matchIDx).isMatchEnd);
 			}
 			finally
 			{

@@ -121,10 +121,23 @@ namespace Season.Auto
 	}
 
 	/// <summary>
-	/// Waits for the game to end: a result screen, or the main screen again after a derby.
+	/// Waits for the game to end: a result screen, or the main screen again after a derby. The
+	/// main screen counts only once the game has left it or the round has moved on, not while the
+	/// start is still being answered.
 	/// </summary>
 	public class _MatchDoing : _StepBase
 	{
+		bool isLeftMain;
+		SeasonSeries startSeries;
+		int startRound;
+
+		public override void Enter()
+		{
+			isLeftMain = false;
+			startSeries = seasonMgr.seriesType;
+			startRound = seasonMgr.roundNumber;
+		}
+
 		public override void Execute()
 		{
 			switch (currSubScene) {
@@ -133,9 +146,13 @@ namespace Season.Auto
 				autoPlayer.Next(Step.MatchResult);
 				break;
 			case SeasonSubScene.Type.SeasonMain:
-				if (!seasonMgr.isPlayHRDerby && seasonMgr.seasonInfo.isMatchWaiting && autoPlayer.curPlayCount > 0) {
+				bool isMoved = isLeftMain || startSeries != seasonMgr.seriesType || startRound != seasonMgr.roundNumber;
+				if (isMoved && !seasonMgr.isPlayHRDerby && seasonMgr.seasonInfo.isMatchWaiting && autoPlayer.curPlayCount > 0) {
 					autoPlayer.Next(Step.NextRound);
 				}
+				break;
+			default:
+				isLeftMain = true;
 				break;
 			}
 		}

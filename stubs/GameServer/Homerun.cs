@@ -1,0 +1,192 @@
+// Stands in for the game's server (not part of the game): the homerun mode's R_HOMERUNMODE_INFO,
+// R_HOMERUNMODE_TICKET, R_HOMERUNMODE_START and R_HOMERUNMODE_END, answered the way the client's
+// GProtocol.OnRecv_A_HOMERUNMODE_* read them. The week's ranking holds the account and the team the
+// server keeps (Versus.OPPONENT_NAME), whose record is drawn once; a derby costs a free ticket, and
+// its end keeps the account's best point and pays points for the homeruns hit.
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace GameServer
+{
+	public static class Homerun
+	{
+		public const byte OK = 0;
+		public const byte NO_CURRENCY = 3;		// the client's GameResultCode.HOMERUN_NO_CURRENCY
+		public const int FREE_TICKETS = 3;
+		public const int WEEKLY_INDEX = 1;
+		const int WEEK_SECONDS = 7 * 24 * 60 * 60;
+		const int POINT_PER_HOMERUN = 10;		// the points paid for each homerun of a derby
+
+		public class Data
+		{
+			public int tickets = FREE_TICKETS;
+			public int bestPoint;
+			public int matchCount;
+			public bool playing;
+		}
+
+		static readonly ConditionalWeakTable<Account, Data> datas = new ConditionalWeakTable<Account, Data>();
+		static readonly Random random = new Random();
+		static int opponentPoint = -1;
+
+		public static Data Of(Account account)
+		{
+			lock (datas)
+				return datas.GetOrCreateValue(account);
+		}
+
+		public static void Register(Dictionary<PROTOCOL_TYPE, Handler> handlers)
+		{
+			handlers[PROTOCOL_TYPE.R_HOMERUNMODE_INFO] = OnInfo;
+			handlers[PROTOCOL_TYPE.R_HOMERUNMODE_TICKET] = OnTicket;
+			handlers[PROTOCOL_TYPE.R_HOMERUNMODE_START] = OnStart;
+			handlers[PROTOCOL_TYPE.R_HOMERUNMODE_END] = OnEnd;
+		}
+
+		/// <summary>The kept team's record this week: drawn once, 100 to 999 points.</summary>
+		static int OpponentPoint()
+		{
+			lock (random)
+			{
+				if (opponentPoint < 0)
+					opponentPoint = random.Next(100, 1000);
+				return opponentPoint;
+			}
+		}
+
+		/// <summary>The account's place: 1 when its best point reaches the kept team's.</summary>
+		static int Rank(Data data)
+		{
+			return data.bestPoint >= OpponentPoint() ? 1 : 2;
+		}
+
+		/// <summary>The week: its index and time left, the account's rank and best point, no special
+		/// ball event, and the ranking of the account and the kept team.</summary>
+		static void OnInfo(Session session, PacketRead request)
+		{
+			Data data = Of(session.account);
+			int myPoint, myRank;
+			lock (data)
+			{
+				myPoint = data.bestPoint;
+				myRank = Rank(data);
+			}
+			Answer answer = new Answer();
+			answer.Write(WEEKLY_INDEX);
+			answer.Write(WEEK_SECONDS);
+			answer.Write(myRank);
+			answer.Write(myPoint);
+			answer.Write(0);
+			answer.Write((byte)0);
+			answer.Write(0);
+			answer.Write(string.Empty);
+			answer.Write(0);
+			answer.Write((byte)2);
+			WriteRank(answer, myRank, myPoint, session.account.userKey, session.account.teamName);
+			WriteRank(answer, myRank == 1 ? 2 : 1, OpponentPoint(), 0, Versus.OPPONENT_NAME);
+			session.Send(PROTOCOL_TYPE.A_HOMERUNMODE_INFO, answer);
+		}
+
+		static void WriteRank(Answer answer, int rank, int point, int teamUID, string teamName)
+		{
+			answer.Write(rank);
+			answer.Write(point);
+			answer.Write(point);
+			answer.Write((byte)0);
+			answer.Write(teamUID);
+			answer.Write((byte)0);
+			answer.Write(teamName);
+			answer.Write((byte)0);
+			answer.Write((byte)0);
+		}
+
+		static void OnTicket(Session session, PacketRead request)
+		{
+			Data data = Of(session.account);
+			Answer answer = new Answer();
+			lock (data)
+				answer.Write(data.tickets);
+			session.Send(PROTOCOL_TYPE.A_HOMERUNMODE_TICKET, answer);
+		}
+
+		/// <summary>Takes a free ticket and turns on the buffs asked for (their costs paid from the
+		/// account's points and cash); no ticket or not enough money: NO_CURRENCY.</summary>
+		static void OnStart(Session session, PacketRead request)
+		{
+			byte[] buffs = new byte[4];
+			for (int i = 0; i < buffs.Length; i++)
+				buffs[i] = request.ReadByte();
+			request.ReadInt32();
+			int pointCost = request.ReadInt32();
+			int cashCost = request.ReadInt32();
+
+			Data data = Of(session.account);
+			Account account = session.account;
+			Answer answer = new Answer();
+			lock (data)
+			{
+				if (data.tickets <= 0 || account.point < pointCost || account.cash < cashCost)
+				{
+					answer.Write(NO_CURRENCY);
+					session.Send(PROTOCOL_TYPE.A_HOMERUNMODE_START, answer);
+					return;
+				}
+				data.tickets--;
+				data.playing = true;
+				account.point -= pointCost;
+				account.cash -= cashCost;
+			}
+			answer.Write(OK);
+			foreach (byte buff in buffs)
+				answer.Write(buff == 1 ? (byte)1 : (byte)0);
+			answer.Write(account.point);
+			answer.Write(account.cash);
+			session.Send(PROTOCOL_TYPE.A_HOMERUNMODE_START, answer);
+		}
+
+		/// <summary>The derby's record: the best point kept, the rank, the points paid for its
+		/// homeruns. An end without a start: NO_CURRENCY.</summary>
+		static void OnEnd(Session session, PacketRead request)
+		{
+			int point = request.ReadInt32();
+			int homeruns = request.ReadInt32();
+			request.ReadInt32();
+			request.ReadInt32();
+			request.ReadInt32();
+			byte specialCount = request.ReadByte();
+			for (int i = 0; i < specialCount; i++)
+				request.ReadInt32();
+
+			Data data = Of(session.account);
+			Account account = session.account;
+			Answer answer = new Answer();
+			lock (data)
+			{
+				if (data.playing == false)
+				{
+					answer.Write(NO_CURRENCY);
+					session.Send(PROTOCOL_TYPE.A_HOMERUNMODE_END, answer);
+					return;
+				}
+				data.playing = false;
+				data.matchCount++;
+				data.bestPoint = Math.Max(data.bestPoint, point);
+				int rewardPoint = Math.Max(0, homeruns) * POINT_PER_HOMERUN;
+				account.point += rewardPoint;
+
+				answer.Write(OK);
+				answer.Write(data.bestPoint);
+				answer.Write(Rank(data));
+				answer.Write(point);
+				answer.Write(data.matchCount);
+				answer.Write(rewardPoint);
+				answer.Write(0);
+				answer.Write(account.point);
+				answer.Write(account.cash);
+				answer.Write((byte)0);
+			}
+			session.Send(PROTOCOL_TYPE.A_HOMERUNMODE_END, answer);
+		}
+	}
+}

@@ -1,0 +1,184 @@
+extern alias server;
+
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The season's match from the start (login, mode hub, season, match start) against the stand-in
+	// server, played in GamePlayScene through the match screens.
+	public class GamePlayTests
+	{
+		static T Live<T>() where T : Component
+		{
+			return EngineLoop.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<T>()).FirstOrDefault();
+		}
+
+		static void StepUntil(Func<bool> done, double seconds = 10)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (done() == false && watch.Elapsed.TotalSeconds < seconds)
+				EngineLoop.Step();
+			Assert.True(done());
+		}
+
+		static SeasonSubScene SeasonSub()
+		{
+			SeasonScene scene = AppScene.scene as SeasonScene;
+			return scene != null && scene.sceneMgr != null ? scene.sceneMgr.currentObject as SeasonSubScene : null;
+		}
+
+		/// <summary>From the start: log in with a team, create a season from the mode hub, start its first match.</summary>
+		static void StartSeasonMatch(server::GameServer.Server server, string player, Match.PlayType playType)
+		{
+			EngineLoop.Reset();
+			PlayerPrefs.DeleteAll();
+			PlayerPrefs.SetString("hive.localPlayerId", player);
+			server.accounts.FindOrCreate(player).teamName = "Match Team";
+			server.accounts.FindOrCreate(player).teamNo = 1;
+			Net.GServer.OnDefault();
+			AppScene.Load(SceneType.LogoScene, true);
+			StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
+			Live<LoginSceneUI>().OnClick_EnterGame();
+			StepUntil(() => AppScene.scene is MainMenuScene);
+			Live<MainMenuSceneUI>().OnPlayMode();
+			StepUntil(() => AppScene.scene is GameModeScene);
+			((GameModeScene)AppScene.scene).sceneUI.OnSeason();
+			StepUntil(() => SeasonSub() is SeasonCreateScene);
+			((SeasonCreateScene)SeasonSub()).OnSelectSeasonLevel(2);
+			((SeasonCreateScene)SeasonSub()).OnCreateSeason();
+			StepUntil(() => Live<SeasonCreateConfirmBoxUI>() != null);
+			Live<SeasonCreateConfirmBoxUI>().OnClick1stBtn();
+			StepUntil(() => SeasonSub() is SeasonMainScene);
+
+			SeasonManager.Inst.ApplyPlayType(playType, Match.PlayPart.All, false);
+			((SeasonMainScene)SeasonSub()).OnMatchStart();
+			StepUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).sceneMgr.currentState == GamePlayScene.State.GamePlay);
+		}
+
+		[Fact]
+		public void AutoPlayedSeasonMatchPlaysToItsEndAndItsResultComesBack()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				StartSeasonMatch(server, "match-auto-team", Match.PlayType.Simul);
+				Match.GameManager gameMgr = Match.Instance.gameMgr;
+				Assert.Equal(Match.PlayModuleType.SingleAI, gameMgr.curModuleType);
+
+				// The simulated play runs to the end; the result screen shows the final score.
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 20);
+				Assert.True(gameMgr.gameInfo.IsGameEnd());
+				Assert.NotNull(Live<GameResultUI>());
+
+				// Back in the season, the match end goes to the server and the result comes back.
+				StepUntil(() => SeasonSub() != null && SeasonSub().sceneType == SeasonSubScene.Type.MatchResult, 20);
+				Assert.Equal(4, SeasonManager.Inst.teamMgr.teams.Sum(t => t.rankInfo.winCount + t.rankInfo.loseCount + t.rankInfo.drawCount));
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void PausingThroughTheMatchMenuAndGivingUpGoesBackToTheSeason()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				StartSeasonMatch(server, "match-giveup-team", Match.PlayType.Simul);
+				Match.GameManager gameMgr = Match.Instance.gameMgr;
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.BatterAdmission && Live<MatchGameMenuUI>() != null);
+
+				// The menu's time-out stops the play and shows the pause popup.
+				Live<MatchGameMenuUI>().OnTime();
+				Assert.True(gameMgr.isGameStop);
+				Assert.NotNull(Live<MatchPausePopupUI>());
+
+				// Giving up leaves the match unfinished: the season's main screen, its match still in play.
+				Live<MatchPausePopupUI>().OnClickExit();
+				StepUntil(() => SeasonSub() is SeasonMainScene);
+				Assert.Equal(SeasonStatus.Playing, SeasonManager.Inst.status);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		/// <summary>Balls, strikes, outs, runs and the batter up: what a pitch moves on.</summary>
+		static string Situation(Match.GameManager gameMgr)
+		{
+			Match.GameInfo info = gameMgr.gameInfo;
+			return string.Format("{0}-{1} {2} out {3}:{4} #{5}", info.ballCount, info.strikeCount, info.outCount, info.awayScore, info.homeScore, gameMgr.attackTeam.curBatter.playerID);
+		}
+
+		[Fact]
+		public void RelaySeasonMatchIsPitchedAndBattedByTheUserThenPlaysOnToItsResult()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				StartSeasonMatch(server, "match-relay-team", Match.PlayType.Relay);
+				Match.GameManager gameMgr = Match.Instance.gameMgr;
+				Assert.Equal(Match.PlayModuleType.Single, gameMgr.curModuleType);
+
+				bool pitched = false, batted = false;
+				for (int turn = 0; turn < 200 && (pitched == false || batted == false); turn++)
+				{
+					StepUntil(() => gameMgr.GetGameState() == Match.StateType.PitchAndSteal, 20);
+					string before = Situation(gameMgr);
+					if (gameMgr.defenseTeam.isMyTeam)
+					{
+						// The user's pitch: the stick let go upward picks a pitch, then aims it low inside the zone; letting go of the button throws.
+						MatchPitcherUI pitcherUI = Live<MatchPitcherUI>();
+						pitcherUI.OnReleseStick(new Joystick_N.Result { deltaPosition = new Vector2(0f, 1f) });
+						pitcherUI.joystickUI.onMoveEvent(new Joystick_N.Result { deltaPosition = new Vector2(0.3f, -0.2f) });
+						Assert.Equal(new Vector2(0.3f, -0.2f), gameMgr.gameInfo.pitchPos);
+						pitcherUI.OnReleasePitching();
+						Assert.Equal(Match.StateType.ThrowWait, gameMgr.GetGameState());
+						pitched = true;
+					}
+					else
+					{
+						// At bat: the first pitch is taken, the next ones swung at when the ball is on its way.
+						StepUntil(() => gameMgr.GetGameState() == Match.StateType.Throw, 10);
+						if (batted || gameMgr.gameInfo.ballCount + gameMgr.gameInfo.strikeCount > 0)
+						{
+							Live<MatchBatterUI>().OnSwing();
+							Assert.True(gameMgr.gameInfo.isSwing);
+							batted = true;
+						}
+					}
+					StepUntil(() => gameMgr.GetGameState() == Match.StateType.ThrowEnd || gameMgr.GetGameState() == Match.StateType.TurnEnd || gameMgr.GetGameState() == Match.StateType.Score, 10);
+					// Each pitch moves the count, the outs, the score or the batter on; only a foul with two strikes leaves them.
+					Assert.NotEqual(Match.HitResult.None, gameMgr.gameInfo.hitResult);
+					Assert.True(before != Situation(gameMgr) || gameMgr.gameInfo.hitResult == Match.HitResult.Foul);
+				}
+				Assert.True(pitched && batted);
+				foreach (var l in EngineLoop.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<UILabel>())) Console.WriteLine("DIAG label " + l.gameObject.name + " = " + l.text);
+				foreach (var sb in EngineLoop.AllObjects.SelectMany(go => go.GetComponents<MatchActionScoreBoardUI>())) { Console.WriteLine("DIAG sb " + sb.gameObject.activeInHierarchy + " " + sb.gameObject.activeSelf + " parent " + sb.transform.parent.name + " " + sb.transform.parent.gameObject.activeSelf); foreach (var l in sb.GetComponentsInChildren<UILabel>(true)) Console.WriteLine("DIAG sbl " + l.name + " " + l.gameObject.activeInHierarchy + " = " + l.text); }
+				Console.WriteLine("DIAG state " + gameMgr.GetGameState() + " " + Situation(gameMgr));
+
+				// The menu hands the user's side to the AI: the match plays on to its end and the season's result.
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.PitchAndSteal, 20);
+				Live<MatchGameMenuUI>().OnReserve_Simul();
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 60);
+				Assert.True(gameMgr.gameInfo.IsGameEnd());
+				StepUntil(() => SeasonSub() != null && SeasonSub().sceneType == SeasonSubScene.Type.MatchResult, 20);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+	}
+}

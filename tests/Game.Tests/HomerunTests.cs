@@ -1,0 +1,89 @@
+extern alias server;
+
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Homerun mode, from a login with a team, against the stand-in server.
+	public class HomerunTests
+	{
+		static T Live<T>() where T : Component
+		{
+			return EngineLoop.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<T>()).FirstOrDefault();
+		}
+
+		static void StepUntil(Func<bool> done)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (done() == false && watch.Elapsed.TotalSeconds < 10)
+			{
+				EngineLoop.Step();
+				Thread.Sleep(5);
+			}
+			Assert.True(done());
+		}
+
+		static HomerunSubScene SubScene()
+		{
+			HomerunScene scene = AppScene.scene as HomerunScene;
+			return scene != null && scene.sceneMgr != null ? scene.sceneMgr.currentObject as HomerunSubScene : null;
+		}
+
+		/// <summary>Logs in with a team and opens homerun mode from the mode hub; its main screen
+		/// asks for the week's ranking and the free tickets.</summary>
+		static void EnterHomerun(server::GameServer.Server server, string userID)
+		{
+			EngineLoop.Reset();
+			PlayerPrefs.DeleteAll();
+			PlayerPrefs.SetString("hive.localPlayerId", userID);
+			server.accounts.FindOrCreate(userID).teamName = "Homerun Team";
+			Net.GServer.OnDefault();
+			AppScene.Load(SceneType.LogoScene, true);
+			StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
+			Live<LoginSceneUI>().OnClick_EnterGame();
+			StepUntil(() => AppScene.scene is MainMenuScene);
+
+			Live<MainMenuSceneUI>().OnPlayMode();
+			StepUntil(() => AppScene.scene is GameModeScene);
+			((GameModeScene)AppScene.scene).sceneUI.OnHomerun();
+			StepUntil(() => SubScene() is HomerunMainScene && Singleton<HomerunManager>.Inst.GetBaseInfo().freeTicketCount > 0);
+		}
+
+		[Fact]
+		public void ADerbyStartsWithABatterAndATicketAndGoesToThePlay()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterHomerun(server, "homerun-test-team");
+				HomerunManager homerunMgr = Singleton<HomerunManager>.Inst;
+				Assert.Equal(2, homerunMgr.GetRankInfo().lstUserRank.Count);
+
+				Live<HomerunMainSceneUI>().OnClickSelectPlayer();
+				StepUntil(() => SubScene() is HomerunStartScene);
+
+				// No batter chosen yet: the start is refused on the screen.
+				Live<HomerunStartSceneUI>().OnClickStart();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Assert.IsType<HomerunStartScene>(SubScene());
+
+				int uid = server::GameServer.Team.Of(server.accounts.FindOrCreate("homerun-test-team")).cards[0].uid;
+				Live<HomerunStartSceneUI>().OnClickSelectBatter(uid);
+				Live<HomerunStartSceneUI>().OnClickStart();
+				StepUntil(() => AppScene.scene is GamePlayScene);
+				Assert.Equal(Homerun.HomerunState.Playing, homerunMgr.sceneState);
+				Assert.Equal(server::GameServer.Homerun.FREE_TICKETS - 1, server::GameServer.Homerun.Of(server.accounts.FindOrCreate("homerun-test-team")).tickets);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+	}
+}
