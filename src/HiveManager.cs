@@ -20,14 +20,76 @@ public static class HiveManager
 	}
 
 	/// <summary>
-	/// The store: remembers whether it was set up, and buys what the server asks for.
+	/// The store: remembers whether it was set up, knows the market's products, and buys what the
+	/// server asks for.
 	/// </summary>
-	public class HiveIAP
+	public class HiveIAP : Garlania.IAP.IIAP
 	{
 		private bool isInitialized = false;
+		private List<Garlania.IAP.Product> lstProduct = new List<Garlania.IAP.Product>();
 
 		public void SetInitialiedIAP(bool isSuccess)	{ isInitialized = isSuccess; }
 		public bool IsInitializedIAP()					{ return isInitialized; }
+
+		public void Initialize(Garlania.IAP.IAP.OnInitialize onInitialize)
+		{
+			IAP.initialize((result) =>
+			{
+				if (onInitialize != null)
+					onInitialize(ToResult(result));
+			});
+		}
+
+		/// <summary>
+		/// The market's products with their prices; ProductInfo answers from the last list received.
+		/// </summary>
+		public void GetProducts(Garlania.IAP.IAP.OnGetProducts onGetProducts)
+		{
+			IAP.getProductInfo((result, productList) =>
+			{
+				if (IsSuccess(result))
+					lstProduct = productList.ConvertAll(ToProduct);
+				if (onGetProducts != null)
+					onGetProducts(ToResult(result), lstProduct);
+			});
+		}
+
+		public Garlania.IAP.Product ProductInfo(string PID)
+		{
+			return lstProduct.Find(x => x.PID == PID);
+		}
+
+		public void Purchase(string PID, Garlania.IAP.IAP.OnPurchase onPurchase)
+		{
+			PurchaseServer(PID, onPurchase == null ? null : new Action<Garlania.Result>(onPurchase));
+		}
+
+		/// <summary>
+		/// Purchases the store holds as paid but the server has not given yet go to the server again.
+		/// </summary>
+		public void Remain(Garlania.IAP.IAP.OnRemain onRemain)
+		{
+			IAP.restore((result, receiptList) =>
+			{
+				if (IsSuccess(result))
+				{
+					foreach (IAPReceipt receipt in receiptList)
+						Singleton<DataGlobalProtocol>.Inst.OnSend_R_Verify(Singleton<ServiceModule>.Inst.GetPID(), receipt.product.gamePid, true);
+				}
+				if (onRemain != null)
+					onRemain(ToResult(result));
+			});
+		}
+
+		static Garlania.IAP.Product ToProduct(IAPProduct product)
+		{
+			Garlania.IAP.Product info = new Garlania.IAP.Product();
+			info.PID = product.gamePid;
+			info.currency = product.currency;
+			info.price = product.price;
+			info.displayPrice = product.displayPrice;
+			return info;
+		}
 
 		/// <summary>
 		/// purchases is the product the server has prepared the purchase for.
@@ -100,14 +162,15 @@ public static class HiveManager
 	public static void SetHiveLoginState(LoginStateHiveLogin state)	{ hiveLoginState = state; }
 
 	/// <summary>
-	/// Sets the store up; the result comes back as a Garlania.Result.
+	/// Sets the store up and gives it to the goods; the result comes back as a Garlania.Result.
 	/// </summary>
 	public static void Initialize(Action<Garlania.Result> onInit)
 	{
-		IAP.initialize((result) =>
+		Singleton<GoodsManager>.Inst.InitIAP(iap);
+		iap.Initialize((result) =>
 		{
 			if (onInit != null)
-				onInit(ToResult(result));
+				onInit(result);
 		});
 	}
 

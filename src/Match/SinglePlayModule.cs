@@ -312,6 +312,7 @@ namespace Match
 			if (judge == null)
 				return;
 			gameInfo.ResetResult();
+			ballMgr.CatchTheBall(defenseTeam.pitcher.playerThrowHand);
 			if (defenseTeam.isAI)
 				gameMgr.CalcAIPitchAndSteal();
 		}

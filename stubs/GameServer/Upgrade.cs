@@ -123,6 +123,7 @@ namespace GameServer
 			handlers[PROTOCOL_TYPE.R_ITEM_EXCHANGE] = OnItemExchange;
 			handlers[PROTOCOL_TYPE.R_TEAMCARD_EQUIP_ITEM] = OnEquipItem;
 			handlers[PROTOCOL_TYPE.R_EQUIP_ITEM_MIX] = OnEquipMix;
+			handlers[PROTOCOL_TYPE.R_EQUIP_EVENT_INFO] = OnEquipEventInfo;
 		}
 
 		/// <summary>The account's items, made on first use for an account with a team.</summary>
@@ -637,6 +638,14 @@ namespace GameServer
 					answer.Write(material.uid);
 			}
 			session.Send(PROTOCOL_TYPE.A_EQUIP_ITEM_MIX, answer);
+		}
+	
+		/// <summary>The equipment screen's event info (GProtocol.OnRecv_A_EQUIPEVENT_INFO): no events.</summary>
+		static void OnEquipEventInfo(Session session, PacketRead request)
+		{
+			Answer answer = new Answer();
+			answer.Write((byte)0);					// no event entries
+			session.Send(PROTOCOL_TYPE.A_EQUIPEVENT_INFO, answer);
 		}
 	}
 }

@@ -1,6 +1,8 @@
 // Stand-in for the platform SDK's billing (IAP). Nothing is ever paid here: a purchase answers NOT_PAID
 // and a restore finds no receipts. Only a test's own call to SetPaidForTest lets one purchase succeed.
+// The market's product list is what the game registered with the market: its Charge table's rows.
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace hive
 {
@@ -9,6 +11,7 @@ namespace hive
 		public delegate void onIAPInitialize(ResultAPI result);
 		public delegate void onIAPPurchase(ResultAPI result, IAPReceipt receipt);
 		public delegate void onIAPRestore(ResultAPI result, List<IAPReceipt> receiptList);
+		public delegate void onIAPProductInfo(ResultAPI result, List<IAPProduct> productInfoList);
 
 		static readonly List<string> paidForTest = new List<string>();
 		static int transactionCount;
@@ -33,6 +36,27 @@ namespace hive
 			{
 				listener(new ResultAPI(ResultAPI.ErrorCode.NOT_PAID, "not paid"), null);
 			}
+		}
+
+		/// <summary>
+		/// The game's market's products, each at the price and currency its Charge table row gives.
+		/// </summary>
+		public static void getProductInfo(onIAPProductInfo listener)
+		{
+			if (listener == null)
+				return;
+			List<IAPProduct> productList = new List<IAPProduct>();
+			foreach (NewChargeData charge in ChargeTBL.GetList(AppConfig.goodsMarket))
+			{
+				IAPProduct product = new IAPProduct();
+				product.gamePid = charge.itemID;
+				product.marketPid = charge.productID;
+				product.currency = charge.getCurrencyCd();
+				product.price = double.Parse(charge.useMoney, CultureInfo.InvariantCulture);
+				product.displayPrice = charge.getCurrencySymbol() + charge.useMoney;
+				productList.Add(product);
+			}
+			listener(ResultAPI.Success(), productList);
 		}
 
 		public static void restore(onIAPRestore listener)

@@ -161,11 +161,16 @@ namespace Game.Tests
 					// Each pitch moves the count, the outs, the score or the batter on; only a foul with two strikes leaves them.
 					Assert.NotEqual(Match.HitResult.None, gameMgr.gameInfo.hitResult);
 					Assert.True(before != Situation(gameMgr) || gameMgr.gameInfo.hitResult == Match.HitResult.Foul);
+					if (gameMgr.GetGameState() == Match.StateType.ThrowEnd)
+					{
+						// The match's score board shows both scores, the inning and the pitcher's pitch count.
+						UILabel[] labels = Live<MatchActionScoreBoardUI>().GetComponentsInChildren<UILabel>();
+						Assert.Equal(new[] { gameMgr.gameInfo.awayScore.ToString(), gameMgr.gameInfo.homeScore.ToString() }, labels.Where(l => l.name == "label_Score").Select(l => l.text));
+						Assert.Equal(gameMgr.gameInfo.inning.ToString(), labels.Single(l => l.name == "label_Inning").text);
+						Assert.Equal(gameMgr.defenseTeam.pitcher.playerBase.pitchCount.ToString(), labels.Single(l => l.name == "label_BallCount").text);
+					}
 				}
 				Assert.True(pitched && batted);
-				foreach (var l in EngineLoop.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<UILabel>())) Console.WriteLine("DIAG label " + l.gameObject.name + " = " + l.text);
-				foreach (var sb in EngineLoop.AllObjects.SelectMany(go => go.GetComponents<MatchActionScoreBoardUI>())) { Console.WriteLine("DIAG sb " + sb.gameObject.activeInHierarchy + " " + sb.gameObject.activeSelf + " parent " + sb.transform.parent.name + " " + sb.transform.parent.gameObject.activeSelf); foreach (var l in sb.GetComponentsInChildren<UILabel>(true)) Console.WriteLine("DIAG sbl " + l.name + " " + l.gameObject.activeInHierarchy + " = " + l.text); }
-				Console.WriteLine("DIAG state " + gameMgr.GetGameState() + " " + Situation(gameMgr));
 
 				// The menu hands the user's side to the AI: the match plays on to its end and the season's result.
 				StepUntil(() => gameMgr.GetGameState() == Match.StateType.PitchAndSteal, 20);

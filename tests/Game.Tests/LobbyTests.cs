@@ -57,6 +57,12 @@ namespace Game.Tests
 				// The scene registers itself on its first frame; back goes through the registered scene.
 				StepUntil(() => AppScene.scene is MissionScene);
 				Assert.Equal(SceneType.MissionScene, AppScene.sceneType);
+				// The missions' own request is answered before the scene is left (its lock would stay).
+				for (int i = 0; i < 60; ++i)
+				{
+					EngineLoop.Step();
+					Thread.Sleep(5);
+				}
 
 				Assert.True(AppMaster.OnBack());
 				StepUntil(() => AppScene.sceneType == SceneType.MainMenuScene && EngineLoop.AllObjects.Any(go => go.GetComponents<MainMenuScene>().Length > 0));

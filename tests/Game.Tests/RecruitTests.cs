@@ -333,5 +333,50 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void TodayPlayerFromTheLobbyShopIsSwappedForCash()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				// Fifteen cash: one swap (10 cash a player) but not two.
+				server::GameServer.Account account = server.accounts.FindOrCreate("recruit-test-today");
+				account.teamName = "Recruit Team";
+				account.cash = 15;
+				EnterLobby(server, account.userID, 0);
+				Live<MainMenuSceneUI>().OnScout();
+				StepUntil(() => AppScene.scene is PlayerRecruitScene && Live<TodayPlayerCardUI>() != null);
+				Live<TodayPlayerCardUI>().OnClickGoods();
+				StepUntil(() => Live<TodayPlayerBoxUI>() != null);
+				TodayPlayerBoxUI box = Live<TodayPlayerBoxUI>();
+				System.Collections.Generic.List<TodayPlayerInfo> offer = Singleton<GoodsManager>.Inst.todayPlayerList;
+				int[] offered = server::GameServer.Shop.TodayPlayersOf(account).ToArray();
+				Assert.Equal(offered, offer.OrderBy(p => p.slotIndex).Select(p => p.playerID));
+
+				box.OnClickChangeRefreshUI();
+				box.OnAddInfo(offer[0]);
+				box.OnAddInfo(offer[1]);
+				box.OnClickRefresh();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickCancel();
+				StepFrames(10);
+				Assert.Equal(offered, server::GameServer.Shop.TodayPlayersOf(account));
+				Assert.Equal(15, account.cash);
+
+				box.OnSubInfo(offer[1]);
+				byte slot = offer[0].slotIndex;
+				box.OnClickRefresh();
+				StepUntil(() => account.cash == 5 && Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_CASH) == 5);
+				int swapped = server::GameServer.Shop.TodayPlayersOf(account)[slot];
+				Assert.DoesNotContain(swapped, offered);
+				StepUntil(() => Singleton<GoodsManager>.Inst.GetTodayPlayerInfoBySlotIdx(slot).playerID == swapped);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
 	}
 }
