@@ -18,7 +18,7 @@ public class ClubMyDailyCheckUI : UIBase
     
 
     [SerializeField]
-    private ItemUnitUI[] itemUIs = null;
+    private ItemUnitUI[] itemUIs = new ItemUnitUI[2];
 
     #endregion
 

@@ -14,6 +14,9 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 
 	private static UserBase userBase { get { return Singleton<UserBase>.Inst; } }
 
+	/// <summary> The invited friend's name, for the invite box that the server's answer opens. </summary>
+	private string inviteName;
+
 	public void OnRecvMessage(PROTOCOL_TYPE type, PacketRead reader)
 	{
 		switch (type)
@@ -33,7 +36,7 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 		case PROTOCOL_TYPE.A_USER_CASH_INFO:			OnRecv_A_USER_CASH_INFO(reader); break;
 		case PROTOCOL_TYPE.A_SHOP_EVENT:				OnRecv_A_SHOP_EVENT(reader); break;
 		case PROTOCOL_TYPE.A_SHOP_LIST:					OnRecv_A_SHOP_LIST(reader); break;
-		case PROTOCOL_TYPE.A_ITEM_EXCHANGE_INFO:		Net.GProtocol.OnRecv_A_ITEM_EXCHANGE_INFO(reader); break;
+		case PROTOCOL_TYPE.A_ITEM_EXCHANGE_INFO:		Net.GProtocol.OnRecv_A_ITEM_EXCHANGE_INFO(reader); RefreshUI.Action(RefreshType.ItemExchange); break;
 		case PROTOCOL_TYPE.A_SHOP_MONTHLY_LIST:			OnRecv_A_SHOP_MONTHLY_LIST(reader); break;
 		case PROTOCOL_TYPE.A_SHOP_BIGSALE_LIST:			OnRecv_A_SHOP_BIGSALE_LIST(reader); break;
 		case PROTOCOL_TYPE.A_SHOP_PREMIUM_BUFF_LIST:	OnRecv_A_SHOP_PREMIUM_BUFF_LIST(reader); break;
@@ -54,6 +57,11 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 		case PROTOCOL_TYPE.A_AGENT_UPDATE:				OnRecv_A_AGENT_UPDATE(reader); break;
 		case PROTOCOL_TYPE.A_AUCTION_WEEKLY_GRAPH:		OnRecv_A_AUCTION_WEEKLY_GRAPH(reader); break;
 		case PROTOCOL_TYPE.A_EQUIP_EXCHANGE_UPDATE:		OnRecv_A_EQUIP_EXCHANGE(Net.GProtocol.OnRecv_A_EQUIP_EXCHANGE_UPDATE(reader)); break;
+		case PROTOCOL_TYPE.A_EXERCISE_INVITE_SEND:		OnRecv_A_EXERCISE_INVITE_SEND(reader); break;
+		case PROTOCOL_TYPE.A_EXERCISE_INVITE_SEND_CANCEL:	Net.GProtocol.OnRecv_A_EXERCISE_INVITE_SEND_CANCEL(reader); break;
+		case PROTOCOL_TYPE.E_EXERCISE_INVITE:			OnRecv_E_EXERCISE_INVITE(reader); break;
+		case PROTOCOL_TYPE.E_EXERCISE_INVITE_DENY:		OnRecv_E_EXERCISE_INVITE_DENY(reader); break;
+		case PROTOCOL_TYPE.E_EXERCISE_INFO:				OnRecv_E_EXERCISE_INFO(reader); break;
 		case PROTOCOL_TYPE.A_EQUIP_EXCHANGE_REWARD:		OnRecv_A_EQUIP_EXCHANGE(Net.GProtocol.OnRecv_A_EQUIP_EXCHANGE_REWARD(reader)); break;
 		default:
 			if (type.ToString().StartsWith("R_"))
@@ -104,6 +112,65 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 			RefreshUI.Action(RefreshType.Equipment);
 		else
 			MessageUI.Active(Manage.Utility.GetStringFormat(970093, result.server), -1f, true, false, null, true);
+	}
+
+	/// <summary> The invitation went out: the box waits for the friend's answer and its cancel withdraws it. </summary>
+	private void OnRecv_A_EXERCISE_INVITE_SEND(PacketRead reader)
+	{
+		Net.Result result = Net.GProtocol.OnRecv_A_EXERCISE_INVITE_SEND(reader);
+		if (result.isOK)
+			FriendMatchInviteBoxUI.Open(inviteName, delegate { Net.GProtocol.OnSend_R_EXERCISE_INVITE_SEND_CANCEL(); });
+		else
+			MessageBoxUI.Open(MsgType.Ok, null, NotiType.Alert, Manage.Utility.GetString(912000), Manage.Utility.GetStringFormat(914046, result.server));
+	}
+
+	/// <summary> A friend's invitation: accepting opens the friendly room where it is joined; declining tells the friend. </summary>
+	private void OnRecv_E_EXERCISE_INVITE(PacketRead reader)
+	{
+		Net.GProtocol.OnRecv_E_EXERCISE_INVITE(reader);
+		VersusManager versusMgr = Singleton<VersusManager>.Inst;
+		string name = versusMgr.vsInvitation.friendName;
+		// The box shows the inviting team's logo, found among the friends by the team name.
+		int teamNo = 0;
+		FriendList friends = Singleton<FriendManager>.Inst.GetFriends(FriendType.Accept);
+		for (int i = 0; i < friends.friendCount; i++)
+		{
+			if (friends[i].friendName == name)
+				teamNo = friends[i].friendTeamNo;
+		}
+		FriendMatchAcceptBoxUI ui = FriendMatchAcceptBoxUI.Open(name, teamNo);
+		if (ui == null)
+			return;
+		ui.onConfirm = delegate(bool accept)
+		{
+			if (accept)
+			{
+				versusMgr.OnStatus(Versus.eStatus.FriendlyWait);
+				AppScene.Load(SceneType.VersusScene);
+			}
+			else
+			{
+				Net.GProtocol.OnSend_N_EXERCISE_INVITE_DENY();
+				versusMgr.vsInvitation.Inactive();
+			}
+		};
+	}
+
+	private void OnRecv_E_EXERCISE_INVITE_DENY(PacketRead reader)
+	{
+		Net.Result result = Net.GProtocol.OnRecv_E_EXERCISE_INVITE_DENY(reader);
+		FriendMatchInviteBoxUI.Close();
+		MessageBoxUI.Open(MsgType.Ok, null, NotiType.Notification, Manage.Utility.GetString(912000), Manage.Utility.GetStringFormat(914046, result.server));
+	}
+
+	/// <summary> The invited friend joined: the inviter hosts the friendly room. </summary>
+	private void OnRecv_E_EXERCISE_INFO(PacketRead reader)
+	{
+		if (Net.GProtocol.OnRecv_E_EXERCISE_INFO(reader).isOK == false)
+			return;
+		FriendMatchInviteBoxUI.Close();
+		Singleton<VersusManager>.Inst.OnStatus(Versus.eStatus.FriendlyHost);
+		AppScene.Load(SceneType.VersusScene);
 	}
 
 	private void OnRecv_E_GOOGLE_ACHIEVEMENT(PacketRead reader)

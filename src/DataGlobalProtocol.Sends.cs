@@ -13,6 +13,7 @@ public partial class DataGlobalProtocol
 	/// <summary> The name is the one the invitation screen shows; the server needs only the key. </summary>
 	public void OnSend_R_EXERCISE_INVITE_SEND(int userKey, string userName)
 	{
+		inviteName = userName;
 		Net.GProtocol.OnSend_R_EXERCISE_INVITE_SEND(userKey);
 	}
 

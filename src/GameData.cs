@@ -20,6 +20,7 @@ public static class GameData
 			case GameMode.Versus:	return Singleton<VersusManager>.Inst.matchDataMgr;
 			case GameMode.TurnVersus:	return Singleton<TurnVersusManager>.Inst.matchDataMgr;
 			case GameMode.Tutorial:	return Singleton<TutorialManager>.Inst.matchDataMgr;
+			case GameMode.HomerunMode:	return Singleton<HomerunManager>.Inst.matchDataMgr;
 			}
 			return null;
 		}

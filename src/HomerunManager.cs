@@ -18,6 +18,9 @@ public class HomerunManager : Singleton<HomerunManager>
 	Homerun.RewardInfo rewardInfo = new Homerun.RewardInfo();
 	Homerun.WeeklyRewardInfo weeklyRewardInfo = new Homerun.WeeklyRewardInfo();
 
+	/// <summary> The match of the game started last (GameData hands it to GamePlayScene). </summary>
+	public Match.DataManager matchDataMgr { get; private set; }
+
 	public void Initialize()
 	{
 		specialBallGroupID = 0;
@@ -140,6 +143,50 @@ public class HomerunManager : Singleton<HomerunManager>
 
 		resultInfo = new Homerun.ResultInfo();
 		rewardInfo.Clear();
+		matchDataMgr = BuildMatchData();
 		return true;
+	}
+
+	/// <summary>
+	/// The game's match: the user's lineup bats against his own pitcher, and the picked batter is
+	/// the derby's only player of a one-match round, with the buffs picked for it.
+	/// </summary>
+	Match.DataManager BuildMatchData()
+	{
+		Match.DataManager dataMgr = new Match.DataManager(Match.GameMode.HomerunMode);
+		dataMgr.SetModuleType(Match.PlayModuleType.HomerunMode);
+		dataMgr.setInfo.stadiumID = (int)HomerunDefineTBL.GetData(eHomerunDefine.eHomerunDefine_Stadium);
+		dataMgr.teamMgr.SetTeam(BuildTeamInfo(FieldType.Away, true));
+		dataMgr.teamMgr.SetTeam(BuildTeamInfo(FieldType.Home, false));
+
+		Match.HRDerby derby = new Match.HRDerby();
+		SeasonHomerunTournament match = new SeasonHomerunTournament();
+		match.round = match.index = match.player01 = 1;
+		match.player02 = 2;
+		derby.ApplyRounds(new List<SeasonHomerunTournament> { match });
+		derby.ApplyInfo(1, 1, 0, 1);
+		derby.ApplyRanker(Manage.Utility.FindPlayerCard(gameSetInfo.selectBatterUniqueID).Clone(), 1, 0, true);
+		derby.ApplyRanker(dataMgr.teamMgr.GetTeam(FieldType.Home).GetLineupPitchers()[0], 2, 0, false);
+		for (int i = 0; i < 4; i++)
+		{
+			if (gameSetInfo.selectBuffItemInfo.GetBuffItemState((BuffItemEffectType)i))
+				derby.hrInfo.buffs.Add(HomerunBuffItemTBL.GetData(i + 1));
+		}
+		derby.hrInfo.specialGroupID = specialBallGroupID;
+		dataMgr.ApplyHRDerby(derby);
+		return dataMgr;
+	}
+
+	static Match.TeamInfo BuildTeamInfo(FieldType fieldType, bool isUserTeam)
+	{
+		Roster roster = Singleton<RosterManager>.Inst[0];
+		List<PlayerBase> players = roster.GetLineupBatters().ConvertAll(p => p.Clone());
+		players.AddRange(roster.GetLineupPitchers().ConvertAll(p => p.Clone()));
+
+		Match.TeamInfo info = new Match.TeamInfo();
+		info.fieldType = fieldType;
+		info.isUserTeam = isUserTeam;
+		info.players = players.ToArray();
+		return info;
 	}
 }

@@ -216,6 +216,7 @@ public class HomerunSceneProtocol: IProtocol
 					}
 
 					homerunMgr.OnStatus(Homerun.HomerunState.Playing);
+					GameData.OnMatchMode(Match.GameMode.HomerunMode);
 					AppSound.StopBGMSound();
 					MainTopUI.Active(false);
 					AppScene.Load(SceneType.GamePlayScene);

@@ -49,6 +49,9 @@ public class VersusSceneProtocol : IProtocol
 		case PROTOCOL_TYPE.E_VERSUS_MATCHSTART:		OnRecv_E_VERSUS_MATCHSTART(reader); break;
 		case PROTOCOL_TYPE.E_VERSUS_WEEKLY_REWARD:	OnRecv_E_VERSUS_WEEKLY_REWARD(reader); break;
 		case PROTOCOL_TYPE.E_VERSUS_REWARD_RESULT:	OnRecv_E_VERSUS_REWARD_RESULT(reader); break;
+		case PROTOCOL_TYPE.A_EXERCISE_INVITE_JOIN:	OnRecv_A_EXERCISE_INVITE_JOIN(reader); break;
+		case PROTOCOL_TYPE.E_EXERCISE_INFO:			OnRecv_E_EXERCISE_INFO(reader); break;
+		case PROTOCOL_TYPE.E_EXERCISE_MATCHSTART:	Net.GProtocol.OnRecv_E_EXERCISE_MATCHSTART(reader); RefreshScene(); break;
 
 		// Any type not handled here goes to GlobalProtocol, so shared messages still work in this
 		// scene.
@@ -206,6 +209,24 @@ public class VersusSceneProtocol : IProtocol
 	{
 		Net.Result n = Net.GProtocol.OnRecv_E_VERSUS_REWARD_RESULT(reader);
 		if (n.isOK)
+			RefreshScene();
+	}
+
+	//
+	// Friendly
+	//
+	void OnRecv_A_EXERCISE_INVITE_JOIN(PacketRead reader)
+	{
+		Net.Result n = Net.GProtocol.OnRecv_A_EXERCISE_INVITE_JOIN(reader);
+		if (n.isOK)
+			return;
+
+		MessageBoxUI.Open(MsgType.Ok, null, NotiType.Alert, Manage.Utility.GetString(912000), Manage.Utility.GetStringFormat(914046, n.server));
+	}
+
+	void OnRecv_E_EXERCISE_INFO(PacketRead reader)
+	{
+		if (Net.GProtocol.OnRecv_E_EXERCISE_INFO(reader).isOK)
 			RefreshScene();
 	}
 

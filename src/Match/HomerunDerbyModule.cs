@@ -43,7 +43,8 @@ namespace Match
             // The user always bats as the away team, and the AI is the home team.
             gameMgr.awayTeam.controlType = ControlType.Player;
             gameMgr.homeTeam.controlType = ControlType.AI;
-            gameMgr.SetGameState(StateType.MatchInfo);
+            // Queued: the match info reads the players that CreatePlayer makes below.
+            gameMgr.SetGameState(StateType.MatchInfo, true);
 
             hrPoint = new HR_POINT();
             hrDir = new HomerunDir();

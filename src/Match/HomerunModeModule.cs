@@ -468,6 +468,15 @@ namespace Match
 		protected override void OnEnterGameExit ()
 		{
 			base.OnEnterGameExit ();
+
+			// The game's record goes to the result screen, which sends it when HomerunScene opens.
+			Homerun.ResultInfo result = Singleton<HomerunManager>.Inst.GetResult ();
+			result.point = userPlayer.curPoint;
+			result.hrCount = userPlayer.totalCount;
+			result.combo = userPlayer.maxCombo;
+			result.distance = userPlayer.maxDistance;
+			result.lstSpecialBallUID = hrDerby.hrInfo.specialBalls.ToArray ();
+			Singleton<HomerunManager>.Inst.OnStatus (Homerun.HomerunState.Result);
 		}
 		
 		protected override void OnUpdateGameExit ()

@@ -347,6 +347,9 @@ namespace Match
 		/// is judged: the count moves on, or the at-bat ends (runs score, or the turn ends).
 		/// </summary>
 		protected virtual void OnUpdateThrow() {
+			JudgeThrow();
+		}
+		protected void JudgeThrow() {
 			if (judge == null)
 				return;
 			if (gameInfo.aiSwing && timer.Time > throwTime)

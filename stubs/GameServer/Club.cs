@@ -23,6 +23,7 @@ namespace GameServer
 		public readonly List<JoinRequest> requests = new List<JoinRequest>();
 		public readonly Dictionary<Account, DateTime> attended = new Dictionary<Account, DateTime>();	// the day of the daily gift
 		public readonly int[] buffIDs = new int[Club.BUFF_COUNT];
+		public readonly DateTime[] buffEnds = new DateTime[Club.BUFF_COUNT];	// when each slot's buff ends
 		public readonly Dictionary<Account, Dictionary<int, DateTime>> missionsTaken = new Dictionary<Account, Dictionary<int, DateTime>>();	// the day each mission reward was taken
 		public long clubPoint;
 		public long exp;

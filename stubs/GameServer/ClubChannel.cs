@@ -169,11 +169,7 @@ namespace GameServer
 				answer.Write(club.clubPoint);
 				answer.Write(IsGiftTaken(club, session.account));
 				answer.Write((byte)club.requests.Count);
-				for (int i = 0; i < Club.BUFF_COUNT; ++i)
-				{
-					answer.Write(club.buffIDs[i]);
-					answer.Write(0);
-				}
+				WriteBuffs(answer, club);
 			}
 			session.Send(PROTOCOL_TYPE.A_CLUB_MYCLUB_INFO, answer);
 		}
@@ -525,11 +521,10 @@ namespace GameServer
 		static List<int> GiftOrder(ClubEntry club)
 		{
 			List<int> order = new List<int>();
-			int seq = 0;
 			foreach (KeyValuePair<Account, DateTime> pair in club.attended)
 			{
 				if (pair.Value == DateTime.UtcNow.Date)
-					order.Add(++seq);
+					order.Add(pair.Key.userKey);
 			}
 			return order;
 		}
@@ -602,13 +597,20 @@ namespace GameServer
 			answer.Write(Club.OK);
 			lock (club)
 			{
-				for (int i = 0; i < Club.BUFF_COUNT; ++i)
-				{
-					answer.Write(club.buffIDs[i]);
-					answer.Write(0);		// remaining seconds
-				}
+				WriteBuffs(answer, club);
 			}
 			session.Send(PROTOCOL_TYPE.A_CLUB_BUFF_INFO, answer);
+		}
+
+		// Each slot's buff and its remaining seconds; a buff whose time ended leaves its slot empty.
+		static void WriteBuffs(Answer answer, ClubEntry club)
+		{
+			for (int i = 0; i < Club.BUFF_COUNT; ++i)
+			{
+				int seconds = (int)(club.buffEnds[i] - DateTime.UtcNow).TotalSeconds;
+				answer.Write(seconds > 0 ? club.buffIDs[i] : 0);
+				answer.Write(Math.Max(seconds, 0));
+			}
 		}
 
 		// Switches a buff on in a slot, paid with club point (ClubBuff.txt: the buff's price).
@@ -638,6 +640,7 @@ namespace GameServer
 					{
 						club.clubPoint -= price;
 						club.buffIDs[slotIdx] = buffID;
+						club.buffEnds[slotIdx] = DateTime.UtcNow.AddSeconds(ClubMissions.BUFF_SECONDS);
 						result = Club.OK;
 					}
 				}

@@ -44,6 +44,8 @@ namespace GameServer
 
 		// ClubBuff rows: the club point a buff costs.
 		static readonly Dictionary<int, int> buffPrices = new Dictionary<int, int> { { 1, 50 }, { 2, 80 }, { 3, 150 } };
+		// ClubBuff rows: remainTime, how long a buff lasts once switched on.
+		public const int BUFF_SECONDS = 86400;
 
 		// ClubBattleDefineTBL: the least members of a club in the war, the least point of a member's reward.
 		public const int JOIN_MEMBERS = 2;

@@ -99,6 +99,13 @@ namespace GameServer
 			return users.Find(x => x.userKey == userKey);
 		}
 
+		/// <summary>The account's friend of that key, or null when they are not friends.</summary>
+		public static Account FriendOf(Account account, int userKey)
+		{
+			lock (users)
+				return Of(account).friends.Find(x => x.userKey == userKey);
+		}
+
 		static void WriteEntry(Answer answer, Account user)
 		{
 			answer.Write(user.teamNo);

@@ -43,8 +43,7 @@ namespace GameServer
 
 			Answer items = new Answer();
 			Upgrade.WriteItems(account, items);	// items
-			items.Write((short)0);				// equips
-			items.Write((short)0);				// equips worn
+			Upgrade.WriteEquips(account, items);	// equips, equips worn
 			session.Send(PROTOCOL_TYPE.E_LOAD_ITEMINFO, items);
 		}
 

@@ -88,7 +88,7 @@ namespace GameServer
 		/// <summary>The hot goods: today's player, sold for cash.</summary>
 		public static readonly ShopGoods[] hot =
 		{
-			new ShopGoods { goodsID = 4001, buyMethod = 2, itemUID = 0, itemCount = 1, price = 100, category = TODAY_PLAYER },
+			new ShopGoods { goodsID = 4001, buyMethod = 2, itemUID = 74000001, itemCount = 1, price = 100, category = TODAY_PLAYER },	// a package of the item table
 		};
 
 		static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Account, int[]> todayPlayers = new System.Runtime.CompilerServices.ConditionalWeakTable<Account, int[]>();
@@ -176,7 +176,7 @@ namespace GameServer
 				answer.Write(g.goodsID);				// order
 				answer.Write((byte)0);					// event type
 				answer.Write(0);						// limit
-				answer.Write(0);						// sale end
+				answer.Write(g.category == TODAY_PLAYER ? (int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds : 0);	// sale end: today's offer at midnight
 				answer.Write(0);						// bought
 				answer.Write((byte)0);					// group purchase
 				answer.Write((byte)0);					// show data
@@ -294,9 +294,9 @@ namespace GameServer
 			{
 				for (int i = 0; i < count; ++i)
 				{
-					byte slot = request.ReadByte();
+					int slot = request.ReadInt32();		// the client's TodayPlayerInfo.slotIndex, an int
 					int playerID = request.ReadInt32();
-					if (players.Length <= slot || players[slot] != playerID)
+					if (slot < 0 || players.Length <= slot || players[slot] != playerID)
 						result = TODAY_CHANGED;
 				}
 			}
@@ -314,10 +314,10 @@ namespace GameServer
 			byte count = request.ReadByte();
 			for (int i = 0; i < count; ++i)
 			{
-				byte slot = request.ReadByte();
+				int slot = request.ReadInt32();		// an int, as in the check
 				request.ReadInt32();				// the player shown
-				if (request.ReadInt32() != 0 && slot < TODAY_PLAYERS)
-					selected.Add(slot);
+				if (request.ReadInt32() != 0 && 0 <= slot && slot < TODAY_PLAYERS)
+					selected.Add((byte)slot);
 			}
 			request.ReadByte();						// the cost's money kind
 			request.ReadInt32();					// the cost the client shows

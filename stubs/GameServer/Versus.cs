@@ -5,6 +5,8 @@
 // plays the opponent's side from a team it keeps: team 101 of the client's Player table. A joined
 // match is played out here (the match server the client would meet is not part of this stand-in):
 // each side's runs are drawn, the result goes into the account's history and rank points.
+// The friendly match's R_EXERCISE_INVITE_SEND and its cancel: the friends the server keeps answer an
+// invitation by their own random choice, with E_EXERCISE_INVITE_DENY or, joining, E_EXERCISE_INFO.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -108,6 +110,8 @@ namespace GameServer
 			handlers[PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INNING_END] = OnTurnInningEnd;
 			handlers[PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INFO] = OnTurnMatchInfo;
 			handlers[PROTOCOL_TYPE.R_TURNVERSUS_MATCH_PLAYER_CHANGE] = OnTurnPlayerChange;
+			handlers[PROTOCOL_TYPE.R_EXERCISE_INVITE_SEND] = OnInviteSend;
+			handlers[PROTOCOL_TYPE.R_EXERCISE_INVITE_SEND_CANCEL] = OnInviteCancel;
 		}
 
 		/// <summary>The mode's history: the account's games against the kept team (newest first) and
@@ -692,6 +696,121 @@ namespace GameServer
 			game.rankPoint = data.rankPoint;
 			data.games.Add(game);
 			return game;
+		}
+	
+
+		// The friendly match (exercise). A_EXERCISE_INVITE_SEND: the key is no friend; an
+		// invitation already waits for its answer.
+		public const byte NOT_FRIEND = 3;
+		public const byte INVITE_WAITING = 4;
+		// E_EXERCISE_INVITE_DENY's code: the friend declined.
+		public const byte INVITE_DENIED = 1;
+		// The kept friend answers after this long (the client's invite box waits 30 seconds).
+		public const int INVITE_ANSWER_MS = 1500;
+		const byte HOME = 1;					// eVSTeam
+		const int TRAINING_STATS = 14;			// PlayerAddStat.Max
+
+		// Each inviter's waiting invitation: the invited friend.
+		static readonly Dictionary<Account, Account> invites = new Dictionary<Account, Account>();
+
+		static void OnInviteSend(Session session, PacketRead request)
+		{
+			int friendKey = request.ReadInt32();
+			Account friend = Friend.FriendOf(session.account, friendKey);
+			byte code = OK;
+			lock (invites)
+			{
+				if (friend == null)
+					code = NOT_FRIEND;
+				else if (invites.ContainsKey(session.account))
+					code = INVITE_WAITING;
+				else
+					invites.Add(session.account, friend);
+			}
+			Answer answer = new Answer();
+			answer.Write(code);
+			session.Send(PROTOCOL_TYPE.A_EXERCISE_INVITE_SEND, answer);
+			if (code != OK)
+				return;
+
+			bool joins;
+			lock (random)
+				joins = random.Next(2) == 0;
+			System.Threading.Tasks.Task.Delay(INVITE_ANSWER_MS).ContinueWith(t => AnswerInvite(session, friend, joins));
+		}
+
+		static void OnInviteCancel(Session session, PacketRead request)
+		{
+			lock (invites)
+				invites.Remove(session.account);
+			Answer answer = new Answer();
+			answer.Write(OK);
+			session.Send(PROTOCOL_TYPE.A_EXERCISE_INVITE_SEND_CANCEL, answer);
+		}
+
+		/// <summary>The kept friend's answer to a still waiting invitation: it declines, or it
+		/// joins and the inviter hosts the room (the home team).</summary>
+		static void AnswerInvite(Session session, Account friend, bool joins)
+		{
+			lock (invites)
+			{
+				Account invited;
+				if (invites.TryGetValue(session.account, out invited) == false || invited != friend)
+					return;
+				invites.Remove(session.account);
+			}
+			Answer answer = new Answer();
+			if (joins)
+			{
+				answer.Write(HOME);						// the inviter's side
+				answer.Write((byte)0);					// not an open match
+				answer.Write((byte)0);					// versus type
+				answer.Write((byte)0);					// action type
+				answer.Write((byte)TURN_INNINGS);
+				answer.Write(0);						// stadium: the home team's own
+				WriteExerciseTeam(answer, friend, opponentPlayers[0, 0]);
+				WriteExerciseTeam(answer, session.account, StartingPitcher(session.account));
+			}
+			else
+				answer.Write(INVITE_DENIED);
+			try
+			{
+				session.Send(joins ? PROTOCOL_TYPE.E_EXERCISE_INFO : PROTOCOL_TYPE.E_EXERCISE_INVITE_DENY, answer);
+			}
+			catch (System.IO.IOException) { }
+			catch (ObjectDisposedException) { }
+		}
+
+		static int StartingPitcher(Account account)
+		{
+			Team.Data team = Team.Of(account);
+			lock (team)
+			{
+				Team.Slot slot = team.lineup.Find(x => x.position == SP && x.index == 0);
+				Team.Card card = slot != null ? team.cards.Find(x => x.uid == slot.uid) : null;
+				return card != null ? card.playerID : opponentPlayers[0, 0];
+			}
+		}
+
+		// One side of E_EXERCISE_INFO as GProtocol.OnRecv_E_EXERCISE_INFO reads it.
+		static void WriteExerciseTeam(Answer answer, Account account, int pitcherID)
+		{
+			answer.Write(account.userKey);
+			answer.Write((byte)1);						// division
+			answer.Write(100 + account.teamNo);			// team id
+			answer.Write(account.nation);
+			answer.Write(account.teamName);
+			answer.Write(Team.ROSTER_NO);
+			for (int i = 0; i < 5; i++)
+				answer.Write(0);						// no team abilities
+			answer.Write((byte)0);						// starter
+			answer.Write(pitcherID);
+			answer.Write((byte)0);						// enchant
+			for (int i = 0; i < TRAINING_STATS; i++)
+				answer.Write((byte)0);					// no training
+			answer.Write((byte)0);						// play style
+			answer.Write((byte)1);						// rank
+			answer.Write(0);							// no uniform
 		}
 	}
 }

@@ -181,6 +181,9 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in SelfAndAncestors(false))
 				foreach (Component c in g.m_Components) if (type.IsInstanceOfType(c)) return c;
+			// The nearest blank placeholder above (a prefab that is not here) has it.
+			foreach (GameObject g in SelfAndAncestors(false))
+				if (g.m_AutoAdd && !g.m_Destroyed && CanAdd(type)) return g.AddComponent(type);
 			return null;
 		}
 		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }

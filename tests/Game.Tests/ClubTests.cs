@@ -190,6 +190,13 @@ namespace Game.Tests
 				ClubInterface.OnDailyCheckRecv();
 				StepUntil(() => clubMgr.dailyCheck.isCheck);
 				Assert.Equal(server::GameServer.ClubChannel.GIFT_CLUB_POINT, clubMgr.clubBase.clubPoint);
+				// The gift's box opens on the answer and shows the day's gift: its item first, the exp second.
+				StepUntil(() => Live<ClubMyDailyCheckUI>() != null);
+				ClubDailyGiftData gift = ClubDailyGiftTBL.GetReward(DateTime.Now.Month, DateTime.Now.Day);
+				Unit.ItemUnitUI[] slots = Live<ClubMyDailyCheckUI>().GetComponentsInChildren<Unit.ItemUnitUI>();
+				Assert.Equal(gift.rewardItem, slots[0].item.itemID);
+				Assert.Equal(gift.expUID, slots[1].item.itemID);
+				Assert.Equal("Team club-test-members", Live<ClubSmallMemberItemUI>().GetComponentInChildren<UILabel>().text);		// who took it today
 				ClubInterface.OnDailyCheckRecv();
 				StepUntil(() => Answered(PROTOCOL_TYPE_CX.R_CLUB_ATTENDANCE_RECV));
 				Assert.Equal((long)server::GameServer.ClubChannel.GIFT_CLUB_POINT, club.clubPoint);
@@ -199,6 +206,9 @@ namespace Game.Tests
 				protocol.OnSend_R_CLUB_BUFF_CHANGE_CONFIRM(1, (byte)ClubMemberLevel.Manager, 0, 1, 1);
 				StepUntil(() => Answered(PROTOCOL_TYPE_CX.R_CLUB_BUFF_CHANGE_CONFIRM));
 				Assert.Equal(1, club.buffIDs[0]);
+				ClubInterface.OnClubBuffList();
+				StepUntil(() => clubMgr.buffs.buffSlot[0].buffID == 1);
+				Assert.False(clubMgr.buffs.buffSlot[0].expireTimer.isExpire);		// a switched buff lasts its time
 				protocol.OnSend_R_CLUB_BUFF_CHANGE_CONFIRM(1, (byte)ClubMemberLevel.Manager, 1, 3, 1);
 				StepUntil(() => Answered(PROTOCOL_TYPE_CX.R_CLUB_BUFF_CHANGE_CONFIRM));
 				Assert.Equal(0, club.buffIDs[1]);

@@ -33,7 +33,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>From the start: log in with a team, create a season from the mode hub, start its first match.</summary>
-		static void StartSeasonMatch(server::GameServer.Server server, string player, Match.PlayType playType)
+		static void StartSeasonMatch(server::GameServer.Server server, string player, Match.PlayType? playType)
 		{
 			EngineLoop.Reset();
 			PlayerPrefs.DeleteAll();
@@ -55,7 +55,8 @@ namespace Game.Tests
 			Live<SeasonCreateConfirmBoxUI>().OnClick1stBtn();
 			StepUntil(() => SeasonSub() is SeasonMainScene);
 
-			SeasonManager.Inst.ApplyPlayType(playType, Match.PlayPart.All, false);
+			if (playType.HasValue)
+				SeasonManager.Inst.ApplyPlayType(playType.Value, Match.PlayPart.All, false);
 			((SeasonMainScene)SeasonSub()).OnMatchStart();
 			StepUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).sceneMgr.currentState == GamePlayScene.State.GamePlay);
 		}
@@ -105,6 +106,28 @@ namespace Game.Tests
 				Live<MatchPausePopupUI>().OnClickExit();
 				StepUntil(() => SeasonSub() is SeasonMainScene);
 				Assert.Equal(SeasonStatus.Playing, SeasonManager.Inst.status);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void SeasonMatchStartedWithTheSeasonsOwnPlayTypeIsWatchedToItsResult()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				// The season's own play type (a new season watches its matches): the AI plays both sides pitch by pitch.
+				StartSeasonMatch(server, "match-view-team", null);
+				Match.GameManager gameMgr = Match.Instance.gameMgr;
+				Assert.Equal(Match.PlayModuleType.SingleView, gameMgr.curModuleType);
+
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 60);
+				Assert.True(gameMgr.gameInfo.IsGameEnd());
+				StepUntil(() => SeasonSub() != null && SeasonSub().sceneType == SeasonSubScene.Type.MatchResult, 20);
 			}
 			finally
 			{

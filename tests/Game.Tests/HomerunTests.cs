@@ -77,6 +77,10 @@ namespace Game.Tests
 				Live<HomerunStartSceneUI>().OnClickStart();
 				StepUntil(() => AppScene.scene is GamePlayScene);
 				Assert.Equal(Homerun.HomerunState.Playing, homerunMgr.sceneState);
+				// The play is handed the derby's match: the picked batter is its user player.
+				Assert.Same(homerunMgr.matchDataMgr, GameData.matchDataMgr);
+				Assert.Equal(Match.PlayModuleType.HomerunMode, GameData.matchDataMgr.moduleType);
+				Assert.Equal(uid, GameData.matchDataMgr.hrDerby.GetPlayerRound().GetUserPlayer().player.uniqueID);
 				Assert.Equal(server::GameServer.Homerun.FREE_TICKETS - 1, server::GameServer.Homerun.Of(server.accounts.FindOrCreate("homerun-test-team")).tickets);
 			}
 			finally

@@ -343,6 +343,7 @@ namespace Game.Tests
 				server::GameServer.Account account = server.accounts.FindOrCreate("recruit-test-today");
 				account.teamName = "Recruit Team";
 				account.cash = 15;
+				RefreshUI.Clear();		// earlier tests' lobby screens left their refreshes registered (their keys are hidden strings)
 				EnterLobby(server, account.userID, 0);
 				Live<MainMenuSceneUI>().OnScout();
 				StepUntil(() => AppScene.scene is PlayerRecruitScene && Live<TodayPlayerCardUI>() != null);
@@ -364,7 +365,7 @@ namespace Game.Tests
 				Assert.Equal(15, account.cash);
 
 				box.OnSubInfo(offer[1]);
-				byte slot = offer[0].slotIndex;
+				int slot = offer[0].slotIndex;
 				box.OnClickRefresh();
 				StepUntil(() => account.cash == 5 && Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_CASH) == 5);
 				int swapped = server::GameServer.Shop.TodayPlayersOf(account)[slot];
