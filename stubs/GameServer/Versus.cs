@@ -291,7 +291,8 @@ namespace GameServer
 				if (tickets > 0)
 				{
 					data.tickets = --tickets;
-					PlayOut(data);
+					if (PlayOut(data).result == WIN)
+						Mission.AwardTrophy(session.account, 2);	// TrophyTBL row 2, the versus trophy
 				}
 				else
 					tickets = -1;

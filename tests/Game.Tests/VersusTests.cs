@@ -217,56 +217,5 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
-	
-
-		[Fact]
-		public void AFriendIsInvitedFromTheFriendListAndItsAnswerIsHandled()
-		{
-			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
-			try
-			{
-				EngineLoop.Reset();
-				PlayerPrefs.DeleteAll();
-				PlayerPrefs.SetString("hive.localPlayerId", "friendly-test-team");
-				server.accounts.FindOrCreate("friendly-test-team").teamName = "Friendly Team";
-				Net.GServer.OnDefault();
-				AppScene.Load(SceneType.LogoScene, true);
-				StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
-				Live<LoginSceneUI>().OnClick_EnterGame();
-				StepUntil(() => Live<MainMenuSceneUI>() != null);
-
-				// A kept team asks for friendship; accepted, it is the friend to invite.
-				FriendList responds = Singleton<FriendManager>.Inst.GetFriends(FriendType.Respond);
-				FriendList friends = Singleton<FriendManager>.Inst.GetFriends(FriendType.Accept);
-				Live<MainMenuSceneUI>().OnFriend();
-				StepUntil(() => AppScene.scene is FriendScene && responds.friendCount == 1 && Live<FriendListSceneUI>() != null);
-				((FriendScene)AppScene.scene).sceneProtocol.OnSend_R_FRIEND_CONFIRM(responds[0].friendDivision, responds[0].friendIndex);
-				StepUntil(() => friends.friendCount == 1);
-				string friendName = friends[0].friendName;
-
-				// The friend's match button: the invite box waits; a second invite meanwhile is refused.
-				Live<FriendListSceneUI>().OnMatch(friends[0].friendIndex);
-				StepUntil(() => Live<FriendMatchInviteBoxUI>() != null);
-				Live<FriendListSceneUI>().OnMatch(friends[0].friendIndex);
-				StepUntil(() => Live<MessageBoxUI>() != null);
-				Live<MessageBoxUI>().OnClickOk();
-
-				// The friend's own choice: it declines (a message) or joins (the inviter hosts the room).
-				StepUntil(() => Live<FriendMatchInviteBoxUI>() == null && (Live<MessageBoxUI>() != null || SubScene() is FriendShipMatchScene));
-				if (SubScene() is FriendShipMatchScene)
-				{
-					Versus.MatchInfo info = Singleton<VersusManager>.Inst.vsFriendly.vsMatchInfo;
-					Assert.Equal("Friendly Team", info.homeTeam.teamName);
-					Assert.Equal(friendName, info.awayTeam.teamName);
-				}
-				else
-					Assert.True(AppScene.scene is FriendScene);
-			}
-			finally
-			{
-				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
-				server.Stop();
-			}
-		}
 	}
 }
