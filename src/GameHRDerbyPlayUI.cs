@@ -32,17 +32,17 @@ public class GameHRDerbyPlayUI : UIManager, IGameStateUI
 		Max
 	};
 
-	[field: HideInInspector] public HRDerbyStartUI		uiStart		{ get; private set; }	///< StartUI管理用クラス
-	[field: HideInInspector] public MatchGameMenuUI		gameMenuUI	{ get; private set; }	///< メニュー管理用クラス
-	[field: HideInInspector] public HRDerbyRewardUI		uiReward	{ get; private set; }	///< RewardUI管理用クラス
-	[field: HideInInspector] public GameHRTimerUI		uiTimer		{ get; private set; }	///< タイマー管理用クラス
-	[field: HideInInspector] public HRDerbyRecordUI		uiRecord	{ get; private set; }	///< RecordUI管理用クラス
-	[field: HideInInspector] public HRDerbyConcentrateUI	uiConcentrate{ get; private set; }	///< 集中力管理用クラス
-	[field: HideInInspector] public HRDerbyResultUI		uiResult	{ get; private set; }	///< Result管理用クラス
-	[field: HideInInspector] public MatchHitResultUI		uiHitResult	{ get; private set; }	///< ヒット結果管理用クラス
+	[HideInInspector] public HRDerbyStartUI		uiStart		{ get; private set; }	///< StartUI管理用クラス
+	[HideInInspector] public MatchGameMenuUI		gameMenuUI	{ get; private set; }	///< メニュー管理用クラス
+	[HideInInspector] public HRDerbyRewardUI		uiReward	{ get; private set; }	///< RewardUI管理用クラス
+	[HideInInspector] public GameHRTimerUI		uiTimer		{ get; private set; }	///< タイマー管理用クラス
+	[HideInInspector] public HRDerbyRecordUI		uiRecord	{ get; private set; }	///< RecordUI管理用クラス
+	[HideInInspector] public HRDerbyConcentrateUI	uiConcentrate{ get; private set; }	///< 集中力管理用クラス
+	[HideInInspector] public HRDerbyResultUI		uiResult	{ get; private set; }	///< Result管理用クラス
+	[HideInInspector] public MatchHitResultUI		uiHitResult	{ get; private set; }	///< ヒット結果管理用クラス
 
-	[field: HideInInspector] public GameOptionUI			uiOption	{ get; private set; }	///< Option管理用クラス
-	[field: HideInInspector] public MatchPausePopupUI	uiPause		{ get; private set; }	///< Pause管理用クラス
+	[HideInInspector] public GameOptionUI			uiOption	{ get; private set; }	///< Option管理用クラス
+	[HideInInspector] public MatchPausePopupUI	uiPause		{ get; private set; }	///< Pause管理用クラス
 
 	//・ゲームステート
 	private GameStateUI	stateUIs	{ get; set; }

@@ -31,20 +31,20 @@ public class GameHRModePlayUI : UIManager, IGameStateUI
     }
 
     #region Property
-    [field: HideInInspector] public GameHRModeStartUI startUI { get; private set; }
-    [field: HideInInspector] public MatchGameMenuUI gameMenuUI { get; private set; }
-    [field: HideInInspector] public GameHRTimerUI timerUI { get; private set; }
-    [field: HideInInspector] public GameHRModeRecordUI recordUI { get; private set; }
-    [field: HideInInspector] public GameHRModeBuffUI buffUI { get; private set; }
-    [field: HideInInspector] public MatchHitResultUI hitResultUI { get; private set; }
-    [field: HideInInspector] public GameHRModeHitResultUI hrHitResultUI { get; private set; }
-    [field: HideInInspector] public GameHRModeSpecialBallUI specialBallUI { get; private set; }
-    [field: HideInInspector] public GameHRModeBullsEyeUI bullsEyeUI { get; private set; }
-    [field: HideInInspector] public GameHRModeBurningUI burningUI { get; private set; }
-    [field: HideInInspector] public GameBatterAdmissionUI batterAdmissionUI { get; private set; }
-    [field: HideInInspector] public MatchPausePopupUI pausePopupUI { get; private set; }
-    [field: HideInInspector] public GameOptionUI optionUI { get; private set; }
-    [field: HideInInspector] public GameHRModeEndingUI endingUI { get; private set; }
+    [HideInInspector] public GameHRModeStartUI startUI { get; private set; }
+    [HideInInspector] public MatchGameMenuUI gameMenuUI { get; private set; }
+    [HideInInspector] public GameHRTimerUI timerUI { get; private set; }
+    [HideInInspector] public GameHRModeRecordUI recordUI { get; private set; }
+    [HideInInspector] public GameHRModeBuffUI buffUI { get; private set; }
+    [HideInInspector] public MatchHitResultUI hitResultUI { get; private set; }
+    [HideInInspector] public GameHRModeHitResultUI hrHitResultUI { get; private set; }
+    [HideInInspector] public GameHRModeSpecialBallUI specialBallUI { get; private set; }
+    [HideInInspector] public GameHRModeBullsEyeUI bullsEyeUI { get; private set; }
+    [HideInInspector] public GameHRModeBurningUI burningUI { get; private set; }
+    [HideInInspector] public GameBatterAdmissionUI batterAdmissionUI { get; private set; }
+    [HideInInspector] public MatchPausePopupUI pausePopupUI { get; private set; }
+    [HideInInspector] public GameOptionUI optionUI { get; private set; }
+    [HideInInspector] public GameHRModeEndingUI endingUI { get; private set; }
 
     // Data
     GameStateUI stateUIs { get; set; }

@@ -18,11 +18,11 @@ public class GameTurnVersusPlayUI : UIManager, Match.IGameStateUI {
 
     #region UI
 
-    [field: HideInInspector]
+    [HideInInspector]
     public GameTurnVersusStartUI startUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public GameTurnVersusResultUI resultUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public GameTurnVersusTurnResultUI turnResultUI { get; private set; }
 
     Match.GameStateUI stateUIs { get; set; }

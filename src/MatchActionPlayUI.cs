@@ -35,35 +35,35 @@ public class MatchActionPlayUI : UIManager, Match.IGameStateUI
     }
     //====================================================
     #region UI정의
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchGameMenuUI gameMenuUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchActionScoreBoardUI scoreBoardUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchPausePopupUI pausePopupUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchHitResultUI hitResultUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchPlayerChangeUI changePlayerUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public GamePlayerInfoUI playerInfoUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public GameGetScoreUI getScoreUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public GamePitcherAdmissionUI pitcherAdmissionUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public GameBatterAdmissionUI batterAdmissionUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public GameActionInningChangeUI inningChangeUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public GameOptionUI optionUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public GamePlayerChangeViewUI changeViewUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public GameErrorUI errorUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchDetailViewUI detailViewUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchMessageUI messageUI { get; private set; }
     #endregion
     #region 변수

@@ -28,46 +28,46 @@ public class MatchBatterUI : UIManager, Match.IGameStateUI
     /// <summary>
     /// Gets or sets the joystick U.
     /// </summary>
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchJoystickUI joystickUI { get; private set; }
 
     /// <summary>
     /// Gets or sets the strike zone U.
     /// </summary>
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchStrikeZoneUI strikeZoneUI { get; private set; }
 
     /// <summary>
     /// Gets or sets the control button U.
     /// </summary>
     /// <value>The control button U.</value>
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchControlButtonUI controlButtonUI { get; private set; }
 
     /// <summary>
     /// Gets or sets the batter point U.
     /// </summary>
     /// <value>The batter point U.</value>
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchBatterPointUI batterPointUI { get; private set; }
 
     /// <summary>
     /// Gets or sets the ball picker U.
     /// </summary>
     /// <value>The ball picker U.</value>
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchBallPickerUI ballPickerUI { get; private set; }
 
     /// <summary>
     /// Gets or sets the form shift U.
     /// </summary>
-    [field: HideInInspector]
+    [HideInInspector]
     public GameFormShiftUI formShiftUI { get; private set; }
 
     /// <summary>
     /// Gets or sets the swing timing U.
     /// </summary>
-    [field: HideInInspector]
+    [HideInInspector]
     public GameSwingTimingUI swingTimingUI { get; private set; }
 
     /// <summary>

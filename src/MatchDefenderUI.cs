@@ -20,15 +20,15 @@ public class MatchDefenderUI : UIManager, Match.IGameStateUI {
     private Match.GameInterface gameInterface { get { return gameMgr.gameInterface; } }
     private Match.GameStateUI stateUIs { get; set; }
 
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchBaseControlUI stealCtrlUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchThrowControlUI throwCtrlUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchMinimapUI minimapUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public GameStealThrowUI stealThrowUI { get; private set; }
-    [field: HideInInspector]
+    [HideInInspector]
     public GameHoldMessageUI holdMsgUI { get; private set; }
 
     public override void Init() {

@@ -24,14 +24,14 @@ public class MatchGamePlayUI : UIManager, IGameStateUI {
 	}
 
 	// UI
-	[field: HideInInspector] public MatchGameStartUI startUI{ get; private set; }					// 先手後手UI
-	[field: HideInInspector] public MatchOffenceLineupUI offenceLineupUI{ get; private set; }		// 攻撃陣形UI
-	[field: HideInInspector] public MatchDefenceLineupUI defenceLineupUI{ get; private set; }		// 守備陣形UI
-	[field: HideInInspector] public GameResultUI resultUI{ get; private set; }						// 結果UI
-	[field: HideInInspector] public GameStartWaitUI startWaitUI{ get; private set; }				// 試合開始待ち
-	[field: HideInInspector] public GameWaitUI waitUI{ get; private set; }							// 待ち時間
-	[field: HideInInspector] public GameNameCardUI nameCardUI{ get; private set; }					// 名前カード
-	[field: HideInInspector] public GameBottomUI bottomUI{ get; private set; }						// 下方操作UI
+	[HideInInspector] public MatchGameStartUI startUI{ get; private set; }					// 先手後手UI
+	[HideInInspector] public MatchOffenceLineupUI offenceLineupUI{ get; private set; }		// 攻撃陣形UI
+	[HideInInspector] public MatchDefenceLineupUI defenceLineupUI{ get; private set; }		// 守備陣形UI
+	[HideInInspector] public GameResultUI resultUI{ get; private set; }						// 結果UI
+	[HideInInspector] public GameStartWaitUI startWaitUI{ get; private set; }				// 試合開始待ち
+	[HideInInspector] public GameWaitUI waitUI{ get; private set; }							// 待ち時間
+	[HideInInspector] public GameNameCardUI nameCardUI{ get; private set; }					// 名前カード
+	[HideInInspector] public GameBottomUI bottomUI{ get; private set; }						// 下方操作UI
 	private GameStateUI stateUIs{ get; set; }								// 各ステート設定
 
 	// ゲーム情報

@@ -17,19 +17,19 @@ public class MatchPitcherUI : UIManager, Match.IGameStateUI
         Max,
     }
 
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchJoystickUI joystickUI { get; private set; }
 
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchStrikeZoneUI strikeZoneUI { get; private set; }
 
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchControlButtonUI controlButtonUI { get; private set; }
 
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchPitchSelecterUI pitchSelecterUI { get; private set; }
 
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchPitchGaugeUI pitchGaugeUI { get; private set; }
 
     /// <summary>

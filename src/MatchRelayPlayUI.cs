@@ -30,39 +30,39 @@ public class MatchRelayPlayUI : UIManager, Match.IGameStateUI
     #endregion
 
     #region property
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchGameMenuUI gameMenuUI { get; private set; }             //경기 메뉴
     
-    [field: HideInInspector]
+    [HideInInspector]
     public GameRelayScoreBoardUI scoreBoardUI { get; private set; }     //스코어 보드
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchRelayHitResultUI hitResultUI { get; private set; }      //안타 결과
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchRelayBallTrailUI ballTrailUI { get; private set; }      //공 궤적
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchRelaySituationUI situationUI { get; private set; }      //상황
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchRelayPitcherSituationUI pitcherSituationUI { get; private set; }      //투수 상황
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchRelayBatterSituationUI batterSituationUI { get; private set; }      //타자 상황
-    [field: HideInInspector]
+    [HideInInspector]
     public GameRelayGetScoreUI getScoreUI { get; private set; }         //득점 텍스트
-    [field: HideInInspector]
+    [HideInInspector]
     public GameRelayInningChangeUI inningChangeUI { get; private set; }      //이닝 교체 텍스트
 
-    [field: HideInInspector]
+    [HideInInspector]
     public GameSimulChangeViewUI changeViewUI { get; private set; }     //음성 교체
-    [field: HideInInspector]
+    [HideInInspector]
     public GameSimulLineupUI lineupUI { get; private set; }         //라인업
-    [field: HideInInspector]
+    [HideInInspector]
     public GameSimulMenuUI simulMenuUI { get; private set; }            //시뮬 경기 메뉴
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchPausePopupUI pausePopupUI { get; private set; }         //정지 팝업
-    [field: HideInInspector]
+    [HideInInspector]
     public GameOptionUI optionUI { get; private set; }                  //게임 설정
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchRelayMiniMapUI miniMapUI { get; private set; }          //미니맵
-    [field: HideInInspector]
+    [HideInInspector]
     public MatchRelayEffectManagerUI effectManageUI { get; private set; } //연출 매니저
 
     Match.GameStateUI stateUIs { get; set; }        //기본 UI

@@ -5,13 +5,13 @@ public class MatchRunnerUI : UIManager, Match.IGameStateUI
 	#region member variable
 	private Match.GameStateUI stateUIs { get; set; }
 
-	[field: HideInInspector]
+	[HideInInspector]
 	public MatchBaseControlUI stealCtrlUI { get; private set; }
 	
-	[field: HideInInspector]
+	[HideInInspector]
 	public MatchRunControlUI runCtrlUI { get; private set; }
 
-	[field: HideInInspector]
+	[HideInInspector]
 	public MatchMinimapUI minimapUI { get; private set; }
 	
 	/// <summary>

@@ -19,19 +19,19 @@ public class MatchSimulPlayUI : UIManager, IGameStateUI
 		Max
 	}
 	
-	[field: HideInInspector]	public MatchGameMenuUI		gameMenuUI		{ get; private set; }				// 경기 메인 메뉴
+	[HideInInspector]	public MatchGameMenuUI		gameMenuUI		{ get; private set; }				// 경기 메인 메뉴
 
-	[field: HideInInspector]	public GameSimulScoreBoardUI			scoreBoardUI		{ get; private set; }				// 스코어 보드
-	[field: HideInInspector]	public MatchHitResultUI			hitResultUI		{ get; private set; }				// 타격 결과
-	[field: HideInInspector]	public MatchSimulSituationUI			situationUI		{ get; private set; }				// 투구 정보
-	[field: HideInInspector]	public GameGetScoreUI			getScoreUI		{ get; private set; }				// 점수 획득
-	[field: HideInInspector]	public GameSimulInningChangeUI		inningChangeUI	{ get; private set; }				// 이닝 교체
-	[field: HideInInspector]	public GameSimulChangeViewUI		changeViewUI	{ get; private set; }				// 시점 변경
-	[field: HideInInspector]	public GameSimulLineupUI			lineupUI		{ get; private set; }				// 라인업 보기
+	[HideInInspector]	public GameSimulScoreBoardUI			scoreBoardUI		{ get; private set; }				// 스코어 보드
+	[HideInInspector]	public MatchHitResultUI			hitResultUI		{ get; private set; }				// 타격 결과
+	[HideInInspector]	public MatchSimulSituationUI			situationUI		{ get; private set; }				// 투구 정보
+	[HideInInspector]	public GameGetScoreUI			getScoreUI		{ get; private set; }				// 점수 획득
+	[HideInInspector]	public GameSimulInningChangeUI		inningChangeUI	{ get; private set; }				// 이닝 교체
+	[HideInInspector]	public GameSimulChangeViewUI		changeViewUI	{ get; private set; }				// 시점 변경
+	[HideInInspector]	public GameSimulLineupUI			lineupUI		{ get; private set; }				// 라인업 보기
 
-	[field: HideInInspector]	public GameSimulMenuUI				simulMenuUI		{ get; private set; }				// 시뮬 메뉴
-	[field: HideInInspector]	public MatchPausePopupUI				pausePopupUI		{ get; private set; }				// 일시정지 팝업
-	[field: HideInInspector]	public GameOptionUI					optionUI		{ get; private set; }				// 옵션
+	[HideInInspector]	public GameSimulMenuUI				simulMenuUI		{ get; private set; }				// 시뮬 메뉴
+	[HideInInspector]	public MatchPausePopupUI				pausePopupUI		{ get; private set; }				// 일시정지 팝업
+	[HideInInspector]	public GameOptionUI					optionUI		{ get; private set; }				// 옵션
 
 	GameStateUI	stateUIs		{ get; set; }
 	DataManager	dataMgr			{ get { return Match.Instance.dataMgr ; }}
