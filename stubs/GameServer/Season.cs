@@ -303,8 +303,6 @@ namespace GameServer
 			bool isLast = played.round >= played.offer.rounds;
 			int rank = RankOf(played, played.userTeam);
 			played.postSeason = isLast && played.offer.playoff > 0 && rank <= 2;
-			if (isLast && rank == 1)
-				Mission.AwardTrophy(session.account, 3);	// TrophyTBL row 3, the season trophy
 			int point = result == WIN ? WIN_POINT : GAME_POINT;
 			session.account.point += point;
 

@@ -291,8 +291,7 @@ namespace GameServer
 				if (tickets > 0)
 				{
 					data.tickets = --tickets;
-					if (PlayOut(data).result == WIN)
-						Mission.AwardTrophy(session.account, 2);	// TrophyTBL row 2, the versus trophy
+					PlayOut(data);
 				}
 				else
 					tickets = -1;
