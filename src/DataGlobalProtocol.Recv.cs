@@ -146,7 +146,8 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 			if (accept)
 			{
 				versusMgr.OnStatus(Versus.eStatus.FriendlyWait);
-				AppScene.Load(SceneType.VersusScene);
+				// Forced: an invitation that comes while versus is open reloads it into the room.
+				AppScene.Load(SceneType.VersusScene, true);
 			}
 			else
 			{

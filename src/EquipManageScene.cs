@@ -48,7 +48,7 @@ public class EquipManageScene : TeamManageSubScene
             // Opening this scene directly falls through to the player equipment tab. The page
             // numbers 9 to 11 are cast to Type in ChangePage, so they must equal those Type
             // values.
-            switch (sceneMgr.currentScene.sceneType)
+            switch (sceneMgr.currentState)
             {
                 case Type.EquipManage: // 직접 접근하는 경우
                 case Type.PlayerEquip:

@@ -35,12 +35,27 @@ public class EquipUpgradeSceneUI : UIManager
 
         // Equip Combine
         uiEquipCombine = Active<EquipCombineUI>((int)UpgradeUI.CombineUI, new UIResc($"UI/EquipManage/{EquipCombineUI.AssetName}"), null, true);
-        // Only the combine panel is created here, and it is shown straight away.
+        // The combine panel shows first; the tab switches to the enchant panel.
         if (null != uiEquipCombine)
         {
             uiEquipCombine.Apply();
             uiEquipCombine.onClickCombine = OnClickCombine;
             uiEquipCombine.SetActive(true);
+        }
+        // Tab
+        uiTab = Active<EquipUpgradeTabUI>((int)UpgradeUI.TabUI, new UIResc("UI/EquipManage/EquipUpgradeTabUI"), null, true);
+        if (null != uiTab)
+        {
+            uiTab.onChangeTab = OnChangeTab;
+            uiTab.Apply(UpgradeUI.CombineUI);
+        }
+        // Equip Enchant
+        uiEquipEnchant = Active<EquipEnchantUI>((int)UpgradeUI.EnchantUI, new UIResc("UI/EquipManage/EquipEnchantUI"), null, true);
+        if (null != uiEquipEnchant)
+        {
+            uiEquipEnchant.onEquipEnchant = OnEquipEnchant;
+            uiEquipEnchant.onEquipTransend = OnEquipTranscend;
+            uiEquipEnchant.SetActive(false);
         }
 
         base.Init();
@@ -54,6 +69,9 @@ public class EquipUpgradeSceneUI : UIManager
         // Combine
         if (null != uiEquipCombine)
             uiEquipCombine.Apply();
+        // Enchant
+        if (null != uiEquipEnchant)
+            uiEquipEnchant.Apply();
     }
     public void Refresh()
     {
@@ -63,6 +81,18 @@ public class EquipUpgradeSceneUI : UIManager
     {
         if (null != uiEquipCombine)
             uiEquipCombine.OnCombinePlay(equipData);
+    }
+    /// <summary>
+    /// A tap on a piece of the enchant list, then on a piece its upgrade box takes as material (the
+    /// rows come with the lists' prefabs).
+    /// </summary>
+    public void OnClickEquip(int uniqueID)
+    {
+        uiEquipEnchant.wrapItems[0].OnClickItem(Singleton<EquipManager>.Inst.FindEquip(uniqueID));
+    }
+    public void OnClickMaterial(int uniqueID)
+    {
+        MainUI.GetUI<EquipItemUpgradeBoxUI>(UI.EquipItemUpgradeBox).OnSelectMaterial(Singleton<EquipManager>.Inst.FindEquip(uniqueID));
     }
     private void OnChangeTab(int tab)
     {

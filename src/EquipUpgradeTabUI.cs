@@ -5,9 +5,9 @@ public class EquipUpgradeTabUI : UIBase
     public dgOnIndexEvent onChangeTab;
 
     [SerializeField]
-    private UIToggleEx[] uiToggleTab;
+    private UIToggleEx[] uiToggleTab = new UIToggleEx[2];
     [SerializeField]
-    private UILabel[] uiToggleTitle; 
+    private UILabel[] uiToggleTitle = new UILabel[2];
 
     /// <summary>
     /// This starts on EnchantUI, so clicking the enchant tab first changes nothing.

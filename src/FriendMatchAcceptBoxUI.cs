@@ -8,7 +8,7 @@ using UnityEngine;
 public class FriendMatchAcceptBoxUI : UIBase
 {
 	[SerializeField]
-	private UILabel[] label;
+	private UILabel[] label = new UILabel[2];
 	
 	[SerializeField]
 	private UILabel label_invite;

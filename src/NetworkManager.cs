@@ -28,6 +28,7 @@ public class NetworkManager : Singleton<NetworkManager>
 	private readonly Connection[] connections = new Connection[(int)SERVER_TYPE.SERVER_MAX];
 	private readonly byte[] key = PacketFrame.MakeKey(NetworkConstants.ConnectUUID);
 	private NetworkCallBack.OnRecvMessage recvCallback;
+	private NetworkCallBack.OnRecvMessageAx recvCallbackAx;
 	private NetworkCallBack.OnRecvMessageCx recvCallbackCx;
 
 	public static NetworkManager Instance { get { return Inst; } }
@@ -65,6 +66,14 @@ public class NetworkManager : Singleton<NetworkManager>
 	public void CallBackRecv(NetworkCallBack.OnRecvMessage callback)
 	{
 		recvCallback = callback;
+	}
+
+	/// <summary>
+	/// The match server's messages; without a handler they go to DataGlobalProtocol.
+	/// </summary>
+	public void CallBackRecvAx(NetworkCallBack.OnRecvMessageAx callback)
+	{
+		recvCallbackAx = callback;
 	}
 
 	public void CallBackRecvCx(NetworkCallBack.OnRecvMessageCx callback)
@@ -225,7 +234,10 @@ public class NetworkManager : Singleton<NetworkManager>
 		}
 		else if (protocol >= (ushort)PROTOCOL_TYPE_AX.PROTOCOL_BEGIN)
 		{
-			Singleton<DataGlobalProtocol>.Inst.OnRecvMessageAx((PROTOCOL_TYPE_AX)protocol, reader);
+			if (recvCallbackAx != null)
+				recvCallbackAx((PROTOCOL_TYPE_AX)protocol, reader);
+			else
+				Singleton<DataGlobalProtocol>.Inst.OnRecvMessageAx((PROTOCOL_TYPE_AX)protocol, reader);
 		}
 		else if (recvCallback != null)
 		{

@@ -18,7 +18,7 @@ public class PlayStyleChangeMessageBoxUI : UIBase
 	private UILabel label_Desc		= null;
 	
 	private bool	isActiveAni	= false;
-	private ExpireTimer timer	= null;
+	private ExpireTimer timer	= new ExpireTimer();
 	//==============================================
 	public static PlayStyleChangeMessageBoxUI Open(PlayStyle newPlayStyle, PlayStyle prevPlayStyle)
 	{

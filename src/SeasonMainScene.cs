@@ -134,6 +134,8 @@ public class SeasonMainScene : SeasonSubScene
 			scene.OnHRDerbyOpen();
 			return;
 		case Mode.AllStar:
+			// The two all-star teams come from the position rankings; the all-star screen shows them.
+			seasonMgr.ApplyAllStarTeams();
 			sceneMgr.ChangeState(Type.AllStarGame, true);
 			return;
 		}

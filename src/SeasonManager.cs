@@ -350,10 +350,10 @@ public class SeasonManager : Singleton<SeasonManager> {
 			playCount += 1;
 			Season.Utility.playCount = playCount;
 			matchDataMgr.SetPlayCount(playCount);
-
-			// 설정 데이터
-			this.InitSeasonTeams();
 		}
+
+		// 설정 데이터 : 이어하는 시즌(isCount 아님)도 팀이 있어야 순위를 받는다.
+		this.InitSeasonTeams();
 
 		return true;
 	}

@@ -98,7 +98,7 @@ public partial class SeasonResultPostSeasonPageUI : UIBase
 		[SerializeField] private UILabel label_UserAwardRankTitle;
 		[SerializeField] private UILabel label_UserAwardRankDesc;
 		[SerializeField] private UILabel label_RankRewardTitle;
-		[SerializeField] private Unit.ItemUnitUX[] uxRewardItems;
+		[SerializeField] private Unit.ItemUnitUX[] uxRewardItems = new Unit.ItemUnitUX[3];
 		[SerializeField] private UILabel label_RankResultDesc;
 		[SerializeField] private UILabel label_RewardDesc;
 		[SerializeField] private GameObject go_RewardEmpty;

@@ -26,7 +26,7 @@ public class SeasonRewardInfoUI : UIBase
 	[SerializeField]
 	private GameObject goPostSeasonRewardItemGroup = null;
 	[SerializeField]
-	private Unit.ItemUnitUX[] uxPostSeasonRewardItems = new Unit.ItemUnitUX[0];
+	private Unit.ItemUnitUX[] uxPostSeasonRewardItems = new Unit.ItemUnitUX[(int)Count.Reward];
 
 	[SerializeField]
 	private GameObject goPostSeasonRewardEmptyGroup = null;

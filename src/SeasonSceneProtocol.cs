@@ -278,6 +278,8 @@ public class SeasonSceneProtocol : IProtocol
 	{
 		SeasonMatchResult info = new SeasonMatchResult();
 		if (GProtocol.OnRecv_A_SEASON_ALLSTAR_END(reader, ref info).isOK) {
+			// The all-star break is a round of the schedule: the season goes on with the next one.
+			seasonMgr.Next(SeasonSeries.PennantRace, seasonMgr.seasonInfo.roundIndex + 1);
 			sceneMgr.ChangeState(SeasonSubScene.Type.MatchResult, true);
 		}
 	}
@@ -291,8 +293,9 @@ public class SeasonSceneProtocol : IProtocol
 
 	void OnRecv_A_SEASON_HRDERBY_INFO(PacketRead reader)
 	{
-		// With the derby known, the start box opens.
-		if (GProtocol.OnRecv_A_SEASON_HRDERBY_INFO(reader).isOK && seasonMgr.isValidHRDerby) {
+		// With the derby known (to be played, or played to its end), the start box opens.
+		Result n = GProtocol.OnRecv_A_SEASON_HRDERBY_INFO(reader);
+		if ((n.isOK || n.client == RInformation.SEASON_COMMON_HRDERBY_PLAY) && seasonMgr.isValidHRDerby) {
 			scene.OnHRDerbyOpen();
 		}
 	}

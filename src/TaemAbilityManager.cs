@@ -57,6 +57,10 @@ public class TeamAbilityManager : Singleton<TeamAbilityManager>
 	/// </summary>
 	public List<TeamAbilityInfo> GetTeamAbilityInfos(TeamAbilityType type)
 	{
+		// Filled from the table on first use: the server's info answer names only the abilities made.
+		if (infos.Count == 0)
+			Initialize();
+
 		List<TeamAbilityInfo> result = new List<TeamAbilityInfo>();
 		foreach (TeamAbilityInfo info in infos.Values)
 		{
@@ -68,14 +72,15 @@ public class TeamAbilityManager : Singleton<TeamAbilityManager>
 	}
 
 	/// <summary>
-	/// The team abilities for the deck of a roster, each marked active when the roster holds it.
+	/// The team abilities for the deck of a roster, each marked active when the roster has as many
+	/// players of the deck's team as the deck asks.
 	/// </summary>
 	public List<TeamAbilityInfo> GetTeamAbilityDeckInfo(int rosterNo)
 	{
-		Roster roster = Singleton<RosterManager>.Inst.FindRoster(rosterNo);
+		List<PlayerBase> players = Singleton<CardManager>.Inst.GetRosterPlayers(rosterNo);
 		List<TeamAbilityInfo> result = GetTeamAbilityInfos(TeamAbilityType.Team);
 		foreach (TeamAbilityInfo info in result)
-			info.isTeamDeckActive = roster != null && roster.IsInTeamAbilityIDs(info.teamAbilityID);
+			info.isTeamDeckActive = info.deckPlayerCount <= players.FindAll(player => player != null && player.teamNo == info.deckTeamNo).Count;
 		return result;
 	}
 

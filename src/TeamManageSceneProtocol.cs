@@ -76,10 +76,15 @@ public class TeamManageSceneProtocol : IProtocol
 			case PROTOCOL_TYPE.A_EQUIPEVENT_INFO:				OnRecv_A_EQUIPEVENT_INFO(reader); break;
 			case PROTOCOL_TYPE.A_EQUIP_ITEM_MIX:				OnRecv_A_EQUIP_ITEM_MIX(reader); break;
 			case PROTOCOL_TYPE.A_EQUIP_ENCHANT:					OnRecv_A_EQUIP_ENCHANT(reader); break;
+			case PROTOCOL_TYPE.A_EQUIP_EXPUP:					OnRecv_A_EQUIP_EXPUP(reader); break;
+			case PROTOCOL_TYPE.A_TEAMCARD_EQUIP_ITEM:			OnRecv_A_TEAMCARD_EQUIP_ITEM(reader); break;
+			case PROTOCOL_TYPE.A_TEAMCARD_UNEQUIP_ITEM:			OnRecv_A_TEAMCARD_UNEQUIP_ITEM(reader); break;
 			case PROTOCOL_TYPE.A_TEAMCARD_ENCHANT_RESTORE:		OnRecv_A_TEAMCARD_ENCHANT_RESTORE(reader); break;
 			case PROTOCOL_TYPE.A_TEAMCARD_TRAINING:				OnRecv_A_TEAMCARD_TRAINING(reader); break;
 			case PROTOCOL_TYPE.A_RANK_UP_ENCHANT_DEST_CHOICE:	OnRecv_A_RANK_UP_ENCHANT_DEST_CHOICE(reader); break;
 			case PROTOCOL_TYPE.A_RANK_UP_ENCHANT:				OnRecv_A_RANK_UP_ENCHANT(reader); break;
+			case PROTOCOL_TYPE.A_TEAMCARD_SKILL_REGRANT:		OnRecv_A_TEAMCARD_SKILL_REGRANT(reader); break;
+			case PROTOCOL_TYPE.A_TEAMCARD_PLAYSTYLE_REGRANT:	OnRecv_A_TEAMCARD_PLAYSTYLE_REGRANT(reader); break;
 			default:
 				GlobalProtocol.OnRecvMessage(pType, reader);
 				break;
@@ -515,6 +520,25 @@ public class TeamManageSceneProtocol : IProtocol
 			upgrade.Recv_A_RANK_UP_ENCHANT(result.server, resPlayer);
 	}
 
+	//---------- skill / play style
+	void OnRecv_A_TEAMCARD_SKILL_REGRANT(PacketRead reader)
+	{
+		PlayerSkillResultInfo info = null;
+		if (!CheckResult(GProtocol.OnRecv_A_TEAMCARD_SKILL_REGRANT(reader, ref info)))
+			return;
+		SkillChangeMessageBoxUI.Open(info.player.skillUID, info.oldSkill);
+		RefreshScene();
+	}
+
+	void OnRecv_A_TEAMCARD_PLAYSTYLE_REGRANT(PacketRead reader)
+	{
+		PlayerPlayStyleResultInfo info = null;
+		if (!CheckResult(GProtocol.OnRecv_A_TEAMCARD_PLAYSTYLE_REGRANT(reader, ref info)))
+			return;
+		PlayStyleChangeMessageBoxUI.Open(info.player.playStyle, (PlayStyle)info.oldPlayStyle);
+		RefreshScene();
+	}
+
 	//---------- team ability (badge)
 	public void OnSend_R_TEAM_ABILITY_INFO()
 	{
@@ -628,6 +652,46 @@ public class TeamManageSceneProtocol : IProtocol
 	public void OnSend_R_EQUIP_EXPUP(int eqUID, List<int> srcEquipUIDs)
 	{
 		GProtocol.OnSend_R_EQUIP_EXPUP(eqUID, srcEquipUIDs);
+	}
+
+	void OnRecv_A_EQUIP_EXPUP(PacketRead reader)
+	{
+		GProtocol.EquipExpUpResultInfo info = new GProtocol.EquipExpUpResultInfo();
+		if (CheckResult(GProtocol.OnRecv_A_EQUIP_EXPUP(reader, ref info)))
+			RefreshScene();
+	}
+
+	public void OnSend_R_TEAMCARD_EQUIP_ITEM(int pBaseUID, int eqBaseUID)
+	{
+		GProtocol.OnSend_R_TEAMCARD_EQUIP_ITEM(pBaseUID, eqBaseUID);
+	}
+
+	void OnRecv_A_TEAMCARD_EQUIP_ITEM(PacketRead reader)
+	{
+		PlayerEquipResultInfo info = null;
+		OnRecvPlayerEquip(CheckResult(GProtocol.OnRecv_A_TEAMCARD_EQUIP_ITEM(reader, ref info)));
+	}
+
+	public void OnSend_R_TEAMCARD_UNEQUIP_ITEM(int pBaseUID, int[] eqUIDs)
+	{
+		GProtocol.OnSend_R_TEAMCARD_UNEQUIP_ITEM(pBaseUID, eqUIDs);
+	}
+
+	void OnRecv_A_TEAMCARD_UNEQUIP_ITEM(PacketRead reader)
+	{
+		PlayerEquipResultInfo info = null;
+		OnRecvPlayerEquip(CheckResult(GProtocol.OnRecv_A_TEAMCARD_UNEQUIP_ITEM(reader, ref info)));
+	}
+
+	/// <summary>
+	/// The player equipment tab sits inside the equipment scene.
+	/// </summary>
+	void OnRecvPlayerEquip(bool isOK)
+	{
+		EquipManageScene equip = Current<EquipManageScene>();
+		PlayerEquipmentScene playerEquip = (equip != null) ? equip.subSceneMgr.currentObject as PlayerEquipmentScene : null;
+		if (playerEquip != null)
+			playerEquip.OnRecvEquip(isOK);
 	}
 
 	public void OnSend_R_EQUIP_ENCHANT(int eqUID, List<GProtocol.TranscendItemInfo> srcItems)

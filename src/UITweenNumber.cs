@@ -29,7 +29,7 @@ public class UITweenNumber : MonoBehaviour
 	public void Set(long next, bool isCurrency = true)
 	{
 		// The label must already hold a number in currency style, or parsing throws.
-		var current = System.Int64.Parse(label.text, System.Globalization.NumberStyles.Currency);      
+		var current = string.IsNullOrEmpty(label.text) ? 0 : System.Int64.Parse(label.text, System.Globalization.NumberStyles.Currency);      
 		Apply(current, next, isCurrency);
 	}
 

@@ -24,6 +24,7 @@ public class VersusSceneProtocol : IProtocol
 		if (null == scene) { Debug.LogError("invalid arg[ IScene ]"); return false; }
 
 		netMgr.CallBackRecv(OnRecvMessage);
+		netMgr.CallBackRecvAx(OnRecvMessageAx);
 		return true;
 	}
 
@@ -31,6 +32,7 @@ public class VersusSceneProtocol : IProtocol
 	{
 		scene = null;
 		netMgr.CallBackRecv((_sOnReadyRecvMessage = _sOnReadyRecvMessage ?? new NetworkCallBack.OnRecvMessage(GlobalProtocol.OnRecvMessage)));
+		netMgr.CallBackRecvAx(null);
 	}
 
 	public void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
@@ -56,6 +58,20 @@ public class VersusSceneProtocol : IProtocol
 		// Any type not handled here goes to GlobalProtocol, so shared messages still work in this
 		// scene.
 		default: GlobalProtocol.OnRecvMessage(pType, reader); break;
+		}
+	}
+
+	/// <summary>
+	/// The match server's messages (ASERVER): the join's load and the played match's result.
+	/// </summary>
+	public void OnRecvMessageAx(PROTOCOL_TYPE_AX pType, PacketRead reader)
+	{
+		switch (pType)
+		{
+		case PROTOCOL_TYPE_AX.A_USER_JOIN:			OnRecv_A_USER_JOIN(reader); break;
+		case PROTOCOL_TYPE_AX.E_MATCH_GAME_RESULT:	OnRecv_E_MATCH_GAME_RESULT(reader); break;
+
+		default: Singleton<DataGlobalProtocol>.Inst.OnRecvMessageAx(pType, reader); break;
 		}
 	}
 
@@ -183,6 +199,47 @@ public class VersusSceneProtocol : IProtocol
 		VersusMatchWaitingBoxUI.Close();
 		versusMgr.OnStatus(Versus.eStatus.MatchStart);
 		sceneMgr.ChangeState(VersusSubScene.Type.MatchStart, true);
+
+		// The match is played on the match server the answer names.
+		netMgr.UpdateServerInfo(SERVER_TYPE.ASERVER, versusMgr.matchNetIP, versusMgr.matchNetPort);
+		netMgr.ConnectToServerEx(OnAServerConnectResult, SERVER_TYPE.ASERVER);
+	}
+
+	void OnAServerConnectResult(NetworkResult result)
+	{
+		if (scene == null)
+			return;
+		if (result.bResult)
+		{
+			// 0: a friendly match, 1: a ranked one.
+			byte versusMode = (byte)(versusMgr.curModeType == Versus.eModeType.Friendly ? 0 : 1);
+			Net.GProtocol.OnSend_R_USER_JOIN(Singleton<ServiceModule>.Inst.GetPID(), BuildConfig.VersionName, (byte)BuildConfig.buildMarket, versusMode);
+			return;
+		}
+		if (versusMgr.status == Versus.eStatus.MatchResult)
+			return;
+
+		// The match server is gone before the result: back to the versus list.
+		MessageUI.Active(912104, -1f, true, false, null, true);
+		versusMgr.OnStatus(Versus.eStatus.Main);
+		sceneMgr.ChangeState(VersusSubScene.Type.VersusMain, true);
+	}
+
+	void OnRecv_A_USER_JOIN(PacketRead reader)
+	{
+		Net.Result n = Net.GProtocol.OnRecv_A_USER_JOIN(reader);
+		if (!n.isOK)
+			MessageBoxUI.Open(MsgType.Ok, null, NotiType.Alert, Manage.Utility.GetString(912000), Manage.Utility.GetStringFormat(914046, n.server));
+	}
+
+	/// <summary>
+	/// The match is over: its result, points and rewards take the screen.
+	/// </summary>
+	void OnRecv_E_MATCH_GAME_RESULT(PacketRead reader)
+	{
+		Net.VersusMatchResult info = new Net.VersusMatchResult();
+		if (Net.GProtocol.OnRecv_E_MATCH_GAME_RESULT(reader, ref info).isOK)
+			sceneMgr.ChangeState(VersusSubScene.Type.MatchResult, true);
 	}
 
 	void OnRecv_E_VERSUS_MATCHSTART(PacketRead reader)

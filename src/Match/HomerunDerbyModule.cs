@@ -15,6 +15,7 @@ namespace Match
         protected bool isCalcTime = true;
         protected float hrBonusDistance = 130;
         protected int hrCombo = -1;
+        protected float hitEventTime = -1;
 
         protected float remainTime {
             get { return Instance.dataMgr.hrDerby.info.playTime; }
@@ -262,7 +263,17 @@ namespace Match
             GameKeeper.OnSend_N_SEASON_HRDERBY_THROW((int)remainTime, concentrate);
         }
 
-        protected override void OnUpdateThrowStart() { }
+        // The pitcher's release event: once the windup has run, the game's own handler lets the ball go.
+        protected override void OnUpdateThrowWait()
+        {
+            if (SinglePlayModule.timer.Time > SinglePlayModule.throwTime)
+                gameMgr.SetGameState(StateType.ThrowStart);
+        }
+        protected override void OnUpdateThrowStart()
+        {
+            if (SinglePlayModule.timer.Time > SinglePlayModule.throwTime)
+                playerMgr.OnPitcherThrow(defenseTeam.pitcher);
+        }
         protected override void OnExitThrowStart()
         {
             attackTeam.curBatter.parameter.SetParameterBOOL(E_PARAMETER_ATTACKER.bReady.ToString(), 1);
@@ -271,9 +282,28 @@ namespace Match
         protected override void OnEnterThrow()
         {
             base.OnEnterThrow();
+            hitEventTime = -1;
 
             BallData ballData = BallDataTBL.GetBallData(gameInfo.pitchID, defenseTeam.isAI);
             ballMgr.BuildSplinePoint(ballData, gameInfo.ballMovement, defenseTeam.pitcher.playerThrowHand.transform.position, gameInfo.pitchPos, false);
+        }
+
+        // The ball's share of its flight so far is where a swing (PlayerManager.OnSwing) meets it. A swing that
+        // made contact is the batter's hit event once the bat reaches the ball (hitMotionTime later); any other
+        // pitch ends in the catcher's glove after ballSpeed seconds.
+        protected override void OnUpdateThrow()
+        {
+            gameInfo.hitRatio = SinglePlayModule.timer.Time / gameInfo.ballSpeed;
+
+            if (gameInfo.isHit)
+            {
+                if (hitEventTime < 0)
+                    hitEventTime = SinglePlayModule.timer.Time + Singleton<GameGlobal>.Inst.hitMotionTime;
+                if (SinglePlayModule.timer.Time >= hitEventTime)
+                    playerMgr.HitBall(attackTeam.curBatter);
+            }
+            else if (SinglePlayModule.timer.Time >= gameInfo.ballSpeed)
+                gameMgr.SetGameState(StateType.ThrowEnd);
         }
 
         protected override void OnEnterHit()
@@ -379,6 +409,10 @@ namespace Match
 
         protected override void OnUpdateHit()
         {
+            // The ball clears the fence: the home run's own state, then the turn's end.
+            if (gameInfo.hitResult == HitResult.Homerun && ballMgr.ballPhysics.GetAliveTime() >= ballMgr.ballPhysics.GetBallBounceItem(0).GetOverFenceTime())
+                gameMgr.SetGameState(StateType.HomeRun);
+
             // The timer is switched off at the end, so this body runs once per hit.
             if (!SinglePlayModule.timer.Active)
                 return;

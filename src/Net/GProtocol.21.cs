@@ -311,7 +311,7 @@ namespace Net
       }
       
       // 플레이오프 정보 세팅
-      if (!seasonMgr.isValid)
+      if (seasonMgr.isValid)
         seasonMgr.ApplyPostSeason();
 
       // 포스트시즌 정보 생성

@@ -266,10 +266,10 @@ namespace Season
 			return schedules.Exists(x => x.seriesType == type && x.isSeriesEnable);
 		}
 
+		// 케이스에 없는 시리즈는 치를 경기가 없으니 끝난 것으로 본다.
 		public bool IsSeriesEnding(SeasonSeries type)
 		{
-			List<PostSeasonSchedule> list = schedules.FindAll(x => x.seriesType == type);
-			return (0 < list.Count) && list.TrueForAll(x => x.isSeriesEnding);
+			return schedules.FindAll(x => x.seriesType == type).TrueForAll(x => x.isSeriesEnding);
 		}
 
 		// 시리즈 결과 순위의 팀 (1 = 승자, 2 = 패자)

@@ -6,6 +6,10 @@
 // rows of the client's SeasonSpec table; the user plays his own team in the chosen row. A match's
 // sides are the user's lineup and, for a computer team, the 13 players of the client's Player.txt;
 // the round's scores the client reports are kept as the standings, which rank the user's team.
+// Also R_SEASON_RECORD_I and _AI (a season loaded again at login) and the post-season:
+// R_SEASON_POSTSEASON_INFO, _MATCHSTART, _MATCHEND, _SIMULATION and _REWARD, read by the client's
+// OnRecv_A_SEASON_POSTSEASON_*; its bracket is the client's SeasonMatch and SeasonSchedule rows
+// (case 1), the rewards those of SeasonPennantRaceReward and SeasonPostSeasonReward, sent by mail.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -24,7 +28,10 @@ namespace GameServer
 
 		// SeasonSeries: the pennant race and its result, the first post-season series, the
 		// season's result and its end.
-		const byte PENNANT_RACE = 0, PENNANT_RESULT = 1, POST_SEASON_C = 2, SEASON_RESULT = 7, SEASON_END = 8;
+		const byte PENNANT_RACE = 0, PENNANT_RESULT = 1, PLAYOFF = 4, FINAL = 5, SERIES_RESULT = 6, SEASON_RESULT = 7, SEASON_END = 8;
+
+		// The reward item of the client's SeasonPennantRaceReward and SeasonPostSeasonReward rows.
+		const int POINT_ITEM = 74000002;
 
 		// Reward points of a won and of another game.
 		const int WIN_POINT = 200, GAME_POINT = 100;
@@ -41,7 +48,7 @@ namespace GameServer
 
 		/// <summary>One season on offer: its year, level, the user's team, the games of the regular
 		/// season and of the post-season (none at the first level).</summary>
-		class Offer
+		internal class Offer
 		{
 			public ushort year;
 			public byte level;
@@ -57,16 +64,18 @@ namespace GameServer
 			new Offer { year = 2018, level = 2, teams = new[] { 101, 102, 103, 104 }, normal = 6, playoff = 3, rounds = 3 },
 			new Offer { year = 2018, level = 3, teams = new[] { 101, 102, 103, 104 }, normal = 6, playoff = 3, rounds = 3 },
 			new Offer { year = 2018, level = 4, teams = new[] { 101, 102, 103, 104 }, normal = 6, playoff = 3, rounds = 3 },
+			// The homerun derby and the all-star break (a round of its own) of SeasonEventSchedule: SeasonEvents.cs.
+			new Offer { year = 2018, level = 5, teams = new[] { 101, 102, 103, 104 }, normal = 8, playoff = 0, rounds = 4 },
 		};
 
 		/// <summary>A team's games so far.</summary>
-		class Standing
+		internal class Standing
 		{
 			public int win, loss, draw;
 		}
 
 		/// <summary>The account's season, null until one is created.</summary>
-		class Played
+		internal class Played
 		{
 			public Offer offer;
 			public int userTeam;	// the row's team the user plays: his own (TeamList: 100 + team no) or the first
@@ -74,10 +83,22 @@ namespace GameServer
 			public int round;		// the round index to play
 			public bool playing;	// a match is started and not ended
 			public bool postSeason;	// the user's team plays the post-season
+			public byte series;		// SeasonSeries: where the season stands
+			public byte seriesRound;	// the post-season series' round index
+			public byte seriesRank;	// the furthest post-season series reached (SERIES_RESULT: won it all)
+			public readonly Dictionary<int, int> seeds = new Dictionary<int, int>();
+			public readonly List<Series> bracket = new List<Series>();
 			public readonly Dictionary<int, Standing> standings = new Dictionary<int, Standing>();
 		}
 
 		static readonly ConditionalWeakTable<Account, Played> seasons = new ConditionalWeakTable<Account, Played>();
+
+		/// <summary>The account's season (SeasonEvents.cs plays its events), null without one.</summary>
+		internal static Played Of(Account account)
+		{
+			Played played;
+			return seasons.TryGetValue(account, out played) && played.offer != null ? played : null;
+		}
 
 		public static void Register(Dictionary<PROTOCOL_TYPE, Handler> handlers)
 		{
@@ -88,14 +109,96 @@ namespace GameServer
 			handlers[PROTOCOL_TYPE.R_SEASON_MATCHEND] = OnMatchEnd;
 			handlers[PROTOCOL_TYPE.R_SEASON_REWARD] = OnReward;
 			handlers[PROTOCOL_TYPE.R_SEASON_END] = OnEnd;
+			handlers[PROTOCOL_TYPE.R_SEASON_RECORD_I] = OnRecordI;
+			handlers[PROTOCOL_TYPE.R_SEASON_RECORD_AI] = OnRecordAI;
+			handlers[PROTOCOL_TYPE.R_SEASON_POSTSEASON_INFO] = OnPostSeasonInfo;
+			handlers[PROTOCOL_TYPE.R_SEASON_POSTSEASON_MATCHSTART] = OnPostSeasonMatchStart;
+			handlers[PROTOCOL_TYPE.R_SEASON_POSTSEASON_MATCHEND] = OnPostSeasonMatchEnd;
+			handlers[PROTOCOL_TYPE.R_SEASON_POSTSEASON_SIMULATION] = OnPostSeasonSimulation;
+			handlers[PROTOCOL_TYPE.R_SEASON_POSTSEASON_REWARD] = OnPostSeasonReward;
 		}
 
-		/// <summary>Answers NO_SEASON until a season is created; the create screen follows.</summary>
+		/// <summary>Answers NO_SEASON until a season is created (the create screen follows), else the
+		/// season where it stands: its series and round, the ranks, the standings. A match started and
+		/// not ended when the user left is void: its round is played again.</summary>
 		static void OnInfo(Session session, PacketRead request)
 		{
+			Played played;
 			Answer answer = new Answer();
-			answer.Write(NO_SEASON);
+			if (seasons.TryGetValue(session.account, out played) == false || played.offer == null)
+			{
+				answer.Write(NO_SEASON);
+				session.Send(PROTOCOL_TYPE.A_SEASON_INFO, answer);
+				return;
+			}
+			played.playing = false;
+			int rank = RankOf(played, played.userTeam);
+
+			answer.Write(OK);
+			answer.Write(played.userTeam);
+			answer.Write(played.offer.year);
+			answer.Write(played.series);
+			answer.Write(played.offer.level);
+			answer.Write(played.series >= PLAYOFF ? played.seriesRound : (byte)played.round);	// the round to play
+			answer.Write((byte)0);					// the match: waiting
+			answer.Write((byte)0);					// homerun derbies played
+			answer.Write((byte)0);					// all-star games played
+			answer.Write((byte)rank);				// the pennant race rank
+			answer.Write(played.series >= PLAYOFF ? played.seriesRank : (byte)rank);	// the series rank
+			answer.Write((byte)(played.postSeason ? 1 : 0));	// into the post-season
+			answer.Write(0);						// mission record
+			answer.Write((byte)0);					// mission games played
+			answer.Write(0);
+			answer.Write(0);						// mission event
+			answer.Write(0);						// mission rank
+			answer.Write((byte)0);
+			answer.Write(0);						// action point
+			if (played.series >= SEASON_RESULT)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_INFO, answer);
+				return;
+			}
+			answer.Write((byte)played.standings.Count);
+			foreach (KeyValuePair<int, Standing> standing in played.standings)
+			{
+				answer.Write(standing.Key);
+				answer.Write((byte)standing.Value.win);
+				answer.Write((byte)standing.Value.loss);
+				answer.Write((byte)standing.Value.draw);
+				answer.Write((short)0);				// streak
+				answer.Write((byte)0);				// against the user's team: wins, losses, draws
+				answer.Write((byte)0);
+				answer.Write((byte)0);
+			}
+			answer.Write((byte)0);					// players' condition
 			session.Send(PROTOCOL_TYPE.A_SEASON_INFO, answer);
+		}
+
+		/// <summary>The user's team's records: no player records are kept here, only its games.</summary>
+		static void OnRecordI(Session session, PacketRead request)
+		{
+			Played played = Of(session.account);
+			Standing own = played != null ? played.standings[played.userTeam] : new Standing();
+			Answer answer = new Answer();
+			answer.Write((byte)0);					// streaks
+			answer.Write((byte)0);					// batters
+			answer.Write((byte)0);					// pitchers
+			for (int i = 0; i < 18 * 4; i++)
+				answer.Write(0);					// the team's and the season's batting and pitching totals
+			answer.Write(own.win);
+			answer.Write(own.loss);
+			answer.Write(own.draw);
+			session.Send(PROTOCOL_TYPE.A_SEASON_RECORD_I, answer);
+		}
+
+		/// <summary>The computer teams' player records, in one (the last) part: none are kept here.</summary>
+		static void OnRecordAI(Session session, PacketRead request)
+		{
+			Answer answer = new Answer();
+			answer.Write((byte)1);					// the last part
+			answer.Write((ushort)0);				// batters
+			answer.Write((ushort)0);				// pitchers
+			session.Send(PROTOCOL_TYPE.A_SEASON_RECORD_AI, answer);
 		}
 
 		static void OnList(Session session, PacketRead request)
@@ -142,6 +245,8 @@ namespace GameServer
 			played.round = 0;
 			played.playing = false;
 			played.postSeason = false;
+			played.series = PENNANT_RACE;
+			played.bracket.Clear();
 			played.standings.Clear();
 			foreach (int team in chosen.teams)
 				played.standings[team] = new Standing();
@@ -162,9 +267,14 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_SEASON_START, answer);
 		}
 
-		/// <summary>Starts the user's match of the round: both sides' players, their uniforms, team
-		/// abilities and staff. A match of teams not in the season is refused.</summary>
-		static void OnMatchStart(Session session, PacketRead request)
+		static void OnMatchStart(Session session, PacketRead request) { StartMatch(session, request, false); }
+
+		static void OnPostSeasonMatchStart(Session session, PacketRead request) { StartMatch(session, request, true); }
+
+		/// <summary>Starts the user's match of the round (of the pennant race, or of his post-season
+		/// series; both answered as A_SEASON_MATCHSTART): both sides' players, their uniforms, team
+		/// abilities and staff. A match of teams not in the season or not in that part of it is refused.</summary>
+		static void StartMatch(Session session, PacketRead request, bool postSeason)
 		{
 			request.ReadByte();						// roster
 			request.ReadByte();						// play type
@@ -177,7 +287,8 @@ namespace GameServer
 			Played played;
 			Answer answer = new Answer();
 			if (seasons.TryGetValue(session.account, out played) == false || played.offer == null
-				|| played.standings.ContainsKey(home) == false || played.standings.ContainsKey(away) == false)
+				|| played.standings.ContainsKey(home) == false || played.standings.ContainsKey(away) == false
+				|| (postSeason ? played.bracket.Exists(s => s.type == played.series && s.Has(home) && s.Has(away)) == false : played.series != PENNANT_RACE))
 			{
 				answer.Write(NOT_IN_ROUND);
 				session.Send(PROTOCOL_TYPE.A_SEASON_MATCHSTART, answer);
@@ -302,7 +413,9 @@ namespace GameServer
 			played.round++;
 			bool isLast = played.round >= played.offer.rounds;
 			int rank = RankOf(played, played.userTeam);
-			played.postSeason = isLast && played.offer.playoff > 0 && rank <= 2;
+			played.postSeason = isLast && played.offer.playoff > 0;	// every team is seeded into the playoffs
+			if (isLast)
+				played.series = PENNANT_RESULT;
 			int point = result == WIN ? WIN_POINT : GAME_POINT;
 			session.account.point += point;
 
@@ -342,13 +455,14 @@ namespace GameServer
 
 		/// <summary>The pennant race's awards, sent once its rounds are played: answers the series that
 		/// follows (the post-season or the season's result), the user's rank and how many of the
-		/// award players are his. Asked before the last round, it is refused.</summary>
+		/// award players are his; the items of the client's SeasonPennantRaceReward row for his rank
+		/// go by mail. Asked before the last round, or again, it is refused.</summary>
 		static void OnReward(Session session, PacketRead request)
 		{
 			Played played;
 			Answer answer = new Answer();
 			if (seasons.TryGetValue(session.account, out played) == false || played.offer == null
-				|| played.playing || played.round < played.offer.rounds)
+				|| played.playing || played.round < played.offer.rounds || played.series != PENNANT_RESULT)
 			{
 				answer.Write(NOT_IN_ROUND);
 				session.Send(PROTOCOL_TYPE.A_SEASON_REWARD, answer);
@@ -366,13 +480,23 @@ namespace GameServer
 					userAwards++;
 			}
 
+			int rank = RankOf(played, played.userTeam);
+			int items = rank == 1 ? 3 : rank == 2 ? 2 : 1;
+			Mail.Give(session.account, POINT_ITEM, items);
+			if (played.postSeason)
+				StartPostSeason(played);
+			else
+				played.series = SEASON_RESULT;
+
 			answer.Write(OK);
-			answer.Write(played.postSeason ? POST_SEASON_C : SEASON_RESULT);
+			answer.Write(played.series);			// the playoffs or the season's result
 			answer.Write(0);						// season MVP
-			answer.Write(RankOf(played, played.userTeam));	// season rank
+			answer.Write(rank);						// season rank
 			answer.Write(userAwards);				// golden gloves
 			answer.Write(0);						// player records
-			answer.Write((byte)0);					// reward items
+			answer.Write((byte)1);					// reward items
+			answer.Write(POINT_ITEM);
+			answer.Write(items);
 			answer.Write((byte)0);					// trophies
 			session.Send(PROTOCOL_TYPE.A_SEASON_REWARD, answer);
 		}
@@ -392,6 +516,273 @@ namespace GameServer
 			answer.Write(OK);
 			answer.Write(SEASON_END);
 			session.Send(PROTOCOL_TYPE.A_SEASON_END, answer);
+		}
+
+		/// <summary>A post-season series as the client's SeasonMatch rows (case 1) lay it out: two
+		/// semi-final playoffs of the seeds 1-4 and 2-3, whose winners meet in the final; a series is
+		/// won by the first to two wins, or by the upper seed when its three games are played out.</summary>
+		internal class Series
+		{
+			public byte type;
+			public int matchNo;
+			public int first, second;		// the teams, first the upper seed
+			public int nextMatchNo, nextSlot;
+			public readonly List<int[]> games = new List<int[]>();	// round, home, away, home pitcher, away pitcher, home score, away score
+			public int winner;
+
+			public bool Has(int team) { return team != 0 && (first == team || second == team); }
+		}
+
+		// Series type, match no, 1st seed, 2nd seed, the final's match no and slot its winner takes.
+		static readonly int[,] bracket = { { PLAYOFF, 1, 1, 4, 1, 1 }, { PLAYOFF, 2, 2, 3, 1, 2 }, { FINAL, 1, 0, 0, 0, 0 } };
+		const int SERIES_WINS = 2, SERIES_GAMES = 3;
+
+		/// <summary>The user's series is played: the teams by pennant rank and seed, and every
+		/// post-season game played so far. Outside the post-season both lists are empty.</summary>
+		static void OnPostSeasonInfo(Session session, PacketRead request)
+		{
+			Played played;
+			Answer answer = new Answer();
+			if (seasons.TryGetValue(session.account, out played) == false || played.offer == null || played.bracket.Count == 0)
+			{
+				answer.Write(NOT_IN_ROUND);
+				answer.Write((byte)0);				// teams
+				answer.Write((byte)0);				// games
+				session.Send(PROTOCOL_TYPE.A_SEASON_POSTSEASON_INFO, answer);
+				return;
+			}
+
+			answer.Write(OK);
+			answer.Write((byte)played.seeds.Count);
+			foreach (KeyValuePair<int, int> seed in played.seeds)
+			{
+				answer.Write(seed.Key);
+				answer.Write((byte)seed.Value);		// ranking
+				answer.Write((byte)seed.Value);		// seed
+			}
+			List<int[]> games = new List<int[]>();
+			foreach (Series series in played.bracket)
+			{
+				foreach (int[] game in series.games)
+					games.Add(new[] { series.type, game[0], game[1], game[2], game[3], game[4], game[5], game[6] });
+			}
+			answer.Write((byte)games.Count);
+			foreach (int[] game in games)
+			{
+				answer.Write((byte)game[0]);
+				answer.Write((byte)game[1]);		// round
+				answer.Write(game[2]);				// home
+				answer.Write(game[3]);				// away
+				answer.Write(game[4]);
+				answer.Write(game[5]);
+				answer.Write((short)game[6]);
+				answer.Write((short)game[7]);
+			}
+			session.Send(PROTOCOL_TYPE.A_SEASON_POSTSEASON_INFO, answer);
+		}
+
+		/// <summary>The round's games of the series under way, the user's among them; answered as
+		/// A_SEASON_POSTSEASON_MATCHEND.</summary>
+		static void OnPostSeasonMatchEnd(Session session, PacketRead request)
+		{
+			Played played;
+			if (seasons.TryGetValue(session.account, out played) == false || played.playing == false || IsPostSeason(played) == false)
+			{
+				SendPostSeasonRefusal(session);
+				return;
+			}
+			played.playing = false;
+
+			byte result = DRAW;
+			int count = request.ReadByte();
+			for (int i = 0; i < count; i++)
+			{
+				int[] game = { played.seriesRound + 1, request.ReadInt32(), request.ReadInt32(), request.ReadInt32(), request.ReadInt32(), request.ReadUInt16(), request.ReadUInt16() };
+				if (Record(played, game) && (game[1] == played.userTeam || game[2] == played.userTeam))
+				{
+					int own = game[1] == played.userTeam ? game[5] : game[6];
+					int other = game[1] == played.userTeam ? game[6] : game[5];
+					result = own > other ? WIN : own < other ? LOSS : DRAW;
+				}
+			}
+			request.ReadInt32();					// the user's MVP
+
+			int point = result == WIN ? WIN_POINT : GAME_POINT;
+			session.account.point += point;
+			SendPostSeasonMatchEnd(session, played, result, point);
+		}
+
+		/// <summary>The rest of a series the user no longer plays in, simulated by the client from a
+		/// round on; answered as A_SEASON_POSTSEASON_MATCHEND. A series not under way is refused.</summary>
+		static void OnPostSeasonSimulation(Session session, PacketRead request)
+		{
+			Played played;
+			byte type = request.ReadByte();
+			request.ReadByte();						// the first round simulated
+			if (seasons.TryGetValue(session.account, out played) == false || IsPostSeason(played) == false || type != played.series)
+			{
+				SendPostSeasonRefusal(session);
+				return;
+			}
+			int count = request.ReadByte();
+			for (int i = 0; i < count; i++)
+			{
+				int round = request.ReadByte();
+				Record(played, new[] { round, request.ReadInt32(), request.ReadInt32(), request.ReadInt32(), request.ReadInt32(), request.ReadUInt16(), request.ReadUInt16() });
+			}
+			SendPostSeasonMatchEnd(session, played, DRAW, 0);
+		}
+
+		static bool IsPostSeason(Played played)
+		{
+			return played.offer != null && (played.series == PLAYOFF || played.series == FINAL);
+		}
+
+		static void SendPostSeasonRefusal(Session session)
+		{
+			Answer answer = new Answer();
+			answer.Write(NOT_IN_ROUND);
+			session.Send(PROTOCOL_TYPE.A_SEASON_POSTSEASON_MATCHEND, answer);
+		}
+
+		/// <summary>Keeps a game of the series under way that holds both teams (a game already kept
+		/// is replaced) and decides the series once a team has its wins or all games are played.</summary>
+		static bool Record(Played played, int[] game)
+		{
+			Series series = played.bracket.Find(s => s.type == played.series && s.Has(game[1]) && s.Has(game[2]));
+			if (series == null || game[0] < 1 || game[0] > SERIES_GAMES)
+				return false;
+			series.games.RemoveAll(g => g[0] == game[0]);
+			series.games.Add(game);
+			int firstWins = 0, secondWins = 0;
+			foreach (int[] g in series.games)
+			{
+				int winner = g[5] > g[6] ? g[1] : g[5] < g[6] ? g[2] : 0;
+				if (winner == series.first) firstWins++;
+				else if (winner == series.second) secondWins++;
+			}
+			if (firstWins >= SERIES_WINS) series.winner = series.first;
+			else if (secondWins >= SERIES_WINS) series.winner = series.second;
+			else if (series.games.Count >= SERIES_GAMES) series.winner = firstWins >= secondWins ? series.first : series.second;
+			return true;
+		}
+
+		/// <summary>Moves the post-season on after a round: the next round of the series; once every
+		/// series of the kind is decided the next kind (the winners take their places) or, after the
+		/// final or when the user's team is out, the series' result. Answers where it stands, the
+		/// furthest series the user's team reached and its reward.</summary>
+		static void SendPostSeasonMatchEnd(Session session, Played played, byte result, int point)
+		{
+			Series own = played.bracket.Find(s => s.type == played.series && s.Has(played.userTeam));
+			bool decided = played.bracket.TrueForAll(s => s.type != played.series || s.winner != 0);
+			if (own != null && own.winner != 0 && own.winner != played.userTeam)
+			{
+				played.seriesRank = played.series;
+				played.series = SERIES_RESULT;
+				played.seriesRound = 0;
+			}
+			else if (decided && played.series == FINAL)
+			{
+				played.seriesRank = SERIES_RESULT;
+				played.series = SERIES_RESULT;
+				played.seriesRound = 0;
+			}
+			else if (decided)
+			{
+				foreach (Series series in played.bracket.FindAll(s => s.type == played.series))
+				{
+					Series next = played.bracket.Find(s => s.type == played.series + 1 && s.matchNo == series.nextMatchNo);
+					if (series.nextSlot == 1) next.first = series.winner;
+					else next.second = series.winner;
+				}
+				played.series++;
+				played.seriesRank = played.series;
+				played.seriesRound = 0;
+			}
+			else
+			{
+				played.seriesRound++;
+			}
+
+			Answer answer = new Answer();
+			answer.Write(OK);
+			answer.Write(result);
+			answer.Write(played.series);			// the series that follows
+			answer.Write(played.seriesRank);		// the furthest series reached
+			answer.Write(played.seriesRound);		// its round
+			answer.Write(100);						// event rate
+			answer.Write(0);
+			answer.Write(point);					// reward point
+			answer.Write(0);						// bonus point
+			answer.Write(point);					// reward point (ex)
+			answer.Write(0);						// action point
+			answer.Write(0);						// training point
+			answer.Write(0);						// premium buff
+			answer.Write(0);						// its seconds left
+			answer.Write(0);						// season action point
+			answer.Write((byte)0);					// mission status
+			answer.Write(session.account.point);	// the user's points
+			answer.Write((byte)0);					// player statuses
+			answer.Write(0);						// mission
+			answer.Write((byte)0);
+			answer.Write(0);
+			answer.Write(0);
+			answer.Write(0.0);						// play point
+			answer.Write(0.0);						// play time
+			answer.Write((byte)0);					// picked items
+			answer.Write((byte)0);					// deco items
+			answer.Write((byte)0);					// trophies
+			session.Send(PROTOCOL_TYPE.A_SEASON_POSTSEASON_MATCHEND, answer);
+		}
+
+		/// <summary>The post-season's reward, once its result is known: the items of the client's
+		/// SeasonPostSeasonReward row for how far the user's team went (1 the champion, 2 the final's
+		/// loser, 3 a playoff's loser) and the level, sent by mail. Asked before, or again, it is refused.</summary>
+		static void OnPostSeasonReward(Session session, PacketRead request)
+		{
+			Played played;
+			Answer answer = new Answer();
+			if (seasons.TryGetValue(session.account, out played) == false || played.offer == null || played.series != SERIES_RESULT)
+			{
+				answer.Write(NOT_IN_ROUND);
+				session.Send(PROTOCOL_TYPE.A_SEASON_POSTSEASON_REWARD, answer);
+				return;
+			}
+			int tier = played.seriesRank == SERIES_RESULT ? 1 : played.seriesRank == FINAL ? 2 : 3;
+			played.series = SEASON_RESULT;
+
+			answer.Write(OK);
+			answer.Write(SEASON_RESULT);
+			answer.Write(tier);						// series rank
+			answer.Write((byte)1);					// reward items
+			answer.Write(POINT_ITEM);
+			answer.Write(6 - tier);
+			Mail.Give(session.account, POINT_ITEM, 6 - tier);
+			answer.Write(0);						// series MVP
+			session.Send(PROTOCOL_TYPE.A_SEASON_POSTSEASON_REWARD, answer);
+		}
+
+		/// <summary>The pennant's teams by unique rank (wins, then fewer losses, then team id), seeded
+		/// into the bracket's playoffs.</summary>
+		static void StartPostSeason(Played played)
+		{
+			List<int> order = new List<int>(played.standings.Keys);
+			order.Sort((a, b) => played.standings[a].win != played.standings[b].win ? played.standings[b].win - played.standings[a].win
+				: played.standings[a].loss != played.standings[b].loss ? played.standings[a].loss - played.standings[b].loss : a - b);
+			played.seeds.Clear();
+			for (int i = 0; i < order.Count; i++)
+				played.seeds[order[i]] = i + 1;
+			played.bracket.Clear();
+			for (int i = 0; i < bracket.GetLength(0); i++)
+			{
+				Series series = new Series { type = (byte)bracket[i, 0], matchNo = bracket[i, 1], nextMatchNo = bracket[i, 4], nextSlot = bracket[i, 5] };
+				series.first = bracket[i, 2] > 0 ? order[bracket[i, 2] - 1] : 0;
+				series.second = bracket[i, 3] > 0 ? order[bracket[i, 3] - 1] : 0;
+				played.bracket.Add(series);
+			}
+			played.series = PLAYOFF;
+			played.seriesRound = 0;
+			played.seriesRank = PLAYOFF;
 		}
 
 		/// <summary>1 for the most wins; a team with as many wins and fewer losses ranks first.</summary>

@@ -32,14 +32,19 @@ namespace GameServer
 			Mail.Register(handlers);
 			Shop.Register(handlers);
 			Season.Register(handlers);
+			SeasonEvents.Register(handlers);
 			Recruit.Register(handlers);
 			Upgrade.Register(handlers);
 			Club.Register(handlers);
 			Versus.Register(handlers);
+			Friendly.Register(handlers);
+			MatchServer.Register(handlers);
 			Homerun.Register(handlers);
 			Friend.Register(handlers);
 			Mission.Register(handlers);
 			Match.Register(handlers);
+			Ability.Register(handlers);
+			Equipment.Register(handlers);
 		}
 
 		Server(int port)

@@ -162,9 +162,9 @@ namespace GameServer
 					answer.Write(card.uid);
 					answer.Write(card.playerID);
 					answer.Write(Upgrade.EnchantOf(card));
-					answer.Write(0);				// skill uid
+					answer.Write(Ability.SkillOf(card));
 					answer.Write(Upgrade.PriceOf(Upgrade.EnchantOf(card)));
-					answer.Write((byte)0);			// play style
+					answer.Write(Ability.StyleOf(card));
 					answer.Write(card.isLock);
 				}
 

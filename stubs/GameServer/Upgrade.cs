@@ -96,6 +96,7 @@ namespace GameServer
 			public int uid;
 			public int itemID;
 			public int playerUID;
+			public int exp;
 		}
 
 		// TBL_ItemTBL rows of equipment (itemEffectCategory 7): a bat and a batter glove.
@@ -190,7 +191,7 @@ namespace GameServer
 				{
 					answer.Write(equip.uid);
 					answer.Write(equip.itemID);
-					answer.Write(0);				// exp
+					answer.Write(equip.exp);
 					answer.Write((byte)0);			// transcend
 				}
 				List<Equip> worn = equips.FindAll(x => x.playerUID != 0);
@@ -591,7 +592,7 @@ namespace GameServer
 				answer.Write(OK);
 				answer.Write(playerUID);
 				answer.Write(equipUID);
-				answer.Write((byte)0);				// the slot's set step: no set effects
+				answer.Write(Equipment.TypeOf(equip.itemID));	// the slot it fills
 			}
 			session.Send(PROTOCOL_TYPE.A_TEAMCARD_EQUIP_ITEM, answer);
 		}

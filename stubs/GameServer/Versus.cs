@@ -3,8 +3,8 @@
 // R_VERSUS_PLAYER_RECORD, and the events E_VERSUS_MATCHING, E_VERSUS_MATCHSTART and
 // E_VERSUS_WEEKLY_REWARD, answered the way the client's GProtocol.OnRecv_* read them. The server
 // plays the opponent's side from a team it keeps: team 101 of the client's Player table. A joined
-// match is played out here (the match server the client would meet is not part of this stand-in):
-// each side's runs are drawn, the result goes into the account's history and rank points.
+// match is played on the match server (MatchServer.cs), which E_VERSUS_MATCHING names: each side's
+// runs are drawn (PlayOut), the result goes into the account's history and rank points.
 // The friendly match's R_EXERCISE_INVITE_SEND and its cancel: the friends the server keeps answer an
 // invitation by their own random choice, with E_EXERCISE_INVITE_DENY or, joining, E_EXERCISE_INFO.
 using System;
@@ -29,7 +29,7 @@ namespace GameServer
 			{ 100001, 10 }, { 100002, 10 }, { 100003, 11 }, { 100004, 12 },
 			{ 100005, 2 }, { 100006, 3 }, { 100007, 4 }, { 100008, 5 }, { 100009, 6 },
 			{ 100010, 7 }, { 100011, 8 }, { 100012, 9 }, { 100013, 0 } };
-		const byte SP = 10, RP = 11, CP = 12, NO_POSITION = 13;
+		internal const byte SP = 10, RP = 11, CP = 12, NO_POSITION = 13;
 		public const int MAX_TICKET = 5;
 
 		/// <summary>The opponent team the server keeps: the Player table's team 101.</summary>
@@ -44,10 +44,10 @@ namespace GameServer
 		const int POINT_STEP = 20;
 
 		// The kept team's rank points, for the ranking list.
-		const int OPPONENT_POINT = 1010;
+		internal const int OPPONENT_POINT = 1010;
 
 		// The last week's reward (item, count), taken once after the first info request.
-		static readonly int[,] weeklyRewards = { { 72000001, 2 }, { 71000001, 1 } };
+		internal static readonly int[,] weeklyRewards = { { 72000001, 2 }, { 71000001, 1 } };
 
 		public class Game
 		{
@@ -145,6 +145,8 @@ namespace GameServer
 			}
 			if (reward)
 				SendWeeklyReward(session, versusType);
+			// A kept friend sees the player in versus and invites it to a friendly match (Friendly.cs).
+			Friendly.InviteFromFriend(session);
 		}
 
 		static void WriteMatchPoint(Answer answer, Game game)
@@ -289,10 +291,7 @@ namespace GameServer
 			{
 				tickets = data.tickets;
 				if (tickets > 0)
-				{
 					data.tickets = --tickets;
-					PlayOut(data);
-				}
 				else
 					tickets = -1;
 			}
@@ -303,11 +302,13 @@ namespace GameServer
 			if (tickets < 0)
 				return;
 
+			// The match found: its id and the match server that plays it (MatchServer.cs).
+			int matchID = Interlocked.Increment(ref lastResultNo);
 			Answer matching = new Answer();
 			matching.Write(versusType);
-			matching.Write(Interlocked.Increment(ref lastResultNo));
-			matching.WriteA(OPPONENT_NAME);
-			matching.Write((ushort)rule);
+			matching.Write(matchID);
+			matching.WriteA(session.LocalEndPoint.Address.ToString());
+			matching.Write((ushort)MatchServer.Open(session, matchID, versusType, rule));
 			session.Send(PROTOCOL_TYPE.E_VERSUS_MATCHING, matching);
 
 			Answer start = new Answer();
@@ -491,6 +492,38 @@ namespace GameServer
 		/// kept team's players of the Player table.</summary>
 		static void WriteTurnPlayers(Answer answer, Account account, bool isUser)
 		{
+			List<int[]> side = Side(account, isUser);
+
+			answer.Write((byte)side.Count);
+			foreach (int[] p in side)
+			{
+				bool isPitcher = IsPitcher(p);
+				answer.Write(p[0]);
+				answer.Write(p[1]);
+				answer.Write((byte)1);					// enchant
+				answer.Write(0);						// skill
+				answer.Write((byte)1);					// rank
+				answer.Write((byte)(isPitcher ? p[2] : NO_POSITION));	// pitching position
+				answer.Write((byte)(isPitcher ? p[3] : 0));				// pitching order
+				answer.Write((byte)(isPitcher ? NO_POSITION : p[2]));	// fielding position
+				answer.Write((byte)(isPitcher ? 9 : p[3]));				// batting order
+				for (int i = 0; i < 6; i++)
+					answer.Write(0);					// equipment
+				answer.Write((ushort)100);				// stamina
+				answer.Write((byte)2);					// condition
+				answer.Write((byte)0);					// play style
+			}
+		}
+
+		internal static bool IsPitcher(int[] p)
+		{
+			return p[2] == SP || p[2] == RP || p[2] == CP;
+		}
+
+		/// <summary>A side's players (unique id, player id, position, index): the user's lineup, or
+		/// the kept team's players of the Player table.</summary>
+		internal static List<int[]> Side(Account account, bool isUser)
+		{
 			List<int[]> side = new List<int[]>();		// unique id, player id, position, index
 			if (isUser)
 			{
@@ -514,26 +547,7 @@ namespace GameServer
 					side.Add(new[] { i + 1, opponentPlayers[i, 0], opponentPlayers[i, 1], isPitcher ? pitcher++ : batter++ });
 				}
 			}
-
-			answer.Write((byte)side.Count);
-			foreach (int[] p in side)
-			{
-				bool isPitcher = p[2] == SP || p[2] == RP || p[2] == CP;
-				answer.Write(p[0]);
-				answer.Write(p[1]);
-				answer.Write((byte)1);					// enchant
-				answer.Write(0);						// skill
-				answer.Write((byte)1);					// rank
-				answer.Write((byte)(isPitcher ? p[2] : NO_POSITION));	// pitching position
-				answer.Write((byte)(isPitcher ? p[3] : 0));				// pitching order
-				answer.Write((byte)(isPitcher ? NO_POSITION : p[2]));	// fielding position
-				answer.Write((byte)(isPitcher ? 9 : p[3]));				// batting order
-				for (int i = 0; i < 6; i++)
-					answer.Write(0);					// equipment
-				answer.Write((ushort)100);				// stamina
-				answer.Write((byte)2);					// condition
-				answer.Write((byte)0);					// play style
-			}
+			return side;
 		}
 
 		/// <summary>The user's half is over: its runs and the next batter are kept for the inning's
@@ -781,7 +795,7 @@ namespace GameServer
 			catch (ObjectDisposedException) { }
 		}
 
-		static int StartingPitcher(Account account)
+		internal static int StartingPitcher(Account account)
 		{
 			Team.Data team = Team.Of(account);
 			lock (team)
@@ -793,7 +807,7 @@ namespace GameServer
 		}
 
 		// One side of E_EXERCISE_INFO as GProtocol.OnRecv_E_EXERCISE_INFO reads it.
-		static void WriteExerciseTeam(Answer answer, Account account, int pitcherID)
+		internal static void WriteExerciseTeam(Answer answer, Account account, int pitcherID)
 		{
 			answer.Write(account.userKey);
 			answer.Write((byte)1);						// division

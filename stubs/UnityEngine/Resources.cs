@@ -1,9 +1,12 @@
 // Stands in for Unity's engine API: Resources. A file under the Resources folder beside the running
 // assembly whose path without extension matches (case aside) loads as a TextAsset. A prefab that is
 // not there is a blank placeholder GameObject whose GetComponent<T>() adds T the first time it is asked;
-// any other asset type that is not there is a blank instance of that type.
+// any other asset type that is not there is a blank instance of that type. A prefab that is there is a
+// text file "<name>.prefab": one part a line, its path under the root and its local position
+// ("Root/Hand 0.2 1.6 0.3"); the rest of it is blank as above.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace UnityEngine
@@ -52,6 +55,17 @@ namespace UnityEngine
 		{
 			string key = Key(path);
 			string file;
+			if ((systemTypeInstance == typeof(GameObject) || systemTypeInstance == typeof(Object)) && Files.TryGetValue(key, out file)
+				&& file.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase))
+			{
+				Object prefab;
+				if (!s_Cache.TryGetValue(typeof(GameObject).FullName + "|res|" + key, out prefab))
+				{
+					prefab = LoadPrefab(file);
+					s_Cache[typeof(GameObject).FullName + "|res|" + key] = prefab;
+				}
+				return prefab;
+			}
 			if (WantsText(systemTypeInstance) && Files.TryGetValue(key, out file))
 			{
 				Object cached;
@@ -63,6 +77,22 @@ namespace UnityEngine
 				return cached;
 			}
 			return Placeholder("res|" + key, systemTypeInstance, Path.GetFileName((path ?? "").Replace('\\', '/').TrimEnd('/')));
+		}
+
+		static GameObject LoadPrefab(string file)
+		{
+			var go = new GameObject(Path.GetFileNameWithoutExtension(file), true, null);
+			go.m_AutoAdd = true;
+			foreach (string line in File.ReadAllLines(file))
+			{
+				string[] f = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+				if (f.Length == 0 || f[0].StartsWith("#")) continue;
+				// The root is a blank placeholder: finding a path makes its parts.
+				Transform t = go.transform.Find(f[0]);
+				if (f.Length >= 4)
+					t.localPosition = new Vector3(float.Parse(f[1], CultureInfo.InvariantCulture), float.Parse(f[2], CultureInfo.InvariantCulture), float.Parse(f[3], CultureInfo.InvariantCulture));
+			}
+			return go;
 		}
 
 		// The blank stand-in for an asset that is not here (TextAsset: none, as its text would be).

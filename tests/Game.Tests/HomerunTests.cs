@@ -82,6 +82,37 @@ namespace Game.Tests
 				Assert.Equal(Match.PlayModuleType.HomerunMode, GameData.matchDataMgr.moduleType);
 				Assert.Equal(uid, GameData.matchDataMgr.hrDerby.GetPlayerRound().GetUserPlayer().player.uniqueID);
 				Assert.Equal(server::GameServer.Homerun.FREE_TICKETS - 1, server::GameServer.Homerun.Of(server.accounts.FindOrCreate("homerun-test-team")).tickets);
+
+				// In the derby's stadium (its board up) the batter comes in, the countdown runs and the first pitch is thrown.
+				StepUntil(() => Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.ThrowStart);
+				Assert.Equal((int)HomerunDefineTBL.GetData(eHomerunDefine.eHomerunDefine_Stadium), Match.Instance.gameMgr.stadiumMgr.stadiumData.uID);
+				Assert.NotNull(Live<StadiumHRUI>());
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void AStartTheServerRefusesForWantOfATicketStaysOnTheStartScreen()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterHomerun(server, "homerun-noticket-team");
+				Live<HomerunMainSceneUI>().OnClickSelectPlayer();
+				StepUntil(() => SubScene() is HomerunStartScene);
+
+				// The screen still counts free tickets, the server has none left: NO_CURRENCY, its message, no game.
+				server::GameServer.Homerun.Of(server.accounts.FindOrCreate("homerun-noticket-team")).tickets = 0;
+				int uid = server::GameServer.Team.Of(server.accounts.FindOrCreate("homerun-noticket-team")).cards[0].uid;
+				Live<HomerunStartSceneUI>().OnClickSelectBatter(uid);
+				Live<HomerunStartSceneUI>().OnClickStart();
+				StepUntil(() => MessageUI.main != null && MessageUI.main.GetComponentsInChildren<UILabel>(true).Any(l => l.text == Manage.Utility.GetString(914044)));
+				Assert.IsType<HomerunStartScene>(SubScene());
+				Assert.NotEqual(Homerun.HomerunState.Playing, Singleton<HomerunManager>.Inst.sceneState);
 			}
 			finally
 			{

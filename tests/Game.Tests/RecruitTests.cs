@@ -181,16 +181,16 @@ namespace Game.Tests
 				StepUntil(() => AppScene.scene is PlayerRecruitScene && Live<PlayerRecruitLobbySceneUI>() != null);
 				Live<PlayerRecruitLobbySceneUI>().OnClickScene(PlayerRecruitLobbySceneUI.ButtonType.Auction);
 				AuctionManager auctionMgr = Singleton<AuctionManager>.Inst;
-				StepUntil(() => Live<PlayerRecruitAuctionSceneUI>() != null && auctionMgr.recruitInfo.lstDefInfo.Count == 13 && auctionMgr.registCountMax == 5);
+				StepUntil(() => Live<PlayerRecruitAuctionSceneUI>() != null && auctionMgr.recruitInfo.lstDefInfo.Count == 52 && auctionMgr.registCountMax == 5);
 
-				// The detail search for pitchers lists the four pitchers of the table.
+				// The detail search for pitchers lists the table's pitchers, four of each team.
 				Live<AuctionRecruitUI>().OnClickDetailSearch();
 				StepUntil(() => Live<AuctionDetailSearchBoxUI>() != null);
 				auctionMgr.searchInfo.lstPosition.Clear();
 				auctionMgr.searchInfo.lstPosition.AddRange(new[] { 10, 11, 12 });
 				Live<AuctionDetailSearchBoxUI>().OnClickSearch();
-				StepUntil(() => auctionMgr.recruitInfo.lstDefInfo.Count == 4);
-				Assert.Equal(new[] { 100001, 100002, 100003, 100004 }, auctionMgr.recruitInfo.lstDefInfo.Select(d => d.playerID).OrderBy(id => id));
+				StepUntil(() => auctionMgr.recruitInfo.lstDefInfo.Count == 16);
+				Assert.All(auctionMgr.recruitInfo.lstDefInfo, d => Assert.InRange(d.playerID % 100, 1, 4));
 				Auction.WeeklyPrice shown = Live<AuctionGraphUI>().curData;
 				StepUntil(() => Live<AuctionGraphUI>().curData != shown);	// the first row's graph comes by itself
 

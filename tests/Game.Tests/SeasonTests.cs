@@ -28,14 +28,23 @@ namespace Game.Tests
 			Assert.True(done());
 		}
 
+		/// <summary>The request's answer has come back (its lock is free).</summary>
+		static bool Answered(PROTOCOL_TYPE request)
+		{
+			if (Packet.Lock(request) == false)
+				return false;
+			Packet.Unlock(request);
+			return true;
+		}
+
 		static SeasonSubScene SubScene()
 		{
 			SeasonScene scene = AppScene.scene as SeasonScene;
 			return scene != null && scene.sceneMgr != null ? scene.sceneMgr.currentObject as SeasonSubScene : null;
 		}
 
-		/// <summary>Logs in with a team, enters the season from the mode hub and creates one of the level.</summary>
-		static void CreateSeason(server::GameServer.Server server, string player, int level = 2)
+		/// <summary>Logs in with a team and enters the season from the mode hub.</summary>
+		static void EnterSeason(server::GameServer.Server server, string player)
 		{
 			EngineLoop.Reset();
 			PlayerPrefs.DeleteAll();
@@ -51,7 +60,12 @@ namespace Game.Tests
 			Live<MainMenuSceneUI>().OnPlayMode();
 			StepUntil(() => AppScene.scene is GameModeScene);
 			((GameModeScene)AppScene.scene).sceneUI.OnSeason();
+		}
 
+		/// <summary>Logs in with a team, enters the season from the mode hub and creates one of the level.</summary>
+		static void CreateSeason(server::GameServer.Server server, string player, int level = 2)
+		{
+			EnterSeason(server, player);
 			StepUntil(() => SubScene() is SeasonCreateScene);
 			SeasonCreateScene create = (SeasonCreateScene)SubScene();
 			create.OnSelectSeasonLevel(level);
@@ -125,6 +139,41 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LoggingInAgainBringsTheRunningSeasonBack()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			float delay = SystemDefine.SeasonAutoStartDelay;
+			try
+			{
+				CreateSeason(server, "season-resume-team");
+				SeasonManager.Inst.ApplyPlayType(Match.PlayType.View, Match.PlayPart.All, true);
+				SeasonAutoTool.isTest = true;
+				SystemDefine.SeasonAutoStartDelay = 0.1f;
+				PlayUntil(SeasonManager.Inst, () => SeasonManager.Inst.roundNumber == 2 && SubScene() is SeasonMainScene);
+				int[] wins = SeasonManager.Inst.teamMgr.teams.OrderBy(t => t.teamID).Select(t => t.rankInfo.winCount).ToArray();
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+
+				// A new login starts the season's data afresh: the season comes back from the server at its next round.
+				EnterSeason(server, "season-resume-team");
+				StepUntil(() => SubScene() is SeasonMainScene);
+				SeasonManager seasonMgr = SeasonManager.Inst;
+				Assert.Equal(SeasonStatus.Playing, seasonMgr.status);
+				Assert.Equal(SeasonSeries.PennantRace, seasonMgr.seriesType);
+				Assert.Equal(2, seasonMgr.roundNumber);
+				Assert.Equal(wins, seasonMgr.teamMgr.teams.OrderBy(t => t.teamID).Select(t => t.rankInfo.winCount).ToArray());
+				Assert.Equal(4, seasonMgr.teamMgr.teams.Sum(t => t.rankInfo.winCount + t.rankInfo.loseCount + t.rankInfo.drawCount));
+				Assert.NotNull(seasonMgr.GetUserMatchPlay());
+			}
+			finally
+			{
+				SystemDefine.SeasonAutoStartDelay = delay;
+				SeasonAutoTool.isTest = false;
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void AutoPlayPlaysSeveralSeasonGames()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
@@ -184,6 +233,83 @@ namespace Game.Tests
 			}
 			finally
 			{
+				SeasonAutoTool.isTest = false;
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		/// <summary>Plays the season from its main screen on until done: the user's games (quick, in the
+		/// season's test mode) and the result pages.</summary>
+		static void PlayUntil(SeasonManager seasonMgr, Func<bool> done)
+		{
+			for (int step = 0; step < 20 && done() == false; step++)
+			{
+				StepUntil(() => done() || SubScene() is SeasonMatchResultScene
+					|| (SubScene() is SeasonMainScene && seasonMgr.status == SeasonStatus.Playing && seasonMgr.seasonInfo.isMatchWaiting), 20);
+				if (done())
+					break;
+				if (SubScene() is SeasonMatchResultScene)
+				{
+					// The reward page's club-war tooltip faults (see above); the page is still the current one.
+					for (int page = 0; page < 3 && SubScene() is SeasonMatchResultScene; page++)
+					{
+						try { ((SeasonMatchResultScene)SubScene()).OnNextPage(); } catch (NullReferenceException) { }
+					}
+					StepUntil(() => !(SubScene() is SeasonMatchResultScene));
+				}
+				else
+				{
+					((SeasonMainScene)SubScene()).OnMatchStart();
+					StepUntil(() => !(SubScene() is SeasonMainScene) || seasonMgr.seasonInfo.isMatchWaiting == false, 20);
+				}
+			}
+			Assert.True(done());
+		}
+
+		[Fact]
+		public void ThePennantLeadsIntoThePostSeasonWhoseSeriesArePlayedToTheAwards()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			// The quick game's notice stays up as short as the SystemDefine table allows.
+			float delay = SystemDefine.SeasonAutoStartDelay;
+			try
+			{
+				CreateSeason(server, "season-postseason-team", 2);
+				server::GameServer.Account account = server.accounts.FindOrCreate("season-postseason-team");
+				int mails = server::GameServer.Mail.Of(account).Count;
+				SeasonManager seasonMgr = SeasonManager.Inst;
+				seasonMgr.ApplyPlayType(Match.PlayType.View, Match.PlayPart.All, true);
+				SeasonAutoTool.isTest = true;
+				SystemDefine.SeasonAutoStartDelay = 0.1f;
+				PlayUntil(seasonMgr, () => seasonMgr.seriesType == SeasonSeries.PennantResult && SubScene() is SeasonMainScene);
+				Assert.True(seasonMgr.seasonInfo.isHasPostSeason);
+
+				// The pennant's awards bring their items (by mail) and the playoffs: every team is seeded by its rank.
+				((SeasonMainScene)SubScene()).OnMatchStart();
+				StepUntil(() => seasonMgr.seriesType == SeasonSeries.PostSeason_A && seasonMgr.status == SeasonStatus.Playing && SubScene() is SeasonMainScene);
+				Assert.Equal(mails + 1, server::GameServer.Mail.Of(account).Count);
+				Assert.NotEmpty(seasonMgr.rewardInfo.providedRewardInfo.rewardItems);
+				Assert.Equal(new[] { 1, 2, 3, 4 }, seasonMgr.teamMgr.teams.Select(t => t.seedNo).OrderBy(n => n));
+				Assert.NotNull(seasonMgr.GetUserMatchPlay());
+
+				// The post-season's reward asked for before its series are played is refused: nothing changes.
+				((SeasonScene)AppScene.scene).sceneProtocol.OnSend_R_SEASON_POSTSEASON_REWARD();
+				StepUntil(() => Answered(PROTOCOL_TYPE.R_SEASON_POSTSEASON_REWARD));
+				Assert.Equal(SeasonSeries.PostSeason_A, seasonMgr.seriesType);
+				Assert.True(SubScene() is SeasonMainScene);
+				Assert.Equal(mails + 1, server::GameServer.Mail.Of(account).Count);
+
+				// The series are played (the user's) or simulated (the others') to the final and the post-season's reward.
+				PlayUntil(seasonMgr, () => SubScene() is SeasonResultScene);
+				Assert.True(seasonMgr.postSeason.IsSeriesEnding(SeasonSeries.PostSeason_S));
+				Assert.Contains(seasonMgr.seasonInfo.seriesRank, new[] { (int)SeasonSeries.PostSeason_A, (int)SeasonSeries.PostSeason_S, (int)SeasonSeries.SeriesResult });
+				Assert.Equal(mails + 2, server::GameServer.Mail.Of(account).Count);
+				Assert.Equal(74000002, server::GameServer.Mail.Of(account).Last().itemUID);
+			}
+			finally
+			{
+				SystemDefine.SeasonAutoStartDelay = delay;
 				SeasonAutoTool.isTest = false;
 				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
 				server.Stop();

@@ -1,0 +1,123 @@
+// Stands in for the game's server (not part of the game): the friendly match (exercise) seen from the
+// invited side. A friend the server keeps, seeing the player open a versus mode, invites it once a
+// session with E_EXERCISE_INVITE; R_EXERCISE_INVITE_JOIN joins that friend's room (A_EXERCISE_INVITE_JOIN,
+// then E_EXERCISE_INFO with the friend as host, the home team) and N_EXERCISE_INVITE_DENY declines it,
+// answered the way the client's GProtocol.OnRecv_* read them. The inviting side is in Versus.cs.
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Threading;
+
+namespace GameServer
+{
+	public static class Friendly
+	{
+		// A_EXERCISE_INVITE_JOIN's code: no such invitation waits (declined, run out or never sent).
+		public const byte NO_INVITATION = 1;
+		// How long an invitation waits for its answer (the inviter's box counts thirty seconds).
+		public const int INVITE_SECS = 30;
+		const byte AWAY = 0;					// eVSTeam
+
+		/// <summary>An invitation from a kept friend that waits for the player's answer.</summary>
+		public class Invitation
+		{
+			public uint id;
+			public Account friend;
+			public DateTime until;
+		}
+
+		static readonly Dictionary<Account, Invitation> invitations = new Dictionary<Account, Invitation>();
+		static readonly ConditionalWeakTable<Session, object> invitedSessions = new ConditionalWeakTable<Session, object>();
+		static int lastID;
+
+		public static void Register(Dictionary<PROTOCOL_TYPE, Handler> handlers)
+		{
+			handlers[PROTOCOL_TYPE.R_EXERCISE_INVITE_JOIN] = OnJoin;
+			handlers[PROTOCOL_TYPE.N_EXERCISE_INVITE_DENY] = OnDeny;
+		}
+
+		/// <summary>The invitation that waits for the account, or null.</summary>
+		public static Invitation Of(Account account)
+		{
+			lock (invitations)
+			{
+				Invitation invitation;
+				return invitations.TryGetValue(account, out invitation) ? invitation : null;
+			}
+		}
+
+		/// <summary>The player's first kept friend invites it, once a session.</summary>
+		public static void InviteFromFriend(Session session)
+		{
+			Account friend = null;
+			for (int key = 100001; key <= 100003 && friend == null; key++)
+				friend = Friend.FriendOf(session.account, key);
+			if (friend == null)
+				return;
+			lock (invitedSessions)
+			{
+				object seen;
+				if (invitedSessions.TryGetValue(session, out seen))
+					return;
+				invitedSessions.Add(session, null);
+			}
+
+			Invitation invitation = new Invitation();
+			invitation.id = (uint)Interlocked.Increment(ref lastID);
+			invitation.friend = friend;
+			invitation.until = DateTime.Now.AddSeconds(INVITE_SECS);
+			lock (invitations)
+				invitations[session.account] = invitation;
+
+			Answer answer = new Answer();
+			answer.Write((int)invitation.id);
+			answer.Write(friend.teamName);
+			answer.Write(INVITE_SECS);
+			session.Send(PROTOCOL_TYPE.E_EXERCISE_INVITE, answer);
+		}
+
+		/// <summary>Takes the account's invitation of that id if it is still waiting.</summary>
+		static Invitation Take(Account account, uint id)
+		{
+			lock (invitations)
+			{
+				Invitation invitation;
+				if (invitations.TryGetValue(account, out invitation) == false || invitation.id != id)
+					return null;
+				invitations.Remove(account);
+				return invitation.until > DateTime.Now ? invitation : null;
+			}
+		}
+
+		/// <summary>The player joins the friend's room: the friend hosts (home), the player is away.</summary>
+		static void OnJoin(Session session, PacketRead request)
+		{
+			uint id = request.ReadUInt32();
+			Invitation invitation = Take(session.account, id);
+
+			Answer answer = new Answer();
+			answer.Write(invitation != null ? Versus.OK : NO_INVITATION);
+			session.Send(PROTOCOL_TYPE.A_EXERCISE_INVITE_JOIN, answer);
+			if (invitation == null)
+				return;
+
+			Answer info = new Answer();
+			info.Write(AWAY);						// the player's side
+			info.Write((byte)0);					// not an open match
+			info.Write((byte)0);					// versus type
+			info.Write((byte)0);					// action type
+			info.Write((byte)Versus.TURN_INNINGS);
+			info.Write(0);							// stadium: the home team's own
+			Versus.WriteExerciseTeam(info, session.account, Versus.StartingPitcher(session.account));
+			Versus.WriteExerciseTeam(info, invitation.friend, Versus.StartingPitcher(invitation.friend));
+			session.Send(PROTOCOL_TYPE.E_EXERCISE_INFO, info);
+		}
+
+		/// <summary>The player declines: the invitation goes (a notice, no answer).</summary>
+		static void OnDeny(Session session, PacketRead request)
+		{
+			uint id = request.ReadUInt32();
+			Take(session.account, id);
+		}
+	}
+}

@@ -1,0 +1,298 @@
+// Stands in for the game's match server (not part of the game): a second listener of the game server,
+// on a free port, that E_VERSUS_MATCHING names. It answers the match's own requests (PROTOCOL_TYPE_AX)
+// the way the client's GProtocol.OnRecv_* read them: R_USER_JOIN with A_USER_JOIN (the two teams:
+// the user's lineup at home, the kept team of Versus.cs away), and N_MATCH_BUFFITEM, the end of the
+// start countdown, with the match played out here (Versus.PlayOut: the server's own draw) and sent as
+// E_MATCH_GAME_RESULT. No pitch-by-pitch play is relayed.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public static class MatchServer
+	{
+		// The client's PROTOCOL_TYPE_AX (src/EnumConst.cs), in its order: the codes count up from 10000.
+		public enum Ax : ushort
+		{
+			PROTOCOL_BEGIN = 10000,
+			R_USER_JOIN, A_USER_JOIN, N_PLAYER_STATUS, E_PLAYER_STATUS, N_MATCH_STATUS, E_MATCH_STATUS,
+			N_MATCH_BUFFITEM, E_MATCH_INFO, N_MATCH_LATENCY, E_MATCH_LATENCY, E_MATCH_BATTER_ADMISSION,
+			E_MATCH_RUNNER_INFO, N_MATCH_BALL_COUNT, E_MATCH_BALL_COUNT, E_MATCH_PREPARE2THROW,
+			N_MATCH_PREPARE2THROW_BATTER_COMPLETE, N_MATCH_PREPARE2THROW_PITCHER_COMPLETE,
+			E_MATCH_PREPARE2THROW_PITCHER_COMPLETE, E_MATCH_THROW, E_MATCH_TURNEND, N_MATCH_BUNT, E_MATCH_BUNT,
+			N_MATCH_SWING, E_MATCH_SWING, N_MATCH_HIT, E_MATCH_HIT, N_MATCH_THROWEND, E_MATCH_THROWEND,
+			N_MATCH_ATTACKER_BASE_REACH, E_MATCH_ATTACKER_BASE_REACH, N_MATCH_ATTACKER_CHANGE_TOBASE,
+			E_MATCH_ATTACKER_CHANGE_TOBASE, N_MATCH_DEFENDER_THROW, E_MATCH_DEFENDER_THROW,
+			N_MATCH_DEFENDER_RUN_TO_BASE, E_MATCH_DEFENDER_RUN_TO_BASE, N_MATCH_DEFENDER_BASE_REACH,
+			E_MATCH_DEFENDER_BASE_REACH, N_MATCH_DEFENDER_BASE_TAG, E_MATCH_DEFENDER_BASE_TAG, N_MATCH_LEAD,
+			E_MATCH_LEAD, NOT_USED_10044, NOT_USED_10045, N_MATCH_SWITCH_DEFFORM, E_MATCH_SWITCH_DEFFORM,
+			N_MATCH_PAUSE, E_MATCH_PAUSE, N_MATCH_PLAYER_CHANGE, E_MATCH_PLAYER_CHANGE, E_MATCH_INNING_CHANGE,
+			E_MATCH_GAME_SCORE, E_MATCH_GAME_RESULT,
+		}
+
+		// A_USER_JOIN's codes: no such match waits for this player.
+		public const byte NO_MATCH = 1;
+		const byte USER_HOME = 1;				// the user's side: 0 away, 1 home
+		const byte STATUS_START = 3;			// MatchStatus.Start: the start countdown runs
+		const byte RANKED = 0;					// the match kind: ranked
+		const byte TOP = 0, BOTTOM = 1;			// InningType
+		const int INNINGS = 9;
+
+		// The match's points by result (won, lost, drawn): the result, the play and the addition.
+		static readonly int[,] rewardPoints = { { 300, 100, 50 }, { 100, 100, 0 }, { 200, 100, 0 } };
+
+		/// <summary>A match found and not played yet: the account whose it is, its mode and rule.</summary>
+		public class Pending
+		{
+			public Account account;
+			public byte versusType;
+			public byte rule;
+		}
+
+		static readonly Dictionary<Server, Server> matchServers = new Dictionary<Server, Server>();
+		static readonly Dictionary<int, Pending> pendings = new Dictionary<int, Pending>();
+		static readonly Random random = new Random();
+
+		public static void Register(Dictionary<PROTOCOL_TYPE, Handler> handlers)
+		{
+			handlers[(PROTOCOL_TYPE)Ax.R_USER_JOIN] = OnUserJoin;
+			handlers[(PROTOCOL_TYPE)Ax.N_MATCH_BUFFITEM] = OnBuffItem;
+		}
+
+		/// <summary>Keeps the match for the session's player; the port of the match listener of the
+		/// session's game server, started the first time.</summary>
+		public static int Open(Session session, int matchID, byte versusType, byte rule)
+		{
+			Server matchServer;
+			lock (pendings)
+			{
+				pendings[matchID] = new Pending { account = session.account, versusType = versusType, rule = rule };
+				if (matchServers.TryGetValue(session.server, out matchServer) == false)
+				{
+					matchServer = Server.Start(0);
+					matchServers.Add(session.server, matchServer);
+				}
+			}
+			return matchServer.Port;
+		}
+
+		// The match's load: the kept team away, the user at home, as OnRecv_A_USER_JOIN reads it.
+		static void OnUserJoin(Session session, PacketRead request)
+		{
+			int matchID = (int)request.ReadInt64();
+			string pID = request.ReadStringA();
+			request.ReadStringA();			// version name
+			request.ReadByte();				// build market
+			request.ReadByte();				// versus mode
+
+			Pending pending;
+			lock (pendings)
+				pendings.TryGetValue(matchID, out pending);
+			Answer answer = new Answer();
+			if (pending == null || pending.account.userID != pID)
+			{
+				answer.Write(NO_MATCH);
+				Send(session, Ax.A_USER_JOIN, answer);
+				return;
+			}
+			session.account = pending.account;
+			Versus.Data data = Versus.Of(session.account);
+
+			answer.Write(Versus.OK);
+			answer.Write(USER_HOME);
+			answer.Write(STATUS_START);
+			answer.Write(pending.versusType);
+			answer.Write(pending.rule);
+			answer.Write(RANKED);
+			answer.Write(0);								// stadium: the home team's own
+			WriteTeam(answer, 0, Versus.OPPONENT_NAME, Versus.OPPONENT_TEAM, 0, 0, Versus.OPPONENT_POINT);
+			int rankPoint;
+			lock (data)
+				rankPoint = data.rankPoint;
+			WriteTeam(answer, session.account.userKey, session.account.teamName, 100 + session.account.teamNo, session.account.nation, 0, rankPoint);
+			WritePlayers(answer, Versus.Side(session.account, false));
+			WritePlayers(answer, Versus.Side(session.account, true));
+			answer.Write((byte)0);							// changes, away then home
+			answer.Write((byte)0);
+			for (int i = 0; i < 2 * 2; i++)
+				answer.Write((byte)0);						// season records: batters, pitchers
+			answer.Write((byte)0);							// staff stats, away then home
+			answer.Write((byte)0);
+			answer.Write((byte)0);							// not a club war
+			Send(session, Ax.A_USER_JOIN, answer);
+		}
+
+		// One side's head: the user, the team, no abilities and no staff, its uniform and rank.
+		static void WriteTeam(Answer answer, int userKey, string teamName, int teamID, byte nation, int ranking, int rankPoint)
+		{
+			answer.Write(userKey);
+			answer.Write(teamName);
+			answer.Write(teamID);
+			for (int i = 0; i < 5; i++)
+				answer.Write(0);							// team abilities
+			for (int i = 0; i < 3; i++)
+			{
+				answer.Write(0);							// staff id
+				answer.Write(0);							// staff unique id
+				answer.Write((byte)0);						// play style
+			}
+			answer.Write(0);								// pitching power
+			answer.Write(0);								// batting power
+			answer.Write(0);								// uniform
+			answer.Write(nation);
+			answer.Write((byte)0);							// starter
+			answer.Write(ranking);
+			answer.Write(rankPoint);
+			answer.Write(0);								// successive wins
+			answer.Write((byte)0);							// MatchPlayerStatus
+		}
+
+		static void WritePlayers(Answer answer, List<int[]> side)
+		{
+			answer.Write((byte)side.Count);
+			foreach (int[] p in side)
+			{
+				bool isPitcher = Versus.IsPitcher(p);
+				answer.Write(p[0]);
+				answer.Write(p[1]);
+				answer.Write(0);							// skill
+				answer.Write((byte)1);						// rank
+				answer.Write((byte)0);						// play style
+				answer.Write((byte)(isPitcher ? Versus.NO_POSITION : p[2]));	// fielding position
+				answer.Write((byte)(isPitcher ? 9 : p[3]));						// batting order
+				answer.Write((byte)(isPitcher ? p[2] : Versus.NO_POSITION));	// pitching position
+				answer.Write((byte)(isPitcher ? p[3] : 0));						// pitching order
+				answer.Write((byte)2);						// condition
+				answer.Write((byte)1);						// enchant
+				answer.Write((ushort)100);					// stamina
+				for (int i = 0; i < 6; i++)
+					answer.Write(0);						// equipment
+				for (int i = 0; i < 14; i++)
+					answer.Write((byte)0);					// training
+			}
+		}
+
+		// The countdown is over: the match is played out and its result sent.
+		static void OnBuffItem(Session session, PacketRead request)
+		{
+			Pending pending = null;
+			int matchID = 0;
+			lock (pendings)
+			{
+				foreach (KeyValuePair<int, Pending> pair in pendings)
+				{
+					if (pair.Value.account == session.account)
+					{
+						matchID = pair.Key;
+						pending = pair.Value;
+					}
+				}
+				if (pending != null)
+					pendings.Remove(matchID);
+			}
+			if (pending == null)
+				return;
+
+			Versus.Data data = Versus.Of(session.account);
+			Versus.Game game;
+			lock (data)
+				game = Versus.PlayOut(data);
+			int row = game.result - Versus.WIN;
+			int pickRow;
+			lock (random)
+				pickRow = random.Next(Versus.weeklyRewards.GetLength(0));
+			int pickItem = Versus.weeklyRewards[pickRow, 0], pickCount = Versus.weeklyRewards[pickRow, 1];
+			session.account.point += rewardPoints[row, 0] + rewardPoints[row, 1] + rewardPoints[row, 2];
+			Mail.Give(session.account, pickItem, pickCount);
+
+			Answer answer = new Answer();
+			answer.Write((byte)0);							// a result
+			answer.Write(pending.versusType);
+			answer.Write(RANKED);
+			answer.Write(game.result);
+			answer.Write((byte)0);
+			answer.Write((byte)0);
+			answer.Write(BOTTOM);							// the last half played
+			answer.Write((byte)INNINGS);
+			answer.Write(0);								// rank
+			answer.Write(game.rankPoint);
+			answer.Write(0);								// successive wins
+			for (int i = 0; i < 3; i++)
+				answer.Write(rewardPoints[row, i]);
+			answer.Write(pickItem);
+			answer.Write(pickCount);
+			answer.Write(0);								// event rate
+			answer.Write(0);
+			answer.Write(0);								// premium buffs
+			answer.Write(0);
+			answer.Write(0);								// training points
+
+			short[] away = Spread(game.away), home = Spread(game.home);
+			answer.Write((short)(INNINGS * 2));
+			for (int i = 0; i < INNINGS; i++)
+			{
+				answer.Write((byte)(i + 1));
+				answer.Write(TOP);
+				answer.Write(away[i]);
+				answer.Write((byte)(i + 1));
+				answer.Write(BOTTOM);
+				answer.Write(home[i]);
+			}
+			WriteResultPlayers(answer, Versus.Side(session.account, false));
+			WriteResultPlayers(answer, Versus.Side(session.account, true));
+			for (int i = 0; i < 2 + 4; i++)
+				answer.Write((byte)0);						// changes, then records
+			answer.Write(0);								// win, lose and save pitchers
+			answer.Write(0);
+			answer.Write(0);
+			answer.Write((byte)0);							// situations
+			DateTime now = DateTime.Now;
+			answer.Write(now.AddMinutes(-INNINGS * 2).ToOADate());
+			answer.Write(now.ToOADate());
+			answer.Write((byte)INNINGS);
+			answer.Write((byte)(Versus.weeklyRewards.GetLength(0) - 1));	// the other cards of the pick
+			for (int i = 0; i < Versus.weeklyRewards.GetLength(0); i++)
+			{
+				if (i == pickRow)
+					continue;
+				answer.Write(Versus.weeklyRewards[i, 0]);
+				answer.Write(Versus.weeklyRewards[i, 1]);
+			}
+			answer.Write(0L);								// club war point
+			Send(session, Ax.E_MATCH_GAME_RESULT, answer);
+		}
+
+		// A side's runs over the innings, each run in an inning drawn here.
+		static short[] Spread(short runs)
+		{
+			short[] innings = new short[INNINGS];
+			lock (random)
+			{
+				for (int i = 0; i < runs; i++)
+					innings[random.Next(INNINGS)]++;
+			}
+			return innings;
+		}
+
+		static void WriteResultPlayers(Answer answer, List<int[]> side)
+		{
+			answer.Write((byte)side.Count);
+			foreach (int[] p in side)
+			{
+				bool isPitcher = Versus.IsPitcher(p);
+				answer.Write(p[1]);
+				answer.Write((byte)1);						// enchant
+				answer.Write((byte)1);						// rank
+				answer.Write((byte)(isPitcher ? p[2] : Versus.NO_POSITION));
+				answer.Write((byte)(isPitcher ? p[3] : 0));
+				answer.Write((byte)(isPitcher ? Versus.NO_POSITION : p[2]));
+				answer.Write((byte)(isPitcher ? 9 : p[3]));
+			}
+		}
+
+		static void Send(Session session, Ax type, Answer answer)
+		{
+			session.Send((ushort)type, answer, PACKET_ENCRYPT_TYPE.pET_NONE);
+		}
+	}
+}

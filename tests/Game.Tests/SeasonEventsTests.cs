@@ -1,0 +1,184 @@
+extern alias server;
+
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The season's events, the homerun derby before round 2 and the all-star break of round 3 of the
+	// fifth level's schedule (SeasonEventSchedule), from a login with a team against the stand-in server.
+	public class SeasonEventsTests
+	{
+		const int EVENT_LEVEL = 5;
+
+		static T Live<T>() where T : Component
+		{
+			return EngineLoop.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<T>()).FirstOrDefault();
+		}
+
+		static void StepUntil(Func<bool> done, int seconds = 10)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (done() == false && watch.Elapsed.TotalSeconds < seconds)
+			{
+				EngineLoop.Step();
+				Thread.Sleep(5);
+			}
+			Assert.True(done());
+		}
+
+		static SeasonSubScene SubScene()
+		{
+			SeasonScene scene = AppScene.scene as SeasonScene;
+			return scene != null && scene.sceneMgr != null ? scene.sceneMgr.currentObject as SeasonSubScene : null;
+		}
+
+		static SeasonMainScene Main()
+		{
+			return SubScene() as SeasonMainScene;
+		}
+
+		/// <summary>Logs in with a team, enters the season from the mode hub and creates one of the events' level.</summary>
+		static void CreateSeason(server::GameServer.Server server, string player)
+		{
+			EngineLoop.Reset();
+			PlayerPrefs.DeleteAll();
+			PlayerPrefs.SetString("hive.localPlayerId", player);
+			server.accounts.FindOrCreate(player).teamName = "Events Team";
+			server.accounts.FindOrCreate(player).teamNo = 1;
+			Net.GServer.OnDefault();
+			AppScene.Load(SceneType.LogoScene, true);
+			StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
+			Live<LoginSceneUI>().OnClick_EnterGame();
+			StepUntil(() => AppScene.scene is MainMenuScene);
+			Live<MainMenuSceneUI>().OnPlayMode();
+			StepUntil(() => AppScene.scene is GameModeScene);
+			((GameModeScene)AppScene.scene).sceneUI.OnSeason();
+			StepUntil(() => SubScene() is SeasonCreateScene);
+			((SeasonCreateScene)SubScene()).OnSelectSeasonLevel(EVENT_LEVEL);
+			((SeasonCreateScene)SubScene()).OnCreateSeason();
+			StepUntil(() => Live<SeasonCreateConfirmBoxUI>() != null);
+			Live<SeasonCreateConfirmBoxUI>().OnClick1stBtn();
+			StepUntil(() => Main() != null);
+			SeasonManager.Inst.ApplyPlayType(Match.PlayType.View, Match.PlayPart.All, true);
+		}
+
+		/// <summary>Plays the round's game as a quick one (the season's test mode needs no ticket) and
+		/// pages through its result back to the main screen.</summary>
+		static void PlayRound()
+		{
+			SeasonAutoTool.isTest = true;
+			try
+			{
+				int round = SeasonManager.Inst.roundNumber;
+				Main().OnMatchStart();
+				StepUntil(() => SubScene() is SeasonMatchResultScene);
+				// The reward page's club-war tooltip faults (see SeasonTests); the page is still the current one.
+				for (int page = 0; page < 3 && SubScene() is SeasonMatchResultScene; page++)
+				{
+					try { ((SeasonMatchResultScene)SubScene()).OnNextPage(); } catch (NullReferenceException) { }
+				}
+				StepUntil(() => Main() != null && SeasonManager.Inst.roundNumber == round + 1);
+			}
+			finally
+			{
+				SeasonAutoTool.isTest = false;
+			}
+		}
+
+		/// <summary>Asks for the derby of round 2 and plays it as the season's auto player does (quick):
+		/// its result screen leads back to the main screen.</summary>
+		static void PlayDerbyQuick()
+		{
+			Main().OnMatchStart();
+			StepUntil(() => Live<SeasonHRDerbyStartBoxUI>() != null);
+			SeasonManager.Inst.SetQuickHRDerby(true);
+			Live<SeasonHRDerbyStartBoxUI>().OnOk();
+			StepUntil(() => SubScene() is SeasonHRDerbyResultScene);
+			Live<SeasonHRDerbyResultSceneUI>().OnAction();
+			StepUntil(() => Main() != null);
+			SeasonManager.Inst.SetQuickHRDerby(false);
+		}
+
+		static void Finish(server::GameServer.Server server)
+		{
+			SeasonAutoTool.isTest = false;
+			Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+			server.Stop();
+		}
+
+		[Fact]
+		public void TheHomerunDerbyChoosesItsBattersAndPlaysToItsResult()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				CreateSeason(server, "events-derby-team");
+				PlayRound();
+				Assert.Equal(SeasonMainScene.Mode.HomerunDerby, Main().mode);
+				long point = UserBase.Inst.GetMoney(E_GAME_MONEY.eGM_POINT);
+
+				// The derby's eight batters, one of them the user's, seated in its first round.
+				Main().OnMatchStart();
+				StepUntil(() => Live<SeasonHRDerbyStartBoxUI>() != null);
+				Season.HRDerbyManager derby = SeasonManager.Inst.hrDerbyMgr;
+				Assert.Equal(8, derby.players.Count);
+				Assert.Single(derby.players, p => p.isUser);
+				Assert.Equal(4, derby.rounds.GetRounds(1).Count(r => r.isValid));
+				Assert.NotNull(derby.GetUserPlayRound());
+
+				// Played quick (as the auto player does) through its three rounds to the result.
+				SeasonManager.Inst.SetQuickHRDerby(true);
+				Live<SeasonHRDerbyStartBoxUI>().OnOk();
+				StepUntil(() => SubScene() is SeasonHRDerbyResultScene);
+				Assert.True(derby.rounds.GetRounds(3).Single().isResult);
+				Assert.Equal(1, SeasonManager.Inst.seasonInfo.hrDerbyIndex);
+				Assert.True(UserBase.Inst.GetMoney(E_GAME_MONEY.eGM_POINT) > point);
+
+				// The result leads back to the round's game.
+				Live<SeasonHRDerbyResultSceneUI>().OnAction();
+				StepUntil(() => Main() != null);
+				Assert.Equal(SeasonMainScene.Mode.Match, Main().mode);
+				Assert.Equal(2, SeasonManager.Inst.roundNumber);
+			}
+			finally
+			{
+				SeasonManager.Inst.SetQuickHRDerby(false);
+				Finish(server);
+			}
+		}
+
+		[Fact]
+		public void TheAllStarBreakShowsTheAllStarTeams()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				CreateSeason(server, "events-allstar-team");
+				PlayRound();
+				PlayDerbyQuick();
+				PlayRound();
+				Assert.Equal(3, SeasonManager.Inst.roundNumber);
+				Assert.Equal(SeasonMainScene.Mode.AllStar, Main().mode);
+
+				// The all-star screen shows the two teams picked from the position rankings.
+				Main().OnMatchStart();
+				StepUntil(() => SubScene() is SeasonAllStarGameScene);
+				Assert.True(SeasonManager.Inst.asFactory.isValid);
+
+				// Among them the user's own players; his team plays away.
+				Assert.Contains(SeasonManager.Inst.asFactory.userTeam.players, p => Manage.Utility.FindPlayerCard(p.uniqueID) != null);
+				Assert.Equal(SeasonAllStarDefine.aTeamID, SeasonManager.Inst.userAllStarTeamID);
+				Assert.True(SeasonManager.Inst.isPlayAllStar);
+			}
+			finally
+			{
+				Finish(server);
+			}
+		}
+	}
+}
