@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The friendly match room: both teams, and the invite, accept and leave buttons.
+/// The friendly match room: both teams, and the invite, accept, start and leave buttons.
 /// </summary>
 public class FriendShipMatchMainUI : UIManager
 {
@@ -11,6 +11,7 @@ public class FriendShipMatchMainUI : UIManager
 
 	public dgOnUIEventArg1	onClickInvite;
 	public dgOnUIEvent		onClickAccept;
+	public dgOnUIEvent		onClickStart;
 	public dgOnUIEvent		onClickExit;
 
 	public void Apply(VersusInfo vsInfo, VersusInvitation invitation)
@@ -33,6 +34,12 @@ public class FriendShipMatchMainUI : UIManager
 	{
 		if (onClickAccept != null)
 			onClickAccept();
+	}
+
+	public void OnClickStart()
+	{
+		if (onClickStart != null)
+			onClickStart();
 	}
 
 	public void OnClickExit()

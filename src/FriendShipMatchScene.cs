@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The friendly match room: invite a friend or accept a friend's invitation, then play.
+/// The friendly match room: invite a friend or accept a friend's invitation, then start the match.
 /// </summary>
 public class FriendShipMatchScene : VersusSubScene
 {
@@ -21,6 +21,7 @@ public class FriendShipMatchScene : VersusSubScene
         {
             friendMainUI.onClickInvite = OnClickInvite;
             friendMainUI.onClickAccept = OnClickAccept;
+            friendMainUI.onClickStart = OnClickStart;
             friendMainUI.onClickExit = OnClickExit;
         }
         versusMgr.SetModeType(Versus.eModeType.Friendly);
@@ -62,6 +63,18 @@ public class FriendShipMatchScene : VersusSubScene
             return;
         }
         Net.GProtocol.OnSend_R_EXERCISE_INVITE_JOIN(versusMgr.vsFriendly.playRoster);
+    }
+
+    /// <summary>
+    /// The host starts the match; the guest says it is ready, and the host starts.
+    /// </summary>
+    void OnClickStart()
+    {
+        AppSound.PlayUISound(UIEffectSound.Ok);
+        if (versusMgr.vsFriendly.vsMatchInfo.homeTeam.isPlayTeam)
+            Net.GProtocol.OnSend_N_EXERCISE_START();
+        else
+            Net.GProtocol.OnSend_N_EXERCISE_READY(1);
     }
 
     void OnClickExit()

@@ -148,15 +148,22 @@ public class HomerunManager : Singleton<HomerunManager>
 	}
 
 	/// <summary>
-	/// The game's match: the user's lineup bats against his own pitcher, and the picked batter is
-	/// the derby's only player of a one-match round, with the buffs picked for it.
+	/// The game's match: the picked batter alone is the batting side (first in its order) against
+	/// the user's own lineup in the field, the derby's only player of a one-match round, with the
+	/// buffs picked for it.
 	/// </summary>
 	Match.DataManager BuildMatchData()
 	{
 		Match.DataManager dataMgr = new Match.DataManager(Match.GameMode.HomerunMode);
 		dataMgr.SetModuleType(Match.PlayModuleType.HomerunMode);
 		dataMgr.setInfo.stadiumID = (int)HomerunDefineTBL.GetData(eHomerunDefine.eHomerunDefine_Stadium);
-		dataMgr.teamMgr.SetTeam(BuildTeamInfo(FieldType.Away, true));
+		PlayerBase batter = Manage.Utility.FindPlayerCard(gameSetInfo.selectBatterUniqueID).Clone();
+		batter.batterIndex = 0;
+		if (batter.batterPosition == PlayerPosition.None || batter.batterPosition == PlayerPosition.Max)
+			batter.batterPosition = PlayerPosition.DH;
+		Match.TeamInfo batting = BuildTeamInfo(FieldType.Away, true);
+		batting.players = new PlayerBase[] { batter };
+		dataMgr.teamMgr.SetTeam(batting);
 		dataMgr.teamMgr.SetTeam(BuildTeamInfo(FieldType.Home, false));
 
 		Match.HRDerby derby = new Match.HRDerby();

@@ -426,6 +426,7 @@ public class SeasonScene : MonoBehaviour, IScene
         sceneProtocol.OnSend_N_SEASON_ALLSTAR_SKIP();
         // The round is advanced and SeasonMain reopened in the same call that sends the skip
         // notice.
+        seasonMgr.Reset( SeasonSeries.PennantRace, seasonInfo.roundIndex + 1, SeasonMatchStatus.Waiting );
         seasonMgr.ApplyNextRound();
         sceneMgr.ChangeState( SeasonSubScene.Type.SeasonMain, true );
     }

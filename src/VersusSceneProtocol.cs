@@ -53,6 +53,8 @@ public class VersusSceneProtocol : IProtocol
 		case PROTOCOL_TYPE.E_VERSUS_REWARD_RESULT:	OnRecv_E_VERSUS_REWARD_RESULT(reader); break;
 		case PROTOCOL_TYPE.A_EXERCISE_INVITE_JOIN:	OnRecv_A_EXERCISE_INVITE_JOIN(reader); break;
 		case PROTOCOL_TYPE.E_EXERCISE_INFO:			OnRecv_E_EXERCISE_INFO(reader); break;
+		case PROTOCOL_TYPE.E_EXERCISE_READY:		OnRecv_E_EXERCISE_READY(reader); break;
+		case PROTOCOL_TYPE.E_EXERCISE_START:		OnRecv_E_EXERCISE_START(reader); break;
 		case PROTOCOL_TYPE.E_EXERCISE_MATCHSTART:	Net.GProtocol.OnRecv_E_EXERCISE_MATCHSTART(reader); RefreshScene(); break;
 
 		// Any type not handled here goes to GlobalProtocol, so shared messages still work in this
@@ -216,7 +218,7 @@ public class VersusSceneProtocol : IProtocol
 			Net.GProtocol.OnSend_R_USER_JOIN(Singleton<ServiceModule>.Inst.GetPID(), BuildConfig.VersionName, (byte)BuildConfig.buildMarket, versusMode);
 			return;
 		}
-		if (versusMgr.status == Versus.eStatus.MatchResult)
+		if (versusMgr.status == Versus.eStatus.MatchResult || versusMgr.status == Versus.eStatus.FriendlyResult)
 			return;
 
 		// The match server is gone before the result: back to the versus list.
@@ -233,12 +235,21 @@ public class VersusSceneProtocol : IProtocol
 	}
 
 	/// <summary>
-	/// The match is over: its result, points and rewards take the screen.
+	/// The match is over: its result, points and rewards take the screen; a friendly match's on
+	/// the friendly result screen.
 	/// </summary>
 	void OnRecv_E_MATCH_GAME_RESULT(PacketRead reader)
 	{
 		Net.VersusMatchResult info = new Net.VersusMatchResult();
-		if (Net.GProtocol.OnRecv_E_MATCH_GAME_RESULT(reader, ref info).isOK)
+		if (!Net.GProtocol.OnRecv_E_MATCH_GAME_RESULT(reader, ref info).isOK)
+			return;
+
+		if (versusMgr.curModeType == Versus.eModeType.Friendly)
+		{
+			versusMgr.OnStatus(Versus.eStatus.FriendlyResult);
+			sceneMgr.ChangeState(VersusSubScene.Type.FriendShipResult, true);
+		}
+		else
 			sceneMgr.ChangeState(VersusSubScene.Type.MatchResult, true);
 	}
 
@@ -285,6 +296,20 @@ public class VersusSceneProtocol : IProtocol
 	{
 		if (Net.GProtocol.OnRecv_E_EXERCISE_INFO(reader).isOK)
 			RefreshScene();
+	}
+
+	void OnRecv_E_EXERCISE_READY(PacketRead reader)
+	{
+		byte ready;
+		if (Net.GProtocol.OnRecv_E_EXERCISE_READY(reader, out ready).isOK)
+			RefreshScene();
+	}
+
+	void OnRecv_E_EXERCISE_START(PacketRead reader)
+	{
+		Net.Result n = Net.GProtocol.OnRecv_E_EXERCISE_START(reader);
+		if (!n.isOK)
+			MessageBoxUI.Open(MsgType.Ok, null, NotiType.Alert, Manage.Utility.GetString(912000), Manage.Utility.GetStringFormat(914046, n.server));
 	}
 
 	//

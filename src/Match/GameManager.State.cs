@@ -92,7 +92,8 @@ namespace Match
 			}
 			homeTeam = new Team(homeInfo);
 			awayTeam = new Team(awayInfo);
-			if (!homeTeam.IsValidLineup() || !awayTeam.IsValidLineup())
+			// The homerun mode's batting side is its batter alone.
+			if (!homeTeam.IsValidLineup() || (!awayTeam.IsValidLineup() && data.moduleType != PlayModuleType.HomerunMode))
 			{
 				Debug.LogError("GameManager.Initialize: a lineup is not complete");
 				return false;

@@ -66,9 +66,9 @@ namespace Match
 
         public override void OnUpdate(StateType state)
         {
-            // This relies on the StateType enum order: only states declared after GameExit count
-            // as play, and only they drive the clocks.
-            if (state > StateType.GameExit)
+            // This relies on the StateType enum order: the states from PitchAndSteal up to (not
+            // including) Pause count as play, and only they drive the clocks.
+            if (state >= StateType.PitchAndSteal && state < StateType.Pause)
             {
                 #region PLAY
                 if (isCalcTime)
@@ -569,7 +569,7 @@ namespace Match
                     break;
                 }
 
-                if (attackTeam.batters[i] == null)
+                if (attackTeam.batters[i] != null)
                 {
                     playerMgr.CreateBatter();
                 }

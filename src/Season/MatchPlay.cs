@@ -346,6 +346,9 @@ namespace Season
 			}
 			PlayerBase player = PlayerFactory.BuildNewCard(uid, enchant, rank);
 			if (player != null) {
+				// A computer team's player is known by his player ID (as the match start's lists give
+				// him), so his records of every game are one record.
+				player.uniqueID = uid;
 				player.batterPosition = batterPos;
 				player.batterIndex = batterIdx;
 				player.pitcherPosition = pitcherPos;

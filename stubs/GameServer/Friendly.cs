@@ -2,7 +2,9 @@
 // invited side. A friend the server keeps, seeing the player open a versus mode, invites it once a
 // session with E_EXERCISE_INVITE; R_EXERCISE_INVITE_JOIN joins that friend's room (A_EXERCISE_INVITE_JOIN,
 // then E_EXERCISE_INFO with the friend as host, the home team) and N_EXERCISE_INVITE_DENY declines it,
-// answered the way the client's GProtocol.OnRecv_* read them. The inviting side is in Versus.cs.
+// answered the way the client's GProtocol.OnRecv_* read them. The inviting side is in Versus.cs. In the
+// room, N_EXERCISE_READY (the guest; the friend hosting starts at once) or N_EXERCISE_START (the host)
+// starts the match, which the match server (MatchServer.cs) plays.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -26,7 +28,20 @@ namespace GameServer
 			public DateTime until;
 		}
 
+		/// <summary>A friendly room of the player and a kept friend: who hosts (plays home).</summary>
+		public class Room
+		{
+			public Account friend;
+			public bool userHome;
+		}
+
+		// E_EXERCISE_START's code: no room to start.
+		public const byte NO_ROOM = 1;
+		const byte READY = 1;
+		const byte FRIENDLY_VERSUS_TYPE = 0;	// the room's versus type (E_EXERCISE_INFO)
+
 		static readonly Dictionary<Account, Invitation> invitations = new Dictionary<Account, Invitation>();
+		static readonly Dictionary<Account, Room> rooms = new Dictionary<Account, Room>();
 		static readonly ConditionalWeakTable<Session, object> invitedSessions = new ConditionalWeakTable<Session, object>();
 		static int lastID;
 
@@ -34,6 +49,61 @@ namespace GameServer
 		{
 			handlers[PROTOCOL_TYPE.R_EXERCISE_INVITE_JOIN] = OnJoin;
 			handlers[PROTOCOL_TYPE.N_EXERCISE_INVITE_DENY] = OnDeny;
+			handlers[PROTOCOL_TYPE.N_EXERCISE_READY] = OnReady;
+			handlers[PROTOCOL_TYPE.N_EXERCISE_START] = OnStart;
+		}
+
+		/// <summary>The player and the friend are in one room now.</summary>
+		public static void Open(Account account, Account friend, bool userHome)
+		{
+			lock (rooms)
+				rooms[account] = new Room { friend = friend, userHome = userHome };
+		}
+
+		/// <summary>The player (the guest) is ready: the kept friend, hosting, starts at once.</summary>
+		static void OnReady(Session session, PacketRead request)
+		{
+			byte ready = request.ReadByte();
+			Answer answer = new Answer();
+			answer.Write(ready);
+			session.Send(PROTOCOL_TYPE.E_EXERCISE_READY, answer);
+			if (ready == READY)
+				Start(session);
+		}
+
+		/// <summary>The player (the host) starts the match.</summary>
+		static void OnStart(Session session, PacketRead request)
+		{
+			Start(session);
+		}
+
+		// The room's match starts: E_EXERCISE_START, E_EXERCISE_MATCHSTART (no card rests), then the
+		// match found on the match server (MatchServer.cs), as a versus join finds it.
+		static void Start(Session session)
+		{
+			Room room;
+			lock (rooms)
+			{
+				if (rooms.TryGetValue(session.account, out room))
+					rooms.Remove(session.account);
+			}
+			Answer start = new Answer();
+			start.Write(room != null ? Versus.OK : NO_ROOM);
+			session.Send(PROTOCOL_TYPE.E_EXERCISE_START, start);
+			if (room == null)
+				return;
+
+			Answer matchStart = new Answer();
+			matchStart.Write((byte)0);
+			session.Send(PROTOCOL_TYPE.E_EXERCISE_MATCHSTART, matchStart);
+
+			int matchID = Interlocked.Increment(ref lastID);
+			Answer matching = new Answer();
+			matching.Write(FRIENDLY_VERSUS_TYPE);
+			matching.Write(matchID);
+			matching.WriteA(session.LocalEndPoint.Address.ToString());
+			matching.Write((ushort)MatchServer.Open(session, matchID, FRIENDLY_VERSUS_TYPE, 0, room));
+			session.Send(PROTOCOL_TYPE.E_VERSUS_MATCHING, matching);
 		}
 
 		/// <summary>The invitation that waits for the account, or null.</summary>
@@ -110,6 +180,7 @@ namespace GameServer
 			info.Write(0);							// stadium: the home team's own
 			Versus.WriteExerciseTeam(info, session.account, Versus.StartingPitcher(session.account));
 			Versus.WriteExerciseTeam(info, invitation.friend, Versus.StartingPitcher(invitation.friend));
+			Open(session.account, invitation.friend, false);
 			session.Send(PROTOCOL_TYPE.E_EXERCISE_INFO, info);
 		}
 

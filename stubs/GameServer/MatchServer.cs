@@ -1,7 +1,8 @@
 // Stands in for the game's match server (not part of the game): a second listener of the game server,
 // on a free port, that E_VERSUS_MATCHING names. It answers the match's own requests (PROTOCOL_TYPE_AX)
 // the way the client's GProtocol.OnRecv_* read them: R_USER_JOIN with A_USER_JOIN (the two teams:
-// the user's lineup at home, the kept team of Versus.cs away), and N_MATCH_BUFFITEM, the end of the
+// the user's lineup at home, the kept team of Versus.cs away; or a friendly room's sides, Friendly.cs),
+// and N_MATCH_BUFFITEM, the end of the
 // start countdown, with the match played out here (Versus.PlayOut: the server's own draw) and sent as
 // E_MATCH_GAME_RESULT. No pitch-by-pitch play is relayed.
 using System;
@@ -34,7 +35,7 @@ namespace GameServer
 		public const byte NO_MATCH = 1;
 		const byte USER_HOME = 1;				// the user's side: 0 away, 1 home
 		const byte STATUS_START = 3;			// MatchStatus.Start: the start countdown runs
-		const byte RANKED = 0;					// the match kind: ranked
+		const byte RANKED = 0, FRIENDLY = 1;	// the match kind
 		const byte TOP = 0, BOTTOM = 1;			// InningType
 		const int INNINGS = 9;
 
@@ -47,6 +48,7 @@ namespace GameServer
 			public Account account;
 			public byte versusType;
 			public byte rule;
+			public Friendly.Room room;		// a friendly match's room; null: a ranked match against the kept team
 		}
 
 		static readonly Dictionary<Server, Server> matchServers = new Dictionary<Server, Server>();
@@ -61,12 +63,12 @@ namespace GameServer
 
 		/// <summary>Keeps the match for the session's player; the port of the match listener of the
 		/// session's game server, started the first time.</summary>
-		public static int Open(Session session, int matchID, byte versusType, byte rule)
+		public static int Open(Session session, int matchID, byte versusType, byte rule, Friendly.Room room = null)
 		{
 			Server matchServer;
 			lock (pendings)
 			{
-				pendings[matchID] = new Pending { account = session.account, versusType = versusType, rule = rule };
+				pendings[matchID] = new Pending { account = session.account, versusType = versusType, rule = rule, room = room };
 				if (matchServers.TryGetValue(session.server, out matchServer) == false)
 				{
 					matchServer = Server.Start(0);
@@ -76,7 +78,8 @@ namespace GameServer
 			return matchServer.Port;
 		}
 
-		// The match's load: the kept team away, the user at home, as OnRecv_A_USER_JOIN reads it.
+		// The match's load, as OnRecv_A_USER_JOIN reads it: the kept team away and the user at home, or
+		// the friendly room's sides.
 		static void OnUserJoin(Session session, PacketRead request)
 		{
 			int matchID = (int)request.ReadInt64();
@@ -98,20 +101,33 @@ namespace GameServer
 			session.account = pending.account;
 			Versus.Data data = Versus.Of(session.account);
 
+			bool userHome = IsUserHome(pending);
 			answer.Write(Versus.OK);
-			answer.Write(USER_HOME);
+			answer.Write((byte)(userHome ? USER_HOME : 0));
 			answer.Write(STATUS_START);
 			answer.Write(pending.versusType);
 			answer.Write(pending.rule);
-			answer.Write(RANKED);
+			answer.Write(pending.room != null ? FRIENDLY : RANKED);
 			answer.Write(0);								// stadium: the home team's own
-			WriteTeam(answer, 0, Versus.OPPONENT_NAME, Versus.OPPONENT_TEAM, 0, 0, Versus.OPPONENT_POINT);
-			int rankPoint;
-			lock (data)
-				rankPoint = data.rankPoint;
-			WriteTeam(answer, session.account.userKey, session.account.teamName, 100 + session.account.teamNo, session.account.nation, 0, rankPoint);
-			WritePlayers(answer, Versus.Side(session.account, false));
-			WritePlayers(answer, Versus.Side(session.account, true));
+			for (int side = 0; side < 2; side++)
+			{
+				if ((side == 1) == userHome)
+				{
+					int rankPoint;
+					lock (data)
+						rankPoint = data.rankPoint;
+					WriteTeam(answer, session.account.userKey, session.account.teamName, 100 + session.account.teamNo, session.account.nation, 0, rankPoint);
+				}
+				else if (pending.room != null)
+				{
+					Account friend = pending.room.friend;
+					WriteTeam(answer, friend.userKey, friend.teamName, 100 + friend.teamNo, friend.nation, 0, Versus.START_POINT);
+				}
+				else
+					WriteTeam(answer, 0, Versus.OPPONENT_NAME, Versus.OPPONENT_TEAM, 0, 0, Versus.OPPONENT_POINT);
+			}
+			WritePlayers(answer, Side(pending, userHome == false));
+			WritePlayers(answer, Side(pending, userHome));
 			answer.Write((byte)0);							// changes, away then home
 			answer.Write((byte)0);
 			for (int i = 0; i < 2 * 2; i++)
@@ -120,6 +136,19 @@ namespace GameServer
 			answer.Write((byte)0);
 			answer.Write((byte)0);							// not a club war
 			Send(session, Ax.A_USER_JOIN, answer);
+		}
+
+		static bool IsUserHome(Pending pending)
+		{
+			return pending.room == null || pending.room.userHome;
+		}
+
+		// The user's players, or the opponent's: a friend's lineup, else the kept team's.
+		static List<int[]> Side(Pending pending, bool isUser)
+		{
+			if (isUser)
+				return Versus.Side(pending.account, true);
+			return pending.room != null ? Versus.Side(pending.room.friend, true) : Versus.Side(pending.account, false);
 		}
 
 		// One side's head: the user, the team, no abilities and no staff, its uniform and rank.
@@ -172,7 +201,8 @@ namespace GameServer
 			}
 		}
 
-		// The countdown is over: the match is played out and its result sent.
+		// The countdown is over: the match is played out (a ranked one into the history and rank points)
+		// and its result sent, seen from the user's side.
 		static void OnBuffItem(Session session, PacketRead request)
 		{
 			Pending pending = null;
@@ -196,8 +226,13 @@ namespace GameServer
 			Versus.Data data = Versus.Of(session.account);
 			Versus.Game game;
 			lock (data)
-				game = Versus.PlayOut(data);
-			int row = game.result - Versus.WIN;
+			{
+				game = pending.room != null ? Versus.Draw() : Versus.PlayOut(data);
+				game.rankPoint = data.rankPoint;
+			}
+			bool userHome = IsUserHome(pending);
+			byte result = userHome || game.result == Versus.DRAW ? game.result : game.result == Versus.WIN ? Versus.LOSE : Versus.WIN;
+			int row = result - Versus.WIN;
 			int pickRow;
 			lock (random)
 				pickRow = random.Next(Versus.weeklyRewards.GetLength(0));
@@ -208,8 +243,8 @@ namespace GameServer
 			Answer answer = new Answer();
 			answer.Write((byte)0);							// a result
 			answer.Write(pending.versusType);
-			answer.Write(RANKED);
-			answer.Write(game.result);
+			answer.Write(pending.room != null ? FRIENDLY : RANKED);
+			answer.Write(result);
 			answer.Write((byte)0);
 			answer.Write((byte)0);
 			answer.Write(BOTTOM);							// the last half played
@@ -238,8 +273,8 @@ namespace GameServer
 				answer.Write(BOTTOM);
 				answer.Write(home[i]);
 			}
-			WriteResultPlayers(answer, Versus.Side(session.account, false));
-			WriteResultPlayers(answer, Versus.Side(session.account, true));
+			WriteResultPlayers(answer, Side(pending, userHome == false));
+			WriteResultPlayers(answer, Side(pending, userHome));
 			for (int i = 0; i < 2 + 4; i++)
 				answer.Write((byte)0);						// changes, then records
 			answer.Write(0);								// win, lose and save pitchers

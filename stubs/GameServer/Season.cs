@@ -38,7 +38,7 @@ namespace GameServer
 
 		static readonly Random random = new Random();
 
-		// The players of Player.txt a computer team plays with: id and main position
+		// The players of Player.txt a computer team plays with: id (team 101's; each next team's 100 on) and main position
 		// (PlayerPosition: DH 0, C 2 .. RF 9, SP 10, RP 11, CP 12).
 		static readonly int[,] players = {
 			{ 100001, 10 }, { 100002, 10 }, { 100003, 11 }, { 100004, 12 },
@@ -300,8 +300,8 @@ namespace GameServer
 			answer.Write(itemUID);					// the quick ticket used, 0 for none
 			answer.Write((byte)random.Next(2));		// away starter: a rotation slot
 			answer.Write((byte)random.Next(2));		// home starter
-			WritePlayers(session.account, away == played.userTeam, answer);
-			WritePlayers(session.account, home == played.userTeam, answer);
+			WritePlayers(session.account, away, away == played.userTeam, answer);
+			WritePlayers(session.account, home, home == played.userTeam, answer);
 			answer.Write((byte)0);					// away bonus stats
 			answer.Write((byte)0);					// home bonus stats
 			answer.Write(0);						// away uniform
@@ -324,7 +324,7 @@ namespace GameServer
 
 		/// <summary>A side as OnRead_A_SEASON_ONGAME_P_LIST reads it: the user's lineup, or the
 		/// Player.txt players by their main positions for a computer team.</summary>
-		static void WritePlayers(Account account, bool isUser, Answer answer)
+		static void WritePlayers(Account account, int team, bool isUser, Answer answer)
 		{
 			List<int[]> side = new List<int[]>();		// unique id, player id, position, index
 			if (isUser)
@@ -346,7 +346,7 @@ namespace GameServer
 				for (int i = 0; i < players.GetLength(0); i++)
 				{
 					bool isPitcher = players[i, 1] >= SP;
-					side.Add(new[] { 0, players[i, 0], players[i, 1], isPitcher ? pitcher++ : batter++ });
+					side.Add(new[] { 0, players[i, 0] + (team - 101) * 100, players[i, 1], isPitcher ? pitcher++ : batter++ });
 				}
 			}
 
@@ -377,7 +377,7 @@ namespace GameServer
 		{
 			Played played;
 			Answer answer = new Answer();
-			if (seasons.TryGetValue(session.account, out played) == false || played.playing == false)
+			if (seasons.TryGetValue(session.account, out played) == false || played.playing == false || played.series != PENNANT_RACE)
 			{
 				answer.Write(NOT_IN_ROUND);
 				session.Send(PROTOCOL_TYPE.A_SEASON_MATCHEND, answer);

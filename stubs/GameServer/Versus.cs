@@ -696,13 +696,7 @@ namespace GameServer
 		/// <summary>Draws each side's runs (0 to 9), then the result and the rank points it gives.</summary>
 		public static Game PlayOut(Data data)
 		{
-			Game game = new Game();
-			lock (random)
-			{
-				game.home = (short)random.Next(10);
-				game.away = (short)random.Next(10);
-			}
-			game.result = game.home > game.away ? WIN : game.home < game.away ? LOSE : DRAW;
+			Game game = Draw();
 			if (game.result == WIN)
 				data.rankPoint += POINT_STEP;
 			else if (game.result == LOSE)
@@ -712,6 +706,19 @@ namespace GameServer
 			return game;
 		}
 	
+
+		/// <summary>Draws each side's runs (0 to 9) and the result seen from home.</summary>
+		public static Game Draw()
+		{
+			Game game = new Game();
+			lock (random)
+			{
+				game.home = (short)random.Next(10);
+				game.away = (short)random.Next(10);
+			}
+			game.result = game.home > game.away ? WIN : game.home < game.away ? LOSE : DRAW;
+			return game;
+		}
 
 		// The friendly match (exercise). A_EXERCISE_INVITE_SEND: the key is no friend; an
 		// invitation already waits for its answer.
@@ -784,6 +791,7 @@ namespace GameServer
 				answer.Write(0);						// stadium: the home team's own
 				WriteExerciseTeam(answer, friend, opponentPlayers[0, 0]);
 				WriteExerciseTeam(answer, session.account, StartingPitcher(session.account));
+				Friendly.Open(session.account, friend, true);
 			}
 			else
 				answer.Write(INVITE_DENIED);

@@ -147,6 +147,38 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheJoinedRoomsMatchIsPlayedToTheFriendlyResult()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				string friendName = MakeFriend(server, "friendly-play-team", "Play Team").friendName;
+				VersusManager versusMgr = Singleton<VersusManager>.Inst;
+				ReceiveInvitation().OnAccept();
+				StepUntil(() => SubScene() is FriendShipMatchScene && Live<FriendShipMatchMainUI>() != null);
+				Live<FriendShipMatchMainUI>().OnClickAccept();
+				StepUntil(() => versusMgr.vsFriendly.vsMatchInfo.awayTeam.teamName == "Play Team");
+
+				// The guest is ready, the friend hosting starts: the match server loads the room's
+				// sides, the countdown runs and the played match's result takes the friendly screen.
+				Live<FriendShipMatchMainUI>().OnClickStart();
+				StepUntil(() => SubScene() is VersusMatchStartScene && versusMgr.matchStatus == Match.MatchStatus.Start);
+				Assert.Equal(friendName, versusMgr.matchDataMgr.teamMgr.homeTeam.teamName);
+				Assert.True(versusMgr.matchDataMgr.teamMgr.awayTeam.isUserTeam);
+				StepUntil(() => SubScene() is FriendShipMatchResultScene);
+				Assert.Equal(Versus.eStatus.FriendlyResult, versusMgr.status);
+				Assert.Equal(Versus.eModeType.Friendly, versusMgr.curModeType);
+				Assert.Empty(server::GameServer.Versus.Of(server.accounts.FindOrCreate("friendly-play-team")).games);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.ASERVER);
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void AnInvitationThatRanOutIsRefusedWhenJoined()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());

@@ -96,6 +96,55 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ADerbyBattedToItsTimeEndsOnTheResultScreenAndTheRankingShowsTheUser()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterHomerun(server, "homerun-result-team");
+				HomerunManager homerunMgr = Singleton<HomerunManager>.Inst;
+				Live<HomerunMainSceneUI>().OnClickSelectPlayer();
+				StepUntil(() => SubScene() is HomerunStartScene);
+				int uid = server::GameServer.Team.Of(server.accounts.FindOrCreate("homerun-result-team")).cards[0].uid;
+				Live<HomerunStartSceneUI>().OnClickSelectBatter(uid);
+				Live<HomerunStartSceneUI>().OnClickStart();
+				StepUntil(() => AppScene.scene is GamePlayScene);
+
+				// Each pitch is swung at from the batting screen; after the first the round's time is cut to a few pitches.
+				int swings = 0;
+				for (int pitch = 0; pitch < 5 && AppScene.scene is GamePlayScene; pitch++)
+				{
+					StepUntil(() => !(AppScene.scene is GamePlayScene) || (Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.ThrowStart));
+					if (!(AppScene.scene is GamePlayScene))
+						break;
+					Live<MatchBatterUI>().OnSwing();
+					swings++;
+					if (pitch == 0)
+						GameData.matchDataMgr.hrDerby.info.playTime = 7f;
+					StepUntil(() => !(AppScene.scene is GamePlayScene) || Match.Instance.gameMgr.GetGameState() != Match.StateType.ThrowStart);
+				}
+
+				Assert.True(swings > 1);
+
+				// The time up ends the game: the result screen sends the record and the server counts it.
+				server::GameServer.Homerun.Data data = server::GameServer.Homerun.Of(server.accounts.FindOrCreate("homerun-result-team"));
+				StepUntil(() => SubScene() is HomerunResultScene && data.matchCount == 1);
+				Assert.False(data.playing);
+				Assert.Equal(Homerun.HomerunState.Result, homerunMgr.sceneState);
+
+				// Its OK leads back to the main screen, whose ranking shows the user's team.
+				Live<HomerunResultSceneUI>().OnClickResultOK();
+				StepUntil(() => SubScene() is HomerunMainScene && homerunMgr.GetRankInfo().lstUserRank.Count == 2);
+				Assert.Contains(homerunMgr.GetRankInfo().lstUserRank, r => r.teamName == "Homerun Team");
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void AStartTheServerRefusesForWantOfATicketStaysOnTheStartScreen()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());

@@ -152,18 +152,25 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>A season of the events' level played to its all-star break (round 3).</summary>
+		static void PlayToTheAllStarBreak(server::GameServer.Server server, string player)
+		{
+			CreateSeason(server, player);
+			PlayRound();
+			PlayDerbyQuick();
+			PlayRound();
+			Assert.Equal(3, SeasonManager.Inst.roundNumber);
+			Assert.Equal(SeasonMainScene.Mode.AllStar, Main().mode);
+		}
+
 		[Fact]
-		public void TheAllStarBreakShowsTheAllStarTeams()
+		public void TheAllStarGameIsPlayedByTheAllStarTeamsAndTheSeasonGoesOn()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
 			{
-				CreateSeason(server, "events-allstar-team");
-				PlayRound();
-				PlayDerbyQuick();
-				PlayRound();
-				Assert.Equal(3, SeasonManager.Inst.roundNumber);
-				Assert.Equal(SeasonMainScene.Mode.AllStar, Main().mode);
+				PlayToTheAllStarBreak(server, "events-allstar-team");
+				long point = UserBase.Inst.GetMoney(E_GAME_MONEY.eGM_POINT);
 
 				// The all-star screen shows the two teams picked from the position rankings.
 				Main().OnMatchStart();
@@ -174,6 +181,55 @@ namespace Game.Tests
 				Assert.Contains(SeasonManager.Inst.asFactory.userTeam.players, p => Manage.Utility.FindPlayerCard(p.uniqueID) != null);
 				Assert.Equal(SeasonAllStarDefine.aTeamID, SeasonManager.Inst.userAllStarTeamID);
 				Assert.True(SeasonManager.Inst.isPlayAllStar);
+
+				// Started as a simulated game: the two all-star teams play it in the match scene to its end.
+				SeasonManager.Inst.ApplyPlayType(Match.PlayType.Simul, Match.PlayPart.All, false);
+				Live<SeasonAllStarGameSceneUI>().OnStartGame();
+				StepUntil(() => Live<SeasonMatchPlaySelectBoxUI>() != null);
+				Live<SeasonMatchPlaySelectBoxUI>().OnClickOk();
+				StepUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).sceneMgr.currentState == GamePlayScene.State.GamePlay);
+				Match.GameManager gameMgr = Match.Instance.gameMgr;
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 30);
+				Assert.Equal(SeasonAllStarDefine.aTeamID, gameMgr.awayTeam.teamInfo.teamID);
+				Assert.Equal(SeasonAllStarDefine.bTeamID, gameMgr.homeTeam.teamInfo.teamID);
+
+				// Its score goes to the server; the result leads on to the next round's games.
+				StepUntil(() => SubScene() is SeasonMatchResultScene, 20);
+				for (int page = 0; page < 3 && SubScene() is SeasonMatchResultScene; page++)
+				{
+					try { ((SeasonMatchResultScene)SubScene()).OnNextPage(); } catch (NullReferenceException) { }
+				}
+				StepUntil(() => Main() != null);
+				Assert.Equal(4, SeasonManager.Inst.roundNumber);
+				Assert.Equal(SeasonMainScene.Mode.Match, Main().mode);
+				Assert.True(UserBase.Inst.GetMoney(E_GAME_MONEY.eGM_POINT) > point);
+			}
+			finally
+			{
+				Finish(server);
+			}
+		}
+
+		[Fact]
+		public void SkippingTheAllStarGameGoesOnToTheNextRound()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				PlayToTheAllStarBreak(server, "events-allstar-skip");
+
+				// Passed over from the season's scene: the next round's game is up, the user's team in it.
+				((SeasonScene)AppScene.scene).OnAllStarBreak();
+				StepUntil(() => Main() != null);
+				Assert.Equal(4, SeasonManager.Inst.roundNumber);
+				Assert.Equal(1, SeasonManager.Inst.seasonInfo.allStarIndex);
+				Assert.Equal(SeasonMainScene.Mode.Match, Main().mode);
+				Assert.False(SeasonManager.Inst.GetUserMatchPlay().isAllStar);
+
+				// The server has moved on too: the game is played to its result.
+				SeasonAutoTool.isTest = true;
+				Main().OnMatchStart();
+				StepUntil(() => SubScene() is SeasonMatchResultScene);
 			}
 			finally
 			{

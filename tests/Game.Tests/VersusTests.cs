@@ -77,12 +77,34 @@ namespace Game.Tests
 				Assert.NotEmpty(versusMgr.vsSimulation.rewardInfo.rewardItems);
 				Assert.NotNull(VersusWeeklyRewardBoxUI.Open(versusMgr.vsSimulation));
 
-				// Start: the kept team is found and the match start screen takes over; the server
-				// played the game out into the account's history.
+				// Start: the kept team is found and the match start screen takes over; the match
+				// server loads both teams and the countdown runs.
 				mode.versusModeUI.OnClickInGameStart();
 				StepUntil(() => SubScene() is VersusMatchStartScene);
 				Assert.Equal(server::GameServer.Versus.MAX_TICKET - 1, versusMgr.vsDescInfo.ticketCount);
-				Assert.Single(ServerData(server, "versus-test-team").games);
+				StepUntil(() => versusMgr.matchDataMgr.teamMgr.homeTeam != null && versusMgr.matchStatus == Match.MatchStatus.Start);
+				Assert.Equal("Versus Team", versusMgr.matchDataMgr.teamMgr.homeTeam.teamName);
+				Assert.Equal(server::GameServer.Versus.OPPONENT_NAME, versusMgr.matchDataMgr.teamMgr.awayTeam.teamName);
+
+				// The countdown's end: the match server plays the game out into the account's
+				// history and its result, points and reward take the screen.
+				StepUntil(() => SubScene() is VersusMatchResultScene);
+				server::GameServer.Versus.Game game = Assert.Single(ServerData(server, "versus-test-team").games);
+				Assert.Equal(Versus.eStatus.MatchResult, versusMgr.status);
+				Assert.Equal(game.home, versusMgr.matchDataMgr.gameResult.gameScore.homeScore);
+				Assert.Equal(game.away, versusMgr.matchDataMgr.gameResult.gameScore.awayScore);
+				Assert.Equal(game.rankPoint, versusMgr.vsSimulation.rateInfo.currSeasonCurrPoint);
+				Assert.True(versusMgr.matchDataMgr.gameReward.matchPoint > 0);
+				Assert.NotEqual(0, versusMgr.matchDataMgr.gameReward.pickItem.itemID);
+
+				// Its pages (result, the reward's pick, the reward) lead back to the mode's screen.
+				VersusMatchResultScene result = (VersusMatchResultScene)SubScene();
+				result.OnNextPage();
+				result.OnPickItem();
+				result.OnNextPage();
+				Assert.Equal(VersusMatchResultScene.Page.RewardView, result.resultPage);
+				result.OnNextPage();
+				StepUntil(() => SubScene() is VersusModeScene);
 
 				// The mode's info asked again holds the game and its points.
 				((VersusScene)AppScene.scene).sceneProtocol.OnSend_R_VERSUS_INFO(Versus.eModeType.Simulation);
