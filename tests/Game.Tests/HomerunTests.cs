@@ -39,6 +39,9 @@ namespace Game.Tests
 		static void EnterHomerun(server::GameServer.Server server, string userID)
 		{
 			EngineLoop.Reset();
+			// An earlier test may have stopped its server before the main screen's asks were answered.
+			foreach (PROTOCOL_TYPE type in new[] { PROTOCOL_TYPE.R_HOMERUNMODE_INFO, PROTOCOL_TYPE.R_HOMERUNMODE_TICKET, PROTOCOL_TYPE.R_HOMERUNMODE_START, PROTOCOL_TYPE.R_HOMERUNMODE_END })
+				Packet.Unlock(type);
 			PlayerPrefs.DeleteAll();
 			PlayerPrefs.SetString("hive.localPlayerId", userID);
 			server.accounts.FindOrCreate(userID).teamName = "Homerun Team";
