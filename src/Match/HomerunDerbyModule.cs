@@ -130,7 +130,16 @@ namespace Match
 
             GameKeeper.OnSend_R_SEASON_HRDERBY_MATCHSTART();
         }
-        protected override void OnUpdateWait() { }
+        // The round's start answered (R_SEASON_HRDERBY_MATCHSTART marks it under way): the pitching begins.
+        protected override void OnUpdateWait()
+        {
+            if (hrRound != null && hrRound.isPlaying)
+            {
+                // The batter at bat, chosen once the order was rebuilt, steps in.
+                playerMgr.CreateBatter();
+                gameMgr.SetGameState(StateType.PitchAndSteal);
+            }
+        }
         protected override void OnExitWait() { }
 
 
@@ -178,7 +187,12 @@ namespace Match
             isCalcTime = false;
         }
 
-        protected override void OnUpdateMatchInfo() { }
+        // A new round's match info is shown for its time, then the round is asked to start (Wait).
+        protected override void OnUpdateMatchInfo()
+        {
+            if (SinglePlayModule.timer.Time > infoTime)
+                gameMgr.SetGameState(StateType.Wait);
+        }
         protected override void OnExitMatchInfo()
         {
             isCalcTime = true;
@@ -584,6 +598,8 @@ namespace Match
             }
 
             defenseAIMgr.SetDefensePlayer();
+            // The fielders (only the pitcher is shown) take the stadium's formation.
+            gameMgr.AdjustDefenseFormation();
 
             if (defenseTeam.pitcher != null)
                 defenseTeam.pitcher.parameter.SetParameterBOOL(E_PARAMETER_DEFENDER.bHomerunDerbyMode.ToString(), 1);

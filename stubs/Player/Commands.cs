@@ -177,7 +177,7 @@ namespace Player
 			return inactive;
 		}
 
-		// The type of that name (without namespace) in the loaded assemblies.
+		// The type of that name (without namespace, or with it) in the loaded assemblies.
 		static Type FindType(string typeName)
 		{
 			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
@@ -185,7 +185,7 @@ namespace Player
 				Type[] types;
 				try { types = assembly.GetTypes(); }
 				catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-				Type found = types.FirstOrDefault(t => t.Name == typeName);
+				Type found = types.FirstOrDefault(t => t.Name == typeName || t.FullName == typeName);
 				if (found != null)
 					return found;
 			}

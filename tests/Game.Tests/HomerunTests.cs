@@ -148,6 +148,35 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASwingAsTheBallReachesThePlateMeetsThePitchFromTheMound()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterHomerun(server, "homerun-swing-team");
+				Live<HomerunMainSceneUI>().OnClickSelectPlayer();
+				StepUntil(() => SubScene() is HomerunStartScene);
+				Live<HomerunStartSceneUI>().OnClickSelectBatter(server::GameServer.Team.Of(server.accounts.FindOrCreate("homerun-swing-team")).cards[0].uid);
+				Live<HomerunStartSceneUI>().OnClickStart();
+				StepUntil(() => AppScene.scene is GamePlayScene);
+
+				// The pitcher throws from the mound of the stadium's formation; swung at as the ball reaches the
+				// plate, the bat meets it and the ball is in play (a home run or not, as the swing's angles fall).
+				Match.GameManager gameMgr = null;
+				StepUntil(() => (gameMgr = Match.Instance.gameMgr) != null && gameMgr.GetGameState() == Match.StateType.Throw && gameMgr.gameInfo.hitRatio > 0.5f);
+				Assert.Equal(18.44, (double)gameMgr.defenseTeam.pitcher.playerObject.transform.position.z, 2);
+				Live<MatchBatterUI>().OnSwing();
+				Assert.True(gameMgr.gameInfo.isHit);
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.Hit);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void AStartTheServerRefusesForWantOfATicketStaysOnTheStartScreen()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());

@@ -152,6 +152,44 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void TheHomerunDerbyPlayedInTheMatchSceneStartsItsRoundAndEndsItWithTheClock()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				// An earlier test's stopped server may have left the derby's requests unanswered.
+				foreach (PROTOCOL_TYPE type in new[] { PROTOCOL_TYPE.R_SEASON_HRDERBY_INFO, PROTOCOL_TYPE.R_SEASON_HRDERBY_MATCHSTART, PROTOCOL_TYPE.R_SEASON_HRDERBY_MATCHEND })
+					Packet.Unlock(type);
+				CreateSeason(server, "events-derby-play");
+				PlayRound();
+				Main().OnMatchStart();
+				StepUntil(() => Live<SeasonHRDerbyStartBoxUI>() != null);
+				Live<SeasonHRDerbyStartBoxUI>().OnOk();
+				StepUntil(() => AppScene.scene is GamePlayScene);
+
+				// After its match info the round is asked to start; the server's answer sets the pitching going
+				// from the mound.
+				Match.HRDerby hrDerby = SeasonManager.Inst.hrDerbyMgr.hrDerby;
+				StepUntil(() => Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.ThrowStart);
+				Assert.True(hrDerby.GetPlayerRound().isPlaying);
+				Assert.Equal(Match.HRDerbyStatus.Playing, hrDerby.info.status);
+				Assert.Equal(18.44, (double)Match.Instance.gameMgr.defenseTeam.pitcher.playerObject.transform.position.z, 2);
+
+				// The round's time cut short: at its end the round is closed and its result sent; the server's
+				// answer (won, lost or a draw to play again) is the match's end.
+				hrDerby.info.playTime = 2f;
+				StepUntil(() => hrDerby.info.resultRound != (int)SeasonHomerunResult.Default);
+				Assert.True(hrDerby.rounds.GetRounds(1).TrueForAll(r => r.isResult));
+			}
+			finally
+			{
+				// The derby is left mid-way: the next season asks for its own.
+				SeasonManager.Inst.ClearHomerunDerby();
+				Finish(server);
+			}
+		}
+
 		/// <summary>A season of the events' level played to its all-star break (round 3).</summary>
 		static void PlayToTheAllStarBreak(server::GameServer.Server server, string player)
 		{
