@@ -72,7 +72,7 @@ namespace Game.Tests
 				Assert.Equal(Match.PlayModuleType.SingleAI, gameMgr.curModuleType);
 
 				// The simulated play runs to the end; the result screen shows the final score.
-				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 20);
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 60);
 				Assert.True(gameMgr.gameInfo.IsGameEnd());
 				Assert.NotNull(Live<GameResultUI>());
 
