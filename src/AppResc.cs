@@ -110,3 +110,14 @@ public static class AppResc
 		return cache;
 	}
 }
+
+namespace Manage
+{
+	/// <summary>
+	/// Resource names that the screens read from Manage.UIResc.
+	/// </summary>
+	public static class UIResc
+	{
+		public const string kHomerunResc = "UI/Homerun/HomerunScene";
+	}
+}

@@ -162,7 +162,7 @@ public class EffectLegendManufacture : UIBase
 
             if (isAbility == true)
             {
-                this.sprite_Ability.atlas = AppAtlas.Utility.GetUIAtlas("effect_Card");
+                this.sprite_Ability.atlas = AppAtlas.Utility.GetUIAtlas(AppAtlas.effect_Card);
                 UIUtil.SetSprite(this.sprite_Ability, abilityData.icon);
                 UIUtil.SetLabel(label_Ability, Manage.Utility.GetString(abilityData.name));
             }

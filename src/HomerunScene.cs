@@ -49,7 +49,7 @@ public class HomerunScene : MonoBehaviour, IScene
         sceneProtocol.Initialize(this);
         sceneMgr = new HomerunSceneManager();
         sceneMgr.Initialize(this);
-        sceneUI = MainUI.ActiveUI<HomerunSceneUI>(UI.HomerunScene, new UIResc("UI/Homerun/HomerunScene"), true);
+        sceneUI = MainUI.ActiveUI<HomerunSceneUI>(UI.HomerunScene, new UIResc(Manage.UIResc.kHomerunResc), true);
 
         // Needs sceneMgr from above; the first state's Enter runs here, after sceneUI is set.
         AdjustScene();

@@ -397,7 +397,7 @@ public class MainMenuSceneUI : UIBase
 		if (clubUser == null)
 		{
 			// With no club, a fixed sprite of width 2 is shown in place of the rank icon.
-			sprite_ClubIcon.spriteName = string.Empty;
+			sprite_ClubIcon.spriteName = KW2.kw("9ޏ\u077fٲ\u062bޅژٻٹۑޗ");
 			sprite_ClubIcon.width = 2;
 		}
 		else if (sprite_ClubIcon != null)

@@ -23,3 +23,16 @@ public static class Module1
 		return (T)(object)key.ToString();
 	}
 }
+
+/// <summary>
+/// More of the hiding tool's lookups, as Module1: the key comes back as text, nothing is decoded.
+/// </summary>
+public static class KW2
+{
+	public static string kw(string key) { return key; }
+}
+
+public static class LocalizeTotal
+{
+	public static string GetSecond(int key) { return key.ToString(); }
+}

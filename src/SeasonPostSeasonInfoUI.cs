@@ -1,6 +1,6 @@
 using UnityEngine;
 using Season;
-using AppAtlas;
+using static AppAtlas;
 using UnityEngine.UI;
 
 public class SeasonPostSeasonInfoUI : UIBase

@@ -13,6 +13,7 @@ public struct UIResc
     public bool     isResc;
 
     public UIResc(string name) : this(name, null, true) { }
+    public UIResc(int id) : this(NewResource.GetName(id)) { }
     /// <summary>
     /// objt must be non-null, because its name becomes uiName.
     /// </summary>

@@ -44,7 +44,7 @@ public class VersusHistoryRecordGroupUI : UIBase
     {
         base.Init();
 
-        goPool = GameObjectPool.MakeComponent(gameObject, UIManager.LoadOBJ(new UIResc("UI/Versus/VersusHistoryRecordGroup/PlayerRecordListItem")), 30, 30);
+        goPool = GameObjectPool.MakeComponent(gameObject, UIManager.LoadOBJ(new UIResc(UIPath.GetObj_2(UIObjName._VersusHistoryRecordGroup, UIObjName._PlayrRecordListItem))), 30, 30);
 
         Unit.SortRecordTagUI[] uiSortTags = uiSortTag;
         for (int i = 0; i < uiSortTags.Length; ++i)

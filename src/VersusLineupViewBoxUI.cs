@@ -433,7 +433,7 @@ public class VersusLineupViewBoxUI : UIBase
         // 타입 + Elo(3종)을 합쳐서 (4개)
         for (int i = 0; i < 4; ++i)
         {
-            GameObject obj = UIManager.MakeOBJ(new UIResc("TeamAbilityUnit"));
+            GameObject obj = UIManager.MakeOBJ(new UIResc((int)NewResource.LOBBY.TEAM_ABILITY_ICON));
 
             if (obj != null)
             {
@@ -515,7 +515,7 @@ public class VersusLineupViewBoxUI : UIBase
     public static VersusLineupViewBoxUI Open(LineupView.ContentsType type, int _rosterNo)
     {
         VersusLineupViewBoxUI obj = MainUI.ActiveUI<VersusLineupViewBoxUI>(
-            UI.VersusLineupViewBox, new UIResc("VersusLineupViewBox"), true);
+            UI.VersusLineupViewBox, new UIResc((int)NewResource.POPUP.VERSUS_LINEUP_VIEW), true);
 
         // Apply runs only when the popup instance was obtained, and null is returned otherwise.
         if (obj != null)

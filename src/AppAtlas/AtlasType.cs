@@ -1,4 +1,4 @@
-namespace AppAtlas
+public static partial class AppAtlas
 {
     /// <summary>
     /// TeamSymbol is zero, so default(AtlasType) is TeamSymbol.

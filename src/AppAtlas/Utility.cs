@@ -1,7 +1,11 @@
 using UnityEngine;
 
-namespace AppAtlas
+public static partial class AppAtlas
 {
+    // Atlas names that the screens read from AppAtlas itself.
+    public const string cardCommonAtlas_New = "cardCommonAtlas_New";
+    public const string effect_Card = "effect_Card";
+
     /// <summary>
     /// The shared sprite atlases, each loaded by name from the atlas folder, and the sprites that
     /// show a win, loss or draw. The Set* helpers put an atlas and a sprite on a UISprite and tell

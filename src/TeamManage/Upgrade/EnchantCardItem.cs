@@ -24,7 +24,7 @@ namespace TeamManage.Upgrade
 			{
 				// The rate at index 0 is put into the localized format, followed by a percent
 				// sign.
-				UIUtil.SetLabel( label_AdditionalRateValue, string.Format( "{0}%", data.Get_AdditionalRate(0).ToString() ) );
+				UIUtil.SetLabel( label_AdditionalRateValue, string.Format( LocalizeTotal.GetSecond( 0 )+"%", data.Get_AdditionalRate(0).ToString() ) );
 			}
 			UIUtil.SetActive( go_AdditionalRate, isEqualPlayer );
 		}

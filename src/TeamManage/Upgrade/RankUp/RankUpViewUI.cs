@@ -559,7 +559,7 @@ namespace TeamManage.Upgrade.RankUp
                     }
                     else if(sprite_RankStarBG.atlas.texture == null)
                     {
-                        if(sprite_RankStarBG.atlas.name == "cardCommonAtlas_New")
+                        if(sprite_RankStarBG.atlas.name == AppAtlas.cardCommonAtlas_New)
                         {
                             sprite_RankStarBG.atlas = AppAtlas.Utility.GetCardCommonAtlas();
                         }
