@@ -54,10 +54,16 @@ public class MainTopUI : UIBase
 			main.SetTitle(backTitle, title);
 	}
 
+	/// <summary>
+	/// The money changed: the bar shows it, and so does the lobby, which hides the bar for its own labels.
+	/// </summary>
 	public static void RefreshMyMoney()
 	{
 		if (main != null)
 			main.ApplyMoney();
+		MainMenuScene lobby = AppScene.scene as MainMenuScene;
+		if (lobby != null)
+			lobby.Adjust_MoneyInfo();
 	}
 
 	public static void RefreshRecruitTicket()

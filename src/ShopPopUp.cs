@@ -35,7 +35,7 @@ public class ShopPopUp : UIBase
 	public int selectMainTabIdx { get; private set; }
 	public int selectSubTabIdx { get; private set; }
 
-	[SerializeField] private UIToggle[] toggle_MainTabs;
+	[SerializeField] private UIToggle[] toggle_MainTabs = new UIToggle[7];	// one a main tab, by its index, as the prefab holds them
 	[SerializeField] private Unit.ScrollViewUI uiProductList;
 
 	/// <summary>
@@ -48,6 +48,11 @@ public class ShopPopUp : UIBase
 		base.Init();
 		Inst = this;
 		RefreshUI.Register(PREFAB_PATH, RefreshType.Shop_ReqeustList, ApplyProductList);
+		for (int i = 0; i < toggle_MainTabs.Length; ++i)
+		{
+			if (toggle_MainTabs[i] != null)
+				EventDelegate.Add(toggle_MainTabs[i].onChange, OnToggle_MainTab);
+		}
 	}
 
 	public override void Clear()
@@ -139,11 +144,21 @@ public class ShopPopUp : UIBase
 	{
 		selectMainTabIdx = mainTabIdx;
 		selectSubTabIdx = subTabIdx;
-		if (toggle_MainTabs != null && 0 <= mainTabIdx && mainTabIdx < toggle_MainTabs.Length)
-			UIUtil.SetToggle(toggle_MainTabs[mainTabIdx], true);
+		for (int i = 0; toggle_MainTabs != null && i < toggle_MainTabs.Length; ++i)
+			UIUtil.SetToggle(toggle_MainTabs[i], i == mainTabIdx);
 		// The tab's goods come from the server; its answer lists them again (Shop_ReqeustList).
 		Singleton<DataGlobalProtocol>.Inst.OnSend_R_SHOP_LIST((GoodsCategory)mainTabIdx);
 		ApplyProductList();
+	}
+
+	/// <summary>
+	/// A main tab tapped on shows its goods (the tab switched off, or the one shown, changes nothing).
+	/// </summary>
+	void OnToggle_MainTab()
+	{
+		int tab = System.Array.IndexOf(toggle_MainTabs, UIToggle.current);
+		if (0 <= tab && UIToggle.current.value && tab != selectMainTabIdx)
+			SelectTab(tab, 0);
 	}
 
 	/// <summary>

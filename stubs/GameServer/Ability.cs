@@ -257,7 +257,7 @@ namespace GameServer
 		}
 
 		/// <summary>The number fields of a client table's row whose first field is key (text fields read 0), or null.</summary>
-		static int[] Row(string table, int key)
+		internal static int[] Row(string table, int key)
 		{
 			foreach (string line in File.ReadAllLines(Attendance.FindTable(table)))
 			{

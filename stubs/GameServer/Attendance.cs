@@ -4,7 +4,8 @@
 // OnRecv_A_DAILY_UPDATE_ATTENDANCE read them, and the day's data E_DAILY_UPDATE as
 // GProtocol.OnRecv_E_DAILY_UPDATE reads it: pushed when the lobby asks for the attendance and
 // after the day's reward is taken. The day's reward is taken once a day, the month's days counted from 1; it is the
-// month's row of the client's daily gift table (3240972203.txt) for the day it makes.
+// month's row of the client's daily gift table (3240972203.txt) for the day it makes, given to the
+// account (Upgrade.GiveItem) with the day's points.
 // The weekly (7-day) event of the client's event gift table (EventGift.txt, its week rows) runs
 // every week from Monday: R_DAILY_UPDATE_ATTENDANCE_EVENT_7DAY takes its day once a day, as
 // OnRecv_A_DAILY_UPDATE_ATTENDANCE_EVENT_7DAY reads it; its rewards go to the mail box.
@@ -120,7 +121,12 @@ namespace GameServer
 
 			account.attendanceCount = (byte)(count + 1);
 			account.lastAttendance = DateTime.Today;
-			account.point += REWARD_POINT;
+			Upgrade.GiveGoods(account, Upgrade.POINT, REWARD_POINT);
+			for (int slot = 2; slot <= 4; slot += 2)
+			{
+				if (row[slot] != 0)
+					Upgrade.GiveItem(account, row[slot], row[slot + 1]);
+			}
 			Console.WriteLine("attendance " + account.userID + " day " + account.attendanceCount + " item " + row[2] + " x" + row[3]);
 
 			answer.Write(TAKEN);
@@ -152,6 +158,11 @@ namespace GameServer
 			account.weeklyCount = (byte)(WeekCount(account) + 1);
 			account.lastWeekly = DateTime.Today;
 			Console.WriteLine("weekly attendance " + account.userID + " day " + account.weeklyCount);
+			for (int i = 0; row != null && i < 5; ++i)
+			{
+				if (row[2 + i * 2] != 0)
+					Mail.Give(account, row[2 + i * 2], row[3 + i * 2]);
+			}
 
 			answer.Write(TAKEN);
 			answer.Write(account.weeklyCount);

@@ -1,7 +1,8 @@
 // Stands in for the game's server (not part of the game): the mailbox, R_MAIL_LIST, R_MAIL_RECV and
 // R_MAIL_DELETE, answered the way the client's GProtocol.OnRecv_A_MAIL_LIST, OnRecv_A_MAIL_RECV and
 // OnRecv_A_MAIL_DELETE read them. An account starts with a few mails, each carrying an item; a mail
-// whose time has run out is no longer listed, and taking it is refused as expired.
+// whose time has run out is no longer listed, and taking it is refused as expired. A mail taken gives
+// its item to the account (Upgrade.GiveItem): a money item as its goods, any other into the inventory.
 using System;
 using System.Collections.Generic;
 
@@ -151,10 +152,20 @@ namespace GameServer
 				mails.RemoveAll(x => taken.Contains(x));
 			}
 
+			int[] obtained = new int[Upgrade.MILEAGE + 1];
+			List<Upgrade.Item> stacks = new List<Upgrade.Item>();
+			foreach (MailEntry mail in taken)
+			{
+				int goodsType = Upgrade.GoodsTypeOf(mail.itemUID);
+				if (goodsType >= 0)
+					obtained[goodsType] += mail.itemCount;
+				stacks.Add(Upgrade.GiveItem(account, mail.itemUID, mail.itemCount));
+			}
+
 			answer.Write(OK);
-			answer.Write(0);					// money obtained: points, cash, mileage, training
-			answer.Write(0);
-			answer.Write(0);
+			answer.Write(obtained[Upgrade.POINT]);		// money obtained: points, cash, mileage, training
+			answer.Write(obtained[Upgrade.CASH]);
+			answer.Write(obtained[Upgrade.MILEAGE]);
 			answer.Write(0);
 			answer.Write(account.point);
 			answer.Write(account.cash);
@@ -169,12 +180,14 @@ namespace GameServer
 				answer.Write((byte)0);			// background
 				answer.Write(0);				// play style
 			}
-			answer.Write((byte)taken.Count);	// items
-			foreach (MailEntry mail in taken)
+			answer.Write((byte)stacks.FindAll(x => x != null).Count);	// items, on the stacks they joined
+			for (int i = 0; i < taken.Count; ++i)
 			{
-				answer.Write(NewInvenUID());
-				answer.Write(mail.itemUID);
-				answer.Write(mail.itemCount);
+				if (stacks[i] == null)
+					continue;
+				answer.Write(stacks[i].uid);
+				answer.Write(taken[i].itemUID);
+				answer.Write(taken[i].itemCount);
 				answer.Write((byte)0);			// not a period item
 			}
 			answer.Write((byte)0);				// players

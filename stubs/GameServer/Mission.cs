@@ -3,7 +3,8 @@
 // client's GProtocol.OnRecv_A_MISSION_LOBBY_INFO, OnRecv_A_DAILY_MISSION_INFO and
 // OnRecv_A_DAILY_MISSION_REWARD read them. The day's missions are the rows of the client's
 // mission_daily_data table (UIDs 1 to 4, 4 the finishing one); a new player has done the first
-// two. A reward is given only for a mission that is done and not yet rewarded. The day's event
+// two. A reward is given only for a mission that is done and not yet rewarded, the row's item to the
+// account (Upgrade.GiveItem: cash as cash). The day's event
 // (R_DAILY_MISSION_EVENT_REWARD) is done once EVENT_COUNT missions are rewarded; its reward, taken
 // once a day, goes to the mailbox, as the client takes only the goods from the answer.
 // Achievements, R_ACHIEVEMENT_INFO and R_ACHIEVEMENT_REWARD (OnRecv_A_ACHIEVEMENT_*): the rows of
@@ -39,8 +40,8 @@ namespace GameServer
 
 		static readonly Dictionary<Account, DateTime> eventTaken = new Dictionary<Account, DateTime>();
 
-		// The rewards of the table's rows, by UID.
-		static readonly Dictionary<int, int> rewardItems = new Dictionary<int, int> { { 1, 72000001 }, { 2, 72000001 }, { 3, 71000001 }, { 4, 72000001 } };
+		// The client's daily mission table: by UID, its reward item (field 5) and count (6).
+		const string DAILY_TABLE = "mission_daily_data.txt";
 
 		static readonly Dictionary<Account, Dictionary<int, byte>> progress = new Dictionary<Account, Dictionary<int, byte>>();
 
@@ -514,8 +515,10 @@ namespace GameServer
 				answer.Write((byte)uids.Count);			// the items given: inventory slot, item
 				foreach (int uid in uids)
 				{
-					answer.Write(Mail.NewInvenUID());
-					answer.Write(rewardItems[uid]);
+					int[] row = Ability.Row(DAILY_TABLE, uid);
+					Upgrade.Item stack = Upgrade.GiveItem(account, row[5], row[6]);
+					answer.Write(stack != null ? stack.uid : 0);
+					answer.Write(row[5]);
 				}
 				WriteEvent(answer, account, states, false);
 				answer.Write(account.point);

@@ -1,9 +1,10 @@
 // Stands in for the game's server (not part of the game): the shop, R_SHOP_LIST, R_SHOP_BUY and
 // R_IAP_INIT, answered the way the client's GProtocol.OnRecv_A_SHOP_LIST, OnRecv_A_SHOP_BUY and
 // DataGlobalProtocol.OnRecv_A_Init read them. Goods sold for the game's goods are paid from the
-// account and refused when it is short; a real-money goods is only made known to the store, whose
-// payment (the billing stand-in) decides it. The shop's tabs are the client's GoodsCategory: the
-// main shop (0), the packages (Special), the monthly pass (Monthly), and the tabs the client's
+// account and refused when it is short, and what is bought joins the account (Upgrade.GiveItem); a
+// real-money goods is only made known to the store, whose payment (the billing stand-in) decides it.
+// The shop's tabs are the client's GoodsCategory: the main shop (0), the packages (Special), the
+// monthly pass (Monthly), the chain shop (Chain), and the tabs the client's
 // ShopPopUp.MAIN_ITEMS names: items (ETC, the lobby's mileage shop, for mileage) and gold (GOLD, its
 // star shop, for cash), each goods on its sub tab. A package's bonus item goes to the mailbox, as
 // the buy answer carries one item.
@@ -39,6 +40,7 @@ namespace GameServer
 		public const byte SOURCE_SHOP = 0;		// the client's G_PurchasePlaceID.eShop
 		public const byte SPECIAL = 2;			// the client's GoodsCategory.Special: packages
 		public const byte MONTHLY = 4;			// the client's GoodsCategory.Monthly
+		public const byte CHAIN = 5;			// the client's GoodsCategory.Chain
 		public const byte HOT = 1;				// the client's GoodsCategory.Hot
 		public const byte TODAY_PLAYER = 7;		// and GoodsCategory.TodayPlayer
 		public const byte TODAY_PLAYERS = 3;	// the players offered at once
@@ -65,6 +67,12 @@ namespace GameServer
 		public static readonly ShopGoods[] monthly =
 		{
 			new ShopGoods { goodsID = 3001, buyMethod = 4, itemUID = 72000001, itemCount = 30, price = 5, chargeID = 2, chargeTag = 1 },
+		};
+
+		/// <summary>The chain shop: one goods for points.</summary>
+		public static readonly ShopGoods[] chain =
+		{
+			new ShopGoods { goodsID = 7001, buyMethod = 1, itemUID = 75000001, itemCount = 5, price = 300 },
 		};
 
 		public const byte ETC = 3;				// the client's ShopPopUp.MAIN_ITEMS.ETC, the lobby's mileage shop
@@ -96,7 +104,7 @@ namespace GameServer
 
 		static ShopGoods[] Of(byte category)
 		{
-			return category == 0 ? goods : category == SPECIAL ? packages : category == MONTHLY ? monthly : category == HOT ? hot : category == ETC ? etc : category == GOLD ? gold : new ShopGoods[0];
+			return category == 0 ? goods : category == SPECIAL ? packages : category == MONTHLY ? monthly : category == CHAIN ? chain : category == HOT ? hot : category == ETC ? etc : category == GOLD ? gold : new ShopGoods[0];
 		}
 
 		/// <summary>The players an account is offered today, by slot: the server's random choice, made on first sight.</summary>
@@ -130,7 +138,8 @@ namespace GameServer
 		static ShopGoods Find(int goodsID)
 		{
 			return Array.Find(goods, x => x.goodsID == goodsID) ?? Array.Find(packages, x => x.goodsID == goodsID) ?? Array.Find(monthly, x => x.goodsID == goodsID)
-				?? Array.Find(etc, x => x.goodsID == goodsID) ?? Array.Find(gold, x => x.goodsID == goodsID);
+				?? Array.Find(etc, x => x.goodsID == goodsID) ?? Array.Find(gold, x => x.goodsID == goodsID) ?? Array.Find(hot, x => x.goodsID == goodsID)
+				?? Array.Find(chain, x => x.goodsID == goodsID);
 		}
 
 		public static void Register(Dictionary<PROTOCOL_TYPE, Handler> handlers)
@@ -224,6 +233,7 @@ namespace GameServer
 			}
 			if (g.bonusItemUID != 0)
 				Mail.Give(account, g.bonusItemUID, g.bonusCount);
+			Upgrade.Item stack = Upgrade.GiveItem(account, g.itemUID, g.itemCount);
 
 			Console.WriteLine("shop buy " + account.userID + " " + goodsID);
 			answer.Write(BOUGHT);
@@ -237,7 +247,7 @@ namespace GameServer
 			answer.Write(account.mileage);
 			answer.Write(-1L);							// club gold unchanged
 			answer.Write(0);							// training points
-			answer.Write(Mail.NewInvenUID());
+			answer.Write(stack != null ? stack.uid : 0);	// the stack it joined; none for goods
 			answer.Write(SOURCE_SHOP);
 			session.Send(PROTOCOL_TYPE.A_SHOP_BUY, answer);
 		}

@@ -17,6 +17,9 @@
 // R_ITEM_EXCHANGE_INFO and R_ITEM_EXCHANGE (GProtocol.OnRecv_A_ITEM_EXCHANGE_INFO and
 // OnRecv_A_ITEM_EXCHANGE): the exchanges of src/Resources/Table/ItemExchangeTBL.txt with the times each
 // was made; one takes the row's material items from the inventory and gives its reward item.
+// What the server gives an account (a purchase, a reward, a mail taken) reaches it through GiveItem: a
+// money item of TBL_ItemTBL (effect category GameMoney, Cash or Mileage) as those goods (GiveGoods, by
+// the client's E_GAME_MONEY), any other item onto the account's stack of it.
 // The equipment: an account with a team starts with a few pieces of the equipment rows of TBL_ItemTBL.txt
 // (WriteEquips, the equipment lists of E_LOAD_ITEMINFO: GProtocol.OnRead_A_EQUIP_ITEMs and
 // OnRead_A_USED_EQUIPs). R_TEAMCARD_EQUIP_ITEM (GProtocol.OnRecv_A_TEAMCARD_EQUIP_ITEM) puts a piece on
@@ -142,6 +145,56 @@ namespace GameServer
 					items.Add(new Item { uid = Mail.NewInvenUID(), itemID = startItems[i, 0], count = startItems[i, 1] });
 				inventories.Add(account, items);
 				return items;
+			}
+		}
+
+		// The client's E_GAME_MONEY: the goods an account holds.
+		public const byte POINT = 0, CASH = 1, MILEAGE = 2;
+
+		// TBL_ItemTBL's effect category of its money items, GameMoney (101), Cash and Mileage in E_GAME_MONEY's order.
+		const int MONEY_CATEGORY = 101;
+
+		/// <summary>The goods type (E_GAME_MONEY) of a money item of TBL_ItemTBL, or -1 for any other item.</summary>
+		public static int GoodsTypeOf(int itemID)
+		{
+			int[] row = Ability.Row("TBL_ItemTBL.txt", itemID);
+			return row != null && MONEY_CATEGORY <= row[4] && row[4] <= MONEY_CATEGORY + MILEAGE ? row[4] - MONEY_CATEGORY : -1;
+		}
+
+		/// <summary>
+		/// An item the server gives the account (bought, a reward, a mail taken): a money item is credited as
+		/// its goods and null returned; any other joins the account's stack of it, or a new one, which is returned.
+		/// </summary>
+		public static Item GiveItem(Account account, int itemID, int count)
+		{
+			int goodsType = GoodsTypeOf(itemID);
+			if (goodsType >= 0)
+			{
+				GiveGoods(account, (byte)goodsType, count);
+				return null;
+			}
+			List<Item> items = ItemsOf(account);
+			lock (items)
+			{
+				Item item = items.Find(x => x.itemID == itemID);
+				if (item == null)
+					items.Add(item = new Item { uid = Mail.NewInvenUID(), itemID = itemID });
+				item.count += count;
+				return item;
+			}
+		}
+
+		/// <summary>Goods the server gives the account, by the game's goods type (E_GAME_MONEY).</summary>
+		public static void GiveGoods(Account account, byte goodsType, long amount)
+		{
+			lock (account)
+			{
+				if (goodsType == POINT)
+					account.point += amount;
+				else if (goodsType == CASH)
+					account.cash += amount;
+				else if (goodsType == MILEAGE)
+					account.mileage += amount;
 			}
 		}
 

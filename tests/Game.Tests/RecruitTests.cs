@@ -379,5 +379,55 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void TodayPlayerIsBoughtWithTheCashADailyMissionEarnedAndRefusedWhenShort()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				server::GameServer.Account account = server.accounts.FindOrCreate("recruit-test-today-buy");
+				account.teamName = "Recruit Team";
+				RefreshUI.Clear();
+				EnterLobby(server, account.userID, 0);
+
+				// The second daily mission (done) pays 100 cash, the price of today's player.
+				Live<MainMenuSceneUI>().OnMission();
+				StepUntil(() => AppScene.scene is MissionScene && Singleton<MissionDailyManager>.Inst.GetMissionDailyData(2) != null);
+				UnityEngine.Object.FindObjectOfType<DailyMissionUI>().OnReward(2);
+				StepUntil(() => account.cash == 100 && Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_CASH) == 100);
+
+				// Back twice: the reward's box closes, then the missions go back to the lobby.
+				AppMaster.OnBack();
+				StepFrames(10);
+				AppMaster.OnBack();
+				StepUntil(() => Live<MainMenuSceneUI>() != null && AppScene.scene is MainMenuScene);
+				Live<MainMenuSceneUI>().OnScout();
+				StepUntil(() => AppScene.scene is PlayerRecruitScene && Live<TodayPlayerCardUI>() != null);
+				Live<TodayPlayerCardUI>().OnClickGoods();
+				StepUntil(() => Live<TodayPlayerBoxUI>() != null);
+				Live<TodayPlayerBoxUI>().OnClickPurchase();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => account.cash == 0 && Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_CASH) == 0);
+				server::GameServer.Upgrade.Item bought = server::GameServer.Upgrade.ItemsOf(account).Single(i => i.itemID == 74000001);
+				Assert.Equal(1, bought.count);
+				StepUntil(() => Singleton<ItemManager>.Inst.GetItemByItemID(74000001) != null);
+
+				// No cash left: refused, nothing given.
+				StepFrames(10);
+				Live<TodayPlayerBoxUI>().OnClickPurchase();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => MessageUI.main != null && MessageUI.main.GetComponentsInChildren<UILabel>(true).Any(l => l.text == Manage.Utility.GetString(936344)));
+				Assert.Equal(1, bought.count);
+				Assert.Equal(0, account.cash);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
 	}
 }

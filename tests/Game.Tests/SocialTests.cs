@@ -195,6 +195,82 @@ namespace Game.Tests
 			}
 		}
 
+		// A tap on a tab of the open shop, as the player's click sends it.
+		static void TapTab(GoodsCategory tab)
+		{
+			EngineLoop.AllObjects.First(go => go.activeInHierarchy && go.name == "toggle_MainTabs" + (int)tab).SendMessage("OnClick");
+		}
+
+		[Fact]
+		public void LobbyShopButtonsOpenTheTabsTheyNameAndATappedTabShowsItsGoods()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				ToLobby(server, "social-shop-tabs", 0);
+				Live<MainMenuSceneUI>().OnMonthly();
+				StepUntil(() => ShopPopUp.Inst != null && ShopPopUp.Inst.selectMainTabIdx == (int)GoodsCategory.Monthly && ShopPopUp.Inst.productList.Count == 1);
+				Assert.Equal(3001, ShopPopUp.Inst.productList[0].goodsID);
+
+				// The packages' tab tapped: its two goods.
+				StepUntilListed();
+				TapTab(GoodsCategory.Special);
+				StepUntil(() => ShopPopUp.Inst.selectMainTabIdx == (int)GoodsCategory.Special && ShopPopUp.Inst.productList.Count == 2);
+
+				StepUntilListed();
+				Live<MainMenuSceneUI>().OnChainShop();
+				StepUntil(() => ShopPopUp.Inst.selectMainTabIdx == (int)GoodsCategory.Chain && ShopPopUp.Inst.productList.Count == 1);
+				StepUntilListed();
+				Live<MainMenuSceneUI>().OnPremiumService();
+				StepUntil(() => ShopPopUp.Inst.selectMainTabIdx == (int)GoodsCategory.Monthly && ShopPopUp.Inst.productList.Count == 1);
+				StepUntilListed();
+				Live<MainMenuSceneUI>().OnMissionPackage();
+				StepUntil(() => ShopPopUp.Inst.selectMainTabIdx == (int)GoodsCategory.Special && ShopPopUp.Inst.productList.Count == 2);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void ABoughtItemTheDaysGiftAndTakenMailsStayTheAccountsAfterLoggingInAgain()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				// The lobby takes the day's gift (item 72000001 x1 and 1000 points) as it opens.
+				server::GameServer.Account account = ToLobby(server, "social-kept", 800);
+				StepUntil(() => account.attendanceCount == 1 && Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT) == 1800);
+
+				// Bought over the lobby: the lobby's label shows what is left.
+				Live<MainMenuSceneUI>().OnShop();
+				StepUntil(() => ShopPopUp.Inst != null && ShopPopUp.Inst.productList.Count == 3);
+				PurchaseManager.Purchase(ShopPopUp.Inst.productList.First(x => x.goodsID == 1001));
+				StepUntil(() => account.point == 1300 && Live<MainMenuSceneUI>().label_Gold.text == Manage.Utility.GetMoneyText(1300));
+
+				// The mails taken, one of them cash: the cash joins the account's goods, not its items.
+				ShopPopUp.CloseBox();
+				server::GameServer.Mail.Give(account, 49900002, 40);
+				Live<MainMenuSceneUI>().OnMail();
+				StepUntil(() => Live<MailGroupUI>() != null && server::GameServer.Mail.Of(account).Count == 4 && Live<MailBoxScene>().sceneMgr != null
+					&& ((MailGroupScene)Live<MailBoxScene>().sceneMgr.Find(MailBoxSubScene.Type.Mail)).recvCount == 4);
+				Live<MailGroupUI>().OnRecvAll();
+				StepUntil(() => account.cash == 40 && Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_CASH) == 40);
+				Assert.Equal(0, ItemCount(49900002));
+
+				// Logged in again: the gift, the bought item and the mails' (2 + 1) are held, the cash kept.
+				ToLobby(server, account.userID, account.point);
+				Assert.Equal(5, ItemCount(72000001));
+				Assert.Equal(1, ItemCount(71000001));
+				Assert.Equal(40, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_CASH));
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
 		[Fact]
 		public void PackagesAndTheMonthlyPassAreShown()
 		{
