@@ -4,12 +4,14 @@ using UnityEngine;
 
 /// <summary>
 /// Auction page of the user's own registrations: it forwards its list clicks to the delegates set
-/// by PlayerRecruitAuctionSceneUI and shows how many of the register slots are used.
+/// by PlayerRecruitAuctionSceneUI and shows how many of the register slots are used, and lists the
+/// cards that may be put up for sale (those in no roster); a tap on one registers it.
 /// </summary>
 public class AuctionRegistUI : UIBase
 {
 	[SerializeField]	UILabel		label_RegistCount;
 	[SerializeField]	Unit.ScrollViewUI	uiRecordList;
+	[SerializeField]	AuctionRegistListUI	uiRegistList;
 
 	public dgAuctionPageChange		onChange			{ get; set; }
 	public dgAuctionFavorite		onClickFavorite		{ get; set; }
@@ -38,6 +40,13 @@ public class AuctionRegistUI : UIBase
 			item.Apply(info);
 		}
 		uiRecordList.Reposition();
+
+		// The list's Init makes its pool and selection once; a row's tap registers its card.
+		uiRegistList.Init();
+		uiRegistList.onClickRegistItem = info => OnClickRegist(info.uID);
+		uiRegistList.onClickDetail = uID => { if (onClickDetail != null) onClickDetail(uID); };
+		uiRegistList.ClearList();
+		uiRegistList.Apply(Singleton<CardManager>.Inst.GetNonRosterPlayers());
 	}
 
 	// The row has copied its listing into the manager's selection before this runs.

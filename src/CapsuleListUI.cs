@@ -44,6 +44,8 @@ public class CapsuleListUI : UIBase
 				return;
 			}
 
+			// The rows are made anew on each apply.
+			scrollViewUI.RemoveAll();
 			foreach( CapsuleData data in capsuleMgr.lstData ) 
 			{
 				var item = scrollViewUI.AddItem<CapsuleListItem>();

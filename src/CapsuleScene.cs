@@ -125,7 +125,11 @@ public class CapsuleScene : MonoBehaviour, IScene
         Singleton< UserBase >.Inst.Cash_Change( remainCash );
 
         if( sceneUI != null )
+        {
+            // The coins and the prizes left.
+            sceneUI.Apply();
             sceneUI.effectUI.Play( result );
+        }
     }
 
     //! 다른 사람이 뽑아 남은 수량이 바뀜.

@@ -138,6 +138,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
 		Scouter scouter = new Scouter();
 		if (!CheckResult(GProtocol.OnRecv_A_SCOUT_DISPATCH(reader, ref scouter)))
 			return;
+		MainTopUI.RefreshMyMoney();
 		PlayerRecruitScoutScene scout = Current<PlayerRecruitScoutScene>();
 		if (scout != null)
 			scout.RefreshScoutPlayerInfo(scouter);
@@ -162,6 +163,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
 			return;
 		}
 		cardMgr.BuildCard(info.nUniqueID, info.nPlayerUID, info.btEnchant, info.btRank);
+		MainTopUI.RefreshMyMoney();
 		MessageUI.Active(931023, -1, true, false);
 		PlayerRecruitScoutScene scout = Current<PlayerRecruitScoutScene>();
 		if (scout != null)
@@ -302,6 +304,8 @@ public class PlayerRecruitSceneProtocol : IProtocol
 		Auction.DefaultInfo info;
 		if (!CheckResult(GProtocol.OnRecv_A_AUCTION_BUY(reader, out info)))
 			return;
+		// The bought card's id follows the buy's answer: it joins the cards at once.
+		cardMgr.BuildCard(reader.ReadInt32(), info.playerID, info.enchant, info.rank);
 		MessageUI.Active(933105, -1, true, false);
 		PlayerRecruitAuctionScene auction = Current<PlayerRecruitAuctionScene>();
 		if (auction != null)
@@ -393,5 +397,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
 		PlayerRecruitAuctionScene auction = Current<PlayerRecruitAuctionScene>();
 		if (auction != null)
 			auction.RefreshRegist();
+		// The answer carries no count: the listings on sale are asked again.
+		OnSend_R_AUCTION_REGIST_COUNT();
 	}
 }

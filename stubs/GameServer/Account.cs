@@ -43,6 +43,16 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>True for an account of these (not of another server's).</summary>
+		public bool Holds(Account account)
+		{
+			lock (byUserID)
+			{
+				Account held;
+				return byUserID.TryGetValue(account.userID, out held) && held == account;
+			}
+		}
+
 		/// <summary>Team names are told apart without regard to case.</summary>
 		public bool IsTeamNameTaken(string teamName, Account asking)
 		{

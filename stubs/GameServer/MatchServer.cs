@@ -239,6 +239,8 @@ namespace GameServer
 			int pickItem = Versus.weeklyRewards[pickRow, 0], pickCount = Versus.weeklyRewards[pickRow, 1];
 			session.account.point += rewardPoints[row, 0] + rewardPoints[row, 1] + rewardPoints[row, 2];
 			Mail.Give(session.account, pickItem, pickCount);
+			if (pending.room == null && result == Versus.WIN)
+				Mission.AwardTrophy(session.account, Versus.VERSUS_TROPHY);
 
 			Answer answer = new Answer();
 			answer.Write((byte)0);							// a result

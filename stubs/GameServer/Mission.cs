@@ -12,8 +12,8 @@
 // item goes to the mailbox.
 // The trophy room, R_TROPHY_INFO and R_TROPHY_RANKING_LIST (OnRecv_A_TROPHY_*): the rows of the
 // client's TrophyTBL; a team that has been made holds trophy 1, and the other parts of the server
-// award theirs with AwardTrophy. A trophy's ranking lists the teams that hold it, most first; one
-// that no team holds is answered as trophy 0.
+// award theirs with AwardTrophy. A trophy's ranking lists the server's teams that hold it, most
+// first; one that no team holds is answered as trophy 0.
 // The collection, R_COLLECTION_REWARD (OnRecv_A_COLLECTION_REWARD): the series of the client's
 // Collectiontbl and CollectionListtbl; a series' reward is given once, when the cards sent are the
 // account's own and hold every player of the series. The reward goes to the mailbox.
@@ -342,23 +342,23 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>The holders of a trophy, most first.</summary>
-		static List<KeyValuePair<Account, int>> Holders(int uid)
+		/// <summary>The holders of a trophy among a server's accounts, most first.</summary>
+		static List<KeyValuePair<Account, int>> Holders(Accounts accounts, int uid)
 		{
 			List<KeyValuePair<Account, int>> holders = new List<KeyValuePair<Account, int>>();
 			foreach (KeyValuePair<Account, Dictionary<int, int>> a in trophies)
 			{
 				int count;
-				if (a.Value.TryGetValue(uid, out count) && 0 < count)
+				if (accounts.Holds(a.Key) && a.Value.TryGetValue(uid, out count) && 0 < count)
 					holders.Add(new KeyValuePair<Account, int>(a.Key, count));
 			}
 			holders.Sort((x, y) => y.Value.CompareTo(x.Value));
 			return holders;
 		}
 
-		static int RankOf(Account account, int uid)
+		static int RankOf(Session session, int uid)
 		{
-			return Holders(uid).FindIndex(x => x.Key == account) + 1;
+			return Holders(session.server.accounts, uid).FindIndex(x => x.Key == session.account) + 1;
 		}
 
 		/// <summary>Each trophy held: UID, the holder's rank, the count held.</summary>
@@ -372,7 +372,7 @@ namespace GameServer
 				foreach (KeyValuePair<int, int> t in held)
 				{
 					answer.Write(t.Key);
-					answer.Write(RankOf(session.account, t.Key));
+					answer.Write(RankOf(session, t.Key));
 					answer.Write(t.Value);
 				}
 				Console.WriteLine("trophies " + session.account.userID + " " + held.Count);
@@ -388,11 +388,11 @@ namespace GameServer
 			{
 				int count;
 				TrophiesOf(session.account).TryGetValue(uid, out count);
-				List<KeyValuePair<Account, int>> holders = Holders(uid);
+				List<KeyValuePair<Account, int>> holders = Holders(session.server.accounts, uid);
 				if (holders.Count == 0)
 					uid = 0;							// a trophy no one holds has no ranking
 				answer.Write(uid);
-				answer.Write(RankOf(session.account, uid));
+				answer.Write(RankOf(session, uid));
 				answer.Write(count);
 				answer.Write((byte)holders.Count);
 				for (int i = 0; i < holders.Count; ++i)

@@ -3,11 +3,12 @@
 // GProtocol.OnRecv_A_RECRUIT_LOBBY_INFO, OnRecv_A_SCOUT_*, OnRecv_A_ROULETTE_* read them. The server
 // keeps each account's scouts with their end time; a scout reports players of its own random choice
 // over the rows of src/Resources/Table/Player.txt, and one of them may be recruited for points while
-// the scout lasts. A roulette spin draws one of eight slots at random; the first spin of an
-// account is free. A legend player (R_LEGEND_INFO, R_LEGEND_MANUFACTURE, R_LEGEND_REWARD, read by
-// GProtocol.OnRecv_A_LEGEND_*) is made from the materials of its row of the client's
-// TBL_LegendMaterial.txt: its item from the inventory and its trophies; it is ready after the row's
-// hours and then joins the team.
+// the scout lasts, into a roster not yet full. A roulette spin draws one of eight slots at random;
+// the first spin of an account is free. The prizes of the roulette and of the capsule machine go
+// by mail, as their answers carry no inventory slot. A legend player (R_LEGEND_INFO,
+// R_LEGEND_MANUFACTURE, R_LEGEND_REWARD, read by GProtocol.OnRecv_A_LEGEND_*) is made from the
+// materials of its row of the client's TBL_LegendMaterial.txt: its item from the inventory and its
+// trophies (won in versus and the season); it is ready after the row's hours and then joins the team.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,10 +22,12 @@ namespace GameServer
 		public const byte NO_SCOUT = 1;
 		public const byte NOT_ENOUGH = 2;
 		public const byte BUSY = 3;
+		public const byte ROSTER_FULL = 4;
 		public const byte NO_FREE = 1;			// the client's roulette refusal 1
 
 		public const int SCOUT_SECONDS = 3600;	// the client counts 3600 seconds from a dispatch
 		public const int REPORT_PLAYERS = 3;
+		public const int ROSTER_MAX = 100;		// the client's CardManager holds 100 cards (no extension is served)
 		public const ushort START_PIECES = 30;	// a new account's pieces
 		public const int PIECE_OFFERS = 3;
 		public const ushort TODAY_MAX_PIECES = 100;
@@ -386,7 +389,8 @@ namespace GameServer
 			{
 				Scout scout = data.scouts.Find(s => s.kind == kind && DateTime.Now < s.end);
 				ScoutPlayer player = scout == null ? null : scout.players.Find(p => p.index == index && p.recruited == false);
-				byte result = player == null ? NO_SCOUT : account.point < player.cost ? NOT_ENOUGH : OK;
+				bool full = ROSTER_MAX <= team.cards.Count;
+				byte result = player == null ? NO_SCOUT : full ? ROSTER_FULL : account.point < player.cost ? NOT_ENOUGH : OK;
 				Team.Card card = null;
 				if (result == OK)
 				{
@@ -401,7 +405,7 @@ namespace GameServer
 				answer.Write(kind);
 				answer.Write(index);
 				answer.Write(account.point);
-				answer.Write((byte)0);				// the roster is not full
+				answer.Write((byte)(full ? 1 : 0));	// the roster is full
 				if (result == OK)
 				{
 					answer.Write(card.uid);
@@ -480,7 +484,8 @@ namespace GameServer
 				if (free)
 					--data.freeRoulette;
 				byte slot = (byte)random.Next(1, slots.GetLength(0) + 1);
-				Console.WriteLine("roulette " + account.userID + " " + type + " slot " + slot);
+				Mail.Give(account, slots[slot - 1, 0], slots[slot - 1, 1]);
+				Console.WriteLine("roulette " + account.userID + " " + type + " slot " + slot + " item " + slots[slot - 1, 0] + " x" + slots[slot - 1, 1]);
 				answer.Write(OK);
 				answer.Write(free ? 0 : itemUID);
 				answer.Write(type);
@@ -748,7 +753,7 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_AUCTION_WEEKLY_PRICE, answer);
 		}
 
-		/// <summary>The cheapest card on sale of that player, enchant and rank at no more than the price offered, not the buyer's own, joins the buyer's cards.</summary>
+		/// <summary>The cheapest card on sale of that player, enchant and rank at no more than the price offered, not the buyer's own, joins the buyer's cards; its card id follows the points.</summary>
 		static void OnAuctionBuy(Session session, PacketRead request)
 		{
 			int playerID = request.ReadInt32();
@@ -781,7 +786,8 @@ namespace GameServer
 				}
 				account.point -= best.price;
 				best.stat = 2;
-				team.cards.Add(new Team.Card { uid = NextCardUID(team), playerID = best.playerID });
+				Team.Card card = new Team.Card { uid = NextCardUID(team), playerID = best.playerID };
+				team.cards.Add(card);
 				Console.WriteLine("auction buy " + account.userID + " trade " + best.tradeNo + " player " + playerID + " for " + best.price);
 				answer.Write(best.tradeNo);
 				answer.Write(best.playerID);
@@ -789,6 +795,7 @@ namespace GameServer
 				answer.Write(best.rank);
 				answer.Write(best.price);
 				answer.Write(account.point);
+				answer.Write(card.uid);
 			}
 			session.Send(PROTOCOL_TYPE.A_AUCTION_BUY, answer);
 		}
@@ -1039,6 +1046,7 @@ namespace GameServer
 				}
 				--capsule.remain[slot];
 				data.capsuleDraws.Add(slot);
+				Mail.Give(account, capsule.items[slot], capsule.counts[slot]);
 				if (slot < 3)
 					capsule.ranking.Insert(0, new KeyValuePair<string, byte>(account.teamName, slot));
 				Console.WriteLine("capsule " + account.userID + " slot " + slot + " item " + capsule.items[slot] + " x" + capsule.counts[slot]);

@@ -453,10 +453,14 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_SEASON_MATCHEND, answer);
 		}
 
+		// The client's TrophyTBL row of the season (type 3): the pennant won.
+		public const int SEASON_TROPHY = 3;
+
 		/// <summary>The pennant race's awards, sent once its rounds are played: answers the series that
 		/// follows (the post-season or the season's result), the user's rank and how many of the
 		/// award players are his; the items of the client's SeasonPennantRaceReward row for his rank
-		/// go by mail. Asked before the last round, or again, it is refused.</summary>
+		/// go by mail; the pennant won brings the season trophy. Asked before the last round, or again,
+		/// it is refused.</summary>
 		static void OnReward(Session session, PacketRead request)
 		{
 			Played played;
@@ -483,6 +487,8 @@ namespace GameServer
 			int rank = RankOf(played, played.userTeam);
 			int items = rank == 1 ? 3 : rank == 2 ? 2 : 1;
 			Mail.Give(session.account, POINT_ITEM, items);
+			if (rank == 1)
+				Mission.AwardTrophy(session.account, SEASON_TROPHY);
 			if (played.postSeason)
 				StartPostSeason(played);
 			else
@@ -497,7 +503,9 @@ namespace GameServer
 			answer.Write((byte)1);					// reward items
 			answer.Write(POINT_ITEM);
 			answer.Write(items);
-			answer.Write((byte)0);					// trophies
+			answer.Write((byte)(rank == 1 ? 1 : 0));	// trophies: the pennant's
+			if (rank == 1)
+				answer.Write(SEASON_TROPHY);
 			session.Send(PROTOCOL_TYPE.A_SEASON_REWARD, answer);
 		}
 

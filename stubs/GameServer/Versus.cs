@@ -40,6 +40,8 @@ namespace GameServer
 		public const byte WIN = 1;
 		public const byte LOSE = 2;
 		public const byte DRAW = 3;
+		// The client's TrophyTBL row of versus (type 2): a ranked match won (MatchServer).
+		public const int VERSUS_TROPHY = 2;
 		public const int START_POINT = 1000;
 		const int POINT_STEP = 20;
 

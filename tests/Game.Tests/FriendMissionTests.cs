@@ -215,6 +215,10 @@ namespace Game.Tests
 			try
 			{
 				server = ToLobby("trophy-test-team", "Trophy Team");
+				// The ranking counts this server's teams (the test's own): a rival holding the team trophy twice ranks first.
+				server::GameServer.Account rival = server.accounts.FindOrCreate("trophy-test-rival");
+				rival.teamName = "Rival Team";
+				server::GameServer.Mission.AwardTrophy(rival, 1);
 				Live<MainMenuSceneUI>().OnMission();
 				StepUntil(() => AppScene.scene is MissionScene && Live<DailyMissionUI>() != null);
 				// The mission lobby (as a link moves there), and its trophy room.
@@ -224,7 +228,7 @@ namespace Game.Tests
 				TrophyRoomManager trophies = Singleton<TrophyRoomManager>.Inst;
 				StepUntil(() => Live<TrophyRoomUI>() != null && trophies.GetTrophyData(1) != null);
 				Assert.Equal(1, trophies.GetTrophyData(1).totalCount);
-				Assert.Equal(1, trophies.GetTrophyData(1).rank);
+				Assert.Equal(2, trophies.GetTrophyData(1).rank);
 				Assert.Null(trophies.GetTrophyData(3));
 
 				Live<TrophyRoomUI>().OnClickTrophyItem(1);

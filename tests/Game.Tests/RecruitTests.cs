@@ -56,7 +56,7 @@ namespace Game.Tests
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
 			{
-				server::GameServer.Account account = EnterLobby(server, "recruit-test-scout", 3000);
+				server::GameServer.Account account = EnterLobby(server, "recruit-test-scout", 5000);
 				Live<MainMenuSceneUI>().OnScout();
 				StepUntil(() => AppScene.scene is PlayerRecruitScene && Live<PlayerRecruitLobbySceneUI>() != null);
 				Live<PlayerRecruitLobbySceneUI>().OnClickScene(PlayerRecruitLobbySceneUI.ButtonType.Scout);
@@ -69,9 +69,9 @@ namespace Game.Tests
 				Live<ScouterSendPopupUI>().OnClickOk();
 				StepFrames(10);
 				Assert.Empty(server::GameServer.Recruit.Of(account).scouts);
-				Assert.Equal(3000, account.point);
+				Assert.Equal(5000, account.point);
 
-				// The amateur scouter (1000 points) reports three players the server chose.
+				// The amateur scouter (1000 points) reports three players the server chose; the top bar shows the points left.
 				scoutUI.OnClickScout((byte)SCOUTER_KIND.AMATEUR);
 				StepUntil(() => Live<ScouterSendPopupUI>() != null);
 				Live<ScouterSendPopupUI>().OnClickOk();
@@ -80,7 +80,9 @@ namespace Game.Tests
 				server::GameServer.Recruit.Scout kept = server::GameServer.Recruit.Of(account).scouts.Single();
 				Assert.True(DateTime.Now < kept.end);
 				Assert.Equal(kept.players.Select(p => p.playerID), scouter.lstPlayerData.Select(p => p.nPlayerID));
-				Assert.Equal(2000, account.point);
+				Assert.Equal(4000, account.point);
+				UILabel topPoint = Live<MainTopUI>().gameObject.FindChildComponentByName<UILabel>("label_Point");
+				Assert.Equal(account.point.ToString("N0"), topPoint.text);
 
 				ScouterPlayer cheapest = scouter.lstPlayerData.OrderBy(p => p.nScoutCost).First();
 				int cards = Singleton<CardManager>.Inst.cardCount;
@@ -88,9 +90,31 @@ namespace Game.Tests
 				StepUntil(() => Live<PlayerRecruitCommonPopupUI>() != null);
 				Live<PlayerRecruitCommonPopupUI>().OnClick1stBtn();
 				StepUntil(() => Singleton<CardManager>.Inst.cardCount == cards + 1);
-				Assert.Equal(2000 - cheapest.nScoutCost, account.point);
+				Assert.Equal(4000 - cheapest.nScoutCost, account.point);
+				Assert.Equal(account.point.ToString("N0"), topPoint.text);
 				Assert.Contains(server::GameServer.Team.Of(account).cards, c => c.playerID == cheapest.nPlayerID);
 				Assert.Empty(server::GameServer.Recruit.Of(account).scouts);
+
+				// With the roster full, the server refuses a signing: the client's full-roster box, nothing paid.
+				scoutUI.OnClickScout((byte)SCOUTER_KIND.AMATEUR);
+				StepUntil(() => Live<ScouterSendPopupUI>() != null);
+				Live<ScouterSendPopupUI>().OnClickOk();
+				StepUntil(() => server::GameServer.Recruit.Of(account).scouts.Count == 1 && Singleton<ScoutManager>.Inst.GetScouterByKind((byte)SCOUTER_KIND.AMATEUR) != null);
+				System.Collections.Generic.List<server::GameServer.Team.Card> roster = server::GameServer.Team.Of(account).cards;
+				lock (server::GameServer.Team.Of(account))
+				{
+					while (roster.Count < server::GameServer.Recruit.ROSTER_MAX)
+						roster.Add(new server::GameServer.Team.Card { uid = 1000 + roster.Count, playerID = cheapest.nPlayerID });
+				}
+				long point = account.point;
+				scoutUI.OnClickRecruit(Singleton<ScoutManager>.Inst.GetScouterByKind((byte)SCOUTER_KIND.AMATEUR).lstPlayerData.OrderBy(p => p.nScoutCost).First().btPlayerIndex);
+				StepUntil(() => Live<PlayerRecruitCommonPopupUI>() != null);
+				Live<PlayerRecruitCommonPopupUI>().OnClick1stBtn();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Assert.Equal(Manage.Utility.GetString(900306), Live<MessageBoxUI>().message);
+				Assert.Equal(server::GameServer.Recruit.ROSTER_MAX, roster.Count);
+				Assert.Equal(point, account.point);
+				Assert.Single(server::GameServer.Recruit.Of(account).scouts);
 			}
 			finally
 			{
@@ -111,10 +135,15 @@ namespace Game.Tests
 				Assert.Equal(1, Singleton<RouletteManager>.Inst.freeRouletteCount);
 				Live<RouletteSelectSlotUI>().OnClickRouletteItem();
 				StepUntil(() => Live<RouletteGambleUI>() != null);
+				int mails = server::GameServer.Mail.Of(account).Count;
 
+				// The slot's prize goes by mail: one of the wheel's prizes.
 				Live<RouletteGambleUI>().OnClickOnce();
 				StepUntil(() => Singleton<RouletteManager>.Inst.freeRouletteCount == 0);
 				Assert.Equal(0, server::GameServer.Recruit.Of(account).freeRoulette);
+				server::GameServer.MailEntry prize = server::GameServer.Mail.Of(account).Skip(mails).Single();
+				Assert.Contains(Enumerable.Range(0, 8).Select(i => Singleton<RouletteManager>.Inst.GetRouletteItemBySlotIndex(Roulette.eType.GOLD, (byte)i)),
+					item => item.itemID == prize.itemUID && item.itemCount == prize.itemCount);
 			}
 			finally
 			{
@@ -204,7 +233,7 @@ namespace Game.Tests
 				Assert.Equal(cheapest, auctionMgr.recruitInfo.selectInfo.price);
 				Assert.Equal(server::GameServer.Recruit.GRAPH_DAYS, Live<AuctionGraphUI>().curData.lst.Count);
 
-				// Buy it.
+				// Buy it: the card is in the client's cards at once.
 				int cards = server::GameServer.Team.Of(account).cards.Count;
 				sceneUI.onClickRecruit(auctionMgr.recruitInfo.selectInfo);
 				StepUntil(() => Live<MessageBoxUI>() != null);
@@ -212,6 +241,8 @@ namespace Game.Tests
 				StepUntil(() => Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT) == 100000 - cheapest);
 				Assert.Equal(100000 - cheapest, account.point);
 				Assert.Equal(cards + 1, server::GameServer.Team.Of(account).cards.Count);
+				server::GameServer.Team.Card bought = server::GameServer.Team.Of(account).cards.Last();
+				Assert.Equal(100002, Singleton<CardManager>.Inst.FindCard(bought.uid).playerID);
 
 				// A lineup card may not be sold: the server refuses it.
 				sceneUI.OnClickPage(PlayerRecruit.AuctionState.Regist);
@@ -220,8 +251,12 @@ namespace Game.Tests
 				Live<MessageBoxUI>().OnClickOk();
 				Assert.Null(Live<AuctionRegistBoxUI>());
 
-				// The bench card goes on sale at its average price, then is taken back.
-				Live<AuctionRegistUI>().OnClickRegist(100);
+				// The page lists the cards in no roster (the bought one too); a tap on the bench card's row puts it
+				// on sale at its average price, then it is taken back and the count follows.
+				AuctionRegistUI registUI = Live<AuctionRegistUI>();
+				StepUntil(() => registUI.GetComponentsInChildren<AuctionListItemUI>().Length == 2);
+				Assert.Equal(new[] { 100, bought.uid }.OrderBy(u => u), registUI.GetComponentsInChildren<AuctionListItemUI>().Select(r => r.GetComponentInChildren<Unit.PlayerBaseUI>().player.uniqueID).OrderBy(u => u));
+				registUI.GetComponentsInChildren<AuctionListItemUI>().Single(r => r.GetComponentInChildren<Unit.PlayerBaseUI>().player.uniqueID == 100).OnClickRegistItem();
 				StepUntil(() => Live<AuctionRegistBoxUI>() != null);
 				Live<AuctionRegistBoxUI>().OnClickRegist();
 				StepUntil(() => Live<PlayerRecruitCommonPopupUI>() != null);
@@ -232,11 +267,14 @@ namespace Game.Tests
 					listing = server::GameServer.Recruit.market.listings.Single(l => l.seller == account);
 				Assert.DoesNotContain(server::GameServer.Team.Of(account).cards, c => c.uid == 100);
 				Assert.Equal(100000 - cheapest - 100, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));	// the listing fee
+				UILabel registCount = registUI.gameObject.FindChildComponentByName<UILabel>("label_RegistCount");
+				Assert.Equal("1/5", registCount.text);
+				Assert.DoesNotContain(registUI.GetComponentsInChildren<AuctionListItemUI>(), r => r.GetComponentInChildren<Unit.PlayerBaseUI>().player.uniqueID == 100);
 
 				Live<AuctionRecruitRegistListItem>().OnClickFail();
 				StepUntil(() => Live<MessageBoxUI>() != null);
 				Live<MessageBoxUI>().OnClickOk();
-				StepUntil(() => Singleton<CardManager>.Inst.FindCard(100) != null);
+				StepUntil(() => Singleton<CardManager>.Inst.FindCard(100) != null && registCount.text == "0/5");
 				Assert.Contains(server::GameServer.Team.Of(account).cards, c => c.uid == 100);
 				lock (server::GameServer.Recruit.market)
 					Assert.DoesNotContain(listing, server::GameServer.Recruit.market.listings);
@@ -261,6 +299,7 @@ namespace Game.Tests
 				StepUntil(() => AppScene.scene is CapsuleScene && Singleton<Capsule.CapsuleManager>.Inst.uid != 0);
 				CapsuleScene scene = (CapsuleScene)AppScene.scene;
 				Assert.Equal(3, scene.remainCoin);
+				int mails = server::GameServer.Mail.Of(account).Count;
 
 				scene.sceneUI.OnClickTriggerTen();
 				StepUntil(() => Live<MessageBoxUI>() != null);
@@ -274,6 +313,16 @@ namespace Game.Tests
 				byte last = data.capsuleDraws[2];
 				UILabel itemDesc = scene.sceneUI.effectUI.effResult.gameObject.FindChildComponentByName<UILabel>("ItemDesc");
 				Assert.Equal(Manage.Utility.GetString(ItemTBL.GetData(machine.items[last]).itemName) + " x" + machine.counts[last], itemDesc.text);
+
+				// Each prize drawn is in the mail; the screen shows the coins and the prizes left, a row each.
+				Assert.Equal(data.capsuleDraws.Select(slot => machine.items[slot] + " x" + machine.counts[slot]),
+					server::GameServer.Mail.Of(account).Skip(mails).Select(m => m.itemUID + " x" + m.itemCount));
+				Assert.Equal("0", scene.sceneUI.gameObject.FindChildComponentByName<UILabel>("label_Coin").text);
+				CapsuleListItem[] rows = scene.sceneUI.capsuleListUI.GetComponentsInChildren<CapsuleListItem>().Where(r => r.gameObject.activeInHierarchy).ToArray();
+				int[] left;
+				lock (machine)
+					left = machine.remain.ToArray();
+				Assert.Equal(left.Select(n => n > 0 ? n.ToString() : string.Empty), rows.Select(r => r.gameObject.FindChildComponentByName<UILabel>("label_Count").text));
 			}
 			finally
 			{
@@ -310,7 +359,7 @@ namespace Game.Tests
 				Assert.Equal(Legend.CardState.None, legendMgr.FindCard(1).cardState);
 				Assert.Single(server::GameServer.Upgrade.ItemsOf(account), i => i.itemID == 72000001);
 
-				// Trophies 2 and 3 won (as a match would): the legend is made, and it takes no hours.
+				// Trophies 2 and 3 won (as a ranked versus win and a pennant award them): the legend is made, and it takes no hours.
 				server::GameServer.Mission.AwardTrophy(account, 2);
 				server::GameServer.Mission.AwardTrophy(account, 3);
 				Live<ManufactureMaterialUI>().OnClickManufacture();

@@ -286,12 +286,22 @@ namespace Game.Tests
 				Assert.True(seasonMgr.seasonInfo.isHasPostSeason);
 
 				// The pennant's awards bring their items (by mail) and the playoffs: every team is seeded by its rank.
+				var seasonTrophy = Singleton<TrophyRoomManager>.Inst.GetTrophyData(server::GameServer.Season.SEASON_TROPHY);
+				int trophies = seasonTrophy == null ? 0 : seasonTrophy.totalCount;
 				((SeasonMainScene)SubScene()).OnMatchStart();
 				StepUntil(() => seasonMgr.seriesType == SeasonSeries.PostSeason_A && seasonMgr.status == SeasonStatus.Playing && SubScene() is SeasonMainScene);
 				Assert.Equal(mails + 1, server::GameServer.Mail.Of(account).Count);
 				Assert.NotEmpty(seasonMgr.rewardInfo.providedRewardInfo.rewardItems);
 				Assert.Equal(new[] { 1, 2, 3, 4 }, seasonMgr.teamMgr.teams.Select(t => t.seedNo).OrderBy(n => n));
 				Assert.NotNull(seasonMgr.GetUserMatchPlay());
+
+				// The pennant won (first, ties too) brings the season trophy to the account and the client's trophy room; another rank none.
+				int won = seasonMgr.rewardInfo.providedRewardInfo.seasonRank == 1 ? 1 : 0;
+				int held;
+				server::GameServer.Mission.TrophiesOf(account).TryGetValue(server::GameServer.Season.SEASON_TROPHY, out held);
+				Assert.Equal(won, held);
+				seasonTrophy = Singleton<TrophyRoomManager>.Inst.GetTrophyData(server::GameServer.Season.SEASON_TROPHY);
+				Assert.Equal(trophies + won, seasonTrophy == null ? 0 : seasonTrophy.totalCount);
 
 				// The post-season's reward asked for before its series are played is refused: nothing changes.
 				((SeasonScene)AppScene.scene).sceneProtocol.OnSend_R_SEASON_POSTSEASON_REWARD();

@@ -119,6 +119,43 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EachMatchWonBringsTheVersusTrophy()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				// Matches against the kept team until one is won (the server's draw), each through its result pages.
+				EnterSimulation(server, "versus-trophy-team");
+				server::GameServer.Versus.Data data = ServerData(server, "versus-trophy-team");
+				Func<int> won = () => { lock (data) return data.games.Count(g => g.result == server::GameServer.Versus.WIN); };
+				for (int match = 0; match < 20 && won() == 0; match++)
+				{
+					lock (data)
+						data.tickets = server::GameServer.Versus.MAX_TICKET;
+					((VersusModeScene)SubScene()).versusModeUI.OnClickInGameStart();
+					StepUntil(() => SubScene() is VersusMatchResultScene);
+					VersusMatchResultScene result = (VersusMatchResultScene)SubScene();
+					result.OnNextPage();
+					result.OnPickItem();
+					result.OnNextPage();
+					result.OnNextPage();
+					StepUntil(() => SubScene() is VersusModeScene);
+				}
+
+				// The account holds a versus trophy (the TrophyTBL row of type 2) for each match won, none for the others.
+				int held;
+				server::GameServer.Mission.TrophiesOf(server.accounts.FindOrCreate("versus-trophy-team")).TryGetValue(server::GameServer.Versus.VERSUS_TROPHY, out held);
+				Assert.Equal(1, won());
+				Assert.Equal(won(), held);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void RankHistoryListsTheUserAndTheKeptTeamByPoints()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
