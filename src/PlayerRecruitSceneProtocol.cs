@@ -231,6 +231,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
 	{
 		if (!CheckResult(GProtocol.OnRecv_A_PIECE_DAILYCOUNT_EXTEND(reader)))
 			return;
+		MainTopUI.RefreshMyMoney();
 		PlayerRecruitPlayerPieceScene piece = Current<PlayerRecruitPlayerPieceScene>();
 		if (piece != null)
 			piece.RefreshTodayPieceInfo();
@@ -306,6 +307,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
 			return;
 		// The bought card's id follows the buy's answer: it joins the cards at once.
 		cardMgr.BuildCard(reader.ReadInt32(), info.playerID, info.enchant, info.rank);
+		MainTopUI.RefreshMyMoney();
 		MessageUI.Active(933105, -1, true, false);
 		PlayerRecruitAuctionScene auction = Current<PlayerRecruitAuctionScene>();
 		if (auction != null)
@@ -352,6 +354,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
 		Auction.DefaultRegistInfo info;
 		if (!CheckResult(GProtocol.OnRecv_A_AUCTION_REGIST(reader, out info)))
 			return;
+		MainTopUI.RefreshMyMoney();
 		// The listed card leaves the inventory while it is for sale.
 		cardMgr.RemoveCard(info.uID);
 		info.stat = Auction.AuctionRegistState.Sale;
