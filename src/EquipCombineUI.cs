@@ -54,6 +54,14 @@ public class EquipCombineUI : UIBase
 	}
 
 	/// <summary>
+	/// A tap on a piece of the combine list (its rows come with the list's prefab).
+	/// </summary>
+	public void OnClickEquip(int uniqueID)
+	{
+		OnSelectEquip(Singleton<EquipManager>.Inst.FindEquip(uniqueID));
+	}
+
+	/// <summary>
 	/// Combines when all the pieces are picked.
 	/// </summary>
 	public void OnClickCombine()

@@ -214,9 +214,13 @@ public class PlayerRecruitSceneProtocol : IProtocol
 		if (!CheckResult(GProtocol.OnRecv_A_PIECE_EXCHANGE(reader, ref info)))
 			return;
 		PlayerPiece.PlayerPieceData data = playerPieceMgr.playerPieceData;
+		// The new card, of the slot's player.
+		PlayerPiece.PiecePlayerInfo offer = data.FindPiecePlayerBySlot(info.slotNo);
+		if (offer != null)
+			cardMgr.BuildCard(info.playerUID, offer.playerUID, info.btEnchant, info.btRank);
 		data.curPiece = (ushort)System.Math.Max(0, data.curPiece - info.usePiece);
 		MessageUI.Active(928012, -1, true, false);
-		// The new card and the offers left come with a fresh piece list.
+		// The offers left come with a fresh piece list.
 		GProtocol.OnSend_R_PIECE_INFO();
 	}
 

@@ -22,9 +22,9 @@ public class PlayerUpgradeScene : TeamManageSubScene
 
 	public override void Enter()
 	{
-		// The sub-scene type is read before base.Enter() runs, and only the three upgrade types
-		// are re-applied.
-		TeamManageSubScene.Type type = (TeamManageSubScene.Type)Singleton<AppScene>.Inst.subSceneType;
+		// The type this scene was entered as (it stands for three) is read before base.Enter()
+		// records the scene's own, and only the three upgrade types are re-applied.
+		TeamManageSubScene.Type type = this.sceneMgr.currentState;
 		base.Enter();
 		if (type == TeamManageSubScene.Type.PlayerEnchant || type == TeamManageSubScene.Type.PlayerTraining || type == TeamManageSubScene.Type.PlayerRankUp)
 		{

@@ -36,8 +36,8 @@ public class PlayerUpgradeSceneUI : UIBase
 	public PlayerUpgradeScene scene;
 
     /// <summary>
-    /// Opens the enchant tab by default. When another screen has already chosen a player, it
-    /// instead opens the tab for the stored sub-scene type with that player selected.
+    /// Opens the tab of the stored sub-scene type (training, rank-up, else the enchant). When another
+    /// screen has already chosen a player, that tab opens with the player selected.
     /// </summary>
     public void Initialize(PlayerUpgradeScene scene)
     {
@@ -99,6 +99,14 @@ public class PlayerUpgradeSceneUI : UIBase
             // Cleared so the direct open happens only once. If the sub-scene type matched none of
             // the three tabs, no tab is opened at all.
             TeamManage.App.Utility.ClearSelPlayer();
+        }
+        else if ((TeamManageSubScene.Type)Singleton<AppScene>.Inst.subSceneType == TeamManageSubScene.Type.PlayerTraining)
+        {
+            OnTraining();
+        }
+        else if ((TeamManageSubScene.Type)Singleton<AppScene>.Inst.subSceneType == TeamManageSubScene.Type.PlayerRankUp)
+        {
+            OnRankUp();
         }
         else
         {

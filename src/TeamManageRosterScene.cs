@@ -235,9 +235,13 @@ public class TeamManageRosterScene : TeamManageSubScene
 		this.Apply();
 	}
 
+	/// <summary>
+	/// The lineup of the other DH flag is drawn at once, on the tab that shows.
+	/// </summary>
 	public void ChangeDH(bool isDHo, bool forced = false)
 	{
 		this.setInfo.SetDHType(isDHo);
+		this.ChangeLineupType(this.setInfo.lineupType, true);
 	}
 
 	/// <summary>

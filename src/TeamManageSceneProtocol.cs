@@ -355,6 +355,7 @@ public class TeamManageSceneProtocol : IProtocol
 
 	public void OnSend_R_TEAMSTAFF_TRADE(List<int> lstUID, byte[] lstProb, long costCash, byte kindID)
 	{
+		staffTradeUIDs = lstUID;
 		GProtocol.OnSend_R_TEAMSTAFF_TRADE(lstUID, lstProb, costCash, kindID);
 	}
 
@@ -364,6 +365,9 @@ public class TeamManageSceneProtocol : IProtocol
 		byte kindID;
 		if (!CheckResult(GProtocol.OnRecv_A_TEAMSTAFF_TRADE(reader, out lstData, out kindID)))
 			return;
+		// The staff traded are gone; the answer does not name them.
+		foreach (int uid in staffTradeUIDs)
+			Singleton<StaffManager>.Inst.RemoveCard(uid);
 		staffKindID = kindID;
 		ShowStaffSuggest(lstData, kindID, false);
 	}
@@ -395,6 +399,9 @@ public class TeamManageSceneProtocol : IProtocol
 
 	// The kind of the staff trade in progress; the re-offer and select replies do not carry it.
 	byte staffKindID;
+
+	// The staff sent in the last trade request.
+	List<int> staffTradeUIDs = new List<int>();
 
 	void ShowStaffSuggest(List<TradeStaffSuggestData> lstData, byte kindID, bool reoffer)
 	{

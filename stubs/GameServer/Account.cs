@@ -10,7 +10,7 @@ namespace GameServer
 		public int userKey;
 		public string userID;
 		public string teamName;		// null until a team is created
-		public byte teamNo;
+		public byte teamNo = 1;		// the team chosen at the team creation (the first until then)
 		public byte nation;
 		public long point;
 		public long cash;

@@ -563,11 +563,12 @@ namespace GameServer
 				data.pieces -= offer.needPiece;
 				account.point -= offer.needGold;
 				offer.exchanged = true;
-				team.cards.Add(new Team.Card { uid = NextCardUID(team), playerID = offer.playerID });
-				Console.WriteLine("piece exchange " + account.userID + " slot " + slotNo + " player " + offer.playerID);
+				Team.Card card = new Team.Card { uid = NextCardUID(team), playerID = offer.playerID };
+				team.cards.Add(card);
+				Console.WriteLine("piece exchange " + account.userID + " slot " + slotNo + " player " + offer.playerID + " card " + card.uid);
 
 				answer.Write(offer.slotNo);
-				answer.Write(offer.playerID);
+				answer.Write(card.uid);				// the new card (its player is the slot's)
 				answer.Write((byte)0);				// enchant
 				answer.Write((ushort)offer.needPiece);
 				answer.Write((byte)0);				// rank

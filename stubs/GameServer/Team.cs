@@ -1,16 +1,22 @@
 // Stands in for the game's server (not part of the game): the team's cards and its lineup, sent in
 // E_LOAD_CARDINFO, and the team management requests (lobby info, lineup swaps, a bench card in for a
 // lineup card, release, player trade), answered the way TeamManageSceneProtocol's GProtocol.OnRecv_*
-// read them. An account with a team and no cards gets the 13 players of src/Resources/Table/Player.txt
-// and a lineup of them by their main position; the server keeps the lineup, so a swap is there at the
-// next load. Cards outside the lineup (the bench) come from recruiting. The team's staff are the five
-// of src/Resources/Table/Staff.txt, the first of each position in the team's three staff slots, sent
-// in E_LOAD_CARDINFO_EX; staff swaps and releases are answered as GProtocol reads them.
+// read them. An account with a team and no cards gets the players of src/Resources/Table/Player.txt of
+// the team chosen at its creation and a lineup of them by their main position: the lineup with DH and,
+// less the DH, the lineup without DH, where the pitcher bats in the DH's place; the server keeps both,
+// so a swap is there at the next load. Cards outside the lineup (the bench) come from recruiting. The
+// team's staff are the five of src/Resources/Table/Staff.txt, the first of each position in the team's
+// three staff slots, sent in E_LOAD_CARDINFO_EX; staff swaps and releases are answered as GProtocol
+// reads them. A staff trade (R_TEAMSTAFF_TRADE, _SELECT, _REOFFER, _CHECK) takes staff off the slots of
+// one grade: the count of offers is the Staff_TradeCount.txt row of the kind and the staff traded, each
+// offer a staff of Staff.txt of the grade drawn by the TradePer.txt row of the kind and grade, the
+// grade of its StaffTradeOption.txt row made likelier by the steps bought; the offers wait for a choice.
 // The team uniform (R_EQUIP_UNIFORM, R_UNEQUIP_UNIFORM, read by GProtocol.OnRecv_A_EQUIP_UNIFORM and
 // OnRecv_A_UNEQUIP_UNIFORM): a uniform item of the account's inventory (the items of TBL_ItemTBL.txt
 // with effect category 5) is worn by a roster; the server keeps which one each roster wears.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Runtime.CompilerServices;
 
 namespace GameServer
@@ -35,13 +41,10 @@ namespace GameServer
 		static readonly Random random = new Random();
 
 		// PlayerPosition: DH 0, P 1, C 2 .. RF 9, SP 10, RP 11, CP 12.
-		const byte SP = 10, RP = 11, CP = 12;
+		const byte DH = 0, SP = 10, RP = 11, CP = 12;
 
-		// The players of Player.txt: id and main position.
-		static readonly int[,] players = {
-			{ 100001, 10 }, { 100002, 10 }, { 100003, 11 }, { 100004, 12 },
-			{ 100005, 2 }, { 100006, 3 }, { 100007, 4 }, { 100008, 5 }, { 100009, 6 },
-			{ 100010, 7 }, { 100011, 8 }, { 100012, 9 }, { 100013, 0 } };
+		// Player.txt's columns: playerID, playerNO, teamID, teamNo, kind, year, mainPosition.
+		const int TEAM_NO = 3, MAIN_POSITION = 6;
 
 		// Staff.Position: manager 1, pitching 2, batting 3; one staff slot each.
 		const int STAFF_SLOTS = 3;
@@ -57,6 +60,12 @@ namespace GameServer
 
 		// A_TEAMSTAFF_SWAPINVEN: the card is not held or is in a slot; the same staff is in a slot.
 		const byte STAFF_NOT_HELD = 1, STAFF_SAME = 100;
+
+		// Trade.StateType: the kinds of staff traded, managers (position 1) or coaches.
+		const byte KIND_MANAGER = 1;
+
+		// Staff.txt's columns: staffNO, staffID, position, grade.
+		const int STAFF_ID = 1, STAFF_POSITION = 2, STAFF_GRADE = 3;
 
 		public class Staff
 		{
@@ -80,6 +89,14 @@ namespace GameServer
 			public long price;
 		}
 
+		/// <summary>A staff offered for traded staff, until one is chosen.</summary>
+		public class StaffOffer
+		{
+			public int staffID;
+			public byte position;
+			public byte grade;
+		}
+
 		/// <summary>A lineup slot: pitchers and batters (with DH) keep their own order.</summary>
 		public class Slot
 		{
@@ -93,12 +110,19 @@ namespace GameServer
 		{
 			public readonly List<Card> cards = new List<Card>();
 			public readonly List<Slot> lineup = new List<Slot>();
+			// The batters of the lineup without DH (the pitchers are those of the lineup).
+			public readonly List<Slot> lineupWithoutDH = new List<Slot>();
 			public readonly List<Offer> offers = new List<Offer>();
 			public readonly List<Staff> staffs = new List<Staff>();
 			// The staff of each slot (position - 1), or null.
 			public readonly Staff[] staffSlots = new Staff[STAFF_SLOTS];
 			// The inventory uid of the uniform each roster wears, by roster number.
 			public readonly Dictionary<byte, int> uniforms = new Dictionary<byte, int>();
+			// The staff offers of a trade waiting for a choice, the kind and grade traded and whether they were offered again.
+			public readonly List<StaffOffer> staffOffers = new List<StaffOffer>();
+			public byte staffTradeKind;
+			public int staffTradeGrade;
+			public bool staffReoffered;
 		}
 
 		static readonly ConditionalWeakTable<Account, Data> teams = new ConditionalWeakTable<Account, Data>();
@@ -114,6 +138,9 @@ namespace GameServer
 			handlers[PROTOCOL_TYPE.R_TEAMCARD_TRADE] = OnTrade;
 			handlers[PROTOCOL_TYPE.R_TEAMCARD_TRADE_SELECT] = OnTradeSelect;
 			handlers[PROTOCOL_TYPE.R_TEAMSTAFF_TRADE_CHECK] = OnStaffTradeCheck;
+			handlers[PROTOCOL_TYPE.R_TEAMSTAFF_TRADE] = OnStaffTrade;
+			handlers[PROTOCOL_TYPE.R_TEAMSTAFF_TRADE_SELECT] = OnStaffTradeSelect;
+			handlers[PROTOCOL_TYPE.R_TEAMSTAFF_TRADE_REOFFER] = OnStaffTradeReoffer;
 			handlers[PROTOCOL_TYPE.R_TEAMSTAFF_SWAPINVEN] = OnStaffSwapInven;
 			handlers[PROTOCOL_TYPE.R_TEAMSTAFF_RELEASE] = OnStaffRelease;
 			handlers[PROTOCOL_TYPE.R_EQUIP_UNIFORM] = OnEquipUniform;
@@ -129,15 +156,18 @@ namespace GameServer
 				if (data.cards.Count == 0 && account.hasTeam)
 				{
 					byte pitchers = 0, batters = 0;
-					for (int i = 0; i < players.GetLength(0); ++i)
+					foreach (int[] player in Rows("Player.txt").FindAll(r => r[TEAM_NO] == account.teamNo))
 					{
-						Card card = new Card { uid = i + 1, playerID = players[i, 0] };
+						Card card = new Card { uid = data.cards.Count + 1, playerID = player[0] };
 						data.cards.Add(card);
-						byte position = (byte)players[i, 1];
+						byte position = (byte)player[MAIN_POSITION];
 						Slot slot = new Slot { uid = card.uid, position = position };
 						slot.index = slot.isPitcher ? pitchers++ : batters++;
 						data.lineup.Add(slot);
+						if (slot.isPitcher == false && position != DH)
+							data.lineupWithoutDH.Add(new Slot { uid = slot.uid, position = position, index = slot.index });
 					}
+					Console.WriteLine("team " + account.teamNo + " of " + account.teamName + ": players " + string.Join(",", data.cards.ConvertAll(c => c.playerID)));
 					for (int i = 0; i < staffTable.GetLength(0); ++i)
 					{
 						Staff staff = new Staff { uid = i + 1, staffID = staffTable[i, 0], position = (byte)staffTable[i, 1] };
@@ -172,13 +202,20 @@ namespace GameServer
 				if (data.lineup.Count == 0)
 					return;
 				answer.Write(ROSTER_NO);
-				answer.Write((byte)data.lineup.Count);
+				answer.Write((byte)(data.lineup.Count + data.lineupWithoutDH.Count));
 				foreach (Slot slot in data.lineup)
 				{
 					answer.Write(slot.uid);
 					answer.Write(slot.position);
 					answer.Write(slot.index);
 					answer.Write((byte)1);			// the lineup with DH
+				}
+				foreach (Slot slot in data.lineupWithoutDH)
+				{
+					answer.Write(slot.uid);
+					answer.Write(slot.position);
+					answer.Write(slot.index);
+					answer.Write((byte)0);			// the lineup without DH
 				}
 			}
 		}
@@ -379,7 +416,16 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_MANAGE_LOBBY_INFO, answer);
 		}
 
-		/// <summary>Two cards of the lineup trade their order and position; both must be pitchers or both batters.</summary>
+		/// <summary>A card's slot in the lineup of the DH flag: a pitcher's in the lineup, a batter's in the lineup with or without DH.</summary>
+		static Slot FindSlot(Data data, int uid, byte dh)
+		{
+			Slot slot = data.lineup.Find(s => s.uid == uid);
+			if (dh == 0 && (slot == null || slot.isPitcher == false))
+				slot = data.lineupWithoutDH.Find(s => s.uid == uid);
+			return slot;
+		}
+
+		/// <summary>Two cards of the lineup (with or without DH) trade their order and position; both must be pitchers or both batters.</summary>
 		static void OnSwapLineup(Session session, PacketRead request)
 		{
 			// The fields in the order GProtocol.OnSend_R_TEAMCARD_SWAPLINEUP writes them.
@@ -394,8 +440,8 @@ namespace GameServer
 			Answer answer = new Answer();
 			lock (data)
 			{
-				Slot dest = data.lineup.Find(s => s.uid == destUID);
-				Slot src = data.lineup.Find(s => s.uid == srcUID);
+				Slot dest = FindSlot(data, destUID, dh);
+				Slot src = FindSlot(data, srcUID, dh);
 				if (rosterNo != ROSTER_NO || dest == null || src == null || dest == src || dest.isPitcher != src.isPitcher)
 				{
 					Console.WriteLine("swap lineup " + destUID + " " + srcUID + " refused");
@@ -423,7 +469,7 @@ namespace GameServer
 			}
 			session.Send(PROTOCOL_TYPE.A_TEAMCARD_SWAPLINEUP, answer);
 		}
-			/// <summary>Two batters of the lineup trade their field positions and keep their batting order.</summary>
+			/// <summary>Two batters of the lineup (with or without DH) trade their field positions and keep their batting order.</summary>
 		static void OnSwapLineupPosition(Session session, PacketRead request)
 		{
 			// The fields in the order GProtocol.OnSend_R_TEAMCARD_SWAPLINEUP_POSITION writes them.
@@ -438,8 +484,8 @@ namespace GameServer
 			Answer answer = new Answer();
 			lock (data)
 			{
-				Slot dest = data.lineup.Find(s => s.uid == destUID);
-				Slot src = data.lineup.Find(s => s.uid == srcUID);
+				Slot dest = FindSlot(data, destUID, dh);
+				Slot src = FindSlot(data, srcUID, dh);
 				if (rosterNo != ROSTER_NO || dest == null || src == null || dest == src || dest.isPitcher || src.isPitcher)
 				{
 					Console.WriteLine("swap position " + destUID + " " + srcUID + " refused");
@@ -461,7 +507,7 @@ namespace GameServer
 				answer.Write(src.uid);
 				answer.Write(src.position);
 				answer.Write(src.index);
-				answer.Write((byte)0);				// the league is the same
+				answer.Write(dh);					// the lineup the client applies it to
 			}
 			session.Send(PROTOCOL_TYPE.A_TEAMCARD_SWAPLINEUP_POSITION, answer);
 		}
@@ -502,6 +548,10 @@ namespace GameServer
 
 				data.lineup.Remove(dest);
 				data.lineup.Add(new Slot { uid = src.uid, position = dest.position, index = dest.index });
+				// The card leaves the lineup without DH too.
+				Slot withoutDH = data.lineupWithoutDH.Find(s => s.uid == destUID);
+				if (withoutDH != null)
+					withoutDH.uid = src.uid;
 				Console.WriteLine("swap inven " + destUID + " " + srcUID);
 
 				answer.Write(SWAPPED);
@@ -518,10 +568,25 @@ namespace GameServer
 
 		static int MainPosition(int playerID)
 		{
-			for (int i = 0; i < players.GetLength(0); ++i)
-				if (players[i, 0] == playerID)
-					return players[i, 1];
-			return -1;
+			int[] player = Rows("Player.txt").Find(r => r[0] == playerID);
+			return player == null ? -1 : player[MAIN_POSITION];
+		}
+
+		/// <summary>The number fields of a client table's rows (text fields read 0).</summary>
+		static List<int[]> Rows(string table)
+		{
+			List<int[]> rows = new List<int[]>();
+			foreach (string line in File.ReadAllLines(Attendance.FindTable(table)))
+			{
+				if (line.StartsWith("#") || line.Trim().Length == 0)
+					continue;
+				string[] fields = line.Split('\t');
+				int[] row = new int[fields.Length];
+				for (int i = 0; i < fields.Length; ++i)
+					int.TryParse(fields[i], out row[i]);
+				rows.Add(row);
+			}
+			return rows;
 		}
 
 		/// <summary>The cards may go when each is held, on the bench and not locked.</summary>
@@ -653,10 +718,11 @@ namespace GameServer
 					return;
 				}
 
+				List<int[]> players = Rows("Player.txt");
 				for (int i = 0; i < cards.Count / CARDS_PER_OFFER; ++i)
 				{
-					int row = random.Next(players.GetLength(0));
-					data.offers.Add(new Offer { playerID = players[row, 0], price = 1000 * (row + 1) });
+					int row = random.Next(players.Count);
+					data.offers.Add(new Offer { playerID = players[row][0], price = 1000 * (row + 1) });
 				}
 				answer.Write((byte)data.offers.Count);
 				WriteTradeOffers(answer, data.offers);
@@ -717,16 +783,259 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_TEAMCARD_TRADE_SELECT, answer);
 		}
 
-		/// <summary>No staff offers are waiting.</summary>
+		/// <summary>The staff offers as the check and re-offer answers read them: the cards, then no added stats.</summary>
+		static void WriteStaffOffers(Answer answer, List<StaffOffer> offers)
+		{
+			answer.Write((byte)offers.Count);
+			for (int i = 0; i < offers.Count; ++i)
+			{
+				answer.Write(i + 1);				// offer index (0 is none chosen)
+				answer.Write(offers[i].staffID);
+				answer.Write(offers[i].grade);
+				answer.Write(STAFF_STYLE);
+				answer.Write((byte)0);
+				answer.Write((byte)0);
+			}
+			answer.Write((byte)0);					// added stats
+		}
+
+		/// <summary>The staff offers of an earlier trade still waiting for a choice, or none.</summary>
 		static void OnStaffTradeCheck(Session session, PacketRead request)
 		{
+			Data data = Of(session.account);
 			Answer answer = new Answer();
-			answer.Write((byte)0);
-			answer.Write((byte)0);					// kind
-			answer.Write((byte)0);					// not a re-offer
-			answer.Write((byte)0);					// offers
-			answer.Write((byte)0);					// stats
+			lock (data)
+			{
+				answer.Write((byte)0);
+				answer.Write(data.staffTradeKind);
+				answer.Write(data.staffReoffered);
+				WriteStaffOffers(answer, data.staffOffers);
+			}
 			session.Send(PROTOCOL_TYPE.A_TEAMSTAFF_TRADE_CHECK, answer);
+		}
+
+		/// <summary>The staff cards traded: each held, off the slots, not locked, of the kind and of one grade; else null.</summary>
+		static List<Staff> TradeStaffs(Data data, List<int> uids, byte kind)
+		{
+			List<Staff> staffs = new List<Staff>();
+			foreach (int uid in uids)
+			{
+				Staff staff = data.staffs.Find(s => s.uid == uid);
+				if (staff == null || staff.isLock || Array.IndexOf(data.staffSlots, staff) >= 0 || staffs.Contains(staff)
+					|| (staff.position == KIND_MANAGER) != (kind == KIND_MANAGER) || (staffs.Count > 0 && StaffGrade(staff.staffID) != StaffGrade(staffs[0].staffID)))
+					return null;
+				staffs.Add(staff);
+			}
+			return staffs.Count == 0 ? null : staffs;
+		}
+
+		static int StaffGrade(int staffID)
+		{
+			int[] row = Rows("Staff.txt").Find(r => r[STAFF_ID] == staffID);
+			return row == null ? 0 : row[STAFF_GRADE];
+		}
+
+		/// <summary>
+		/// Offers drawn for a trade of the kind and grade: each a manager or a coach by the TradePer.txt
+		/// row's rates, its grade by the row's grade rates (the option's grade raised by bonus), and a
+		/// staff of Staff.txt of that grade.
+		/// </summary>
+		static List<StaffOffer> DrawStaffOffers(byte kind, int grade, int count, int[] option, int bonus)
+		{
+			// kind, grade, managerPer, coachPer, manager grades 1..5, coach grades 1..5
+			int[] per = Rows("TradePer.txt").Find(r => r[0] == kind && r[1] == grade);
+			List<int[]> staffTable = Rows("Staff.txt");
+			List<StaffOffer> offers = new List<StaffOffer>();
+			for (int i = 0; i < count; ++i)
+			{
+				bool manager = random.Next(per[2] + per[3]) < per[2];
+				int[] rates = new int[5];
+				Array.Copy(per, manager ? 4 : 9, rates, 0, rates.Length);
+				if (option != null)
+					rates[option[2] - 1] += bonus;
+				int roll = random.Next(rates[0] + rates[1] + rates[2] + rates[3] + rates[4]);
+				int drawn = 0;
+				while (roll >= rates[drawn])
+					roll -= rates[drawn++];
+				List<int[]> staffs = staffTable.FindAll(r => (r[STAFF_POSITION] == KIND_MANAGER) == manager && r[STAFF_GRADE] == drawn + 1);
+				int[] staff = staffs[random.Next(staffs.Count)];
+				offers.Add(new StaffOffer { staffID = staff[STAFF_ID], position = (byte)staff[STAFF_POSITION], grade = (byte)staff[STAFF_GRADE] });
+			}
+			return offers;
+		}
+
+		/// <summary>
+		/// Staff cards of one kind and grade are traded for the offers of their count's row, the steps bought
+		/// paid in points; staff that may not go, a count with no row, too few points or offers still waiting
+		/// refuse the trade and nothing goes.
+		/// </summary>
+		static void OnStaffTrade(Session session, PacketRead request)
+		{
+			// The fields in the order GProtocol.OnSend_R_TEAMSTAFF_TRADE writes them.
+			List<int> uids = ReadUIDs(request);
+			byte[] steps = new byte[request.ReadByte()];
+			for (int i = 0; i < steps.Length; ++i)
+				steps[i] = request.ReadByte();
+			request.ReadInt64();					// the cost the client counted
+			byte kind = request.ReadByte();
+
+			Account account = session.account;
+			Data data = Of(account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				List<Staff> staffs = TradeStaffs(data, uids, kind);
+				int grade = staffs == null ? 0 : StaffGrade(staffs[0].staffID);
+				// kind, maxCount, useCount, resultCount, reofferCostType, reofferCost, reofferResultCount
+				int[] count = staffs == null ? null : Rows("Staff_TradeCount.txt").Find(r => r[0] == kind && r[2] == staffs.Count);
+				// kind, grade, increaseGrade, maxProb, 3 x (rate, cost)
+				int[] option = Rows("StaffTradeOption.txt").Find(r => r[0] == kind && r[1] == grade);
+				long cost = 0;
+				int bonus = 0;
+				for (int i = 0; i < steps.Length && option != null && i < 3; ++i)
+				{
+					bonus += steps[i] * option[4 + 2 * i];
+					cost += steps[i] * option[5 + 2 * i];
+				}
+				if (count == null || data.staffOffers.Count != 0 || account.point < cost)
+				{
+					Console.WriteLine("staff trade " + string.Join(",", uids) + " refused");
+					answer.Write(REFUSED);
+					session.Send(PROTOCOL_TYPE.A_TEAMSTAFF_TRADE, answer);
+					return;
+				}
+
+				account.point -= cost;
+				foreach (Staff staff in staffs)
+					data.staffs.Remove(staff);
+				data.staffOffers.AddRange(DrawStaffOffers(kind, grade, count[3], option, bonus));
+				data.staffTradeKind = kind;
+				data.staffTradeGrade = grade;
+				data.staffReoffered = false;
+				Console.WriteLine("staff trade " + string.Join(",", uids) + " for " + cost + " -> " + data.staffOffers.Count + " offers");
+
+				answer.Write((byte)0);
+				answer.Write((byte)data.staffOffers.Count);
+				answer.Write((byte)15);				// an offer's size
+				for (int i = 0; i < data.staffOffers.Count; ++i)
+				{
+					answer.Write(i + 1);			// offer index (0 is none chosen)
+					answer.Write(0);				// the offer's card: no unique id yet
+					answer.Write(data.staffOffers[i].staffID);
+					answer.Write(STAFF_STYLE);
+					answer.Write((byte)0);			// not locked
+					answer.Write(kind);
+				}
+				answer.Write(account.point);
+				answer.Write(account.cash);
+				// The offers' stats: each staff's Staff_Stat.txt row (position, grade, style, the stats of
+				// PlayerAddStat 0..7 and 9..13; 8 is 7's), a stat an entry.
+				List<int[]> statRows = Rows("Staff_Stat.txt");
+				List<int[]> stats = new List<int[]>();
+				for (int i = 0; i < data.staffOffers.Count; ++i)
+				{
+					StaffOffer offer = data.staffOffers[i];
+					int[] row = statRows.Find(r => r[0] == offer.position && r[1] == offer.grade && r[2] == STAFF_STYLE);
+					for (int stat = 0; row != null && stat < 14; ++stat)
+					{
+						int value = row[3 + (stat <= 8 ? Math.Min(stat, 7) : stat - 1)];
+						if (value != 0)
+							stats.Add(new[] { i + 1, stat, value });
+					}
+				}
+				answer.Write((byte)stats.Count);
+				foreach (int[] stat in stats)
+				{
+					answer.Write(stat[0]);			// offer index
+					answer.Write(0);
+					answer.Write((byte)stat[1]);
+					answer.Write((byte)stat[2]);
+				}
+				answer.Write(0);					// no card to take off
+			}
+			session.Send(PROTOCOL_TYPE.A_TEAMSTAFF_TRADE, answer);
+		}
+
+		/// <summary>The chosen offer (1 and on) joins the staff as a new card; the other offers are gone.</summary>
+		static void OnStaffTradeSelect(Session session, PacketRead request)
+		{
+			int index = request.ReadInt32();
+
+			Data data = Of(session.account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				if (index < 1 || index > data.staffOffers.Count)
+				{
+					Console.WriteLine("staff trade select " + index + " refused");
+					answer.Write(REFUSED);
+					session.Send(PROTOCOL_TYPE.A_TEAMSTAFF_TRADE_SELECT, answer);
+					return;
+				}
+
+				StaffOffer offer = data.staffOffers[index - 1];
+				data.staffOffers.Clear();
+				int uid = 0;
+				foreach (Staff s in data.staffs)
+					uid = Math.Max(uid, s.uid);
+				int[] row = Rows("Staff.txt").Find(r => r[STAFF_ID] == offer.staffID);
+				Staff staff = new Staff { uid = uid + 1, staffID = offer.staffID, position = (byte)row[STAFF_POSITION] };
+				data.staffs.Add(staff);
+				Console.WriteLine("staff trade select " + index + " -> staff " + staff.uid + " " + staff.staffID);
+
+				answer.Write((byte)0);
+				answer.Write(0);					// not checked
+				answer.Write(staff.staffID);
+				answer.Write(staff.uid);
+				answer.Write(data.staffTradeKind);
+				answer.Write(STAFF_STYLE);
+				answer.Write((byte)0);				// not locked
+				answer.Write((byte)0);				// added stats
+			}
+			session.Send(PROTOCOL_TYPE.A_TEAMSTAFF_TRADE_SELECT, answer);
+		}
+
+		/// <summary>
+		/// The waiting offers are drawn again, as many, for the cost of the Staff_TradeCount.txt row that the
+		/// row of their count names (type 1 points, 2 cash); none waiting or too little money refuses it.
+		/// </summary>
+		static void OnStaffTradeReoffer(Session session, PacketRead request)
+		{
+			request.ReadInt64();					// the cost the client counted
+
+			Account account = session.account;
+			Data data = Of(account);
+			Answer answer = new Answer();
+			lock (data)
+			{
+				List<int[]> counts = Rows("Staff_TradeCount.txt");
+				int[] offered = counts.Find(r => r[0] == data.staffTradeKind && r[3] == data.staffOffers.Count);
+				int[] count = offered == null ? null : counts.Find(r => r[0] == data.staffTradeKind && r[2] == offered[6]);
+				long held = count == null ? 0 : count[4] == 2 ? account.cash : account.point;
+				if (count == null || held < count[5])
+				{
+					Console.WriteLine("staff trade reoffer refused");
+					answer.Write(REFUSED);
+					session.Send(PROTOCOL_TYPE.A_TEAMSTAFF_TRADE_REOFFER, answer);
+					return;
+				}
+
+				if (count[4] == 2)
+					account.cash -= count[5];
+				else
+					account.point -= count[5];
+				int offers = data.staffOffers.Count;
+				data.staffOffers.Clear();
+				data.staffOffers.AddRange(DrawStaffOffers(data.staffTradeKind, data.staffTradeGrade, offers, null, 0));
+				data.staffReoffered = true;
+				Console.WriteLine("staff trade reoffer for " + count[5] + " -> " + offers + " offers");
+
+				answer.Write((byte)0);
+				WriteStaffOffers(answer, data.staffOffers);
+				answer.Write(account.point);
+				answer.Write(account.cash);
+			}
+			session.Send(PROTOCOL_TYPE.A_TEAMSTAFF_TRADE_REOFFER, answer);
 		}
 	}
 }

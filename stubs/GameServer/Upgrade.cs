@@ -314,6 +314,7 @@ namespace GameServer
 				{
 					data.cards.Remove(material);
 					data.lineup.RemoveAll(s => s.uid == material.uid);
+					data.lineupWithoutDH.RemoveAll(s => s.uid == material.uid);
 				}
 				Console.WriteLine("enchant " + destUID + (success ? " succeeded: " : " failed: ") + level.enchant);
 

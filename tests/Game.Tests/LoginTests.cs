@@ -78,6 +78,9 @@ namespace Game.Tests
 				Assert.Equal(SceneType.MainMenuScene, AppScene.sceneType);
 				Assert.Equal("Login Test", Singleton<UserBase>.Inst.TeamName);
 				Assert.Equal(2, Singleton<UserBase>.Inst.TeamNo);
+				// The chosen team's players (Player.txt's team 2).
+				Assert.Equal(100101, Singleton<CardManager>.Inst.FindCard(1).playerID);
+				Assert.Equal(100113, Singleton<CardManager>.Inst.FindCard(13).playerID);
 			}
 			finally
 			{

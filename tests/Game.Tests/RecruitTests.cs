@@ -158,6 +158,9 @@ namespace Game.Tests
 				Assert.Equal(10000 - offer.needGold, account.point);
 				Assert.Equal(account.point, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
 				Assert.Contains(server::GameServer.Team.Of(account).cards, c => c.playerID == offer.playerUID);
+				// The new card is the client's at once.
+				int uid = server::GameServer.Team.Of(account).cards.Last().uid;
+				Assert.Equal(offer.playerUID, Singleton<CardManager>.Inst.FindCard(uid).playerID);
 			}
 			finally
 			{

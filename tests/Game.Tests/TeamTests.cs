@@ -133,6 +133,38 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BatterTabShowsTheLineupWithoutDHAndTheDHButtonsSwitchIt()
+		{
+			server::GameServer.Server server = StartInLobby("team-test-dh");
+			try
+			{
+				TeamManageRosterScene roster = OpenRoster();
+				TeamManageRosterSceneUI ui = Live<TeamManageRosterSceneUI>();
+				ui.OnClickBatter();
+				ui.OnClick_DHx();
+				// The eight fielders; the pitcher bats in the DH's place.
+				Assert.Equal(new[] { 5, 6, 7, 8, 9, 10, 11, 12 }, roster.lineupList.Select(p => p.uniqueID));
+				Assert.Equal(8, Live<TeamManageLineupGroupUI>().GetComponentsInChildren<TeamManageCardItem>().Length);
+
+				// Two batters trade their order in the lineup without DH only.
+				roster.OnClickLineupCard(roster.lineupList[0]);
+				roster.OnClickLineupCard(roster.lineupList[1]);
+				roster.ApplyChangeStep();
+				StepUntil(() => roster.lineupList[0].uniqueID == 6);
+				Assert.Equal(1, Kept(server, "team-test-dh").lineupWithoutDH.Find(s => s.uid == 5).index);
+				Assert.Equal(0, Kept(server, "team-test-dh").lineup.Find(s => s.uid == 5).index);
+
+				ui.OnClick_DHo();
+				Assert.Equal(new[] { 5, 6, 7, 8, 9, 10, 11, 12, 13 }, roster.lineupList.Select(p => p.uniqueID));
+				Assert.Equal(9, Live<TeamManageLineupGroupUI>().GetComponentsInChildren<TeamManageCardItem>().Length);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
 		public void SwapWithOneCardPickedIsRefusedAndNothingChanges()
 		{
 			server::GameServer.Server server = StartInLobby("team-test-refuse");
@@ -180,7 +212,7 @@ namespace Game.Tests
 		public void BenchPitcherBecomesTheStarter()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
-			Bench(server, "team-test-starter", 100002);
+			Bench(server, "team-test-starter", 100302);		// a starter of another team
 			StartInLobby(server, "team-test-starter");
 			try
 			{
@@ -288,6 +320,66 @@ namespace Game.Tests
 				Assert.Equal(offered, Singleton<CardManager>.Inst.FindCard(18).playerID);
 				Assert.Empty(Kept(server, "team-test-trade").offers);
 				Assert.Equal(15, Kept(server, "team-test-trade").cards.Count);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void TwoBenchCoachesAreTradedForAChosenOfferAndALockedOneIsRefused()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			server::GameServer.Account account = server.accounts.FindOrCreate("team-test-stafftrade");
+			account.teamName = "Team team-test-stafftrade";
+			account.point = 1000;
+			Kept(server, "team-test-stafftrade").staffs.Find(s => s.uid == 5).isLock = true;
+			StartInLobby(server, "team-test-stafftrade");
+			try
+			{
+				// The two coaches off the slots (grade 1), with one step of the trade box bought.
+				TradeScene trade = (TradeScene)Move(TeamManageSubScene.Type.PlayerTrade);
+				for (int i = 0; i < 20; ++i)
+				{
+					EngineLoop.Step();			// the answers of the offer checks
+					Thread.Sleep(5);
+				}
+				Live<TradeSceneUI>().OnClick_Coach();
+				Live<StaffTradeUI>().OnClick_RosterCard(4, false);
+				Live<StaffTradeUI>().OnClick_RosterCard(5, false);
+				Live<StaffTradeInfoUI>().OnClick_OpenTradeBox();
+				Live<StaffTradeBoxUI>().OnClick_FirstButton();
+				Live<StaffTradeBoxUI>().OnClickOK();
+
+				// The server holds the batting coach locked: nothing goes.
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				Assert.NotNull(Singleton<StaffManager>.Inst.FindCard(4));
+				Assert.Equal(1000, account.point);
+
+				Kept(server, "team-test-stafftrade").staffs.Find(s => s.uid == 5).isLock = false;
+				Live<StaffTradeInfoUI>().OnClick_OpenTradeBox();
+				Live<StaffTradeBoxUI>().OnClick_FirstButton();
+				Live<StaffTradeBoxUI>().OnClickOK();
+				StepUntil(() => trade.lstStaffSuggest != null && trade.lstStaffSuggest.Count == 2);
+				Assert.Null(Singleton<StaffManager>.Inst.FindCard(4));
+				Assert.Null(Singleton<StaffManager>.Inst.FindCard(5));
+				Assert.Equal(900, account.point);
+
+				// Out and back: the offers wait for a choice; the first is taken.
+				AppScene.Load(SceneType.MainMenuScene);
+				StepUntil(() => Live<MainMenuScene>() != null);
+				trade = (TradeScene)Move(TeamManageSubScene.Type.PlayerTrade);
+				StepUntil(() => trade.lstStaffSuggest != null && trade.lstStaffSuggest.Count == 2);
+				int offered = trade.lstStaffSuggest[0].staff.staffID;
+				Live<PlayerTradeSuggestUI>().OnClick_OK();
+				StepUntil(() => Singleton<StaffManager>.Inst.FindCard(4) != null);		// the new card takes the free number
+
+				Assert.Equal(offered, Singleton<StaffManager>.Inst.FindCard(4).staffID);
+				Assert.Equal(new[] { 1, 2, 3, 4 }, Kept(server, "team-test-stafftrade").staffs.Select(s => s.uid));
+				Assert.Equal(offered, Kept(server, "team-test-stafftrade").staffs.Find(s => s.uid == 4).staffID);
+				Assert.Empty(Kept(server, "team-test-stafftrade").staffOffers);
 			}
 			finally
 			{

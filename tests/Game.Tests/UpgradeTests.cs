@@ -57,21 +57,31 @@ namespace Game.Tests
 			return upgrade.uiScene.uiPlayerEnchant;
 		}
 
-		// The same, then the training tab of the upgrade screen.
+		// The lobby, the team screen and one of its lobby's upgrade buttons: the upgrade screen on that button's tab.
+		static PlayerUpgradeSceneUI OpenUpgrade(server::GameServer.Server server, string userID, Action<TeamManageLobbySceneUI> button)
+		{
+			EnterLobby(server, userID);
+			Live<MainMenuScene>().sceneUI.OnTeamManageMent();
+			StepUntil(() => Live<TeamManageLobbySceneUI>() != null);
+			button(Live<TeamManageLobbySceneUI>());
+			return ((PlayerUpgradeScene)Live<TeamManageScene>().sceneMgr.currentObject).uiScene;
+		}
+
+		// The training button: the training tab.
 		static PlayerTrainingUI OpenTraining(server::GameServer.Server server, string userID)
 		{
-			OpenEnchant(server, userID);
-			PlayerUpgradeSceneUI upgrade = ((PlayerUpgradeScene)Live<TeamManageScene>().sceneMgr.currentObject).uiScene;
-			upgrade.OnTraining();
+			PlayerUpgradeSceneUI upgrade = OpenUpgrade(server, userID, lobby => lobby.OnClickTraining());
+			Assert.True(upgrade.uiPlayerTraining.gameObject.activeSelf);
+			Assert.False(upgrade.uiPlayerEnchant.gameObject.activeSelf);
 			return upgrade.uiPlayerTraining;
 		}
 
-		// The same, then the rank-up tab of the upgrade screen.
+		// The rank-up button: the rank-up tab.
 		static PlayerRankUpUI OpenRankUp(server::GameServer.Server server, string userID)
 		{
-			OpenEnchant(server, userID);
-			PlayerUpgradeSceneUI upgrade = ((PlayerUpgradeScene)Live<TeamManageScene>().sceneMgr.currentObject).uiScene;
-			upgrade.OnRankUp();
+			PlayerUpgradeSceneUI upgrade = OpenUpgrade(server, userID, lobby => lobby.OnClickRankUp());
+			Assert.True(upgrade.uiPlayerRankUp.gameObject.activeSelf);
+			Assert.False(upgrade.uiPlayerEnchant.gameObject.activeSelf);
 			return upgrade.uiPlayerRankUp;
 		}
 
@@ -297,18 +307,22 @@ namespace Game.Tests
 				Live<MainMenuSceneUI>().OnMail();
 				StepUntil(() => Live<MailBoxSceneUI>() != null);
 				Live<MailBoxSceneUI>().OnExchange();
-				StepUntil(() => Live<ItemExchangeUI>() != null && Singleton<ItemExchangeManager>.Inst.Get(ItemExchangeManager.ItemExchangeFilterType.All).Count == 2);
-				Action<ItemExchangeData, int> exchange = Live<ItemExchangeUI>().onExchangeAction;
+				StepUntil(() => Live<ItemExchangeUI>() != null && Live<ItemExchangeUI>().GetComponentsInChildren<ItemExchangeItemUI>().Length == 2);
+				// The rows, in the order of the list: the package (exchange 1), then the exp items (2).
+				Assert.Equal(new[] { 1, 2 }, Singleton<ItemExchangeManager>.Inst.Get(ItemExchangeManager.ItemExchangeFilterType.All).Select(d => d.ExchangeUID));
+				ItemExchangeItemUI[] rows = Live<ItemExchangeUI>().GetComponentsInChildren<ItemExchangeItemUI>();
 
 				// Stamina items for exp items: the box opens at the most the three allow; one less is taken.
-				ItemExchangeBoxUI box = ItemExchangeBoxUI.Open(Singleton<ItemExchangeManager>.Inst.Get(2), exchange);
+				rows[1].OnClickExchangeBtn();
+				ItemExchangeBoxUI box = Live<ItemExchangeBoxUI>();
 				box.OnClickMinus();
 				box.OnClickExchange();
 				StepUntil(() => Singleton<ItemManager>.Inst.GetItemByItemID(75000003).nStackCount == 1);
 				Assert.Equal(2, Singleton<ItemExchangeManager>.Inst.Get(2).CurrentCount);
 
 				// The package takes three stamina items: one is too few.
-				box = ItemExchangeBoxUI.Open(Singleton<ItemExchangeManager>.Inst.Get(1), exchange);
+				rows[0].OnClickExchangeBtn();
+				box = Live<ItemExchangeBoxUI>();
 				box.OnClickExchange();
 				for (int i = 0; i < 20; ++i)
 				{
@@ -335,23 +349,20 @@ namespace Game.Tests
 			{
 				EnterLobby(server, "upgrade-test-combine");
 				var held = server::GameServer.Upgrade.EquipsOf(server.accounts.FindOrCreate("upgrade-test-combine"));
-				// The lobby load sends no equipment yet (stubs/GameServer/Lobby.cs writes empty lists): the
-				// server's pieces are given to the model as GProtocol.OnRead_A_EQUIP_ITEMs would.
-				foreach (var equip in held)
-					Singleton<EquipManager>.Inst.AddEquip(equip.uid, equip.itemID, 0, 0);
 				int[] picked = held.Take(3).Select(e => e.uid).ToArray();
 
+				// The team lobby's equipment button, then the upgrade tab.
 				Live<MainMenuScene>().sceneUI.OnTeamManageMent();
-				StepUntil(() => Live<TeamManageScene>() != null && Live<TeamManageScene>().sceneMgr != null);
-				Live<TeamManageScene>().OnMove((int)TeamManageSubScene.Type.EquipManage);
-				((EquipManageScene)Live<TeamManageScene>().sceneMgr.currentObject).uiEquipManage.onChange(10);	// the upgrade tab
+				StepUntil(() => Live<TeamManageLobbySceneUI>() != null);
+				Live<TeamManageLobbySceneUI>().OnClickEquip();
+				((EquipManageScene)Live<TeamManageScene>().sceneMgr.currentObject).uiEquipManage.onChange(10);
 				EquipCombineUI combine = Live<EquipCombineUI>();
 
 				// Two pieces are too few: the screen sends nothing.
-				combine.OnSelectEquip(Singleton<EquipManager>.Inst.FindEquip(picked[0]));
-				combine.OnSelectEquip(Singleton<EquipManager>.Inst.FindEquip(picked[1]));
+				combine.OnClickEquip(picked[0]);
+				combine.OnClickEquip(picked[1]);
 				combine.OnClickCombine();
-				combine.OnSelectEquip(Singleton<EquipManager>.Inst.FindEquip(picked[2]));
+				combine.OnClickEquip(picked[2]);
 				combine.OnClickCombine();
 				StepUntil(() => Singleton<EquipManager>.Inst.FindEquip(picked[0]) == null);
 
