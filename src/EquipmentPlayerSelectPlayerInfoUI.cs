@@ -18,7 +18,7 @@ public class EquipmentPlayerSelectPlayerInfoUI : UIBase
 	[SerializeField] private Unit.PlayerBaseUI uiPlayerBase;
 	[SerializeField] private Unit.PlayerStatUI  uiPlayerStat;
 	[SerializeField] private Unit.PlayerStatUI  uiAddStat;
-	[SerializeField] private EquipmentEquipInfoItemUI[] uiEquipInfoItems;
+	[SerializeField] private EquipmentEquipInfoItemUI[] uiEquipInfoItems = new EquipmentEquipInfoItemUI[6];
 	[SerializeField] private EquipDetailViewItemUI uiDetailViewItem;
 
 	[SerializeField] private UISprite sprite_Shihouette;
@@ -185,6 +185,7 @@ public class EquipmentPlayerSelectPlayerInfoUI : UIBase
 			// hold no more than six entries.
 			equipItemUi.Apply(itemUnits[i], i, setInfo.selPlayer.isPitcher);
 			equipItemUi.SetSelected(setInfo.playerModeEQBase);
+			equipItemUi.onClick = OnClickPlayerEquip;
 			i++;
 		}
 	}

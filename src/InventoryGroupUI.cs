@@ -10,7 +10,7 @@ using UnityEngine;
 public class InventoryGroupUI : UIBase
 {
 	[SerializeField]
-	private UILabel[] label;
+	private UILabel[] label = new UILabel[7];
 
 	[SerializeField]
 	private UILabel label_Empty;

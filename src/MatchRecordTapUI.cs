@@ -14,8 +14,8 @@ public class MatchRecordTapUI : UIBase {
 		Situation = Match,
 	}
 
-	[SerializeField] UIToggle[]	uiToggle = null;
-	[SerializeField] UILabel[]	uiToggleTitle = null;
+	[SerializeField] UIToggle[]	uiToggle = new UIToggle[3];
+	[SerializeField] UILabel[]	uiToggleTitle = new UILabel[3];
 
 	private Tap currTap = Tap.Match;
 

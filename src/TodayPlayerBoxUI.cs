@@ -27,7 +27,7 @@ public class TodayPlayerBoxUI : UIBase
     [SerializeField] UILabel label_Desc = null;
     [SerializeField] UILabel label_Event = null;
 
-    [SerializeField] List<TodayPlayerItemUI> lstItemUI = null;
+    [SerializeField] List<TodayPlayerItemUI> lstItemUI = new List<TodayPlayerItemUI>(new TodayPlayerItemUI[3]);
     [SerializeField] TodayPlayerItemUI completeItemUI = null;
     #endregion
 

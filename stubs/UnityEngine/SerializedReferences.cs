@@ -1,10 +1,11 @@
 // Stands in for Unity's engine API: [SerializeField] and the scene/prefab wiring it implies.
 // The scenes and prefabs are not here, so when a component is created each of its serialized fields
 // (public, or [SerializeField]) of a GameObject or Component type that is still null gets a blank child
-// object named after the field; serialized arrays and lists get empty ones, and an array the script
-// sized itself gets a blank (or, of a plain class, a new instance) in each empty slot. A serialized field of a plain class (non-abstract,
-// [Serializable], not an engine object) that is still null gets a new
-// instance, as Unity makes it, and that instance's own reference fields get blanks in turn; plain classes
+// object named after the field; serialized arrays and lists get empty ones, and an array or list the script
+// sized itself gets a blank (or, of a plain class, a new instance) in each empty slot, inside a plain class
+// too. A serialized field of a plain class (non-abstract, [Serializable], not an engine object) that is
+// still null gets a new instance, as Unity makes it, and that instance's own reference fields get blanks
+// in turn; plain classes
 // inside it are left null (one level, so classes that refer to each other do not loop). A component type
 // that is already being filled further up the chain gets no blank objects again, so field types that refer
 // to each other do not loop; the depth is limited too.
@@ -58,15 +59,14 @@ namespace UnityEngine
 						if (!IsSerialized(f) || f.IsInitOnly) continue;
 						try
 						{
-							// An array the script sized itself (as its prefab would) gets a blank in each empty slot.
-							Array sized = f.GetValue(c) as Array;
-							if (sized != null && sized.Rank == 1 && IsReferenceType(sized.GetType().GetElementType()))
+							// An array or list the script sized itself (as its prefab would) gets a blank in each empty slot.
+							if (SlotType(f.GetValue(c)) != null)
 							{
 								if (shallow) continue;
-								for (int i = 0; i < sized.Length; i++)
-									if (sized.GetValue(i) == null) sized.SetValue(Blank(sized.GetType().GetElementType(), f.Name + i, c), i);
+								FillSlots((System.Collections.IList)f.GetValue(c), f.Name, c);
 								continue;
 							}
+							Array sized = f.GetValue(c) as Array;
 							// A sized array of a plain class gets an instance in each empty slot, as Unity makes them.
 							if (sized != null && sized.Rank == 1 && IsPlainSerializable(sized.GetType().GetElementType()))
 							{
@@ -110,12 +110,29 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!IsSerialized(f) || f.IsInitOnly || IsPlainSerializable(f.FieldType) || f.GetValue(plain) != null) continue;
+					if (!IsSerialized(f) || f.IsInitOnly || IsPlainSerializable(f.FieldType)) continue;
+					if (SlotType(f.GetValue(plain)) != null) FillSlots((System.Collections.IList)f.GetValue(plain), f.Name, owner);
+					if (f.GetValue(plain) != null) continue;
 					object blank = Blank(f.FieldType, f.Name, owner);
 					if (blank != null) f.SetValue(plain, blank);
 				}
 			}
 			return plain;
+		}
+
+		// The element type of a one-dimensional array or a List of engine objects, else null.
+		static Type SlotType(object value)
+		{
+			Type t = value == null ? null : value.GetType();
+			Type element = t == null ? null : t.IsArray && t.GetArrayRank() == 1 ? t.GetElementType()
+				: t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+			return element != null && IsReferenceType(element) ? element : null;
+		}
+
+		static void FillSlots(System.Collections.IList slots, string name, Component owner)
+		{
+			for (int i = 0; i < slots.Count; i++)
+				if (slots[i] == null) slots[i] = Blank(SlotType(slots), name + i, owner);
 		}
 
 		static object Blank(Type type, string name, Component owner)

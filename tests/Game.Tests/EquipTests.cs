@@ -110,7 +110,7 @@ namespace Game.Tests
 				Assert.False(Piece(held[0]).isEquip);
 				Assert.Equal(0, held[0].playerUID);
 
-				equipStep.uiPlayerInfo.onPlayerEquip(held[2].itemID);		// the player's bat slot
+				equipStep.uiPlayerInfo.GetComponentsInChildren<EquipmentEquipInfoItemUI>().Single(slot => slot.item != null && slot.item.itemID == held[2].itemID).OnClick();		// the player's bat slot
 				equipStep.UnEquip();
 				StepUntil(() => Piece(held[2]).isEquip == false);
 				Assert.Empty(Manage.Utility.FindPlayerCard(cardUID).GetEquipList());

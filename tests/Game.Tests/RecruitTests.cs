@@ -355,8 +355,9 @@ namespace Game.Tests
 				Assert.Equal(offered, offer.OrderBy(p => p.slotIndex).Select(p => p.playerID));
 
 				box.OnClickChangeRefreshUI();
-				box.OnAddInfo(offer[0]);
-				box.OnAddInfo(offer[1]);
+				TodayPlayerItemUI[] items = box.GetComponentsInChildren<TodayPlayerItemUI>();		// the offered players' cards, in offer order
+				items[0].OnClickToggle();
+				items[1].OnClickToggle();
 				box.OnClickRefresh();
 				StepUntil(() => Live<MessageBoxUI>() != null);
 				Live<MessageBoxUI>().OnClickCancel();

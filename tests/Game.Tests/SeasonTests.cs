@@ -174,6 +174,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheRecordTabOpensOnThePlayersRecordsAndItsTabsSwitchThem()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				CreateSeason(server, "season-record-team", 1);
+				Live<SeasonMainTabUI>().OnClickSeasonRecordTab();
+				Assert.NotNull(Live<SeasonMainPitcherRecordUI>());
+				Live<SeasonMainRecordTabUI>().OnClickBatterRecordTab();
+				Assert.NotNull(Live<SeasonMainBatterRecordUI>());
+				Assert.Null(Live<SeasonMainPitcherRecordUI>());
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void AutoPlayPlaysSeveralSeasonGames()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());

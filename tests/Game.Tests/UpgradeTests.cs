@@ -236,6 +236,8 @@ namespace Game.Tests
 				rankUp.OnSelectTargetPlayer(5);
 				rankUp.OnRegisterTargetPlayer();
 				StepUntil(() => rankUp.GetComponentsInChildren<RankUpViewUI>(true)[0].gameObject.activeSelf);
+				// The next rank's success rate from its table row.
+				Assert.Equal(0.70m, rankUp.GetComponentsInChildren<DecimalNumber>().Single(rate => rate.name == "totalRate").value);
 				rankUp.OnDoingRankUp();
 				StepUntil(() => rankUp.targetPlayerUid == 0);
 
@@ -260,6 +262,7 @@ namespace Game.Tests
 				Live<MailBoxSceneUI>().OnInven();
 				StepUntil(() => Live<InventoryGroupUI>() != null);
 				InventoryGroupUI inventory = Live<InventoryGroupUI>();
+				StepUntil(() => inventory.GetComponentsInChildren<UILabel>().Any(label => label.name == "label0" && label.text == "981009"));
 
 				// The package tab first, then the items and the money packs.
 				Assert.Equal(new[] { 74000003 }, inventory.itemListDatas.Select(i => i.nItemID));

@@ -161,6 +161,38 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheModeListsPreviousResultOpensTheWeeksReward()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EngineLoop.Reset();
+				PlayerPrefs.DeleteAll();
+				PlayerPrefs.SetString("hive.localPlayerId", "versus-list-team");
+				server.accounts.FindOrCreate("versus-list-team").teamName = "Versus Team";
+				Net.GServer.OnDefault();
+				AppScene.Load(SceneType.LogoScene, true);
+				StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
+				Live<LoginSceneUI>().OnClick_EnterGame();
+				StepUntil(() => AppScene.scene is MainMenuScene);
+				Live<MainMenuSceneUI>().OnPlayMode();
+				StepUntil(() => AppScene.scene is GameModeScene);
+				((GameModeScene)AppScene.scene).sceneUI.OnVersus();
+				StepUntil(() => SubScene() is VersusMainScene && Live<VersusMainSceneUI>() != null);
+
+				// The list's item of each mode; its previous result opens the week's reward.
+				Live<VersusMainSceneUI>().Refresh();
+				Live<VersusMainListItem>().OnClick_PrevResult();
+				StepUntil(() => Live<VersusWeeklyRewardBoxUI>() != null);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void TurnVersusShowsTheWeekAndTheRunningMatchAgainstTheKeptTeam()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());

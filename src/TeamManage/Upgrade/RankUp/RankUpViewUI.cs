@@ -539,7 +539,7 @@ namespace TeamManage.Upgrade.RankUp
             [SerializeField] private UILabel label_Rank;
             [SerializeField] private UISprite sprite_RankStarBG;
             [SerializeField] private UIGrid grid;
-            [SerializeField] private UILabel[] rankUpBonus;
+            [SerializeField] private UILabel[] rankUpBonus = new UILabel[2];
 
             // ==========================================================================================================================================================================
             #region < Initialize >
