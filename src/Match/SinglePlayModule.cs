@@ -341,7 +341,11 @@ namespace Match
 				gameMgr.SetGameState(StateType.Throw);
 		}
 		protected virtual void OnExitThrowStart() { }
-		protected virtual void OnEnterThrow() { }
+		/// <summary> The pitch leaves from where the ball is on its spline to the spot it was aimed at. </summary>
+		protected virtual void OnEnterThrow() {
+			if (judge != null)
+				ballMgr.BuildSplinePoint(BallDataTBL.GetBallData(gameInfo.pitchID, defenseTeam.isAI), gameInfo.ballMovement, ballMgr.GetBallPos(), gameInfo.pitchPos);
+		}
 		/// <summary>
 		/// An AI batter swings halfway through the ball's flight; when it reaches the plate the pitch
 		/// is judged: the count moves on, or the at-bat ends (runs score, or the turn ends).

@@ -193,6 +193,38 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APitchOfAPlayedTurnIsLaidOnItsSpline()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EngineLoop.Reset();
+				PlayerPrefs.DeleteAll();
+				PlayerPrefs.SetString("hive.localPlayerId", "turnversus-pitch-team");
+				server.accounts.FindOrCreate("turnversus-pitch-team").teamName = "Turn Team";
+				server.accounts.FindOrCreate("turnversus-pitch-team").teamNo = 2;
+				Net.GServer.OnDefault();
+				AppScene.Load(SceneType.LogoScene, true);
+				StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
+				Live<LoginSceneUI>().OnClick_EnterGame();
+				StepUntil(() => AppScene.scene is MainMenuScene);
+				AppScene.Load(SceneType.TurnVersusScene);
+				TurnVersusManager turnVsMgr = Singleton<TurnVersusManager>.Inst;
+				StepUntil(() => turnVsMgr.matchInfos.Count == 1 && AppScene.scene is TurnVersusScene);
+
+				((TurnVersusScene)AppScene.scene).sceneUI.OnClickPlay(turnVsMgr.matchInfos[0].matchIDx);
+				StepUntil(() => Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.Throw);
+				Assert.True(Match.Instance.gameMgr.ballMgr.splineBall != null);
+				Assert.Equal(Match.Instance.gameMgr.gameInfo.pitchPos.x, Match.Instance.gameMgr.ballMgr.splineZeroPos.x);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void TurnVersusShowsTheWeekAndTheRunningMatchAgainstTheKeptTeam()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
