@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -77,12 +78,55 @@ public class ClubBuffBoxUI : UIBase
 
 		unit_SlotList.RemoveAll();
 
+		// The shop: the buffs of the club's level and below, one of which goes into the chosen slot.
+		if (curTap == Tap.Shop)
+		{
+			for (int level = 1; clubMgr.clubBase != null && level <= clubMgr.clubBase.level; ++level)
+			{
+				List<ClubBuffData> lstBuff = ClubBuffTBL.GetLevelBuff(level);
+				for (int i = 0; lstBuff != null && i < lstBuff.Count; ++i)
+				{
+					ClubBuffItemUI item = unit_SlotList.AddItem<ClubBuffItemUI>();
+					if (item != null)
+						item.Apply(lstBuff[i].uID);
+				}
+			}
+			return;
+		}
+
 		Club.Buffs buffs = clubMgr.buffs;
 		for (int i = 0; buffs != null && i < buffs.buffSlot.Count; ++i)
 		{
 			ClubBuffItemUI item = unit_SlotList.AddItem<ClubBuffItemUI>();
 			if (item != null)
+			{
 				item.Apply(buffs.buffSlot[i], i + 1);
+				item.onAction = OnSelectSlot;
+			}
 		}
+	}
+
+	// A slot tapped while buffs may be changed: the shop shows what may go in it.
+	private void OnSelectSlot(Club.BuffSlot buffSlot)
+	{
+		if (curType != Type.Change)
+			return;
+
+		slotIdx = buffSlot.buffIdx;
+		curTap = Tap.Shop;
+		Apply();
+	}
+
+	/// <summary>
+	/// 버프 장착: the tapped buff of the shop goes into the chosen slot; the slots are shown again
+	/// when the answer comes.
+	/// </summary>
+	public void OnClickBuff(int buffID)
+	{
+		if (curTap != Tap.Shop)
+			return;
+
+		curTap = Tap.Buff;
+		ClubInterface.OnClubBuffChange(slotIdx, buffID);
 	}
 }

@@ -69,6 +69,14 @@ public class ClubCommunityBoxUI : UIBase
 		if (unit_ChatList != null)
 		{
 			unit_ChatList.RemoveAll();
+			// The notices first, then the chat.
+			Club.Board notice = clubMgr.community != null ? clubMgr.community.notice : null;
+			for (int i = 0; notice != null && i < notice.Count; ++i)
+			{
+				ClubChatItemUI item = unit_ChatList.AddItem<ClubChatItemUI>();
+				if (item != null)
+					item.Apply(notice[i]);
+			}
 			Club.Board chatting = clubMgr.community != null ? clubMgr.community.chatting : null;
 			for (int i = 0; chatting != null && i < chatting.Count; ++i)
 			{

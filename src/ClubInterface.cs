@@ -436,6 +436,20 @@ public class ClubInterface
     }
 
     /// <summary>
+    /// 클럽 버프 장착 함수
+    /// </summary>
+    /// <param name="slotIdx">슬롯 번호</param>
+    /// <param name="buffID">버프 ID</param>
+    public static void OnClubBuffChange(int slotIdx, int buffID)
+    {
+        if (clubScene == null) return;
+        if (clubMgr.myMemberInfo == null) return;
+
+        // One buff is put in the slot, with the caller's rank.
+        clubScene.sceneProtocol.OnSend_R_CLUB_BUFF_CHANGE_CONFIRM((byte)clubMgr.clubBase.level, (byte)clubMgr.myMemberInfo.authLevel, (byte)slotIdx, buffID, 1);
+    }
+
+    /// <summary>
     /// 클럽 메인 씬 갱신 이벤트
     /// </summary>
     public static void RefreshMainScene()

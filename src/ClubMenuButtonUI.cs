@@ -21,6 +21,21 @@ public class ClubMenuButtonUI : UIBase
 		}
 	}
 
+	/// <summary>
+	/// The club house's buttons: each opens one of the club's screens.
+	/// </summary>
+	public class MainScene
+	{
+		public int		nameID	{ get; private set; }
+		public Action	action	{ get; private set; }
+
+		public MainScene(int nameID, Action action)
+		{
+			this.nameID = nameID;
+			this.action = action;
+		}
+	}
+
 	[SerializeField] private UILabel	label_Name;
 
 	private Action onClick;
@@ -30,9 +45,22 @@ public class ClubMenuButtonUI : UIBase
 		if (info == null)
 			return;
 
-		onClick = info.action;
+		Apply(info.nameID, info.action);
+	}
+
+	public void Apply(MainScene info)
+	{
+		if (info == null)
+			return;
+
+		Apply(info.nameID, info.action);
+	}
+
+	private void Apply(int nameID, Action action)
+	{
+		onClick = action;
 		if (label_Name != null)
-			UIUtil.SetLabel(label_Name, Manage.Utility.GetString(info.nameID), null);
+			UIUtil.SetLabel(label_Name, Manage.Utility.GetString(nameID), null);
 	}
 
 	public void OnClick()

@@ -79,9 +79,10 @@ public partial class ClubSceneProtocol : IProtocol {
                 // These steps run only when the user closes the box, so the club screens stay
                 // until then. The log call below is sent at once, not on close.
                 MessageBoxUI.Open(MsgType.Ok, 970186, (id) => {
-                    // The sequence is: drop the club-server connection, return club state to
-                    // Search, adjust the scene, then pop it.
+                    // The sequence is: drop the club-server connection, let go of the club's
+                    // data, return club state to Search, adjust the scene, then pop it.
                     netMgr.Disconnect(SERVER_TYPE.CSERVER);
+                    clubMgr.OnLeaveClub();
                     clubMgr.OnStatus(ClubSceneState.Search);
                     scene.AdjustScene();
                     scene.sceneMgr.Pop();

@@ -13,6 +13,7 @@ public partial class ClubSceneProtocol : IProtocol
 		{
 		case 0:
 			MessageUI.Active(970207, -1f, true, false, null, true);
+			ClubBuffBoxUI.Refresh();
 			// The buff change succeeded, but the main scene may not exist yet, so refresh only
 			// when it does.
 			if (mainScene != null)

@@ -5,8 +5,7 @@ namespace Club
 {
     #region Timer
     /// <summary>
-    /// Thin wrapper over ExpireTimer. expireTimer is not created here, so it must be assigned
-    /// before Active, Reset or remainTime is used.
+    /// Thin wrapper over ExpireTimer.
     /// </summary>
     public class Timer
     {
@@ -16,7 +15,7 @@ namespace Club
         }
 
         public int expireTime { set { expireTimer.Active(value); } }
-        public ExpireTimer expireTimer;
+        public ExpireTimer expireTimer = new ExpireTimer();
 
         public Timer() { }
 

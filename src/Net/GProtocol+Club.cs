@@ -299,6 +299,7 @@ namespace Net
 				user.authLevel = (ClubMemberLevel)reader.ReadByte();
 
 				clubMgr.userClub.members.Add(user);
+				clubMgr.clubBase.curMemberCnt = (uint)clubMgr.members.length;
 
 				clubMgr.waitingUsers.Remove(userKey);
 

@@ -1,9 +1,9 @@
 // Stands in for the game's server (not part of the game): the lobby load, the E_LOAD_* packets
 // that follow a login answered 0 (and a team creation), each written the way the client's
-// GProtocol.OnRecv_E_LOAD_* reads it, from the session's account. The game info carries the
-// server's direct banner event, as OnRecv_LOAD_DirectBannerEvent reads it: one of the client's
-// lobby banner rows (MainBannerTBL.txt, type 1) drawn at random, shown in the lobby until the
-// day ends, its buy button moving to the row's link.
+// GProtocol.OnRecv_E_LOAD_* reads it, from the session's account (the club info is the account's
+// club, if any). The game info carries the server's direct banner event, as
+// OnRecv_LOAD_DirectBannerEvent reads it: one of the client's lobby banner rows (MainBannerTBL.txt,
+// type 1) drawn at random, shown in the lobby until the day ends, its buy button moving to the row's link.
 using System;
 using System.IO;
 namespace GameServer
@@ -36,8 +36,15 @@ namespace GameServer
 
 			if (withClub)
 			{
+				// The account's club, as GProtocol.OnRead_ClubDetail reads it; none: 0.
 				Answer club = new Answer();
-				club.Write((byte)0);			// no club
+				ClubEntry mine = Club.Of(account);
+				club.Write(mine != null);
+				if (mine != null)
+				{
+					lock (mine)
+						Club.WriteDetail(club, mine);
+				}
 				session.Send(PROTOCOL_TYPE.E_LOAD_CLUBINFO, club);
 			}
 

@@ -166,7 +166,13 @@ namespace GameServer
 			{
 				sequence = (byte)((sequence + 1) % 200);
 				byte[] frame = PacketFrame.Encode(protocol, encrypt, sequence, body, body.Length, key);
-				stream.Write(frame, 0, frame.Length);
+				// A message to a session whose client has gone is dropped; the sender's own loop goes on.
+				try
+				{
+					stream.Write(frame, 0, frame.Length);
+				}
+				catch (IOException) { }
+				catch (ObjectDisposedException) { }
 			}
 		}
 	}

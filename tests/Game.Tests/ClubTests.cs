@@ -61,10 +61,11 @@ namespace Game.Tests
 				StepUntil(() => Singleton<ClubManager>.Inst.clubBase.clubKey != 0);
 				int clubKey = Singleton<ClubManager>.Inst.clubBase.clubKey;
 				Assert.Equal(clubKey, server::GameServer.Club.Find(name).clubKey);
+				StepUntil(() => Live<ClubCreateBoxResultUI>() != null);		// the club server joined, its request answered
 
 				Singleton<ClubManager>.Inst.searchInfo.clubName = name;
 				Singleton<ClubManager>.Inst.searchInfo.OnSearch();
-				StepUntil(() => Singleton<ClubManager>.Inst.searchInfo.lstResult != null && Singleton<ClubManager>.Inst.searchInfo.lstResult.Any(x => x.clubKey == clubKey));
+				StepUntil(() => Answered(PROTOCOL_TYPE.R_CLUB_SEARCH) && Singleton<ClubManager>.Inst.searchInfo.lstResult != null && Singleton<ClubManager>.Inst.searchInfo.lstResult.Any(x => x.clubKey == clubKey));
 				Assert.Equal(name, Singleton<ClubManager>.Inst.searchInfo.lstResult.First(x => x.clubKey == clubKey).clubBase.clubName);
 
 				// The same name again is refused: once its answer came (the request is no longer locked), the club is still the first.
@@ -99,17 +100,8 @@ namespace Game.Tests
 
 		static void EnterOwnClub(server::GameServer.Server server, string userID)
 		{
-			EngineLoop.Reset();
-			PlayerPrefs.DeleteAll();
-			PlayerPrefs.SetString("hive.localPlayerId", userID);
-			server.accounts.FindOrCreate(userID).teamName = "Team " + userID;
-			Net.GServer.OnDefault();
-			AppScene.Load(SceneType.LogoScene, true);
-			StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
-			Live<LoginSceneUI>().OnClick_EnterGame();
-			StepUntil(() => AppScene.scene is MainMenuScene && Live<MainMenuSceneUI>() != null);
-			Live<MainMenuSceneUI>().OnClub();
-			StepUntil(() => AppScene.scene is ClubScene && Live<ClubSearchSceneUI>() != null);
+			EnterClub(server, userID);
+			StepUntil(() => Live<ClubSearchSceneUI>() != null);
 			Live<ClubSearchSceneUI>().uiCreate.OnClick();
 			StepUntil(() => Live<ClubCreateBoxUI>() != null);
 			Create("Club " + Guid.NewGuid().ToString("N").Substring(0, 8));
@@ -118,6 +110,23 @@ namespace Game.Tests
 			StepUntil(() => Live<ClubCreateBoxResultUI>() != null);
 			Live<ClubCreateBoxUI>().OnClickOK();
 			StepUntil(() => Live<ClubMainSceneUI>() != null && Singleton<ClubManager>.Inst.members.length == 1);
+		}
+
+		// Logs in as the player (a new one, or one who starts the game again) and opens the club from the lobby.
+		static void EnterClub(server::GameServer.Server server, string userID)
+		{
+			EngineLoop.Reset();
+			PlayerPrefs.DeleteAll();
+			PlayerPrefs.SetString("hive.localPlayerId", userID);
+			server.accounts.FindOrCreate(userID).teamName = "Team " + userID;
+			Singleton<ClubManager>.Inst.OnStatus(ClubSceneState.Main);		// as a game started again, not the club screen the last player left
+			Net.GServer.OnDefault();
+			AppScene.Load(SceneType.LogoScene, true);
+			StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
+			Live<LoginSceneUI>().OnClick_EnterGame();
+			StepUntil(() => AppScene.scene is MainMenuScene && Live<MainMenuSceneUI>() != null);
+			Live<MainMenuSceneUI>().OnClub();
+			StepUntil(() => AppScene.scene is ClubScene && (Live<ClubSearchSceneUI>() != null || Live<ClubMainSceneUI>() != null));
 		}
 
 		static void Leave(server::GameServer.Server server)
@@ -317,6 +326,119 @@ namespace Game.Tests
 				Live<ClubScene>().sceneProtocol.OnSend_R_CLUB_BATTLE_REWARD();
 				StepUntil(() => Answered(PROTOCOL_TYPE.R_CLUB_BATTLE_REWARD));
 				Assert.Equal(given, server::GameServer.Mail.Of(account).Count);
+			}
+			finally
+			{
+				Leave(server);
+			}
+		}
+
+		// A tap on one of the club house's menu buttons.
+		static void Tap(string button)
+		{
+			Live<ClubMainSceneUI>().GetComponentsInChildren<ClubMenuButtonUI>().First(x => x.name == button).OnClick();
+		}
+
+		[Fact]
+		public void ClubHouseTapsOpenTheJoinRequestsTheGiftTheBuffsTheWarTheNoticeAndTheMissions()
+		{
+			Packet.Unlock(PROTOCOL_TYPE.R_CLUB_BUFF_INFO);		// an earlier test's stopped server may have left it unanswered
+			server::GameServer.Server server = EnterOwnClub("club-test-taps");
+			try
+			{
+				ClubManager clubMgr = Singleton<ClubManager>.Inst;
+				server::GameServer.ClubEntry club = server::GameServer.Club.ByKey(clubMgr.clubBase.clubKey);
+				Tap("button_JoinRecv");
+				StepUntil(() => Live<ClubJoinRecvBoxUI>() != null && clubMgr.waitingUsers.length == 2);
+				ClubJoinRecvBoxUI.Close();
+
+				Tap("button_DailyCheck");
+				StepUntil(() => Live<ClubDailyCheckBoxUI>() != null);
+				Live<ClubDailyCheckBoxUI>().OnClickReceive();
+				StepUntil(() => clubMgr.dailyCheck.isCheck);
+				ClubDailyCheckBoxUI.Close();
+
+				// A slot tapped shows the buffs the club may put in it; the one tapped there is paid with the gift's club point.
+				Tap("button_Buff");
+				StepUntil(() => Live<ClubBuffBoxUI>() != null && Answered(PROTOCOL_TYPE.R_CLUB_BUFF_INFO));
+				Live<ClubBuffBoxUI>().GetComponentsInChildren<ClubBuffItemUI>().First(x => x.buffSlot != null && x.buffSlot.buffIdx == 1).OnClickAction();
+				Assert.Equal(ClubBuffBoxUI.Tap.Shop, Live<ClubBuffBoxUI>().curTap);
+				Live<ClubBuffBoxUI>().OnClickBuff(2);
+				StepUntil(() => clubMgr.buffs.buffSlot[1].buffID == 2);
+				Assert.Equal(2, club.buffIDs[1]);
+				Assert.Equal(ClubBuffBoxUI.Tap.Buff, Live<ClubBuffBoxUI>().curTap);
+				ClubBuffBoxUI.Close();
+
+				Tap("button_War");
+				StepUntil(() => Live<ClubWarBoxUI>() != null);
+				ClubWarBoxUI.Close();
+
+				Tap("button_Notice");
+				StepUntil(() => Live<ClubCommunityBoxUI>() != null);
+				ClubCommunityBoxUI.Close();
+
+				Tap("button_Mission");
+				StepUntil(() => AppScene.scene is MissionScene && Live<ClubMissionUI>() != null && Answered(PROTOCOL_TYPE.R_CLUB_MISSION_INFO));
+			}
+			finally
+			{
+				Leave(server);
+			}
+		}
+
+		// The player's game is closed: both connections end.
+		static void Quit()
+		{
+			Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.CSERVER);
+			Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+		}
+
+		[Fact]
+		public void AJoinerAcceptedWhileOfflineIsCountedAndBothFindTheClubWhenTheyStartAgainWhereTheMemberLeavesByItsTap()
+		{
+			server::GameServer.Server server = EnterOwnClub("club-test-house-master");
+			try
+			{
+				ClubManager clubMgr = Singleton<ClubManager>.Inst;
+				string name = clubMgr.clubBase.clubName;
+				server::GameServer.ClubEntry club = server::GameServer.Club.ByKey(clubMgr.clubBase.clubKey);
+				Quit();
+
+				// A new player asks to join from the club search, and quits the game.
+				EnterClub(server, "club-test-house-joiner");
+				clubMgr = Singleton<ClubManager>.Inst;
+				StepUntil(() => Answered(PROTOCOL_TYPE.R_CLUB_SEARCH));		// the search screen's first list
+				clubMgr.searchInfo.clubName = name;
+				clubMgr.searchInfo.OnSearch();
+				StepUntil(() => Answered(PROTOCOL_TYPE.R_CLUB_SEARCH) && clubMgr.searchInfo.lstResult != null && clubMgr.searchInfo.lstResult.Count == 1 && Live<ClubSearchListItemUI>() != null);
+				Live<ClubSearchListItemUI>().OnClickEnter();
+				StepUntil(() => Live<ClubEnterBoxUI>() != null);
+				Live<ClubEnterBoxUI>().OnClickOK();
+				int joiner = server.accounts.FindOrCreate("club-test-house-joiner").userKey;
+				StepUntil(() => club.requests.Exists(x => x.account.userKey == joiner));
+				Quit();
+
+				// The master starts again: the club house; the offline joiner accepted, the master's connection goes on.
+				EnterClub(server, "club-test-house-master");
+				clubMgr = Singleton<ClubManager>.Inst;
+				StepUntil(() => Live<ClubMainSceneUI>() != null && clubMgr.members.length == 1);
+				Tap("button_JoinRecv");
+				StepUntil(() => clubMgr.waitingUsers.Find(joiner) != null);
+				ClubInterface.OnUserJoinConfirm(joiner);
+				StepUntil(() => clubMgr.members.Find(joiner) != null);
+				Assert.Equal("2", Live<ClubMainSceneUI>().GetComponentsInChildren<UILabel>().First(x => x.name == "label_ClubMemCount").text);
+				StepUntil(() => Answered(PROTOCOL_TYPE.R_CLUB_JOIN_RECV_INFO));		// the join requests asked again after the accept
+				Quit();
+
+				// The member starts again: the club house; its tap leaves the club, back to the search.
+				EnterClub(server, "club-test-house-joiner");
+				clubMgr = Singleton<ClubManager>.Inst;
+				StepUntil(() => Live<ClubMainSceneUI>() != null && clubMgr.members.length == 2);
+				Tap("button_Quit");
+				StepUntil(() => club.members.Count == 1 && Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => Live<ClubSearchSceneUI>() != null && Answered(PROTOCOL_TYPE.R_CLUB_SEARCH));
+				Assert.False(clubMgr.isJoin);
 			}
 			finally
 			{
