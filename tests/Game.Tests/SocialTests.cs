@@ -32,6 +32,8 @@ namespace Game.Tests
 		static server::GameServer.Account ToLobby(server::GameServer.Server server, string userID, long point)
 		{
 			EngineLoop.Reset();
+			Packet.Unlock(PROTOCOL_TYPE.R_ATTENDANCE_INFO);			// an earlier test's stopped server may have left them unanswered
+			Packet.Unlock(PROTOCOL_TYPE.R_DAILY_UPDATE_ATTENDANCE);
 			PlayerPrefs.DeleteAll();
 			PlayerPrefs.SetString("hive.localPlayerId", userID);
 			server::GameServer.Account account = server.accounts.FindOrCreate(userID);
