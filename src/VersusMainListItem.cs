@@ -45,7 +45,7 @@ public class VersusMainListItem : UIBase, IVersusMode
 	[SerializeField]
 	private GameObject go_RuleTypeGroup;
 	[SerializeField]
-	private UIToggle[] toggle_Rule;
+	private UIToggle[] toggle_Rule = new UIToggle[4];
 	[SerializeField]
 	private UILabel label_NormalTitle;
 	[SerializeField]

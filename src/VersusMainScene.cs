@@ -39,6 +39,10 @@ public class VersusMainScene : VersusSubScene
             // Registered under the same key that Exit removes, so the two strings must stay
             // identical.
             RefreshUI.Register( "VersusMainScene", RefreshType.Shop_Close, OnRefreshVersusTicket );
+
+            // The modes' list, filled again when their info comes back.
+            versusMainUI.Apply( versusMgr );
+            sceneProtocol.OnSend_R_VERSUS_INFO( eModeType.Simulation );
         }
     }
     public override void Execute()

@@ -115,6 +115,11 @@ public class VersusNewWeeklyResultRewardTBL : Singleton<VersusNewWeeklyResultRew
 
             AddData(data, ref lstKey, ref lstData);
         }
+        // The last key's rows are stored when the file ends.
+        if (lstData != null)
+        {
+            dicData.Add(lstKey, lstData);
+        }
 
         t.Close();
         return true;
@@ -126,7 +131,7 @@ public class VersusNewWeeklyResultRewardTBL : Singleton<VersusNewWeeklyResultRew
     private void AddData( VersusNewResultRewardData data , ref int lstKey , ref List<VersusNewResultRewardData> lstData )
     {
         // Consecutive rows with the same mode and rank kind go into one list. A list is stored
-        // only when the key changes.
+        // when the key changes, and the last one when the file ends.
         if (lstData == null || lstKey != data.uniqueKey)
         {
             if (lstData != null)

@@ -232,13 +232,15 @@ namespace GameServer
 			}
 			bool userHome = IsUserHome(pending);
 			byte result = userHome || game.result == Versus.DRAW ? game.result : game.result == Versus.WIN ? Versus.LOSE : Versus.WIN;
-			int row = result - Versus.WIN;
+			int row = result == Versus.WIN ? 0 : result == Versus.LOSE ? 1 : 2;
 			int pickRow;
 			lock (random)
-				pickRow = random.Next(Versus.weeklyRewards.GetLength(0));
-			int pickItem = Versus.weeklyRewards[pickRow, 0], pickCount = Versus.weeklyRewards[pickRow, 1];
+				pickRow = random.Next(Versus.pickCards.GetLength(0));
+			int pickItem = Versus.pickCards[pickRow, 0], pickCount = Versus.pickCards[pickRow, 1];
 			session.account.point += rewardPoints[row, 0] + rewardPoints[row, 1] + rewardPoints[row, 2];
 			Mail.Give(session.account, pickItem, pickCount);
+			Console.WriteLine("match " + session.account.userID + " " + game.away + ":" + game.home + " " + (row == 0 ? "won" : row == 1 ? "lost" : "drawn")
+				+ " rank point " + game.rankPoint + " (" + game.pointChange + ") money " + session.account.point);
 
 			Answer answer = new Answer();
 			answer.Write((byte)0);							// a result
@@ -285,13 +287,13 @@ namespace GameServer
 			answer.Write(now.AddMinutes(-INNINGS * 2).ToOADate());
 			answer.Write(now.ToOADate());
 			answer.Write((byte)INNINGS);
-			answer.Write((byte)(Versus.weeklyRewards.GetLength(0) - 1));	// the other cards of the pick
-			for (int i = 0; i < Versus.weeklyRewards.GetLength(0); i++)
+			answer.Write((byte)(Versus.pickCards.GetLength(0) - 1));	// the other cards of the pick
+			for (int i = 0; i < Versus.pickCards.GetLength(0); i++)
 			{
 				if (i == pickRow)
 					continue;
-				answer.Write(Versus.weeklyRewards[i, 0]);
-				answer.Write(Versus.weeklyRewards[i, 1]);
+				answer.Write(Versus.pickCards[i, 0]);
+				answer.Write(Versus.pickCards[i, 1]);
 			}
 			answer.Write(0L);								// club war point
 			Send(session, Ax.E_MATCH_GAME_RESULT, answer);

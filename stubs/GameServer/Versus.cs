@@ -36,18 +36,23 @@ namespace GameServer
 		public const int OPPONENT_TEAM = 101;
 		public const string OPPONENT_NAME = "Team 101";
 
-		// A match's result byte: 1 won, 2 lost, 3 drawn.
+		// A match's result byte, seen from home as the client's eMatchResult reads it: the home side
+		// won 1 (HomeWin), lost 0 (AwayWin), drawn 2.
 		public const byte WIN = 1;
-		public const byte LOSE = 2;
-		public const byte DRAW = 3;
+		public const byte LOSE = 0;
+		public const byte DRAW = 2;
 		public const int START_POINT = 1000;
 		const int POINT_STEP = 20;
 
 		// The kept team's rank points, for the ranking list.
 		internal const int OPPONENT_POINT = 1010;
 
-		// The last week's reward (item, count), taken once after the first info request.
-		internal static readonly int[,] weeklyRewards = { { 72000001, 2 }, { 71000001, 1 } };
+		// The cards a match's reward pick is drawn from (item, count).
+		internal static readonly int[,] pickCards = { { 72000001, 2 }, { 71000001, 1 } };
+		// RewardInfo.Type of a reward by the week's point rank.
+		const byte POINT_RANK_REWARD = 1;
+		// The rank kind of the weekly reward table's rows by the point rank (eRankKind.UserRank + 1).
+		const int USER_RANK_KIND = 1;
 
 		public class Game
 		{
@@ -55,6 +60,8 @@ namespace GameServer
 			public short away;
 			public byte result;
 			public int rankPoint;		// the points after the game
+			public int pointChange;		// the points the game gave or took
+			public DateTime day = DateTime.Today;
 		}
 
 		/// <summary>A turn match against the kept team: the user plays away (the top halves).</summary>
@@ -76,7 +83,6 @@ namespace GameServer
 		{
 			public int rankPoint = START_POINT;
 			public readonly List<Game> games = new List<Game>();
-			public bool weeklyRewardTaken;
 			public int tickets = MAX_TICKET;
 			public readonly List<TurnMatch> turnMatches = new List<TurnMatch>();
 			public TurnMatch playing;
@@ -115,7 +121,7 @@ namespace GameServer
 		}
 
 		/// <summary>The mode's history: the account's games against the kept team (newest first) and
-		/// the day's points; then, the first time, the last week's reward.</summary>
+		/// the day's points; then, once the week has games, the week's reward as they stand.</summary>
 		static void OnHistory(Session session, PacketRead request)
 		{
 			byte versusType = request.ReadByte();
@@ -137,14 +143,7 @@ namespace GameServer
 			}
 			session.Send(PROTOCOL_TYPE.A_VERSUS_HISTORY, answer);
 
-			bool reward;
-			lock (data)
-			{
-				reward = data.weeklyRewardTaken == false;
-				data.weeklyRewardTaken = true;
-			}
-			if (reward)
-				SendWeeklyReward(session, versusType);
+			SendWeeklyReward(session, versusType);
 			// A kept friend sees the player in versus and invites it to a friendly match (Friendly.cs).
 			Friendly.InviteFromFriend(session);
 		}
@@ -157,34 +156,75 @@ namespace GameServer
 			answer.Write(game.home);
 			answer.Write(game.away);
 			answer.Write(game.result);
-			answer.Write(game.rankPoint);
+			answer.Write(game.pointChange);
 			answer.Write((byte)0);
 		}
 
-		/// <summary>The last week's settlement: season 1, five games at the start points, the reward
-		/// items and the account's points.</summary>
+		/// <summary>The week's reward from the week's games the server keeps: the week's number (its
+		/// season), its games, the points after them and the rank they hold; once the games reach the
+		/// count VersusDefine.txt asks for a reward, the items of that rank's row of
+		/// VersusWeeklyResultReward.txt; then the account's money. Nothing while the week has no game.</summary>
 		static void SendWeeklyReward(Session session, byte versusType)
 		{
-			Answer answer = new Answer();
-			answer.Write(1);
-			answer.Write(versusType);
-			answer.Write(START_POINT);
-			answer.Write(5);
-			answer.Write(0);
-			answer.Write(1);
-			answer.Write(0);
-			answer.Write(0);
-			answer.Write(0);
-			answer.Write((byte)weeklyRewards.GetLength(0));
-			for (int i = 0; i < weeklyRewards.GetLength(0); i++)
+			Data data = Of(session.account);
+			DateTime weekStart = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
+			int playCount, rankPoint;
+			lock (data)
 			{
-				answer.Write(weeklyRewards[i, 0]);
-				answer.Write(weeklyRewards[i, 1]);
-				answer.Write((byte)1);
+				playCount = data.games.FindAll(g => g.day >= weekStart).Count;
+				rankPoint = data.rankPoint;
+			}
+			if (playCount == 0)
+				return;
+			int rank = rankPoint >= OPPONENT_POINT ? 1 : 2;
+			int[] reward = null;
+			if (playCount >= TableRow("VersusDefine.txt", null)[6])
+				reward = TableRow("VersusWeeklyResultReward.txt", row => row[0] == versusType + 1 && row[1] == USER_RANK_KIND && row[2] <= rank && rank <= row[3]);
+
+			Answer answer = new Answer();
+			answer.Write(System.Globalization.ISOWeek.GetWeekOfYear(DateTime.Today));
+			answer.Write(versusType);
+			answer.Write(rankPoint);
+			answer.Write(playCount);
+			answer.Write(0);
+			answer.Write(rank);
+			answer.Write(0);						// the successive, homerun and strike out ranks
+			answer.Write(0);
+			answer.Write(0);
+			List<int[]> items = new List<int[]>();
+			for (int i = 6; reward != null && i + 1 < reward.Length; i += 2)
+			{
+				if (reward[i] != 0)
+					items.Add(new[] { reward[i], reward[i + 1] });
+			}
+			answer.Write((byte)items.Count);
+			foreach (int[] item in items)
+			{
+				answer.Write(item[0]);
+				answer.Write(item[1]);
+				answer.Write(POINT_RANK_REWARD);
 			}
 			answer.Write(session.account.point);
 			answer.Write((byte)0);
 			session.Send(PROTOCOL_TYPE.E_VERSUS_WEEKLY_REWARD, answer);
+		}
+
+		/// <summary>The number fields of the first row of a client table that matches (text fields
+		/// read 0), or null.</summary>
+		static int[] TableRow(string table, Predicate<int[]> match)
+		{
+			foreach (string line in System.IO.File.ReadAllLines(Attendance.FindTable(table)))
+			{
+				if (line.StartsWith("#"))
+					continue;
+				string[] fields = line.Split('\t');
+				int[] row = new int[fields.Length];
+				for (int i = 0; i < fields.Length; ++i)
+					int.TryParse(fields[i], out row[i]);
+				if (match == null || match(row))
+					return row;
+			}
+			return null;
 		}
 
 		/// <summary>The rank list: the account and the kept team by their points, best first.</summary>
@@ -697,11 +737,13 @@ namespace GameServer
 		public static Game PlayOut(Data data)
 		{
 			Game game = Draw();
+			int before = data.rankPoint;
 			if (game.result == WIN)
 				data.rankPoint += POINT_STEP;
 			else if (game.result == LOSE)
 				data.rankPoint = Math.Max(0, data.rankPoint - POINT_STEP);
 			game.rankPoint = data.rankPoint;
+			game.pointChange = data.rankPoint - before;
 			data.games.Add(game);
 			return game;
 		}

@@ -38,6 +38,16 @@ namespace Game.Tests
 		/// mode's screen (its tab), which asks for the mode's info.</summary>
 		static VersusModeScene EnterSimulation(server::GameServer.Server server, string userID)
 		{
+			EnterVersusMain(server, userID);
+			((VersusScene)AppScene.scene).sceneMgr.ChangeState(VersusSubScene.Type.VersusSimul);
+			StepUntil(() => SubScene() is VersusModeScene && Singleton<VersusManager>.Inst.vsSimulation.vsHistory.loadYearMonthDay != 0);
+			return (VersusModeScene)SubScene();
+		}
+
+		/// <summary>Logs in with a team and opens versus from the mode hub: its list of modes.</summary>
+		static void EnterVersusMain(server::GameServer.Server server, string userID)
+		{
+			Packet.Unlock(PROTOCOL_TYPE.R_VERSUS_HISTORY);
 			EngineLoop.Reset();
 			PlayerPrefs.DeleteAll();
 			PlayerPrefs.SetString("hive.localPlayerId", userID);
@@ -52,10 +62,6 @@ namespace Game.Tests
 			StepUntil(() => AppScene.scene is GameModeScene);
 			((GameModeScene)AppScene.scene).sceneUI.OnVersus();
 			StepUntil(() => SubScene() is VersusMainScene);
-
-			((VersusScene)AppScene.scene).sceneMgr.ChangeState(VersusSubScene.Type.VersusSimul);
-			StepUntil(() => SubScene() is VersusModeScene && Singleton<VersusManager>.Inst.vsSimulation.vsHistory.loadYearMonthDay != 0);
-			return (VersusModeScene)SubScene();
 		}
 
 		static server::GameServer.Versus.Data ServerData(server::GameServer.Server server, string userID)
@@ -64,7 +70,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SimulationShowsHistoryAndWeeklyRewardAndFindsTheKeptTeam()
+		public void SimulationShowsHistoryAndFindsTheKeptTeam()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
@@ -72,10 +78,8 @@ namespace Game.Tests
 				VersusModeScene mode = EnterSimulation(server, "versus-test-team");
 				VersusManager versusMgr = Singleton<VersusManager>.Inst;
 
-				// The info came with last week's reward: the previous result and its items.
-				StepUntil(() => versusMgr.vsSimulation.isPrevResultValid);
-				Assert.NotEmpty(versusMgr.vsSimulation.rewardInfo.rewardItems);
-				Assert.NotNull(VersusWeeklyRewardBoxUI.Open(versusMgr.vsSimulation));
+				// A week with no game has no reward to show.
+				Assert.False(versusMgr.vsSimulation.isPrevResultValid);
 
 				// Start: the kept team is found and the match start screen takes over; the match
 				// server loads both teams and the countdown runs.
@@ -113,6 +117,88 @@ namespace Game.Tests
 			}
 			finally
 			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		/// <summary>Joins from the simulation item of VersusMain's list and goes through the result's
+		/// pages back to the mode's screen, which asks for the mode's info again.</summary>
+		static void PlayFromTheList()
+		{
+			VersusMainListItem item = null;
+			StepUntil(() => (item = EngineLoop.AllObjects.Where(go => go.activeInHierarchy && go.name == "List_Tutorial_ModeTypeItem.0")
+				.Select(go => go.GetComponent<VersusMainListItem>()).FirstOrDefault()) != null);
+			Packet.Unlock(PROTOCOL_TYPE.R_VERSUS_HISTORY);
+			item.OnClick_MatchJoin();
+			StepUntil(() => SubScene() is VersusMatchStartScene);
+			StepUntil(() => SubScene() is VersusMatchResultScene);
+			VersusMatchResultScene result = (VersusMatchResultScene)SubScene();
+			result.OnNextPage();
+			result.OnPickItem();
+			result.OnNextPage();
+			result.OnNextPage();
+			StepUntil(() => SubScene() is VersusModeScene);
+		}
+
+		[Fact]
+		public void MatchesFromTheListShowTheirResultsAndPointsAndTheWeeksRewardAndMoneyFollow()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				server::GameServer.Account account = server.accounts.FindOrCreate("versus-list-team");
+				account.teamNo = 2;
+				EnterVersusMain(server, "versus-list-team");
+				VersusManager versusMgr = Singleton<VersusManager>.Inst;
+
+				// Two matches, each joined from the list.
+				PlayFromTheList();
+				((VersusScene)AppScene.scene).sceneMgr.ChangeState(VersusSubScene.Type.VersusMain);
+				PlayFromTheList();
+				((VersusScene)AppScene.scene).sceneMgr.ChangeState(VersusSubScene.Type.VersusMain);
+				Versus.History history = versusMgr.vsSimulation.vsHistory;
+				StepUntil(() => history.matchResultPoints.Count == 2 && versusMgr.vsSimulation.resultInfo.playCount == 2);
+
+				// Each shows its result as eMatchResult reads it (the user plays home) and the points
+				// it gave or took.
+				System.Collections.Generic.List<server::GameServer.Versus.Game> games = ServerData(server, "versus-list-team").games;
+				for (int i = 0; i < 2; i++)
+				{
+					Versus.MatchPoint point = history.matchResultPoints[i];
+					server::GameServer.Versus.Game game = games[1 - i];
+					Assert.Equal(game.home, point.homeScore);
+					Versus.eMatchResult expected = game.home > game.away ? Versus.eMatchResult.HomeWin : game.home < game.away ? Versus.eMatchResult.AwayWin : Versus.eMatchResult.Draw;
+					Assert.Equal(expected, (Versus.eMatchResult)point.result);
+					Assert.Equal(expected == Versus.eMatchResult.HomeWin ? 20 : expected == Versus.eMatchResult.AwayWin ? -20 : 0, point.rankPoint);
+				}
+
+				// The week's reward is the week's two games and the points after them; the money
+				// follows the matches' rewards into the lobby.
+				Assert.Equal(ServerData(server, "versus-list-team").rankPoint, versusMgr.vsSimulation.resultInfo.rankPoint);
+				Assert.False(versusMgr.vsSimulation.isPrevResultValid);
+				Assert.Empty(versusMgr.vsSimulation.rewardInfo.rewardItems);
+
+				// Five games this week (VersusDefine's count) earn the items of the rank's row.
+				lock (ServerData(server, "versus-list-team"))
+				{
+					for (int i = 0; i < 3; i++)
+						games.Add(new server::GameServer.Versus.Game());
+				}
+				((VersusScene)AppScene.scene).sceneProtocol.OnSend_R_VERSUS_INFO(Versus.eModeType.Simulation);
+				StepUntil(() => versusMgr.vsSimulation.resultInfo.playCount == 5 && versusMgr.vsSimulation.isPrevResultValid);
+				int rank = versusMgr.vsSimulation.resultInfo.rank_Point;
+				VersusNewResultRewardData row = VersusNewWeeklyResultRewardTBL.GetData(Versus.eModeType.Simulation, Versus.eRankKind.UserRank, rank);
+				Assert.Equal(row.rewardItemId1, versusMgr.vsSimulation.rewardInfo.rewardItems[0].item.itemID);
+				Assert.Equal(row.rewardItemValue1, versusMgr.vsSimulation.rewardInfo.rewardItems[0].item.itemCount);
+				Assert.True(AppMaster.OnBack());
+				StepUntil(() => AppScene.scene is GameModeScene);
+				Assert.True(AppMaster.OnBack());
+				StepUntil(() => Live<MainMenuSceneUI>() != null && Live<MainMenuSceneUI>().label_Gold.text == Manage.Utility.GetMoneyText(account.point));
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.ASERVER);
 				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
 				server.Stop();
 			}
