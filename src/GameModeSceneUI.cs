@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// The mode hub's screen: one button a mode (season, versus, homerun), each reported through
+/// The mode hub's screen: one button a mode (season, versus, turn versus, homerun), each reported through
 /// onClickMode with the scene it leads to.
 /// </summary>
 public class GameModeSceneUI : UIBase
@@ -17,6 +17,11 @@ public class GameModeSceneUI : UIBase
 	public void OnVersus()
 	{
 		OnClickMode(SceneType.VersusScene);
+	}
+
+	public void OnTurnVersus()
+	{
+		OnClickMode(SceneType.TurnVersusScene);
 	}
 
 	public void OnHomerun()

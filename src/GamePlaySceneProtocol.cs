@@ -116,7 +116,18 @@ public class GamePlaySceneProtocol : IProtocol
 	void OnRecv_A_TURNVERSUS_MATCH_INNING_END(PacketRead reader)
 	{
 		MatchReward matchReward = new MatchReward();
-		Net.GProtocol.OnRecv_A_TURNVERSUS_MATCH_INNING_END(reader, ref matchReward);
+		Net.Result n = Net.GProtocol.OnRecv_A_TURNVERSUS_MATCH_INNING_END(reader, ref matchReward);
+		if (gameMgr == null)
+			return;
+		if (n.isOK == false)
+		{
+			MessageBoxUI.Open(MsgType.Ok, null, NotiType.Alert, Manage.Utility.GetString(914000), n.ToString());
+			gameMgr.SetGameState(StateType.GameExit);
+			return;
+		}
+
+		// The turn's result shows (the match's at its end), then the game goes back to the turn-versus screen.
+		gameMgr.SetGameState(matchReward.isMatchEnd ? StateType.GameEnd : StateType.ChangeInning);
 	}
 
 	public Net.Result OnSend_R_TURNVERSUS_MATCH_PLAYER_CHANGE(bool isAway, List<ChangeData> changeList)

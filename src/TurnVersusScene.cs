@@ -108,6 +108,8 @@ public class TurnVersusScene : MonoBehaviour, IScene
 			return;
 		}
 
+		// The user's turn is played by the turn-versus module, which ends it at the half's third out.
+		turnVsMgr.matchDataMgr.SetModuleType(Match.PlayModuleType.TurnVersus);
 		GameData.OnMatchMode(Match.GameMode.TurnVersus);
 		AppSound.StopBGMSound();
 		MainTopUI.Active(false);

@@ -645,6 +645,8 @@ namespace GameServer
 				match.over = isGameEnd != 0 || match.inning > TURN_INNINGS;
 				data.activePoint += activeAdd;
 				data.turnCount++;
+				Console.WriteLine("turn versus " + match.id + " inning " + (match.inning - 1) + " runs " + match.innings[match.innings.Count - 1][0] + "-" + other
+					+ ": score " + match.userScore + "-" + match.otherScore + (isGameEnd != 0 || match.inning > TURN_INNINGS ? " over" : ""));
 
 				int win = 0, lose = 0;
 				if (match.over)

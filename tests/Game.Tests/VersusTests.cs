@@ -17,10 +17,10 @@ namespace Game.Tests
 			return EngineLoop.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<T>()).FirstOrDefault();
 		}
 
-		static void StepUntil(Func<bool> done)
+		static void StepUntil(Func<bool> done, double seconds = 10)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
-			while (done() == false && watch.Elapsed.TotalSeconds < 10)
+			while (done() == false && watch.Elapsed.TotalSeconds < seconds)
 			{
 				EngineLoop.Step();
 				Thread.Sleep(5);
@@ -318,6 +318,71 @@ namespace Game.Tests
 				((TurnVersusScene)AppScene.scene).sceneUI.OnClickMatch(matchIDx);
 				StepUntil(() => Live<TurnVersusHistoryBoxUI>() != null);
 				Assert.True(turnVsMgr.GetMatchInfoEx(matchIDx).isMatchEnd);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void TurnVersusOpensFromTheModeHubAndTheTurnEndsAtItsThirdOutWithItsResult()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EngineLoop.Reset();
+				Packet.Unlock(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INNING_END);
+				PlayerPrefs.DeleteAll();
+				PlayerPrefs.SetString("hive.localPlayerId", "turnversus-hub-team");
+				server.accounts.FindOrCreate("turnversus-hub-team").teamName = "Hub Team";
+				server.accounts.FindOrCreate("turnversus-hub-team").teamNo = 2;
+				Net.GServer.OnDefault();
+				AppScene.Load(SceneType.LogoScene, true);
+				StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
+				Live<LoginSceneUI>().OnClick_EnterGame();
+				StepUntil(() => AppScene.scene is MainMenuScene && Live<MainMenuSceneUI>() != null);
+
+				// The mode hub opens turn versus as it opens the other modes.
+				Live<MainMenuSceneUI>().OnPlayMode();
+				StepUntil(() => AppScene.scene is GameModeScene);
+				((GameModeScene)AppScene.scene).sceneUI.OnTurnVersus();
+				TurnVersusManager turnVsMgr = Singleton<TurnVersusManager>.Inst;
+				StepUntil(() => AppScene.scene is TurnVersusScene && turnVsMgr.matchInfos.Count == 1);
+				uint matchIDx = turnVsMgr.matchInfos[0].matchIDx;
+				((TurnVersusScene)AppScene.scene).sceneUI.OnClickPlay(matchIDx);
+				StepUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).sceneMgr.currentState == GamePlayScene.State.GamePlay);
+				Match.GameManager gameMgr = Match.Instance.gameMgr;
+
+				// The user bats its half, swinging at every pitch, to the third out: the turn goes to
+				// the server and its result shows; the other half is not played.
+				bool thirdOut = false, resultShown = false, otherHalf = false;
+				int runs = 0;
+				StepUntil(() =>
+				{
+					Match.StateType state = AppScene.scene is GamePlayScene ? gameMgr.GetGameState() : Match.StateType.None;
+					if (state == Match.StateType.Throw && gameMgr.gameInfo.isSwing == false)
+						Live<MatchBatterUI>().OnSwing();
+					if (state == Match.StateType.TurnEnd && gameMgr.gameInfo.outCount == 3)
+					{
+						thirdOut = true;
+						runs = gameMgr.gameInfo.awayScore;
+					}
+					resultShown |= state == Match.StateType.ChangeInning && Live<GameTurnVersusTurnResultUI>() != null;
+					otherHalf |= state == Match.StateType.PitchAndSteal && gameMgr.gameInfo.inningType == Match.InningType.Bottom;
+					return AppScene.scene is TurnVersusScene;
+				}, 120);
+				Assert.True(thirdOut && resultShown);
+				Assert.False(otherHalf);
+
+				// Back on the turn-versus screen the match shows the new score and the next turn, as
+				// the server keeps them.
+				server::GameServer.Versus.TurnMatch match = server::GameServer.Versus.Of(server.accounts.FindOrCreate("turnversus-hub-team")).turnMatches[0];
+				StepUntil(() => turnVsMgr.matchInfos.Count == 1 && turnVsMgr.matchInfos[0].inning == 2);
+				Assert.Equal(runs, match.userScore);
+				Assert.Equal(match.userScore, turnVsMgr.matchInfos[0].userScore);
+				Assert.Equal(match.otherScore, turnVsMgr.matchInfos[0].otherScore);
 			}
 			finally
 			{
