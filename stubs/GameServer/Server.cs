@@ -21,6 +21,9 @@ namespace GameServer
 
 		public readonly Accounts accounts = new Accounts();
 
+		// The sessions online here, by the account logged in on each.
+		readonly Dictionary<Account, Session> online = new Dictionary<Account, Session>();
+
 		public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
 
 		static Server()
@@ -81,6 +84,28 @@ namespace GameServer
 			catch (ObjectDisposedException) { }
 		}
 
+		/// <summary>The session the account is logged in on here; null when it is not online.</summary>
+		public Session SessionOf(Account account)
+		{
+			lock (online)
+			{
+				Session session;
+				return account != null && online.TryGetValue(account, out session) ? session : null;
+			}
+		}
+
+		// The account's session is the last one it logged in on; a closed session is no one's.
+		internal void SetOnline(Session session, Account account)
+		{
+			lock (online)
+			{
+				if (session.account != null && SessionOf(session.account) == session)
+					online.Remove(session.account);
+				if (account != null)
+					online[account] = session;
+			}
+		}
+
 		internal void Handle(Session session, ushort protocol, PacketRead request)
 		{
 			if (protocol == (ushort)PROTOCOL_SYSTEM.NET_CONNECT)
@@ -118,7 +143,14 @@ namespace GameServer
 		byte sequence;
 
 		public readonly Server server;
-		public Account account;
+		Account loggedIn;
+
+		/// <summary>The account logged in on this session: the server counts it online here.</summary>
+		public Account account
+		{
+			get { return loggedIn; }
+			set { server.SetOnline(this, value); loggedIn = value; }
+		}
 
 		public IPEndPoint LocalEndPoint { get { return (IPEndPoint)client.Client.LocalEndPoint; } }
 
@@ -141,6 +173,7 @@ namespace GameServer
 			}
 			catch (IOException) { }
 			catch (ObjectDisposedException) { }
+			server.SetOnline(this, null);
 			client.Close();
 		}
 
