@@ -1,10 +1,12 @@
 // Stands in for the game's server (not part of the game): the friendly match (exercise) seen from the
-// invited side. A friend the server keeps, seeing the player open a versus mode, invites it once a
-// session with E_EXERCISE_INVITE; R_EXERCISE_INVITE_JOIN joins that friend's room (A_EXERCISE_INVITE_JOIN,
-// then E_EXERCISE_INFO with the friend as host, the home team) and N_EXERCISE_INVITE_DENY declines it,
-// answered the way the client's GProtocol.OnRecv_* read them. The inviting side is in Versus.cs. In the
-// room, N_EXERCISE_READY (the guest; the friend hosting starts at once) or N_EXERCISE_START (the host)
-// starts the match, which the match server (MatchServer.cs) plays.
+// invited side. A player's invitation (R_EXERCISE_INVITE_SEND, Versus.cs) reaches the invited friend's
+// session with E_EXERCISE_INVITE; so does, once a session, one from a friend the server keeps, who sees
+// the player open a versus mode. R_EXERCISE_INVITE_JOIN joins the inviter's room (A_EXERCISE_INVITE_JOIN,
+// then E_EXERCISE_INFO with the inviter as host, the home team; the inviting player gets its own) and
+// N_EXERCISE_INVITE_DENY declines it (the inviting player is told), answered the way the client's
+// GProtocol.OnRecv_* read them. In the room, N_EXERCISE_READY (the guest; the host is told, a kept
+// friend hosting starts at once) or N_EXERCISE_START (the host) starts the match for both, which the
+// match server (MatchServer.cs) plays from one draw.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -26,13 +28,16 @@ namespace GameServer
 			public uint id;
 			public Account friend;
 			public DateTime until;
+			public Session host;		// the inviting player's session; null: a kept friend invites
 		}
 
-		/// <summary>A friendly room of the player and a kept friend: who hosts (plays home).</summary>
+		/// <summary>A friendly room of the player and a friend: who hosts (plays home).</summary>
 		public class Room
 		{
 			public Account friend;
 			public bool userHome;
+			public Session friendSession;	// the friend's session when the friend is a player; null: a kept friend
+			public Versus.Game game;		// the match's draw, the same in both players' rooms
 		}
 
 		// E_EXERCISE_START's code: no room to start.
@@ -54,20 +59,26 @@ namespace GameServer
 		}
 
 		/// <summary>The player and the friend are in one room now.</summary>
-		public static void Open(Account account, Account friend, bool userHome)
+		public static void Open(Account account, Account friend, bool userHome, Session friendSession = null)
 		{
 			lock (rooms)
-				rooms[account] = new Room { friend = friend, userHome = userHome };
+				rooms[account] = new Room { friend = friend, userHome = userHome, friendSession = friendSession };
 		}
 
-		/// <summary>The player (the guest) is ready: the kept friend, hosting, starts at once.</summary>
+		/// <summary>The player (the guest) is ready: a hosting player is told, a kept friend hosting
+		/// starts at once.</summary>
 		static void OnReady(Session session, PacketRead request)
 		{
 			byte ready = request.ReadByte();
 			Answer answer = new Answer();
 			answer.Write(ready);
 			session.Send(PROTOCOL_TYPE.E_EXERCISE_READY, answer);
-			if (ready == READY)
+			Room room;
+			lock (rooms)
+				rooms.TryGetValue(session.account, out room);
+			if (room != null && room.friendSession != null)
+				room.friendSession.Send(PROTOCOL_TYPE.E_EXERCISE_READY, answer);
+			else if (ready == READY)
 				Start(session);
 		}
 
@@ -77,16 +88,38 @@ namespace GameServer
 			Start(session);
 		}
 
-		// The room's match starts: E_EXERCISE_START, E_EXERCISE_MATCHSTART (no card rests), then the
-		// match found on the match server (MatchServer.cs), as a versus join finds it.
+		// The room's match starts, for the friend too when it is a player in the room: one draw for both.
 		static void Start(Session session)
 		{
-			Room room;
+			Room room = TakeRoom(session.account);
+			if (room != null && room.friendSession != null)
+			{
+				Room friendRoom = TakeRoom(room.friend);
+				room.game = Versus.Draw();
+				if (friendRoom != null)
+				{
+					friendRoom.game = room.game;
+					Start(room.friendSession, friendRoom);
+				}
+			}
+			Start(session, room);
+		}
+
+		static Room TakeRoom(Account account)
+		{
 			lock (rooms)
 			{
-				if (rooms.TryGetValue(session.account, out room))
-					rooms.Remove(session.account);
+				Room room;
+				if (rooms.TryGetValue(account, out room))
+					rooms.Remove(account);
+				return room;
 			}
+		}
+
+		// E_EXERCISE_START, E_EXERCISE_MATCHSTART (no card rests), then the match found on the match
+		// server (MatchServer.cs), as a versus join finds it.
+		static void Start(Session session, Room room)
+		{
 			Answer start = new Answer();
 			start.Write(room != null ? Versus.OK : NO_ROOM);
 			session.Send(PROTOCOL_TYPE.E_EXERCISE_START, start);
@@ -114,6 +147,24 @@ namespace GameServer
 				Invitation invitation;
 				return invitations.TryGetValue(account, out invitation) ? invitation : null;
 			}
+		}
+
+		/// <summary>The inviting player's invitation goes to the invited friend's session.</summary>
+		public static void Invite(Session host, Session guest)
+		{
+			Invitation invitation = new Invitation();
+			invitation.id = (uint)Interlocked.Increment(ref lastID);
+			invitation.friend = host.account;
+			invitation.until = DateTime.Now.AddSeconds(INVITE_SECS);
+			invitation.host = host;
+			lock (invitations)
+				invitations[guest.account] = invitation;
+
+			Answer answer = new Answer();
+			answer.Write((int)invitation.id);
+			answer.Write(host.account.teamName);
+			answer.Write(INVITE_SECS);
+			guest.Send(PROTOCOL_TYPE.E_EXERCISE_INVITE, answer);
 		}
 
 		/// <summary>The player's first kept friend invites it, once a session.</summary>
@@ -159,11 +210,14 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>The player joins the friend's room: the friend hosts (home), the player is away.</summary>
+		/// <summary>The player joins the friend's room: the friend hosts (home), the player is away. An
+		/// inviting player is answered too, unless it stopped waiting.</summary>
 		static void OnJoin(Session session, PacketRead request)
 		{
 			uint id = request.ReadUInt32();
 			Invitation invitation = Take(session.account, id);
+			if (invitation != null && invitation.host != null && Versus.AnswerInvite(invitation.host, session, true) == false)
+				invitation = null;
 
 			Answer answer = new Answer();
 			answer.Write(invitation != null ? Versus.OK : NO_INVITATION);
@@ -180,15 +234,18 @@ namespace GameServer
 			info.Write(0);							// stadium: the home team's own
 			Versus.WriteExerciseTeam(info, session.account, Versus.StartingPitcher(session.account));
 			Versus.WriteExerciseTeam(info, invitation.friend, Versus.StartingPitcher(invitation.friend));
-			Open(session.account, invitation.friend, false);
+			Open(session.account, invitation.friend, false, invitation.host);
 			session.Send(PROTOCOL_TYPE.E_EXERCISE_INFO, info);
 		}
 
-		/// <summary>The player declines: the invitation goes (a notice, no answer).</summary>
+		/// <summary>The player declines: the invitation goes (a notice, no answer); an inviting player
+		/// is told.</summary>
 		static void OnDeny(Session session, PacketRead request)
 		{
 			uint id = request.ReadUInt32();
-			Take(session.account, id);
+			Invitation invitation = Take(session.account, id);
+			if (invitation != null && invitation.host != null)
+				Versus.AnswerInvite(invitation.host, session, false);
 		}
 	}
 }

@@ -225,10 +225,12 @@ namespace GameServer
 
 			Versus.Data data = Versus.Of(session.account);
 			Versus.Game game;
+			int rankPoint;
 			lock (data)
 			{
-				game = pending.room != null ? Versus.Draw() : Versus.PlayOut(data);
-				game.rankPoint = data.rankPoint;
+				// A friendly room's draw is the one both players' rooms share.
+				game = pending.room != null ? pending.room.game ?? Versus.Draw() : Versus.PlayOut(data);
+				rankPoint = data.rankPoint;
 			}
 			bool userHome = IsUserHome(pending);
 			byte result = userHome || game.result == Versus.DRAW ? game.result : game.result == Versus.WIN ? Versus.LOSE : Versus.WIN;
@@ -239,8 +241,8 @@ namespace GameServer
 			int pickItem = Versus.pickCards[pickRow, 0], pickCount = Versus.pickCards[pickRow, 1];
 			session.account.point += rewardPoints[row, 0] + rewardPoints[row, 1] + rewardPoints[row, 2];
 			Mail.Give(session.account, pickItem, pickCount);
-			Console.WriteLine("match " + session.account.userID + " " + game.away + ":" + game.home + " " + (row == 0 ? "won" : row == 1 ? "lost" : "drawn")
-				+ " rank point " + game.rankPoint + " (" + game.pointChange + ") money " + session.account.point);
+			Console.WriteLine((pending.room != null ? "friendly match " : "match ") + session.account.userID + " " + game.away + ":" + game.home + " " + (row == 0 ? "won" : row == 1 ? "lost" : "drawn")
+				+ " rank point " + rankPoint + " (" + game.pointChange + ") money " + session.account.point);
 
 			Answer answer = new Answer();
 			answer.Write((byte)0);							// a result
@@ -252,7 +254,7 @@ namespace GameServer
 			answer.Write(BOTTOM);							// the last half played
 			answer.Write((byte)INNINGS);
 			answer.Write(0);								// rank
-			answer.Write(game.rankPoint);
+			answer.Write(rankPoint);
 			answer.Write(0);								// successive wins
 			for (int i = 0; i < 3; i++)
 				answer.Write(rewardPoints[row, i]);

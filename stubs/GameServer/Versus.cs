@@ -5,8 +5,9 @@
 // plays the opponent's side from a team it keeps: team 101 of the client's Player table. A joined
 // match is played on the match server (MatchServer.cs), which E_VERSUS_MATCHING names: each side's
 // runs are drawn (PlayOut), the result goes into the account's history and rank points.
-// The friendly match's R_EXERCISE_INVITE_SEND and its cancel: the friends the server keeps answer an
-// invitation by their own random choice, with E_EXERCISE_INVITE_DENY or, joining, E_EXERCISE_INFO.
+// The friendly match's R_EXERCISE_INVITE_SEND and its cancel: the invitation goes to the friend's own
+// session (Friendly.cs), whose join or decline answers the inviter with E_EXERCISE_INFO or
+// E_EXERCISE_INVITE_DENY; a friend who is not online is refused at once.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -765,13 +766,12 @@ namespace GameServer
 		}
 
 		// The friendly match (exercise). A_EXERCISE_INVITE_SEND: the key is no friend; an
-		// invitation already waits for its answer.
+		// invitation already waits for its answer; the friend is not online.
 		public const byte NOT_FRIEND = 3;
 		public const byte INVITE_WAITING = 4;
+		public const byte FRIEND_OFFLINE = 5;
 		// E_EXERCISE_INVITE_DENY's code: the friend declined.
 		public const byte INVITE_DENIED = 1;
-		// The kept friend answers after this long (the client's invite box waits 30 seconds).
-		public const int INVITE_ANSWER_MS = 1500;
 		const byte HOME = 1;					// eVSTeam
 		const int TRAINING_STATS = 14;			// PlayerAddStat.Max
 
@@ -782,11 +782,14 @@ namespace GameServer
 		{
 			int friendKey = request.ReadInt32();
 			Account friend = Friend.FriendOf(session.account, friendKey);
+			Session friendSession = session.server.SessionOf(friend);
 			byte code = OK;
 			lock (invites)
 			{
 				if (friend == null)
 					code = NOT_FRIEND;
+				else if (friendSession == null)
+					code = FRIEND_OFFLINE;
 				else if (invites.ContainsKey(session.account))
 					code = INVITE_WAITING;
 				else
@@ -795,13 +798,11 @@ namespace GameServer
 			Answer answer = new Answer();
 			answer.Write(code);
 			session.Send(PROTOCOL_TYPE.A_EXERCISE_INVITE_SEND, answer);
+			Console.WriteLine("friendly invite " + session.account.teamName + " -> " + (friend != null ? friend.teamName : friendKey.ToString()) + ": " + code);
 			if (code != OK)
 				return;
 
-			bool joins;
-			lock (random)
-				joins = random.Next(2) == 0;
-			System.Threading.Tasks.Task.Delay(INVITE_ANSWER_MS).ContinueWith(t => AnswerInvite(session, friend, joins));
+			Friendly.Invite(session, friendSession);
 		}
 
 		static void OnInviteCancel(Session session, PacketRead request)
@@ -813,17 +814,19 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_EXERCISE_INVITE_SEND_CANCEL, answer);
 		}
 
-		/// <summary>The kept friend's answer to a still waiting invitation: it declines, or it
-		/// joins and the inviter hosts the room (the home team).</summary>
-		static void AnswerInvite(Session session, Account friend, bool joins)
+		/// <summary>The invited friend's answer to a still waiting invitation (false: it waits no
+		/// more): it declines, or it joins and the inviter hosts the room (the home team).</summary>
+		internal static bool AnswerInvite(Session session, Session friendSession, bool joins)
 		{
+			Account friend = friendSession.account;
 			lock (invites)
 			{
 				Account invited;
 				if (invites.TryGetValue(session.account, out invited) == false || invited != friend)
-					return;
+					return false;
 				invites.Remove(session.account);
 			}
+			Console.WriteLine("friendly answer " + friend.teamName + " -> " + session.account.teamName + ": " + (joins ? "joins" : "declines"));
 			Answer answer = new Answer();
 			if (joins)
 			{
@@ -833,9 +836,9 @@ namespace GameServer
 				answer.Write((byte)0);					// action type
 				answer.Write((byte)TURN_INNINGS);
 				answer.Write(0);						// stadium: the home team's own
-				WriteExerciseTeam(answer, friend, opponentPlayers[0, 0]);
+				WriteExerciseTeam(answer, friend, StartingPitcher(friend));
 				WriteExerciseTeam(answer, session.account, StartingPitcher(session.account));
-				Friendly.Open(session.account, friend, true);
+				Friendly.Open(session.account, friend, true, friendSession);
 			}
 			else
 				answer.Write(INVITE_DENIED);
@@ -845,6 +848,7 @@ namespace GameServer
 			}
 			catch (System.IO.IOException) { }
 			catch (ObjectDisposedException) { }
+			return true;
 		}
 
 		internal static int StartingPitcher(Account account)

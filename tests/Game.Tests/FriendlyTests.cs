@@ -1,8 +1,10 @@
 extern alias server;
 
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -83,34 +85,233 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AFriendIsInvitedFromTheFriendListAndItsAnswerIsHandled()
+		public void AnInvitationToAFriendWhoIsNotOnlineIsRefused()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
 			{
+				// The kept friend has no session: the invitation is refused at once, no box waits.
 				FriendData friend = MakeFriend(server, "friendly-test-team", "Friendly Team");
-				string friendName = friend.friendName;
-
-				// The friend's match button: the invite box waits; a second invite meanwhile is refused.
-				Live<FriendListSceneUI>().OnMatch(friend.friendIndex);
-				StepUntil(() => Live<FriendMatchInviteBoxUI>() != null);
 				Live<FriendListSceneUI>().OnMatch(friend.friendIndex);
 				StepUntil(() => Live<MessageBoxUI>() != null);
-				Live<MessageBoxUI>().OnClickOk();
-
-				// The friend's own choice: it declines (a message) or joins (the inviter hosts the room).
-				StepUntil(() => Live<FriendMatchInviteBoxUI>() == null && (Live<MessageBoxUI>() != null || SubScene() is FriendShipMatchScene));
-				if (SubScene() is FriendShipMatchScene)
-				{
-					Versus.MatchInfo info = Singleton<VersusManager>.Inst.vsFriendly.vsMatchInfo;
-					Assert.Equal("Friendly Team", info.homeTeam.teamName);
-					Assert.Equal(friendName, info.awayTeam.teamName);
-				}
-				else
-					Assert.True(AppScene.scene is FriendScene);
+				Assert.Null(Live<FriendMatchInviteBoxUI>());
+				Assert.True(AppScene.scene is FriendScene);
 			}
 			finally
 			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		/// <summary>A second player on its own connection to the server, framed as the client frames
+		/// its messages: it logs in with its team and sends and reads what a test names.</summary>
+		class SecondPlayer : IDisposable
+		{
+			readonly TcpClient client;
+			readonly NetworkStream stream;
+			readonly List<KeyValuePair<ushort, byte[]>> received = new List<KeyValuePair<ushort, byte[]>>();
+			byte sequence;
+
+			public SecondPlayer(int port, string userID)
+			{
+				client = new TcpClient("127.0.0.1", port);
+				stream = client.GetStream();
+				server::GameServer.Answer greet = new server::GameServer.Answer();
+				greet.WriteA(Guid.NewGuid().ToString("N"));
+				Send((ushort)PROTOCOL_SYSTEM.NET_CONNECT, greet);
+				new Thread(Read) { IsBackground = true }.Start();
+				Receive((ushort)PROTOCOL_SYSTEM.NETCONNECT_RESULT);
+
+				// The fields in the order GProtocol.OnSend_R_GAMEACCOUNT_LOGIN writes them.
+				server::GameServer.Answer login = new server::GameServer.Answer();
+				foreach (string text in new[] { userID, "token", "uid", "1.0.0" })
+					login.WriteA(text);
+				login.Write((byte)0);
+				foreach (string text in new[] { "did", "device", "ip" })
+					login.WriteA(text);
+				login.Write((byte)0);
+				login.Write((byte)1);
+				login.Write(false);
+				login.Write(0.0);
+				login.WriteA("1.0.0");
+				Send(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, login);
+				Receive(PROTOCOL_TYPE.A_GAMEACCOUNT_LOGIN);
+			}
+
+			void Read()
+			{
+				try
+				{
+					ushort protocol;
+					byte seq;
+					byte[] body;
+					while (PacketFrame.Read(stream, null, out protocol, out seq, out body))
+					{
+						lock (received)
+							received.Add(new KeyValuePair<ushort, byte[]>(protocol, body));
+					}
+				}
+				catch (System.IO.IOException) { }
+				catch (ObjectDisposedException) { }
+			}
+
+			public void Send(PROTOCOL_TYPE type, server::GameServer.Answer body)
+			{
+				Send((ushort)type, body);
+			}
+
+			void Send(ushort protocol, server::GameServer.Answer body)
+			{
+				byte[] bytes = body.ToArray();
+				byte[] frame = PacketFrame.Encode(protocol, PACKET_ENCRYPT_TYPE.pET_NONE, ++sequence, bytes, bytes.Length, null);
+				stream.Write(frame, 0, frame.Length);
+			}
+
+			public PacketRead Receive(PROTOCOL_TYPE type)
+			{
+				return Receive((ushort)type);
+			}
+
+			/// <summary>The first message of that type not read yet, while the client's frames run.</summary>
+			PacketRead Receive(ushort protocol)
+			{
+				byte[] body = null;
+				StepUntil(() =>
+				{
+					lock (received)
+					{
+						int index = received.FindIndex(x => x.Key == protocol);
+						if (index >= 0)
+						{
+							body = received[index].Value;
+							received.RemoveAt(index);
+						}
+					}
+					return body != null;
+				});
+				return new PacketRead(body);
+			}
+
+			public void Dispose()
+			{
+				client.Close();
+			}
+		}
+
+		/// <summary>Logs the user in, with a team, onto the friends' screen, and a second player online;
+		/// the second player asks the user for friendship and the user accepts. The server's friends
+		/// outlive each test's server, so the second player's key (after keyBase others) is one no
+		/// other test's player holds.</summary>
+		static SecondPlayer MakeOnlineFriend(server::GameServer.Server server, string userID, string teamName, string secondID, string secondTeam, int keyBase)
+		{
+			MakeFriend(server, userID, teamName);
+			for (int i = 0; i < keyBase; i++)
+				server.accounts.FindOrCreate("friendly-key-" + i);
+			server.accounts.FindOrCreate(secondID).teamName = secondTeam;
+			SecondPlayer second = new SecondPlayer(server.Port, secondID);
+			second.Send(PROTOCOL_TYPE.R_FRIEND_LIST, new server::GameServer.Answer());
+			second.Receive(PROTOCOL_TYPE.A_FRIEND_LIST);
+			server::GameServer.Answer request = new server::GameServer.Answer();
+			request.Write(teamName);
+			second.Send(PROTOCOL_TYPE.R_FRIEND_REQUEST, request);
+			second.Receive(PROTOCOL_TYPE.A_FRIEND_REQUEST);
+
+			int secondKey = server.accounts.FindOrCreate(secondID).userKey;
+			FriendList friends = Singleton<FriendManager>.Inst.GetFriends(FriendType.Accept);
+			((FriendScene)AppScene.scene).sceneProtocol.OnSend_R_FRIEND_CONFIRM(1, secondKey);
+			StepUntil(() => friends.friendCount == 2);
+			return second;
+		}
+
+		[Fact]
+		public void AnOnlineFriendGetsTheInvitationDeclinesItOnceThenJoinsTheHostsRoom()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			string secondTeam = "Second " + Guid.NewGuid().ToString("N").Substring(0, 6);
+			SecondPlayer second = null;
+			try
+			{
+				second = MakeOnlineFriend(server, "friendly-host-team", "Host Team", "friendly-second-player", secondTeam, 100);
+				int secondKey = server.accounts.FindOrCreate("friendly-second-player").userKey;
+
+				// The invitation reaches the friend's session; its decline comes back as a message.
+				Live<FriendListSceneUI>().OnMatch(secondKey);
+				StepUntil(() => Live<FriendMatchInviteBoxUI>() != null);
+				PacketRead invite = second.Receive(PROTOCOL_TYPE.E_EXERCISE_INVITE);
+				uint id = invite.ReadUInt32();
+				Assert.Equal("Host Team", invite.ReadString());
+				server::GameServer.Answer deny = new server::GameServer.Answer();
+				deny.Write((int)id);
+				second.Send(PROTOCOL_TYPE.N_EXERCISE_INVITE_DENY, deny);
+				StepUntil(() => Live<FriendMatchInviteBoxUI>() == null && Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+
+				// Invited again, the friend joins: the user hosts the room, the friend plays away.
+				Live<FriendListSceneUI>().OnMatch(secondKey);
+				id = second.Receive(PROTOCOL_TYPE.E_EXERCISE_INVITE).ReadUInt32();
+				server::GameServer.Answer join = new server::GameServer.Answer();
+				join.Write((int)id);
+				second.Send(PROTOCOL_TYPE.R_EXERCISE_INVITE_JOIN, join);
+				Assert.Equal(0, second.Receive(PROTOCOL_TYPE.A_EXERCISE_INVITE_JOIN).ReadByte());
+				Assert.Equal(0, second.Receive(PROTOCOL_TYPE.E_EXERCISE_INFO).ReadByte());			// the friend's side: away
+				StepUntil(() => SubScene() is FriendShipMatchScene && Live<FriendShipMatchMainUI>() != null);
+				Versus.MatchInfo info = Singleton<VersusManager>.Inst.vsFriendly.vsMatchInfo;
+				Assert.True(info.homeTeam.isPlayTeam);
+				Assert.Equal("Host Team", info.homeTeam.teamName);
+				Assert.Equal(secondTeam, info.awayTeam.teamName);
+
+				// The friend is ready, the user hosting starts: the match starts for both.
+				server::GameServer.Answer ready = new server::GameServer.Answer();
+				ready.Write((byte)1);
+				second.Send(PROTOCOL_TYPE.N_EXERCISE_READY, ready);
+				StepUntil(() => Singleton<VersusManager>.Inst.vsFriendly.setInfo.IsReady == 1);
+				Live<FriendShipMatchMainUI>().OnClickStart();
+				Assert.Equal(0, second.Receive(PROTOCOL_TYPE.E_EXERCISE_START).ReadByte());
+				second.Receive(PROTOCOL_TYPE.E_VERSUS_MATCHING);
+				StepUntil(() => SubScene() is VersusMatchStartScene);
+			}
+			finally
+			{
+				if (second != null)
+					second.Dispose();
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.ASERVER);
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void AnOnlineFriendsInvitationIsAcceptedOnTheUsersOwnScreenAndTheFriendHosts()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			string secondTeam = "Second " + Guid.NewGuid().ToString("N").Substring(0, 6);
+			SecondPlayer second = null;
+			try
+			{
+				second = MakeOnlineFriend(server, "friendly-guest-team", "Guest Player Team", "friendly-inviting-player", secondTeam, 200);
+
+				// The friend invites the user: the accept box opens on the user's screen.
+				server::GameServer.Answer invite = new server::GameServer.Answer();
+				invite.Write(server.accounts.FindOrCreate("friendly-guest-team").userKey);
+				second.Send(PROTOCOL_TYPE.R_EXERCISE_INVITE_SEND, invite);
+				Assert.Equal(0, second.Receive(PROTOCOL_TYPE.A_EXERCISE_INVITE_SEND).ReadByte());
+				StepUntil(() => Live<FriendMatchAcceptBoxUI>() != null);
+
+				// Accepted and joined in the room: the friend hosts (home), its answer tells it so.
+				Live<FriendMatchAcceptBoxUI>().OnAccept();
+				StepUntil(() => SubScene() is FriendShipMatchScene && Live<FriendShipMatchMainUI>() != null);
+				Live<FriendShipMatchMainUI>().OnClickAccept();
+				Assert.Equal(1, second.Receive(PROTOCOL_TYPE.E_EXERCISE_INFO).ReadByte());			// the friend's side: home
+				Versus.MatchInfo info = Singleton<VersusManager>.Inst.vsFriendly.vsMatchInfo;
+				StepUntil(() => info.awayTeam.teamName == "Guest Player Team");
+				Assert.True(info.awayTeam.isPlayTeam);
+				Assert.Equal(secondTeam, info.homeTeam.teamName);
+			}
+			finally
+			{
+				if (second != null)
+					second.Dispose();
 				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
 				server.Stop();
 			}
