@@ -311,6 +311,9 @@ namespace Game.Tests
 				Assert.True(Match.GameKeeper.isPauseInningChange);
 				StepUntil(() => Match.GameKeeper.isPauseInningChange == false);
 				Assert.True(turnVsMgr.curInningPoint > 0);
+				// The match's end: its result shows, then the game goes back to the turn-versus screen.
+				StepUntil(() => Live<GameTurnVersusResultUI>() != null);
+				StepUntil(() => AppScene.scene is TurnVersusScene);
 
 				// Back on the turn-versus screen the match is a finished one; its record shows the result.
 				AppScene.Load(SceneType.TurnVersusScene);
