@@ -5,8 +5,9 @@
 // plays the opponent's side from a team it keeps: team 101 of the client's Player table. A joined
 // match is played on the match server (MatchServer.cs), which E_VERSUS_MATCHING names: each side's
 // runs are drawn (PlayOut), the result goes into the account's history and rank points.
-// The friendly match's R_EXERCISE_INVITE_SEND and its cancel: the friends the server keeps answer an
-// invitation by their own random choice, with E_EXERCISE_INVITE_DENY or, joining, E_EXERCISE_INFO.
+// The friendly match's R_EXERCISE_INVITE_SEND and its cancel: the invitation goes to the friend's own
+// session (Friendly.cs), whose join or decline answers the inviter with E_EXERCISE_INFO or
+// E_EXERCISE_INVITE_DENY; a friend who is not online is refused at once.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -36,10 +37,11 @@ namespace GameServer
 		public const int OPPONENT_TEAM = 101;
 		public const string OPPONENT_NAME = "Team 101";
 
-		// A match's result byte: 1 won, 2 lost, 3 drawn.
+		// A match's result byte, seen from home as the client's eMatchResult reads it: the home side
+		// won 1 (HomeWin), lost 0 (AwayWin), drawn 2.
 		public const byte WIN = 1;
-		public const byte LOSE = 2;
-		public const byte DRAW = 3;
+		public const byte LOSE = 0;
+		public const byte DRAW = 2;
 		// The client's TrophyTBL row of versus (type 2): a ranked match won (MatchServer).
 		public const int VERSUS_TROPHY = 2;
 		public const int START_POINT = 1000;
@@ -48,8 +50,12 @@ namespace GameServer
 		// The kept team's rank points, for the ranking list.
 		internal const int OPPONENT_POINT = 1010;
 
-		// The last week's reward (item, count), taken once after the first info request.
-		internal static readonly int[,] weeklyRewards = { { 72000001, 2 }, { 71000001, 1 } };
+		// The cards a match's reward pick is drawn from (item, count).
+		internal static readonly int[,] pickCards = { { 72000001, 2 }, { 71000001, 1 } };
+		// RewardInfo.Type of a reward by the week's point rank.
+		const byte POINT_RANK_REWARD = 1;
+		// The rank kind of the weekly reward table's rows by the point rank (eRankKind.UserRank + 1).
+		const int USER_RANK_KIND = 1;
 
 		public class Game
 		{
@@ -57,6 +63,8 @@ namespace GameServer
 			public short away;
 			public byte result;
 			public int rankPoint;		// the points after the game
+			public int pointChange;		// the points the game gave or took
+			public DateTime day = DateTime.Today;
 		}
 
 		/// <summary>A turn match against the kept team: the user plays away (the top halves).</summary>
@@ -78,7 +86,6 @@ namespace GameServer
 		{
 			public int rankPoint = START_POINT;
 			public readonly List<Game> games = new List<Game>();
-			public bool weeklyRewardTaken;
 			public int tickets = MAX_TICKET;
 			public readonly List<TurnMatch> turnMatches = new List<TurnMatch>();
 			public TurnMatch playing;
@@ -117,7 +124,7 @@ namespace GameServer
 		}
 
 		/// <summary>The mode's history: the account's games against the kept team (newest first) and
-		/// the day's points; then, the first time, the last week's reward.</summary>
+		/// the day's points; then, once the week has games, the week's reward as they stand.</summary>
 		static void OnHistory(Session session, PacketRead request)
 		{
 			byte versusType = request.ReadByte();
@@ -139,14 +146,7 @@ namespace GameServer
 			}
 			session.Send(PROTOCOL_TYPE.A_VERSUS_HISTORY, answer);
 
-			bool reward;
-			lock (data)
-			{
-				reward = data.weeklyRewardTaken == false;
-				data.weeklyRewardTaken = true;
-			}
-			if (reward)
-				SendWeeklyReward(session, versusType);
+			SendWeeklyReward(session, versusType);
 			// A kept friend sees the player in versus and invites it to a friendly match (Friendly.cs).
 			Friendly.InviteFromFriend(session);
 		}
@@ -159,34 +159,75 @@ namespace GameServer
 			answer.Write(game.home);
 			answer.Write(game.away);
 			answer.Write(game.result);
-			answer.Write(game.rankPoint);
+			answer.Write(game.pointChange);
 			answer.Write((byte)0);
 		}
 
-		/// <summary>The last week's settlement: season 1, five games at the start points, the reward
-		/// items and the account's points.</summary>
+		/// <summary>The week's reward from the week's games the server keeps: the week's number (its
+		/// season), its games, the points after them and the rank they hold; once the games reach the
+		/// count VersusDefine.txt asks for a reward, the items of that rank's row of
+		/// VersusWeeklyResultReward.txt; then the account's money. Nothing while the week has no game.</summary>
 		static void SendWeeklyReward(Session session, byte versusType)
 		{
-			Answer answer = new Answer();
-			answer.Write(1);
-			answer.Write(versusType);
-			answer.Write(START_POINT);
-			answer.Write(5);
-			answer.Write(0);
-			answer.Write(1);
-			answer.Write(0);
-			answer.Write(0);
-			answer.Write(0);
-			answer.Write((byte)weeklyRewards.GetLength(0));
-			for (int i = 0; i < weeklyRewards.GetLength(0); i++)
+			Data data = Of(session.account);
+			DateTime weekStart = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
+			int playCount, rankPoint;
+			lock (data)
 			{
-				answer.Write(weeklyRewards[i, 0]);
-				answer.Write(weeklyRewards[i, 1]);
-				answer.Write((byte)1);
+				playCount = data.games.FindAll(g => g.day >= weekStart).Count;
+				rankPoint = data.rankPoint;
+			}
+			if (playCount == 0)
+				return;
+			int rank = rankPoint >= OPPONENT_POINT ? 1 : 2;
+			int[] reward = null;
+			if (playCount >= TableRow("VersusDefine.txt", null)[6])
+				reward = TableRow("VersusWeeklyResultReward.txt", row => row[0] == versusType + 1 && row[1] == USER_RANK_KIND && row[2] <= rank && rank <= row[3]);
+
+			Answer answer = new Answer();
+			answer.Write(System.Globalization.ISOWeek.GetWeekOfYear(DateTime.Today));
+			answer.Write(versusType);
+			answer.Write(rankPoint);
+			answer.Write(playCount);
+			answer.Write(0);
+			answer.Write(rank);
+			answer.Write(0);						// the successive, homerun and strike out ranks
+			answer.Write(0);
+			answer.Write(0);
+			List<int[]> items = new List<int[]>();
+			for (int i = 6; reward != null && i + 1 < reward.Length; i += 2)
+			{
+				if (reward[i] != 0)
+					items.Add(new[] { reward[i], reward[i + 1] });
+			}
+			answer.Write((byte)items.Count);
+			foreach (int[] item in items)
+			{
+				answer.Write(item[0]);
+				answer.Write(item[1]);
+				answer.Write(POINT_RANK_REWARD);
 			}
 			answer.Write(session.account.point);
 			answer.Write((byte)0);
 			session.Send(PROTOCOL_TYPE.E_VERSUS_WEEKLY_REWARD, answer);
+		}
+
+		/// <summary>The number fields of the first row of a client table that matches (text fields
+		/// read 0), or null.</summary>
+		static int[] TableRow(string table, Predicate<int[]> match)
+		{
+			foreach (string line in System.IO.File.ReadAllLines(Attendance.FindTable(table)))
+			{
+				if (line.StartsWith("#"))
+					continue;
+				string[] fields = line.Split('\t');
+				int[] row = new int[fields.Length];
+				for (int i = 0; i < fields.Length; ++i)
+					int.TryParse(fields[i], out row[i]);
+				if (match == null || match(row))
+					return row;
+			}
+			return null;
 		}
 
 		/// <summary>The rank list: the account and the kept team by their points, best first.</summary>
@@ -607,6 +648,8 @@ namespace GameServer
 				match.over = isGameEnd != 0 || match.inning > TURN_INNINGS;
 				data.activePoint += activeAdd;
 				data.turnCount++;
+				Console.WriteLine("turn versus " + match.id + " inning " + (match.inning - 1) + " runs " + match.innings[match.innings.Count - 1][0] + "-" + other
+					+ ": score " + match.userScore + "-" + match.otherScore + (isGameEnd != 0 || match.inning > TURN_INNINGS ? " over" : ""));
 
 				int win = 0, lose = 0;
 				if (match.over)
@@ -699,11 +742,13 @@ namespace GameServer
 		public static Game PlayOut(Data data)
 		{
 			Game game = Draw();
+			int before = data.rankPoint;
 			if (game.result == WIN)
 				data.rankPoint += POINT_STEP;
 			else if (game.result == LOSE)
 				data.rankPoint = Math.Max(0, data.rankPoint - POINT_STEP);
 			game.rankPoint = data.rankPoint;
+			game.pointChange = data.rankPoint - before;
 			data.games.Add(game);
 			return game;
 		}
@@ -723,13 +768,12 @@ namespace GameServer
 		}
 
 		// The friendly match (exercise). A_EXERCISE_INVITE_SEND: the key is no friend; an
-		// invitation already waits for its answer.
+		// invitation already waits for its answer; the friend is not online.
 		public const byte NOT_FRIEND = 3;
 		public const byte INVITE_WAITING = 4;
+		public const byte FRIEND_OFFLINE = 5;
 		// E_EXERCISE_INVITE_DENY's code: the friend declined.
 		public const byte INVITE_DENIED = 1;
-		// The kept friend answers after this long (the client's invite box waits 30 seconds).
-		public const int INVITE_ANSWER_MS = 1500;
 		const byte HOME = 1;					// eVSTeam
 		const int TRAINING_STATS = 14;			// PlayerAddStat.Max
 
@@ -740,11 +784,14 @@ namespace GameServer
 		{
 			int friendKey = request.ReadInt32();
 			Account friend = Friend.FriendOf(session.account, friendKey);
+			Session friendSession = session.server.SessionOf(friend);
 			byte code = OK;
 			lock (invites)
 			{
 				if (friend == null)
 					code = NOT_FRIEND;
+				else if (friendSession == null)
+					code = FRIEND_OFFLINE;
 				else if (invites.ContainsKey(session.account))
 					code = INVITE_WAITING;
 				else
@@ -753,13 +800,11 @@ namespace GameServer
 			Answer answer = new Answer();
 			answer.Write(code);
 			session.Send(PROTOCOL_TYPE.A_EXERCISE_INVITE_SEND, answer);
+			Console.WriteLine("friendly invite " + session.account.teamName + " -> " + (friend != null ? friend.teamName : friendKey.ToString()) + ": " + code);
 			if (code != OK)
 				return;
 
-			bool joins;
-			lock (random)
-				joins = random.Next(2) == 0;
-			System.Threading.Tasks.Task.Delay(INVITE_ANSWER_MS).ContinueWith(t => AnswerInvite(session, friend, joins));
+			Friendly.Invite(session, friendSession);
 		}
 
 		static void OnInviteCancel(Session session, PacketRead request)
@@ -771,17 +816,19 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_EXERCISE_INVITE_SEND_CANCEL, answer);
 		}
 
-		/// <summary>The kept friend's answer to a still waiting invitation: it declines, or it
-		/// joins and the inviter hosts the room (the home team).</summary>
-		static void AnswerInvite(Session session, Account friend, bool joins)
+		/// <summary>The invited friend's answer to a still waiting invitation (false: it waits no
+		/// more): it declines, or it joins and the inviter hosts the room (the home team).</summary>
+		internal static bool AnswerInvite(Session session, Session friendSession, bool joins)
 		{
+			Account friend = friendSession.account;
 			lock (invites)
 			{
 				Account invited;
 				if (invites.TryGetValue(session.account, out invited) == false || invited != friend)
-					return;
+					return false;
 				invites.Remove(session.account);
 			}
+			Console.WriteLine("friendly answer " + friend.teamName + " -> " + session.account.teamName + ": " + (joins ? "joins" : "declines"));
 			Answer answer = new Answer();
 			if (joins)
 			{
@@ -791,9 +838,9 @@ namespace GameServer
 				answer.Write((byte)0);					// action type
 				answer.Write((byte)TURN_INNINGS);
 				answer.Write(0);						// stadium: the home team's own
-				WriteExerciseTeam(answer, friend, opponentPlayers[0, 0]);
+				WriteExerciseTeam(answer, friend, StartingPitcher(friend));
 				WriteExerciseTeam(answer, session.account, StartingPitcher(session.account));
-				Friendly.Open(session.account, friend, true);
+				Friendly.Open(session.account, friend, true, friendSession);
 			}
 			else
 				answer.Write(INVITE_DENIED);
@@ -803,6 +850,7 @@ namespace GameServer
 			}
 			catch (System.IO.IOException) { }
 			catch (ObjectDisposedException) { }
+			return true;
 		}
 
 		internal static int StartingPitcher(Account account)
