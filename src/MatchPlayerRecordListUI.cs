@@ -29,7 +29,7 @@ public class MatchPlayerRecordListUI : UIBase
 	[SerializeField]
 	private UILabel				label_Potision	= null;
 	[SerializeField]
-    private UILabel[]			label_Records	= null;
+    private UILabel[]			label_Records	= new UILabel[10];
 
 	public override void Init()
 	{

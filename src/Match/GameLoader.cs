@@ -113,7 +113,7 @@ namespace Match
 		}
 
 		/// <summary>
-		/// A match that ended while away is not played again: its final score, plays and
+		/// A match that ended while away is not played again: its final score, plays, records and
 		/// pitchers of record become the data manager's result.
 		/// </summary>
 		public bool ApplyMatchResult(DataManager dataMgr)
@@ -124,11 +124,24 @@ namespace Match
 			GameResult result = new GameResult();
 			result.gameScore = MakeGameScore();
 			result.gameSituation = gameSituation;
+			result.awayTeamRecord = MakeTeamRecord(awayTeamInfo);
+			result.homeTeamRecord = MakeTeamRecord(homeTeamInfo);
 			result.winPitcherUID = winPitcherID;
 			result.losePitcherUID = losePitcherID;
 			result.savePitcherUID = savePitcherID;
 			dataMgr.gameResult = result;
 			return result.isValid;
+		}
+
+		/// <summary> A team's records as kept, each row one record of one of its players. </summary>
+		static TeamRecord MakeTeamRecord(xTeamLoadInfo teamInfo)
+		{
+			TeamRecord record = new TeamRecord(teamInfo.userID, teamInfo.teamID);
+			foreach (xPlayerRecord row in teamInfo.batterRecords)
+				record.MakeBatterRecord(row.playerID, row.playerID, teamInfo.teamID).SetRecord((BatterRecord.Type)row.recordType, row.recordValue);
+			foreach (xPlayerRecord row in teamInfo.pitcherRecords)
+				record.MakePitcherRecord(row.playerID, row.playerID, teamInfo.teamID).SetRecord((PitcherRecord.Type)row.recordType, row.recordValue);
+			return record;
 		}
 
 		public void LOG_GameInfo()

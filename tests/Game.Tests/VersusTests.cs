@@ -101,8 +101,12 @@ namespace Game.Tests
 				Assert.True(versusMgr.matchDataMgr.gameReward.matchPoint > 0);
 				Assert.NotEqual(0, versusMgr.matchDataMgr.gameReward.pickItem.itemID);
 
-				// Its pages (result, the reward's pick, the reward) lead back to the mode's screen.
+				// Its pages (result, the reward's pick, the reward) lead back to the mode's screen; the
+				// result's game record opens on both teams' records.
 				VersusMatchResultScene result = (VersusMatchResultScene)SubScene();
+				result.OnClickGameRecord();
+				Assert.NotNull(Live<VersusMatchRecordBoxUI>());
+				VersusMatchRecordBoxUI.Close();
 				result.OnNextPage();
 				result.OnPickItem();
 				result.OnNextPage();
