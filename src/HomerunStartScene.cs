@@ -7,6 +7,7 @@ using UnityEngine;
 public class HomerunStartScene : HomerunSubScene
 {
 	HomerunStartSceneUI homerunStartUI;
+	List<PlayerBase> batters;
 
 	public HomerunStartScene(HomerunScene root)
 		: base(root, Type.HomerunStart)
@@ -27,11 +28,9 @@ public class HomerunStartScene : HomerunSubScene
 
 		// Until one is picked, the first usable batter bats.
 		Homerun.GameSetInfo info = homerunMgr.GetGameSetInfo();
+		batters = cardMgr.GetUsableBatters();
 		if (cardMgr.FindCard(info.selectBatterUniqueID) == null)
-		{
-			List<PlayerBase> batters = cardMgr.GetUsableBatters();
 			info.selectBatterUniqueID = (batters != null && batters.Count > 0) ? batters[0].uniqueID : 0;
-		}
 
 		Refresh();
 		sceneProtocol.OnSend_R_HOMERUNMODE_TICKET();
@@ -55,7 +54,7 @@ public class HomerunStartScene : HomerunSubScene
 	public void Refresh()
 	{
 		if (homerunStartUI != null)
-			homerunStartUI.Apply(homerunMgr);
+			homerunStartUI.Apply(homerunMgr, batters);
 	}
 
 	public void UpdateTicketInfo()

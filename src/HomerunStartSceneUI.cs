@@ -1,13 +1,16 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The start screen of homerun mode: the week and ticket info, the picked batter and buffs, and
-/// the start button.
+/// The start screen of homerun mode: the week and ticket info, the batters to pick by tap, the
+/// picked batter and buffs, and the start button.
 /// </summary>
 public class HomerunStartSceneUI : UIBase
 {
 	[SerializeField]
 	HomerunBaseInfoUI	uiBaseInfo;
+	[SerializeField]
+	PlayerInvenListUI	uiBatterList;
 	[SerializeField]
 	UILabel				label_BatterName;
 	[SerializeField]
@@ -23,14 +26,27 @@ public class HomerunStartSceneUI : UIBase
 
 		if (uiBaseInfo != null)
 			uiBaseInfo.Init();
+		uiBatterList.Init(gameObject);
 	}
 
-	public void Apply(HomerunManager hMgr)
+	public override void Clear()
+	{
+		uiBatterList.Clear();
+		base.Clear();
+	}
+
+	/// <summary>
+	/// The batters listed are those the scene offers; a tap on one picks him, and the picked one
+	/// is marked.
+	/// </summary>
+	public void Apply(HomerunManager hMgr, List<PlayerBase> batters)
 	{
 		if (uiBaseInfo != null)
 			uiBaseInfo.ApplyBaseInfo(hMgr);
 
 		Homerun.GameSetInfo info = hMgr.GetGameSetInfo();
+		uiBatterList.Apply(batters, OnClickSelectBatter);
+		uiBatterList.SetSelected(info.selectBatterUniqueID, true);
 		PlayerBase batter = Manage.Utility.FindPlayerCard(info.selectBatterUniqueID);
 		UIUtil.SetLabel(label_BatterName, batter != null ? batter.name : string.Empty);
 

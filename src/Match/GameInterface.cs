@@ -103,7 +103,7 @@ namespace Match
 		public void OnTurnResult(TurnResult result, Player player)
 		{
 			Debug.LogFormat("TurnResult {0} {1}", result, player != null ? player.playerID : 0);
-			Notify("OnTurnResult");
+			Notify("OnTurnResult", result, player);
 		}
 
 		public void OnShowEmoticon(int emoticonID, bool isAttackTeam) { Notify("OnShowEmoticon"); }

@@ -103,7 +103,7 @@ namespace Match
 		/// </summary>
 		public void AddHomerun(int count, float distance, int point, int combo)
 		{
-			SetHomerun(totalCount + count, distance, point, (combo > 0) ? curCombo + 1 : 0);
+			SetHomerun(totalCount + count, distance, curPoint + point, (combo > 0) ? curCombo + 1 : 0);
 		}
 	}
 }

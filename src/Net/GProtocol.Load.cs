@@ -54,6 +54,7 @@ namespace Net
                 PlayerBase card = cardMgr.BuildCard(iIDX, iPlayerDBIDX, iBackground, 0);
                 if (card != null)
                 {
+                    card.remainRecharter = 30;
                     card.price = price;
                     card.playStyle = (PlayStyle)playStyle;
                     card.isLock = isLock != 0;

@@ -70,13 +70,15 @@ namespace Game.Tests
 				Live<HomerunMainSceneUI>().OnClickSelectPlayer();
 				StepUntil(() => SubScene() is HomerunStartScene);
 
-				// No batter chosen yet: the start is refused on the screen.
-				Live<HomerunStartSceneUI>().OnClickStart();
-				StepUntil(() => Live<MessageBoxUI>() != null);
-				Assert.IsType<HomerunStartScene>(SubScene());
-
-				int uid = server::GameServer.Team.Of(server.accounts.FindOrCreate("homerun-test-team")).cards[0].uid;
-				Live<HomerunStartSceneUI>().OnClickSelectBatter(uid);
+				// The screen lists the team's batters, the first one picked; a tap on the third picks him.
+				ListTypePlayerCardUI[] listed = Live<HomerunStartSceneUI>().GetComponentsInChildren<ListTypePlayerCardUI>();
+				Assert.Equal(Singleton<CardManager>.Inst.GetUsableBatters().Select(b => b.uniqueID), listed.Select(c => c.uniqueID));
+				Assert.Equal(9, listed.Length);
+				Assert.Equal(listed[0].uniqueID, homerunMgr.GetSelectBatterUID());
+				listed[2].OnClickCard();
+				int uid = listed[2].uniqueID;
+				Assert.Equal(uid, homerunMgr.GetSelectBatterUID());
+				Assert.True(Live<HomerunStartSceneUI>().GetComponentsInChildren<ListTypePlayerCardUI>().Single(c => c.uniqueID == uid).isSelected);
 				Live<HomerunStartSceneUI>().OnClickStart();
 				StepUntil(() => AppScene.scene is GamePlayScene);
 				Assert.Equal(Homerun.HomerunState.Playing, homerunMgr.sceneState);
@@ -139,6 +141,60 @@ namespace Game.Tests
 				Live<HomerunResultSceneUI>().OnClickResultOK();
 				StepUntil(() => SubScene() is HomerunMainScene && homerunMgr.GetRankInfo().lstUserRank.Count == 2);
 				Assert.Contains(homerunMgr.GetRankInfo().lstUserRank, r => r.teamName == "Homerun Team");
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void ADerbyWithHomerunsShowsTheirCountAndPointsOnTheResultAndInTheRanking()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterHomerun(server, "homerun-count-team");
+				HomerunManager homerunMgr = Singleton<HomerunManager>.Inst;
+				Live<HomerunMainSceneUI>().OnClickSelectPlayer();
+				StepUntil(() => SubScene() is HomerunStartScene);
+				Live<HomerunStartSceneUI>().OnClickStart();
+				StepUntil(() => AppScene.scene is GamePlayScene);
+
+				// Two pitches met as they reach the plate, each driven deep (a play forced as the tutorial forces
+				// one): two home runs, each worth the points the mode counts for it.
+				int points = 0;
+				for (int pitch = 0; pitch < 2; pitch++)
+				{
+					Match.GameManager gameMgr = null;
+					StepUntil(() => (gameMgr = Match.Instance.gameMgr) != null && gameMgr.GetGameState() == Match.StateType.Throw && gameMgr.gameInfo.hitRatio > 0.5f);
+					gameMgr.gameForce.Start();
+					gameMgr.gameForce.hitForce.isForceHit = true;
+					gameMgr.gameForce.hitForce.hitForce = 250f;
+					gameMgr.gameForce.hitForce.LHValue = 30f;
+					Live<MatchBatterUI>().OnSwing();
+					StepUntil(() => gameMgr.GetGameState() == Match.StateType.TurnEnd);
+					Assert.Equal(Match.HitResult.Homerun, gameMgr.gameInfo.hitResult);
+					points += ((Match.HomerunModeModule)gameMgr.gameModule.curModule).hrPoint.totalPoint;
+					gameMgr.gameForce.Stop();
+				}
+				Assert.True(points > 0);
+				GameData.matchDataMgr.hrDerby.info.playTime = 1f;
+
+				// The result screen shows both home runs and the points of both; the server keeps them as the best.
+				server::GameServer.Homerun.Data data = server::GameServer.Homerun.Of(server.accounts.FindOrCreate("homerun-count-team"));
+				Func<UILabel> shown = () => Live<HomerunResultGameInfoUI>().GetComponentsInChildren<UILabel>().Single(l => l.name == "label_ResultHomerun");
+				StepUntil(() => SubScene() is HomerunResultScene && data.matchCount == 1 && shown().text != string.Empty);
+				Assert.Equal(2, homerunMgr.GetResult().hrCount);
+				Assert.Equal(points, homerunMgr.GetResult().point);
+				Assert.Equal("2", shown().text);
+				Assert.Equal(points, data.bestPoint);
+
+				// Back on the main screen, the ranking shows the derby's points as the user's best.
+				Live<HomerunResultSceneUI>().OnClickResultOK();
+				StepUntil(() => SubScene() is HomerunMainScene && homerunMgr.GetRankInfo().lstUserRank.Count == 2);
+				Assert.Equal(points, homerunMgr.GetRankInfo().lstUserRank.Single(r => r.teamName == "Homerun Team").point);
 			}
 			finally
 			{
