@@ -183,11 +183,59 @@ public partial class AIPlayerFunction
 		return -1;
 	}
 
-	/// <summary> A pinch runner for the slowest runner on base; -1 when none. </summary>
+	/// <summary>
+	/// A pinch runner for the slowest runner on base; -1 when none. By the first row of
+	/// AIRunnerChangeConstTBL that holds (from the inning, in its situation), the slowest runner
+	/// on the row's base (-1: any base) whose speed gives him no chance to steal from there (the
+	/// band of AIRunnerConditionTBL for his base with stealChance 0) is run for by the bench player
+	/// best at the row's stat, when he is better at it than the runner (and, with
+	/// positionMatching, plays the runner's position).
+	/// </summary>
 	public int CheckRunnerChange(out Match.Player runner)
 	{
 		runner = null;
+		Match.Team team = gameMgr.attackTeam;
+		Match.GameInfo info = gameMgr.gameInfo;
+		foreach (AIRunnerChangeData data in AIRunnerChangeConstTBL.GetData())
+		{
+			if (!AtLeast(data.inning, info.inning) || !IsSituation(data.situationID, team))
+				continue;
+			PlayerAddStat stat = (PlayerAddStat)data.statType;
+			Match.Player slowest = null;
+			for (int runnerBase = 1; runnerBase <= 3; ++runnerBase)
+			{
+				Match.Player onBase = GetRunner(runnerBase);
+				if (onBase == null || !Any(data.runnerBase, runnerBase) || !IsNoStealChance(onBase, runnerBase))
+					continue;
+				if (slowest == null || onBase.playerBase.GetStat(PlayerAddStat.B_Speed) < slowest.playerBase.GetStat(PlayerAddStat.B_Speed))
+					slowest = onBase;
+			}
+			if (slowest == null)
+				continue;
+			int index = FindBench(team, stat, data.positionMatching ? slowest.batterPos : PlayerPosition.Max);
+			if (index != -1 && team.batters[index].playerBase.GetStat(stat) > slowest.playerBase.GetStat(stat))
+			{
+				runner = slowest;
+				return index;
+			}
+		}
 		return -1;
+	}
+
+	/// <summary> The runner on base 1 to 3: the simulated match's, else the one on the field. </summary>
+	private Match.Player GetRunner(int runnerBase)
+	{
+		if (Match.Instance.matchSimulator != null)
+			return Match.Instance.matchSimulator.GetRunner(runnerBase - 1);
+		return gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B + (runnerBase - 1));
+	}
+
+	/// <summary> Whether the runner's speed lies in the band of AIRunnerConditionTBL that gives no steal chance from his base. </summary>
+	private static bool IsNoStealChance(Match.Player runner, int runnerBase)
+	{
+		AIRunnerConditionData condition = AIRunnerConditionTBL.GetData(runnerBase, 0);
+		int speed = runner.playerBase.GetStat(PlayerAddStat.B_Speed);
+		return condition != null && condition.runnerSpeedMin <= speed && speed <= condition.runnerSpeedMax;
 	}
 
 	/// <summary> An AI pitcher throws his pitch at full effort, aimed by his control. </summary>

@@ -86,6 +86,16 @@ public class MatchSimulator
 			next[from] = null;
 		}
 
+		/// <summary> A pinch runner takes the base of the runner he runs for. </summary>
+		public void Replace(Match.Player outPlayer, Match.Player inPlayer)
+		{
+			for (int i = 0; i < 3; ++i)
+			{
+				if (bases[i] == outPlayer)
+					bases[i] = next[i] = inPlayer;
+			}
+		}
+
 		public bool IsOn(int index) { return next[index] != null; }
 
 		/// <summary> The play is over: with bApply the runners stand where it sent them. </summary>
@@ -584,8 +594,8 @@ public class MatchSimulator
 
 	/// <summary>
 	/// The AI managers' substitutions as a played match makes them (GameManager.CheckPlayerChange):
-	/// a reliever, then a fielder, then a pinch hitter, each by the AI tables, put through the
-	/// change manager and applied at once. At most one a turn; true when one was made.
+	/// a reliever, then a fielder, then a pinch hitter, then a pinch runner, each by the AI tables,
+	/// put through the change manager and applied at once. At most one a turn; true when one was made.
 	/// </summary>
 	protected virtual bool CheckChangePlayer()
 	{
@@ -611,6 +621,18 @@ public class MatchSimulator
 		index = ai.CheckBatterChange();
 		if (index != -1 && ChangePlayer(attackTeam, attackTeam.batters[index], attackTeam.curBatter, true))
 			return true;
+
+		Match.Player runner;
+		index = ai.CheckRunnerChange(out runner);
+		if (index != -1 && runner != null)
+		{
+			Match.Player pinchRunner = attackTeam.batters[index];
+			if (ChangePlayer(attackTeam, pinchRunner, runner, true))
+			{
+				runnerMgr.Replace(runner, pinchRunner);
+				return true;
+			}
+		}
 		return false;
 	}
 

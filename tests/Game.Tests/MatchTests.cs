@@ -263,6 +263,52 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TrailingLateTheAISendsAPinchRunnerForASlowRunner()
+		{
+			// The away side, two down in the top of the eighth, has a fast shortstop on its bench; the first of
+			// its runners too slow to steal (the runner table's band) who stands on base is run for by him.
+			for (int game = 0; game < 50; ++game)
+			{
+				Match.xTeamLoadData side = Side(101, 1000);
+				Match.xPlayerData bench = new Match.xPlayerData();
+				bench.uniqueID = 1009;
+				bench.playerID = 100109;
+				bench.enchant = 1; bench.rank = 1;
+				bench.batter_pos = (byte)PlayerPosition.Max;
+				bench.batter_idx = 9;
+				bench.pitcher_pos = (byte)PlayerPosition.Max;
+				side.players.Add(bench);
+				Assert.True(Match.Instance.Initialize(SeasonMatch(side, Side(102, 2000)), null, true));
+				Match.GameManager gm = Match.Instance.gameMgr;
+				Match.GameInfo info = gm.gameInfo;
+				MatchSimulator sim = Match.Instance.matchSimulator;
+				sim.GameStart();
+				info.gameScore.SetInning(7);
+				info.ChangeInning();
+				info.AddScore(2);
+				info.ChangeInning();
+				Match.Team away = gm.awayTeam;
+				Match.Player fast = away.FindPlayer(100109);
+
+				SimulationTurnResult result;
+				while (info.inning == 8 && info.inningType == Match.InningType.Top && sim.GameUpdate(out result))
+				{
+					int onBase = Array.FindIndex(new[] { sim.GetRunner(0), sim.GetRunner(1), sim.GetRunner(2) }, r => r == fast);
+					if (onBase < 0)
+						continue;
+					// He took the base of a slow runner, who left the game for the bench.
+					Match.Player slow = Array.Find(away.batters, p => p != fast && p.recorder != null && p.recorder.isOut);
+					Assert.NotNull(slow);
+					Assert.True(slow.playerBase.GetStat(PlayerAddStat.B_Speed) <= 50);
+					Assert.Same(slow, away.batters[9]);
+					Assert.True(Array.IndexOf(away.batters, fast) < Match.Team.BATTER_COUNT);
+					return;
+				}
+			}
+			Assert.Fail("no slow away runner stood on base in the eighth");
+		}
+
+		[Fact]
 		public void RelaySimulatorReportsEachPlay()
 		{
 			Assert.True(Match.Instance.Initialize(SeasonMatch(Side(101, 1000), Side(102, 2000)), null, true));
