@@ -22,7 +22,9 @@ public class MatchRelayPitcherSituationUI : UIBase, IGameStateUI
 
     public override void Init()
     {
-        curPitcher = null;
+        // The screen may come up mid-match, when the simulation takes over from another module:
+        // it starts from the pitcher on the mound.
+        SetPlayer();
         if (item_relayPitcher != null)
             item_relayPitcher.Init();
     }

@@ -149,6 +149,9 @@ public class MatchSimulator
 
 	public Match.Player GetRunner(int index) { return runnerMgr.GetRunner(index); }
 
+	/// <summary> Plays on with the runners of another simulator of the match. </summary>
+	public void ShareRunners(MatchSimulator other) { runnerMgr = other.runnerMgr; }
+
 	/// <summary> Plays the whole match at once, from the first pitch to the last out. </summary>
 	public void Start()
 	{

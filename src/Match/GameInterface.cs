@@ -147,23 +147,49 @@ namespace Match
 			gameMgr.gameInfo.holdBase = baseType;
 		}
 
-		/// <summary> The user takes over his team's play from the AI. </summary>
+		/// <summary>
+		/// The user takes over his team's play from the AI; asked from the match menu (notify), the
+		/// played module is reserved too, at once during a local game's pitch, else for the next batter.
+		/// </summary>
 		public void OnManualMode(bool notify = true)
 		{
 			Team team = gameMgr.homeTeam.isMyTeam ? gameMgr.homeTeam : gameMgr.awayTeam;
 			team.controlType = ControlType.Player;
 			if (notify)
+			{
+				ReserveModule(gameMgr.isNetworkGame ? PlayModuleType.Network : PlayModuleType.Single, gameMgr.isLocalGame && gameMgr.GetGameState() == StateType.PitchAndSteal);
 				Notify("OnManualMode");
+			}
 		}
 
-		/// <summary> The user hands his team's play to the AI. </summary>
+		/// <summary>
+		/// The user hands his team's play to the AI; asked from the match menu (notify), the simulated
+		/// module is reserved too, at once while a batter comes up, else for the next batter.
+		/// </summary>
 		public void OnSimulataionMode(bool notify = true)
 		{
 			Team team = gameMgr.homeTeam.isMyTeam ? gameMgr.homeTeam : gameMgr.awayTeam;
 			team.controlType = ControlType.AI;
 			if (notify)
+			{
+				ReserveModule(gameMgr.isNetworkGame ? PlayModuleType.NetworkAI : PlayModuleType.SingleAI, gameMgr.GetGameState() == StateType.BatterAdmission);
 				Notify("OnSimulataionMode");
+			}
 		}
+
+		/// <summary>
+		/// The module that takes over from the current one: at once, or as the next batter comes up
+		/// (GameManager.SetGameState).
+		/// </summary>
+		private void ReserveModule(PlayModuleType type, bool atOnce)
+		{
+			gameMgr.gameModule.SetNextModule(type);
+			if (atOnce)
+				gameMgr.ChangeReservedModule();
+		}
+
+		/// <summary> A reserved module has taken over (the menu clears its reservation). </summary>
+		public void OnChangeSimulModule() { Notify("onChangeSimulModule"); }
 
 		/// <summary> Runner commands: the runner toward baseType goes (true) or goes back (false). </summary>
 		public void OnRun(BaseType baseType, bool run) { Notify("OnRun", baseType, run); }
@@ -188,8 +214,21 @@ namespace Match
 		public void OnChangePlayer() { Notify("OnChangePlayer"); }
 		public void OnChangePlayerCancel() { Notify("OnChangePlayerCancel"); }
 
-		public void OnCancleModuleChange() { Notify("OnCancleModuleChange"); }
-		public void OnViewMode(bool penalty = false) { Notify("OnViewMode", penalty); }
+		/// <summary> The reservation is taken back: the current module plays on, the user's side as it plays. </summary>
+		public void OnCancleModuleChange()
+		{
+			gameMgr.gameModule.SetNextModule(gameMgr.curModuleType);
+			Team team = gameMgr.homeTeam.isMyTeam ? gameMgr.homeTeam : gameMgr.awayTeam;
+			team.controlType = gameMgr.isManualGame ? ControlType.Player : ControlType.AI;
+			Notify("OnCancleModuleChange");
+		}
+
+		/// <summary> The user only watches: the watched module is reserved, at once during a local game's pitch, else for the next batter. </summary>
+		public void OnViewMode(bool penalty = false)
+		{
+			ReserveModule(gameMgr.isNetworkGame ? PlayModuleType.NetworkView : PlayModuleType.SingleView, gameMgr.isLocalGame && gameMgr.GetGameState() == StateType.PitchAndSteal);
+			Notify("OnViewMode", penalty);
+		}
 		public void OnViewCamChange() { Notify("OnViewCamChange"); }
 		public void OnGameExit(GameMode mode, PlayModuleType moduleType) { Notify("OnGameExit", mode, moduleType); }
 

@@ -158,6 +158,18 @@ namespace Match
 				gameModuleUI.Change(type, force);
 		}
 
+		/// <summary>
+		/// The module reserved from the match menu (GameModule.nextModuleType) takes over, entered
+		/// with its screens in the current state; the menu hears of it.
+		/// </summary>
+		public void ChangeReservedModule()
+		{
+			if (gameModule.curModule == null || gameModule.nextModuleType == curModuleType)
+				return;
+			ChangeModule(gameModule.nextModuleType, true);
+			gameInterface.OnChangeSimulModule();
+		}
+
 		public StateType GetGameState()
 		{
 			return gameState;
@@ -184,8 +196,15 @@ namespace Match
 			}
 
 			gameState = state;
+			// A module reserved from the match menu takes over as the next batter comes up; the
+			// forced change has entered it and its screens in this state.
+			bool reserved = state == StateType.BatterAdmission && gameModule.curModule != null && gameModule.nextModuleType != curModuleType;
+			if (reserved)
+				ChangeReservedModule();
 			Time.timeScale = gameModule.curModule != null ? gameModule.curModule.CalcTimeScale(state) : 1f;
 			gameInterface.OnEnter(state);
+			if (reserved)
+				return;
 			gameModule.Enter(state);
 			// A module that moved on inside its Enter has already shown the newer state.
 			if (gameState != state)

@@ -45,6 +45,8 @@ namespace Match {
 			SetActive_Runner(false);
 			gameMgr.attackTeam.ClearPlayer();
 			gameMgr.defenseTeam.ClearPlayer();
+			// A match handed over from a played module leaves its batter on the field's runner AI.
+			runnerMgr.Destroy();
 			gameInterface.RefreshPlayerStatus();
 			return true;
 		}

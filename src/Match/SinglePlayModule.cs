@@ -129,6 +129,9 @@ namespace Match
 			timer.Active = false;
 			timer.Time = 0f;
 			judge = new PitchJudge();
+			// The runners stay on their bases when another module of the match takes over.
+			Instance.Create_RelaySimulator();
+			judge.ShareRunners(Instance.relaySimulator);
 
 			// A match not yet under way starts from its match info.
 			if (gameMgr.GetGameState() == StateType.None)

@@ -143,6 +143,137 @@ namespace Game.Tests
 			return string.Format("{0}-{1} {2} out {3}:{4} #{5}", info.ballCount, info.strikeCount, info.outCount, info.awayScore, info.homeScore, gameMgr.attackTeam.curBatter.playerID);
 		}
 
+		/// <summary>
+		/// The user's pitches through MatchPitcherUI and swings through MatchBatterUI until he has done both: each
+		/// pitch moves the count, the outs, the score or the batter on, and the score board follows.
+		/// </summary>
+		static void PitchAndBatByHand(Match.GameManager gameMgr)
+		{
+			bool pitched = false, batted = false;
+			for (int turn = 0; turn < 200 && (pitched == false || batted == false); turn++)
+			{
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.PitchAndSteal, 20);
+				string before = Situation(gameMgr);
+				if (gameMgr.defenseTeam.isMyTeam)
+				{
+					// The user's pitch: the stick let go upward picks a pitch, then aims it low inside the zone; letting go of the button throws.
+					MatchPitcherUI pitcherUI = Live<MatchPitcherUI>();
+					pitcherUI.OnReleseStick(new Joystick_N.Result { deltaPosition = new Vector2(0f, 1f) });
+					pitcherUI.joystickUI.onMoveEvent(new Joystick_N.Result { deltaPosition = new Vector2(0.3f, -0.2f) });
+					Assert.Equal(new Vector2(0.3f, -0.2f), gameMgr.gameInfo.pitchPos);
+					pitcherUI.OnReleasePitching();
+					Assert.Equal(Match.StateType.ThrowWait, gameMgr.GetGameState());
+					pitched = true;
+				}
+				else
+				{
+					// At bat: the first pitch is taken, the next ones swung at when the ball is on its way.
+					StepUntil(() => gameMgr.GetGameState() == Match.StateType.Throw, 10);
+					if (batted || gameMgr.gameInfo.ballCount + gameMgr.gameInfo.strikeCount > 0)
+					{
+						Live<MatchBatterUI>().OnSwing();
+						Assert.True(gameMgr.gameInfo.isSwing);
+						batted = true;
+					}
+				}
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.ThrowEnd || gameMgr.GetGameState() == Match.StateType.TurnEnd || gameMgr.GetGameState() == Match.StateType.Score, 10);
+				// Each pitch moves the count, the outs, the score or the batter on; only a foul with two strikes leaves them.
+				Assert.NotEqual(Match.HitResult.None, gameMgr.gameInfo.hitResult);
+				Assert.True(before != Situation(gameMgr) || gameMgr.gameInfo.hitResult == Match.HitResult.Foul);
+				if (gameMgr.GetGameState() == Match.StateType.ThrowEnd)
+				{
+					// The match's score board shows both scores, the inning and the pitcher's pitch count.
+					UILabel[] labels = Live<MatchActionScoreBoardUI>().GetComponentsInChildren<UILabel>();
+					Assert.Equal(new[] { gameMgr.gameInfo.awayScore.ToString(), gameMgr.gameInfo.homeScore.ToString() }, labels.Where(l => l.name == "label_Score").Select(l => l.text));
+					Assert.Equal(gameMgr.gameInfo.inning.ToString(), labels.Single(l => l.name == "label_Inning").text);
+					Assert.Equal(gameMgr.defenseTeam.pitcher.playerBase.pitchCount.ToString(), labels.Single(l => l.name == "label_BallCount").text);
+				}
+			}
+			Assert.True(pitched && batted);
+		}
+
+		[Fact]
+		public void WatchedSeasonMatchIsTakenByHandFromTheMenuAtTheNextBatterAndHandedBackToTheSimulation()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				StartSeasonMatch(server, "match-reserve-team", null);
+				Match.GameManager gameMgr = Match.Instance.gameMgr;
+				Assert.Equal(Match.PlayModuleType.SingleView, gameMgr.curModuleType);
+				int changes = 0;
+				gameMgr.gameInterface.AddDelegate("onChangeSimulModule", args => changes++);
+
+				// The manual reservation, made from the menu while a pitch is on its way, waits for the next batter:
+				// then the played module takes over and the user's side is his.
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.Throw && Live<MatchGameMenuUI>() != null, 20);
+				Match.Player batter = gameMgr.attackTeam.curBatter;
+				Live<MatchGameMenuUI>().OnReserve_Manual();
+				Assert.Equal(Match.PlayModuleType.SingleView, gameMgr.curModuleType);
+				StepUntil(() => gameMgr.curModuleType == Match.PlayModuleType.Single, 20);
+				Assert.Equal(Match.StateType.BatterAdmission, gameMgr.GetGameState());
+				Assert.NotSame(batter, gameMgr.attackTeam.curBatter);
+				Assert.Equal(1, changes);
+				Assert.False((gameMgr.homeTeam.isMyTeam ? gameMgr.homeTeam : gameMgr.awayTeam).isAI);
+
+				PitchAndBatByHand(gameMgr);
+
+				// The simulation reservation, made while the user's pitch or swing is awaited, hands his side to the AI
+				// and, at the next batter, the match to the simulated module, which plays on.
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.PitchAndSteal, 20);
+				batter = gameMgr.attackTeam.curBatter;
+				Live<MatchGameMenuUI>().OnReserve_Simul();
+				StepUntil(() => gameMgr.curModuleType == Match.PlayModuleType.SingleAI, 20);
+				Assert.Equal(Match.StateType.BatterAdmission, gameMgr.GetGameState());
+				Assert.NotSame(batter, gameMgr.attackTeam.curBatter);
+				Assert.Equal(2, changes);
+				Assert.True(gameMgr.homeTeam.isAI && gameMgr.awayTeam.isAI);
+				string before = Situation(gameMgr);
+				StepUntil(() => Situation(gameMgr) != before, 20);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void AWatchReservedDuringAPitchTakesOverAtOnceAndAReservationTakenBackLeavesTheModule()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				StartSeasonMatch(server, "match-cancel-team", Match.PlayType.Relay);
+				Match.GameManager gameMgr = Match.Instance.gameMgr;
+				Assert.Equal(Match.PlayModuleType.Single, gameMgr.curModuleType);
+				int changes = 0;
+				gameMgr.gameInterface.AddDelegate("onChangeSimulModule", args => changes++);
+
+				// Reserved while a pitch is being chosen in a local game, the watch takes over at once.
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.PitchAndSteal, 20);
+				Live<MatchGameMenuUI>().OnReserve_View();
+				Assert.Equal(Match.PlayModuleType.SingleView, gameMgr.curModuleType);
+				Assert.Equal(Match.StateType.PitchAndSteal, gameMgr.GetGameState());
+				Assert.Equal(1, changes);
+
+				// A manual reservation tapped again is taken back: the next batter is still watched, both sides the AI's.
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.Throw && Live<MatchGameMenuUI>() != null, 20);
+				Match.Player batter = gameMgr.attackTeam.curBatter;
+				Live<MatchGameMenuUI>().OnReserve_Manual();
+				Live<MatchGameMenuUI>().OnReserve_Manual();
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.BatterAdmission && gameMgr.attackTeam.curBatter != batter, 20);
+				Assert.Equal(Match.PlayModuleType.SingleView, gameMgr.curModuleType);
+				Assert.True(gameMgr.homeTeam.isAI && gameMgr.awayTeam.isAI);
+				Assert.Equal(1, changes);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
 		[Fact]
 		public void RelaySeasonMatchIsPitchedAndBattedByTheUserThenPlaysOnToItsResult()
 		{
@@ -153,47 +284,7 @@ namespace Game.Tests
 				Match.GameManager gameMgr = Match.Instance.gameMgr;
 				Assert.Equal(Match.PlayModuleType.Single, gameMgr.curModuleType);
 
-				bool pitched = false, batted = false;
-				for (int turn = 0; turn < 200 && (pitched == false || batted == false); turn++)
-				{
-					StepUntil(() => gameMgr.GetGameState() == Match.StateType.PitchAndSteal, 20);
-					string before = Situation(gameMgr);
-					if (gameMgr.defenseTeam.isMyTeam)
-					{
-						// The user's pitch: the stick let go upward picks a pitch, then aims it low inside the zone; letting go of the button throws.
-						MatchPitcherUI pitcherUI = Live<MatchPitcherUI>();
-						pitcherUI.OnReleseStick(new Joystick_N.Result { deltaPosition = new Vector2(0f, 1f) });
-						pitcherUI.joystickUI.onMoveEvent(new Joystick_N.Result { deltaPosition = new Vector2(0.3f, -0.2f) });
-						Assert.Equal(new Vector2(0.3f, -0.2f), gameMgr.gameInfo.pitchPos);
-						pitcherUI.OnReleasePitching();
-						Assert.Equal(Match.StateType.ThrowWait, gameMgr.GetGameState());
-						pitched = true;
-					}
-					else
-					{
-						// At bat: the first pitch is taken, the next ones swung at when the ball is on its way.
-						StepUntil(() => gameMgr.GetGameState() == Match.StateType.Throw, 10);
-						if (batted || gameMgr.gameInfo.ballCount + gameMgr.gameInfo.strikeCount > 0)
-						{
-							Live<MatchBatterUI>().OnSwing();
-							Assert.True(gameMgr.gameInfo.isSwing);
-							batted = true;
-						}
-					}
-					StepUntil(() => gameMgr.GetGameState() == Match.StateType.ThrowEnd || gameMgr.GetGameState() == Match.StateType.TurnEnd || gameMgr.GetGameState() == Match.StateType.Score, 10);
-					// Each pitch moves the count, the outs, the score or the batter on; only a foul with two strikes leaves them.
-					Assert.NotEqual(Match.HitResult.None, gameMgr.gameInfo.hitResult);
-					Assert.True(before != Situation(gameMgr) || gameMgr.gameInfo.hitResult == Match.HitResult.Foul);
-					if (gameMgr.GetGameState() == Match.StateType.ThrowEnd)
-					{
-						// The match's score board shows both scores, the inning and the pitcher's pitch count.
-						UILabel[] labels = Live<MatchActionScoreBoardUI>().GetComponentsInChildren<UILabel>();
-						Assert.Equal(new[] { gameMgr.gameInfo.awayScore.ToString(), gameMgr.gameInfo.homeScore.ToString() }, labels.Where(l => l.name == "label_Score").Select(l => l.text));
-						Assert.Equal(gameMgr.gameInfo.inning.ToString(), labels.Single(l => l.name == "label_Inning").text);
-						Assert.Equal(gameMgr.defenseTeam.pitcher.playerBase.pitchCount.ToString(), labels.Single(l => l.name == "label_BallCount").text);
-					}
-				}
-				Assert.True(pitched && batted);
+				PitchAndBatByHand(gameMgr);
 
 				// The menu hands the user's side to the AI: the match plays on to its end and the season's result.
 				StepUntil(() => gameMgr.GetGameState() == Match.StateType.PitchAndSteal, 20);
