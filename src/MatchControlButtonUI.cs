@@ -4,7 +4,7 @@ using Net;
 public class MatchControlButtonUI : UIBase, Match.IGameStateUI {
 
     [SerializeField]
-    private MatchControlButtonItem[] button_Objects;
+    private MatchControlButtonItem[] button_Objects = new MatchControlButtonItem[4];
     /// <summary>
     /// Returns null when the array is missing or idx is past the end; idx must not be negative.
     /// </summary>

@@ -3,10 +3,10 @@ using UnityEngine;
 
 public class TutorialItemUI : MonoBehaviour
 {
-    [SerializeField] GameObject[] Type;
-    [SerializeField] UILabel[] label_Desc;
+    [SerializeField] GameObject[] Type = new GameObject[7];
+    [SerializeField] UILabel[] label_Desc = new UILabel[4];
     [SerializeField] UISprite sprite_box;
-    [SerializeField] GameObject[] sprite_icon;
+    [SerializeField] GameObject[] sprite_icon = new GameObject[2];
 
     public Action<int> onNext;
     public Action<int> onAction;

@@ -45,6 +45,7 @@ namespace GameServer
 			Match.Register(handlers);
 			Ability.Register(handlers);
 			Equipment.Register(handlers);
+			Tutorial.Register(handlers);
 		}
 
 		Server(int port)
