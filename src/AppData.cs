@@ -59,6 +59,8 @@ public static class AppData
 		// 컨텐츠 초기화
 		{
             Singleton<CardManager>.Inst.Initialize(100);
+            // The items come again with the login's load.
+            Singleton<ItemManager>.Inst.Clear();
 			Singleton<StaffManager>.Inst.Initialize();
 			Singleton<RosterManager>.Inst.Initialize();
 			Singleton<UserBase>.Inst.Initialize();

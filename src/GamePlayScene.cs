@@ -179,6 +179,9 @@ public class GamePlayScene : MonoBehaviour, IScene
 			if (Instance.gameMode == GameMode.Season && seasonMgr.status == SeasonStatus.Playing &&
 				gameMgr.dataMgr.gameResult != null && gameMgr.gameInfo.IsGameEnd())
 				seasonMgr.OnStatus(SeasonStatus.MatchFinish);
+			// 끝난 홈런더비는 시즌에서 나머지 라운드를 마칩니다.
+			if (seasonMgr.status == SeasonStatus.HRDerbyPlaying && gameMgr.dataMgr.hrDerby != null && gameMgr.dataMgr.hrDerby.info.isEnding)
+				seasonMgr.OnStatus(SeasonStatus.HRDerbyFinish);
 
 			Time.timeScale = 1.0f;
 			AppScene.Back(true);

@@ -102,9 +102,12 @@ public class GamePlaySceneProtocol : IProtocol
 		return Net.GProtocol.OnSend_R_SEASON_HRDERBY_MATCHEND();
 	}
 
+	// The round's end answered: the derby goes on with its match info (the draw played again, or the
+	// next round's game), or, once over, leaves the match.
 	void OnRecv_A_SEASON_HRDERBY_MATCHEND(PacketRead reader)
 	{
-		Net.GProtocol.OnRecv_A_SEASON_HRDERBY_MATCHEND(reader);
+		if (Net.GProtocol.OnRecv_A_SEASON_HRDERBY_MATCHEND(reader).isOK && gameMgr != null)
+			gameMgr.SetGameState(StateType.MatchInfo);
 	}
 
 	//////////////////////////////////////////////////////////////////// TurnVersus

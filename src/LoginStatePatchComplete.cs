@@ -19,6 +19,8 @@ public class LoginStatePatchComplete : LoginState
 			ChangeState(LoginSceneSeq.Error, true);
 			return;
 		}
+		// The season's, versus' and turn-versus' saved play choices come back into the new managers.
+		AppData.RegLoad();
 
 		ChangeState(LoginSceneSeq.IAPInit, false);
 	}

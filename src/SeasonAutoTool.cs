@@ -31,6 +31,7 @@ public class SeasonAutoTool : MonoBehaviour
 		cfg.maxPlayCount = playCount;
 		cfg.playQuick = seasonMgr.playQuick;
 		cfg.playType = seasonMgr.playType;
+		cfg.playRoster = seasonMgr.playRoster;
 
 		Season.AutoPlayer autoPlayer = Singleton<Season.AutoPlayer>.Inst;
 		if (autoPlayer.delayTimer == null)

@@ -7,7 +7,7 @@ using UnityEngine;
 public class SeasonInitUI : UIBase
 {
   [SerializeField]
-  private UILabel[] label;
+  private UILabel[] label = new UILabel[6];
   [SerializeField]
   private Unit.ItemUnitUX[] uxRewardItems;
   public dgOnUIEvent onSeasonInit;

@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class SeasonMainMissionTabUI : UIBase
 {
-    [SerializeField] private UIToggleEx[] uiToggleTab;
-    [SerializeField] private UILabel[]    uiToggleTitle;
+    [SerializeField] private UIToggleEx[] uiToggleTab = new UIToggleEx[3];
+    [SerializeField] private UILabel[]    uiToggleTitle = new UILabel[3];
 
     //===============================================================
     //

@@ -21,9 +21,9 @@ public class SeasonMainRecordTabUI : UIBase
 
     #region 내부 변수
     [SerializeField]
-    UIToggleEx[] uiToggleTab = null;
+    UIToggleEx[] uiToggleTab = new UIToggleEx[3];
     [SerializeField]
-    UILabel[] uiToggleTitle = null;
+    UILabel[] uiToggleTitle = new UILabel[3];
     /// <summary>
     /// Starting at None (-1) lets the first click on any tab, including TeamRecord, fire the
     /// callback.

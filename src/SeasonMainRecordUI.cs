@@ -19,11 +19,12 @@ public class SeasonMainRecordUI : UIBase
     };
 
     /// <summary>
-    /// Pages opened from outside: Player is the first player-record tab (TabType.PitcherRecord).
+    /// Pages opened from outside: Player opens on the team tab (the standings and the team's record),
+    /// the tab Apply selects on the tab bar.
     /// </summary>
     public enum Tab
     {
-        Player = TabType.PitcherRecord,
+        Player = TabType.TeamRecord,
     };
     #endregion
 

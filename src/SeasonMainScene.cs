@@ -150,15 +150,25 @@ public class SeasonMainScene : SeasonSubScene
 	}
 
 	/// <summary>
-	/// Confirmed in the season init dialog: the season is given up on the server; the reply
-	/// loads the season again, which offers a new one.
+	/// Confirmed in the season init dialog: the dialog closes and the season is given up on the
+	/// server; the reply loads the season again, which offers a new one.
 	/// </summary>
 	public void OnSeasonExit()
 	{
+		MainUI.InactiveUI<SeasonInitUI>(UI.SeasonInitUI);
 		sceneProtocol.OnSend_R_SEASON_EXIT();
 	}
 
+	/// <summary>
+	/// How the season's games are played: the play select box keeps the choice (and the count of
+	/// games an auto play plays in a row) in the season manager.
+	/// </summary>
 	public void OnSeasonProgressInfo()
+	{
+		SeasonMatchPlaySelectBoxUI.Open(OnSeasonProgressInfoEx);
+	}
+
+	void OnSeasonProgressInfoEx(MsgID id)
 	{
 		RefreshMainInfo();
 	}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Team tab of the season records: the user team's games, wins, losses, draws, win rate, games
-/// behind, streak and ranking.
+/// behind, streak and ranking, and the standings of its league and division.
 /// </summary>
 public class SeasonMainTeamRecordUI : UIBase
 {
@@ -14,9 +14,18 @@ public class SeasonMainTeamRecordUI : UIBase
 	[SerializeField] UILabel label_GameBehind;
 	[SerializeField] UILabel label_WinContinue;
 	[SerializeField] UILabel label_Ranking;
+	[SerializeField] SeasonMainTeamRankUI uiTeamRank;
+
+	public override void Init()
+	{
+		base.Init();
+		uiTeamRank.Init();
+	}
 
 	public void Apply(SeasonManager seasonMgr)
 	{
+		uiTeamRank.Apply();
+
 		Season.Team team = seasonMgr.userTeam;
 		if (team == null || team.rankInfo == null)
 			return;

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Asks how the next season match is played: by the user, relayed, or watched, and whether it is a
-/// quick play. OK stores the choice in the season manager before answering; cancel answers only.
+/// Asks how the next season match is played: by the user, relayed, or watched, whether it is a
+/// quick play, and how many games a relayed start plays in a row (the quick or the simulated count).
+/// OK stores the choice in the season manager before answering; cancel answers only.
 /// </summary>
 public class SeasonMatchPlaySelectBoxUI : UIBase
 {
@@ -10,6 +11,7 @@ public class SeasonMatchPlaySelectBoxUI : UIBase
 	[SerializeField] UIToggle toggle_Relay;
 	[SerializeField] UIToggle toggle_View;
 	[SerializeField] UIToggle toggle_Quick;
+	[SerializeField] UIInput input_Count;
 
 	dgMsgInvoke onMsg;
 
@@ -54,6 +56,13 @@ public class SeasonMatchPlaySelectBoxUI : UIBase
 		AppSound.PlayUISound(UIEffectSound.Ok);
 		bool quick = (toggle_Quick != null) ? toggle_Quick.value : seasonMgr.playQuick;
 		seasonMgr.ApplyPlayType(GetSelectType(), seasonMgr.playStyle, quick);
+		int count;
+		if (input_Count != null && int.TryParse(input_Count.value, out count)) {
+			if (quick)
+				seasonMgr.ApplyQuickCount(count);
+			else
+				seasonMgr.ApplySimulCount(count);
+		}
 		Answer(MsgID.Ok);
 	}
 

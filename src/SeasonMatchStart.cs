@@ -39,8 +39,8 @@ public class SeasonMatchStart
 	private void OnStartMatchEx()
 	{
 		// Relay with more than one auto play left shows a message, then continues auto play
-		// without sending a start request.
-		if (seasonMgr.playType == PlayType.Relay) {
+		// without sending a start request; the auto play's own games start here.
+		if (seasonMgr.playType == PlayType.Relay && GameSetting.IsAutoPlaying == false) {
             if(seasonMgr.autoPlayCount > 1)
             {
                 MessageUI.Active( 911176, 2.0f, true, false, OnQuickMatchStart, true );

@@ -22,7 +22,7 @@ public class SeasonPlayerRecordListItem : UIBase
     [SerializeField]
     private PlayerRecordUI uiRecord;
     [SerializeField]
-    private UILabel[] label_Record;
+    private UILabel[] label_Record = new UILabel[8];
 
     /// <summary>
     /// 투수 or 타자 기록 적용

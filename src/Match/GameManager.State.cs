@@ -92,8 +92,8 @@ namespace Match
 			}
 			homeTeam = new Team(homeInfo);
 			awayTeam = new Team(awayInfo);
-			// The homerun mode's batting side is its batter alone.
-			if (!homeTeam.IsValidLineup() || (!awayTeam.IsValidLineup() && data.moduleType != PlayModuleType.HomerunMode))
+			// The homerun mode's and the season derby's batting side is its batter alone.
+			if (!homeTeam.IsValidLineup() || (!awayTeam.IsValidLineup() && data.moduleType != PlayModuleType.HomerunMode && data.moduleType != PlayModuleType.HomerunDerby))
 			{
 				Debug.LogError("GameManager.Initialize: a lineup is not complete");
 				return false;

@@ -121,7 +121,8 @@ namespace Match
 
 		/// <summary>
 		/// The server's word on the user's match (a SeasonHomerunResult): Continue is a draw played
-		/// again, otherwise the match is over and its winner moves on.
+		/// again, otherwise the match is over and the round's winners move on: Ongoing takes the user
+		/// to the next round, a loss or the won final ends his derby.
 		/// </summary>
 		public void ApplyMatchEnd(int playResult, int homeNumber, int awayNumber, int reward)
 		{
@@ -135,6 +136,7 @@ namespace Match
 			{
 				info.isDrawRound = true;
 				info.playTime = info.GetRoundPlayTime();
+				round.homePlayer.remainTime = round.awayPlayer.remainTime = info.playTime;
 				return;
 			}
 
@@ -145,6 +147,16 @@ namespace Match
 			round.OnResult();
 			rounds.SetPlayer(round);
 			info.status = HRDerbyStatus.Waiting;
+
+			foreach (HRDerbyRound other in rounds.GetRounds(info.roundNo))
+				rounds.SetPlayer(other);
+			if (playResult == (int)SeasonHomerunResult.Ongoing)
+			{
+				info.roundNo++;
+				info.playTime = info.GetRoundPlayTime();
+			}
+			else
+				info.status = HRDerbyStatus.Ending;
 		}
 
 		public int GetRoundNumber()

@@ -656,8 +656,8 @@ namespace Match
 
         private void CalcOtherAISimul()
         {
-            // This fills in results for rounds the user is not playing. Rounds that are already
-            // valid keep their existing results.
+            // This fills in results for rounds the user is not playing. Rounds that already have
+            // a result keep it.
             var rounds = hrDerby.GetOhterRounds();
             if (rounds == null)
                 return;
@@ -677,7 +677,7 @@ namespace Match
                 int homeResult = 0;
                 float homeDist = 0;
 
-                if (!round.isValid)
+                if (!round.isResult)
                 {
                     SeasonSetInfo sInfo = Singleton<SeasonManager>.Inst.seasonSetInfo;
                     if (Season.HRDerbyManager.GetSimulResult(sInfo.seasonLevel , hrRound.awayPlayer.player, out awayResult, out awayDist, false))

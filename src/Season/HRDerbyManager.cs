@@ -81,11 +81,32 @@ namespace Season
 			return hrDerby.GetPlayRounds(isPlayRound);
 		}
 
-		// 경기 데이터에 홈런더비를 싣는다.
+		// 경기 데이터에 홈런더비를 싣는다: 사용자의 더비 선수 혼자 타석에 서고, 사용자의 라인업이 수비한다.
 		public void OnHRDerbyStart(Match.DataManager dataMgr, SeasonInfo seasonInfo)
 		{
 			dataMgr.hrDerby = hrDerby;
 			dataMgr.setInfo.stadiumID = Utility.GetSeasonHomerunStadiumID(seasonInfo.seasonLevel);
+
+			PlayerBase batter = hrDerby.GetPlayerRound().GetUserPlayer().player.Clone();
+			batter.batterIndex = 0;
+			if (batter.batterPosition == PlayerPosition.None || batter.batterPosition == PlayerPosition.Max) {
+				batter.batterPosition = PlayerPosition.DH;
+			}
+			dataMgr.teamMgr.SetTeam(BuildTeamInfo(FieldType.Away, true, new List<PlayerBase> { batter }));
+
+			Roster roster = Singleton<RosterManager>.Inst.FindRoster(Singleton<SeasonManager>.Inst.playRoster) ?? Singleton<RosterManager>.Inst[0];
+			List<PlayerBase> fielders = roster.GetLineupBatters().ConvertAll(p => p.Clone());
+			fielders.AddRange(roster.GetLineupPitchers().ConvertAll(p => p.Clone()));
+			dataMgr.teamMgr.SetTeam(BuildTeamInfo(FieldType.Home, false, fielders));
+		}
+
+		static Match.TeamInfo BuildTeamInfo(FieldType fieldType, bool isUserTeam, List<PlayerBase> players)
+		{
+			Match.TeamInfo info = new Match.TeamInfo();
+			info.fieldType = fieldType;
+			info.isUserTeam = isUserTeam;
+			info.players = players.ToArray();
+			return info;
 		}
 
 		// 모의 진행 결과 : 난이도의 홈런 AI 표에서 0~99 를 굴려 든 구간의 홈런 수. 재대결은 제한시간 비율만큼.

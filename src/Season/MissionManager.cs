@@ -33,23 +33,25 @@ namespace Season
 		}
 	}
 
-	// 시즌 미션 관리
+	// 시즌 미션 관리 : 미션 정보는 미션 표에서 바로 만들고, 달성 선수는 미션 목록(또는 경기 종료)이 알려준다.
 	public class MissionManager
 	{
 		public List<MissionInfo> lstInfo { get; private set; }
 		public List<MissionClear> lstClear { get; private set; }
-		public bool isValid { get { return (0 < lstInfo.Count); } }
+		public bool isValid { get { return (lstClear != null); } }
 
 		public MissionManager()
 		{
 			lstInfo = new List<MissionInfo>();
 			lstClear = null;
+			BuildMissionInfo();
 		}
 
 		public void Clear()
 		{
 			lstInfo.Clear();
 			lstClear = null;
+			BuildMissionInfo();
 		}
 
 		// 미션 표로 미션 정보를 만든다.

@@ -10,8 +10,15 @@
 // R_SEASON_POSTSEASON_INFO, _MATCHSTART, _MATCHEND, _SIMULATION and _REWARD, read by the client's
 // OnRecv_A_SEASON_POSTSEASON_*; its bracket is the client's SeasonMatch and SeasonSchedule rows
 // (case 1), the rewards those of SeasonPennantRaceReward and SeasonPostSeasonReward, sent by mail.
+// A quick game (R_SEASON_MATCHSTART with an item) takes one quick ticket (TBL_ItemTBL's effect category
+// 15) from the account's items. The season's missions (the client's SeasonMission rows): a team mission
+// on the games played is reached at the match end that plays its goals, its reward sent by mail and the
+// achiever (the lineup's first card) kept; R_SEASON_MISSION_LIST (GProtocol.OnRecv_A_SEASON_MISSION_LIST)
+// lists the season's achievers. R_SEASON_EXIT (OnRecv_A_SEASON_EXIT) gives the season up: the next
+// R_SEASON_INFO offers a new one.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Runtime.CompilerServices;
 
 namespace GameServer
@@ -22,6 +29,11 @@ namespace GameServer
 		public const byte NO_SEASON = 1;
 		public const byte UNKNOWN_LEVEL = 2;
 		public const byte NOT_IN_ROUND = 3;
+		public const byte NOT_ENOUGH_ITEM = 47;		// the client's SERVER_ERRCODE.NOT_ENOUGH_ITEM
+
+		// TBL_ItemTBL's itemEffectCategory of a quick ticket; SeasonMission's team group and its
+		// target of games played (SeasonMissionTargetType.Match).
+		const int QUICK_TICKET = 15, TEAM_MISSION = 3, MATCH_TARGET = 7;
 
 		// SeasonMatchResult.result: 0 a win, 1 a loss, 2 a draw.
 		const byte WIN = 0, LOSS = 1, DRAW = 2;
@@ -89,6 +101,7 @@ namespace GameServer
 			public readonly Dictionary<int, int> seeds = new Dictionary<int, int>();
 			public readonly List<Series> bracket = new List<Series>();
 			public readonly Dictionary<int, Standing> standings = new Dictionary<int, Standing>();
+			public readonly List<int[]> missions = new List<int[]>();	// reached: mission uID, card uid, player id
 		}
 
 		static readonly ConditionalWeakTable<Account, Played> seasons = new ConditionalWeakTable<Account, Played>();
@@ -116,6 +129,8 @@ namespace GameServer
 			handlers[PROTOCOL_TYPE.R_SEASON_POSTSEASON_MATCHEND] = OnPostSeasonMatchEnd;
 			handlers[PROTOCOL_TYPE.R_SEASON_POSTSEASON_SIMULATION] = OnPostSeasonSimulation;
 			handlers[PROTOCOL_TYPE.R_SEASON_POSTSEASON_REWARD] = OnPostSeasonReward;
+			handlers[PROTOCOL_TYPE.R_SEASON_MISSION_LIST] = OnMissionList;
+			handlers[PROTOCOL_TYPE.R_SEASON_EXIT] = OnExit;
 		}
 
 		/// <summary>Answers NO_SEASON until a season is created (the create screen follows), else the
@@ -248,6 +263,7 @@ namespace GameServer
 			played.series = PENNANT_RACE;
 			played.bracket.Clear();
 			played.standings.Clear();
+			played.missions.Clear();
 			foreach (int team in chosen.teams)
 				played.standings[team] = new Standing();
 
@@ -291,6 +307,12 @@ namespace GameServer
 				|| (postSeason ? played.bracket.Exists(s => s.type == played.series && s.Has(home) && s.Has(away)) == false : played.series != PENNANT_RACE))
 			{
 				answer.Write(NOT_IN_ROUND);
+				session.Send(PROTOCOL_TYPE.A_SEASON_MATCHSTART, answer);
+				return;
+			}
+			if (itemUID != 0 && TakeQuickTicket(session.account, itemUID) == false)
+			{
+				answer.Write(NOT_ENOUGH_ITEM);
 				session.Send(PROTOCOL_TYPE.A_SEASON_MATCHSTART, answer);
 				return;
 			}
@@ -409,6 +431,7 @@ namespace GameServer
 				}
 			}
 			request.ReadInt32();					// the user's MVP
+			List<int[]> reached = ReachMissions(session.account, played);
 
 			played.round++;
 			bool isLast = played.round >= played.offer.rounds;
@@ -440,7 +463,16 @@ namespace GameServer
 			answer.Write(0);						// action point now
 			answer.Write((byte)0);					// mission index
 			answer.Write((byte)0);					// player statuses
-			answer.Write((byte)0);					// new mission players
+			answer.Write((byte)reached.Count);		// new mission players
+			foreach (int[] mission in reached)
+			{
+				answer.Write(mission[0]);
+				answer.Write(mission[1]);
+				answer.Write(mission[2]);
+				answer.Write((byte)played.userTeam);
+				answer.Write((byte)0);
+				answer.Write((byte)0);				// batting order
+			}
 			answer.Write((byte)0);					// picked items
 			answer.Write(0);						// mission score
 			answer.Write((byte)0);					// its maximum
@@ -516,6 +548,116 @@ namespace GameServer
 			answer.Write(OK);
 			answer.Write(SEASON_END);
 			session.Send(PROTOCOL_TYPE.A_SEASON_END, answer);
+		}
+
+		/// <summary>Takes one quick ticket of the item slot the client named; false when the account holds
+		/// none there.</summary>
+		static bool TakeQuickTicket(Account account, int itemUID)
+		{
+			List<Upgrade.Item> items = Upgrade.ItemsOf(account);
+			lock (items)
+			{
+				Upgrade.Item ticket = items.Find(i => i.uid == itemUID);
+				int[] row = ticket != null ? TableRow("TBL_ItemTBL.txt", ticket.itemID) : null;
+				if (row == null || row[4] != QUICK_TICKET)
+				{
+					Console.WriteLine("quick ticket " + itemUID + " not held by " + account.userID);
+					return false;
+				}
+				ticket.count -= 1;
+				if (ticket.count == 0)
+					items.Remove(ticket);
+				Console.WriteLine("quick ticket " + itemUID + " used by " + account.userID + ", " + ticket.count + " left");
+				return true;
+			}
+		}
+
+		/// <summary>The team missions on games played that the user's team has now played, each reached
+		/// once: its reward goes by mail, the lineup's first card is kept as its achiever.</summary>
+		static List<int[]> ReachMissions(Account account, Played played)
+		{
+			List<int[]> reached = new List<int[]>();
+			Standing own = played.standings[played.userTeam];
+			int games = own.win + own.loss + own.draw;
+			int[] achiever = new int[2];
+			Team.Data data = Team.Of(account);
+			lock (data)
+			{
+				Team.Card card = data.lineup.Count > 0 ? data.cards.Find(c => c.uid == data.lineup[0].uid) : null;
+				if (card != null)
+					achiever = new[] { card.uid, card.playerID };
+			}
+			// uID, group, target, record, order, goals, reward item, its count, text
+			foreach (int[] row in TableRows("SeasonMission.txt"))
+			{
+				if (row[1] != TEAM_MISSION || row[2] != MATCH_TARGET || games < row[5] || played.missions.Exists(m => m[0] == row[0]))
+					continue;
+				int[] mission = { row[0], achiever[0], achiever[1] };
+				played.missions.Add(mission);
+				reached.Add(mission);
+				Mail.Give(account, row[6], row[7]);
+				Console.WriteLine("season mission " + row[0] + " reached by " + account.userID + ": " + row[6] + " x" + row[7] + " by mail");
+			}
+			return reached;
+		}
+
+		/// <summary>The season's missions reached so far, each with its achiever.</summary>
+		static void OnMissionList(Session session, PacketRead request)
+		{
+			Played played = Of(session.account);
+			List<int[]> missions = played != null ? played.missions : new List<int[]>();
+			Answer answer = new Answer();
+			answer.Write((ushort)missions.Count);
+			foreach (int[] mission in missions)
+			{
+				answer.Write(mission[0]);
+				answer.Write(mission[1]);			// the card
+				answer.Write(mission[2]);			// its player
+				answer.Write((byte)1);				// status
+				answer.Write((byte)0);
+				answer.Write((byte)1);				// type
+			}
+			session.Send(PROTOCOL_TYPE.A_SEASON_MISSION_LIST, answer);
+		}
+
+		/// <summary>The season given up: the next R_SEASON_INFO offers a new one. Without a season, refused.</summary>
+		static void OnExit(Session session, PacketRead request)
+		{
+			Played played = Of(session.account);
+			Answer answer = new Answer();
+			if (played == null)
+			{
+				answer.Write(NO_SEASON);
+				session.Send(PROTOCOL_TYPE.A_SEASON_EXIT, answer);
+				return;
+			}
+			played.offer = null;
+			played.playing = false;
+			Console.WriteLine("season given up " + session.account.userID);
+			answer.Write(OK);
+			session.Send(PROTOCOL_TYPE.A_SEASON_EXIT, answer);
+		}
+
+		/// <summary>The number fields of a client table's rows (text fields read 0).</summary>
+		static List<int[]> TableRows(string table)
+		{
+			List<int[]> rows = new List<int[]>();
+			foreach (string line in File.ReadAllLines(Attendance.FindTable(table)))
+			{
+				if (line.StartsWith("#") || line.Trim().Length == 0)
+					continue;
+				string[] fields = line.Split('\t');
+				int[] row = new int[fields.Length];
+				for (int i = 0; i < fields.Length; ++i)
+					int.TryParse(fields[i], out row[i]);
+				rows.Add(row);
+			}
+			return rows;
+		}
+
+		static int[] TableRow(string table, int key)
+		{
+			return TableRows(table).Find(r => r[0] == key);
 		}
 
 		/// <summary>A post-season series as the client's SeasonMatch rows (case 1) lay it out: two

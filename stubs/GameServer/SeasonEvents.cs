@@ -364,6 +364,7 @@ namespace GameServer
 			}
 			e.derbyPlaying = true;
 			e.derbyGame = new[] { homeBatter, awayBatter };
+			Console.WriteLine("derby round " + e.derbyRound + " game " + home + "-" + away + " started");
 
 			answer.Write(OK);
 			answer.Write((byte)0);					// ball concentration
@@ -451,6 +452,7 @@ namespace GameServer
 				e.derbyRound++;
 			}
 
+			Console.WriteLine("derby round game " + home.number + "-" + away.number + " ended " + user.homeCount + "-" + user.awayCount + ": result " + result);
 			answer.Write(OK);
 			answer.Write((byte)home.number);
 			answer.Write(result);

@@ -57,6 +57,8 @@ namespace Game.Tests
 
 			if (playType.HasValue)
 				SeasonManager.Inst.ApplyPlayType(playType.Value, Match.PlayPart.All, false);
+			// One game: a relayed start of more than one is an auto play of that many in a row.
+			SeasonManager.Inst.ApplySimulCount(1);
 			((SeasonMainScene)SeasonSub()).OnMatchStart();
 			StepUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).sceneMgr.currentState == GamePlayScene.State.GamePlay);
 		}

@@ -42,8 +42,8 @@ namespace Game.Tests
 			return SubScene() as SeasonMainScene;
 		}
 
-		/// <summary>Logs in with a team, enters the season from the mode hub and creates one of the events' level.</summary>
-		static void CreateSeason(server::GameServer.Server server, string player)
+		/// <summary>Logs in with a team and enters the season from the mode hub.</summary>
+		static void EnterSeason(server::GameServer.Server server, string player)
 		{
 			EngineLoop.Reset();
 			PlayerPrefs.DeleteAll();
@@ -58,6 +58,12 @@ namespace Game.Tests
 			Live<MainMenuSceneUI>().OnPlayMode();
 			StepUntil(() => AppScene.scene is GameModeScene);
 			((GameModeScene)AppScene.scene).sceneUI.OnSeason();
+		}
+
+		/// <summary>Logs in with a team, enters the season from the mode hub and creates one of the events' level.</summary>
+		static void CreateSeason(server::GameServer.Server server, string player)
+		{
+			EnterSeason(server, player);
 			StepUntil(() => SubScene() is SeasonCreateScene);
 			((SeasonCreateScene)SubScene()).OnSelectSeasonLevel(EVENT_LEVEL);
 			((SeasonCreateScene)SubScene()).OnCreateSeason();
@@ -153,39 +159,54 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheHomerunDerbyPlayedInTheMatchSceneStartsItsRoundAndEndsItWithTheClock()
+		public void TheHomerunDerbyPlayedInTheMatchSceneIsBattedByTheUsersBatterToItsEndAndTheSeasonGoesOn()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
 			{
 				// An earlier test's stopped server may have left the derby's requests unanswered.
-				foreach (PROTOCOL_TYPE type in new[] { PROTOCOL_TYPE.R_SEASON_HRDERBY_INFO, PROTOCOL_TYPE.R_SEASON_HRDERBY_MATCHSTART, PROTOCOL_TYPE.R_SEASON_HRDERBY_MATCHEND })
+				foreach (PROTOCOL_TYPE type in new[] { PROTOCOL_TYPE.R_SEASON_HRDERBY_INFO, PROTOCOL_TYPE.R_SEASON_HRDERBY_MATCHSTART, PROTOCOL_TYPE.R_SEASON_HRDERBY_MATCHEND, PROTOCOL_TYPE.R_SEASON_HRDERBY_END })
 					Packet.Unlock(type);
 				CreateSeason(server, "events-derby-play");
 				PlayRound();
+
+				// A new login: no season match has been loaded in this run when the derby starts.
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				EnterSeason(server, "events-derby-play");
+				StepUntil(() => Main() != null);
+				Assert.Equal(SeasonMainScene.Mode.HomerunDerby, Main().mode);
 				Main().OnMatchStart();
 				StepUntil(() => Live<SeasonHRDerbyStartBoxUI>() != null);
 				Live<SeasonHRDerbyStartBoxUI>().OnOk();
 				StepUntil(() => AppScene.scene is GamePlayScene);
 
 				// After its match info the round is asked to start; the server's answer sets the pitching going
-				// from the mound.
+				// from the mound to the user's derby batter, and the pitch is thrown.
 				Match.HRDerby hrDerby = SeasonManager.Inst.hrDerbyMgr.hrDerby;
-				StepUntil(() => Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.ThrowStart);
+				StepUntil(() => Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.Throw);
+				Match.GameManager gameMgr = Match.Instance.gameMgr;
 				Assert.True(hrDerby.GetPlayerRound().isPlaying);
 				Assert.Equal(Match.HRDerbyStatus.Playing, hrDerby.info.status);
-				Assert.Equal(18.44, (double)Match.Instance.gameMgr.defenseTeam.pitcher.playerObject.transform.position.z, 2);
+				Assert.Equal(hrDerby.GetPlayerRound().GetUserPlayer().player.playerID, gameMgr.attackTeam.curBatter.playerID);
+				Assert.Equal(18.44, (double)gameMgr.defenseTeam.pitcher.playerObject.transform.position.z, 2);
 
-				// The round's time cut short: at its end the round is closed and its result sent; the server's
-				// answer (won, lost or a draw to play again) is the match's end.
-				hrDerby.info.playTime = 2f;
-				StepUntil(() => hrDerby.info.resultRound != (int)SeasonHomerunResult.Default);
-				Assert.True(hrDerby.rounds.GetRounds(1).TrueForAll(r => r.isResult));
+				// The computer's batter is ahead when the round's time runs out: its result goes to the server,
+				// whose answer (a loss) ends the user's derby and the match; the season plays the derby's other
+				// games to its result.
+				hrDerby.GetPlayerRound().GetAIPlayer().AddHomerun(1, 120f, 0, 0);
+				hrDerby.info.playTime = 0f;
+				StepUntil(() => SubScene() is SeasonHRDerbyResultScene, 20);
+				Assert.Equal((int)SeasonHomerunResult.NG, hrDerby.info.resultRound);
+				Assert.True(hrDerby.rounds.GetRounds(3).Single().isResult);
+
+				// The result leads back to the round's game.
+				Live<SeasonHRDerbyResultSceneUI>().OnAction();
+				StepUntil(() => Main() != null);
+				Assert.Equal(SeasonMainScene.Mode.Match, Main().mode);
+				Assert.Equal(2, SeasonManager.Inst.roundNumber);
 			}
 			finally
 			{
-				// The derby is left mid-way: the next season asks for its own.
-				SeasonManager.Inst.ClearHomerunDerby();
 				Finish(server);
 			}
 		}

@@ -43,11 +43,13 @@ namespace Game.Tests
 			return scene != null && scene.sceneMgr != null ? scene.sceneMgr.currentObject as SeasonSubScene : null;
 		}
 
-		/// <summary>Logs in with a team and enters the season from the mode hub.</summary>
-		static void EnterSeason(server::GameServer.Server server, string player)
+		/// <summary>Logs in with a team and enters the season from the mode hub; the settings saved on the
+		/// device are kept when asked (a player who starts again), else cleared.</summary>
+		static void EnterSeason(server::GameServer.Server server, string player, bool keepSettings = false)
 		{
 			EngineLoop.Reset();
-			PlayerPrefs.DeleteAll();
+			if (keepSettings == false)
+				PlayerPrefs.DeleteAll();
 			PlayerPrefs.SetString("hive.localPlayerId", player);
 			server.accounts.FindOrCreate(player).teamName = "Season Team";
 			server.accounts.FindOrCreate(player).teamNo = 1;
@@ -138,6 +140,181 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>The account holds quick tickets (TBL_ItemTBL's 75000015) from its next login on.</summary>
+		static void GiveQuickTickets(server::GameServer.Server server, string player, int count)
+		{
+			server::GameServer.Account account = server.accounts.FindOrCreate(player);
+			account.teamName = "Season Team";
+			server::GameServer.Upgrade.ItemsOf(account).Add(new server::GameServer.Upgrade.Item { uid = server::GameServer.Mail.NewInvenUID(), itemID = QUICK_TICKET, count = count });
+		}
+
+		const int QUICK_TICKET = 75000015;
+
+		/// <summary>Chooses in the play select box of the season's main screen: relayed or not, quick or
+		/// not, and the games a relayed start plays in a row.</summary>
+		static void ChoosePlay(bool relay, bool quick, string count)
+		{
+			((SeasonMainScene)SubScene()).OnSeasonProgressInfo();
+			StepUntil(() => Live<SeasonMatchPlaySelectBoxUI>() != null);
+			SeasonMatchPlaySelectBoxUI box = Live<SeasonMatchPlaySelectBoxUI>();
+			box.GetComponentsInChildren<UIToggle>(true).First(c => c.name == "toggle_Relay").value = relay;
+			box.GetComponentsInChildren<UIToggle>(true).First(c => c.name == "toggle_Quick").value = quick;
+			box.GetComponentsInChildren<UIInput>(true).First(c => c.name == "input_Count").value = count;
+			box.OnClickOk();
+		}
+
+		/// <summary>The result's pages lead back to the season's main screen.</summary>
+		static void LeaveResult()
+		{
+			// The reward page's club-war tooltip faults (see above); the page is still the current one.
+			for (int page = 0; page < 3 && SubScene() is SeasonMatchResultScene; page++)
+			{
+				try { ((SeasonMatchResultScene)SubScene()).OnNextPage(); } catch (NullReferenceException) { }
+			}
+			StepUntil(() => SubScene() is SeasonMainScene);
+		}
+
+		[Fact]
+		public void AQuickGameTakesItsTicketAndTheStandingsShowEachTeamsRecord()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			float delay = SystemDefine.SeasonAutoStartDelay;
+			try
+			{
+				GiveQuickTickets(server, "season-quick-team", 1);
+				CreateSeason(server, "season-quick-team");
+				SeasonManager seasonMgr = SeasonManager.Inst;
+				SystemDefine.SeasonAutoStartDelay = 0.1f;
+				ChoosePlay(false, true, "");
+				Assert.True(seasonMgr.playQuick);
+
+				// The quick game spends the ticket, on the device and at the server.
+				((SeasonMainScene)SubScene()).OnMatchStart();
+				StepUntil(() => SubScene() is SeasonMatchResultScene);
+				Assert.Empty(Manage.Utility.GetMyItemList(ITEM_EFFECT_CATEGORY.QuickTicket));
+				Assert.DoesNotContain(server::GameServer.Upgrade.ItemsOf(server.accounts.FindOrCreate("season-quick-team")), i => i.itemID == QUICK_TICKET);
+				LeaveResult();
+
+				// The record tab's standings: a row a team of the user's league and division, its wins and losses.
+				Live<SeasonMainTabUI>().OnClickSeasonRecordTab();
+				StepUntil(() => Live<SeasonMainTeamRankUI>() != null);
+				SeasonTeamRankListItem[] rows = Live<SeasonMainTeamRankUI>().GetComponentsInChildren<SeasonTeamRankListItem>();
+				Season.TeamRanking ranking = seasonMgr.teamRanking.GetRanking(seasonMgr.userTeam.league, seasonMgr.userTeam.division);
+				Assert.True(rows.Length > 1);
+				Assert.Equal(ranking.teamRanks.Count, rows.Length);
+				Assert.Equal(ranking.teamRanks.Select(t => t.winCount + "-" + t.loseCount),
+					rows.Select(r => r.GetComponentsInChildren<UILabel>(true).First(l => l.name == "label_win").text + "-" + r.GetComponentsInChildren<UILabel>(true).First(l => l.name == "label_lose").text));
+			}
+			finally
+			{
+				SystemDefine.SeasonAutoStartDelay = delay;
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		/// <summary>The achievers the season's mission tab shows for its team mission.</summary>
+		static string TeamMissionAchievers()
+		{
+			Live<SeasonMainTabUI>().OnClickSeasonMissionTab();
+			StepUntil(() => Answered(PROTOCOL_TYPE.R_SEASON_MISSION_LIST) && Live<SeasonMissionListItem>() != null);
+			SeasonMissionListItem row = Live<SeasonMainMissionListUI>().GetComponentsInChildren<SeasonMissionListItem>().Single();
+			Assert.Equal(1, row.SEASON_MISSON_UID);
+			string achievers = row.GetComponentsInChildren<UILabel>(true).First(l => l.name == "label_AchieveCount").text;
+			Live<SeasonMainTabUI>().OnClickSeasonInfoTab();
+			return achievers;
+		}
+
+		[Fact]
+		public void TheTeamMissionReachedInAGameIsListedAndItsRewardIsTakenFromTheMailbox()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				CreateSeason(server, "season-mission-team");
+				server::GameServer.Account account = server.accounts.FindOrCreate("season-mission-team");
+				SeasonManager seasonMgr = SeasonManager.Inst;
+
+				// The mission tab lists the season's missions (the team's first); none is reached yet.
+				Assert.Equal("0", TeamMissionAchievers());
+
+				// A game (quick, in the season's test mode) reaches the team mission of one game played; its
+				// reward goes by mail.
+				seasonMgr.ApplyPlayType(Match.PlayType.View, Match.PlayPart.All, true);
+				SeasonAutoTool.isTest = true;
+				((SeasonMainScene)SubScene()).OnMatchStart();
+				StepUntil(() => SubScene() is SeasonMatchResultScene);
+				SeasonAutoTool.isTest = false;
+				Assert.Single(seasonMgr.missionMgr.lstClear, c => c.uID == 1);
+				Assert.Single(server::GameServer.Mail.Of(account), m => m.itemUID == QUICK_TICKET && m.itemCount == 4);
+				LeaveResult();
+				Assert.Equal("1", TeamMissionAchievers());
+
+				// The reward is taken from the lobby's mailbox into the items.
+				Assert.True(AppMaster.OnBack());
+				StepUntil(() => Live<MainMenuSceneUI>() != null);
+				Live<MainMenuSceneUI>().OnMail();
+				StepUntil(() => Live<MailGroupUI>() != null && ((MailGroupScene)Live<MailBoxScene>().sceneMgr.Find(MailBoxSubScene.Type.Mail)).recvCount == server::GameServer.Mail.Of(account).Count);
+				Live<MailGroupUI>().OnRecvAll();
+				StepUntil(() => Manage.Utility.GetMyItemList(ITEM_EFFECT_CATEGORY.QuickTicket).Sum(i => i.nStackCount) == 4);
+				Assert.Empty(server::GameServer.Mail.Of(account));
+
+				// At the next login the server lists the season's achiever.
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				EnterSeason(server, "season-mission-team");
+				StepUntil(() => SubScene() is SeasonMainScene);
+				Assert.Equal("1", TeamMissionAchievers());
+			}
+			finally
+			{
+				SeasonAutoTool.isTest = false;
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void AGivenUpSeasonIsGoneAndANewOneIsCreated()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				CreateSeason(server, "season-exit-team");
+				SeasonManager seasonMgr = SeasonManager.Inst;
+				seasonMgr.ApplyPlayType(Match.PlayType.View, Match.PlayPart.All, true);
+				SeasonAutoTool.isTest = true;
+				((SeasonMainScene)SubScene()).OnMatchStart();
+				StepUntil(() => SubScene() is SeasonMatchResultScene);
+				LeaveResult();
+				Assert.Equal(2, seasonMgr.roundNumber);
+
+				// Given up through the info page's season box: the season is loaded again, and none is left.
+				Live<SeasonMainInfoUI>().OnSeasonInit();
+				StepUntil(() => Live<SeasonInitUI>() != null);
+				Live<SeasonInitUI>().OnOk();
+				StepUntil(() => SubScene() is SeasonCreateScene);
+				Assert.False(seasonMgr.isValid);
+				Assert.Null(Live<SeasonInitUI>());
+
+				// A new season starts from its first round with no games played.
+				SeasonCreateScene create = (SeasonCreateScene)SubScene();
+				create.OnSelectSeasonLevel(1);
+				create.OnCreateSeason();
+				StepUntil(() => Live<SeasonCreateConfirmBoxUI>() != null);
+				Live<SeasonCreateConfirmBoxUI>().OnClick1stBtn();
+				StepUntil(() => SubScene() is SeasonMainScene);
+				Assert.Equal(1, seasonMgr.roundNumber);
+				Assert.Equal(1, seasonMgr.seasonLevel);
+				Assert.Equal(0, seasonMgr.teamMgr.teams.Sum(t => t.rankInfo.winCount + t.rankInfo.loseCount + t.rankInfo.drawCount));
+			}
+			finally
+			{
+				SeasonAutoTool.isTest = false;
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
 		[Fact]
 		public void LoggingInAgainBringsTheRunningSeasonBack()
 		{
@@ -174,25 +351,38 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AutoPlayPlaysSeveralSeasonGames()
+		public void AutoPlayChosenInThePlayBoxPlaysSeveralSeasonGamesInARow()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			float delay = SystemDefine.SeasonAutoStartDelay;
 			try
 			{
+				GiveQuickTickets(server, "season-auto-team", 2);
 				CreateSeason(server, "season-auto-team");
-				SeasonManager seasonMgr = SeasonManager.Inst;
-				seasonMgr.ApplyPlayType(Match.PlayType.View, Match.PlayPart.All, true);
-				SeasonAutoTool.isTest = true;
+				SystemDefine.SeasonAutoStartDelay = 0.1f;
 
-				Assert.True(SeasonAutoTool.AutoPlaying(2));
+				// Relayed quick games, two in a row: the choice is kept on the device and comes back at the next login.
+				ChoosePlay(true, true, "2");
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				EnterSeason(server, "season-auto-team", true);
+				StepUntil(() => SubScene() is SeasonMainScene);
+				SeasonManager seasonMgr = SeasonManager.Inst;
+				Assert.Equal(Match.PlayType.Relay, seasonMgr.playType);
+				Assert.Equal(2, seasonMgr.autoPlayCount);
+
+				// The start hands the games to the auto player, which plays them (a ticket each) and stops.
+				((SeasonMainScene)SubScene()).OnMatchStart();
+				StepUntil(() => Singleton<Season.AutoPlayer>.Inst.isPlaying);
 				StepUntil(() => Singleton<Season.AutoPlayer>.Inst.isPlaying == false, 30);
 				Assert.Equal(2, Singleton<Season.AutoPlayer>.Inst.curPlayCount);
 				Assert.Equal(3, seasonMgr.roundNumber);
 				Assert.Equal(8, seasonMgr.teamMgr.teams.Sum(t => t.rankInfo.winCount + t.rankInfo.loseCount + t.rankInfo.drawCount));
+				Assert.DoesNotContain(server::GameServer.Upgrade.ItemsOf(server.accounts.FindOrCreate("season-auto-team")), i => i.itemID == QUICK_TICKET);
 			}
 			finally
 			{
-				SeasonAutoTool.isTest = false;
+				SystemDefine.SeasonAutoStartDelay = delay;
+				Singleton<Season.AutoPlayer>.Inst.Stop();
 				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
 				server.Stop();
 			}
@@ -277,13 +467,14 @@ namespace Game.Tests
 			{
 				CreateSeason(server, "season-postseason-team", 2);
 				server::GameServer.Account account = server.accounts.FindOrCreate("season-postseason-team");
-				int mails = server::GameServer.Mail.Of(account).Count;
 				SeasonManager seasonMgr = SeasonManager.Inst;
 				seasonMgr.ApplyPlayType(Match.PlayType.View, Match.PlayPart.All, true);
 				SeasonAutoTool.isTest = true;
 				SystemDefine.SeasonAutoStartDelay = 0.1f;
 				PlayUntil(seasonMgr, () => seasonMgr.seriesType == SeasonSeries.PennantResult && SubScene() is SeasonMainScene);
 				Assert.True(seasonMgr.seasonInfo.isHasPostSeason);
+				// The mails so far (the team mission's reward among them).
+				int mails = server::GameServer.Mail.Of(account).Count;
 
 				// The pennant's awards bring their items (by mail) and the playoffs: every team is seeded by its rank.
 				((SeasonMainScene)SubScene()).OnMatchStart();
