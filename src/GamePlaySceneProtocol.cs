@@ -103,11 +103,11 @@ public class GamePlaySceneProtocol : IProtocol
 	}
 
 	// The round's end answered: the derby goes on with its match info (the draw played again, or the
-	// next round's game), or, once over, leaves the match.
+	// next round's game); a derby over waits to leave the match.
 	void OnRecv_A_SEASON_HRDERBY_MATCHEND(PacketRead reader)
 	{
 		if (Net.GProtocol.OnRecv_A_SEASON_HRDERBY_MATCHEND(reader).isOK && gameMgr != null)
-			gameMgr.SetGameState(StateType.MatchInfo);
+			gameMgr.SetGameState(gameMgr.dataMgr.hrDerby.info.isEnding ? StateType.Wait : StateType.MatchInfo);
 	}
 
 	//////////////////////////////////////////////////////////////////// TurnVersus

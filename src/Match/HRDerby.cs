@@ -136,7 +136,6 @@ namespace Match
 			{
 				info.isDrawRound = true;
 				info.playTime = info.GetRoundPlayTime();
-				round.homePlayer.remainTime = round.awayPlayer.remainTime = info.playTime;
 				return;
 			}
 

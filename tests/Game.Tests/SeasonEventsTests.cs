@@ -158,32 +158,36 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>A season of the events' level at its derby (round 2), logged into again (no season match
+		/// has been loaded in this run), the derby started in the match scene and its first pitch thrown.</summary>
+		static Match.HRDerby StartDerbyInTheMatchScene(server::GameServer.Server server, string player)
+		{
+			// An earlier test's stopped server may have left the derby's requests unanswered.
+			foreach (PROTOCOL_TYPE type in new[] { PROTOCOL_TYPE.R_SEASON_HRDERBY_INFO, PROTOCOL_TYPE.R_SEASON_HRDERBY_MATCHSTART, PROTOCOL_TYPE.R_SEASON_HRDERBY_MATCHEND, PROTOCOL_TYPE.R_SEASON_HRDERBY_END })
+				Packet.Unlock(type);
+			CreateSeason(server, player);
+			PlayRound();
+			Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+			EnterSeason(server, player);
+			StepUntil(() => Main() != null);
+			Assert.Equal(SeasonMainScene.Mode.HomerunDerby, Main().mode);
+			Main().OnMatchStart();
+			StepUntil(() => Live<SeasonHRDerbyStartBoxUI>() != null);
+			Live<SeasonHRDerbyStartBoxUI>().OnOk();
+			StepUntil(() => AppScene.scene is GamePlayScene);
+			StepUntil(() => Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.Throw);
+			return SeasonManager.Inst.hrDerbyMgr.hrDerby;
+		}
+
 		[Fact]
 		public void TheHomerunDerbyPlayedInTheMatchSceneIsBattedByTheUsersBatterToItsEndAndTheSeasonGoesOn()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
 			{
-				// An earlier test's stopped server may have left the derby's requests unanswered.
-				foreach (PROTOCOL_TYPE type in new[] { PROTOCOL_TYPE.R_SEASON_HRDERBY_INFO, PROTOCOL_TYPE.R_SEASON_HRDERBY_MATCHSTART, PROTOCOL_TYPE.R_SEASON_HRDERBY_MATCHEND, PROTOCOL_TYPE.R_SEASON_HRDERBY_END })
-					Packet.Unlock(type);
-				CreateSeason(server, "events-derby-play");
-				PlayRound();
-
-				// A new login: no season match has been loaded in this run when the derby starts.
-				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
-				EnterSeason(server, "events-derby-play");
-				StepUntil(() => Main() != null);
-				Assert.Equal(SeasonMainScene.Mode.HomerunDerby, Main().mode);
-				Main().OnMatchStart();
-				StepUntil(() => Live<SeasonHRDerbyStartBoxUI>() != null);
-				Live<SeasonHRDerbyStartBoxUI>().OnOk();
-				StepUntil(() => AppScene.scene is GamePlayScene);
-
 				// After its match info the round is asked to start; the server's answer sets the pitching going
 				// from the mound to the user's derby batter, and the pitch is thrown.
-				Match.HRDerby hrDerby = SeasonManager.Inst.hrDerbyMgr.hrDerby;
-				StepUntil(() => Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.Throw);
+				Match.HRDerby hrDerby = StartDerbyInTheMatchScene(server, "events-derby-play");
 				Match.GameManager gameMgr = Match.Instance.gameMgr;
 				Assert.True(hrDerby.GetPlayerRound().isPlaying);
 				Assert.Equal(Match.HRDerbyStatus.Playing, hrDerby.info.status);
@@ -193,10 +197,12 @@ namespace Game.Tests
 				// The computer's batter is ahead when the round's time runs out: its result goes to the server,
 				// whose answer (a loss) ends the user's derby and the match; the season plays the derby's other
 				// games to its result.
-				hrDerby.GetPlayerRound().GetAIPlayer().AddHomerun(1, 120f, 0, 0);
+				Match.HRDerbyRound round = hrDerby.GetPlayerRound();
+				round.GetAIPlayer().AddHomerun(1, 120f, 0, 0);
 				hrDerby.info.playTime = 0f;
 				StepUntil(() => SubScene() is SeasonHRDerbyResultScene, 20);
 				Assert.Equal((int)SeasonHomerunResult.NG, hrDerby.info.resultRound);
+				Assert.True(round.GetAIPlayer().totalCount > round.GetUserPlayer().totalCount);
 				Assert.True(hrDerby.rounds.GetRounds(3).Single().isResult);
 
 				// The result leads back to the round's game.
@@ -207,6 +213,35 @@ namespace Game.Tests
 			}
 			finally
 			{
+				// The derby may be left mid-way: the next season asks for its own.
+				SeasonManager.Inst.ClearHomerunDerby();
+				Finish(server);
+			}
+		}
+
+		[Fact]
+		public void ARoundTheUserWinsInTheMatchSceneGoesOnToHisNextRoundThere()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				Match.HRDerby hrDerby = StartDerbyInTheMatchScene(server, "events-derby-next");
+				Match.HRDerbyPlayer user = hrDerby.GetPlayerRound().GetUserPlayer().derbyPlayer;
+
+				// The user's batter is ahead when the time runs out: the server moves him on, the round's
+				// winners are seated in the next round, and his game there starts in the match scene.
+				hrDerby.GetPlayerRound().GetUserPlayer().AddHomerun(2, 130f, 0, 0);
+				hrDerby.info.playTime = 0f;
+				StepUntil(() => hrDerby.info.roundNo == 2 && hrDerby.GetPlayerRound() != null && hrDerby.GetPlayerRound().isPlaying, 20);
+				Assert.Equal((int)SeasonHomerunResult.Ongoing, hrDerby.info.resultRound);
+				Assert.True(hrDerby.rounds.GetRounds(1).TrueForAll(r => r.isResult));
+				Assert.True(hrDerby.rounds.GetRounds(2).TrueForAll(r => r.isValid));
+				Assert.Same(user, hrDerby.GetPlayerRound().GetUserPlayer().derbyPlayer);
+				Assert.True(AppScene.scene is GamePlayScene);
+			}
+			finally
+			{
+				SeasonManager.Inst.ClearHomerunDerby();
 				Finish(server);
 			}
 		}
