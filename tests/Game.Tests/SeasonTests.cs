@@ -358,6 +358,7 @@ namespace Game.Tests
 			{
 				CreateSeason(server, "season-record-team", 1);
 				Live<SeasonMainTabUI>().OnClickSeasonRecordTab();
+				Live<SeasonMainRecordTabUI>().OnClickPitcherRecordTab();
 				Assert.NotNull(Live<SeasonMainPitcherRecordUI>());
 				Live<SeasonMainRecordTabUI>().OnClickBatterRecordTab();
 				Assert.NotNull(Live<SeasonMainBatterRecordUI>());
