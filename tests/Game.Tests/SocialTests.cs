@@ -29,7 +29,7 @@ namespace Game.Tests
 		}
 
 		// As LoginTests' UserWithATeamGoesToTheLobby: the server of the settings, a user with a team.
-		static server::GameServer.Account ToLobby(server::GameServer.Server server, string userID, long point)
+		static server::GameServer.Account ToLobby(server::GameServer.Server server, string userID, long point, bool giftTaken = true)
 		{
 			EngineLoop.Reset();
 			Packet.Unlock(PROTOCOL_TYPE.R_ATTENDANCE_INFO);			// an earlier test's stopped server may have left them unanswered
@@ -39,6 +39,8 @@ namespace Game.Tests
 			server::GameServer.Account account = server.accounts.FindOrCreate(userID);
 			account.teamName = "Social Team";
 			account.point = point;
+			if (giftTaken)
+				account.lastAttendance = DateTime.Today;		// the day's gift taken before: the lobby gives none
 			Singleton<ItemManager>.Inst.Clear();
 			Net.GServer.OnDefault();
 			AppScene.Load(SceneType.LogoScene, true);
@@ -242,7 +244,7 @@ namespace Game.Tests
 			try
 			{
 				// The lobby takes the day's gift (item 72000001 x1 and 1000 points) as it opens.
-				server::GameServer.Account account = ToLobby(server, "social-kept", 800);
+				server::GameServer.Account account = ToLobby(server, "social-kept", 800, false);
 				StepUntil(() => account.attendanceCount == 1 && Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT) == 1800);
 
 				// Bought over the lobby: the lobby's label shows what is left.
