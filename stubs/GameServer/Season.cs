@@ -566,7 +566,7 @@ namespace GameServer
 			lock (items)
 			{
 				Upgrade.Item ticket = items.Find(i => i.uid == itemUID);
-				int[] row = ticket != null ? TableRow("TBL_ItemTBL.txt", ticket.itemID) : null;
+				int[] row = ticket != null ? Ability.Row("TBL_ItemTBL.txt", ticket.itemID) : null;
 				if (row == null || row[4] != QUICK_TICKET)
 				{
 					Console.WriteLine("quick ticket " + itemUID + " not held by " + account.userID);
@@ -647,7 +647,7 @@ namespace GameServer
 		}
 
 		/// <summary>The number fields of a client table's rows (text fields read 0).</summary>
-		static List<int[]> TableRows(string table)
+		internal static List<int[]> TableRows(string table)
 		{
 			List<int[]> rows = new List<int[]>();
 			foreach (string line in File.ReadAllLines(Attendance.FindTable(table)))
@@ -661,11 +661,6 @@ namespace GameServer
 				rows.Add(row);
 			}
 			return rows;
-		}
-
-		static int[] TableRow(string table, int key)
-		{
-			return TableRows(table).Find(r => r[0] == key);
 		}
 
 		/// <summary>A post-season series as the client's SeasonMatch rows (case 1) lay it out: two

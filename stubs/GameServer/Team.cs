@@ -156,7 +156,7 @@ namespace GameServer
 				if (data.cards.Count == 0 && account.hasTeam)
 				{
 					byte pitchers = 0, batters = 0;
-					foreach (int[] player in Rows("Player.txt").FindAll(r => r[TEAM_NO] == account.teamNo))
+					foreach (int[] player in Season.TableRows("Player.txt").FindAll(r => r[TEAM_NO] == account.teamNo))
 					{
 						Card card = new Card { uid = data.cards.Count + 1, playerID = player[0] };
 						data.cards.Add(card);
@@ -568,25 +568,8 @@ namespace GameServer
 
 		static int MainPosition(int playerID)
 		{
-			int[] player = Rows("Player.txt").Find(r => r[0] == playerID);
+			int[] player = Season.TableRows("Player.txt").Find(r => r[0] == playerID);
 			return player == null ? -1 : player[MAIN_POSITION];
-		}
-
-		/// <summary>The number fields of a client table's rows (text fields read 0).</summary>
-		static List<int[]> Rows(string table)
-		{
-			List<int[]> rows = new List<int[]>();
-			foreach (string line in File.ReadAllLines(Attendance.FindTable(table)))
-			{
-				if (line.StartsWith("#") || line.Trim().Length == 0)
-					continue;
-				string[] fields = line.Split('\t');
-				int[] row = new int[fields.Length];
-				for (int i = 0; i < fields.Length; ++i)
-					int.TryParse(fields[i], out row[i]);
-				rows.Add(row);
-			}
-			return rows;
 		}
 
 		/// <summary>The cards may go when each is held, on the bench and not locked.</summary>
@@ -718,7 +701,7 @@ namespace GameServer
 					return;
 				}
 
-				List<int[]> players = Rows("Player.txt");
+				List<int[]> players = Season.TableRows("Player.txt");
 				for (int i = 0; i < cards.Count / CARDS_PER_OFFER; ++i)
 				{
 					int row = random.Next(players.Count);
@@ -831,7 +814,7 @@ namespace GameServer
 
 		static int StaffGrade(int staffID)
 		{
-			int[] row = Rows("Staff.txt").Find(r => r[STAFF_ID] == staffID);
+			int[] row = Season.TableRows("Staff.txt").Find(r => r[STAFF_ID] == staffID);
 			return row == null ? 0 : row[STAFF_GRADE];
 		}
 
@@ -843,8 +826,8 @@ namespace GameServer
 		static List<StaffOffer> DrawStaffOffers(byte kind, int grade, int count, int[] option, int bonus)
 		{
 			// kind, grade, managerPer, coachPer, manager grades 1..5, coach grades 1..5
-			int[] per = Rows("TradePer.txt").Find(r => r[0] == kind && r[1] == grade);
-			List<int[]> staffTable = Rows("Staff.txt");
+			int[] per = Season.TableRows("TradePer.txt").Find(r => r[0] == kind && r[1] == grade);
+			List<int[]> staffTable = Season.TableRows("Staff.txt");
 			List<StaffOffer> offers = new List<StaffOffer>();
 			for (int i = 0; i < count; ++i)
 			{
@@ -887,9 +870,9 @@ namespace GameServer
 				List<Staff> staffs = TradeStaffs(data, uids, kind);
 				int grade = staffs == null ? 0 : StaffGrade(staffs[0].staffID);
 				// kind, maxCount, useCount, resultCount, reofferCostType, reofferCost, reofferResultCount
-				int[] count = staffs == null ? null : Rows("Staff_TradeCount.txt").Find(r => r[0] == kind && r[2] == staffs.Count);
+				int[] count = staffs == null ? null : Season.TableRows("Staff_TradeCount.txt").Find(r => r[0] == kind && r[2] == staffs.Count);
 				// kind, grade, increaseGrade, maxProb, 3 x (rate, cost)
-				int[] option = Rows("StaffTradeOption.txt").Find(r => r[0] == kind && r[1] == grade);
+				int[] option = Season.TableRows("StaffTradeOption.txt").Find(r => r[0] == kind && r[1] == grade);
 				long cost = 0;
 				int bonus = 0;
 				for (int i = 0; i < steps.Length && option != null && i < 3; ++i)
@@ -930,7 +913,7 @@ namespace GameServer
 				answer.Write(account.cash);
 				// The offers' stats: each staff's Staff_Stat.txt row (position, grade, style, the stats of
 				// PlayerAddStat 0..7 and 9..13; 8 is 7's), a stat an entry.
-				List<int[]> statRows = Rows("Staff_Stat.txt");
+				List<int[]> statRows = Season.TableRows("Staff_Stat.txt");
 				List<int[]> stats = new List<int[]>();
 				for (int i = 0; i < data.staffOffers.Count; ++i)
 				{
@@ -978,7 +961,7 @@ namespace GameServer
 				int uid = 0;
 				foreach (Staff s in data.staffs)
 					uid = Math.Max(uid, s.uid);
-				int[] row = Rows("Staff.txt").Find(r => r[STAFF_ID] == offer.staffID);
+				int[] row = Season.TableRows("Staff.txt").Find(r => r[STAFF_ID] == offer.staffID);
 				Staff staff = new Staff { uid = uid + 1, staffID = offer.staffID, position = (byte)row[STAFF_POSITION] };
 				data.staffs.Add(staff);
 				Console.WriteLine("staff trade select " + index + " -> staff " + staff.uid + " " + staff.staffID);
@@ -1008,7 +991,7 @@ namespace GameServer
 			Answer answer = new Answer();
 			lock (data)
 			{
-				List<int[]> counts = Rows("Staff_TradeCount.txt");
+				List<int[]> counts = Season.TableRows("Staff_TradeCount.txt");
 				int[] offered = counts.Find(r => r[0] == data.staffTradeKind && r[3] == data.staffOffers.Count);
 				int[] count = offered == null ? null : counts.Find(r => r[0] == data.staffTradeKind && r[2] == offered[6]);
 				long held = count == null ? 0 : count[4] == 2 ? account.cash : account.point;

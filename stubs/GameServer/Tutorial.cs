@@ -4,7 +4,6 @@
 // tutorial table, TutorialInfo.txt) goes to the mail box.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Runtime.CompilerServices;
 
 namespace GameServer
@@ -35,27 +34,10 @@ namespace GameServer
 			handlers[PROTOCOL_TYPE.R_TUTORIAL_COMPLETE] = OnComplete;
 		}
 
-		/// <summary>The tutorial's row of the table: its reward item and count; null for a type it has not.</summary>
-		static int[] Row(int type)
-		{
-			foreach (string line in File.ReadAllLines(Attendance.FindTable(INFO_TABLE)))
-			{
-				if (line.StartsWith("#") || line.Trim().Length == 0)
-					continue;
-				string[] fields = line.Split('\t');
-				int[] row = new int[3];
-				for (int i = 0; i < row.Length && i < fields.Length; ++i)
-					int.TryParse(fields[i], out row[i]);
-				if (row[0] == type)
-					return row;
-			}
-			return null;
-		}
-
 		static void OnComplete(Session session, PacketRead request)
 		{
 			byte type = request.ReadByte();
-			int[] row = Row(type);
+			int[] row = Ability.Row(INFO_TABLE, type);	// its reward item and count; null for a type it has not
 			Answer answer = new Answer();
 			if (row == null)
 			{

@@ -181,8 +181,8 @@ namespace GameServer
 				return;
 			int rank = rankPoint >= OPPONENT_POINT ? 1 : 2;
 			int[] reward = null;
-			if (playCount >= TableRow("VersusDefine.txt", null)[6])
-				reward = TableRow("VersusWeeklyResultReward.txt", row => row[0] == versusType + 1 && row[1] == USER_RANK_KIND && row[2] <= rank && rank <= row[3]);
+			if (playCount >= Season.TableRows("VersusDefine.txt")[0][6])
+				reward = Season.TableRows("VersusWeeklyResultReward.txt").Find(row => row[0] == versusType + 1 && row[1] == USER_RANK_KIND && row[2] <= rank && rank <= row[3]);
 
 			Answer answer = new Answer();
 			answer.Write(System.Globalization.ISOWeek.GetWeekOfYear(DateTime.Today));
@@ -210,24 +210,6 @@ namespace GameServer
 			answer.Write(session.account.point);
 			answer.Write((byte)0);
 			session.Send(PROTOCOL_TYPE.E_VERSUS_WEEKLY_REWARD, answer);
-		}
-
-		/// <summary>The number fields of the first row of a client table that matches (text fields
-		/// read 0), or null.</summary>
-		static int[] TableRow(string table, Predicate<int[]> match)
-		{
-			foreach (string line in System.IO.File.ReadAllLines(Attendance.FindTable(table)))
-			{
-				if (line.StartsWith("#"))
-					continue;
-				string[] fields = line.Split('\t');
-				int[] row = new int[fields.Length];
-				for (int i = 0; i < fields.Length; ++i)
-					int.TryParse(fields[i], out row[i]);
-				if (match == null || match(row))
-					return row;
-			}
-			return null;
 		}
 
 		/// <summary>The rank list: the account and the kept team by their points, best first.</summary>
