@@ -116,6 +116,10 @@ public class MatchRelayEffectManagerUI : UIManager, Match.IGameStateUI
                 lstEffect.Add(temp);
             }
         }
+
+        // The turn's effects play at its end: group 0 holds none, so its completion starts group 1.
+        if (gameMgr.GetGameState() == Match.StateType.TurnEnd)
+            OnComplete(playingIndex);
     }
 
     public void ResetList()
@@ -192,6 +196,7 @@ public class MatchRelayEffectManagerUI : UIManager, Match.IGameStateUI
             else
             {
                 //재생할 EffectUI가 없기 때문에 TurnEnd 처리
+                timer.Active = false;
                 Match.RelayPlayModule.OnEffectCompleteTurnEnd();
             }
         }

@@ -253,12 +253,16 @@ namespace Match {
 			gameInfo.AddScore(runCount);
 
 			// With two or more outs recorded on the runners, the module moves to TurnEnd right
-			// away. Otherwise OnUpdateScore does nothing, so leaving Score depends on a transition
-			// made elsewhere.
+			// away. Otherwise OnUpdateScore moves on to TurnEnd once scoreTime has passed.
 			if (playerMgr.GetOutRunnerCount() >= 2)
 				gameMgr.SetGameState(StateType.TurnEnd);
 		}
 		protected override void	OnUpdateScore() {
+			if (timer.Active == false) {
+			}
+			else if (timer.Time > scoreTime) {
+				gameMgr.SetGameState(StateType.TurnEnd);
+			}
 		}
 
 		// StateType.ChangePlayer

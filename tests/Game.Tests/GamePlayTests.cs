@@ -71,9 +71,31 @@ namespace Game.Tests
 				Match.GameManager gameMgr = Match.Instance.gameMgr;
 				Assert.Equal(Match.PlayModuleType.SingleAI, gameMgr.curModuleType);
 
-				// The simulated play runs to the end; the result screen shows the final score.
-				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 60);
+				// The simulated play runs to the end, batter after batter: in each half inning the batter who comes up
+				// follows the last in his team's order (a turn ends when its effects have played); the result screen
+				// shows the final score.
+				int batters = 0, order = -1;
+				string half = null;
+				Match.StateType last = Match.StateType.None;
+				StepUntil(() =>
+				{
+					Match.StateType state = gameMgr.GetGameState();
+					if (state == Match.StateType.BatterAdmission && last != state)
+					{
+						string cur = gameMgr.gameInfo.inning + " " + gameMgr.gameInfo.inningType;
+						if (cur == half)
+						{
+							Assert.Equal((order + 1) % Match.Team.BATTER_COUNT, gameMgr.attackTeam.curBattingOrder);
+							batters++;
+						}
+						half = cur;
+						order = gameMgr.attackTeam.curBattingOrder;
+					}
+					last = state;
+					return state == Match.StateType.GameEnd;
+				}, 60);
 				Assert.True(gameMgr.gameInfo.IsGameEnd());
+				Assert.True(batters > 18);
 				Assert.NotNull(Live<GameResultUI>());
 
 				// Back in the season, the match end goes to the server and the result comes back.
