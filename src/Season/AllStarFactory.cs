@@ -132,10 +132,10 @@ namespace Season
 
 		void Add(AllStarTeam team, PlayerPosInfo info, int index, PlayerPosition pos, int lineup)
 		{
-			if (index >= info.players.Count) {
+			PlayerPoint point = info.Pick(index);
+			if (point == null) {
 				return;
 			}
-			PlayerPoint point = info.players[index];
 			PlayerBase pb = Utility.GetPlayerBase(point.record);
 			if (pb == null) {
 				return;

@@ -33,11 +33,22 @@ namespace Season
 	{
 		public PlayerPosition position { get; private set; }
 		public List<PlayerPoint> players { get; private set; }
+		// 규정에 못 미친 선수 (올스타 선발에서 순위 선수 다음)
+		public List<PlayerPoint> others { get; private set; }
 
 		public PlayerPosInfo(PlayerPosition pos)
 		{
 			position = pos;
 			players = new List<PlayerPoint>();
+			others = new List<PlayerPoint>();
+		}
+
+		// 순위의 index 번째 선수, 순위 다음은 규정 미달 선수 (없으면 null)
+		public PlayerPoint Pick(int index)
+		{
+			if (index < players.Count) return players[index];
+			index -= players.Count;
+			return (index < others.Count) ? others[index] : null;
 		}
 	}
 
@@ -87,31 +98,30 @@ namespace Season
 					continue;
 				}
 				foreach (BatterRecord rec in team.recordInfo.batterRecords) {
-					if (!Utility.IsRegulationsBats(rec, team.gameCount)) continue;
 					PlayerBase pb = Utility.GetPlayerBase(rec);
 					if (pb == null) continue;
 					PlayerPosition pos = (pb.mainPosition == PlayerPosition.None) ? PlayerPosition.DH : pb.mainPosition;
-					AddPoint(new PlayerPoint(rec, pos, Utility.GetFielderAwardPoint(rec), team.isUserTeam));
+					AddPoint(new PlayerPoint(rec, pos, Utility.GetFielderAwardPoint(rec), team.isUserTeam), Utility.IsRegulationsBats(rec, team.gameCount));
 				}
 				foreach (PitcherRecord rec in team.recordInfo.pitcherRecords) {
-					if (!Utility.IsRegulationsInning(rec, team.gameCount)) continue;
-					AddPoint(new PlayerPoint(rec, PlayerPosition.P, Utility.GetStarterAwardPoint(rec), team.isUserTeam));
+					AddPoint(new PlayerPoint(rec, PlayerPosition.P, Utility.GetStarterAwardPoint(rec), team.isUserTeam), Utility.IsRegulationsInning(rec, team.gameCount));
 				}
 			}
 			foreach (PlayerPosInfo info in posInfos) {
 				info.players.Sort(PlayerPoint.CompareByPoint);
+				info.others.Sort(PlayerPoint.CompareByPoint);
 			}
 			isValid = true;
 		}
 
-		void AddPoint(PlayerPoint point)
+		void AddPoint(PlayerPoint point, bool isRegulation)
 		{
 			PlayerPosInfo info = FindPlayerPosInfo(point.position);
 			if (info == null) {
 				info = new PlayerPosInfo(point.position);
 				posInfos.Add(info);
 			}
-			info.players.Add(point);
+			(isRegulation ? info.players : info.others).Add(point);
 		}
 
 		public PlayerPosInfo FindPlayerPosInfo(PlayerPosition pos)
