@@ -181,7 +181,7 @@ namespace Match
 		/// </summary>
 		public void SetGameState(StateType state, bool enqueue = false)
 		{
-			if (enqueue)
+			if (enqueue || updatingUI)
 			{
 				queueState.Enqueue(state);
 				return;
@@ -222,8 +222,20 @@ namespace Match
 
 			gameModule.Update(gameState);
 			gameInterface.OnUpdate(gameState);
-			gameModuleUI.Update(gameState);
+			// A screen that ends its state while the screens update (the relay's last effect played
+			// out) moves the game on at the next frame, once every screen has had this one.
+			updatingUI = true;
+			try
+			{
+				gameModuleUI.Update(gameState);
+			}
+			finally
+			{
+				updatingUI = false;
+			}
 		}
+
+		bool updatingUI;
 
 		public void FixedUpdate()
 		{
