@@ -64,6 +64,21 @@ namespace Game.Tests
 			StepUntil(() => SubScene() is VersusMainScene);
 		}
 
+		/// <summary>Logs in with a team to the lobby, for turn versus.</summary>
+		static void EnterLobby(server::GameServer.Server server, string userID, string teamName)
+		{
+			EngineLoop.Reset();
+			PlayerPrefs.DeleteAll();
+			PlayerPrefs.SetString("hive.localPlayerId", userID);
+			server.accounts.FindOrCreate(userID).teamName = teamName;
+			server.accounts.FindOrCreate(userID).teamNo = 2;
+			Net.GServer.OnDefault();
+			AppScene.Load(SceneType.LogoScene, true);
+			StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
+			Live<LoginSceneUI>().OnClick_EnterGame();
+			StepUntil(() => AppScene.scene is MainMenuScene && Live<MainMenuSceneUI>() != null);
+		}
+
 		static server::GameServer.Versus.Data ServerData(server::GameServer.Server server, string userID)
 		{
 			return server::GameServer.Versus.Of(server.accounts.FindOrCreate(userID));
@@ -320,52 +335,12 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void APitchOfAPlayedTurnIsLaidOnItsSpline()
-		{
-			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
-			try
-			{
-				EngineLoop.Reset();
-				PlayerPrefs.DeleteAll();
-				PlayerPrefs.SetString("hive.localPlayerId", "turnversus-pitch-team");
-				server.accounts.FindOrCreate("turnversus-pitch-team").teamName = "Turn Team";
-				server.accounts.FindOrCreate("turnversus-pitch-team").teamNo = 2;
-				Net.GServer.OnDefault();
-				AppScene.Load(SceneType.LogoScene, true);
-				StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
-				Live<LoginSceneUI>().OnClick_EnterGame();
-				StepUntil(() => AppScene.scene is MainMenuScene);
-				AppScene.Load(SceneType.TurnVersusScene);
-				TurnVersusManager turnVsMgr = Singleton<TurnVersusManager>.Inst;
-				StepUntil(() => turnVsMgr.matchInfos.Count == 1 && AppScene.scene is TurnVersusScene);
-
-				((TurnVersusScene)AppScene.scene).sceneUI.OnClickPlay(turnVsMgr.matchInfos[0].matchIDx);
-				StepUntil(() => Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.Throw);
-				Assert.True(Match.Instance.gameMgr.ballMgr.splineBall != null);
-				Assert.Equal(Match.Instance.gameMgr.gameInfo.pitchPos.x, Match.Instance.gameMgr.ballMgr.splineZeroPos.x);
-			}
-			finally
-			{
-				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
-				server.Stop();
-			}
-		}
-
-		[Fact]
 		public void TurnVersusShowsTheWeekAndTheRunningMatchAgainstTheKeptTeam()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
 			{
-				EngineLoop.Reset();
-				PlayerPrefs.DeleteAll();
-				PlayerPrefs.SetString("hive.localPlayerId", "turnversus-test-team");
-				server.accounts.FindOrCreate("turnversus-test-team").teamName = "Turn Team";
-				Net.GServer.OnDefault();
-				AppScene.Load(SceneType.LogoScene, true);
-				StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
-				Live<LoginSceneUI>().OnClick_EnterGame();
-				StepUntil(() => AppScene.scene is MainMenuScene);
+				EnterLobby(server, "turnversus-test-team", "Turn Team");
 
 				AppScene.Load(SceneType.TurnVersusScene);
 				StepUntil(() => Singleton<TurnVersusManager>.Inst.matchInfos.Count == 1);
@@ -385,16 +360,7 @@ namespace Game.Tests
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
 			{
-				EngineLoop.Reset();
-				PlayerPrefs.DeleteAll();
-				PlayerPrefs.SetString("hive.localPlayerId", "turnversus-play-team");
-				server.accounts.FindOrCreate("turnversus-play-team").teamName = "Turn Team";
-				server.accounts.FindOrCreate("turnversus-play-team").teamNo = 2;
-				Net.GServer.OnDefault();
-				AppScene.Load(SceneType.LogoScene, true);
-				StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
-				Live<LoginSceneUI>().OnClick_EnterGame();
-				StepUntil(() => AppScene.scene is MainMenuScene);
+				EnterLobby(server, "turnversus-play-team", "Turn Team");
 				AppScene.Load(SceneType.TurnVersusScene);
 				TurnVersusManager turnVsMgr = Singleton<TurnVersusManager>.Inst;
 				StepUntil(() => turnVsMgr.matchInfos.Count == 1 && AppScene.scene is TurnVersusScene);
@@ -440,17 +406,8 @@ namespace Game.Tests
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
 			{
-				EngineLoop.Reset();
 				Packet.Unlock(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INNING_END);
-				PlayerPrefs.DeleteAll();
-				PlayerPrefs.SetString("hive.localPlayerId", "turnversus-hub-team");
-				server.accounts.FindOrCreate("turnversus-hub-team").teamName = "Hub Team";
-				server.accounts.FindOrCreate("turnversus-hub-team").teamNo = 2;
-				Net.GServer.OnDefault();
-				AppScene.Load(SceneType.LogoScene, true);
-				StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
-				Live<LoginSceneUI>().OnClick_EnterGame();
-				StepUntil(() => AppScene.scene is MainMenuScene && Live<MainMenuSceneUI>() != null);
+				EnterLobby(server, "turnversus-hub-team", "Hub Team");
 
 				// The mode hub opens turn versus as it opens the other modes.
 				Live<MainMenuSceneUI>().OnPlayMode();
@@ -465,11 +422,13 @@ namespace Game.Tests
 
 				// The user bats its half, swinging at every pitch, to the third out: the turn goes to
 				// the server and its result shows; the other half is not played.
-				bool thirdOut = false, resultShown = false, otherHalf = false;
+				bool thirdOut = false, resultShown = false, otherHalf = false, laidOnSpline = false;
 				int runs = 0;
 				StepUntil(() =>
 				{
 					Match.StateType state = AppScene.scene is GamePlayScene ? gameMgr.GetGameState() : Match.StateType.None;
+					// Each pitch is laid on its spline from the ball to the spot it was aimed at.
+					laidOnSpline |= state == Match.StateType.Throw && gameMgr.ballMgr.splineBall != null && gameMgr.ballMgr.splineZeroPos.x == gameMgr.gameInfo.pitchPos.x;
 					if (state == Match.StateType.Throw && gameMgr.gameInfo.isSwing == false)
 						Live<MatchBatterUI>().OnSwing();
 					if (state == Match.StateType.TurnEnd && gameMgr.gameInfo.outCount == 3)
@@ -481,7 +440,7 @@ namespace Game.Tests
 					otherHalf |= state == Match.StateType.PitchAndSteal && gameMgr.gameInfo.inningType == Match.InningType.Bottom;
 					return AppScene.scene is TurnVersusScene;
 				}, 120);
-				Assert.True(thirdOut && resultShown);
+				Assert.True(thirdOut && resultShown && laidOnSpline);
 				Assert.False(otherHalf);
 
 				// Back on the turn-versus screen the match shows the new score and the next turn, as
