@@ -111,6 +111,9 @@ public class LegendSceneProtocol : IProtocol
 		PlayerBase player;
 		if (!CheckResult(GProtocol.OnRecv_A_LEGEND_REWARD(reader, out player)))
 			return;
+		// The made card's effect, when the answer gives a new card.
+		if (player != null)
+			EffectLegendManufacture.Open(player);
 		LegendManufactureScene manufacture = Current<LegendManufactureScene>();
 		if (manufacture != null)
 			manufacture.RefreshAll();

@@ -28,7 +28,7 @@ public class SeasonCreateConfirmBoxUI : UIBase
 
 	public static SeasonCreateConfirmBoxUI Open(int level, dgMsgInvoke onMsg)
 	{
-		var ui = MainUI.ActiveUI<SeasonCreateConfirmBoxUI>(UI.SeasonCreateConfirmBoxUI, new UIResc(UI.SeasonCreateConfirmBoxUI.ToString()), false, false);
+		var ui = MainUI.ActiveUI<SeasonCreateConfirmBoxUI>(UI.SeasonCreateConfirmBoxUI, new UIResc(UI.PATH_PREFAB_UI + UI.SeasonCreateConfirmBoxUI), false, false);
         if (ui != null)
         {
 			ui.Apply(level);

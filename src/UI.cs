@@ -123,3 +123,14 @@ public enum UI
 	VersusScene,
 	VersusWeeklyRewardBox,
 }
+
+/// <summary>
+/// The folder of the UI prefabs, read as UI.PATH_PREFAB_UI.
+/// </summary>
+public static class UIPrefabPath
+{
+	extension(UI)
+	{
+		public static string PATH_PREFAB_UI => StringTable.GetResourcePrefabPath(string.Empty);
+	}
+}

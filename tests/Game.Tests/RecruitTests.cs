@@ -376,6 +376,7 @@ namespace Game.Tests
 				StepUntil(() => Live<ManufactureMaterialUI>() != null);
 				Live<ManufactureMaterialUI>().OnClickComplete();
 				StepUntil(() => data.legends[1].state == server::GameServer.Recruit.LEGEND_FINAL && legendMgr.FindCard(1).cardState == Legend.CardState.None);
+				Assert.Equal(100003, Live<EffectLegendManufacture>().GetComponentInChildren<DualCardItem>(true).playerBase.playerID);		// the made card's effect
 				Assert.Contains(server::GameServer.Team.Of(account).cards, c => c.playerID == 100003);
 			}
 			finally
