@@ -118,8 +118,8 @@ public class MainMenuScene : MonoBehaviour, IScene
 		case MainMenuSceneUI.BTN.Roulette:			AppScene.Load(SceneType.RouletteScene); break;
 		case MainMenuSceneUI.BTN.Google:			Singleton<Garlania.Social.Social>.Inst.Authenticate(isSuccess => Debug.Log("Google Play sign-in: " + isSuccess)); break;
 		case MainMenuSceneUI.BTN.Shop:				ShopPopUp.Open((int)ShopPopUp.MAIN_ITEMS.RECRUIT); break;
-		case MainMenuSceneUI.BTN.Montyly:
-		case MainMenuSceneUI.BTN.PremiumService:	ShopPopUp.Open((int)GoodsCategory.Monthly); break;
+		case MainMenuSceneUI.BTN.Montyly:			ShopPopUp.Open((int)GoodsCategory.Monthly); break;
+		case MainMenuSceneUI.BTN.PremiumService:	ShopPopUp.Open((int)GoodsCategory.Special, 1); break;
 		case MainMenuSceneUI.BTN.ChainShop:			ShopPopUp.Open((int)GoodsCategory.Chain); break;
 		case MainMenuSceneUI.BTN.MissionPackage:	ShopPopUp.Open((int)GoodsCategory.Special); break;
 		case MainMenuSceneUI.BTN.StarShop:			ShopPopUp.Open((int)ShopPopUp.MAIN_ITEMS.GOLD); break;

@@ -471,11 +471,15 @@ namespace GameServer
 
 			Account account = session.account;
 			Data data = Of(account);
+			List<Upgrade.Item> items = Upgrade.ItemsOf(account);
 			Answer answer = new Answer();
 			lock (account)
 			lock (data)
+			lock (items)
 			{
-				if (free && data.freeRoulette == 0 || free == false && itemUID == 0)
+				// A spin that is not free takes one of the ticket stack the client names.
+				Upgrade.Item ticket = free ? null : items.Find(x => x.uid == itemUID);
+				if (free && data.freeRoulette == 0 || free == false && ticket == null)
 				{
 					answer.Write(NO_FREE);
 					session.Send(PROTOCOL_TYPE.A_ROULETTE_RECV, answer);
@@ -483,6 +487,8 @@ namespace GameServer
 				}
 				if (free)
 					--data.freeRoulette;
+				else if (--ticket.count <= 0)
+					items.Remove(ticket);
 				byte slot = (byte)random.Next(1, slots.GetLength(0) + 1);
 				Mail.Give(account, slots[slot - 1, 0], slots[slot - 1, 1]);
 				Console.WriteLine("roulette " + account.userID + " " + type + " slot " + slot + " item " + slots[slot - 1, 0] + " x" + slots[slot - 1, 1]);

@@ -3,8 +3,8 @@
 // DataGlobalProtocol.OnRecv_A_Init read them. Goods sold for the game's goods are paid from the
 // account and refused when it is short, and what is bought joins the account (Upgrade.GiveItem); a
 // real-money goods is only made known to the store, whose payment (the billing stand-in) decides it.
-// The shop's tabs are the client's GoodsCategory: the main shop (0), the packages (Special), the
-// monthly pass (Monthly), the chain shop (Chain), and the tabs the client's
+// The shop's tabs are the client's GoodsCategory: the main shop (0), the packages (Special; the
+// premium service on its second sub tab), the monthly pass (Monthly), the chain shop (Chain), and the tabs the client's
 // ShopPopUp.MAIN_ITEMS names: items (ETC, the lobby's mileage shop, for mileage) and gold (GOLD, its
 // star shop, for cash), each goods on its sub tab. A package's bonus item goes to the mailbox, as
 // the buy answer carries one item.
@@ -56,11 +56,12 @@ namespace GameServer
 			new ShopGoods { goodsID = 1003, buyMethod = 4, itemUID = 72000001, itemCount = 10, price = 1, chargeID = 1 },
 		};
 
-		/// <summary>The packages: one for points, one for real money.</summary>
+		/// <summary>The packages: one for points, one for real money; on the second sub tab the premium service, for real money.</summary>
 		public static readonly ShopGoods[] packages =
 		{
 			new ShopGoods { goodsID = 2001, buyMethod = 1, itemUID = 71000001, itemCount = 1, price = 1000, bonusItemUID = 72000001, bonusCount = 3 },
 			new ShopGoods { goodsID = 2002, buyMethod = 4, itemUID = 71000001, itemCount = 3, price = 5, chargeID = 3, bonusItemUID = 72000001, bonusCount = 10 },
+			new ShopGoods { goodsID = 2003, buyMethod = 4, itemUID = 72000001, itemCount = 1, price = 5, chargeID = 4, subCategory = 1 },
 		};
 
 		/// <summary>The monthly pass, for real money.</summary>

@@ -24,7 +24,9 @@ namespace UnityEngine
 	{
 		readonly List<AnimationState> m_States = new List<AnimationState>();
 
-		public AnimationClip clip { get; set; }
+		AnimationClip m_Clip;
+		// On a blank placeholder the default clip is a blank clip too.
+		public AnimationClip clip { get { if (m_Clip == null && gameObject.m_AutoAdd) m_Clip = new AnimationClip { name = gameObject.name }; return m_Clip; } set { m_Clip = value; } }
 		public bool playAutomatically { get; set; } = true;
 		public bool isPlaying { get { return false; } }
 

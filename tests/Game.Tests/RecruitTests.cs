@@ -129,7 +129,12 @@ namespace Game.Tests
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
 			{
-				server::GameServer.Account account = EnterLobby(server, "recruit-test-roulette", 0);
+				// One gold roulette ticket (TBL_ItemTBL's 75000016) for the spin after the free one.
+				server::GameServer.Account account = server.accounts.FindOrCreate("recruit-test-roulette");
+				account.teamName = "Recruit Team";
+				server::GameServer.Upgrade.Item ticket = new server::GameServer.Upgrade.Item { uid = server::GameServer.Mail.NewInvenUID(), itemID = 75000016, count = 1 };
+				server::GameServer.Upgrade.ItemsOf(account).Add(ticket);
+				EnterLobby(server, account.userID, 0);
 				Live<MainMenuSceneUI>().OnRoulette();
 				StepUntil(() => AppScene.scene is RouletteScene && Live<RouletteSelectSlotUI>() != null);
 				Assert.Equal(1, Singleton<RouletteManager>.Inst.freeRouletteCount);
@@ -144,6 +149,16 @@ namespace Game.Tests
 				server::GameServer.MailEntry prize = server::GameServer.Mail.Of(account).Skip(mails).Single();
 				Assert.Contains(Enumerable.Range(0, 8).Select(i => Singleton<RouletteManager>.Inst.GetRouletteItemBySlotIndex(Roulette.eType.GOLD, (byte)i)),
 					item => item.itemID == prize.itemUID && item.itemCount == prize.itemCount);
+
+				// The next spin takes the ticket, at the server and in the client; with none left the shop is offered, nothing sent.
+				StepUntil(() => Live<RouletteCrankUI>().isPlaying == false && Live<RouletteGambleUI>().bEffectPlay == false);
+				Live<RouletteGambleUI>().OnClickOnce();
+				StepUntil(() => server::GameServer.Mail.Of(account).Count == mails + 2 && Singleton<ItemManager>.Inst.GetItemByItemID(75000016) == null);
+				Assert.DoesNotContain(ticket, server::GameServer.Upgrade.ItemsOf(account));
+				StepUntil(() => Live<RouletteCrankUI>().isPlaying == false && Live<RouletteGambleUI>().bEffectPlay == false);
+				Live<RouletteGambleUI>().OnClickOnce();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Assert.Equal(mails + 2, server::GameServer.Mail.Of(account).Count);
 			}
 			finally
 			{
@@ -474,6 +489,11 @@ namespace Game.Tests
 				StepUntil(() => MessageUI.main != null && MessageUI.main.GetComponentsInChildren<UILabel>(true).Any(l => l.text == Manage.Utility.GetString(936344)));
 				Assert.Equal(1, bought.count);
 				Assert.Equal(0, account.cash);
+
+				// Back closes the box (its completion animation put back on its first frame).
+				StepFrames(60);
+				AppMaster.OnBack();
+				StepUntil(() => Live<TodayPlayerBoxUI>() == null);
 			}
 			finally
 			{

@@ -226,7 +226,8 @@ namespace Game.Tests
 				StepUntil(() => ShopPopUp.Inst.selectMainTabIdx == (int)GoodsCategory.Chain && ShopPopUp.Inst.productList.Count == 1);
 				StepUntilListed();
 				Live<MainMenuSceneUI>().OnPremiumService();
-				StepUntil(() => ShopPopUp.Inst.selectMainTabIdx == (int)GoodsCategory.Monthly && ShopPopUp.Inst.productList.Count == 1);
+				StepUntil(() => ShopPopUp.Inst.selectMainTabIdx == (int)GoodsCategory.Special && ShopPopUp.Inst.selectSubTabIdx == 1 && ShopPopUp.Inst.productList.Count == 1);
+				Assert.Equal(2003, ShopPopUp.Inst.productList[0].goodsID);
 				StepUntilListed();
 				Live<MainMenuSceneUI>().OnMissionPackage();
 				StepUntil(() => ShopPopUp.Inst.selectMainTabIdx == (int)GoodsCategory.Special && ShopPopUp.Inst.productList.Count == 2);
