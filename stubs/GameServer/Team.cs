@@ -110,7 +110,7 @@ namespace GameServer
 		{
 			public readonly List<Card> cards = new List<Card>();
 			public readonly List<Slot> lineup = new List<Slot>();
-			// The batters of the lineup without DH (the pitchers are those of the lineup).
+			// The batters of the lineup without DH, the starting pitcher among them (the pitchers are those of the lineup).
 			public readonly List<Slot> lineupWithoutDH = new List<Slot>();
 			public readonly List<Offer> offers = new List<Offer>();
 			public readonly List<Staff> staffs = new List<Staff>();
@@ -167,6 +167,10 @@ namespace GameServer
 						if (slot.isPitcher == false && position != DH)
 							data.lineupWithoutDH.Add(new Slot { uid = slot.uid, position = position, index = slot.index });
 					}
+					// Without DH the starting pitcher bats in the DH's order, on a slot of no field position (DH's value).
+					Slot dh = data.lineup.Find(s => s.position == DH), starter = data.lineup.Find(s => s.isPitcher && s.index == 0);
+					if (dh != null && starter != null)
+						data.lineupWithoutDH.Add(new Slot { uid = starter.uid, position = DH, index = dh.index });
 					Console.WriteLine("team " + account.teamNo + " of " + account.teamName + ": players " + string.Join(",", data.cards.ConvertAll(c => c.playerID)));
 					for (int i = 0; i < staffTable.GetLength(0); ++i)
 					{

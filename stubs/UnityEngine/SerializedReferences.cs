@@ -141,7 +141,10 @@ namespace UnityEngine
 			if (typeof(Component).IsAssignableFrom(type))
 			{
 				if (type.IsAbstract || type.ContainsGenericParameters) return null;
-				return NewChild(name, owner).AddComponent(type);
+				GameObject go = NewChild(name, owner);
+				// A prefab the field names stands as its asset: never awake itself, only its copies.
+				go.m_IsAsset = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
+				return go.AddComponent(type);
 			}
 			if (type.IsArray && type.GetArrayRank() == 1)
 				return Array.CreateInstance(type.GetElementType(), 0);

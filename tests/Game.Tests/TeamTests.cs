@@ -143,8 +143,8 @@ namespace Game.Tests
 				ui.OnClickBatter();
 				ui.OnClick_DHx();
 				// The eight fielders; the pitcher bats in the DH's place.
-				Assert.Equal(new[] { 5, 6, 7, 8, 9, 10, 11, 12 }, roster.lineupList.Select(p => p.uniqueID));
-				Assert.Equal(8, Live<TeamManageLineupGroupUI>().GetComponentsInChildren<TeamManageCardItem>().Length);
+				Assert.Equal(new[] { 5, 6, 7, 8, 9, 10, 11, 12, 1 }, roster.lineupList.Select(p => p.uniqueID));
+				Assert.Equal(9, Live<TeamManageLineupGroupUI>().GetComponentsInChildren<TeamManageCardItem>().Length);
 
 				// Two batters trade their order in the lineup without DH only.
 				roster.OnClickLineupCard(roster.lineupList[0]);

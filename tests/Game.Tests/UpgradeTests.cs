@@ -217,6 +217,8 @@ namespace Game.Tests
 				rankUp.OnSelectTargetPlayer(5);
 				rankUp.OnRegisterTargetPlayer();
 				StepUntil(() => rankUp.GetComponentsInChildren<RankUpViewUI>(true)[0].gameObject.activeSelf);
+				// The material list shows its one row: the bench card.
+				Assert.Equal(new[] { 14 }, rankUp.GetComponentsInChildren<RankUpMaterialCardItem>().Where(row => row.name.StartsWith("Card_Item_")).Select(row => row.uniqueID));
 				rankUp.OnSelectMaterialPlayer(14);
 				rankUp.OnSelectMaterialStaff(5);		// a batting coach off the slots
 				rankUp.OnDoingRankUp();

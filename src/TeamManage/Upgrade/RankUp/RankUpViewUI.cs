@@ -711,7 +711,7 @@ namespace TeamManage.Upgrade.RankUp
             [SerializeField] private UIScrollView uiScrollView;
             [SerializeField] private UIWrapContent uiWrapContent;
             [SerializeField] private UIGrid uiGrid;
-            [SerializeField] private CardItem prefab_CardItem;
+            [SerializeField] private RankUpMaterialCardItem prefab_CardItem;     // the material card, as the prefab holds it
             private OnInitializeItem onInitPlayer;
             private OnInitializeItem onInitStaff;
 
