@@ -1,7 +1,8 @@
 // Stands in for Unity's engine API: [SerializeField] and the scene/prefab wiring it implies.
 // The scenes and prefabs are not here, so when a component is created each of its serialized fields
 // (public, or [SerializeField]) of a GameObject or Component type that is still null gets a blank child
-// object named after the field; serialized arrays and lists get empty ones, and an array or list the script
+// object named after the field (a field that names a prefab gets it as the prefab's asset: it never wakes, its
+// copies do); serialized arrays and lists get empty ones, and an array or list the script
 // sized itself gets a blank (or, of a plain class, a new instance) in each empty slot, inside a plain class
 // too. A serialized field of a plain class (non-abstract, [Serializable], not an engine object) that is
 // still null gets a new instance, as Unity makes it, and that instance's own reference fields get blanks
