@@ -26,6 +26,9 @@ public class ClubCommunityBoxUI : UIBase
 		{
 			ui.setInfo = new SetInfo();
 			ui.Apply();
+			// A notice written while the box is open shows at once.
+			RefreshUI.Remove("ClubCommunityBoxUI");
+			RefreshUI.Register("ClubCommunityBoxUI", RefreshType.Club_Notice, ui.Apply);
 		}
 		return ui;
 	}
@@ -100,6 +103,19 @@ public class ClubCommunityBoxUI : UIBase
 
 		if (label_Online != null)
 			UIUtil.SetLabel(label_Online, online.ToString(), null);
+	}
+
+	/// <summary>
+	/// 공지 쓰기: the input's text as the club's next notice.
+	/// </summary>
+	public void OnClickNotice()
+	{
+		string desc = input_Chat != null ? input_Chat.value : null;
+		if (string.IsNullOrEmpty(desc))
+			return;
+
+		ClubInterface.OnWriteNotice(clubMgr.community.notice.Count, desc);
+		input_Chat.value = string.Empty;
 	}
 
 	/// <summary>

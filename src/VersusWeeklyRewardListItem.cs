@@ -25,7 +25,7 @@ public class VersusWeeklyRewardListItem : UIBase
 	[SerializeField]
 	private GameObject go_RewardGroup;
 	[SerializeField]
-	private Unit.ItemUnitUX[] uiRewardItems;
+	private Unit.ItemUnitUX[] uiRewardItems = new Unit.ItemUnitUX[3];
 
 	private Versus.eRankKind currRewardType;
 	private VersusInfo currVsInfo;

@@ -27,6 +27,7 @@ namespace GameServer
 		public readonly Dictionary<Account, Dictionary<int, DateTime>> missionsTaken = new Dictionary<Account, Dictionary<int, DateTime>>();	// the day each mission reward was taken
 		public long clubPoint;
 		public long exp;
+		public readonly SortedDictionary<byte, string[]> notices = new SortedDictionary<byte, string[]>();	// each slot's writer and text
 		public readonly Dictionary<Account, int> warPoints = new Dictionary<Account, int>();	// the members' part in this season's club war
 		public DateTime created;
 

@@ -1,6 +1,6 @@
 // Stands in for the game's club server (not part of the game): the requests of a club's life after it is
 // made, answered the way the client's GProtocol.OnRecv_* read them: the club channel's own requests
-// (PROTOCOL_TYPE_CX: join the club server, community, quit, expel, grade change, daily gift, buffs), which
+// (PROTOCOL_TYPE_CX: join the club server, community and its notices, quit, expel, grade change, daily gift, buffs), which
 // come on the club listener or the game listener, and the club requests of the game channel (my club,
 // members, join requests and their accept/refuse, ask to join, buffs, missions, club war).
 using System;
@@ -66,6 +66,7 @@ namespace GameServer
 		{
 			handlers[(PROTOCOL_TYPE)Cx.R_CLUB_USERJOIN] = OnUserJoin;
 			handlers[(PROTOCOL_TYPE)Cx.R_CLUB_COMMUNITY_INFO] = OnCommunity;
+			handlers[(PROTOCOL_TYPE)Cx.R_CLUB_REGIST_NOTICE] = OnNotice;
 			handlers[(PROTOCOL_TYPE)Cx.R_CLUB_QUIT] = OnQuit;
 			handlers[(PROTOCOL_TYPE)Cx.R_CLUB_MEMBER_EXPEL] = OnExpel;
 			handlers[(PROTOCOL_TYPE)Cx.R_CLUB_MEMBER_LEVEL_CHANGE] = OnGradeChange;
@@ -120,7 +121,7 @@ namespace GameServer
 			lock (gameSessions)
 			{
 				Session session;
-				return gameSessions.TryGetValue(account, out session) ? session : null;
+				return gameSessions.TryGetValue(account, out session) && session.server.SessionOf(account) == session ? session : null;
 			}
 		}
 
@@ -140,16 +141,58 @@ namespace GameServer
 
 		const byte RES_NOT_CLUB_USER = 95;
 
-		// The notices, the chat and the news of the club: none kept.
+		// The notices of the club, by slot; no chat or news kept.
 		static void OnCommunity(Session session, PacketRead request)
 		{
 			request.ReadInt32();		// club key
+			ClubEntry club = ClubOf(session);
 			Answer answer = new Answer();
 			answer.Write(Club.OK);
-			answer.Write((byte)0);		// notices
+			if (club == null)
+				answer.Write((byte)0);		// notices
+			else
+			{
+				lock (club)
+				{
+					answer.Write((byte)club.notices.Count);
+					foreach (KeyValuePair<byte, string[]> notice in club.notices)
+					{
+						answer.Write((int)notice.Key);
+						answer.Write(notice.Value[0]);		// writer
+						answer.Write(notice.Value[1]);
+						answer.Write(0);
+					}
+				}
+			}
 			answer.Write((byte)0);		// chat lines
 			answer.Write((byte)0);		// news feeds
 			Send(session, Cx.A_CLUB_COMMUNITY_INFO, answer);
+		}
+
+		// A notice written in its slot by a member who may handle the club; the writer sees it at once.
+		static void OnNotice(Session session, PacketRead request)
+		{
+			request.ReadInt32();		// club key
+			request.ReadByte();			// the grade the client holds
+			byte slot = request.ReadByte();
+			string desc = request.ReadString();
+			ClubEntry club = ClubOf(session);
+			Answer answer = new Answer();
+			byte result = club == null ? RES_NOT_CLUB_USER : MayHandleRequests(club, session.account) ? Club.OK : NO_AUTHORITY;
+			if (result == Club.OK)
+			{
+				lock (club)
+					club.notices[slot] = new[] { session.account.teamName, desc };
+			}
+			answer.Write(result);
+			Send(session, Cx.A_CLUB_REGIST_NOTICE, answer);
+			if (result != Club.OK)
+				return;
+			Answer notice = new Answer();
+			notice.Write(slot);
+			notice.Write(session.account.teamName);
+			notice.Write(desc);
+			Send(session, Cx.E_CLUB_NOTICE, notice);
 		}
 
 		static void OnMyClub(Session session, PacketRead request)

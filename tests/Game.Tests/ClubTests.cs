@@ -373,8 +373,13 @@ namespace Game.Tests
 				StepUntil(() => Live<ClubWarBoxUI>() != null);
 				ClubWarBoxUI.Close();
 
+				// The master writes a notice in the box: the club keeps it and the open box shows it.
 				Tap("button_Notice");
 				StepUntil(() => Live<ClubCommunityBoxUI>() != null);
+				Live<ClubCommunityBoxUI>().GetComponentsInChildren<UIInput>().First(x => x.name == "input_Chat").value = "Practice at nine";
+				Live<ClubCommunityBoxUI>().OnClickNotice();
+				StepUntil(() => Live<ClubCommunityBoxUI>().GetComponentsInChildren<UILabel>().Any(x => x.text == "Practice at nine"));
+				Assert.Equal("Practice at nine", club.notices[0][1]);
 				ClubCommunityBoxUI.Close();
 
 				Tap("button_Mission");
@@ -434,6 +439,8 @@ namespace Game.Tests
 				EnterClub(server, "club-test-house-joiner");
 				clubMgr = Singleton<ClubManager>.Inst;
 				StepUntil(() => Live<ClubMainSceneUI>() != null && clubMgr.members.length == 2);
+				Assert.False(clubMgr.members.Find(club.master.userKey).isLogin);		// the master's game was closed
+				Assert.True(clubMgr.members.Find(joiner).isLogin);
 				Tap("button_Quit");
 				StepUntil(() => club.members.Count == 1 && Live<MessageBoxUI>() != null);
 				Live<MessageBoxUI>().OnClickOk();

@@ -210,6 +210,10 @@ namespace Game.Tests
 				VersusNewResultRewardData row = VersusNewWeeklyResultRewardTBL.GetData(Versus.eModeType.Simulation, Versus.eRankKind.UserRank, rank);
 				Assert.Equal(row.rewardItemId1, versusMgr.vsSimulation.rewardInfo.rewardItems[0].item.itemID);
 				Assert.Equal(row.rewardItemValue1, versusMgr.vsSimulation.rewardInfo.rewardItems[0].item.itemCount);
+				// The simulation item's previous result opens the week's reward with the rank's money and items.
+				EngineLoop.AllObjects.First(go => go.activeInHierarchy && go.name == "List_Tutorial_ModeTypeItem.0").GetComponent<VersusMainListItem>().OnClick_PrevResult();
+				StepUntil(() => Live<VersusWeeklyRewardBoxUI>() != null);
+				VersusWeeklyRewardBoxUI.Close();
 				Assert.True(AppMaster.OnBack());
 				StepUntil(() => AppScene.scene is GameModeScene);
 				Assert.True(AppMaster.OnBack());
