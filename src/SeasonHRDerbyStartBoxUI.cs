@@ -47,7 +47,7 @@ public class SeasonHRDerbyStartBoxUI : UIBase
     {
         base.Init();
 
-        uiRoundUIs = MakeUI<HRDerbyRoundUIs>(root_RoundUIs, new UIResc(Module1.ke<string>(92004u), prefab_RoundUIs != null));
+        uiRoundUIs = MakeUI<HRDerbyRoundUIs>(root_RoundUIs, new UIResc(92004, prefab_RoundUIs != null));
 
         SmallBoxBaseFrameUI box = GetComponent<SmallBoxBaseFrameUI>();
         if (box != null)

@@ -27,6 +27,7 @@ public static class NewResource
 {
 	public enum LOBBY { TEAM_ABILITY_ICON = 1 }
 	public enum POPUP { VERSUS_LINEUP_VIEW = 101 }
+	public enum SEASON { HRDERBY_ROUND = 92004 }
 
 	public static string GetName(int id)
 	{
@@ -34,6 +35,7 @@ public static class NewResource
 		{
 			case (int)LOBBY.TEAM_ABILITY_ICON: return "TeamAbilityUnit";
 			case (int)POPUP.VERSUS_LINEUP_VIEW: return "VersusLineupViewBox";
+			case (int)SEASON.HRDERBY_ROUND: return "HRDerbyRoundUIs";
 		}
 		return null;
 	}

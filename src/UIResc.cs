@@ -14,6 +14,7 @@ public struct UIResc
 
     public UIResc(string name) : this(name, null, true) { }
     public UIResc(int id) : this(NewResource.GetName(id)) { }
+    public UIResc(int id, bool resc) : this(NewResource.GetName(id), resc) { }
     /// <summary>
     /// objt must be non-null, because its name becomes uiName.
     /// </summary>
