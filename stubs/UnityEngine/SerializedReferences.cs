@@ -5,8 +5,8 @@
 // sized itself gets a blank (or, of a plain class, a new instance) in each empty slot, inside a plain class
 // too. A serialized field of a plain class (non-abstract, [Serializable], not an engine object) that is
 // still null gets a new instance, as Unity makes it, and that instance's own reference fields get blanks
-// in turn; plain classes
-// inside it are left null (one level, so classes that refer to each other do not loop). A component type
+// in turn; plain classes inside it get instances too, each type once along the chain (so classes that refer
+// to each other do not loop). A component type
 // that is already being filled further up the chain gets no blank objects again, so field types that refer
 // to each other do not loop; the depth is limited too.
 using System;
@@ -102,16 +102,36 @@ namespace UnityEngine
 			return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 		}
 
-		// The plain class's own serialized reference fields that are still null get blanks under the owner.
+		// The plain types being made, along the chain.
+		static readonly List<Type> s_Plain = new List<Type>();
+
 		static object NewPlain(Type type, Component owner)
 		{
-			object plain = NewInstance(type);
+			s_Plain.Add(type);
+			try { return FillPlain(NewInstance(type), type, owner); }
+			finally { s_Plain.RemoveAt(s_Plain.Count - 1); }
+		}
+
+		// The plain class's own serialized reference fields that are still null get blanks under the owner; a
+		// plain class inside it (a field, or a sized array's empty slots) gets an instance in turn, each type
+		// once along the chain, so classes that refer to each other do not loop.
+		static object FillPlain(object plain, Type type, Component owner)
+		{
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!IsSerialized(f) || f.IsInitOnly || IsPlainSerializable(f.FieldType)) continue;
+					if (!IsSerialized(f) || f.IsInitOnly) continue;
+					if (IsPlainSerializable(f.FieldType))
+					{
+						if (f.GetValue(plain) == null && !s_Plain.Contains(f.FieldType)) f.SetValue(plain, NewPlain(f.FieldType, owner));
+						continue;
+					}
 					if (SlotType(f.GetValue(plain)) != null) FillSlots((System.Collections.IList)f.GetValue(plain), f.Name, owner);
+					Array sized = f.GetValue(plain) as Array;
+					if (sized != null && sized.Rank == 1 && IsPlainSerializable(sized.GetType().GetElementType()) && !s_Plain.Contains(sized.GetType().GetElementType()))
+						for (int i = 0; i < sized.Length; i++)
+							if (sized.GetValue(i) == null) sized.SetValue(NewPlain(sized.GetType().GetElementType(), owner), i);
 					if (f.GetValue(plain) != null) continue;
 					object blank = Blank(f.FieldType, f.Name, owner);
 					if (blank != null) f.SetValue(plain, blank);

@@ -382,23 +382,31 @@ namespace Game.Tests
 				CreateSeason(server, "season-auto-team");
 				SystemDefine.SeasonAutoStartDelay = 0.1f;
 
-				// Relayed quick games, two in a row: the choice is kept on the device and comes back at the next login.
-				ChoosePlay(true, true, "2");
+				// Relayed quick games, three in a row: the choice is kept on the device and comes back at the next login.
+				ChoosePlay(true, true, "3");
 				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
 				EnterSeason(server, "season-auto-team", true);
 				StepUntil(() => SubScene() is SeasonMainScene);
 				SeasonManager seasonMgr = SeasonManager.Inst;
 				Assert.Equal(Match.PlayType.Relay, seasonMgr.playType);
-				Assert.Equal(2, seasonMgr.autoPlayCount);
+				Assert.Equal(3, seasonMgr.autoPlayCount);
 
-				// The start hands the games to the auto player, which plays them (a ticket each) and stops.
+				// The start hands the games to the auto player, whose screen stays while it plays them (a ticket
+				// each); the third start finds no ticket left: a box says so and nothing is sent.
 				((SeasonMainScene)SubScene()).OnMatchStart();
-				StepUntil(() => Singleton<Season.AutoPlayer>.Inst.isPlaying);
-				StepUntil(() => Singleton<Season.AutoPlayer>.Inst.isPlaying == false, 30);
-				Assert.Equal(2, Singleton<Season.AutoPlayer>.Inst.curPlayCount);
+				StepUntil(() => Singleton<Season.AutoPlayer>.Inst.isPlaying && Live<SeasonAutoPlayUI>() != null);
+				StepUntil(() => Live<MessageBoxUI>() != null, 30);
+				Assert.Equal(3, Singleton<Season.AutoPlayer>.Inst.curPlayCount);
 				Assert.Equal(3, seasonMgr.roundNumber);
 				Assert.Equal(8, seasonMgr.teamMgr.teams.Sum(t => t.rankInfo.winCount + t.rankInfo.loseCount + t.rankInfo.drawCount));
 				Assert.DoesNotContain(server::GameServer.Upgrade.ItemsOf(server.accounts.FindOrCreate("season-auto-team")), i => i.itemID == QUICK_TICKET);
+
+				// The auto play screen's break stops the run and closes the screen.
+				Live<MessageBoxUI>().OnClickOk();
+				Assert.True(Singleton<Season.AutoPlayer>.Inst.isPlaying);
+				Live<SeasonAutoPlayUI>().OnBreak();
+				StepUntil(() => Singleton<Season.AutoPlayer>.Inst.isPlaying == false && Live<SeasonAutoPlayUI>() == null);
+				Assert.False(GameSetting.IsAutoPlaying);
 			}
 			finally
 			{
@@ -433,6 +441,9 @@ namespace Game.Tests
 				Assert.Equal(SeasonStatus.Result, seasonMgr.status);
 
 				// The award pages lead to the season's end and the main menu; the next visit offers a new season.
+				// The first page's next is its own button's.
+				Live<SeasonResultGoldenGlovePageUI>().OnNextPage();
+				Assert.Equal(SeasonResultScene.Page.BestCP, ((SeasonResultScene)SubScene()).currPage);
 				for (int page = 0; page < 8 && SubScene() is SeasonResultScene; page++)
 					((SeasonResultScene)SubScene()).OnNextPage();
 				StepUntil(() => AppScene.scene is MainMenuScene);
