@@ -55,6 +55,7 @@ public class MailBoxSceneProtocol : IProtocol
 			case PROTOCOL_TYPE.A_MAIL_DELETE			: { OnRecv_A_MAIL_DELETE(reader); break; }
 
 			case PROTOCOL_TYPE.E_PIECEBOX_OPEN			: { OnRecv_E_PIECEBOX_OPEN(reader); break; }
+			case PROTOCOL_TYPE.E_MONEYPACK_OPEN			: { OnRecv_E_MONEYPACK_OPEN(reader); break; }
 
 			case PROTOCOL_TYPE.A_ITEM_USE				: { OnRecv_A_ITEM_USE(reader); break; }
 			case PROTOCOL_TYPE.A_ITEM_DELETE			: { OnRecv_A_ITEM_DELETE(reader); break; }
@@ -401,6 +402,24 @@ public class MailBoxSceneProtocol : IProtocol
 		EffectItemOpen.Open(info.openItemID, info.obtainItems);
 
 		Log.LogSystem.OnSend_PlayerPiece_Get_Log(logStr.ToString(Module1.kh<string>(3939367006u), LogStringUtility.StringFormat.Comma), Module1.ki<string>(686131830u));
+
+		MainTopUI.RefreshMyMoney();
+	}
+
+	/// <summary> A money pack used from the inventory: the points it gave and the points held after it. </summary>
+	private void OnRecv_E_MONEYPACK_OPEN(PacketRead reader)
+	{
+		Net.ItemOpenInfo info;
+
+		if(GProtocol.OnRecv_E_MONEYPACK_OPEN(reader, out info).isOK == false)
+		{
+			return;
+		}
+
+		userBase.InitPrevExchange();
+		userBase.Point_Change(info.remainPoint);
+
+		EffectItemOpen.Open(info.openItemID, info.obtainItems);
 
 		MainTopUI.RefreshMyMoney();
 	}

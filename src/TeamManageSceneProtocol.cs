@@ -534,6 +534,7 @@ public class TeamManageSceneProtocol : IProtocol
 		if (!CheckResult(GProtocol.OnRecv_A_TEAMCARD_SKILL_REGRANT(reader, ref info)))
 			return;
 		SkillChangeMessageBoxUI.Open(info.player.skillUID, info.oldSkill);
+		MainTopUI.RefreshMyMoney();
 		RefreshScene();
 	}
 

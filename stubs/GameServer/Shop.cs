@@ -64,10 +64,12 @@ namespace GameServer
 			new ShopGoods { goodsID = 2003, buyMethod = 4, itemUID = 72000001, itemCount = 1, price = 5, chargeID = 4, subCategory = 1 },
 		};
 
-		/// <summary>The monthly pass, for real money.</summary>
+		/// <summary>The monthly pass, for real money; the team uniforms (the tab the uniform screen's shop button opens), for points.</summary>
 		public static readonly ShopGoods[] monthly =
 		{
 			new ShopGoods { goodsID = 3001, buyMethod = 4, itemUID = 72000001, itemCount = 30, price = 5, chargeID = 2, chargeTag = 1 },
+			new ShopGoods { goodsID = 3002, buyMethod = 1, itemUID = 73000001, itemCount = 1, price = 500 },
+			new ShopGoods { goodsID = 3003, buyMethod = 1, itemUID = 73000002, itemCount = 1, price = 500 },
 		};
 
 		/// <summary>The chain shop: one goods for points.</summary>
@@ -79,11 +81,12 @@ namespace GameServer
 		public const byte ETC = 3;				// the client's ShopPopUp.MAIN_ITEMS.ETC, the lobby's mileage shop
 		public const byte GOLD = 6;				// and MAIN_ITEMS.GOLD, its star shop
 
-		/// <summary>The items' tab, for mileage: the first sub tab items, the second equipment.</summary>
+		/// <summary>The items' tab, for mileage: the first sub tab items (and the gold roulette ticket, the tab the roulette's shop box opens, for points), the second equipment.</summary>
 		public static readonly ShopGoods[] etc =
 		{
 			new ShopGoods { goodsID = 5001, buyMethod = 3, itemUID = 72000001, itemCount = 3, price = 30 },
 			new ShopGoods { goodsID = 5002, buyMethod = 3, itemUID = 75000001, itemCount = 1, price = 50 },
+			new ShopGoods { goodsID = 5004, buyMethod = 1, itemUID = 75000016, itemCount = 1, price = 300 },
 			new ShopGoods { goodsID = 5003, buyMethod = 3, itemUID = 71000001, itemCount = 1, price = 100, subCategory = 1 },
 		};
 

@@ -13,7 +13,10 @@
 // succeeds by the server's roll against that row's rate; the materials leave the account either way.
 // The inventory: an account with a team starts with a few items of src/Resources/Table/TBL_ItemTBL.txt,
 // sent with the lobby load (E_LOAD_ITEMINFO, GProtocol.OnRecv_E_LOAD_ITEMINFO), and R_ITEM_DELETE
-// (GProtocol.OnRecv_A_ITEM_DELETE) takes some or all of a stack away. The item exchange,
+// (GProtocol.OnRecv_A_ITEM_DELETE) takes some or all of a stack away. R_ITEM_USE (GProtocol.OnRecv_A_ITEM_USE)
+// uses some of a stack by the item's row: a money pack (effect category GameMoneyPack) adds its effect
+// value in points a pack, told first by E_MONEYPACK_OPEN (GProtocol.OnRecv_E_MONEYPACK_OPEN); an item of
+// another category has no reward here (ITEMUSE_REWARD_NOT_FOUND). The item exchange,
 // R_ITEM_EXCHANGE_INFO and R_ITEM_EXCHANGE (GProtocol.OnRecv_A_ITEM_EXCHANGE_INFO and
 // OnRecv_A_ITEM_EXCHANGE): the exchanges of src/Resources/Table/ItemExchangeTBL.txt with the times each
 // was made; one takes the row's material items from the inventory and gives its reward item.
@@ -123,6 +126,7 @@ namespace GameServer
 			handlers[PROTOCOL_TYPE.R_RANK_UP_ENCHANT_DEST_CHOICE] = OnRankUpDestChoice;
 			handlers[PROTOCOL_TYPE.R_RANK_UP_ENCHANT] = OnRankUp;
 			handlers[PROTOCOL_TYPE.R_ITEM_DELETE] = OnItemDelete;
+			handlers[PROTOCOL_TYPE.R_ITEM_USE] = OnItemUse;
 			handlers[PROTOCOL_TYPE.R_ITEM_EXCHANGE_INFO] = OnItemExchangeInfo;
 			handlers[PROTOCOL_TYPE.R_ITEM_EXCHANGE] = OnItemExchange;
 			handlers[PROTOCOL_TYPE.R_TEAMCARD_EQUIP_ITEM] = OnEquipItem;
@@ -535,6 +539,50 @@ namespace GameServer
 				answer.Write(item.count);
 			}
 			session.Send(PROTOCOL_TYPE.A_ITEM_DELETE, answer);
+		}
+
+		// ITEM_EFFECT_CATEGORY.GameMoneyPack; SERVER_ERRCODE.ITEMUSE_REWARD_NOT_FOUND
+		const int MONEY_PACK_CATEGORY = 3;
+		const byte ITEMUSE_REWARD_NOT_FOUND = 45;
+
+		/// <summary>Some of a stack the account holds, used by its row; the answer carries what is left.</summary>
+		static void OnItemUse(Session session, PacketRead request)
+		{
+			// The fields in the order GProtocol.OnSend_R_ITEM_USE writes them.
+			int uid = request.ReadInt32();
+			int count = request.ReadInt32();
+
+			Account account = session.account;
+			List<Item> items = ItemsOf(account);
+			Answer answer = new Answer();
+			lock (items)
+			{
+				Item item = items.Find(x => x.uid == uid);
+				int[] row = item != null ? Ability.Row("TBL_ItemTBL.txt", item.itemID) : null;
+				byte result = item == null || count < 1 || item.count < count ? REFUSED
+					: row == null || row[4] != MONEY_PACK_CATEGORY ? ITEMUSE_REWARD_NOT_FOUND : OK;
+				if (result == OK)
+				{
+					item.count -= count;
+					if (item.count == 0)
+						items.Remove(item);
+					GiveGoods(account, POINT, (long)row[5] * count);
+					Answer open = new Answer();
+					open.Write(row[5] * count);
+					lock (account)
+						open.Write(account.point);
+					open.Write(item.itemID);
+					session.Send(PROTOCOL_TYPE.E_MONEYPACK_OPEN, open);
+				}
+				Console.WriteLine("item use " + uid + " x" + count + (result == OK ? ", " + item.count + " left, points " + account.point : " refused " + result));
+
+				// The reader takes the stack's fields whatever the result.
+				answer.Write(result);
+				answer.Write(uid);
+				answer.Write(item != null ? item.count : 0);
+				answer.Write((byte)0);				// no further update
+			}
+			session.Send(PROTOCOL_TYPE.A_ITEM_USE, answer);
 		}
 
 		/// <summary>The table's exchanges with the times each was made; no event exchanges.</summary>
