@@ -177,6 +177,7 @@ public class ShopPopUp : UIBase
 			ElementShop item = uiProductList.AddItem<ElementShop>();
 			if (item == null)
 				continue;
+			item.name = "Goods_" + productList[i].goodsID;	// a row by its goods, as the game's lists name theirs
 			item.onClick_ShopElement = OnClick_Product;
 			item.ApplyElementShop(productList[i]);
 		}

@@ -90,6 +90,7 @@ namespace Game.Tests
 				// SkillChangeCostTBL's row of the card's kind: 50 cash.
 				Assert.Equal(30, account.cash);
 				Assert.Equal(30, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_CASH));
+				Assert.Equal("30", Live<MainTopUI>().gameObject.FindChildComponentByName<UILabel>("label_Cash").text);
 				Assert.True(MainUI.IsActiveUI(UI.SkillChangeMessageBoxUI));
 			}
 			finally

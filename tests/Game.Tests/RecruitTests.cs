@@ -168,6 +168,43 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ARouletteTicketBoughtPaysForASpinThatIsNotFree()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				server::GameServer.Account account = server.accounts.FindOrCreate("recruit-test-ticket");
+				server::GameServer.Recruit.Of(account).freeRoulette = 0;
+				EnterLobby(server, account.userID, 300);
+				Live<MainMenuSceneUI>().OnRoulette();
+				StepUntil(() => AppScene.scene is RouletteScene && Live<RouletteSelectSlotUI>() != null);
+				Live<RouletteSelectSlotUI>().OnClickRouletteItem();
+				StepUntil(() => Live<RouletteGambleUI>() != null);
+				int mails = server::GameServer.Mail.Of(account).Count;
+
+				// No ticket: the box offers the shop, whose items' tab sells the gold roulette ticket for points.
+				Live<RouletteGambleUI>().OnClickOnce();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => ShopPopUp.Inst != null && ShopPopUp.Inst.productList.Exists(goods => goods.goodsID == 5004));
+				EngineLoop.AllObjects.Single(go => go.activeInHierarchy && go.name == "Goods_5004").GetComponent<ElementShop>().OnClick();
+				Live<ShopProductUI>().OnClickBuy();
+				StepUntil(() => Singleton<ItemManager>.Inst.GetItemByItemID(75000016) != null);
+				Assert.Equal(0, account.point);
+
+				// The spin takes the ticket; its prize comes by mail.
+				Live<RouletteGambleUI>().OnClickOnce();
+				StepUntil(() => server::GameServer.Mail.Of(account).Count == mails + 1 && Singleton<ItemManager>.Inst.GetItemByItemID(75000016) == null);
+				Assert.DoesNotContain(server::GameServer.Upgrade.ItemsOf(account), item => item.itemID == 75000016);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void PiecesFromTheLobbyAreExchangedForAPlayer()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());

@@ -165,9 +165,9 @@ namespace Game.Tests
 				server.accounts.FindOrCreate("social-tabs").mileage = 60;
 				server::GameServer.Account account = ToLobby(server, "social-tabs", 0);
 
-				// The lobby's mileage shop: the items' tab, two items on its first sub tab.
+				// The lobby's mileage shop: the items' tab, two items and the roulette ticket (for points) on its first sub tab.
 				Live<MainMenuSceneUI>().OnMileageShop();
-				StepUntil(() => ShopPopUp.Inst != null && ShopPopUp.Inst.productList.Count == 2);
+				StepUntil(() => ShopPopUp.Inst != null && ShopPopUp.Inst.productList.Count == 3);
 				GoodsData first = ShopPopUp.Inst.productList[0];
 				int firstItem = first.itemUID, firstCount = first.slotData[0].saleCount;
 				int secondID = ShopPopUp.Inst.productList[1].goodsID, secondItem = ShopPopUp.Inst.productList[1].itemUID;
@@ -213,7 +213,7 @@ namespace Game.Tests
 			{
 				ToLobby(server, "social-shop-tabs", 0);
 				Live<MainMenuSceneUI>().OnMonthly();
-				StepUntil(() => ShopPopUp.Inst != null && ShopPopUp.Inst.selectMainTabIdx == (int)GoodsCategory.Monthly && ShopPopUp.Inst.productList.Count == 1);
+				StepUntil(() => ShopPopUp.Inst != null && ShopPopUp.Inst.selectMainTabIdx == (int)GoodsCategory.Monthly && ShopPopUp.Inst.productList.Count == 3);
 				Assert.Equal(3001, ShopPopUp.Inst.productList[0].goodsID);
 
 				// The packages' tab tapped: its two goods.
@@ -298,7 +298,7 @@ namespace Game.Tests
 				// The monthly pass's tab (once the bought tab is listed again): a real-money goods whose charge is a monthly pass.
 				StepUntil(() => { bool listed = Packet.Lock(PROTOCOL_TYPE.R_SHOP_LIST); Packet.Unlock(PROTOCOL_TYPE.R_SHOP_LIST); return listed; });
 				ShopPopUp.Open((int)GoodsCategory.Monthly);
-				StepUntil(() => ShopPopUp.Inst.productList.Count == 1);
+				StepUntil(() => ShopPopUp.Inst.productList.Count == 3);
 				GoodsData pass = ShopPopUp.Inst.productList[0];
 				Assert.Equal(GoodsBuyMethod.Directly, pass.buyMethod);
 				Assert.Equal((byte)ChargeType.MontylyPass, ChargeTBL.GetData(pass.chargeID, AppConfig.goodsMarket).chargeType);

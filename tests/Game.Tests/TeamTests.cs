@@ -430,6 +430,38 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void UniformBoughtFromTheUniformScreensShopIsPutOn()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			server::GameServer.Account account = server.accounts.FindOrCreate("team-test-uniform-shop");
+			account.point = 500;
+			StartInLobby(server, "team-test-uniform-shop");
+			try
+			{
+				// The screen's shop button opens the uniforms' tab: a uniform's row, bought for points.
+				OpenUniform();
+				Live<TeamUniformListInfoUI>().OnClickShop();
+				StepUntil(() => ShopPopUp.Inst != null && ShopPopUp.Inst.productList.Exists(goods => goods.goodsID == 3002));
+				EngineLoop.AllObjects.Single(go => go.activeInHierarchy && go.name == "Goods_3002").GetComponent<ElementShop>().OnClick();
+				Live<ShopProductUI>().OnClickBuy();
+				StepUntil(() => Singleton<ItemManager>.Inst.GetItemByItemID(73000001) != null);
+				Assert.Equal(0, account.point);
+
+				// Back on the uniform screen, it lists the uniform: it is put on.
+				ShopPopUp.CloseBox();
+				AppScene.Load(SceneType.MainMenuScene);
+				OpenUniform();
+				PickUniform(Singleton<ItemManager>.Inst.GetItemByItemID(73000001).nUniqueID);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => Singleton<RosterManager>.Inst.FindRoster(1).uniformItemID == 73000001);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
 		public void UniformIsChangedAndKeptAfterReEntryAndTheWornOneIsNotPutOnAgain()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());

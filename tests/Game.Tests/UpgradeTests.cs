@@ -268,12 +268,7 @@ namespace Game.Tests
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
 			{
-				EnterLobby(server, "upgrade-test-inventory");
-				Live<MainMenuSceneUI>().OnMail();
-				StepUntil(() => Live<MailBoxSceneUI>() != null);
-				Live<MailBoxSceneUI>().OnInven();
-				StepUntil(() => Live<InventoryGroupUI>() != null);
-				InventoryGroupUI inventory = Live<InventoryGroupUI>();
+				InventoryGroupUI inventory = OpenInventory(server, "upgrade-test-inventory");
 				StepUntil(() => inventory.GetComponentsInChildren<UILabel>().Any(label => label.name == "label0" && label.text == "981009"));
 
 				// The package tab first, then the items and the money packs.
@@ -295,6 +290,73 @@ namespace Game.Tests
 					Thread.Sleep(5);
 				}
 				Assert.Equal(new[] { 74000003, 75000003, 75000004 }, server::GameServer.Upgrade.ItemsOf(server.accounts.FindOrCreate("upgrade-test-inventory")).Select(i => i.itemID).OrderBy(id => id));
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		// The lobby's mailbox, its inventory tab.
+		static InventoryGroupUI OpenInventory(server::GameServer.Server server, string userID)
+		{
+			EnterLobby(server, userID);
+			Live<MainMenuSceneUI>().OnMail();
+			StepUntil(() => Live<MailBoxSceneUI>() != null);
+			Live<MailBoxSceneUI>().OnInven();
+			StepUntil(() => Live<InventoryGroupUI>() != null);
+			return Live<InventoryGroupUI>();
+		}
+
+		[Fact]
+		public void MoneyPacksUsedFromTheInventoryPayForTraining()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				server::GameServer.Account account = server.accounts.FindOrCreate("upgrade-test-moneypack");
+				account.teamName = "Team upgrade-test-moneypack";
+				account.point = 1000;
+				server::GameServer.Upgrade.SetEnchant(server::GameServer.Team.Of(account).cards.Find(c => c.uid == 13), 1);
+				InventoryGroupUI inventory = OpenInventory(server, "upgrade-test-moneypack");
+				inventory.OnMoneyPack();
+				inventory.OnUse();
+				StepUntil(() => Singleton<ItemManager>.Inst.GetItemByItemID(74000004) == null);
+
+				// Two packs of TBL_ItemTBL's 1,000 points: the server's points, on the top bar.
+				Assert.Equal(3000, account.point);
+				Assert.DoesNotContain(server::GameServer.Upgrade.ItemsOf(account), i => i.itemID == 74000004);
+				Assert.Equal("3,000", Live<MainTopUI>().gameObject.FindChildComponentByName<UILabel>("label_Point").text);
+
+				AppScene.Load(SceneType.MainMenuScene);
+				StepUntil(() => Live<MainMenuScene>() != null && Live<MainMenuScene>().sceneUI != null);
+				Live<MainMenuScene>().sceneUI.OnTeamManageMent();
+				StepUntil(() => Live<TeamManageLobbySceneUI>() != null);
+				Live<TeamManageLobbySceneUI>().OnClickTraining();
+				PlayerTrainingUI training = Live<PlayerTrainingUI>();
+				training.OnClickCardItem(13);
+				training.OnClickTraining();
+				StepUntil(() => Singleton<CardManager>.Inst.FindCard(13).IsTrainingComplete(TrainingPhase.Phase_1));
+				Assert.Equal(0, account.point);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void AnItemWithoutARewardIsNotUsed()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				// The package (TBL_ItemTBL's 74000003) opens no reward the server holds: its box says so, the package stays.
+				InventoryGroupUI inventory = OpenInventory(server, "upgrade-test-package");
+				inventory.OnUse();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Assert.Equal(1, Singleton<ItemManager>.Inst.GetItemByItemID(74000003).nStackCount);
+				Assert.Equal(1, server::GameServer.Upgrade.ItemsOf(server.accounts.FindOrCreate("upgrade-test-package")).Find(i => i.itemID == 74000003).count);
 			}
 			finally
 			{
@@ -363,16 +425,18 @@ namespace Game.Tests
 				((EquipManageScene)Live<TeamManageScene>().sceneMgr.currentObject).uiEquipManage.onChange(10);
 				EquipCombineUI combine = Live<EquipCombineUI>();
 
-				// Two pieces are too few: the screen sends nothing.
-				combine.OnClickEquip(picked[0]);
-				combine.OnClickEquip(picked[1]);
+				// The list's one row holds the four pieces; a tap on it picks one. Two pieces are too few: the screen sends nothing.
+				Assert.Equal(held.Select(e => e.uid).OrderBy(uid => uid), combine.lstGroupDatas.Single().Select(e => e.uniqueID).OrderBy(uid => uid));
+				combine.wrapItems[0].OnClickItem(Singleton<EquipManager>.Inst.FindEquip(picked[0]));
+				combine.wrapItems[0].OnClickItem(Singleton<EquipManager>.Inst.FindEquip(picked[1]));
 				combine.OnClickCombine();
-				combine.OnClickEquip(picked[2]);
+				combine.wrapItems[0].OnClickItem(Singleton<EquipManager>.Inst.FindEquip(picked[2]));
 				combine.OnClickCombine();
 				StepUntil(() => Singleton<EquipManager>.Inst.FindEquip(picked[0]) == null);
 
 				Assert.True(picked.All(uid => Singleton<EquipManager>.Inst.FindEquip(uid) == null));
 				Assert.Equal(2, held.Count);
+				Assert.Equal(held.Select(e => e.uid).OrderBy(uid => uid), combine.lstGroupDatas.Single().Select(e => e.uniqueID).OrderBy(uid => uid));
 				Assert.Equal(held[1].itemID, Singleton<EquipManager>.Inst.FindEquip(held[1].uid).itemID);
 				Assert.Equal(0, combine.setInfo.selItemCount);
 			}
