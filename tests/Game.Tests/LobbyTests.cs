@@ -76,6 +76,37 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void GoogleButtonAnswersNotSignedInOffTheDevice()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EngineLoop.Reset();
+				FreeLobbyRequests();
+				PlayerPrefs.DeleteAll();
+				PlayerPrefs.SetString("hive.localPlayerId", "lobby-test-google");
+				server.accounts.FindOrCreate("lobby-test-google").teamName = "Google Team";
+				Net.GServer.OnDefault();
+				AppScene.Load(SceneType.LogoScene, true);
+				StepUntil(() => Net.GServer.isLogin && Live<LoginSceneUI>() != null);
+				Live<LoginSceneUI>().OnClick_EnterGame();
+				StepUntil(() => Live<MainMenuSceneUI>() != null);
+
+				// The login off the device passes no platform init: no social service is given.
+				Live<MainMenuSceneUI>().OnGoogle();
+				bool? signedIn = null;
+				Singleton<Garlania.Social.Social>.Inst.Authenticate(x => signedIn = x);
+				Assert.False(signedIn);
+				Assert.False(Singleton<Garlania.Social.Social>.Inst.IsAuthenticated());
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void LobbyGaugeGradesTheTeamPowerByTheRankingTable()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());

@@ -4,6 +4,7 @@ namespace Garlania.Social
 {
     /// <summary>
     /// The platform's social sign-in for achievements, through the ISocial given to SocialInit.
+    /// With none given (a login that does not pass the platform's init) it answers not signed in.
     /// </summary>
     public class Social
     {
@@ -16,11 +17,16 @@ namespace Garlania.Social
 
         public bool IsAuthenticated()
         {
-            return social.IsAuthenticated();
+            return social != null && social.IsAuthenticated();
         }
 
         public void Authenticate(Action<bool> onAuthenticate)
         {
+            if (social == null)
+            {
+                onAuthenticate(false);
+                return;
+            }
             social.Authenticate(onAuthenticate);
         }
     }
