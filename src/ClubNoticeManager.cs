@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Club news lines waiting for the ticker, oldest first.
+/// Club news lines waiting for the ticker, oldest first; each frame hands one on to the ticker
+/// (BroadCastManager) as players' news.
 /// </summary>
 public class ClubNoticeManager : Singleton<ClubNoticeManager>
 {
@@ -14,5 +15,7 @@ public class ClubNoticeManager : Singleton<ClubNoticeManager>
 
 	public void Update()
 	{
+		if (notices.Count > 0)
+			Singleton<BroadCastManager>.Inst.AddBroadCast(notices.Dequeue(), false);
 	}
 }

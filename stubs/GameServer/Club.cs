@@ -231,6 +231,16 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>The club listener of a game server; null while no client has asked for it.</summary>
+		public static Server ClubServerOf(Server server)
+		{
+			lock (clubs)
+			{
+				Server club;
+				return clubServers.TryGetValue(server, out club) ? club : null;
+			}
+		}
+
 		// The club server's address: this game server's second listener, on a free port.
 		static void OnConnect(Session session, PacketRead request)
 		{

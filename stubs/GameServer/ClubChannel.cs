@@ -2,7 +2,8 @@
 // made, answered the way the client's GProtocol.OnRecv_* read them: the club channel's own requests
 // (PROTOCOL_TYPE_CX: join the club server, community and its notices, quit, expel, grade change, daily gift, buffs), which
 // come on the club listener or the game listener, and the club requests of the game channel (my club,
-// members, join requests and their accept/refuse, ask to join, buffs, missions, club war).
+// members, join requests and their accept/refuse, ask to join, buffs, missions, club war). A player who
+// joins is told as news (E_CLUB_NEWSFEED) to the club's members on the club server.
 using System;
 using System.Collections.Generic;
 
@@ -140,6 +141,34 @@ namespace GameServer
 		}
 
 		const byte RES_NOT_CLUB_USER = 95;
+
+		const byte FEED_MEMBER = 4;				// the client's Club.NewsFeeds.FeedType.Member, of value 0: joined
+		static int lastFeedIndex;
+
+		/// <summary>The club server tells the club's members on it that the player joined.</summary>
+		public static void SendJoinNews(Server server, ClubEntry club, Account joined)
+		{
+			Server clubServer = Club.ClubServerOf(Club.GameServerOf(server));
+			if (clubServer == null)
+				return;
+			Answer news = new Answer();
+			news.Write(System.Threading.Interlocked.Increment(ref lastFeedIndex));
+			news.Write(FEED_MEMBER);
+			news.Write(joined.teamName);
+			news.Write(0);				// joined
+			news.Write(0);
+			news.Write(0);				// seconds ago
+			List<Account> members;
+			lock (club)
+				members = new List<Account>(club.members);
+			foreach (Account member in members)
+			{
+				Session session = clubServer.SessionOf(member);
+				if (session != null)
+					Send(session, Cx.E_CLUB_NEWSFEED, news);
+			}
+			Console.WriteLine("club news " + club.clubKey + " joined " + joined.teamName);
+		}
 
 		// The notices of the club, by slot; no chat or news kept.
 		static void OnCommunity(Session session, PacketRead request)
@@ -309,6 +338,8 @@ namespace GameServer
 				}
 			}
 			SendJoinFinish(session, result, clubKey);
+			if (result == Club.OK)
+				SendJoinNews(session.server, club, session.account);
 		}
 
 		static void SendJoinFinish(Session session, byte result, int clubKey)
@@ -405,6 +436,8 @@ namespace GameServer
 					SendJoinFinish(joined, Club.OK, club.clubKey);
 			}
 			session.Send(PROTOCOL_TYPE.A_CLUB_JOIN_RECV_CONFIRM, answer);
+			if (result == Club.OK)
+				SendJoinNews(session.server, club, join.account);
 		}
 
 		static void OnRefuse(Session session, PacketRead request)

@@ -167,6 +167,36 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void AMemberWhoJoinsIsClubNewsOnTheTickerOutOfTheClubHouse()
+		{
+			server::GameServer.Server server = EnterOwnClub("club-test-news");
+			try
+			{
+				// In the club house the master's accept comes back as the club's news.
+				ClubManager clubMgr = Singleton<ClubManager>.Inst;
+				int accepted = AcceptOne(clubMgr);
+				StepUntil(() => clubMgr.community.mainfeed != null && clubMgr.community.mainfeed.who == clubMgr.members.Find(accepted).userName);
+
+				// Back in the lobby (the club server's connection goes on) another player joins: the news goes to the ticker.
+				AppScene.Load(SceneType.MainMenuScene);
+				StepUntil(() => AppScene.scene is MainMenuScene && Live<MainMenuSceneUI>() != null);
+				GameBottomUI ticker = new GameObject("GameBottom").AddComponent<GameBottomUI>();
+				server::GameServer.ClubEntry club = server::GameServer.Club.ByKey(clubMgr.clubBase.clubKey);
+				server::GameServer.Account joiner = server::GameServer.ClubChannel.KeptAccount("Joiner " + club.clubKey);
+				club.members.Add(joiner);
+				server::GameServer.ClubChannel.SendJoinNews(server, club, joiner);
+				UILabel line = ticker.GetComponentsInChildren<UILabel>(true).First(x => x.name == "label_BroadCast");
+				StepUntil(() => string.IsNullOrEmpty(line.text) == false);
+				Assert.Equal(joiner.teamName, clubMgr.community.mainfeed.who);
+				Assert.Equal(clubMgr.community.mainfeed.GetColorString(), line.text);
+			}
+			finally
+			{
+				Leave(server);
+			}
+		}
+
 		static bool Answered(PROTOCOL_TYPE_CX type)
 		{
 			bool answered = Packet.Lock(type);
