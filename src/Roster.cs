@@ -211,6 +211,15 @@ public class Roster
     }
 
     /// <summary>
+    /// The slot of the lineup without DH where the starting pitcher bats: left empty with no field
+    /// position, so GetLineupPlayer fills it with the starter of the moment.
+    /// </summary>
+    public void ApplyStarterLineup(int idx)
+    {
+        lineupBattersDHx[idx].Apply(rosterNo, PlayerPosition.DH, null);
+    }
+
+    /// <summary>
     /// ラインナップをクリア
     /// </summary>
     public void ClearLineup()

@@ -75,7 +75,11 @@ namespace Net
                     PlayerPosition position = (PlayerPosition)reader.ReadByte();
                     byte lineupIndex = reader.ReadByte();
                     bool isDH = reader.ReadByte() == 1;
-                    roster.ApplyLineup(lineupIndex, position, card, isDH);
+                    // Without DH the starter bats in a slot of no card and no field position.
+                    if (card == null && isDH == false && position == PlayerPosition.DH)
+                        roster.ApplyStarterLineup(lineupIndex);
+                    else
+                        roster.ApplyLineup(lineupIndex, position, card, isDH);
                 }
             }
 

@@ -167,10 +167,11 @@ namespace GameServer
 						if (slot.isPitcher == false && position != DH)
 							data.lineupWithoutDH.Add(new Slot { uid = slot.uid, position = position, index = slot.index });
 					}
-					// Without DH the starting pitcher bats in the DH's order, on a slot of no field position (DH's value).
-					Slot dh = data.lineup.Find(s => s.position == DH), starter = data.lineup.Find(s => s.isPitcher && s.index == 0);
-					if (dh != null && starter != null)
-						data.lineupWithoutDH.Add(new Slot { uid = starter.uid, position = DH, index = dh.index });
+					// Without DH the starting pitcher bats in the DH's order, on a slot of no field position (DH's value)
+					// and no card: the client fills it with the starter of the moment.
+					Slot dh = data.lineup.Find(s => s.position == DH);
+					if (dh != null)
+						data.lineupWithoutDH.Add(new Slot { uid = 0, position = DH, index = dh.index });
 					Console.WriteLine("team " + account.teamNo + " of " + account.teamName + ": players " + string.Join(",", data.cards.ConvertAll(c => c.playerID)));
 					for (int i = 0; i < staffTable.GetLength(0); ++i)
 					{

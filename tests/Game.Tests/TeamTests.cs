@@ -165,6 +165,35 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LineupWithoutDHBatsTheNewStarterAlsoAfterANewLogin()
+		{
+			server::GameServer.Server server = StartInLobby("team-test-dh-starter");
+			try
+			{
+				TeamManageRosterScene roster = OpenRoster();
+				roster.ChangeLineupType(TeamManage.Roster.LineupType.Pitcher, true);
+				roster.OnClickLineupCard(roster.lineupList[0]);
+				roster.OnClickLineupCard(roster.lineupList[2]);
+				roster.ApplyChangeStep();
+				StepUntil(() => roster.lineupList[0].uniqueID == 3);
+				Live<TeamManageRosterSceneUI>().OnClickBatter();
+				Live<TeamManageRosterSceneUI>().OnClick_DHx();
+				Assert.Equal(new[] { 5, 6, 7, 8, 9, 10, 11, 12, 3 }, roster.lineupList.Select(p => p.uniqueID));
+
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				StartInLobby(server, "team-test-dh-starter");
+				roster = OpenRoster();
+				Live<TeamManageRosterSceneUI>().OnClickBatter();
+				Live<TeamManageRosterSceneUI>().OnClick_DHx();
+				Assert.Equal(new[] { 5, 6, 7, 8, 9, 10, 11, 12, 3 }, roster.lineupList.Select(p => p.uniqueID));
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
 		public void SwapWithOneCardPickedIsRefusedAndNothingChanges()
 		{
 			server::GameServer.Server server = StartInLobby("team-test-refuse");
