@@ -33,6 +33,7 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 		case PROTOCOL_TYPE.E_NOTICE:					OnRecv_E_NOTICE(reader); break;
 		case PROTOCOL_TYPE.E_SHOP_CHAIN_LIST:			OnRecv_E_SHOP_CHAIN_LIST(reader); break;
 		case PROTOCOL_TYPE.E_CARD_SELECT:				OnRecv_E_CARD_SELECT(reader); break;
+		case PROTOCOL_TYPE.E_CARD_OPEN:					OnRecv_E_CARD_OPEN(reader); break;
 		case PROTOCOL_TYPE.A_USER_CASH_INFO:			OnRecv_A_USER_CASH_INFO(reader); break;
 		case PROTOCOL_TYPE.A_SHOP_EVENT:				OnRecv_A_SHOP_EVENT(reader); break;
 		case PROTOCOL_TYPE.A_SHOP_LIST:					OnRecv_A_SHOP_LIST(reader); break;
@@ -77,6 +78,14 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 			}
 			break;
 		}
+	}
+
+	/// <summary> A package opened: its cards joined the team; today's player bought shows in its box. </summary>
+	private void OnRecv_E_CARD_OPEN(PacketRead reader)
+	{
+		Net.CardOpenInfo info;
+		if (Net.GProtocol.OnRecv_E_CARD_OPEN(reader, out info).isOK && MainUI.IsActiveUI(UI.TodayPlayerBoxUI))
+			TodayPlayerBoxUI.RefreshPurchase(info.obtainCards[0].playerID, (byte)info.obtainCards[0].playStyle);
 	}
 
 	private void OnRecv_A_USER_LINEUP(PacketRead reader)

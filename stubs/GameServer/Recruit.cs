@@ -213,7 +213,7 @@ namespace GameServer
 			return playerIDs = ids.ToArray();
 		}
 
-		static int NextCardUID(Team.Data team)
+		public static int NextCardUID(Team.Data team)
 		{
 			int uid = 0;
 			foreach (Team.Card c in team.cards)

@@ -11,7 +11,9 @@
 // Today's player (R_SHOP_DAILY_CARD_LIST, R_SHOP_DAILY_CARD_CHECK, R_SHOP_DAILY_CARD_UPDATE_BUY, read by
 // GProtocol.OnRecv_A_SHOP_DAILY_CARD_*): the hot goods (GoodsCategory.Hot, the recruit lobby's shop)
 // hold the today's player goods; each account is offered three players of the server's random
-// choice over the rows of Player.txt, and may swap the ones it selects for new ones for cash.
+// choice over the rows of Player.txt, and may swap the ones it selects for new ones for cash. Its
+// purchase gives one of the offered players, drawn by the server: the card joins the team and comes as
+// the goods' package opened (E_CARD_OPEN, read by GProtocol.OnRecv_E_CARD_OPEN).
 using System;
 using System.Collections.Generic;
 
@@ -234,7 +236,8 @@ namespace GameServer
 			}
 			if (g.bonusItemUID != 0)
 				Mail.Give(account, g.bonusItemUID, g.bonusCount);
-			Upgrade.Item stack = Upgrade.GiveItem(account, g.itemUID, g.itemCount);
+			Team.Card card = g.category == TODAY_PLAYER ? TodayPlayerBought(account) : null;
+			Upgrade.Item stack = card == null ? Upgrade.GiveItem(account, g.itemUID, g.itemCount) : null;
 
 			Console.WriteLine("shop buy " + account.userID + " " + goodsID);
 			answer.Write(BOUGHT);
@@ -251,6 +254,34 @@ namespace GameServer
 			answer.Write(stack != null ? stack.uid : 0);	// the stack it joined; none for goods
 			answer.Write(SOURCE_SHOP);
 			session.Send(PROTOCOL_TYPE.A_SHOP_BUY, answer);
+			if (card == null)
+				return;
+			Answer open = new Answer();
+			open.Write(g.itemUID);						// the package opened
+			open.Write((byte)1);
+			open.Write(card.uid);
+			open.Write(card.playerID);
+			open.Write(Upgrade.EnchantOf(card));
+			open.Write(Ability.SkillOf(card));
+			open.Write(Upgrade.PriceOf(Upgrade.EnchantOf(card)));
+			open.Write(Ability.StyleOf(card));
+			open.Write((byte)0);						// rank
+			session.Send(PROTOCOL_TYPE.E_CARD_OPEN, open);
+		}
+
+		/// <summary>Today's player bought: one of the players offered, drawn by the server, joins the team.</summary>
+		static Team.Card TodayPlayerBought(Account account)
+		{
+			int[] players = TodayPlayersOf(account);
+			Team.Data team = Team.Of(account);
+			lock (players)
+			lock (team)
+			{
+				Team.Card card = new Team.Card { uid = Recruit.NextCardUID(team), playerID = players[random.Next(players.Length)] };
+				team.cards.Add(card);
+				Console.WriteLine("today player " + account.userID + " bought player " + card.playerID + " card " + card.uid);
+				return card;
+			}
 		}
 
 		/// <summary>The purchase is made known; the store's payment is what decides it.</summary>

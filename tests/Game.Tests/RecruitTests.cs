@@ -459,6 +459,25 @@ namespace Game.Tests
 				RefreshUI.Clear();
 				EnterLobby(server, account.userID, 0);
 
+				// No cash yet: refused, nothing given.
+				int cards = server::GameServer.Team.Of(account).cards.Count;
+				Live<MainMenuSceneUI>().OnScout();
+				StepUntil(() => AppScene.scene is PlayerRecruitScene && Live<TodayPlayerCardUI>() != null);
+				Live<TodayPlayerCardUI>().OnClickGoods();
+				StepUntil(() => Live<TodayPlayerBoxUI>() != null);
+				Live<TodayPlayerBoxUI>().OnClickPurchase();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => MessageUI.main != null && MessageUI.main.GetComponentsInChildren<UILabel>(true).Any(l => l.text == Manage.Utility.GetString(936344)));
+				Assert.Equal(cards, server::GameServer.Team.Of(account).cards.Count);
+
+				// Back closes the box, then the recruit lobby.
+				StepFrames(60);
+				AppMaster.OnBack();
+				StepUntil(() => Live<TodayPlayerBoxUI>() == null);
+				AppMaster.OnBack();
+				StepUntil(() => Live<MainMenuSceneUI>() != null && AppScene.scene is MainMenuScene);
+
 				// The second daily mission (done) pays 100 cash, the price of today's player.
 				Live<MainMenuSceneUI>().OnMission();
 				StepUntil(() => AppScene.scene is MissionScene && Singleton<MissionDailyManager>.Inst.GetMissionDailyData(2) != null);
@@ -470,6 +489,7 @@ namespace Game.Tests
 				StepFrames(10);
 				AppMaster.OnBack();
 				StepUntil(() => Live<MainMenuSceneUI>() != null && AppScene.scene is MainMenuScene);
+				RefreshUI.Clear();		// the first visit's recruit screens left their refreshes registered (their keys are hidden strings)
 				Live<MainMenuSceneUI>().OnScout();
 				StepUntil(() => AppScene.scene is PlayerRecruitScene && Live<TodayPlayerCardUI>() != null);
 				Live<TodayPlayerCardUI>().OnClickGoods();
@@ -478,23 +498,16 @@ namespace Game.Tests
 				StepUntil(() => Live<MessageBoxUI>() != null);
 				Live<MessageBoxUI>().OnClickOk();
 				StepUntil(() => account.cash == 0 && Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_CASH) == 0);
-				server::GameServer.Upgrade.Item bought = server::GameServer.Upgrade.ItemsOf(account).Single(i => i.itemID == 74000001);
-				Assert.Equal(1, bought.count);
-				StepUntil(() => Singleton<ItemManager>.Inst.GetItemByItemID(74000001) != null);
 
-				// No cash left: refused, nothing given.
-				StepFrames(10);
-				Live<TodayPlayerBoxUI>().OnClickPurchase();
-				StepUntil(() => Live<MessageBoxUI>() != null);
-				Live<MessageBoxUI>().OnClickOk();
-				StepUntil(() => MessageUI.main != null && MessageUI.main.GetComponentsInChildren<UILabel>(true).Any(l => l.text == Manage.Utility.GetString(936344)));
-				Assert.Equal(1, bought.count);
-				Assert.Equal(0, account.cash);
-
-				// Back closes the box (its completion animation put back on its first frame).
-				StepFrames(60);
-				AppMaster.OnBack();
-				StepUntil(() => Live<TodayPlayerBoxUI>() == null);
+				// One of the players offered joins the team, and the box's completion view shows him.
+				server::GameServer.Team.Card bought = server::GameServer.Team.Of(account).cards.Skip(cards).Single();
+				Assert.Contains(bought.playerID, server::GameServer.Shop.TodayPlayersOf(account));
+				StepUntil(() => Singleton<CardManager>.Inst.FindCard(bought.uid) != null);
+				Assert.Equal(bought.playerID, Singleton<CardManager>.Inst.FindCard(bought.uid).playerID);
+				TodayPlayerItemUI complete = Live<TodayPlayerBoxUI>().GetComponentsInChildren<TodayPlayerItemUI>(true).Single(i => i.name == "completeItemUI");
+				StepUntil(() => complete.GetComponentInChildren<DualCardItem>(true) != null && complete.GetComponentInChildren<DualCardItem>(true).playerID == bought.playerID);
+				Assert.False(Live<TodayPlayerBoxUI>().transform.Find("go_DefaultUI").gameObject.activeSelf);
+				Assert.True(Live<TodayPlayerBoxUI>().transform.Find("go_CompleteUI").gameObject.activeSelf);
 			}
 			finally
 			{
