@@ -521,6 +521,7 @@ namespace GameServer
 			Mail.Give(session.account, POINT_ITEM, items);
 			if (rank == 1)
 				Mission.AwardTrophy(session.account, SEASON_TROPHY);
+			Console.WriteLine("season pennant " + session.account.userID + " rank " + rank + ": " + POINT_ITEM + " x" + items + " by mail" + (rank == 1 ? ", trophy " + SEASON_TROPHY : ""));
 			if (played.postSeason)
 				StartPostSeason(played);
 			else
@@ -930,17 +931,37 @@ namespace GameServer
 			played.seriesRank = PLAYOFF;
 		}
 
-		/// <summary>1 for the most wins; a team with as many wins and fewer losses ranks first.</summary>
+		/// <summary>The team's rank among the teams of its league and division, as the client's
+		/// Season.TeamRanking ranks them: 1 for the best win rate (draws left out), then the most wins,
+		/// then the fewest losses; teams of the same record share a rank.</summary>
 		static int RankOf(Played played, int team)
 		{
 			Standing own = played.standings[team];
+			int[] group = GroupOf(played, team);
 			int rank = 1;
-			foreach (Standing other in played.standings.Values)
+			foreach (KeyValuePair<int, Standing> other in played.standings)
 			{
-				if (other.win > own.win || (other.win == own.win && other.loss < own.loss))
+				int[] otherGroup = GroupOf(played, other.Key);
+				if (otherGroup[0] == group[0] && otherGroup[1] == group[1] && Better(other.Value, own))
 					rank++;
 			}
 			return rank;
+		}
+
+		/// <summary>The team's league and division, from the client's TeamGroup row of its TeamList row's
+		/// team no (none: 0, 0); the user's team plays in league 1, as the client places it.</summary>
+		static int[] GroupOf(Played played, int team)
+		{
+			int[] list = TableRows("TeamList.txt").Find(r => r[0] == team);
+			int[] row = list == null ? null : TableRows("TeamGroup.txt").Find(r => r[0] == list[1]);
+			return new[] { team == played.userTeam ? 1 : row == null ? 0 : row[10], row == null ? 0 : row[11] };
+		}
+
+		static bool Better(Standing a, Standing b)
+		{
+			float rateA = a.win + a.loss <= 0 ? 0f : (float)a.win / (a.win + a.loss);
+			float rateB = b.win + b.loss <= 0 ? 0f : (float)b.win / (b.win + b.loss);
+			return rateA != rateB ? rateA > rateB : a.win != b.win ? a.win > b.win : a.loss < b.loss;
 		}
 	}
 }

@@ -444,6 +444,17 @@ namespace Game.Tests
 				// The first page's next is its own button's.
 				Live<SeasonResultGoldenGlovePageUI>().OnNextPage();
 				Assert.Equal(SeasonResultScene.Page.BestCP, ((SeasonResultScene)SubScene()).currPage);
+				while (((SeasonResultScene)SubScene()).currPage != SeasonResultScene.Page.PennantRace)
+					((SeasonResultScene)SubScene()).OnNextPage();
+
+				// The pennant page's rank (in the user's league and division) is the one the server rewards: its
+				// items by mail, and the season trophy for the first.
+				server::GameServer.Account account = server.accounts.FindOrCreate("season-finish-team");
+				int rank = seasonMgr.rewardInfo.providedRewardInfo.seasonRank;
+				Assert.Equal(rank.ToString(), Live<SeasonResultPennantRacePageUI>().gameObject.FindChildComponentByName<UILabel>("label_UserRank").text);
+				Assert.Equal(rank == 1 ? 3 : rank == 2 ? 2 : 1, server::GameServer.Mail.Of(account).Last().itemCount);
+				var seasonTrophy = Singleton<TrophyRoomManager>.Inst.GetTrophyData(server::GameServer.Season.SEASON_TROPHY);
+				Assert.Equal(rank == 1 ? 1 : 0, seasonTrophy == null ? 0 : seasonTrophy.totalCount);
 				for (int page = 0; page < 8 && SubScene() is SeasonResultScene; page++)
 					((SeasonResultScene)SubScene()).OnNextPage();
 				StepUntil(() => AppScene.scene is MainMenuScene);
@@ -511,6 +522,7 @@ namespace Game.Tests
 				// The pennant's awards bring their items (by mail) and the playoffs: every team is seeded by its rank.
 				var seasonTrophy = Singleton<TrophyRoomManager>.Inst.GetTrophyData(server::GameServer.Season.SEASON_TROPHY);
 				int trophies = seasonTrophy == null ? 0 : seasonTrophy.totalCount;
+				int shownRank = seasonMgr.teamRanking.GetRanking(seasonMgr.userTeam.league, seasonMgr.userTeam.division).teamRanks.Single(t => t.teamID == seasonMgr.userTeamID).ranking;
 				((SeasonMainScene)SubScene()).OnMatchStart();
 				StepUntil(() => seasonMgr.seriesType == SeasonSeries.PostSeason_A && seasonMgr.status == SeasonStatus.Playing && SubScene() is SeasonMainScene);
 				Assert.Equal(mails + 1, server::GameServer.Mail.Of(account).Count);
@@ -519,6 +531,8 @@ namespace Game.Tests
 				Assert.NotNull(seasonMgr.GetUserMatchPlay());
 
 				// The pennant won (first, ties too) brings the season trophy to the account and the client's trophy room; another rank none.
+				// The rank is the user's in his league and division, as the pennant's standings showed it.
+				Assert.Equal(shownRank, seasonMgr.rewardInfo.providedRewardInfo.seasonRank);
 				int won = seasonMgr.rewardInfo.providedRewardInfo.seasonRank == 1 ? 1 : 0;
 				int held;
 				server::GameServer.Mission.TrophiesOf(account).TryGetValue(server::GameServer.Season.SEASON_TROPHY, out held);
