@@ -447,12 +447,13 @@ namespace Game.Tests
 				while (((SeasonResultScene)SubScene()).currPage != SeasonResultScene.Page.PennantRace)
 					((SeasonResultScene)SubScene()).OnNextPage();
 
-				// The pennant page's rank (in the user's league and division) is the one the server rewards: its
-				// items by mail, and the season trophy for the first.
+				// The pennant page's rank (in the user's league and division) is the one the server rewards: the
+				// items of its SeasonPennantRaceReward row by mail, and the season trophy for the first.
 				server::GameServer.Account account = server.accounts.FindOrCreate("season-finish-team");
 				int rank = seasonMgr.rewardInfo.providedRewardInfo.seasonRank;
 				Assert.Equal(rank.ToString(), Live<SeasonResultPennantRacePageUI>().gameObject.FindChildComponentByName<UILabel>("label_UserRank").text);
-				Assert.Equal(rank == 1 ? 3 : rank == 2 ? 2 : 1, server::GameServer.Mail.Of(account).Last().itemCount);
+				ItemUnit reward = Season.Utility.GetTeamRankReward(rank, 1)[0];
+				Assert.Equal(reward.itemID + " x" + reward.itemCount, server::GameServer.Mail.Of(account).Last().itemUID + " x" + server::GameServer.Mail.Of(account).Last().itemCount);
 				var seasonTrophy = Singleton<TrophyRoomManager>.Inst.GetTrophyData(server::GameServer.Season.SEASON_TROPHY);
 				Assert.Equal(rank == 1 ? 1 : 0, seasonTrophy == null ? 0 : seasonTrophy.totalCount);
 				for (int page = 0; page < 8 && SubScene() is SeasonResultScene; page++)
