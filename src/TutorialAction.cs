@@ -12,6 +12,10 @@ public abstract class TutorialAction
 	public object ActionObject;
 	/// <summary> True while the step waits on the player's own play; the shown step takes no tap. </summary>
 	public bool isPause { get; private set; }
+	/// <summary> True while the step waits on the player's play: shown and paused, or hidden while the play runs. </summary>
+	public bool isWaiting { get { return isPause || parent.isHidden; } }
+	/// <summary> The action played last (the derived class's Type); -1 before the first. </summary>
+	public int playingType { get { return currentType; } }
 
 	protected TutorialUI parent;
 	protected Queue<int> queue = new Queue<int>();
@@ -40,6 +44,12 @@ public abstract class TutorialAction
 		}
 	}
 
+	/// <summary> A newly shown step takes taps again. </summary>
+	public void OnShown()
+	{
+		isPause = false;
+	}
+
 	public abstract void Play(int index);
 	public abstract void Update();
 
@@ -47,7 +57,7 @@ public abstract class TutorialAction
 	protected void Stop()
 	{
 		isPause = false;
-		parent.OnNextPlay();
+		parent.ShowNext();
 	}
 
 	/// <summary> The step stays shown and waits until Resume. </summary>
@@ -60,7 +70,7 @@ public abstract class TutorialAction
 	protected void Resume()
 	{
 		isPause = false;
-		parent.OnNextPlay();
+		parent.ShowNext();
 	}
 
 	/// <summary> The player's play has done every step before index; Resume then shows index. </summary>

@@ -41,6 +41,9 @@ public class TutorialUI : UIBase
 	TutorialAction action;
 	TutorialInfoTBL.TYPE type = TutorialInfoTBL.TYPE.NONE;
 
+	/// <summary> True while the current step is hidden for the player's play. </summary>
+	public bool isHidden { get; private set; }
+
 	/// <summary>
 	/// Opens the running tutorial on actionObject (the scene part its actions drive). bNext: the
 	/// step saved in TutorialManager.CurrentTutorialSubIndex was already played (it changed the
@@ -103,6 +106,9 @@ public class TutorialUI : UIBase
 	void Show(int index)
 	{
 		Singleton<TutorialManager>.Inst.CurrentTutorialSubIndex = index;
+		isHidden = false;
+		if (action != null)
+			action.OnShown();
 		for (int i = 0; i < ItemList.Count; i++)
 			ItemList[i].gameObject.SetActive(i == index);
 
@@ -110,15 +116,23 @@ public class TutorialUI : UIBase
 			DataGlobalProtocol.OnSend_R_TUTORIAL_COMPLETE((int)type);
 	}
 
-	/// <summary> Hides step index while the player plays; OnNextPlay shows the one after it. </summary>
+	/// <summary> Step index is the current one, hidden (no step shows) while the player plays; ShowNext shows the one after it. </summary>
 	public void Hide(int index)
 	{
 		Singleton<TutorialManager>.Inst.CurrentTutorialSubIndex = index;
-		if (index >= 0 && index < ItemList.Count)
-			ItemList[index].gameObject.SetActive(false);
+		isHidden = true;
+		for (int i = 0; i < ItemList.Count; i++)
+			ItemList[i].gameObject.SetActive(false);
 	}
 
+	/// <summary> The action's own play is done: its waiting step goes on, once. </summary>
 	public void OnNextPlay()
+	{
+		if (action == null || action.isWaiting)
+			ShowNext();
+	}
+
+	public void ShowNext()
 	{
 		Show(Singleton<TutorialManager>.Inst.CurrentTutorialSubIndex + 1);
 	}
@@ -127,14 +141,14 @@ public class TutorialUI : UIBase
 	{
 		if (action != null && action.isPause)
 			return;
-		OnNextPlay();
+		ShowNext();
 	}
 
 	void OnAction(int number)
 	{
 		if (action == null)
 		{
-			OnNextPlay();
+			ShowNext();
 			return;
 		}
 		if (action.isPause)

@@ -23,6 +23,8 @@ namespace Match
 		{
 			/// <summary> What the last pitch ended in, for the screens. </summary>
 			public HitResult hitResult { get; private set; }
+			/// <summary> Set by a mode that forces the swing's outcome: a swing at the pitch is a home run (true) or a single (false). </summary>
+			public bool? forcedHomerun;
 
 			/// <summary> One pitch; true when it ended the at-bat, with the turn's result. </summary>
 			public bool Pitch(bool inZone, bool swing, out SimulationTurnResult result)
@@ -51,6 +53,11 @@ namespace Match
 						gameInfo.IncStrikeCount();
 					else
 						gameInfo.IncBallCount();
+				}
+				else if (forcedHomerun.HasValue)
+				{
+					atBat = forcedHomerun.Value ? AtBatResult.Homerun : AtBatResult.Single;
+					done = true;
 				}
 				else
 				{

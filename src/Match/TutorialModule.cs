@@ -4,8 +4,8 @@ namespace Match
 	/// The tutorial match: local play from the situation of the team's tutorial setup
 	/// (TutorialInGameTBL: the score, the inning and its half, the count and the outs), over which
 	/// the tutorial's steps (TutorialUI, with this module as what its actions drive) are shown from
-	/// the first batter on. A step that waits on the play goes on when the play is ready for it:
-	/// the opening step once the pitch is awaited, a pitch step once the pitch is judged.
+	/// the first batter on. A step that waits on the play goes on when that play happens: the pitch
+	/// awaited, the ball away, or the pitch judged (each hook below names its steps).
 	/// </summary>
 	public class TutorialModule : SinglePlayModule
 	{
@@ -15,7 +15,7 @@ namespace Match
 		public bool bTime;
 
 		private bool isTutorialOpen;
-		private bool isPitchAwaited;
+		private bool isLeadAwaited;
 
 		public override PlayModuleType GetModuleType() { return PlayModuleType.Tutorial; }
 
@@ -31,8 +31,6 @@ namespace Match
 			gameInfo.gameScore.SetInningType((InningType)data.Starthalf);
 			gameInfo.homeScore = data.Score[0];
 			gameInfo.awayScore = data.Score[1];
-			gameInfo.SetStrikeCount(data.StrikeCount);
-			gameInfo.SetBallCount(data.BallCount);
 			while (gameInfo.outCount < data.OutCount)
 				gameInfo.IncOutCount();
 			gameInterface.OnRefreshScoreBoard();
@@ -44,43 +42,123 @@ namespace Match
 			if (isTutorialOpen)
 				return;
 			isTutorialOpen = true;
+			// The setup's count is the first batter's.
+			TutorialInGameData data = TutorialInGameTBL.GetData(gameMgr.homeTeam.teamInfo.teamID);
+			if (data != null)
+			{
+				gameInfo.SetStrikeCount(data.StrikeCount);
+				gameInfo.SetBallCount(data.BallCount);
+				gameInterface.OnRefreshScoreBoard();
+			}
 			TutorialUI.Open(this, false);
 		}
 
+		/// <summary> The pitch is awaited in the view of the user's player: the pitcher's, or the batter's. </summary>
 		protected override void OnEnterPitchAndSteal()
 		{
 			base.OnEnterPitchAndSteal();
-			isPitchAwaited = true;
+			if (defenseTeam.isMyTeam)
+				gameCamera.ActivePitcherCamera();
+			else
+				gameCamera.ActiveBatterCamera(attackTeam.curBatter.isLeftHand);
 		}
 
+		/// <summary>
+		/// The pitch is awaited: the opening step, the hold, the throws to the bases and the hits' follow-ups
+		/// go on, and the inning change once the user's team is up. An AI pitcher throws only the pitch
+		/// that a step lets go (bTime).
+		/// </summary>
 		protected override void OnUpdatePitchAndSteal()
 		{
-			base.OnUpdatePitchAndSteal();
-			if (isPitchAwaited && tutorialAction != null && tutorialAction.isPause)
+			if (defenseTeam.isAI == false || bTime)
+				base.OnUpdatePitchAndSteal();
+			GoOn(TutorialAction_InGame.Type.Init, TutorialAction_InGame.Type.stealDefender, TutorialAction_InGame.Type.Base2,
+				TutorialAction_InGame.Type.Base1, TutorialAction_InGame.Type.swing, TutorialAction_InGame.Type.field);
+			if (attackTeam.isMyTeam)
+				GoOn(TutorialAction_InGame.Type.InningChange);
+			// The catcher's lead picks the pitch as the pitch is awaited: at the lead step it is awaited anew.
+			if (Waits(TutorialAction_InGame.Type.lead) && isLeadAwaited == false)
 			{
-				isPitchAwaited = false;
-				tutorialAction.SetResume();
+				isLeadAwaited = true;
+				gameMgr.SetGameState(StateType.PitchAndSteal);
 			}
+		}
+
+		/// <summary> The tutorial's forced pitch goes to its spot, and the AI batter takes it. </summary>
+		protected override void OnEnterThrowWait()
+		{
+			base.OnEnterThrowWait();
+			if (gameMgr.gameForce.isActive && gameMgr.gameForce.pitchForce.isForcePitch)
+			{
+				gameInfo.pitchPos = gameMgr.gameForce.pitchForce.pitchPosition;
+				gameInfo.aiSwing = false;
+			}
+		}
+
+		/// <summary> Under the forced hit, the user's swing at this pitch hits it. </summary>
+		protected override void OnEnterThrow()
+		{
+			base.OnEnterThrow();
+			gameInfo.isHit = attackTeam.isMyTeam && gameMgr.gameForce.isActive && gameMgr.gameForce.hitForce.isForceHit;
+		}
+
+		/// <summary>
+		/// The ball is away: the steal and the last pitch's steps go on. A pitch that a step let go stops in
+		/// flight until the swing, which is judged as the forced hit: a home run at the homerun step, else a single.
+		/// </summary>
+		protected override void OnUpdateThrow()
+		{
+			GoOn(TutorialAction_InGame.Type.steal1, TutorialAction_InGame.Type.PitchAndSteal3, TutorialAction_InGame.Type.homerun);
+			if (bTime && gameInfo.isSwing == false)
+				return;
+			judge.forcedHomerun = gameInfo.isSwing && gameInfo.isHit && tutorialAction != null
+				? tutorialAction.playingType == (int)TutorialAction_InGame.Type.homerunSwing : (bool?)null;
+			base.OnUpdateThrow();
+		}
+
+		protected override void OnExitThrow()
+		{
+			base.OnExitThrow();
+			bTime = false;
 		}
 
 		protected override void OnEnterThrowEnd()
 		{
 			base.OnEnterThrowEnd();
-			ResumeAfterPitch();
+			OnJudged();
 		}
 
 		protected override void OnEnterTurnEnd()
 		{
 			base.OnEnterTurnEnd();
-			ResumeAfterPitch();
+			OnJudged();
 		}
 
-		/// <summary> A step waiting on the pitch goes on once it is judged. </summary>
-		private void ResumeAfterPitch()
+		protected override void OnEnterScore()
 		{
-			isPitchAwaited = false;
-			if (tutorialAction != null && tutorialAction.isPause)
+			base.OnEnterScore();
+			OnJudged();
+		}
+
+		/// <summary> The pitch is judged: the throws and the swings that wait on it go on. </summary>
+		private void OnJudged()
+		{
+			GoOn(TutorialAction_InGame.Type.StartThrow, TutorialAction_InGame.Type.lead,
+				TutorialAction_InGame.Type.swing2, TutorialAction_InGame.Type.homerunSwing);
+		}
+
+		/// <summary> A step of one of these actions that waits on the play goes on. </summary>
+		private void GoOn(params TutorialAction_InGame.Type[] types)
+		{
+			if (Waits(types))
 				tutorialAction.SetResume();
+		}
+
+		/// <summary> True when the step of one of these actions waits on the play. </summary>
+		private bool Waits(params TutorialAction_InGame.Type[] types)
+		{
+			return tutorialAction != null && tutorialAction.isWaiting
+				&& System.Array.IndexOf(types, (TutorialAction_InGame.Type)tutorialAction.playingType) >= 0;
 		}
 	}
 }

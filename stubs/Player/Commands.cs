@@ -5,6 +5,9 @@
 //                               a public static method of that name on the type (call AppMaster OnBack)
 //   click Name                  sends OnClick to the object of that name (a UIButton runs its onClick)
 //   type Name text              sets the UIInput's value on the object of that name
+//   press X Y | move X Y        the mouse (a touch) goes down at / moves to the screen point X Y (pixels,
+//   release                     from the bottom left of the 1280x720 screen); release lets it go
+//   press Name | release Name   sends NGUI's OnPress(true) / OnPress(false) to the object of that name
 //   wait seconds                lets the frames run that long before the next command
 //   quit
 using System;
@@ -46,6 +49,9 @@ namespace Player
 				case "call": Call(words); break;
 				case "click": Click(Rest(line, 1)); break;
 				case "type": TypeText(words); break;
+				case "press": Press(words, true); break;
+				case "move": Input.Move(Point(words)); Console.WriteLine("moved to " + words[1] + " " + words[2]); break;
+				case "release": Press(words, false); break;
 				case "wait": waitLeft = float.Parse(words[1], CultureInfo.InvariantCulture); break;
 				case "quit": quit = true; break;
 				default: Console.WriteLine("unknown command: " + words[0]); break;
@@ -141,6 +147,37 @@ namespace Player
 			// A UIButton runs its onClick from its own OnClick, as a tap would.
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			Console.WriteLine("clicked " + name);
+		}
+
+		static Vector2 Point(string[] words)
+		{
+			return new Vector2(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
+		}
+
+		// At a point the mouse goes down or up; on a named object, NGUI's press message is sent as a touch on it would.
+		void Press(string[] words, bool pressed)
+		{
+			if (words.Length == 2)
+			{
+				GameObject go = FindObject(words[1]);
+				if (go == null)
+				{
+					Console.WriteLine("no live object " + words[1]);
+					return;
+				}
+				go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
+				Console.WriteLine((pressed ? "pressed " : "released ") + words[1]);
+			}
+			else if (pressed)
+			{
+				Input.Press(Point(words));
+				Console.WriteLine("pressed at " + words[1] + " " + words[2]);
+			}
+			else
+			{
+				Input.Release();
+				Console.WriteLine("released");
+			}
 		}
 
 		void TypeText(string[] words)

@@ -133,6 +133,7 @@ namespace UnityEngine
 			QuitRequested = false;
 			s_QuitSent = false;
 			Time.Reset();
+			Input.Release();
 			SceneManager.Reset();
 			Resources.Reset();
 		}

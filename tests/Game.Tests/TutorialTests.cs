@@ -25,7 +25,29 @@ namespace Game.Tests
 				EngineLoop.Step();
 				Thread.Sleep(5);
 			}
+			if (!done() && Diag != null) Console.WriteLine("DIAG " + Diag());
 			Assert.True(done());
+		}
+		static Func<string> Diag;
+
+		// The stick dragged from the centre of its area to the point and let go, a frame each.
+		static void Drag(Vector2 from, Vector2 to)
+		{
+			Input.Press(from);
+			EngineLoop.Step();
+			Input.Move(to);
+			EngineLoop.Step();
+			Input.Release();
+			EngineLoop.Step();
+		}
+
+		// A touch on the button and its release.
+		static void Press(GameObject button)
+		{
+			button.SendMessage("OnPress", true);
+			EngineLoop.Step();
+			button.SendMessage("OnPress", false);
+			EngineLoop.Step();
 		}
 
 		// A test before may have left the lobby before its requests were answered: their locks go, as in a fresh start.
@@ -114,22 +136,68 @@ namespace Game.Tests
 				Assert.Equal(100105, gameMgr.awayTeam.curBatter.playerID);
 				TutorialUI tutorial = Live<TutorialUI>();
 				Func<int> shown = () => tutorial.ItemList.FindIndex(item => item.gameObject.activeSelf);
+				Diag = () => "shown " + shown() + " sub " + Singleton<TutorialManager>.Inst.CurrentTutorialSubIndex + " hidden " + tutorial.isHidden + " state " + gameMgr.GetGameState() + " strikes " + gameMgr.gameInfo.strikeCount + " outs " + gameMgr.gameInfo.outCount + " half " + gameMgr.gameInfo.inningType;
 
-				// Tapped, the opening step readies the pitch and the pick comes up; the stick let go upward picks it.
+				// Each step tapped on; an action step that waits on the play goes on once the play is made.
+				Action<int> tapTo = next => { Live<TutorialItemUI>().OnNext(); StepUntil(() => shown() == next); };
+				// The opening step readies the pitch; the stick pushed up and let go picks it.
 				Assert.Equal(0, shown());
-				Live<TutorialItemUI>().OnNext();
-				StepUntil(() => shown() == 1 && gameMgr.GetGameState() == Match.StateType.PitchAndSteal);
-				Live<TutorialItemUI>().OnNext();
+				tapTo(1);
 				MatchPitcherUI pitcherUI = Live<MatchPitcherUI>();
-				pitcherUI.joystickUI.onEndEvent(new Joystick_N.Result { deltaPosition = new Vector2(0f, 1f) });
-				Assert.Equal(2, shown());
+				Live<TutorialItemUI>().OnNext();
+				Drag(new Vector2(640f, 360f), new Vector2(640f, 400f));
+				StepUntil(() => shown() == 2);
+				Assert.True(pitcherUI.pitchSelecterUI.isLock);
 
-				// The throw: its button let go, the pitch goes; judged, the tutorial is over.
+				// The throw: the pitch button held and let go, the pitch goes; judged a strike, the tutorial goes on.
+				tapTo(3);
 				Live<TutorialItemUI>().OnNext();
-				StepUntil(() => shown() == 3);
+				Press(pitcherUI.button_Pitch.gameObject);
+				StepUntil(() => shown() == 5);
+				Assert.Equal(2, gameMgr.gameInfo.strikeCount);
+
+				// The hold at first, then the catcher's lead: its pitch strikes the batter out, the third out.
+				tapTo(6);
+				tapTo(7);
 				Live<TutorialItemUI>().OnNext();
-				pitcherUI.button_Pitch.onRelease();
-				Assert.Equal(Match.StateType.ThrowWait, gameMgr.GetGameState());
+				Console.WriteLine("DIAG lead " + Diag() + " button active " + pitcherUI.button_Pitch.gameObject.activeInHierarchy + " picked " + pitcherUI.pitchSelecterUI.isLock);
+				Press(pitcherUI.button_Pitch.gameObject);
+				StepUntil(() => shown() == 9);
+				Assert.Equal(3, gameMgr.gameInfo.outCount);
+
+				// The throws to the bases; the inning changes and the user's team bats.
+				tapTo(10);
+				tapTo(11);
+				tapTo(12);
+				Assert.True(gameMgr.attackTeam.isMyTeam);
+				tapTo(13);
+
+				// The pitch stops in flight; the stick held on the ball, then the swing: a single.
+				Live<TutorialItemUI>().OnNext();
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.Throw);
+				MatchBatterUI batterUI = Live<MatchBatterUI>();
+				Console.WriteLine("DIAG swing zero " + gameMgr.ballMgr.splineZeroPos + " point " + Match.GameUtil.NGUIWorldToWorld(batterUI.batterPointUI.transform.position));
+				Input.Press(new Vector2(640f, 360f));
+				StepUntil(() => shown() == 14);
+				Input.Release();
+				tapTo(15);
+				Console.WriteLine("DIAG single " + Diag());
+				tapTo(16);
+				tapTo(17);
+				tapTo(18);
+
+				// The zone swing's button: a hit, the runners run.
+				Live<TutorialItemUI>().OnNext();
+				Press(batterUI.button_Swing.gameObject);
+				StepUntil(() => shown() == 21);
+				tapTo(22);
+				tapTo(23);
+				tapTo(24);
+
+				// The home run swing, then the end.
+				tapTo(25);
+				Console.WriteLine("DIAG homer " + Diag() + " score " + gameMgr.gameInfo.homeScore);
+				Live<TutorialItemUI>().OnNext();
 
 				// The server records it and mails its reward; the lobby comes back.
 				StepUntil(() => AppScene.scene is MainMenuScene);
