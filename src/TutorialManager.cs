@@ -78,9 +78,15 @@ public class TutorialManager : Singleton<TutorialManager>
 
     void OnTutorial(MsgID id)
     {
-        // Ok ends here; any other answer goes on to the daily check.
+        // Ok starts the in-game tutorial's match from the lobby; any other answer goes on to the
+        // daily check.
         if (id == MsgID.Ok)
+        {
+            Start(TutorialInfoTBL.TYPE.InGame);
+            TutorialLoader.Start(matchDataMgr, Singleton<UserBase>.Inst.TeamNo, TeamGroupTBL.GetData(Singleton<UserBase>.Inst.TeamNo).teamIsWithDH);
+            AppScene.Load(SceneType.GamePlayScene);
             return;
+        }
 
         if (DateTime.Today.Day != GameSetting.loginDate)
         {

@@ -11,7 +11,7 @@ namespace Match
 	{
 		/// <summary> The tutorial step that drives this match. </summary>
 		public TutorialAction_InGame tutorialAction;
-		/// <summary> Set by the tutorial step when its timed part may run. </summary>
+		/// <summary> Set by the tutorial step when its timed part may run: the AI pitcher's next pitch, which stops in flight until the swing. </summary>
 		public bool bTime;
 
 		private bool isTutorialOpen;

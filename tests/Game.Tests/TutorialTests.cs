@@ -25,12 +25,10 @@ namespace Game.Tests
 				EngineLoop.Step();
 				Thread.Sleep(5);
 			}
-			if (!done() && Diag != null) Console.WriteLine("DIAG " + Diag());
 			Assert.True(done());
 		}
-		static Func<string> Diag;
 
-		// The stick dragged from the centre of its area to the point and let go, a frame each.
+		// A touch pressed at one screen point, moved to another and let go, a frame each.
 		static void Drag(Vector2 from, Vector2 to)
 		{
 			Input.Press(from);
@@ -90,9 +88,15 @@ namespace Game.Tests
 				Assert.Equal("992005", Live<MessageBoxUI>().message);
 				Assert.False(Singleton<TutorialManager>.Inst.bCreate);
 				Assert.False(Singleton<TutorialManager>.Inst.bForceTutorialTry);
+
+				// Accepted, the in-game tutorial's match opens with its steps.
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => AppScene.scene is GamePlayScene && Live<TutorialItemUI>() != null);
+				Assert.Equal(TutorialInfoTBL.TYPE.InGame, Singleton<TutorialManager>.Inst.CurrentTutorial);
 			}
 			finally
 			{
+				Singleton<TutorialManager>.Inst.Clear();
 				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
 				server.Stop();
 			}
@@ -136,7 +140,6 @@ namespace Game.Tests
 				Assert.Equal(100105, gameMgr.awayTeam.curBatter.playerID);
 				TutorialUI tutorial = Live<TutorialUI>();
 				Func<int> shown = () => tutorial.ItemList.FindIndex(item => item.gameObject.activeSelf);
-				Diag = () => "shown " + shown() + " sub " + Singleton<TutorialManager>.Inst.CurrentTutorialSubIndex + " hidden " + tutorial.isHidden + " state " + gameMgr.GetGameState() + " strikes " + gameMgr.gameInfo.strikeCount + " outs " + gameMgr.gameInfo.outCount + " half " + gameMgr.gameInfo.inningType;
 
 				// Each step tapped on; an action step that waits on the play goes on once the play is made.
 				Action<int> tapTo = next => { Live<TutorialItemUI>().OnNext(); StepUntil(() => shown() == next); };
@@ -160,7 +163,6 @@ namespace Game.Tests
 				tapTo(6);
 				tapTo(7);
 				Live<TutorialItemUI>().OnNext();
-				Console.WriteLine("DIAG lead " + Diag() + " button active " + pitcherUI.button_Pitch.gameObject.activeInHierarchy + " picked " + pitcherUI.pitchSelecterUI.isLock);
 				Press(pitcherUI.button_Pitch.gameObject);
 				StepUntil(() => shown() == 9);
 				Assert.Equal(3, gameMgr.gameInfo.outCount);
@@ -176,12 +178,10 @@ namespace Game.Tests
 				Live<TutorialItemUI>().OnNext();
 				StepUntil(() => gameMgr.GetGameState() == Match.StateType.Throw);
 				MatchBatterUI batterUI = Live<MatchBatterUI>();
-				Console.WriteLine("DIAG swing zero " + gameMgr.ballMgr.splineZeroPos + " point " + Match.GameUtil.NGUIWorldToWorld(batterUI.batterPointUI.transform.position));
 				Input.Press(new Vector2(640f, 360f));
 				StepUntil(() => shown() == 14);
 				Input.Release();
 				tapTo(15);
-				Console.WriteLine("DIAG single " + Diag());
 				tapTo(16);
 				tapTo(17);
 				tapTo(18);
@@ -194,9 +194,9 @@ namespace Game.Tests
 				tapTo(23);
 				tapTo(24);
 
-				// The home run swing, then the end.
+				// The home run swing with the two runners on: three runs; then the end.
 				tapTo(25);
-				Console.WriteLine("DIAG homer " + Diag() + " score " + gameMgr.gameInfo.homeScore);
+				Assert.Equal(3, gameMgr.gameInfo.homeScore);
 				Live<TutorialItemUI>().OnNext();
 
 				// The server records it and mails its reward; the lobby comes back.
