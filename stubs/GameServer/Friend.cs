@@ -20,7 +20,7 @@ namespace GameServer
 		public const byte NO_RELATION = 4;		// nothing to accept, cancel, deny or delete
 		public const byte GIFT_DONE = 5;		// already sent today, nothing to receive, or no receives left
 
-		public const int RECV_MAX = 30;
+		public static int RECV_MAX { get { return GameCommon.Get(GameCommonData.FriendGiftGiveMax); } }
 		public const int FRIEND_POINT_ITEM = 49900009;	// the client's item of ITEM_EFFECT_CATEGORY.FriendPoint, among its money items (4990000N)
 		public const int FRIEND_POINT_GIFT = 10;
 

@@ -2,7 +2,8 @@
 // R_HOMERUNMODE_TICKET, R_HOMERUNMODE_START and R_HOMERUNMODE_END, answered the way the client's
 // GProtocol.OnRecv_A_HOMERUNMODE_* read them. The week's ranking holds the account and the team the
 // server keeps (Versus.OPPONENT_NAME), whose record is drawn once; a derby costs a free ticket, and
-// its end keeps the account's best point and pays points for the homeruns hit.
+// its end keeps the account's best point and pays the reward of its point's row of the client's
+// HomerunGameResult.table.txt (the money item GameMoney into the account's points, Cash into its cash).
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -16,7 +17,7 @@ namespace GameServer
 		public const int FREE_TICKETS = 3;
 		public const int WEEKLY_INDEX = 1;
 		const int WEEK_SECONDS = 7 * 24 * 60 * 60;
-		const int POINT_PER_HOMERUN = 10;		// the points paid for each homerun of a derby
+		const int GAME_MONEY_ITEM = 49900001, CASH_ITEM = 49900002;	// TBL_ItemTBL's money items
 
 		public class Data
 		{
@@ -145,12 +146,12 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_HOMERUNMODE_START, answer);
 		}
 
-		/// <summary>The derby's record: the best point kept, the rank, the points paid for its
-		/// homeruns. An end without a start: NO_CURRENCY.</summary>
+		/// <summary>The derby's record: the best point kept, the rank, the reward of its point's row
+		/// (HomerunGameResultRewardTBL, the first whose range holds it). An end without a start: NO_CURRENCY.</summary>
 		static void OnEnd(Session session, PacketRead request)
 		{
 			int point = request.ReadInt32();
-			int homeruns = request.ReadInt32();
+			request.ReadInt32();
 			request.ReadInt32();
 			request.ReadInt32();
 			request.ReadInt32();
@@ -172,8 +173,12 @@ namespace GameServer
 				data.playing = false;
 				data.matchCount++;
 				data.bestPoint = Math.Max(data.bestPoint, point);
-				int rewardPoint = Math.Max(0, homeruns) * POINT_PER_HOMERUN;
+				int[] reward = Season.TableRows("HomerunGameResult.table.txt").Find(r => r[0] <= point && point <= r[1]);
+				int rewardPoint = reward != null && reward[2] == GAME_MONEY_ITEM ? reward[3] : 0;
+				int rewardCash = reward != null && reward[2] == CASH_ITEM ? reward[3] : 0;
 				account.point += rewardPoint;
+				account.cash += rewardCash;
+				Console.WriteLine("homerun end " + account.userID + " point " + point + " reward point " + rewardPoint + " cash " + rewardCash);
 
 				answer.Write(OK);
 				answer.Write(data.bestPoint);
@@ -181,7 +186,7 @@ namespace GameServer
 				answer.Write(point);
 				answer.Write(data.matchCount);
 				answer.Write(rewardPoint);
-				answer.Write(0);
+				answer.Write(rewardCash);
 				answer.Write(account.point);
 				answer.Write(account.cash);
 				answer.Write((byte)0);

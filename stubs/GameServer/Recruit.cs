@@ -1121,6 +1121,12 @@ namespace GameServer
 			return legend;
 		}
 
+		static int MakingCash(Legend legend)
+		{
+			int minutes = (int)(legend.end - DateTime.Now).TotalMinutes;
+			return (minutes / GameCommon.Get(GameCommonData.LEGEND_MATKING_UNIT_TIME) + 1) * GameCommon.Get(GameCommonData.LEGEND_MAKING_UNIT_CASH);
+		}
+
 		/// <summary>Each legend's state, the seconds until it is ready and its card slots (none registered).</summary>
 		static void OnLegendInfo(Session session, PacketRead request)
 		{
@@ -1210,12 +1216,14 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_LEGEND_MANUFACTURE, answer);
 		}
 
-		/// <summary>A ready legend joins the team; one still in the making only for the cash the client offers.</summary>
+		/// <summary>A ready legend joins the team; one still in the making only for its cash: LEGEND_MAKING_UNIT_CASH
+		/// for each started LEGEND_MATKING_UNIT_TIME minutes left and one more, as the client's CardInfo counts it.</summary>
 		static void OnLegendReward(Session session, PacketRead request)
 		{
 			int legendUID = request.ReadInt32();
 			byte rewardType = request.ReadByte();
-			int costCash = request.ReadInt32();
+			request.ReadInt32();					// the client's cost: the server prices itself
+			int costCash = 0;
 
 			Account account = session.account;
 			Data data = Of(account);
@@ -1228,7 +1236,7 @@ namespace GameServer
 				LegendRow row = LegendRows().Find(r => r.legendUID == legendUID);
 				Legend legend = row == null ? null : LegendOf(data, legendUID);
 				byte result = legend == null || (legend.state != LEGEND_MANUFACTURE && legend.state != LEGEND_COMPLETE) ? NO_LEGEND
-					: legend.state == LEGEND_MANUFACTURE && (costCash <= 0 || account.cash < costCash) ? NOT_ENOUGH : OK;
+					: legend.state == LEGEND_MANUFACTURE && account.cash < (costCash = MakingCash(legend)) ? NOT_ENOUGH : OK;
 				answer.Write(result);
 				if (result != OK)
 				{

@@ -651,7 +651,9 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_TEAMCARD_EQUIP_ITEM, answer);
 		}
 
-		/// <summary>Three pieces no card wears become one the server draws from the equipment rows.</summary>
+		/// <summary>Three pieces no card wears become one the server draws from the equipment rows, for
+		/// the gold and cash of the client's ItemMixTBL.txt row (the last) whose range holds the pieces'
+		/// mix values summed, each its grade's value in ItemCostsTBL.txt, as EquipCombineMainUI sums them.</summary>
 		static void OnEquipMix(Session session, PacketRead request)
 		{
 			// The fields in the order GProtocol.OnSend_R_EQUIP_ITEM_MIX writes them.
@@ -666,7 +668,8 @@ namespace GameServer
 			lock (equips)
 			{
 				List<Equip> materials = equips.FindAll(x => uids.Contains(x.uid) && x.playerUID == 0);
-				if (uids.Count != COMBINE_COUNT || materials.Count != COMBINE_COUNT)
+				int[] cost = MixCost(materials);
+				if (uids.Count != COMBINE_COUNT || materials.Count != COMBINE_COUNT || account.point < cost[0] || account.cash < cost[1])
 				{
 					Console.WriteLine("equip mix " + string.Join(",", uids) + " refused");
 					answer.Write(REFUSED);
@@ -679,14 +682,16 @@ namespace GameServer
 				foreach (Equip material in materials)
 					equips.Remove(material);
 				equips.Add(made);
-				Console.WriteLine("equip mix " + string.Join(",", uids) + " made " + made.uid + " item " + made.itemID);
+				account.point -= cost[0];
+				account.cash -= cost[1];
+				Console.WriteLine("equip mix " + string.Join(",", uids) + " made " + made.uid + " item " + made.itemID + " cost " + cost[0] + " gold " + cost[1] + " cash");
 
 				answer.Write(OK);
 				answer.Write(made.uid);
 				answer.Write(made.itemID);
-				answer.Write(0);
+				answer.Write(cost[0]);
 				answer.Write(account.point);
-				answer.Write(0);
+				answer.Write(cost[1]);
 				answer.Write(account.cash);
 				answer.Write((byte)materials.Count);
 				foreach (Equip material in materials)
@@ -695,6 +700,20 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_EQUIP_ITEM_MIX, answer);
 		}
 	
+		static int[] MixCost(List<Equip> materials)
+		{
+			int value = 0;
+			foreach (Equip material in materials)
+			{
+				int[] item = Ability.Row("TBL_ItemTBL.txt", material.itemID);
+				int[] equip = item == null ? null : Ability.Row("Table_EquipListData.txt", item[5]);
+				int[] grade = equip == null ? null : Ability.Row("ItemCostsTBL.txt", equip[3]);
+				value += grade == null ? 0 : grade[1];
+			}
+			int[] mix = Season.TableRows("ItemMixTBL.txt").FindLast(r => r[0] <= value && value <= r[1]);
+			return mix == null ? new int[2] : new[] { mix[7], mix[8] };
+		}
+
 		/// <summary>The equipment screen's event info (GProtocol.OnRecv_A_EQUIPEVENT_INFO): no events.</summary>
 		static void OnEquipEventInfo(Session session, PacketRead request)
 		{
