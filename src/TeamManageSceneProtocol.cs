@@ -653,7 +653,10 @@ public class TeamManageSceneProtocol : IProtocol
 		int newUid;
 		List<int> materials;
 		if (CheckResult(GProtocol.OnRecv_A_EQUIP_ITEM_MIX(reader, out newUid, out materials)))
+		{
 			RefreshScene();
+			MainTopUI.RefreshMyMoney();		// the top bar shows the money left after the combine's cost
+		}
 	}
 
 	public void OnSend_R_EQUIP_EXPUP(int eqUID, List<int> srcEquipUIDs)

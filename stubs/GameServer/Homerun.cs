@@ -17,6 +17,7 @@ namespace GameServer
 		public const int FREE_TICKETS = 3;
 		public const int WEEKLY_INDEX = 1;
 		const int WEEK_SECONDS = 7 * 24 * 60 * 60;
+		const int OPPONENT_TEAM_NO = 1;		// TeamList.txt's team no of Versus.OPPONENT_TEAM (101)
 		const int GAME_MONEY_ITEM = 49900001, CASH_ITEM = 49900002;	// TBL_ItemTBL's money items
 
 		public class Data
@@ -84,18 +85,20 @@ namespace GameServer
 			answer.Write(string.Empty);
 			answer.Write(0);
 			answer.Write((byte)2);
-			WriteRank(answer, myRank, myPoint, session.account.userKey, session.account.teamName);
-			WriteRank(answer, myRank == 1 ? 2 : 1, OpponentPoint(), 0, Versus.OPPONENT_NAME);
+			WriteRank(answer, myRank, myPoint, session.account.teamNo, session.account.teamName);
+			WriteRank(answer, myRank == 1 ? 2 : 1, OpponentPoint(), OPPONENT_TEAM_NO, Versus.OPPONENT_NAME);
 			session.Send(PROTOCOL_TYPE.A_HOMERUNMODE_INFO, answer);
 		}
 
-		static void WriteRank(Answer answer, int rank, int point, int teamUID, string teamName)
+		/// <summary>A ranking entry; its team field is the team's number (TeamList.txt's teamNo), as the
+		/// client's HomerunRankListItem reads it.</summary>
+		static void WriteRank(Answer answer, int rank, int point, int teamNo, string teamName)
 		{
 			answer.Write(rank);
 			answer.Write(point);
 			answer.Write(point);
 			answer.Write((byte)0);
-			answer.Write(teamUID);
+			answer.Write(teamNo);
 			answer.Write((byte)0);
 			answer.Write(teamName);
 			answer.Write((byte)0);

@@ -114,6 +114,7 @@ namespace Game.Tests
 				Live<HomerunStartSceneUI>().OnClickSelectBatter(uid);
 				Live<HomerunStartSceneUI>().OnClickStart();
 				StepUntil(() => AppScene.scene is GamePlayScene);
+				long point = server.accounts.FindOrCreate("homerun-result-team").point;
 
 				// Each pitch is swung at from the batting screen; after the first the round's time is cut to a few pitches.
 				int swings = 0;
@@ -132,10 +133,19 @@ namespace Game.Tests
 				Assert.True(swings > 1);
 
 				// The time up ends the game: the result screen sends the record and the server counts it.
-				server::GameServer.Homerun.Data data = server::GameServer.Homerun.Of(server.accounts.FindOrCreate("homerun-result-team"));
+				server::GameServer.Account account = server.accounts.FindOrCreate("homerun-result-team");
+				server::GameServer.Homerun.Data data = server::GameServer.Homerun.Of(account);
 				StepUntil(() => SubScene() is HomerunResultScene && data.matchCount == 1);
 				Assert.False(data.playing);
 				Assert.Equal(Homerun.HomerunState.Result, homerunMgr.sceneState);
+
+				// The reward of the point's HomerunGameResult row: paid by the server, shown as the base reward with no bonus.
+				ItemUnitEx reward;
+				Assert.True(HomerunGameResultRewardTBL.GetRewardItemData(homerunMgr.GetResult().point, out reward));
+				Assert.Equal(point + reward.itemCount, account.point);
+				UILabel bonus = Live<HomerunResultRewardInfoUI>().gameObject.FindChildComponentByName<UILabel>("label_BonusReward");
+				StepUntil(() => bonus.text == Manage.Utility.GetString(914031));
+				Assert.Equal(reward.itemCount, homerunMgr.GetRewardInfo().lstRewardItem.Single(i => i.itemID == reward.itemID).itemCount);
 
 				// Its OK leads back to the main screen, whose ranking shows the user's team.
 				Live<HomerunResultSceneUI>().OnClickResultOK();

@@ -350,6 +350,37 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ARecruitTooDearForThePointsShowsItsRefusalForTheTablesTime()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				// The expert scouter takes all 5000 points; its players then cost more than is left.
+				EnterLobby(server, "recruit-test-refused", 5000);
+				Live<MainMenuSceneUI>().OnScout();
+				StepUntil(() => AppScene.scene is PlayerRecruitScene && Live<PlayerRecruitLobbySceneUI>() != null);
+				Live<PlayerRecruitLobbySceneUI>().OnClickScene(PlayerRecruitLobbySceneUI.ButtonType.Scout);
+				StepUntil(() => Live<PlayerRecruitScoutSceneUI>() != null && Singleton<ScoutManager>.Inst.isLoaded_ScoutPacket);
+				Live<PlayerRecruitScoutSceneUI>().OnClickScout((byte)SCOUTER_KIND.EXPERT);
+				StepUntil(() => Live<ScouterSendPopupUI>() != null);
+				Live<ScouterSendPopupUI>().OnClickOk();
+				StepUntil(() => Singleton<ScoutManager>.Inst.GetScouterByKind((byte)SCOUTER_KIND.EXPERT) != null);
+
+				// The refusal shows for GameCommonTable's POPUP_CLOSE_MAX, 3000 ms.
+				Live<PlayerRecruitScoutSceneUI>().OnClickRecruit(Singleton<ScoutManager>.Inst.GetScouterByKind((byte)SCOUTER_KIND.EXPERT).lstPlayerData[0].btPlayerIndex);
+				Stopwatch shown = Stopwatch.StartNew();
+				Assert.Equal(Manage.Utility.GetString(931022), Live<MessageUI>().gameObject.FindChildComponentByName<UILabel>("label_Message").text);
+				StepUntil(() => Live<MessageUI>() == null);
+				Assert.InRange(shown.Elapsed.TotalSeconds, 2.9, 4);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void LegendFromTheLobbyIsManufacturedFromItsMaterials()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());

@@ -157,6 +157,8 @@ namespace Game.Tests
 				ui.OnClick_DHo();
 				Assert.Equal(new[] { 5, 6, 7, 8, 9, 10, 11, 12, 13 }, roster.lineupList.Select(p => p.uniqueID));
 				Assert.Equal(9, Live<TeamManageLineupGroupUI>().GetComponentsInChildren<TeamManageCardItem>().Length);
+				// Each batter's position, its name by playerdefineposition.tbl.
+				Assert.Equal(new[] { "C", "1B", "2B", "3B", "SS", "LF", "CF", "RF", "DH" }, Live<TeamManageLineupGroupUI>().GetComponentsInChildren<TeamManageCardItem>().Select(c => c.gameObject.FindChildComponentByName<UILabel>("label_LineupPosition").text));
 			}
 			finally
 			{

@@ -352,8 +352,9 @@ namespace Game.Tests
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
 			{
+				server::GameServer.Account account = server.accounts.FindOrCreate("upgrade-test-combine");
 				EnterLobby(server, "upgrade-test-combine");
-				var held = server::GameServer.Upgrade.EquipsOf(server.accounts.FindOrCreate("upgrade-test-combine"));
+				var held = server::GameServer.Upgrade.EquipsOf(account);
 				int[] picked = held.Take(3).Select(e => e.uid).ToArray();
 
 				// The team lobby's equipment button, then the upgrade tab.
@@ -368,8 +369,19 @@ namespace Game.Tests
 				combine.OnClickEquip(picked[1]);
 				combine.OnClickCombine();
 				combine.OnClickEquip(picked[2]);
+
+				// The pieces' grades 1, 2, 1 sum to the mix value 40 (ItemCostsTBL), whose ItemMixTBL row costs
+				// 1000 gold: one short, the server refuses and keeps the pieces; with it, they are combined.
+				account.point = 999;
+				combine.OnClickCombine();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				Assert.Equal(4, held.Count);
+				account.point = 1000;
 				combine.OnClickCombine();
 				StepUntil(() => Singleton<EquipManager>.Inst.FindEquip(picked[0]) == null);
+				Assert.Equal(0, account.point);
+				Assert.Equal(0, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
 
 				Assert.True(picked.All(uid => Singleton<EquipManager>.Inst.FindEquip(uid) == null));
 				Assert.Equal(2, held.Count);
