@@ -193,6 +193,8 @@ public class HomerunManager : Singleton<HomerunManager>
 		Match.TeamInfo info = new Match.TeamInfo();
 		info.fieldType = fieldType;
 		info.isUserTeam = isUserTeam;
+		info.teamNo = Singleton<UserBase>.Inst.TeamNo;		// the user's team on both sides, as its rows of TeamList name it
+		info.teamID = Singleton<UserBase>.Inst.TeamID;
 		info.players = players.ToArray();
 		return info;
 	}
