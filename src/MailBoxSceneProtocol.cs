@@ -56,6 +56,7 @@ public class MailBoxSceneProtocol : IProtocol
 
 			case PROTOCOL_TYPE.E_PIECEBOX_OPEN			: { OnRecv_E_PIECEBOX_OPEN(reader); break; }
 			case PROTOCOL_TYPE.E_MONEYPACK_OPEN			: { OnRecv_E_MONEYPACK_OPEN(reader); break; }
+			case PROTOCOL_TYPE.E_PACKAGE_OPEN			: { OnRecv_E_PACKAGE_OPEN(reader); break; }
 
 			case PROTOCOL_TYPE.A_ITEM_USE				: { OnRecv_A_ITEM_USE(reader); break; }
 			case PROTOCOL_TYPE.A_ITEM_DELETE			: { OnRecv_A_ITEM_DELETE(reader); break; }
@@ -418,6 +419,26 @@ public class MailBoxSceneProtocol : IProtocol
 
 		userBase.InitPrevExchange();
 		userBase.Point_Change(info.remainPoint);
+
+		EffectItemOpen.Open(info.openItemID, info.obtainItems);
+
+		MainTopUI.RefreshMyMoney();
+	}
+
+	/// <summary> A package used from the inventory: what it gave (its items and pieces already added) and the goods held after it. </summary>
+	private void OnRecv_E_PACKAGE_OPEN(PacketRead reader)
+	{
+		Net.ItemOpenInfo info;
+
+		if(GProtocol.OnRecv_E_PACKAGE_OPEN(reader, out info).isOK == false)
+		{
+			return;
+		}
+
+		userBase.InitPrevExchange();
+		userBase.Point_Change(info.remainPoint);
+		userBase.Cash_Change(info.remainCash);
+		userBase.Mileage_Change(info.remainMileage);
 
 		EffectItemOpen.Open(info.openItemID, info.obtainItems);
 

@@ -15,8 +15,11 @@
 // sent with the lobby load (E_LOAD_ITEMINFO, GProtocol.OnRecv_E_LOAD_ITEMINFO), and R_ITEM_DELETE
 // (GProtocol.OnRecv_A_ITEM_DELETE) takes some or all of a stack away. R_ITEM_USE (GProtocol.OnRecv_A_ITEM_USE)
 // uses some of a stack by the item's row: a money pack (effect category GameMoneyPack) adds its effect
-// value in points a pack, told first by E_MONEYPACK_OPEN (GProtocol.OnRecv_E_MONEYPACK_OPEN); an item of
-// another category has no reward here (ITEMUSE_REWARD_NOT_FOUND). The item exchange,
+// value in points a pack, told first by E_MONEYPACK_OPEN (GProtocol.OnRecv_E_MONEYPACK_OPEN); a package
+// (effect category Package) gives the items of its row of src/Resources/Table/TBL_RulePackage.txt (the row
+// of its effect value, as the client's RulePackageTBL reads it), told first by E_PACKAGE_OPEN
+// (GProtocol.OnRecv_E_PACKAGE_OPEN); an item of another category, or a package without a row, has no
+// reward here (ITEMUSE_REWARD_NOT_FOUND). The item exchange,
 // R_ITEM_EXCHANGE_INFO and R_ITEM_EXCHANGE (GProtocol.OnRecv_A_ITEM_EXCHANGE_INFO and
 // OnRecv_A_ITEM_EXCHANGE): the exchanges of src/Resources/Table/ItemExchangeTBL.txt with the times each
 // was made; one takes the row's material items from the inventory and gives its reward item.
@@ -541,8 +544,8 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_ITEM_DELETE, answer);
 		}
 
-		// ITEM_EFFECT_CATEGORY.GameMoneyPack; SERVER_ERRCODE.ITEMUSE_REWARD_NOT_FOUND
-		const int MONEY_PACK_CATEGORY = 3;
+		// ITEM_EFFECT_CATEGORY.GameMoneyPack, Package, PlayerEquip; SERVER_ERRCODE.ITEMUSE_REWARD_NOT_FOUND
+		const int MONEY_PACK_CATEGORY = 3, PACKAGE_CATEGORY = 4, EQUIP_CATEGORY = 7;
 		const byte ITEMUSE_REWARD_NOT_FOUND = 45;
 
 		/// <summary>Some of a stack the account holds, used by its row; the answer carries what is left.</summary>
@@ -559,20 +562,26 @@ namespace GameServer
 			{
 				Item item = items.Find(x => x.uid == uid);
 				int[] row = item != null ? Ability.Row("TBL_ItemTBL.txt", item.itemID) : null;
+				int[] package = row != null && row[4] == PACKAGE_CATEGORY ? Ability.Row("TBL_RulePackage.txt", row[5]) : null;
 				byte result = item == null || count < 1 || item.count < count ? REFUSED
-					: row == null || row[4] != MONEY_PACK_CATEGORY ? ITEMUSE_REWARD_NOT_FOUND : OK;
+					: row == null || row[4] != MONEY_PACK_CATEGORY && package == null ? ITEMUSE_REWARD_NOT_FOUND : OK;
 				if (result == OK)
 				{
 					item.count -= count;
 					if (item.count == 0)
 						items.Remove(item);
-					GiveGoods(account, POINT, (long)row[5] * count);
-					Answer open = new Answer();
-					open.Write(row[5] * count);
-					lock (account)
-						open.Write(account.point);
-					open.Write(item.itemID);
-					session.Send(PROTOCOL_TYPE.E_MONEYPACK_OPEN, open);
+					if (package != null)
+						session.Send(PROTOCOL_TYPE.E_PACKAGE_OPEN, OpenPackage(account, package, count));
+					else
+					{
+						GiveGoods(account, POINT, (long)row[5] * count);
+						Answer open = new Answer();
+						open.Write(row[5] * count);
+						lock (account)
+							open.Write(account.point);
+						open.Write(item.itemID);
+						session.Send(PROTOCOL_TYPE.E_MONEYPACK_OPEN, open);
+					}
 				}
 				Console.WriteLine("item use " + uid + " x" + count + (result == OK ? ", " + item.count + " left, points " + account.point : " refused " + result));
 
@@ -583,6 +592,68 @@ namespace GameServer
 				answer.Write((byte)0);				// no further update
 			}
 			session.Send(PROTOCOL_TYPE.A_ITEM_USE, answer);
+		}
+
+		/// <summary>
+		/// E_PACKAGE_OPEN (GProtocol.OnRecv_E_PACKAGE_OPEN) of count packages of a TBL_RulePackage row, whose
+		/// (item, count) pairs, ended by item 0, the account is given: equipment as pieces, any other item by GiveItem;
+		/// then the goods held.
+		/// </summary>
+		static Answer OpenPackage(Account account, int[] package, int count)
+		{
+			List<int[]> given = new List<int[]>(), stacks = new List<int[]>();
+			List<Equip> pieces = new List<Equip>();
+			for (int i = 3; i + 1 < package.Length && package[i] != 0; i += 2)
+			{
+				int itemID = package[i], amount = package[i + 1] * count;
+				given.Add(new[] { itemID, amount });
+				int[] row = Ability.Row("TBL_ItemTBL.txt", itemID);
+				if (row != null && row[4] == EQUIP_CATEGORY)
+					for (int n = 0; n < amount; ++n)
+						pieces.Add(new Equip { uid = Mail.NewInvenUID(), itemID = itemID });
+				else
+				{
+					Item item = GiveItem(account, itemID, amount);
+					if (item != null)
+						stacks.Add(new[] { item.uid, itemID, amount });
+				}
+			}
+			List<Equip> equips = EquipsOf(account);
+			lock (equips)
+				equips.AddRange(pieces);
+			Console.WriteLine("package " + package[0] + " x" + count + " gives " + string.Join(", ", given.ConvertAll(g => g[0] + " x" + g[1])));
+
+			Answer open = new Answer();
+			open.Write((byte)0);					// no round package
+			open.Write((byte)given.Count);
+			foreach (int[] g in given)
+			{
+				open.Write(g[0]);
+				open.Write((long)g[1]);
+			}
+			open.Write((byte)stacks.Count);
+			foreach (int[] stack in stacks)
+			{
+				open.Write(stack[0]);
+				open.Write(stack[1]);
+				open.Write(stack[2]);
+			}
+			open.Write((byte)pieces.Count);
+			foreach (Equip piece in pieces)
+			{
+				open.Write(piece.uid);
+				open.Write(piece.itemID);
+				open.Write(piece.exp);
+				open.Write((byte)0);				// transcend
+			}
+			lock (account)
+			{
+				open.Write(account.cash);
+				open.Write(account.mileage);
+				open.Write(account.point);
+			}
+			open.Write(0);							// no training points
+			return open;
 		}
 
 		/// <summary>The table's exchanges with the times each was made; no event exchanges.</summary>

@@ -346,17 +346,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnItemWithoutARewardIsNotUsed()
+		public void APackageUsedFromTheInventoryGivesItsRow()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
 			{
-				// The package (TBL_ItemTBL's 74000003) opens no reward the server holds: its box says so, the package stays.
+				// The package (TBL_ItemTBL's 74000003), row 1 of TBL_RulePackage: 1,000 points, a bat, a quick ticket.
+				server::GameServer.Account account = server.accounts.FindOrCreate("upgrade-test-package");
 				InventoryGroupUI inventory = OpenInventory(server, "upgrade-test-package");
 				inventory.OnUse();
-				StepUntil(() => Live<MessageBoxUI>() != null);
-				Assert.Equal(1, Singleton<ItemManager>.Inst.GetItemByItemID(74000003).nStackCount);
-				Assert.Equal(1, server::GameServer.Upgrade.ItemsOf(server.accounts.FindOrCreate("upgrade-test-package")).Find(i => i.itemID == 74000003).count);
+				StepUntil(() => Singleton<ItemManager>.Inst.GetItemByItemID(74000003) == null);
+				Assert.Equal(1000, account.point);
+				Assert.Equal("1,000", Live<MainTopUI>().gameObject.FindChildComponentByName<UILabel>("label_Point").text);
+				server::GameServer.Upgrade.Equip bat = server::GameServer.Upgrade.EquipsOf(account).Last();
+				Assert.Equal(71000001, bat.itemID);
+				Assert.NotNull(Singleton<EquipManager>.Inst.FindEquip(bat.uid));
+				Assert.Equal(1, Singleton<ItemManager>.Inst.GetItemByItemID(75000015).nStackCount);
+				Assert.Equal(1, server::GameServer.Upgrade.ItemsOf(account).Find(i => i.itemID == 75000015).count);
+				Assert.DoesNotContain(server::GameServer.Upgrade.ItemsOf(account), i => i.itemID == 74000003);
 			}
 			finally
 			{
@@ -425,6 +432,7 @@ namespace Game.Tests
 				Live<TeamManageLobbySceneUI>().OnClickEquip();
 				((EquipManageScene)Live<TeamManageScene>().sceneMgr.currentObject).uiEquipManage.onChange(10);
 				EquipCombineUI combine = Live<EquipCombineUI>();
+				StepUntil(() => Live<WaitingUI>() == null);		// the screen's event info has come (it redraws the list)
 
 				// The list's one row holds the four pieces; a tap on it picks one. Two pieces are too few: the screen sends nothing.
 				Assert.Equal(held.Select(e => e.uid).OrderBy(uid => uid), combine.lstGroupDatas.Single().Select(e => e.uniqueID).OrderBy(uid => uid));
