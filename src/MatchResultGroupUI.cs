@@ -51,13 +51,13 @@ public class MatchResultGroupUI : UIBase
 
 	private const string PATH = "UI/Match/Result/";
 
-	[SerializeField] protected ScoreBoardGroup groupResultBoard = new ScoreBoardGroup();
-	[SerializeField] protected ScoreBoardGroup groupScoreBoard = new ScoreBoardGroup();
-	[SerializeField] protected PitcherRecGroup groupPitcherRec = new PitcherRecGroup();
-	[SerializeField] protected TeamRecGroup groupMyTeamRec = new TeamRecGroup();
-	[SerializeField] protected VersusGradeGroup groupVersusGrade = new VersusGradeGroup();
-	[SerializeField] protected VersusPointGradeGroup groupVersusPointGrade = new VersusPointGradeGroup();
-	[SerializeField] protected VersusEffGradeGroup groupVersusEffGrade = new VersusEffGradeGroup();
+	[SerializeField] protected ScoreBoardGroup groupResultBoard;
+	[SerializeField] protected ScoreBoardGroup groupScoreBoard;
+	[SerializeField] protected PitcherRecGroup groupPitcherRec;
+	[SerializeField] protected TeamRecGroup groupMyTeamRec;
+	[SerializeField] protected VersusGradeGroup groupVersusGrade;
+	[SerializeField] protected VersusPointGradeGroup groupVersusPointGrade;
+	[SerializeField] protected VersusEffGradeGroup groupVersusEffGrade;
 
 	public override void Init()
 	{

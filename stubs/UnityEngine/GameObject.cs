@@ -326,21 +326,32 @@ namespace UnityEngine
 			}
 		}
 
-		static object Remap(object value, Dictionary<Object, Object> map)
+		static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+		static object Remap(object value, Dictionary<Object, Object> map, int depth = 0)
 		{
 			Object o = value as Object;
 			if ((object)o != null) { Object m; return map.TryGetValue(o, out m) ? m : o; }
+			// A serialized plain class is copied with the object, as Unity copies it (to its depth limit of 10).
+			if (value != null && depth < 10 && SerializedReferences.IsPlainSerializable(value.GetType()))
+			{
+				object plain = s_MemberwiseClone.Invoke(value, null);
+				for (Type t = plain.GetType(); t != typeof(object); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (SerializedReferences.IsSerialized(f) && !f.IsInitOnly) f.SetValue(plain, Remap(f.GetValue(plain), map, depth + 1));
+				return plain;
+			}
 			Array a = value as Array;
 			if (a != null)
 			{
 				Array copy = (Array)a.Clone();
-				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
+				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map, depth), i);
 				return copy;
 			}
 			if (value is IList && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
 			{
 				IList copy = (IList)Activator.CreateInstance(value.GetType());
-				foreach (object e in (IList)value) copy.Add(Remap(e, map));
+				foreach (object e in (IList)value) copy.Add(Remap(e, map, depth));
 				return copy;
 			}
 			return value;

@@ -89,7 +89,7 @@ namespace UnityEngine
 		}
 
 		// A class of the game's own that Unity serializes inline: not the runtime's or the engine's.
-		static bool IsPlainSerializable(Type t)
+		internal static bool IsPlainSerializable(Type t)
 		{
 			return t.IsClass && !t.IsArray && !t.IsAbstract && !t.ContainsGenericParameters && !typeof(Delegate).IsAssignableFrom(t) && (t.Attributes & TypeAttributes.Serializable) != 0
 				&& !typeof(Object).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly && t.Assembly != typeof(Object).Assembly;

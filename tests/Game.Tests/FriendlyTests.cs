@@ -370,6 +370,10 @@ namespace Game.Tests
 				Assert.Equal(Versus.eStatus.FriendlyResult, versusMgr.status);
 				Assert.Equal(Versus.eModeType.Friendly, versusMgr.curModeType);
 				Assert.Empty(server::GameServer.Versus.Of(server.accounts.FindOrCreate("friendly-play-team")).games);
+				// The result page's score board shows the game's runs: away on top, home below.
+				Match.GameScore score = versusMgr.matchDataMgr.gameResult.gameScore;
+				Assert.Contains(Live<FriendShipMatchResultViewUI>().GetComponentsInChildren<MatchScoreBoardItemUI>(), item => item.name == "R_Item"
+					&& item.transform.Find("label_TopValue").GetComponent<UILabel>().text == score.awayScore.ToString() && item.transform.Find("label_BotValue").GetComponent<UILabel>().text == score.homeScore.ToString());
 			}
 			finally
 			{
