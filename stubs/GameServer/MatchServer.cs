@@ -4,7 +4,9 @@
 // the user's lineup at home, the kept team of Versus.cs away; or a friendly room's sides, Friendly.cs),
 // and N_MATCH_BUFFITEM, the end of the
 // start countdown, with the match played out here (Versus.PlayOut: the server's own draw) and sent as
-// E_MATCH_GAME_RESULT. No pitch-by-pitch play is relayed.
+// E_MATCH_GAME_RESULT (its rank the ranking list's, its successive wins the kept games'), a ranked one
+// followed on the game server's session by the mode's history and the week's reward (Versus.SendHistory).
+// No pitch-by-pitch play is relayed.
 using System;
 using System.Collections.Generic;
 
@@ -49,6 +51,7 @@ namespace GameServer
 			public byte versusType;
 			public byte rule;
 			public Friendly.Room room;		// a friendly match's room; null: a ranked match against the kept team
+			public Session game;			// the game server's session that found the match
 		}
 
 		static readonly Dictionary<Server, Server> matchServers = new Dictionary<Server, Server>();
@@ -68,7 +71,7 @@ namespace GameServer
 			Server matchServer;
 			lock (pendings)
 			{
-				pendings[matchID] = new Pending { account = session.account, versusType = versusType, rule = rule, room = room };
+				pendings[matchID] = new Pending { account = session.account, versusType = versusType, rule = rule, room = room, game = session };
 				if (matchServers.TryGetValue(session.server, out matchServer) == false)
 				{
 					matchServer = Server.Start(0);
@@ -225,12 +228,14 @@ namespace GameServer
 
 			Versus.Data data = Versus.Of(session.account);
 			Versus.Game game;
-			int rankPoint;
+			int rankPoint, successive = 0;
 			lock (data)
 			{
 				// A friendly room's draw is the one both players' rooms share.
 				game = pending.room != null ? pending.room.game ?? Versus.Draw() : Versus.PlayOut(data);
 				rankPoint = data.rankPoint;
+				for (int i = data.games.Count - 1; i >= 0 && data.games[i].result == Versus.WIN; i--)
+					successive++;
 			}
 			bool userHome = IsUserHome(pending);
 			byte result = userHome || game.result == Versus.DRAW ? game.result : game.result == Versus.WIN ? Versus.LOSE : Versus.WIN;
@@ -255,9 +260,9 @@ namespace GameServer
 			answer.Write((byte)0);
 			answer.Write(BOTTOM);							// the last half played
 			answer.Write((byte)INNINGS);
-			answer.Write(0);								// rank
+			answer.Write(rankPoint >= Versus.OPPONENT_POINT ? 1 : 2);	// rank: the place the ranking list gives (Versus.OnRankingUser)
 			answer.Write(rankPoint);
-			answer.Write(0);								// successive wins
+			answer.Write(successive);						// the ranked games won in a row, the last first
 			for (int i = 0; i < 3; i++)
 				answer.Write(rewardPoints[row, i]);
 			answer.Write(pickItem);
@@ -301,6 +306,9 @@ namespace GameServer
 			}
 			answer.Write(0L);								// club war point
 			Send(session, Ax.E_MATCH_GAME_RESULT, answer);
+			// The mode's history and the week's reward with the money follow a ranked result.
+			if (pending.room == null)
+				Versus.SendHistory(pending.game, pending.versusType);
 		}
 
 		// A side's runs over the innings, each run in an inning drawn here.

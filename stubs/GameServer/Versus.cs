@@ -48,7 +48,7 @@ namespace GameServer
 		const int POINT_STEP = 20;
 
 		// The kept team's rank points, for the ranking list.
-		internal const int OPPONENT_POINT = 1010;
+		public const int OPPONENT_POINT = 1010;
 
 		// The cards a match's reward pick is drawn from (item, count).
 		internal static readonly int[,] pickCards = { { 72000001, 2 }, { 71000001, 1 } };
@@ -127,7 +127,15 @@ namespace GameServer
 		/// the day's points; then, once the week has games, the week's reward as they stand.</summary>
 		static void OnHistory(Session session, PacketRead request)
 		{
-			byte versusType = request.ReadByte();
+			SendHistory(session, request.ReadByte());
+			// A kept friend sees the player in versus and invites it to a friendly match (Friendly.cs).
+			Friendly.InviteFromFriend(session);
+		}
+
+		/// <summary>The history and the week's reward as OnHistory answers them; also sent after each
+		/// ranked match's result (MatchServer.cs), so the record and the money follow it.</summary>
+		internal static void SendHistory(Session session, byte versusType)
+		{
 			Data data = Of(session.account);
 			int today = int.Parse(DateTime.Now.ToString("yyyyMMdd"));
 			Answer answer = new Answer();
@@ -147,8 +155,6 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_VERSUS_HISTORY, answer);
 
 			SendWeeklyReward(session, versusType);
-			// A kept friend sees the player in versus and invites it to a friendly match (Friendly.cs).
-			Friendly.InviteFromFriend(session);
 		}
 
 		static void WriteMatchPoint(Answer answer, Game game)

@@ -115,6 +115,9 @@ namespace Game.Tests
 				Assert.Equal(game.rankPoint, versusMgr.vsSimulation.rateInfo.currSeasonCurrPoint);
 				Assert.True(versusMgr.matchDataMgr.gameReward.matchPoint > 0);
 				Assert.NotEqual(0, versusMgr.matchDataMgr.gameReward.pickItem.itemID);
+				// The result page's score board shows the game's runs: away on top, home below.
+				Assert.Contains(Live<VersusMatchResultViewUI>().GetComponentsInChildren<MatchScoreBoardItemUI>(), item => item.name == "R_Item"
+					&& item.transform.Find("label_TopValue").GetComponent<UILabel>().text == game.away.ToString() && item.transform.Find("label_BotValue").GetComponent<UILabel>().text == game.home.ToString());
 
 				// Its pages (result, the reward's pick, the reward) lead back to the mode's screen; the
 				// result's game record opens on both teams' records.
@@ -204,6 +207,8 @@ namespace Game.Tests
 					for (int i = 0; i < 3; i++)
 						games.Add(new server::GameServer.Versus.Game());
 				}
+				// (The history that followed the results may have come before the list's own request was answered.)
+				Packet.Unlock(PROTOCOL_TYPE.R_VERSUS_HISTORY);
 				((VersusScene)AppScene.scene).sceneProtocol.OnSend_R_VERSUS_INFO(Versus.eModeType.Simulation);
 				StepUntil(() => versusMgr.vsSimulation.resultInfo.playCount == 5 && versusMgr.vsSimulation.isPrevResultValid);
 				int rank = versusMgr.vsSimulation.resultInfo.rank_Point;
@@ -256,9 +261,48 @@ namespace Game.Tests
 				server::GameServer.Mission.TrophiesOf(server.accounts.FindOrCreate("versus-trophy-team")).TryGetValue(server::GameServer.Versus.VERSUS_TROPHY, out held);
 				Assert.Equal(1, won());
 				Assert.Equal(won(), held);
+
+				// The mode screen shows the rank the ranking list gives (first from the kept team's points on) and the win in a row.
+				string rank = data.rankPoint >= server::GameServer.Versus.OPPONENT_POINT ? "1" : "2";
+				Assert.Contains(EngineLoop.AllObjects.Where(go => go.activeInHierarchy && go.name == "label_NowRank"), go => go.GetComponent<UILabel>().text == rank);
+				Assert.Equal(1, Singleton<VersusManager>.Inst.vsSimulation.rateInfo.nNowSuccessiveCount);
 			}
 			finally
 			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void TwoMatchesInARowAreInTheRecordTabAndTheMoneyFollowsWithoutLeavingVersus()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterSimulation(server, "versus-row-team");
+				for (int match = 0; match < 2; match++)
+				{
+					((VersusModeScene)SubScene()).versusModeUI.OnClickInGameStart();
+					StepUntil(() => SubScene() is VersusMatchResultScene);
+					VersusMatchResultScene result = (VersusMatchResultScene)SubScene();
+					result.OnNextPage();
+					result.OnPickItem();
+					result.OnNextPage();
+					result.OnNextPage();
+					StepUntil(() => SubScene() is VersusModeScene);
+				}
+
+				// Each result brought the history and the money: the record tab lists both games, the top bar the server's money.
+				long money = server.accounts.FindOrCreate("versus-row-team").point;
+				StepUntil(() => Live<MainTopUI>().GetComponentsInChildren<UILabel>().First(l => l.name == "label_Point").text == money.ToString("N0"));
+				((VersusModeScene)SubScene()).versusModeUI.OnClickRecordHistory();
+				StepUntil(() => Live<VersusHistoryBoxUI>() != null);
+				Assert.Equal(2, Live<VersusHistoryBoxUI>().GetComponentsInChildren<VersusLatesMatchListItemUI>().Count(item => item.gameObject.activeInHierarchy));
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.ASERVER);
 				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
 				server.Stop();
 			}
