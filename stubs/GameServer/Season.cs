@@ -135,11 +135,14 @@ namespace GameServer
 
 		/// <summary>Answers NO_SEASON until a season is created (the create screen follows), else the
 		/// season where it stands: its series and round, the ranks, the standings. A match started and
-		/// not ended when the user left is void: its round is played again.</summary>
+		/// not ended when the user left is void: its round is played again. A season whose result was
+		/// reached (left on its result pages) is finished as R_SEASON_END finishes it, its rewards kept.</summary>
 		static void OnInfo(Session session, PacketRead request)
 		{
 			Played played;
 			Answer answer = new Answer();
+			if (seasons.TryGetValue(session.account, out played) && played.series >= SEASON_RESULT)
+				played.offer = null;
 			if (seasons.TryGetValue(session.account, out played) == false || played.offer == null)
 			{
 				answer.Write(NO_SEASON);
@@ -168,11 +171,6 @@ namespace GameServer
 			answer.Write(0);						// mission rank
 			answer.Write((byte)0);
 			answer.Write(0);						// action point
-			if (played.series >= SEASON_RESULT)
-			{
-				session.Send(PROTOCOL_TYPE.A_SEASON_INFO, answer);
-				return;
-			}
 			answer.Write((byte)played.standings.Count);
 			foreach (KeyValuePair<int, Standing> standing in played.standings)
 			{

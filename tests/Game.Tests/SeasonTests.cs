@@ -461,6 +461,33 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void ASeasonQuitOnItsResultPagesIsFinishedSoTheNextEntryCreatesOne()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				CreateSeason(server, "season-quit-team", 1);
+				SeasonManager.Inst.ApplyPlayType(Match.PlayType.View, Match.PlayPart.All, true);
+				SeasonAutoTool.isTest = true;
+				Assert.True(SeasonAutoTool.AutoPlaying(3));
+				StepUntil(() => Singleton<Season.AutoPlayer>.Inst.isPlaying == false && SubScene() is SeasonMainScene, 30);
+				((SeasonMainScene)SubScene()).OnMatchStart();
+				StepUntil(() => SubScene() is SeasonResultScene);
+
+				// The game quits on the result pages; at the next login the season's entry opens its creation.
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				EnterSeason(server, "season-quit-team");
+				StepUntil(() => SubScene() is SeasonCreateScene);
+			}
+			finally
+			{
+				SeasonAutoTool.isTest = false;
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
 		/// <summary>Plays the season from its main screen on until done: the user's games (quick, in the
 		/// season's test mode) and the result pages.</summary>
 		static void PlayUntil(SeasonManager seasonMgr, Func<bool> done)
