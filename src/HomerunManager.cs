@@ -195,6 +195,10 @@ public class HomerunManager : Singleton<HomerunManager>
 		info.isUserTeam = isUserTeam;
 		info.teamNo = Singleton<UserBase>.Inst.TeamNo;		// the user's team on both sides, as its rows of TeamList name it
 		info.teamID = Singleton<UserBase>.Inst.TeamID;
+		// The roster's uniform, or else the team's own of its TeamList row, as the season's match reads them.
+		info.teamUniformID = Manage.Utility.GetUniformSpecID(roster.uniformItemID);
+		info.homeUniformID = Manage.Utility.GetGameUniformID(FieldType.Home, info.teamUniformID, info.teamID);
+		info.awayUniformID = Manage.Utility.GetGameUniformID(FieldType.Away, info.teamUniformID, info.teamID);
 		info.players = players.ToArray();
 		return info;
 	}

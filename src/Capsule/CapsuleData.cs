@@ -1,7 +1,7 @@
 namespace Capsule
 {
     /// <summary>
-    /// One slot of the capsule machine: its kind, its odds and how many are left.
+    /// One slot of the capsule machine: its kind, its odds, how many are left and its prize.
     /// </summary>
     public class CapsuleData
     {

@@ -255,6 +255,10 @@ namespace Net
 
 				tempRankInfo.recordInfo = new Homerun.RankRecordInfo( record_second, record_first );
 				tempRankInfo.SetUserRankInfo( tempInt, rank_state, league_code, nickname, point, unique_icon, channel );
+				// The batter of the record, as HomerunRankListItem shows him.
+				tempRankInfo.playerID = reader.ReadInt32();
+				tempRankInfo.playerEnchant = reader.ReadByte();
+				tempRankInfo.playerRankup = reader.ReadByte();
 				rankListInfo.AddUserRankInfo( tempRankInfo );
 			}
 

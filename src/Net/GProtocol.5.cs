@@ -190,6 +190,12 @@ namespace Net
                 g++;
             }
 
+            // Two more blocks of seven: the prize item of each slot, then its count.
+            for (g = 0; g < 7; g++)
+                datas[g].itemUID = reader.ReadInt32();
+            for (g = 0; g < 7; g++)
+                datas[g].itemQt = reader.ReadInt32();
+
             expireSec = reader.ReadInt32();
             remainCoin = reader.ReadInt32();
 

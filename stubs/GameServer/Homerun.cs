@@ -1,9 +1,11 @@
 // Stands in for the game's server (not part of the game): the homerun mode's R_HOMERUNMODE_INFO,
 // R_HOMERUNMODE_TICKET, R_HOMERUNMODE_START and R_HOMERUNMODE_END, answered the way the client's
 // GProtocol.OnRecv_A_HOMERUNMODE_* read them. The week's ranking holds the account and the team the
-// server keeps (Versus.OPPONENT_NAME), whose record is drawn once; a derby costs a free ticket, and
-// its end keeps the account's best point and pays the reward of its point's row of the client's
-// HomerunGameResult.table.txt (the money item GameMoney into the account's points, Cash into its cash).
+// server keeps (Versus.OPPONENT_NAME), whose record is drawn once, each with the batter of its record
+// (the account's batter of its best derby, its lineup's first before any); a derby costs a free
+// ticket, and its end keeps the account's best point and pays the reward of its point's row of the
+// client's HomerunGameResult.table.txt (the money item GameMoney into the account's points, Cash into
+// its cash).
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -26,6 +28,7 @@ namespace GameServer
 			public int bestPoint;
 			public int matchCount;
 			public bool playing;
+			public int batterUid;		// the card that batted the best point (the lineup's first batter before any)
 		}
 
 		static readonly ConditionalWeakTable<Account, Data> datas = new ConditionalWeakTable<Account, Data>();
@@ -69,10 +72,13 @@ namespace GameServer
 		{
 			Data data = Of(session.account);
 			int myPoint, myRank;
+			Team.Card batter;
 			lock (data)
 			{
 				myPoint = data.bestPoint;
 				myRank = Rank(data);
+				Team.Data team = Team.Of(session.account);
+				batter = team.cards.Find(c => c.uid == data.batterUid) ?? team.cards.Find(c => c.uid == team.lineup.Find(s => s.isPitcher == false).uid);
 			}
 			Answer answer = new Answer();
 			answer.Write(WEEKLY_INDEX);
@@ -85,14 +91,20 @@ namespace GameServer
 			answer.Write(string.Empty);
 			answer.Write(0);
 			answer.Write((byte)2);
-			WriteRank(answer, myRank, myPoint, session.account.teamNo, session.account.teamName);
-			WriteRank(answer, myRank == 1 ? 2 : 1, OpponentPoint(), OPPONENT_TEAM_NO, Versus.OPPONENT_NAME);
+			WriteRank(answer, myRank, myPoint, session.account.teamNo, session.account.teamName, batter.playerID, Upgrade.EnchantOf(batter), Upgrade.RankOf(batter));
+			WriteRank(answer, myRank == 1 ? 2 : 1, OpponentPoint(), OPPONENT_TEAM_NO, Versus.OPPONENT_NAME, OpponentPlayer(), 0, 0);
 			session.Send(PROTOCOL_TYPE.A_HOMERUNMODE_INFO, answer);
 		}
 
+		/// <summary>The kept team's batter: its first fielder of Player.txt (main position below SP, 10).</summary>
+		static int OpponentPlayer()
+		{
+			return Season.TableRows("Player.txt").Find(r => r[3] == OPPONENT_TEAM_NO && r[6] < 10)[0];
+		}
+
 		/// <summary>A ranking entry; its team field is the team's number (TeamList.txt's teamNo), as the
-		/// client's HomerunRankListItem reads it.</summary>
-		static void WriteRank(Answer answer, int rank, int point, int teamNo, string teamName)
+		/// client's HomerunRankListItem reads it, and last the batter of the record.</summary>
+		static void WriteRank(Answer answer, int rank, int point, int teamNo, string teamName, int playerID, byte enchant, byte rankup)
 		{
 			answer.Write(rank);
 			answer.Write(point);
@@ -103,6 +115,9 @@ namespace GameServer
 			answer.Write(teamName);
 			answer.Write((byte)0);
 			answer.Write((byte)0);
+			answer.Write(playerID);
+			answer.Write(enchant);
+			answer.Write(rankup);
 		}
 
 		static void OnTicket(Session session, PacketRead request)
@@ -157,7 +172,7 @@ namespace GameServer
 			request.ReadInt32();
 			request.ReadInt32();
 			request.ReadInt32();
-			request.ReadInt32();
+			int batterUid = request.ReadInt32();
 			byte specialCount = request.ReadByte();
 			for (int i = 0; i < specialCount; i++)
 				request.ReadInt32();
@@ -175,6 +190,8 @@ namespace GameServer
 				}
 				data.playing = false;
 				data.matchCount++;
+				if (point >= data.bestPoint)
+					data.batterUid = batterUid;
 				data.bestPoint = Math.Max(data.bestPoint, point);
 				int[] reward = Season.TableRows("HomerunGameResult.table.txt").Find(r => r[0] <= point && point <= r[1]);
 				int rewardPoint = reward != null && reward[2] == GAME_MONEY_ITEM ? reward[3] : 0;

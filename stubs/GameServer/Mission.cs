@@ -423,7 +423,7 @@ namespace GameServer
 		static readonly Dictionary<int, CollectionRow> collectionRows = new Dictionary<int, CollectionRow>
 		{
 			{ 1, new CollectionRow { playerIDs = new[] { 100001, 100002 }, rewardItem = 72000001, rewardCount = 5 } },
-			{ 2, new CollectionRow { playerIDs = new[] { 100003, 100099 }, rewardItem = 71000001, rewardCount = 2 } },
+			{ 2, new CollectionRow { playerIDs = new[] { 100003, 100101 }, rewardItem = 71000001, rewardCount = 2 } },
 		};
 
 		public const byte COLLECTION_NOT_COMPLETE = 1;		// the client's 953003

@@ -994,6 +994,10 @@ namespace GameServer
 				WriteCapsuleRemain(answer);
 				foreach (int left in capsule.remain)
 					answer.Write(0);				// extra left
+				foreach (int item in capsule.items)
+					answer.Write(item);
+				foreach (int count in capsule.counts)
+					answer.Write(count);
 				answer.Write((int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds);
 				answer.Write(data.capsuleCoins);
 				answer.Write((byte)capsule.ranking.Count);

@@ -303,6 +303,7 @@ namespace Game.Tests
 				// The new team's cards hold both players of the first series, one of the second's.
 				Assert.Equal(CollectionSeriesData.State.NeedReward, collections.GetMyCollectionInfo(1).State);
 				Assert.Equal(CollectionSeriesData.State.Normal, collections.GetMyCollectionInfo(2).State);
+				Assert.All(collections.GetMyCollectionInfo(2).GetCardInfo(), c => Assert.NotNull(PlayerTBL.GetData(c.CardUID)));
 				server::GameServer.Account account = server.accounts.FindOrCreate("collection-test-team");
 				int mails = server::GameServer.Mail.Of(account).Count;
 

@@ -86,6 +86,9 @@ namespace Game.Tests
 				Assert.Same(homerunMgr.matchDataMgr, GameData.matchDataMgr);
 				Assert.Equal(Match.PlayModuleType.HomerunMode, GameData.matchDataMgr.moduleType);
 				Assert.Equal(uid, GameData.matchDataMgr.hrDerby.GetPlayerRound().GetUserPlayer().player.uniqueID);
+				// Both sides wear the team's uniforms, rows of TeamUniform.txt.
+				Assert.NotNull(TeamUniformTBL.GetData(GameData.matchDataMgr.teamMgr.GetTeam(FieldType.Away).awayUniformID));
+				Assert.NotNull(TeamUniformTBL.GetData(GameData.matchDataMgr.teamMgr.GetTeam(FieldType.Home).homeUniformID));
 				Assert.Equal(server::GameServer.Homerun.FREE_TICKETS - 1, server::GameServer.Homerun.Of(server.accounts.FindOrCreate("homerun-test-team")).tickets);
 
 				// In the derby's stadium (its board up) the batter comes in, the countdown runs and the first pitch is thrown.
@@ -147,10 +150,10 @@ namespace Game.Tests
 				StepUntil(() => bonus.text == Manage.Utility.GetString(914031));
 				Assert.Equal(reward.itemCount, homerunMgr.GetRewardInfo().lstRewardItem.Single(i => i.itemID == reward.itemID).itemCount);
 
-				// Its OK leads back to the main screen, whose ranking shows the user's team.
+				// Its OK leads back to the main screen, whose ranking shows the user's team and the derby's batter.
 				Live<HomerunResultSceneUI>().OnClickResultOK();
 				StepUntil(() => SubScene() is HomerunMainScene && homerunMgr.GetRankInfo().lstUserRank.Count == 2);
-				Assert.Contains(homerunMgr.GetRankInfo().lstUserRank, r => r.teamName == "Homerun Team");
+				Assert.Equal(server::GameServer.Team.Of(account).cards[0].playerID, homerunMgr.GetRankInfo().lstUserRank.Single(r => r.teamName == "Homerun Team").playerID);
 			}
 			finally
 			{

@@ -378,6 +378,8 @@ namespace Game.Tests
 				lock (machine)
 					left = machine.remain.ToArray();
 				Assert.Equal(left.Select(n => n > 0 ? n.ToString() : string.Empty), rows.Select(r => r.gameObject.FindChildComponentByName<UILabel>("label_Count").text));
+				Assert.Equal(machine.items.Select((item, slot) => Manage.Utility.GetString(ItemTBL.GetData(item).itemName) + "x" + machine.counts[slot]),
+					rows.Select(r => r.gameObject.FindChildComponentByName<UILabel>("label_Name").text));
 			}
 			finally
 			{
