@@ -15,7 +15,9 @@
 // on the games played is reached at the match end that plays its goals, its reward sent by mail and the
 // achiever (the lineup's first card) kept; R_SEASON_MISSION_LIST (GProtocol.OnRecv_A_SEASON_MISSION_LIST)
 // lists the season's achievers. R_SEASON_EXIT (OnRecv_A_SEASON_EXIT) gives the season up: the next
-// R_SEASON_INFO offers a new one.
+// R_SEASON_INFO offers a new one. The season's action points: each user's game adds the points of the
+// client's SeasonActionPoint row of its result; at the season's end the steps of its level's
+// SeasonActionPointReward row that they reached are sent by mail, as its final result page shows them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -102,6 +104,7 @@ namespace GameServer
 			public readonly List<Series> bracket = new List<Series>();
 			public readonly Dictionary<int, Standing> standings = new Dictionary<int, Standing>();
 			public readonly List<int[]> missions = new List<int[]>();	// reached: mission uID, card uid, player id
+			public int actionPoint;
 		}
 
 		static readonly ConditionalWeakTable<Account, Played> seasons = new ConditionalWeakTable<Account, Played>();
@@ -141,8 +144,8 @@ namespace GameServer
 		{
 			Played played;
 			Answer answer = new Answer();
-			if (seasons.TryGetValue(session.account, out played) && played.series >= SEASON_RESULT)
-				played.offer = null;
+			if (seasons.TryGetValue(session.account, out played) && played.offer != null && played.series >= SEASON_RESULT)
+				Finish(session.account, played);
 			if (seasons.TryGetValue(session.account, out played) == false || played.offer == null)
 			{
 				answer.Write(NO_SEASON);
@@ -170,7 +173,7 @@ namespace GameServer
 			answer.Write(0);						// mission event
 			answer.Write(0);						// mission rank
 			answer.Write((byte)0);
-			answer.Write(0);						// action point
+			answer.Write(played.actionPoint);		// action point
 			answer.Write((byte)played.standings.Count);
 			foreach (KeyValuePair<int, Standing> standing in played.standings)
 			{
@@ -262,6 +265,7 @@ namespace GameServer
 			played.bracket.Clear();
 			played.standings.Clear();
 			played.missions.Clear();
+			played.actionPoint = 0;
 			foreach (int team in chosen.teams)
 				played.standings[team] = new Standing();
 
@@ -439,6 +443,7 @@ namespace GameServer
 				played.series = PENNANT_RESULT;
 			int point = result == WIN ? WIN_POINT : GAME_POINT;
 			session.account.point += point;
+			int actionPoint = AddActionPoint(played, result);
 
 			answer.Write(OK);
 			answer.Write(result);
@@ -453,12 +458,12 @@ namespace GameServer
 			answer.Write(point);					// added reward point
 			answer.Write(point);					// reward point
 			answer.Write(0);						// reward point score
-			answer.Write(0);						// action point
+			answer.Write(actionPoint);				// action point
 			answer.Write(0);						// training point
 			answer.Write(0);						// premium buff
 			answer.Write(0);						// its seconds left
 			answer.Write(session.account.point);	// the user's points
-			answer.Write(0);						// action point now
+			answer.Write(played.actionPoint);		// action point now
 			answer.Write((byte)0);					// mission index
 			answer.Write((byte)0);					// player statuses
 			answer.Write((byte)reached.Count);		// new mission players
@@ -551,10 +556,35 @@ namespace GameServer
 				session.Send(PROTOCOL_TYPE.A_SEASON_END, answer);
 				return;
 			}
-			played.offer = null;
+			Finish(session.account, played);
 			answer.Write(OK);
 			answer.Write(SEASON_END);
 			session.Send(PROTOCOL_TYPE.A_SEASON_END, answer);
+		}
+
+		/// <summary>The points of the client's SeasonActionPoint row of the user's game's result, added to
+		/// the season's.</summary>
+		internal static int AddActionPoint(Played played, byte result)
+		{
+			int[] row = TableRows("SeasonActionPoint.txt").Find(r => r[0] == result);
+			int point = row == null ? 0 : row[1];
+			played.actionPoint += point;
+			return point;
+		}
+
+		/// <summary>Ends the season: the steps of its level's SeasonActionPointReward row that its action
+		/// points reached go by mail.</summary>
+		static void Finish(Account account, Played played)
+		{
+			int[] row = TableRows("SeasonActionPointReward.txt").Find(r => r[0] == played.offer.level);
+			for (int i = 1; row != null && i + 2 < row.Length; i += 3)
+			{
+				if (row[i] > played.actionPoint || row[i + 1] <= 0 || row[i + 2] <= 0)
+					continue;
+				Mail.Give(account, row[i + 1], row[i + 2]);
+				Console.WriteLine("season action points " + account.userID + " " + played.actionPoint + " reached " + row[i] + ": " + row[i + 1] + " x" + row[i + 2] + " by mail");
+			}
+			played.offer = null;
 		}
 
 		/// <summary>Takes one quick ticket of the item slot the client named; false when the account holds
@@ -753,7 +783,7 @@ namespace GameServer
 
 			int point = result == WIN ? WIN_POINT : GAME_POINT;
 			session.account.point += point;
-			SendPostSeasonMatchEnd(session, played, result, point);
+			SendPostSeasonMatchEnd(session, played, result, point, AddActionPoint(played, result));
 		}
 
 		/// <summary>The rest of a series the user no longer plays in, simulated by the client from a
@@ -774,7 +804,7 @@ namespace GameServer
 				int round = request.ReadByte();
 				Record(played, new[] { round, request.ReadInt32(), request.ReadInt32(), request.ReadInt32(), request.ReadInt32(), request.ReadUInt16(), request.ReadUInt16() });
 			}
-			SendPostSeasonMatchEnd(session, played, DRAW, 0);
+			SendPostSeasonMatchEnd(session, played, DRAW, 0, 0);
 		}
 
 		static bool IsPostSeason(Played played)
@@ -815,7 +845,7 @@ namespace GameServer
 		/// series of the kind is decided the next kind (the winners take their places) or, after the
 		/// final or when the user's team is out, the series' result. Answers where it stands, the
 		/// furthest series the user's team reached and its reward.</summary>
-		static void SendPostSeasonMatchEnd(Session session, Played played, byte result, int point)
+		static void SendPostSeasonMatchEnd(Session session, Played played, byte result, int point, int actionPoint)
 		{
 			Series own = played.bracket.Find(s => s.type == played.series && s.Has(played.userTeam));
 			bool decided = played.bracket.TrueForAll(s => s.type != played.series || s.winner != 0);
@@ -859,11 +889,11 @@ namespace GameServer
 			answer.Write(point);					// reward point
 			answer.Write(0);						// bonus point
 			answer.Write(point);					// reward point (ex)
-			answer.Write(0);						// action point
+			answer.Write(actionPoint);				// action point
 			answer.Write(0);						// training point
 			answer.Write(0);						// premium buff
 			answer.Write(0);						// its seconds left
-			answer.Write(0);						// season action point
+			answer.Write(played.actionPoint);		// season action point
 			answer.Write((byte)0);					// mission status
 			answer.Write(session.account.point);	// the user's points
 			answer.Write((byte)0);					// player statuses

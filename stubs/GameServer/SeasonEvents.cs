@@ -210,12 +210,12 @@ namespace GameServer
 			answer.Write(point);					// reward point
 			answer.Write(0);						// extra reward point
 			answer.Write(0);						// its score
-			answer.Write(0);						// action point
+			answer.Write(Season.AddActionPoint(e.season, result));	// action point
 			answer.Write(0);						// training point
 			answer.Write(0);						// premium buff
 			answer.Write(0);						// its seconds left
 			answer.Write(session.account.point);	// the user's points
-			answer.Write(0);						// action point now
+			answer.Write(e.season.actionPoint);		// action point now
 			answer.Write((byte)0);					// player statuses
 			answer.Write((byte)0);					// picked items
 			answer.Write(0.0);						// play time

@@ -456,9 +456,21 @@ namespace Game.Tests
 				Assert.Equal(reward.itemID + " x" + reward.itemCount, server::GameServer.Mail.Of(account).Last().itemUID + " x" + server::GameServer.Mail.Of(account).Last().itemCount);
 				var seasonTrophy = Singleton<TrophyRoomManager>.Inst.GetTrophyData(server::GameServer.Season.SEASON_TROPHY);
 				Assert.Equal(rank == 1 ? 1 : 0, seasonTrophy == null ? 0 : seasonTrophy.totalCount);
+
+				// The final page shows the action points of the three games (each its SeasonActionPoint row's);
+				// the steps of the level's SeasonActionPointReward row they reached come by mail at the season's end.
+				((SeasonResultScene)SubScene()).OnNextPage();
+				int actionPoint = seasonMgr.seasonInfo.actionPoint;
+				Assert.True(actionPoint >= 3 * SeasonActionPointTBL.GetDataList().Min(d => d.actionPoint));
+				Assert.Equal(Manage.Utility.GetMoneyText(actionPoint), Live<SeasonResultFinalPageUI>().gameObject.FindChildComponentByName<UILabel>("label_UserActionPointValue").text);
+				SeasonActionPointRewardData steps = SeasonActionPointRewardTBL.GetData(1);
+				string[] reached = Enumerable.Range(0, 3).Select(i => steps.GetRewardStep(i, actionPoint).rewardItem).Where(r => r.isValid).Select(r => r.itemID + " x" + r.itemCount).ToArray();
+				int mails = server::GameServer.Mail.Of(account).Count;
 				for (int page = 0; page < 8 && SubScene() is SeasonResultScene; page++)
 					((SeasonResultScene)SubScene()).OnNextPage();
 				StepUntil(() => AppScene.scene is MainMenuScene);
+				Assert.NotEmpty(reached);
+				Assert.Equal(reached, server::GameServer.Mail.Of(account).Skip(mails).Select(m => m.itemUID + " x" + m.itemCount));
 				Assert.False(seasonMgr.isValid);
 				Live<MainMenuSceneUI>().OnPlayMode();
 				StepUntil(() => AppScene.scene is GameModeScene);
