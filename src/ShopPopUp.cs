@@ -105,9 +105,15 @@ public class ShopPopUp : UIBase
 		return Open((int)category, subTabIdx);
 	}
 
+	/// <summary>
+	/// Closes the open shop; the screens that wait for it (Shop_Close) show what was bought.
+	/// </summary>
 	public static void CloseBox()
 	{
+		bool open = MainUI.IsActiveUI(UI.ShopPopup);
 		MainUI.InactiveUI<ShopPopUp>(UI.ShopPopup);
+		if (open)
+			RefreshUI.Action(RefreshType.Shop_Close);
 	}
 
 	/// <summary>

@@ -65,7 +65,7 @@ public partial class TradeScene : TeamManageSubScene
 		this.uiTradeScene.Clear();
 		this.uiTradeScene = null;
 
-		RefreshUI.Remove("Coach");
+		RefreshUI.Remove(this.ToString());
 		base.Exit();
 	}
 

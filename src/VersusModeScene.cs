@@ -89,7 +89,7 @@ public class VersusModeScene : VersusSubScene
 
 		sceneUI.InactiveVersusModeUI();
 
-		RefreshUI.Remove( _T.Version.Value() );
+		RefreshUI.Remove( _S._V_(708398598u) );
 
 		base.Exit();
 	}

@@ -469,6 +469,10 @@ namespace Game.Tests
 			StartInLobby(server, "team-test-uniform-shop");
 			try
 			{
+				// The trade screen left first takes no refresh of the shop's close with it.
+				Move(TeamManageSubScene.Type.PlayerTrade);
+				AppScene.Load(SceneType.MainMenuScene);
+
 				// The screen's shop button opens the uniforms' tab: a uniform's row, bought for points.
 				OpenUniform();
 				Live<TeamUniformListInfoUI>().OnClickShop();
@@ -478,10 +482,8 @@ namespace Game.Tests
 				StepUntil(() => Singleton<ItemManager>.Inst.GetItemByItemID(73000001) != null);
 				Assert.Equal(0, account.point);
 
-				// Back on the uniform screen, it lists the uniform: it is put on.
+				// The shop closed, the uniform screen lists the uniform: it is put on.
 				ShopPopUp.CloseBox();
-				AppScene.Load(SceneType.MainMenuScene);
-				OpenUniform();
 				PickUniform(Singleton<ItemManager>.Inst.GetItemByItemID(73000001).nUniqueID);
 				Live<MessageBoxUI>().OnClickOk();
 				StepUntil(() => Singleton<RosterManager>.Inst.FindRoster(1).uniformItemID == 73000001);
