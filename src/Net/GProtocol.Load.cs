@@ -24,9 +24,11 @@ namespace Net
             long point = reader.ReadInt64();
             long cash = reader.ReadInt64();
             long mileage = reader.ReadInt64();
+            int trainingPoint = reader.ReadInt32();
             userBase.Point_Change(point);
             userBase.Cash_Change(cash);
             userBase.Mileage_Change(mileage);
+            userBase.TrainingPoint_Change(trainingPoint);
 
             OnRecv_LOAD_DirectBannerEvent(reader);
 

@@ -15,6 +15,7 @@ namespace GameServer
 		public long point;
 		public long cash;
 		public long mileage;
+		public int trainingPoint;			// training points (ITEM_EFFECT_CATEGORY.TrainingPoint), earned by match results
 		public byte attendanceCount;		// days attended
 		public DateTime lastAttendance;		// the day the last attendance reward was taken
 		public byte weeklyCount;			// days attended in the weekly (7-day) event

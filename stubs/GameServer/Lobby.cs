@@ -23,6 +23,7 @@ namespace GameServer
 			game.Write(account.point);
 			game.Write(account.cash);
 			game.Write(account.mileage);
+			game.Write(account.trainingPoint);
 			WriteDirectBanners(game);
 			session.Send(PROTOCOL_TYPE.E_LOAD_GAMEINFO, game);
 

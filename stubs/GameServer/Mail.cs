@@ -170,7 +170,7 @@ namespace GameServer
 			answer.Write(account.point);
 			answer.Write(account.cash);
 			answer.Write(account.mileage);
-			answer.Write(0);					// training points
+			answer.Write(account.trainingPoint);	// training points
 			answer.Write((byte)taken.Count);	// opened mails
 			foreach (MailEntry mail in taken)
 			{

@@ -271,7 +271,7 @@ namespace GameServer
 			answer.Write(0);
 			answer.Write(0);								// premium buffs
 			answer.Write(0);
-			answer.Write(0);								// training points
+			answer.Write(Upgrade.EarnTrainingPoint(session.account, result == Versus.WIN));	// training points
 
 			short[] away = Spread(game.away), home = Spread(game.home);
 			answer.Write((short)(INNINGS * 2));

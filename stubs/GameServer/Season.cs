@@ -459,7 +459,7 @@ namespace GameServer
 			answer.Write(point);					// reward point
 			answer.Write(0);						// reward point score
 			answer.Write(actionPoint);				// action point
-			answer.Write(0);						// training point
+			answer.Write(Upgrade.EarnTrainingPoint(session.account, result == WIN));	// training point
 			answer.Write(0);						// premium buff
 			answer.Write(0);						// its seconds left
 			answer.Write(session.account.point);	// the user's points
@@ -890,7 +890,7 @@ namespace GameServer
 			answer.Write(0);						// bonus point
 			answer.Write(point);					// reward point (ex)
 			answer.Write(actionPoint);				// action point
-			answer.Write(0);						// training point
+			answer.Write(point != 0 ? Upgrade.EarnTrainingPoint(session.account, result == WIN) : 0);	// training point: the user's game, not a simulated rest
 			answer.Write(0);						// premium buff
 			answer.Write(0);						// its seconds left
 			answer.Write(played.actionPoint);		// season action point

@@ -211,7 +211,7 @@ namespace GameServer
 			answer.Write(0);						// extra reward point
 			answer.Write(0);						// its score
 			answer.Write(Season.AddActionPoint(e.season, result));	// action point
-			answer.Write(0);						// training point
+			answer.Write(Upgrade.EarnTrainingPoint(session.account, result == WIN));	// training point
 			answer.Write(0);						// premium buff
 			answer.Write(0);						// its seconds left
 			answer.Write(session.account.point);	// the user's points

@@ -6,7 +6,9 @@
 // materials' price against the target's price times the row's price rate, up to the row's cap. The
 // materials leave the account either way.
 // A training phase (the rows of src/Resources/Table/120163591.txt: the phase the card's enchant opens
-// and its cost in points) is done once; the server draws its grade and, by the grade, the stats it adds.
+// and its cost in points) is done once, paid in the account's training points; the server draws its
+// grade and, by the grade, the stats it adds. Training points are earned by match results, in every
+// mode by one rule (EarnTrainingPoint).
 // A rank-up, R_RANK_UP_ENCHANT_DEST_CHOICE and R_RANK_UP_ENCHANT (GProtocol.OnRecv_A_RANK_UP_ENCHANT_DEST_CHOICE
 // and OnRecv_A_RANK_UP_ENCHANT), takes one card out of the lineup whose enchant the next rank's row asks
 // (src/Resources/Table/ManageRankUpStep.txt), and a coach off the slots if the player adds one, and
@@ -55,6 +57,18 @@ namespace GameServer
 
 		// ManageTrainingStep rows: the phase's enchant and point cost (the same for pitchers and batters).
 		static readonly int[,] trainingStep = { { 0, 0 }, { 1, 3000 }, { 2, 6000 } };
+
+		// The training points a match result earns, in every mode: a win more than a loss or a draw.
+		const int WIN_TRAINING_POINT = 2000, GAME_TRAINING_POINT = 1000;
+
+		/// <summary>The training points a match result earns, kept for the account.</summary>
+		public static int EarnTrainingPoint(Account account, bool won)
+		{
+			int earned = won ? WIN_TRAINING_POINT : GAME_TRAINING_POINT;
+			lock (account)
+				account.trainingPoint += earned;
+			return earned;
+		}
 
 		// TrainingGrade.Nomal to Perfect.
 		const byte GRADE_MIN = 1, GRADE_MAX = 4;
@@ -396,8 +410,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A phase the card's enchant opens, not trained yet, paid in points at the row's cost. The
-		/// account keeps no training points, so the answer carries none.
+		/// A phase the card's enchant opens, not trained yet, paid in training points at the row's
+		/// cost; the answer carries the training points left.
 		/// </summary>
 		static void OnTraining(Session session, PacketRead request)
 		{
@@ -414,7 +428,7 @@ namespace GameServer
 				Team.Card card = data.cards.Find(c => c.uid == uid);
 				Level level = card != null ? levels.GetOrCreateValue(card) : null;
 				if (level == null || phase < 1 || trainingStep.GetLength(0) <= phase || level.enchant < trainingStep[phase, 0]
-					|| level.trained[phase] != 0 || account.point < trainingStep[phase, 1])
+					|| level.trained[phase] != 0 || account.trainingPoint < trainingStep[phase, 1])
 				{
 					Console.WriteLine("training " + uid + " phase " + phase + " refused");
 					answer.Write(REFUSED);
@@ -422,7 +436,7 @@ namespace GameServer
 					return;
 				}
 
-				account.point -= trainingStep[phase, 1];
+				account.trainingPoint -= trainingStep[phase, 1];
 				byte grade;
 				byte[] addStats = new byte[ADD_STAT_COUNT];
 				lock (random)
@@ -433,7 +447,7 @@ namespace GameServer
 				}
 				level.trained[phase] = grade;
 				level.addStats[phase] = addStats;
-				Console.WriteLine("training " + uid + " phase " + phase + " grade " + grade);
+				Console.WriteLine("training " + uid + " phase " + phase + " grade " + grade + ", training points left " + account.trainingPoint);
 
 				answer.Write(OK);
 				answer.Write(card.uid);
@@ -441,7 +455,7 @@ namespace GameServer
 				answer.Write(grade);
 				foreach (byte add in addStats)
 					answer.Write(add);
-				answer.Write(0);					// no training points
+				answer.Write(account.trainingPoint);	// training points left
 			}
 			session.Send(PROTOCOL_TYPE.A_TEAMCARD_TRAINING, answer);
 		}
@@ -651,8 +665,8 @@ namespace GameServer
 				open.Write(account.cash);
 				open.Write(account.mileage);
 				open.Write(account.point);
+				open.Write(account.trainingPoint);
 			}
-			open.Write(0);							// no training points
 			return open;
 		}
 

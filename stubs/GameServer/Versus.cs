@@ -657,7 +657,7 @@ namespace GameServer
 				answer.Write(lose);
 				for (int i = 0; i < 5; i++)
 					answer.Write(0);				// streaks, strike outs, bunts, throwing errors
-				answer.Write(0);					// training points
+				answer.Write(match.over ? Upgrade.EarnTrainingPoint(session.account, win != 0) : 0);	// training points, at the match's end
 				answer.Write(0);					// reward info
 				answer.Write((byte)0);				// reward items
 				answer.Write(session.account.point);

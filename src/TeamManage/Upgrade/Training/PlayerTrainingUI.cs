@@ -167,7 +167,7 @@ namespace TeamManage.Upgrade.Training
 
 		/// <summary>
 		/// Trains the selected phase: needs a target, a phase its enchant opens and is not done
-		/// yet, and enough points.
+		/// yet, and enough training points.
 		/// </summary>
 		public void OnClickTraining()
 		{
@@ -187,8 +187,11 @@ namespace TeamManage.Upgrade.Training
 			}
 
 			int cost = GetCost();
-			if (!Manage.App.Utility.IsValidByMoney(E_GAME_MONEY.eGM_POINT, cost, null))
+			if (Singleton<UserBase>.Inst.trainingPoint.value < cost)
+			{
+				MessageUI.Active(string.Format("{0} {1}", Manage.Utility.GetString(UIString.ID.SEASON_LABEL_TRAININGPOINT), Manage.Utility.GetString(925246)), 1.5f, true);
 				return;
+			}
 
 			GProtocol.OnSend_R_TEAMCARD_TRAINING(player.uniqueID, (byte)selectedPhase, cost);
 		}
