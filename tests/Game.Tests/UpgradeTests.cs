@@ -153,15 +153,18 @@ namespace Game.Tests
 			{
 				server::GameServer.Account account = server.accounts.FindOrCreate("upgrade-test-training");
 				account.teamName = "Team upgrade-test-training";
-				account.point = 5000;
+				account.trainingPoint = 5000;
 				server::GameServer.Upgrade.SetEnchant(server::GameServer.Team.Of(account).cards.Find(c => c.uid == 13), 1);
 				PlayerTrainingUI training = OpenTraining(server, "upgrade-test-training");
+				Assert.Equal(5000, Singleton<UserBase>.Inst.trainingPoint.value);	// the login's game info carries them
 				training.OnClickCardItem(13);
 				Assert.Equal(3000, training.GetCost());
 				training.OnClickTraining();
 				StepUntil(() => Singleton<CardManager>.Inst.FindCard(13).IsTrainingComplete(TrainingPhase.Phase_1));
 
-				Assert.Equal(2000, account.point);
+				// Paid in training points: the answer's points left.
+				Assert.Equal(2000, account.trainingPoint);
+				Assert.Equal(2000, Singleton<UserBase>.Inst.trainingPoint.value);
 				Assert.InRange((int)Singleton<CardManager>.Inst.FindCard(13).training.GetGrade(TrainingPhase.Phase_1), 1, 4);
 				// The card keeps the stats the server drew for the phase.
 				byte[] added = server::GameServer.Upgrade.TrainedStatsOf(server::GameServer.Team.Of(account).cards.Find(c => c.uid == 13), 1);
@@ -184,6 +187,7 @@ namespace Game.Tests
 			{
 				server::GameServer.Account account = server.accounts.FindOrCreate("upgrade-test-poor");
 				account.teamName = "Team upgrade-test-poor";
+				account.point = 5000;					// game points do not pay for training
 				server::GameServer.Upgrade.SetEnchant(server::GameServer.Team.Of(account).cards.Find(c => c.uid == 13), 1);
 				PlayerTrainingUI training = OpenTraining(server, "upgrade-test-poor");
 				training.OnClickCardItem(13);
@@ -195,9 +199,56 @@ namespace Game.Tests
 				}
 
 				Assert.False(Singleton<CardManager>.Inst.FindCard(13).IsTrainingComplete(TrainingPhase.Phase_1));
+				// The screen says that the training points are too few.
+				Assert.StartsWith(Manage.Utility.GetString(UIString.ID.SEASON_LABEL_TRAININGPOINT), Live<MessageUI>().gameObject.FindChildComponentByName<UILabel>("label_Message").text);
 			}
 			finally
 			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
+		public void AVersusMatchsTrainingPointsAreOnItsRewardPageAndPayForATraining()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				server::GameServer.Account account = server.accounts.FindOrCreate("upgrade-test-earned");
+				account.teamName = "Team upgrade-test-earned";
+				account.trainingPoint = 2000;
+				server::GameServer.Upgrade.SetEnchant(server::GameServer.Team.Of(account).cards.Find(c => c.uid == 13), 1);
+				EnterLobby(server, "upgrade-test-earned");
+				Live<MainMenuSceneUI>().OnPlayMode();
+				StepUntil(() => Live<GameModeSceneUI>() != null);
+				Live<GameModeSceneUI>().OnVersus();
+				StepUntil(() => Live<VersusMainListItem>() != null);
+				Live<VersusMainListItem>().OnClick_MatchJoin();
+				StepUntil(() => Live<VersusMatchResultViewUI>() != null);
+				Live<VersusMatchResultViewUI>().OnClickNext();
+				Live<MatchRewardPickUI>().OnPick(0);
+				Live<VersusMatchRewardPickUI>().OnClickNext();
+
+				// The reward page shows what the result earned: 1,000 or, for a win, 2,000.
+				int earned = account.trainingPoint - 2000;
+				Assert.Contains(earned, new[] { 1000, 2000 });
+				MatchRewardViewFrameUI row = Live<VersusMatchRewardViewUI>().GetComponentsInChildren<MatchRewardViewFrameUI>()
+					.First(f => f.gameObject.FindChildComponentByName<UILabel>("label_Title").text == Manage.Utility.GetString(925642));
+				Assert.Equal(earned.ToString(), row.gameObject.FindChildComponentByName<UILabel>("label_Value").text);
+
+				AppScene.Load(SceneType.MainMenuScene);
+				StepUntil(() => Live<MainMenuScene>() != null && Live<MainMenuScene>().sceneUI != null);
+				Live<MainMenuScene>().sceneUI.OnTeamManageMent();
+				StepUntil(() => Live<TeamManageLobbySceneUI>() != null);
+				Live<TeamManageLobbySceneUI>().OnClickTraining();
+				Live<PlayerTrainingUI>().OnClickCardItem(13);
+				Live<PlayerTrainingUI>().OnClickTraining();
+				StepUntil(() => Singleton<CardManager>.Inst.FindCard(13).IsTrainingComplete(TrainingPhase.Phase_1));
+				Assert.Equal(earned - 1000, account.trainingPoint);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.ASERVER);
 				Stop(server);
 			}
 		}
@@ -309,7 +360,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void MoneyPacksUsedFromTheInventoryPayForTraining()
+		public void MoneyPacksUsedFromTheInventoryAddPoints()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
 			try
@@ -317,7 +368,6 @@ namespace Game.Tests
 				server::GameServer.Account account = server.accounts.FindOrCreate("upgrade-test-moneypack");
 				account.teamName = "Team upgrade-test-moneypack";
 				account.point = 1000;
-				server::GameServer.Upgrade.SetEnchant(server::GameServer.Team.Of(account).cards.Find(c => c.uid == 13), 1);
 				InventoryGroupUI inventory = OpenInventory(server, "upgrade-test-moneypack");
 				inventory.OnMoneyPack();
 				inventory.OnUse();
@@ -327,17 +377,6 @@ namespace Game.Tests
 				Assert.Equal(3000, account.point);
 				Assert.DoesNotContain(server::GameServer.Upgrade.ItemsOf(account), i => i.itemID == 74000004);
 				Assert.Equal("3,000", Live<MainTopUI>().gameObject.FindChildComponentByName<UILabel>("label_Point").text);
-
-				AppScene.Load(SceneType.MainMenuScene);
-				StepUntil(() => Live<MainMenuScene>() != null && Live<MainMenuScene>().sceneUI != null);
-				Live<MainMenuScene>().sceneUI.OnTeamManageMent();
-				StepUntil(() => Live<TeamManageLobbySceneUI>() != null);
-				Live<TeamManageLobbySceneUI>().OnClickTraining();
-				PlayerTrainingUI training = Live<PlayerTrainingUI>();
-				training.OnClickCardItem(13);
-				training.OnClickTraining();
-				StepUntil(() => Singleton<CardManager>.Inst.FindCard(13).IsTrainingComplete(TrainingPhase.Phase_1));
-				Assert.Equal(0, account.point);
 			}
 			finally
 			{
