@@ -37,6 +37,9 @@ public class MainUI : UIManager
 	{
 		s_main = this;
 		uiMainMgr = this;
+		// The root is made here, not in a scene: its camera is NGUI's UI camera, orthographic.
+		if (uiCamera != null)
+			uiCamera.orthographic = true;
 
 		if (WaitingUI.main == null)
 		{

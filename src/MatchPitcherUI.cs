@@ -181,18 +181,17 @@ public class MatchPitcherUI : UIManager, Match.IGameStateUI
 
     /// <summary>
     /// Before the pitch is picked, the direction the stick is let go in picks it; after, the
-    /// stick stays where it aimed.
+    /// stick stays where it aimed. In the tutorial a release that picks none takes the default
+    /// pitch (Pitch1), as its pick step goes on with it.
     /// </summary>
     public void OnReleseStick(Joystick_N.Result result)
     {
         if (pitchSelecterUI == null || isPitchSelected)
             return;
 
-        if (result.deltaPosition == Vector2.zero)
-            return;
-
-        pitchSelecterUI.OnSeletected(ToDirection(result.deltaPosition));
-        if (pitchSelecterUI.selectedIdx < 0)
+        if (result.deltaPosition != Vector2.zero)
+            pitchSelecterUI.OnSeletected(ToDirection(result.deltaPosition));
+        if (pitchSelecterUI.selectedIdx < 0 && !gameMgr.isTutorial)
             return;
 
         pitchSelecterUI.SetLock(true);

@@ -1,5 +1,6 @@
 // Stands in for Unity's engine API: Camera. Nothing is rendered; the camera keeps its settings,
-// and points map between world and screen through a plain perspective projection.
+// and points map between world and screen through a plain perspective projection, or an
+// orthographic one (a UI camera's) when the camera is orthographic.
 using System.Collections.Generic;
 namespace UnityEngine
 {
@@ -31,6 +32,7 @@ namespace UnityEngine
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
 		public float orthographicSize { get; set; } = 5f;
+		public bool orthographic { get; set; }
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
 		// Camera-space point: x right, y up, z forward (distance from the camera), from the
@@ -46,9 +48,11 @@ namespace UnityEngine
 			return t == null ? local : t.rotation * local + t.position;
 		}
 
-		// Perspective: half the view's height at a distance in front of the camera.
+		// Half the view's height at a distance in front of the camera: an orthographic camera's is
+		// the same at every distance.
 		float HalfHeightAt(float depth)
 		{
+			if (orthographic) return orthographicSize;
 			return depth * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 		}
 

@@ -143,14 +143,15 @@ namespace Game.Tests
 
 				// Each step tapped on; an action step that waits on the play goes on once the play is made.
 				Action<int> tapTo = next => { Live<TutorialItemUI>().OnNext(); StepUntil(() => shown() == next); };
-				// The opening step readies the pitch; the stick pushed up and let go picks it.
+				// The opening step readies the pitch; the stick let go without a push picks the default pitch.
 				Assert.Equal(0, shown());
 				tapTo(1);
 				MatchPitcherUI pitcherUI = Live<MatchPitcherUI>();
 				Live<TutorialItemUI>().OnNext();
-				Drag(new Vector2(640f, 360f), new Vector2(640f, 400f));
+				Drag(new Vector2(640f, 360f), new Vector2(640f, 360f));
 				StepUntil(() => shown() == 2);
 				Assert.True(pitcherUI.pitchSelecterUI.isLock);
+				Assert.Equal(PitchType.Pitch1, pitcherUI.pitchSelecterUI.selectType);
 
 				// The throw: the pitch button held and let go, the pitch goes; judged a strike, the tutorial goes on.
 				tapTo(3);
@@ -174,11 +175,16 @@ namespace Game.Tests
 				Assert.True(gameMgr.attackTeam.isMyTeam);
 				tapTo(13);
 
-				// The pitch stops in flight; the stick held on the ball, then the swing: a single.
+				// The pitch stops in flight, low and away; the stick at rest leaves the step waiting, moved onto the
+				// ball it goes on; then the swing: a single.
 				Live<TutorialItemUI>().OnNext();
 				StepUntil(() => gameMgr.GetGameState() == Match.StateType.Throw);
 				MatchBatterUI batterUI = Live<MatchBatterUI>();
 				Input.Press(new Vector2(640f, 360f));
+				for (int i = 0; i < 5; i++)
+					EngineLoop.Step();
+				Assert.Equal(13, shown());
+				Input.Move(new Vector2(673f, 327f));
 				StepUntil(() => shown() == 14);
 				Input.Release();
 				tapTo(15);
