@@ -149,8 +149,16 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in SelfAndDescendants(includeInactive))
 				foreach (Component c in g.m_Components) if (type.IsInstanceOfType(c)) return c;
-			if (m_AutoAdd && !m_Destroyed && CanAdd(type)) return AddComponent(type);
-			return null;
+			if (!m_AutoAdd || m_Destroyed || !CanAdd(type)) return null;
+			// A placeholder that already holds a script keeps another script as a part of its own (a card's
+			// faces, a screen's panels), each on its own child, so that showing or hiding one leaves the rest.
+			if (typeof(MonoBehaviour).IsAssignableFrom(type) && m_Components.Exists(c => c is MonoBehaviour))
+			{
+				var part = new GameObject(type.Name, false, m_Transform);
+				part.m_AutoAdd = true;
+				return part.AddComponent(type);
+			}
+			return AddComponent(type);
 		}
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
