@@ -535,6 +535,7 @@ namespace Game.Tests
 				StepUntil(() => AppScene.scene is PlayerRecruitScene && Live<TodayPlayerCardUI>() != null);
 				Live<TodayPlayerCardUI>().OnClickGoods();
 				StepUntil(() => Live<TodayPlayerBoxUI>() != null);
+				Assert.Equal(3, Live<TodayPlayerBoxUI>().GetComponentsInChildren<FrontCardItem>().Length);		// the offered players' faces show
 				Live<TodayPlayerBoxUI>().OnClickPurchase();
 				StepUntil(() => Live<MessageBoxUI>() != null);
 				Live<MessageBoxUI>().OnClickOk();
@@ -576,6 +577,8 @@ namespace Game.Tests
 				Assert.Equal(bought.playerID, Singleton<CardManager>.Inst.FindCard(bought.uid).playerID);
 				TodayPlayerItemUI complete = Live<TodayPlayerBoxUI>().GetComponentsInChildren<TodayPlayerItemUI>(true).Single(i => i.name == "completeItemUI");
 				StepUntil(() => complete.GetComponentInChildren<DualCardItem>(true) != null && complete.GetComponentInChildren<DualCardItem>(true).playerID == bought.playerID);
+				Assert.True(complete.GetComponentInChildren<DualCardItem>(true).GetComponentInChildren<FrontCardItem>(true).gameObject.activeInHierarchy);
+				Assert.False(complete.GetComponentInChildren<DualCardItem>(true).GetComponentInChildren<BackCardItem>(true).gameObject.activeSelf);
 				Assert.False(Live<TodayPlayerBoxUI>().transform.Find("go_DefaultUI").gameObject.activeSelf);
 				Assert.True(Live<TodayPlayerBoxUI>().transform.Find("go_CompleteUI").gameObject.activeSelf);
 			}

@@ -131,6 +131,19 @@ namespace Game.Tests
 				StepUntil(() => SubScene() is SeasonMainScene);
 				Assert.Equal(2, seasonMgr.roundNumber);
 				Assert.True(seasonMgr.seasonInfo.isMatchWaiting);
+
+				// The action point box shows the level's steps, those the game's points reached in Color_20, each
+				// with its reward, and a row for each way points are earned.
+				Live<SeasonMainInfoUI>().OnSeasonActionPoint();
+				StepUntil(() => Live<SeasonActionPointInfoUI>() != null);
+				UILabel[] labels = Live<SeasonActionPointInfoUI>().GetComponentsInChildren<UILabel>();
+				UILabel[] steps = labels.Where(l => l.name == "label_point").Skip(1).ToArray();		// the first is the total
+				SeasonActionPointRewardData level = SeasonActionPointRewardTBL.GetData(seasonMgr.seasonInfo.seasonLevel);
+				Assert.Equal(Enumerable.Range(0, 3).Select(i => level.GetRewardStep(i).actionPoint.ToString()), steps.Select(l => l.text));
+				Assert.Equal(Enumerable.Range(0, 3).Select(i => level.GetRewardStep(i).actionPoint <= seasonMgr.seasonInfo.actionPoint ? CustomColor.Color_20 : CustomColor.Color_12), steps.Select(l => l.color));
+				int reached = Enumerable.Range(0, 3).Count(i => level.GetRewardStep(i).actionPoint <= seasonMgr.seasonInfo.actionPoint);
+				Assert.Equal(3 + reached, labels.Count(l => l.name == "label_Count" && l.text == "x1"));		// the steps' rewards, and the reached ones' in the box's own slots
+				Assert.Equal(SeasonActionPointTBL.GetDataList().Select(d => Manage.Utility.GetString(d.actionStringID)), labels.Where(l => l.name == "label_type").Select(l => l.text));
 			}
 			finally
 			{
