@@ -39,6 +39,7 @@ public class VersusSceneProtocol : IProtocol
 	{
 		switch (pType)
 		{
+		case PROTOCOL_TYPE.A_VERSUS_INFO:			OnRecv_A_VERSUS_INFO(reader); break;
 		case PROTOCOL_TYPE.A_VERSUS_HISTORY:		OnRecv_A_VERSUS_HISTORY(reader); break;
 		case PROTOCOL_TYPE.A_VERSUS_TICKET:			OnRecv_A_VERSUS_TICKET(reader); break;
 		case PROTOCOL_TYPE.A_VERSUS_RANKING_USER:	OnRecv_A_VERSUS_RANKING_USER(reader); break;
@@ -88,7 +89,13 @@ public class VersusSceneProtocol : IProtocol
 	//
 	public void OnSend_R_VERSUS_INFO(Versus.eModeType modeType)
 	{
-		Net.GProtocol.OnSend_R_VERSUS_HISTORY(modeType);
+		Net.GProtocol.OnSend_R_VERSUS_INFO(modeType);
+	}
+
+	void OnRecv_A_VERSUS_INFO(PacketRead reader)
+	{
+		if (Net.GProtocol.OnRecv_A_VERSUS_INFO(reader).isOK)
+			RefreshScene();
 	}
 
 	void OnRecv_A_VERSUS_HISTORY(PacketRead reader)

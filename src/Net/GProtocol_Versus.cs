@@ -229,6 +229,47 @@ namespace Net
 			return new Result(result);
 		}
 
+		public static Result OnSend_R_VERSUS_INFO(Versus.eModeType modeType)
+		{
+			if (!Packet.Lock(PROTOCOL_TYPE.R_VERSUS_INFO))
+				return Result.Locked;
+			var writer = netMgr.PacketEx(PROTOCOL_TYPE.R_VERSUS_INFO, PACKET_ENCRYPT_TYPE.pET_NONE);
+			WaitingUI.Active(true);
+
+			writer.Serialize(Versus.Utility.GetVersusType(Versus.Utility.GetDefaultPlayType(modeType)));
+
+			if (writer.SendPacketEx())
+				return Result.OK;
+			return Result.Failed;
+		}
+
+		// The mode, the tickets (season, special), then the mode's season: its points, the rank now
+		// and last week's, the wins, losses and draws, the wins in a row now and the most.
+		public static Result OnRecv_A_VERSUS_INFO(PacketRead reader)
+		{
+			Packet.Unlock(PROTOCOL_TYPE.R_VERSUS_INFO);
+			WaitingUI.Active(false);
+
+			Versus.eModeType modeType = Versus.Utility.GetModeType(reader.ReadByte());
+			int seasonTicket = reader.ReadInt32();
+			int specialTicket = reader.ReadInt32();
+			versusMgr.vsDescInfo.SetTicketCount(seasonTicket, specialTicket);
+
+			VersusRateInfo rate = versusMgr.GetVersusInfo(modeType).rateInfo;
+			int point = reader.ReadInt32();
+			// Set only when it moved, so the change a match's result shows stays.
+			if (rate.currSeasonCurrPoint != point)
+				rate.currSeasonCurrPoint = point;
+			rate.currRankRecord.userRank = reader.ReadInt32();
+			rate.prevRankRecord.userRank = reader.ReadInt32();
+			rate.nWinCount = reader.ReadInt32();
+			rate.nLoseCount = reader.ReadInt32();
+			rate.nDrawCount = reader.ReadInt32();
+			rate.nNowSuccessiveCount = reader.ReadInt32();
+			rate.nMaxSuccessiveCount = reader.ReadInt32();
+			return Result.OK;
+		}
+
 
 
 		public static Result OnSend_R_VERSUS_PLAYER_RECORD()

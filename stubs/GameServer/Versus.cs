@@ -1,5 +1,6 @@
-// Stands in for the game's server (not part of the game): the versus mode's R_VERSUS_HISTORY (the
-// client's versus info request), R_VERSUS_TICKET, R_VERSUS_AI_JOIN, R_VERSUS_RANKING_USER and
+// Stands in for the game's server (not part of the game): the versus mode's R_VERSUS_INFO and
+// R_VERSUS_HISTORY (each answered with the mode's info, its history and the week's reward),
+// R_VERSUS_TICKET, R_VERSUS_AI_JOIN, R_VERSUS_RANKING_USER and
 // R_VERSUS_PLAYER_RECORD, and the events E_VERSUS_MATCHING, E_VERSUS_MATCHSTART and
 // E_VERSUS_WEEKLY_REWARD, answered the way the client's GProtocol.OnRecv_* read them. The server
 // plays the opponent's side from a team it keeps: team 101 of the client's Player table. A joined
@@ -106,6 +107,7 @@ namespace GameServer
 
 		public static void Register(Dictionary<PROTOCOL_TYPE, Handler> handlers)
 		{
+			handlers[PROTOCOL_TYPE.R_VERSUS_INFO] = OnHistory;
 			handlers[PROTOCOL_TYPE.R_VERSUS_HISTORY] = OnHistory;
 			handlers[PROTOCOL_TYPE.R_VERSUS_TICKET] = OnTicket;
 			handlers[PROTOCOL_TYPE.R_VERSUS_AI_JOIN] = OnAiJoin;
@@ -123,8 +125,8 @@ namespace GameServer
 			handlers[PROTOCOL_TYPE.R_EXERCISE_INVITE_SEND_CANCEL] = OnInviteCancel;
 		}
 
-		/// <summary>The mode's history: the account's games against the kept team (newest first) and
-		/// the day's points; then, once the week has games, the week's reward as they stand.</summary>
+		/// <summary>The mode's info (SendInfo), its history: the account's games against the kept team
+		/// (newest first) and the day's points; then, once the week has games, the week's reward as they stand.</summary>
 		static void OnHistory(Session session, PacketRead request)
 		{
 			SendHistory(session, request.ReadByte());
@@ -132,10 +134,11 @@ namespace GameServer
 			Friendly.InviteFromFriend(session);
 		}
 
-		/// <summary>The history and the week's reward as OnHistory answers them; also sent after each
-		/// ranked match's result (MatchServer.cs), so the record and the money follow it.</summary>
+		/// <summary>The info, the history and the week's reward as OnHistory answers them; also sent
+		/// after each ranked match's result (MatchServer.cs), so the record and the money follow it.</summary>
 		internal static void SendHistory(Session session, byte versusType)
 		{
+			SendInfo(session, versusType);
 			Data data = Of(session.account);
 			int today = int.Parse(DateTime.Now.ToString("yyyyMMdd"));
 			Answer answer = new Answer();
@@ -157,6 +160,43 @@ namespace GameServer
 			SendWeeklyReward(session, versusType);
 		}
 
+		// The versus season is the week (Monday on), as the week's reward counts it.
+		static DateTime WeekStart { get { return DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7)); } }
+
+		/// <summary>The mode's info as the client's OnRecv_A_VERSUS_INFO reads it: the tickets kept, the
+		/// points, the rank the ranking list gives and last week's (by the points after its last game;
+		/// 0 without one), then the season's games: wins, losses, draws, the wins in a row now and the
+		/// most. The user plays home, so a game's WIN is the user's.</summary>
+		static void SendInfo(Session session, byte versusType)
+		{
+			Data data = Of(session.account);
+			DateTime weekStart = WeekStart;
+			Answer answer = new Answer();
+			lock (data)
+			{
+				List<Game> week = data.games.FindAll(g => g.day >= weekStart);
+				Game lastWeek = data.games.FindLast(g => g.day < weekStart && g.day >= weekStart.AddDays(-7));
+				int run = 0, most = 0;
+				foreach (Game game in week)
+				{
+					run = game.result == WIN ? run + 1 : 0;
+					most = Math.Max(most, run);
+				}
+				answer.Write(versusType);
+				answer.Write(data.tickets);
+				answer.Write(0);						// special tickets
+				answer.Write(data.rankPoint);
+				answer.Write(data.rankPoint >= OPPONENT_POINT ? 1 : 2);
+				answer.Write(lastWeek == null ? 0 : lastWeek.rankPoint >= OPPONENT_POINT ? 1 : 2);
+				answer.Write(week.FindAll(g => g.result == WIN).Count);
+				answer.Write(week.FindAll(g => g.result == LOSE).Count);
+				answer.Write(week.FindAll(g => g.result == DRAW).Count);
+				answer.Write(run);
+				answer.Write(most);
+			}
+			session.Send(PROTOCOL_TYPE.A_VERSUS_INFO, answer);
+		}
+
 		static void WriteMatchPoint(Answer answer, Game game)
 		{
 			answer.Write(OPPONENT_TEAM);
@@ -176,7 +216,7 @@ namespace GameServer
 		static void SendWeeklyReward(Session session, byte versusType)
 		{
 			Data data = Of(session.account);
-			DateTime weekStart = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
+			DateTime weekStart = WeekStart;
 			int playCount, rankPoint;
 			lock (data)
 			{

@@ -47,7 +47,7 @@ namespace Game.Tests
 		/// <summary>Logs in with a team and opens versus from the mode hub: its list of modes.</summary>
 		static void EnterVersusMain(server::GameServer.Server server, string userID)
 		{
-			Packet.Unlock(PROTOCOL_TYPE.R_VERSUS_HISTORY);
+			Packet.Unlock(PROTOCOL_TYPE.R_VERSUS_INFO);
 			EngineLoop.Reset();
 			PlayerPrefs.DeleteAll();
 			PlayerPrefs.SetString("hive.localPlayerId", userID);
@@ -151,7 +151,7 @@ namespace Game.Tests
 			VersusMainListItem item = null;
 			StepUntil(() => (item = EngineLoop.AllObjects.Where(go => go.activeInHierarchy && go.name == "List_Tutorial_ModeTypeItem.0")
 				.Select(go => go.GetComponent<VersusMainListItem>()).FirstOrDefault()) != null);
-			Packet.Unlock(PROTOCOL_TYPE.R_VERSUS_HISTORY);
+			Packet.Unlock(PROTOCOL_TYPE.R_VERSUS_INFO);
 			item.OnClick_MatchJoin();
 			StepUntil(() => SubScene() is VersusMatchStartScene);
 			StepUntil(() => SubScene() is VersusMatchResultScene);
@@ -208,7 +208,7 @@ namespace Game.Tests
 						games.Add(new server::GameServer.Versus.Game());
 				}
 				// (The history that followed the results may have come before the list's own request was answered.)
-				Packet.Unlock(PROTOCOL_TYPE.R_VERSUS_HISTORY);
+				Packet.Unlock(PROTOCOL_TYPE.R_VERSUS_INFO);
 				((VersusScene)AppScene.scene).sceneProtocol.OnSend_R_VERSUS_INFO(Versus.eModeType.Simulation);
 				StepUntil(() => versusMgr.vsSimulation.resultInfo.playCount == 5 && versusMgr.vsSimulation.isPrevResultValid);
 				int rank = versusMgr.vsSimulation.resultInfo.rank_Point;
@@ -281,6 +281,8 @@ namespace Game.Tests
 			try
 			{
 				EnterSimulation(server, "versus-row-team");
+				// The first entry shows the tickets the server keeps.
+				Assert.Equal(server::GameServer.Versus.MAX_TICKET, Singleton<VersusManager>.Inst.vsDescInfo.ticketCount);
 				for (int match = 0; match < 2; match++)
 				{
 					((VersusModeScene)SubScene()).versusModeUI.OnClickInGameStart();
@@ -299,6 +301,13 @@ namespace Game.Tests
 				((VersusModeScene)SubScene()).versusModeUI.OnClickRecordHistory();
 				StepUntil(() => Live<VersusHistoryBoxUI>() != null);
 				Assert.Equal(2, Live<VersusHistoryBoxUI>().GetComponentsInChildren<VersusLatesMatchListItemUI>().Count(item => item.gameObject.activeInHierarchy));
+				// Its counts and the week's games toward the reward are the server's kept games.
+				System.Collections.Generic.List<server::GameServer.Versus.Game> games = ServerData(server, "versus-row-team").games;
+				Func<string, string> label = name => Live<VersusHistoryBoxUI>().GetComponentsInChildren<UILabel>().First(l => l.name == name).text;
+				Assert.Equal(games.Count(g => g.result == server::GameServer.Versus.WIN).ToString(), label("label_Win"));
+				Assert.Equal(games.Count(g => g.result == server::GameServer.Versus.LOSE).ToString(), label("label_Lose"));
+				Assert.Equal(games.Count(g => g.result == server::GameServer.Versus.DRAW).ToString(), label("label_Draw"));
+				Assert.Equal("2/5", label("label_MinCount"));
 			}
 			finally
 			{
