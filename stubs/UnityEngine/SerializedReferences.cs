@@ -5,11 +5,12 @@
 // copies do); serialized arrays and lists get empty ones, and an array or list the script
 // sized itself gets a blank (or, of a plain class, a new instance) in each empty slot, inside a plain class
 // too. A serialized field of a plain class (non-abstract, [Serializable], not an engine object) that is
-// still null gets a new instance, as Unity makes it, and that instance's own reference fields get blanks
-// in turn; plain classes inside it get instances too, each type once along the chain (so classes that refer
-// to each other do not loop). A component type
+// still null gets a new instance, as Unity makes it, and that instance's own reference fields (or those of
+// an instance the script made itself) get blanks in turn; plain classes inside it get instances too, each
+// type once along the chain (so classes that refer to each other do not loop). A component type
 // that is already being filled further up the chain gets no blank objects again, so field types that refer
-// to each other do not loop; the depth is limited too.
+// to each other do not loop; the depth is limited too. An array the script leaves unsized that its prefab
+// sizes gets the prefab's slots (PrefabSlots), and so a blank or an instance in each.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -60,6 +61,7 @@ namespace UnityEngine
 						if (!IsSerialized(f) || f.IsInitOnly) continue;
 						try
 						{
+							SizeAsPrefab(f, c);
 							// An array or list the script sized itself (as its prefab would) gets a blank in each empty slot.
 							if (SlotType(f.GetValue(c)) != null)
 							{
@@ -75,6 +77,8 @@ namespace UnityEngine
 									if (sized.GetValue(i) == null) sized.SetValue(shallow ? NewInstance(sized.GetType().GetElementType()) : NewPlain(sized.GetType().GetElementType(), c), i);
 								continue;
 							}
+							// A plain class the script made itself gets its reference fields as Unity fills it.
+							if (f.GetValue(c) != null && !shallow && IsPlainSerializable(f.GetValue(c).GetType())) FillMade(f.GetValue(c), c);
 							if (f.GetValue(c) != null) continue;
 							if (shallow && (IsReferenceType(f.FieldType) || f.FieldType.IsAbstract)) continue;
 
@@ -113,6 +117,13 @@ namespace UnityEngine
 			finally { s_Plain.RemoveAt(s_Plain.Count - 1); }
 		}
 
+		static void FillMade(object plain, Component owner)
+		{
+			s_Plain.Add(plain.GetType());
+			try { FillPlain(plain, plain.GetType(), owner); }
+			finally { s_Plain.RemoveAt(s_Plain.Count - 1); }
+		}
+
 		// The plain class's own serialized reference fields that are still null get blanks under the owner; a
 		// plain class inside it (a field, or a sized array's empty slots) gets an instance in turn, each type
 		// once along the chain, so classes that refer to each other do not loop.
@@ -123,9 +134,11 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (!IsSerialized(f) || f.IsInitOnly) continue;
+					SizeAsPrefab(f, plain);
 					if (IsPlainSerializable(f.FieldType))
 					{
 						if (f.GetValue(plain) == null && !s_Plain.Contains(f.FieldType)) f.SetValue(plain, NewPlain(f.FieldType, owner));
+						else if (f.GetValue(plain) != null && !s_Plain.Contains(f.GetValue(plain).GetType())) FillMade(f.GetValue(plain), owner);
 						continue;
 					}
 					if (SlotType(f.GetValue(plain)) != null) FillSlots((System.Collections.IList)f.GetValue(plain), f.Name, owner);
@@ -139,6 +152,48 @@ namespace UnityEngine
 				}
 			}
 			return plain;
+		}
+
+		// The slots that a screen's prefab holds in an array its script leaves unsized, by the field's class
+		// (nested classes joined by '+') and name: as many as the code and its tables index.
+		static readonly Dictionary<string, int> PrefabSlots = new Dictionary<string, int>
+		{
+			{ "SeasonActionPointInfoUI.uxRewardItems", 3 },		// the steps of a level's SeasonActionPointReward row
+			{ "SeasonActionPointInfoUI.uxRewardStepSlots", 3 },
+			{ "SeasonActionPointInfoUI.uxActionPointInfo", 3 },	// the SeasonActionPoint rows
+			{ "SeasonInitUI.uxRewardItems", 3 },
+			{ "SeasonResultFinalPageUI+RewardGroupUI.uxRewardItems", 3 },
+			{ "SeasonResultPennantRacePageUI+RewardGroupUI.unit_Item", 3 },	// the items of a SeasonPennantRaceReward row
+			{ "SeasonResultMVPAwardPageUI.uxRewardItem", 2 },	// the award's item and its points
+			{ "HomerunUserInfoUI.uxItemUnits", 4 },		// three reward items and the kept one
+			{ "MatchOffenceLineupUI.item_lineupPlayers", 9 },	// the batters
+			{ "MatchOffenceLineupUI.go_Staffs", 3 },		// the manager and the two coaches
+			{ "MatchOffenceLineupUI.label_Empty", 3 },
+			{ "MatchDefenceLineupUI.go_Staffs", 3 },
+			{ "MatchDefenceLineupUI.label_Empty", 3 },
+			{ "GameSimulToolTipItem.go_Staffs", 3 },
+			{ "GameSimulToolTipItem.label_Empty", 3 },
+			{ "GameInningInfoUI.toggle_Balls", 3 },		// the count's lamps
+			{ "GameInningInfoUI.toggle_Strikes", 2 },
+			{ "GameInningInfoUI.toggle_Outs", 2 },
+			{ "GameUI.MinimapUI.item_MinimapItem", 4 },	// a runner on each base and the batter (Match.BaseType.Max)
+			{ "PlayerRecruitLobbySelectUI.uiItems", 3 },	// PlayerRecruitLobbySceneUI.ButtonType.Max
+			{ "PlayerRecruitLobbyItemUI.label_DescTitle", 4 },	// a row for each scouter kind (1 to 4)
+			{ "PlayerRecruitLobbyItemUI.label_Desc", 4 },
+			{ "PlayerDetailBoxUI.TogglePlayer", 3 },		// PlayerDetailBoxUI.ToggleType
+			{ "StaffTradeBoxUI.button_Increase", 3 },
+			{ "StaffTradeBoxUI.label_Button", 3 },
+			{ "GameHRModeBuffUI.item_Buffs", 4 },
+			{ "VersusHistoryRankTabUI.uiToggleTab", 5 },		// Versus.eRankKind.Max
+			{ "VersusHistoryRankTabUI.uiToggleTitle", 5 },
+			{ "VersusHistoryRankInfoUI.uiItemSlot", 4 },		// the rank icon, the money and two items (SetReward)
+		};
+
+		static void SizeAsPrefab(FieldInfo f, object owner)
+		{
+			int count;
+			if (f.FieldType.IsArray && f.GetValue(owner) == null && PrefabSlots.TryGetValue(f.DeclaringType.FullName + "." + f.Name, out count))
+				f.SetValue(owner, Array.CreateInstance(f.FieldType.GetElementType(), count));
 		}
 
 		// The element type of a one-dimensional array or a List of engine objects, else null.
