@@ -186,6 +186,7 @@ namespace UnityEngine
 			{ "GameHRModeBuffUI.item_Buffs", 4 },
 			{ "VersusHistoryRankTabUI.uiToggleTab", 5 },		// Versus.eRankKind.Max
 			{ "VersusHistoryRankTabUI.uiToggleTitle", 5 },
+			{ "VersusHistoryRankInfoUI.uiItemSlot", 4 },		// the rank icon, the money and two items (SetReward)
 		};
 
 		static void SizeAsPrefab(FieldInfo f, object owner)
