@@ -154,6 +154,14 @@ namespace Game.Tests
 				Live<HomerunResultSceneUI>().OnClickResultOK();
 				StepUntil(() => SubScene() is HomerunMainScene && homerunMgr.GetRankInfo().lstUserRank.Count == 2);
 				Assert.Equal(server::GameServer.Team.Of(account).cards[0].playerID, homerunMgr.GetRankInfo().lstUserRank.Single(r => r.teamName == "Homerun Team").playerID);
+
+				// The rank reward box lists each HomerunWeeklyResultReward row with its gold, the user's rank's row marked.
+				Live<HomerunMainSceneUI>().OnClickRankRewardInfo();
+				HomerunRankRewardListItem[] rows = Live<HomerunRankRewardBoxUI>().GetComponentsInChildren<HomerunRankRewardListItem>();
+				var table = HomerunWeeklyResultRewardTBL.GetRewardItemDataList();
+				Assert.Equal(table.Select(d => "x" + Manage.Utility.GetMoneyText(d.rewardMoney)), rows.Select(r => r.gameObject.FindChildComponentByName<UILabel>("label_Count").text));
+				int rank = homerunMgr.GetRankInfo().myRankInfo.rank;
+				Assert.Equal(new[] { table.FindIndex(d => d.rankingMIN <= rank && rank <= d.rankingMAX) }, Enumerable.Range(0, rows.Length).Where(i => rows[i].gameObject.FindChildComponentByName<UISprite>("sprite_UserRank").gameObject.activeSelf));
 			}
 			finally
 			{
