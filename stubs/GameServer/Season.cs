@@ -520,11 +520,17 @@ namespace GameServer
 			}
 
 			int rank = RankOf(played, played.userTeam);
-			int items = rank == 1 ? 3 : rank == 2 ? 2 : 1;
-			Mail.Give(session.account, POINT_ITEM, items);
+			// The row of the rank and level: its (item, count) pairs after the reward rate.
+			int[] row = TableRows("SeasonPennantRaceReward.txt").Find(r => r[0] == rank && r[1] == played.offer.level);
+			List<int[]> items = new List<int[]>();
+			for (int i = 3; row != null && i + 1 < row.Length; i += 2)
+				if (row[i] > 0)
+					items.Add(new[] { row[i], row[i + 1] });
+			foreach (int[] item in items)
+				Mail.Give(session.account, item[0], item[1]);
 			if (rank == 1)
 				Mission.AwardTrophy(session.account, SEASON_TROPHY);
-			Console.WriteLine("season pennant " + session.account.userID + " rank " + rank + ": " + POINT_ITEM + " x" + items + " by mail" + (rank == 1 ? ", trophy " + SEASON_TROPHY : ""));
+			Console.WriteLine("season pennant " + session.account.userID + " rank " + rank + ": " + string.Join(", ", items.ConvertAll(x => x[0] + " x" + x[1])) + " by mail" + (rank == 1 ? ", trophy " + SEASON_TROPHY : ""));
 			if (played.postSeason)
 				StartPostSeason(played);
 			else
@@ -536,9 +542,12 @@ namespace GameServer
 			answer.Write(rank);						// season rank
 			answer.Write(userAwards);				// golden gloves
 			answer.Write(0);						// player records
-			answer.Write((byte)1);					// reward items
-			answer.Write(POINT_ITEM);
-			answer.Write(items);
+			answer.Write((byte)items.Count);		// reward items
+			foreach (int[] item in items)
+			{
+				answer.Write(item[0]);
+				answer.Write(item[1]);
+			}
 			answer.Write((byte)(rank == 1 ? 1 : 0));	// trophies: the pennant's
 			if (rank == 1)
 				answer.Write(SEASON_TROPHY);
