@@ -189,7 +189,8 @@ public class Roster
 
         if (info == null
             || idx >= info.Length
-            || player == null)
+            || player == null
+            || !player.IsIncludeToRoster(rosterNo))
         {
             Debug.LogErrorFormat("Roster({0}).ApplyLineup : id={1} idx={2} pos={3} DH={4}", rosterNo, player == null ? 0 : player.playerID, idx, pos, isWithDH);
             return;
@@ -496,6 +497,12 @@ public class Roster
 
         if (staff != null)
         {
+            if (!staff.IsIncludeToRoster(rosterNo))
+            {
+                Debug.LogErrorFormat("Roster({0}).ApplyStaffLineup : id={1} idx={2}", rosterNo, staff == null ? 0 : staff.staffID, idx);
+                return;
+            }
+
             for (int i = 0; i < lineupStaffs.Length; ++i)
             {
                 if (lineupStaffs[i].uniqueID == staff.uniqueID)

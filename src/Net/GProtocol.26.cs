@@ -413,7 +413,12 @@ namespace Net
 			if (roster != null)
 			{
 				roster.ApplyLineup(destBatterCount, destSlotPos, cardMgr.FindCard(destUID), isLine);
-				roster.ApplyLineup(srcBatterCount, srcSlotPos, cardMgr.FindCard(srcUID), isLine);
+				// Taking the src card's slot put it out of the roster; it is back in before its own
+				// slot is applied, as ApplyLineup takes only the roster's cards.
+				PlayerBase src = cardMgr.FindCard(srcUID);
+				if (src != null)
+					src.OnActiveRoster(rosterNo);
+				roster.ApplyLineup(srcBatterCount, srcSlotPos, src, isLine);
 			}
 
 			return Result.OK;

@@ -114,7 +114,9 @@ namespace Net
 
             if (roster != null && dest != null && src != null)
             {
-                // Src is applied before dest, and only the src call passes true.
+                // Src is applied before dest, and only the src call passes true. The card from the
+                // inventory joins the roster first, as ApplyLineup takes only the roster's cards.
+                src.OnActiveRoster(rosterNo);
                 roster.ApplyLineup(srcShowLineupIdx, srcPlayerPos, src, true);
                 roster.ApplyLineup(destShowLineupIdx, destPlayerPos, dest, false);
 

@@ -292,7 +292,11 @@ namespace Net
 					var uid    = reader.ReadInt32();
 					var sbAppear = reader.ReadByte();
 
-					newRoster.ApplyLineup(slotNo, (PlayerPosition)pos, cardMgr.FindCard(uid), (sbAppear >= 1) ? true : false);
+					// A card of the new roster's slots is in it before its slot is applied.
+					PlayerBase card = cardMgr.FindCard(uid);
+					if (card != null)
+						card.OnActiveRoster(newRoster.rosterNo);
+					newRoster.ApplyLineup(slotNo, (PlayerPosition)pos, card, (sbAppear >= 1) ? true : false);
 				}
 
 				userBase.InitPrevExchange();

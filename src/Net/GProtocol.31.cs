@@ -138,8 +138,13 @@ namespace Net
                     StaffBase staff1 = staffMgr.FindCard(destUID);
                     StaffBase staff2 = staffMgr.FindCard(srcUId);
 
+                    // The staff from the inventory joins the roster first, as ApplyStaffLineup
+                    // takes only the roster's staff.
                     if (staff2 != null)
+                    {
+                        staff2.OnActiveRoster(rosterNo);
                         roster.ApplyStaffLineup(staff2.staffPosition, staff2);
+                    }
                 }
             }
             else

@@ -75,6 +75,9 @@ namespace Net
                     PlayerPosition position = (PlayerPosition)reader.ReadByte();
                     byte lineupIndex = reader.ReadByte();
                     bool isDH = reader.ReadByte() == 1;
+                    // A card of the roster's slots is in it before its slot is applied.
+                    if (card != null)
+                        card.OnActiveRoster(roster.rosterNo);
                     // Without DH the starter bats in a slot of no card and no field position.
                     if (card == null && isDH == false && position == PlayerPosition.DH)
                         roster.ApplyStarterLineup(lineupIndex);
@@ -115,7 +118,13 @@ namespace Net
             OnRead_STAFFINFO(reader, out staffs);
             for (int r = 0; r < rosterMgr.rosterCount; ++r)
                 foreach (StaffBase staff in staffs)
-                    rosterMgr[r].ApplyStaffLineup(staff.staffPosition, staffMgr.FindCard(staff.uniqueID));
+                {
+                    // The staff of the rosters is in each before its slot is applied.
+                    StaffBase card = staffMgr.FindCard(staff.uniqueID);
+                    if (card != null)
+                        card.OnActiveRoster(rosterMgr[r].rosterNo);
+                    rosterMgr[r].ApplyStaffLineup(staff.staffPosition, card);
+                }
 
             GServer.OnAddLoadDataCount(1);
             return Result.OK;
