@@ -128,6 +128,8 @@ namespace Game.Tests
 				StepUntil(() => Live<MessageBoxUI>() == null);
 				Assert.True(AppMaster.OnBack());
 				StepUntil(() => Live<MainMenuSceneUI>() != null);
+				// The new account's one-minute notice is kept, however long the steps before took.
+				server::GameServer.Mail.Of(account).ForEach(m => m.expires = DateTime.Now.AddDays(1));
 				Live<MainMenuSceneUI>().OnMail();
 				StepUntil(() => Live<MailGroupUI>() != null && ((MailGroupScene)Live<MailBoxScene>().sceneMgr.Find(MailBoxSubScene.Type.Mail)).recvCount == server::GameServer.Mail.Of(account).Count);
 				Live<MailGroupUI>().OnRecvAll();

@@ -250,7 +250,9 @@ namespace Game.Tests
 				LeaveResult();
 				Assert.Equal("1", TeamMissionAchievers());
 
-				// The reward is taken from the lobby's mailbox into the items.
+				// The reward is taken from the lobby's mailbox into the items (the new account's one-minute
+				// notice kept, however long the game took).
+				server::GameServer.Mail.Of(account).ForEach(m => m.expires = DateTime.Now.AddDays(1));
 				Assert.True(AppMaster.OnBack());
 				StepUntil(() => Live<MainMenuSceneUI>() != null);
 				Live<MainMenuSceneUI>().OnMail();

@@ -70,6 +70,8 @@ namespace Game.Tests
 			{
 				server::GameServer.Account account = ToLobby(server, "social-mail", 0);
 				var mails = server::GameServer.Mail.Of(account);
+				// The notice is kept until the test lets its minute run out, however long the login took.
+				mails.Last().expires = DateTime.Now.AddDays(1);
 				Live<MainMenuSceneUI>().OnMail();
 				MailGroupScene group = null;
 				StepUntil(() => Live<MailBoxScene>() != null && Live<MailBoxScene>().sceneMgr != null
@@ -257,6 +259,8 @@ namespace Game.Tests
 				// The mails taken, one of them cash: the cash joins the account's goods, not its items.
 				ShopPopUp.CloseBox();
 				server::GameServer.Mail.Give(account, 49900002, 40);
+				// The new account's one-minute notice is kept, however long the steps before took.
+				server::GameServer.Mail.Of(account).ForEach(m => m.expires = DateTime.Now.AddDays(1));
 				Live<MainMenuSceneUI>().OnMail();
 				StepUntil(() => Live<MailGroupUI>() != null && server::GameServer.Mail.Of(account).Count == 4 && Live<MailBoxScene>().sceneMgr != null
 					&& ((MailGroupScene)Live<MailBoxScene>().sceneMgr.Find(MailBoxSubScene.Type.Mail)).recvCount == 4);
