@@ -16,7 +16,7 @@ public class HomerunRankRewardInfoUI : UIBase
     [SerializeField] private UILabel label_RecordValue; // recordValue
 
     [SerializeField] private UIGrid grid_Item;
-    [SerializeField] private ItemUnitUX[] uxItemUnits = new ItemUnitUX[4];
+    [SerializeField] private ItemUnitUX[] uxItemUnits;
 
     public override void Init()
     {

@@ -12,7 +12,7 @@ public class HomerunRankRewardListItem : UIBase
     [SerializeField] private UISprite       sprite_UserRank;
     [SerializeField] private UIGrid         uiGrid;
 
-    [SerializeField] private ItemUnitUX[]   uxRewardItems = new ItemUnitUX[(int)IconType.Max];
+    [SerializeField] private ItemUnitUX[]   uxRewardItems;
 
     public void Apply(HomerunWeeklyResultRewardData data, bool isUserRank)
     {

@@ -166,6 +166,8 @@ namespace UnityEngine
 			{ "SeasonResultPennantRacePageUI+RewardGroupUI.unit_Item", 3 },	// the items of a SeasonPennantRaceReward row
 			{ "SeasonResultMVPAwardPageUI.uxRewardItem", 2 },	// the award's item and its points
 			{ "HomerunUserInfoUI.uxItemUnits", 4 },		// three reward items and the kept one
+			{ "HomerunRankRewardListItem.uxRewardItems", 3 },	// HomerunRankRewardListItem.IconType.Max
+			{ "HomerunRankRewardInfoUI.uxItemUnits", 4 },
 			{ "MatchOffenceLineupUI.item_lineupPlayers", 9 },	// the batters
 			{ "MatchOffenceLineupUI.go_Staffs", 3 },		// the manager and the two coaches
 			{ "MatchOffenceLineupUI.label_Empty", 3 },
