@@ -1000,7 +1000,7 @@ public enum E_PLAYER_POSITION
     ePP_PITCHER = ePP_P,
     E_PLAYER_CATCHER = ePP_C,
     ePP_OF_CF = ePP_LF,     // the outfield starts here
-    BATTER = ePP_BATTER,
+    BATTER = ePP_RUNNER_1B,  // the base items' first (MatchBaseControlUI): the runner on first, as its taps read back (position - 11)
     ePP_ON_1B = ePP_RUNNER_1B,
     ePP_ON_2B = ePP_RUNNER_2B,
     RUNNER01_BASE = ePP_RUNNER_1B

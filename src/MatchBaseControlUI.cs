@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class MatchBaseControlUI : UIBase, Match.IGameStateUI
 {
-    // The batter's and the three runners' items, one a base as the scene wires them.
-    public MatchBasePlayerItem[] item_basePlayers = new MatchBasePlayerItem[4];
+    // The three runners' items, one a base as the scene wires them.
+    public MatchBasePlayerItem[] item_basePlayers = new MatchBasePlayerItem[3];
 
     private Match.GameManager gameMgr { get { return Match.Instance.gameMgr; } }
     private Match.GameInterface gameInterface { get { return gameMgr.gameInterface; } }

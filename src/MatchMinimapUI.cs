@@ -3,8 +3,9 @@ public class MatchMinimapUI : UIBase, Match.IGameStateUI
 	[UnityEngine.SerializeField]
 	private UIWidget widget_Minimap;
 
+	// The runners' markers (first to third) and the batter's, as the prefab wires them.
 	[UnityEngine.SerializeField]
-	private UnityEngine.GameObject[] item_MinimapItem;
+	private UnityEngine.GameObject[] item_MinimapItem = new UnityEngine.GameObject[4];
 
 	[UnityEngine.SerializeField]
 	private UILabel[] label_Speed;

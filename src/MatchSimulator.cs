@@ -376,9 +376,7 @@ public class MatchSimulator
 			return false;
 
 		bSteal = true;
-		Match.Player catcher = defenseTeam.catcher;
-		float arm = catcher != null ? Stat(catcher, PlayerAddStat.B_Throw) : Rate(AISimulationDataType.Stat_Mid);
-		if (Random.value < Chance(AISimulationDataType.Steal_Base, AISimulationDataType.Steal_Slope, runSpeed - arm))
+		if (IsStealSafe(runner))
 		{
 			runnerMgr.Move(0, 1);
 			Match.GameRecorder.OnSituation(Match.GameSituationType.SB, runner, 0);
@@ -393,6 +391,14 @@ public class MatchSimulator
 			simResult = SimulationResult._STEAL_12BASE_FAIL;
 		}
 		return true;
+	}
+
+	/// <summary> A steal is judged on the runner's speed against the catcher's arm: true when he is safe. </summary>
+	protected bool IsStealSafe(Match.Player runner)
+	{
+		Match.Player catcher = defenseTeam.catcher;
+		float arm = catcher != null ? Stat(catcher, PlayerAddStat.B_Throw) : Rate(AISimulationDataType.Stat_Mid);
+		return Random.value < Chance(AISimulationDataType.Steal_Base, AISimulationDataType.Steal_Slope, Stat(runner, PlayerAddStat.B_Speed) - arm);
 	}
 
 	/// <summary>
@@ -582,6 +588,8 @@ public class MatchSimulator
 		int count = 0;
 		foreach (Match.Player player in defenseTeam.defender.Values)
 		{
+			if (player == null)
+				continue;
 			defense += Stat(player, PlayerAddStat.B_Defense);
 			++count;
 		}

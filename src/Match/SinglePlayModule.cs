@@ -25,6 +25,8 @@ namespace Match
 			public HitResult hitResult { get; private set; }
 			/// <summary> Set by a mode that forces the swing's outcome: a swing at the pitch is a home run (true) or a single (false). </summary>
 			public bool? forcedHomerun;
+			/// <summary> Set by a mode that forces the steals: safe (true) or out (false). </summary>
+			public bool? forcedSteal;
 
 			/// <summary> One pitch; true when it ended the at-bat, with the turn's result. </summary>
 			public bool Pitch(bool inZone, bool swing, out SimulationTurnResult result)
@@ -102,6 +104,75 @@ namespace Match
 				result = ApplyAtBat(batter, pitcher, atBat);
 				return true;
 			}
+
+			/// <summary>
+			/// The runners sent at the pitch (the steals that PlayerManager.ActiveSteal let stand) run, the lead
+			/// runner first, each judged as the simulated steal and called by the game manager's runner
+			/// judgement (which counts the out and takes the hold); a run stolen home counts. True when one ran.
+			/// </summary>
+			public bool Steal()
+			{
+				StealInfo steal = gameInfo.stealInfo;
+				bool[] sent = { steal.steal1Bto2B, steal.steal2Bto3B, steal.steal3BtoHome };
+				bool ran = false;
+				runnerMgr.Begin();
+				for (int from = 2; from >= 0; --from)
+				{
+					Player runner = runnerMgr.GetRunner(from);
+					if (sent[from] == false || runner == null || gameInfo.outCount >= 3)
+						continue;
+					ran = true;
+					gameInfo.isSteal = true;
+					bool safe = forcedSteal ?? IsStealSafe(runner);
+					if (safe)
+						runnerMgr.Move(from, 1);
+					else
+					{
+						runnerMgr.Out(from);
+						GameRecorder.OnPitcherOut(defenseTeam.pitcher);
+					}
+					GameRecorder.OnSituation(safe ? GameSituationType.SB : GameSituationType.CS, runner, 0);
+					gameMgr.OnJudgeRunnerOut(E_PLAYER_POSITION.ePP_RUNNER_1B + from, !safe);
+				}
+				runnerMgr.TurnEnd(true);
+				if (runnerMgr.scoreCount > 0)
+					gameInfo.AddScore(runnerMgr.scoreCount);
+				runnerMgr.RunEnd();
+				return ran;
+			}
+
+			/// <summary> A runner put on base (0 first .. 2 third) by a mode's setup. </summary>
+			public void PutRunner(Player runner, int onBase)
+			{
+				runnerMgr.Begin();
+				runnerMgr.PutBatter(runner, onBase + 1);
+				runnerMgr.TurnEnd(true);
+			}
+
+			/// <summary>
+			/// A ball in play thrown to a base (BaseType: 0 first .. 3 home): the runner forced there is out; at
+			/// first the batter is, his at-bat ended (a double play when a runner was put out before him). True
+			/// when the throw put the batter out.
+			/// </summary>
+			public bool ThrowOut(BaseType toBase)
+			{
+				int from = (int)toBase - 1;
+				if (from >= 0 && (from > 2 || runnerMgr.GetRunner(from) == null))
+					return false;
+				runnerMgr.Begin();
+				if (from >= 0)
+					runnerMgr.Out(from);
+				runnerMgr.TurnEnd(true);
+				gameInfo.IncOutCount();
+				GameRecorder.OnPitcherOut(defenseTeam.pitcher);
+				bool doublePlay = thrownOut;
+				thrownOut = from >= 0;
+				if (from >= 0)
+					return false;
+				GameRecorder.OnSituation(doublePlay ? GameSituationType.GDP : GameSituationType.GO, attackTeam.curBatter, 0);
+				return true;
+			}
+			private bool thrownOut;
 
 			/// <summary> The half inning is over: its score is kept and the bases are cleared. </summary>
 			public void ChangeInning()
@@ -261,6 +332,17 @@ namespace Match
 			}
 		}
 
+		/// <summary> The field's runners (the base items, the score board's bases) are the judge's. </summary>
+		protected void SyncRunners()
+		{
+			playerMgr.ClearRunner();
+			for (int i = 0; i < 3; ++i)
+			{
+				if (judge.GetRunner(i) != null)
+					playerMgr.CreateRunner(E_PLAYER_POSITION.ePP_RUNNER_1B + i, judge.GetRunner(i).playerID);
+			}
+		}
+
 		/// <summary> A home run was hit; a mode that scores it overrides this. </summary>
 		protected virtual void OnHomerun() { }
 
@@ -304,6 +386,7 @@ namespace Match
 			if (judge == null)
 				return;
 			judge.InitBatter();
+			SyncRunners();
 			GameRecorder.OnEnterAtBat(attackTeam.curBatter, defenseTeam.pitcher);
 			gameInterface.OnReset();
 			gameInterface.RefreshPlayerStatus();
@@ -344,7 +427,22 @@ namespace Match
 				gameMgr.SetGameState(StateType.ThrowStart);
 		}
 		protected virtual void OnExitThrowWait() { }
-		protected virtual void OnEnterThrowStart() { }
+		/// <summary> At the pitch the runners sent steal, the defence's hold passed to them; a third out ends the turn. </summary>
+		protected virtual void OnEnterThrowStart() {
+			if (judge == null)
+				return;
+			gameMgr.CheckStealToggle();
+			playerMgr.ActiveSteal(gameInfo.holdBase != BaseType.Max);
+			if (judge.Steal() == false)
+				return;
+			SyncRunners();
+			gameInterface.OnRefreshScoreBoard();
+			if (gameInfo.outCount >= 3 || gameInfo.IsGameEnd())
+			{
+				ballMgr.DestroyBall();
+				gameMgr.SetGameState(StateType.TurnEnd);
+			}
+		}
 		/// <summary> The pitcher's release event moves on to Throw; without it the windup's time does. </summary>
 		protected virtual void OnUpdateThrowStart() {
 			if (judge != null && timer.Time > throwTime)
@@ -435,7 +533,10 @@ namespace Match
 		protected virtual void OnExitScore() { }
 		protected virtual void OnEnterChangeInning() {
 			if (judge != null)
+			{
 				judge.ChangeInning();
+				playerMgr.ClearRunner();
+			}
 			gameInfo.ChangeInning();
 		}
 		protected virtual void OnUpdateChangeInning() {

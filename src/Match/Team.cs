@@ -81,9 +81,11 @@ namespace Match
 			// shows position 0 to the last).
 			for (int i = 0; i < lineupCount; ++i)
 				defender[batters[i].batterPos] = batters[i];
-			// With a designated hitter the starting pitcher fields but does not bat.
+			// With a designated hitter the starting pitcher fields but does not bat; without one the DH key is there, empty.
 			if (defender.ContainsKey(PlayerPosition.P) == false && pitchers.Length > 0)
 				defender[PlayerPosition.P] = pitchers[0];
+			if (defender.ContainsKey(PlayerPosition.DH) == false)
+				defender[PlayerPosition.DH] = null;
 		}
 
 		/// <summary>

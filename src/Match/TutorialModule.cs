@@ -16,8 +16,19 @@ namespace Match
 
 		private bool isTutorialOpen;
 		private bool isLeadAwaited;
+		/// <summary> The bases the user's fielder has thrown the ball in play to, not yet played. </summary>
+		private readonly System.Collections.Generic.List<BaseType> throws = new System.Collections.Generic.List<BaseType>();
 
 		public override PlayModuleType GetModuleType() { return PlayModuleType.Tutorial; }
+
+		/// <summary> The fielder's throws (the tutorial's base steps) come to this module; its steal is safe, as its other plays are forced. </summary>
+		public override bool Initialize()
+		{
+			base.Initialize();
+			judge.forcedSteal = true;
+			gameInterface.AddDelegate("OnThrow", args => throws.Add((BaseType)args[0]));
+			return true;
+		}
 
 		protected override void OnEnterMatchInfo()
 		{
@@ -33,6 +44,9 @@ namespace Match
 			gameInfo.awayScore = data.Score[1];
 			while (gameInfo.outCount < data.OutCount)
 				gameInfo.IncOutCount();
+			// With a runner the batter before the setup's stands on first.
+			if (data.Runner > 0)
+				judge.PutRunner(attackTeam.batters[(attackTeam.curBattingOrder + Team.BATTER_COUNT - 1) % Team.BATTER_COUNT], 0);
 			gameInterface.OnRefreshScoreBoard();
 		}
 
@@ -64,23 +78,26 @@ namespace Match
 		}
 
 		/// <summary>
-		/// The pitch is awaited: the opening step, the hold, the throws to the bases and the hits' follow-ups
-		/// go on, and the inning change once the user's team is up. An AI pitcher throws only the pitch
-		/// that a step lets go (bTime).
+		/// The pitch is awaited: the opening step and the hits' follow-ups go on, the hold once it holds a
+		/// runner, and the inning change once the user's team is up. An AI pitcher throws only the pitch
+		/// that a step lets go (bTime), the steal's pitch once the steal step has sent the runner.
 		/// </summary>
 		protected override void OnUpdatePitchAndSteal()
 		{
-			if (defenseTeam.isAI == false || bTime)
+			if (defenseTeam.isAI == false || (bTime && tutorialAction.playingType != (int)TutorialAction_InGame.Type.PitchAndSteal2))
 				base.OnUpdatePitchAndSteal();
-			GoOn(TutorialAction_InGame.Type.Init, TutorialAction_InGame.Type.stealDefender, TutorialAction_InGame.Type.Base2,
-				TutorialAction_InGame.Type.Base1, TutorialAction_InGame.Type.swing, TutorialAction_InGame.Type.field);
+			GoOn(TutorialAction_InGame.Type.Init, TutorialAction_InGame.Type.swing, TutorialAction_InGame.Type.field);
+			if (gameInfo.holdBase != BaseType.Max && playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B + (int)gameInfo.holdBase) != null)
+				GoOn(TutorialAction_InGame.Type.stealDefender);
 			if (attackTeam.isMyTeam)
 				GoOn(TutorialAction_InGame.Type.InningChange);
-			// The catcher's lead picks the pitch as the pitch is awaited: at the lead step it is awaited anew.
+			// The catcher's lead picks the pitch as the pitch is awaited: at the lead step it is awaited anew, the hold kept.
 			if (Waits(TutorialAction_InGame.Type.lead) && isLeadAwaited == false)
 			{
 				isLeadAwaited = true;
+				BaseType hold = gameInfo.holdBase;
 				gameMgr.SetGameState(StateType.PitchAndSteal);
+				gameInfo.holdBase = hold;
 			}
 		}
 
@@ -103,12 +120,22 @@ namespace Match
 		}
 
 		/// <summary>
-		/// The ball is away: the steal and the last pitch's steps go on. A pitch that a step let go stops in
+		/// The ball is away: the played steal and the last pitch's steps go on. A pitch that a step let go stops in
 		/// flight until the swing, which is judged as the forced hit: a home run at the homerun step, else a single.
 		/// </summary>
 		protected override void OnUpdateThrow()
 		{
-			GoOn(TutorialAction_InGame.Type.steal1, TutorialAction_InGame.Type.PitchAndSteal3, TutorialAction_InGame.Type.homerun);
+			GoOn(TutorialAction_InGame.Type.PitchAndSteal3, TutorialAction_InGame.Type.homerun);
+			if (gameInfo.isSteal)
+				GoOn(TutorialAction_InGame.Type.steal1);
+			// The catcher's lead pitch is hit on the ground (the lead step's forced hit): the user's fielder has it.
+			if (Waits(TutorialAction_InGame.Type.lead) && timer.Time > throwTime * 2f)
+			{
+				ballMgr.DestroyBall();
+				gameInfo.hitResult = HitResult.GroundBall;
+				gameMgr.SetGameState(StateType.Control);
+				return;
+			}
 			if (bTime && gameInfo.isSwing == false)
 				return;
 			judge.forcedHomerun = gameInfo.isSwing && gameInfo.isHit && tutorialAction != null
@@ -120,6 +147,35 @@ namespace Match
 		{
 			base.OnExitThrow();
 			bTime = false;
+		}
+
+		/// <summary> The ball in play is fielded: the lead step goes on, to the throws. </summary>
+		protected override void OnEnterControl()
+		{
+			throws.Clear();
+			GoOn(TutorialAction_InGame.Type.lead);
+		}
+
+		/// <summary>
+		/// Each throw to a base puts the runner forced there out and its step goes on; the throw to first puts
+		/// the batter out and ends his at-bat.
+		/// </summary>
+		protected override void OnUpdateControl()
+		{
+			bool batterOut = false;
+			foreach (BaseType toBase in throws)
+				batterOut |= judge.ThrowOut(toBase);
+			if (throws.Count == 0)
+				return;
+			throws.Clear();
+			SyncRunners();
+			gameInterface.OnRefreshScoreBoard();
+			GoOn(TutorialAction_InGame.Type.Base2, TutorialAction_InGame.Type.Base1);
+			if (batterOut || gameInfo.outCount >= 3)
+			{
+				attackTeam.IncBattingOrder();
+				gameMgr.SetGameState(StateType.TurnEnd);
+			}
 		}
 
 		protected override void OnEnterThrowEnd()
@@ -143,8 +199,7 @@ namespace Match
 		/// <summary> The pitch is judged: the throws and the swings that wait on it go on. </summary>
 		private void OnJudged()
 		{
-			GoOn(TutorialAction_InGame.Type.StartThrow, TutorialAction_InGame.Type.lead,
-				TutorialAction_InGame.Type.swing2, TutorialAction_InGame.Type.homerunSwing);
+			GoOn(TutorialAction_InGame.Type.StartThrow, TutorialAction_InGame.Type.swing2, TutorialAction_InGame.Type.homerunSwing);
 		}
 
 		/// <summary> A step of one of these actions that waits on the play goes on. </summary>

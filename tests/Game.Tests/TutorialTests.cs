@@ -159,17 +159,23 @@ namespace Game.Tests
 				StepUntil(() => shown() == 5);
 				Assert.Equal(2, gameMgr.gameInfo.strikeCount);
 
-				// The hold at first, then the catcher's lead: its pitch strikes the batter out, the third out.
+				// The hold at first, on the setup's runner there, then the catcher's lead: its pitch is hit on the ground.
+				Match.Player runner = gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B);
+				Assert.NotNull(runner);
 				tapTo(6);
 				tapTo(7);
+				Assert.Equal(Match.BaseType.Base_1, gameMgr.gameInfo.holdBase);
 				Live<TutorialItemUI>().OnNext();
 				Press(pitcherUI.button_Pitch.gameObject);
 				StepUntil(() => shown() == 9);
-				Assert.Equal(3, gameMgr.gameInfo.outCount);
+				Assert.Equal(Match.StateType.Control, gameMgr.GetGameState());
 
-				// The throws to the bases; the inning changes and the user's team bats.
+				// The throws to second and first: the runner, then the batter out, the third out; the user's team bats.
 				tapTo(10);
+				Assert.Equal(2, gameMgr.gameInfo.outCount);
+				Assert.Null(gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B));
 				tapTo(11);
+				Assert.Equal(3, gameMgr.gameInfo.outCount);
 				tapTo(12);
 				Assert.True(gameMgr.attackTeam.isMyTeam);
 				tapTo(13);
@@ -182,8 +188,12 @@ namespace Game.Tests
 				StepUntil(() => shown() == 14);
 				Input.Release();
 				tapTo(15);
+				// The steal toggled on the single's runner: at the pitch he steals second.
 				tapTo(16);
+				runner = gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B);
 				tapTo(17);
+				Assert.Same(runner, gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_2B));
+				Assert.Equal(1, runner.recorder.batterRecord.GetRecord(BatterRecord.Type.StealSuccess));
 				tapTo(18);
 
 				// The zone swing's button: a hit, the runners run.
