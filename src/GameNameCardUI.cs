@@ -110,9 +110,9 @@ public class GameNameCardUI : UIBase, Match.IGameStateUI
 
     GameNameCardItem AddChild(Match.Player player)
     {
-        // player must not be null. Players without a name card or with a hidden object get no
-        // card; callers ignore the null result.
-        if (player.playerNameCard == null || player.playerObject.activeInHierarchy == false)
+        // No player (the fielding side's empty DH), no name card or a hidden object: no card;
+        // callers ignore the null result.
+        if (player == null || player.playerNameCard == null || player.playerObject.activeInHierarchy == false)
         {
             return null;
         }

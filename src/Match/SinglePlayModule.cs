@@ -27,6 +27,8 @@ namespace Match
 			public bool? forcedHomerun;
 			/// <summary> Set by a mode that forces the steals: safe (true) or out (false). </summary>
 			public bool? forcedSteal;
+			/// <summary> A runner was thrown out on the ball in play (ThrowOut). </summary>
+			private bool thrownOut;
 
 			/// <summary> One pitch; true when it ended the at-bat, with the turn's result. </summary>
 			public bool Pitch(bool inZone, bool swing, out SimulationTurnResult result)
@@ -150,9 +152,9 @@ namespace Match
 			}
 
 			/// <summary>
-			/// A ball in play thrown to a base (BaseType: 0 first .. 3 home): the runner forced there is out; at
-			/// first the batter is, his at-bat ended (a double play when a runner was put out before him). True
-			/// when the throw put the batter out.
+			/// A ball in play thrown to a base (BaseType: 0 first .. 3 home) puts out the runner forced there; at
+			/// first it puts out the batter and ends his at-bat (a double play when a runner was put out before
+			/// him). True when the throw put the batter out.
 			/// </summary>
 			public bool ThrowOut(BaseType toBase)
 			{
@@ -172,7 +174,6 @@ namespace Match
 				GameRecorder.OnSituation(doublePlay ? GameSituationType.GDP : GameSituationType.GO, attackTeam.curBatter, 0);
 				return true;
 			}
-			private bool thrownOut;
 
 			/// <summary> The half inning is over: its score is kept and the bases are cleared. </summary>
 			public void ChangeInning()

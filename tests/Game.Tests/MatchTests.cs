@@ -129,6 +129,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SideWithoutDHPlaysWithItsDHKeyEmpty()
+		{
+			// Without DH the starter bats in the DH's slot.
+			Match.xTeamLoadData home = Side(102, 2000);
+			Match.xPlayerData dh = home.players.Find(p => p.batter_pos == (byte)PlayerPosition.DH);
+			Match.xPlayerData starter = home.players.Find(p => p.pitcher_pos == (byte)PlayerPosition.SP);
+			home.players.Remove(dh);
+			starter.batter_pos = (byte)PlayerPosition.P;
+			starter.batter_idx = dh.batter_idx;
+			Match.DataManager dm = SeasonMatch(Side(101, 1000), home);
+
+			// The simulated match reads every fielder; the defence line-up screen reads DH (0) to the last position.
+			Assert.True(Match.Instance.Initialize(dm, null, true));
+			Match.Instance.matchSimulator.Start();
+			Assert.NotNull(dm.gameResult);
+			Match.Team team = Match.Instance.gameMgr.homeTeam;
+			Assert.True(team.defender.ContainsKey(PlayerPosition.DH) && team.defender[PlayerPosition.DH] == null);
+			Match.Instance.gameMgr.gameInfo.gameScore.SetInningType(Match.InningType.Top);
+			MatchDefenceLineupUI screen = new GameObject("defence").AddComponent<MatchDefenceLineupUI>();
+			screen.Init();
+			screen.Apply();
+		}
+
+		[Fact]
 		public void LineupWithoutACatcherIsRefused()
 		{
 			Match.xTeamLoadData home = Side(102, 2000);
