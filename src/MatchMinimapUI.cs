@@ -3,9 +3,8 @@ public class MatchMinimapUI : UIBase, Match.IGameStateUI
 	[UnityEngine.SerializeField]
 	private UIWidget widget_Minimap;
 
-	// The runners' markers (first to third) and the batter's, as the prefab wires them.
 	[UnityEngine.SerializeField]
-	private UnityEngine.GameObject[] item_MinimapItem = new UnityEngine.GameObject[4];
+	private UnityEngine.GameObject[] item_MinimapItem;
 
 	[UnityEngine.SerializeField]
 	private UILabel[] label_Speed;
