@@ -308,8 +308,9 @@ namespace GameServer
 		{
 			answer.Write(slot);
 			answer.Write(playerID);
-			answer.Write((byte)1);					// its enchant
-			answer.Write(0L);						// price
+			byte enchant = 1;
+			answer.Write(enchant);
+			answer.Write(Upgrade.PriceOf(enchant));	// the price the server gives a card of that enchant
 			answer.Write((byte)1);					// a swap is paid in cash (the client's E_GAME_MONEY)
 			answer.Write((int)TODAY_SWAP_CASH);
 			answer.Write((byte)0);					// no discount

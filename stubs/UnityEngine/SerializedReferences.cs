@@ -189,6 +189,43 @@ namespace UnityEngine
 			{ "VersusHistoryRankTabUI.uiToggleTab", 5 },		// Versus.eRankKind.Max
 			{ "VersusHistoryRankTabUI.uiToggleTitle", 5 },
 			{ "VersusHistoryRankInfoUI.uiItemSlot", 4 },		// the rank icon, the money and two items (SetReward)
+			{ "MainMenuSceneUI.label", 19 },			// the lobby's captions, label[0] to label[18]
+			{ "Unit.PlayerStatUI.stats", 7 },			// PlayerBuffStatUI sets slots 0 to 6
+			{ "Unit.PlayerRecordUI.records", 10 },		// SeasonPlayerRecordListItem sets slots 0 to 9
+			{ "Unit.TeamAbilityUnitUI.addStat", 5 },		// TeamAbilityTBL.statCount
+			{ "Event7DayDailyCheckUI.elements", 7 },		// the week's days, EventGift's week rows
+			{ "Event7DayDailyCheckUI.label_Day", 7 },
+			{ "ClubWarUserRankingInfoUI.uxItemUnits", 3 },	// a ClubBattleRankingReward row's RewardItem
+			{ "ClubWarRankingRewardItemUI.uxItemUnits", 3 },
+			{ "ClubWarContributionUserRankInfoUI.uxItemUnits", 3 },	// a ClubBattlePointReward row's RewardItem
+			{ "ClubWarContributionRewardItemUI.uxItemUnits", 3 },
+			{ "GamePlayerChangeViewItem.toggle_Runners", 3 },	// first, second and third base
+			{ "MatchMinimapUI.item_MinimapItem", 4 },		// a runner on each base and the batter (SetRunnerPosition 0 to 3)
+			{ "MatchMinimapUI.label_Speed", 4 },
+			{ "ClubMyInfoListUI.toggle_Marks", 3 },		// ClubMyInfoListUI.Type.Max
+			{ "TeamManagePlayerStatCompareUI.label_StatName", 7 },	// its pitcherStats and batterStats rows
+			{ "TeamManagePlayerStatCompareUI.label_StatValue", 7 },
+			{ "TeamManagePlayerStatCompareUI.label_StatDiff", 7 },
+			{ "MatchActionScoreBoardUI+InningInfo.toggle_Balls", 3 },	// the count's lamps
+			{ "MatchActionScoreBoardUI+InningInfo.toggle_Strikes", 2 },
+			{ "MatchActionScoreBoardUI+InningInfo.toggle_Outs", 2 },
+			{ "MatchBatterPointUI.sprite_PowerPoints", 5 },	// a star for each power band
+			{ "MatchTeamOverallUI.label", 4 },			// label[0] to label[3]
+			{ "MatchTeamOverallUI.label_PlayerName", 2 },	// the away and the home team
+			{ "MatchTeamOverallUI.label_PitcherPower", 2 },
+			{ "MatchTeamOverallUI.label_BatterPower", 2 },
+			{ "MatchTeamOverallUI.label_TeamPower", 2 },
+			{ "MatchTeamOverallUI.sprite_Nation", 2 },
+			{ "MatchPlayMiddleScoreboardUI.label_teamScore", 2 },	// the away and the home team
+			{ "MatchPlayMiddleScoreboardUI.label_Field", 2 },
+			{ "MatchPlayMiddleScoreboardUI.label_teamName", 2 },
+			{ "MatchPlayMiddleScoreboardUI.sprite_teamlogo", 2 },
+			{ "MatchPlayMiddleScoreboardUI.sprite_teamColor", 2 },
+			{ "MatchEndMiddleScoreboardUI.label_teamScore", 2 },
+			{ "MatchEndMiddleScoreboardUI.label_Field", 2 },
+			{ "MatchEndMiddleScoreboardUI.label_teamName", 2 },
+			{ "MatchEndMiddleScoreboardUI.sprite_teamlogo", 2 },
+			{ "MatchEndMiddleScoreboardUI.sprite_teamColor", 2 },
 		};
 
 		static void SizeAsPrefab(FieldInfo f, object owner)
