@@ -226,6 +226,9 @@ namespace UnityEngine
 			{ "MatchEndMiddleScoreboardUI.label_teamName", 2 },
 			{ "MatchEndMiddleScoreboardUI.sprite_teamlogo", 2 },
 			{ "MatchEndMiddleScoreboardUI.sprite_teamColor", 2 },
+			{ "TurnVersusHistoryBoxUI.label", 4 },		// label[0] to label[3]
+			{ "TurnVersusHistoryBoxUI.toggle", 4 },		// TurnVersusHistoryBoxUI.Page
+			{ "MatchPitchGaugeUI+ResultGroup.object_Result", 4 },	// Match.PitchRelease.Max
 		};
 
 		static void SizeAsPrefab(FieldInfo f, object owner)
