@@ -179,7 +179,6 @@ namespace UnityEngine
 			{ "GameInningInfoUI.toggle_Strikes", 2 },
 			{ "GameInningInfoUI.toggle_Outs", 2 },
 			{ "GameUI.MinimapUI.item_MinimapItem", 4 },	// a runner on each base and the batter (Match.BaseType.Max)
-			{ "MatchMinimapUI.item_MinimapItem", 4 },		// the runners' markers (first to third) and the batter's
 			{ "PlayerRecruitLobbySelectUI.uiItems", 3 },	// PlayerRecruitLobbySceneUI.ButtonType.Max
 			{ "PlayerRecruitLobbyItemUI.label_DescTitle", 4 },	// a row for each scouter kind (1 to 4)
 			{ "PlayerRecruitLobbyItemUI.label_Desc", 4 },
