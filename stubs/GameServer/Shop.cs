@@ -83,13 +83,14 @@ namespace GameServer
 		public const byte ETC = 3;				// the client's ShopPopUp.MAIN_ITEMS.ETC, the lobby's mileage shop
 		public const byte GOLD = 6;				// and MAIN_ITEMS.GOLD, its star shop
 
-		/// <summary>The items' tab, for mileage: the first sub tab items (and the gold roulette ticket, the tab the roulette's shop box opens, and the homerun ticket, the tab the derby's charge button opens, for points), the second equipment.</summary>
+		/// <summary>The items' tab, for mileage: the first sub tab items (and the gold roulette ticket, the tab the roulette's shop box opens, the homerun ticket, the tab the derby's charge button opens, and the versus ticket, the tab the versus screens' ticket button opens, for points), the second equipment.</summary>
 		public static readonly ShopGoods[] etc =
 		{
 			new ShopGoods { goodsID = 5001, buyMethod = 3, itemUID = 72000001, itemCount = 3, price = 30 },
 			new ShopGoods { goodsID = 5002, buyMethod = 3, itemUID = 75000001, itemCount = 1, price = 50 },
 			new ShopGoods { goodsID = 5004, buyMethod = 1, itemUID = 75000016, itemCount = 1, price = 300 },
 			new ShopGoods { goodsID = 5005, buyMethod = 1, itemUID = 75000019, itemCount = 1, price = 200 },
+			new ShopGoods { goodsID = 5006, buyMethod = 1, itemUID = 75000013, itemCount = 1, price = 100 },
 			new ShopGoods { goodsID = 5003, buyMethod = 3, itemUID = 71000001, itemCount = 1, price = 100, subCategory = 1 },
 		};
 

@@ -27,7 +27,8 @@
 // was made; one takes the row's material items from the inventory and gives its reward item.
 // What the server gives an account (a purchase, a reward, a mail taken) reaches it through GiveItem: a
 // money item of TBL_ItemTBL (effect category GameMoney, Cash or Mileage) as those goods (GiveGoods, by
-// the client's E_GAME_MONEY), any other item onto the account's stack of it.
+// the client's E_GAME_MONEY), a versus ticket (effect category VersusTicket) into the versus tickets the
+// server keeps (Versus.Data.tickets, the count the versus info sends), any other item onto the account's stack of it.
 // The equipment: an account with a team starts with a few pieces of the equipment rows of TBL_ItemTBL.txt
 // (WriteEquips, the equipment lists of E_LOAD_ITEMINFO: GProtocol.OnRead_A_EQUIP_ITEMs and
 // OnRead_A_USED_EQUIPs). R_TEAMCARD_EQUIP_ITEM (GProtocol.OnRecv_A_TEAMCARD_EQUIP_ITEM) puts a piece on
@@ -174,6 +175,8 @@ namespace GameServer
 
 		// TBL_ItemTBL's effect category of its money items, GameMoney (101), Cash and Mileage in E_GAME_MONEY's order.
 		const int MONEY_CATEGORY = 101;
+		// And of a versus ticket (the client's ITEM_EFFECT_CATEGORY.VersusTicket).
+		const int VERSUS_TICKET = 13;
 
 		/// <summary>The goods type (E_GAME_MONEY) of a money item of TBL_ItemTBL, or -1 for any other item.</summary>
 		public static int GoodsTypeOf(int itemID)
@@ -184,7 +187,7 @@ namespace GameServer
 
 		/// <summary>
 		/// An item the server gives the account (bought, a reward, a mail taken): a money item is credited as
-		/// its goods and null returned; any other joins the account's stack of it, or a new one, which is returned.
+		/// its goods and null returned, so is a versus ticket into the versus tickets; any other joins the account's stack of it, or a new one, which is returned.
 		/// </summary>
 		public static Item GiveItem(Account account, int itemID, int count)
 		{
@@ -192,6 +195,14 @@ namespace GameServer
 			if (goodsType >= 0)
 			{
 				GiveGoods(account, (byte)goodsType, count);
+				return null;
+			}
+			int[] row = Ability.Row("TBL_ItemTBL.txt", itemID);
+			if (row != null && row[4] == VERSUS_TICKET)
+			{
+				Versus.Data versus = Versus.Of(account);
+				lock (versus)
+					versus.tickets += count;
 				return null;
 			}
 			List<Item> items = ItemsOf(account);

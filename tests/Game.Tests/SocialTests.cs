@@ -167,9 +167,9 @@ namespace Game.Tests
 				server.accounts.FindOrCreate("social-tabs").mileage = 60;
 				server::GameServer.Account account = ToLobby(server, "social-tabs", 0);
 
-				// The lobby's mileage shop: the items' tab, two items and the roulette and homerun tickets (for points) on its first sub tab.
+				// The lobby's mileage shop: the items' tab, two items and the roulette, homerun and versus tickets (for points) on its first sub tab.
 				Live<MainMenuSceneUI>().OnMileageShop();
-				StepUntil(() => ShopPopUp.Inst != null && ShopPopUp.Inst.productList.Count == 4);
+				StepUntil(() => ShopPopUp.Inst != null && ShopPopUp.Inst.productList.Count == 5);
 				GoodsData first = ShopPopUp.Inst.productList[0];
 				int firstItem = first.itemUID, firstCount = first.slotData[0].saleCount;
 				int secondID = ShopPopUp.Inst.productList[1].goodsID, secondItem = ShopPopUp.Inst.productList[1].itemUID;

@@ -339,6 +339,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AVersusTicketBoughtFromTheModeScreensShopIsCountedAtTheClose()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				server.accounts.FindOrCreate("versus-ticket-shop").point = 100;
+				VersusModeScene mode = EnterSimulation(server, "versus-ticket-shop");
+
+				// The ticket button opens the items' tab: the versus ticket, bought for points, is counted at the close.
+				mode.versusModeUI.OnClickVerusTicket();
+				StepUntil(() => ShopPopUp.Inst != null && ShopPopUp.Inst.productList.Exists(goods => goods.goodsID == 5006));
+				EngineLoop.AllObjects.Single(go => go.activeInHierarchy && go.name == "Goods_5006").GetComponent<ElementShop>().OnClick();
+				Live<ShopProductUI>().OnClickBuy();
+				StepUntil(() => Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT) == 0);
+				ShopPopUp.CloseBox();
+				StepUntil(() => Singleton<VersusManager>.Inst.vsDescInfo.ticketCount == server::GameServer.Versus.MAX_TICKET + 1);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void AJoinWithoutTicketsIsRefusedAndTheScreenStays()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
