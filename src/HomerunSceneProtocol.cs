@@ -188,6 +188,12 @@ public class HomerunSceneProtocol: IProtocol
 
 		case GameResultCode.SUCCESS:
 			{
+				// The server took a free ticket, else a held one: the counts follow.
+				System.Collections.Generic.List<ItemData> held;
+				if (0 < homerunMgr.GetBaseInfo().freeTicketCount)
+					homerunMgr.GetBaseInfo().freeTicketCount--;
+				else if (itemMgr.GatherItemByEffCategory((int)ITEM_EFFECT_CATEGORY.HomerunTicket, out held))
+					itemMgr.UseItem(held[0].nUniqueID);
 				Homerun.GameSetInfo gameinfo = homerunMgr.GetGameSetInfo();
 				// The game scene loads only when set info exists and MatchStart returns true.
 				// Otherwise message 914042 is shown.

@@ -87,13 +87,13 @@ public class HomerunStartScene : HomerunSubScene
 	{
 		AppSound.PlayUISound(UIEffectSound.Ok);
 
-		// A game needs a batter and a free ticket.
+		// A game needs a batter and a ticket, free or held (the server takes a free one first).
 		if (cardMgr.FindCard(homerunMgr.GetSelectBatterUID()) == null)
 		{
 			MessageBoxUI.Open(MsgType.Ok, null, NotiType.Notification, Manage.Utility.GetString(914000), Manage.Utility.GetString(914042));
 			return;
 		}
-		if (homerunMgr.GetBaseInfo().freeTicketCount <= 0)
+		if (homerunMgr.GetBaseInfo().freeTicketCount + Manage.Utility.GetMyItemCount(ITEM_EFFECT_CATEGORY.HomerunTicket) <= 0)
 		{
 			MessageUI.Active(914044, -1);
 			return;

@@ -3,7 +3,7 @@
 // GProtocol.OnRecv_A_HOMERUNMODE_* read them. The week's ranking holds the account and the team the
 // server keeps (Versus.OPPONENT_NAME), whose record is drawn once, each with the batter of its record
 // (the account's batter of its best derby, its lineup's first before any); a derby costs a free
-// ticket, and its end keeps the account's best point and pays the reward of its point's row of the
+// ticket, else a held ticket item (TBL_ItemTBL's effect category HomerunTicket, as bought in the shop), and its end keeps the account's best point and pays the reward of its point's row of the
 // client's HomerunGameResult.table.txt (the money item GameMoney into the account's points, Cash into
 // its cash).
 using System;
@@ -21,6 +21,7 @@ namespace GameServer
 		const int WEEK_SECONDS = 7 * 24 * 60 * 60;
 		const int OPPONENT_TEAM_NO = 1;		// TeamList.txt's team no of Versus.OPPONENT_TEAM (101)
 		const int GAME_MONEY_ITEM = 49900001, CASH_ITEM = 49900002;	// TBL_ItemTBL's money items
+		const int HOMERUN_TICKET = 19;		// TBL_ItemTBL's effect category of a held ticket (ITEM_EFFECT_CATEGORY.HomerunTicket)
 
 		public class Data
 		{
@@ -129,8 +130,8 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_HOMERUNMODE_TICKET, answer);
 		}
 
-		/// <summary>Takes a free ticket and turns on the buffs asked for (their costs paid from the
-		/// account's points and cash); no ticket or not enough money: NO_CURRENCY.</summary>
+		/// <summary>Takes a free ticket, else a held ticket item, and turns on the buffs asked for (their
+		/// costs paid from the account's points and cash); no ticket or not enough money: NO_CURRENCY.</summary>
 		static void OnStart(Session session, PacketRead request)
 		{
 			byte[] buffs = new byte[4];
@@ -145,13 +146,14 @@ namespace GameServer
 			Answer answer = new Answer();
 			lock (data)
 			{
-				if (data.tickets <= 0 || account.point < pointCost || account.cash < cashCost)
+				if (account.point < pointCost || account.cash < cashCost || (data.tickets <= 0 && TakeTicketItem(account) == false))
 				{
 					answer.Write(NO_CURRENCY);
 					session.Send(PROTOCOL_TYPE.A_HOMERUNMODE_START, answer);
 					return;
 				}
-				data.tickets--;
+				if (data.tickets > 0)
+					data.tickets--;
 				data.playing = true;
 				account.point -= pointCost;
 				account.cash -= cashCost;
@@ -162,6 +164,22 @@ namespace GameServer
 			answer.Write(account.point);
 			answer.Write(account.cash);
 			session.Send(PROTOCOL_TYPE.A_HOMERUNMODE_START, answer);
+		}
+
+		/// <summary>Takes one held ticket item (effect category HomerunTicket); false when the account holds none.</summary>
+		static bool TakeTicketItem(Account account)
+		{
+			List<Upgrade.Item> items = Upgrade.ItemsOf(account);
+			lock (items)
+			{
+				Upgrade.Item ticket = items.Find(i => Ability.Row("TBL_ItemTBL.txt", i.itemID)?[4] == HOMERUN_TICKET);
+				if (ticket == null)
+					return false;
+				if (--ticket.count == 0)
+					items.Remove(ticket);
+				Console.WriteLine("homerun ticket " + ticket.uid + " used by " + account.userID + ", " + ticket.count + " left");
+				return true;
+			}
 		}
 
 		/// <summary>The derby's record: the best point kept, the rank, the reward of its point's row

@@ -254,6 +254,33 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AStartWithoutAFreeTicketTakesAHeldOne()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				server::GameServer.Account account = server.accounts.FindOrCreate("homerun-held-team");
+				account.teamName = "Homerun Team";
+				server::GameServer.Upgrade.GiveItem(account, 75000019, 1);
+				EnterHomerun(server, "homerun-held-team");
+
+				// No free ticket left: the held one starts the derby, and is gone on both sides.
+				server::GameServer.Homerun.Of(account).tickets = 0;
+				Live<HomerunMainSceneUI>().OnClickSelectPlayer();
+				StepUntil(() => SubScene() is HomerunStartScene && Singleton<HomerunManager>.Inst.GetBaseInfo().freeTicketCount == 0);
+				Live<HomerunStartSceneUI>().OnClickStart();
+				StepUntil(() => AppScene.scene is GamePlayScene);
+				Assert.Equal(0, Manage.Utility.GetMyItemCount(ITEM_EFFECT_CATEGORY.HomerunTicket));
+				Assert.DoesNotContain(server::GameServer.Upgrade.ItemsOf(account), item => item.itemID == 75000019);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void AStartTheServerRefusesForWantOfATicketStaysOnTheStartScreen()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
