@@ -258,5 +258,7 @@ public class VersusMainScene : VersusSubScene
 
     void OnRefreshVersusTicket()
     {
+        // A ticket bought in the shop is counted by the server's versus info.
+        sceneProtocol.OnSend_R_VERSUS_INFO( eModeType.Simulation );
     }
 }
