@@ -47,6 +47,7 @@ namespace GameServer
 		public const byte TODAY_PLAYER = 7;		// and GoodsCategory.TodayPlayer
 		public const byte TODAY_PLAYERS = 3;	// the players offered at once
 		public const byte TODAY_SWAP_CASH = 10;	// the cash a swap of one player costs
+		public const byte TODAY_PLAYER_ENCHANT = 1;	// the enchant today's players are offered and bought at
 		public const byte TODAY_CHANGED = 1;	// the client's A_SHOP_DAILY_CARD_CHECK refusal: the offer is not the one shown
 		public const byte TODAY_NOT_ENOUGH = 1;	// and A_SHOP_DAILY_CARD_UPDATE_BUY's: not enough cash
 
@@ -284,6 +285,7 @@ namespace GameServer
 			{
 				Team.Card card = new Team.Card { uid = Recruit.NextCardUID(team), playerID = players[random.Next(players.Length)] };
 				team.cards.Add(card);
+				Upgrade.SetEnchant(card, TODAY_PLAYER_ENCHANT);
 				Console.WriteLine("today player " + account.userID + " bought player " + card.playerID + " card " + card.uid);
 				return card;
 			}
@@ -309,9 +311,8 @@ namespace GameServer
 		{
 			answer.Write(slot);
 			answer.Write(playerID);
-			byte enchant = 1;
-			answer.Write(enchant);
-			answer.Write(Upgrade.PriceOf(enchant));	// the price the server gives a card of that enchant
+			answer.Write(TODAY_PLAYER_ENCHANT);
+			answer.Write(Upgrade.PriceOf(TODAY_PLAYER_ENCHANT));	// the price the server gives a card of that enchant
 			answer.Write((byte)1);					// a swap is paid in cash (the client's E_GAME_MONEY)
 			answer.Write((int)TODAY_SWAP_CASH);
 			answer.Write((byte)0);					// no discount
