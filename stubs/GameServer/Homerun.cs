@@ -3,7 +3,8 @@
 // GProtocol.OnRecv_A_HOMERUNMODE_* read them. The week's ranking holds the account and the team the
 // server keeps (Versus.OPPONENT_NAME), whose record is drawn once, each with the batter of its record
 // (the account's batter of its best derby, its lineup's first before any); a derby costs a free
-// ticket, else a held ticket item (TBL_ItemTBL's effect category HomerunTicket, as bought in the shop), and its end keeps the account's best point and pays the reward of its point's row of the
+// ticket, else a held ticket item (TBL_ItemTBL's effect category HomerunTicket, as bought in the
+// shop), and its end keeps the account's best point and pays the reward of its point's row of the
 // client's HomerunGameResult.table.txt (the money item GameMoney into the account's points, Cash into
 // its cash).
 using System;
