@@ -287,7 +287,7 @@ public class GameFormShiftUI : UIBase, Match.IGameStateUI
             case Match.StateType.Hold:              // 投了一半的等待狀態
             case Match.StateType.Control:           // 一對一操控
             case Match.StateType.ControlEnd:        // 一對一操控結束
-                // Hidden during a home run even in the pitch states.
+                // Hidden in a homerun game even in the pitch states.
                 active = !gameMgr.isHomerun;
                 break;
         }

@@ -133,7 +133,7 @@ public class MatchGameStartUI : UIBase, Match.IGameStateUI
             bActive = true;
 
             // Even in MatchInfo, the panel stays hidden for a continued turn-versus game or when
-            // the home-run flag is set.
+            // in a homerun game.
             if (gameMgr.isTurnVersus && dataMgr.isContinuGame)
                 bActive = false;
             else if (gameMgr.isHomerun)

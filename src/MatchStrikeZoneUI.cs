@@ -125,7 +125,7 @@ public class MatchStrikeZoneUI : UIBase, Match.IGameStateUI
 				}
 				else
 				{
-					// Without a homerun, the zone stays up only for a ball or strike result.
+					// Outside a homerun game, the zone stays up only for a ball or strike result.
 					isActive = (gameInfo.hitResult == Match.HitResult.Ball) || (gameInfo.hitResult == Match.HitResult.Strike);
 				}
 			}

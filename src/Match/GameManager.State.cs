@@ -59,7 +59,7 @@ namespace Match
 		public bool isTurnVersus { get { return curModuleType == PlayModuleType.TurnVersus; } }
 		public bool isHomerunDerby { get { return curModuleType == PlayModuleType.HomerunDerby; } }
 		public bool isHomerunMode { get { return curModuleType == PlayModuleType.HomerunMode; } }
-		public bool isHomerun { get { return gameInfo.hitResult == HitResult.Homerun; } }
+		public bool isHomerun { get { return isHomerunMode || isHomerunDerby; } }
 		public bool isAutoTracking { get { return GameSetting.IsPlayOptionAutoTracking; } }
 		public bool isAutoThrow { get { return GameSetting.IsPlayOptionAutoThrow; } }
 		public bool isAutoRunning { get { return GameSetting.IsPlayOptionAutoRunning; } }
