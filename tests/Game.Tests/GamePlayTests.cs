@@ -99,6 +99,10 @@ namespace Game.Tests
 				Assert.True(gameMgr.gameInfo.IsGameEnd());
 				Assert.True(batters > 18);
 				Assert.NotNull(Live<GameResultUI>());
+				// A match won on a walk-off homerun shows its result too.
+				gameMgr.gameInfo.hitResult = Match.HitResult.Homerun;
+				gameMgr.gameModuleUI.Enter(Match.StateType.GameEnd);
+				Assert.NotNull(Live<GameResultUI>());
 
 				// Back in the season, the match end goes to the server and the result comes back.
 				StepUntil(() => SeasonSub() != null && SeasonSub().sceneType == SeasonSubScene.Type.MatchResult, 20);
