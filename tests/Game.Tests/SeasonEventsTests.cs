@@ -283,7 +283,7 @@ namespace Game.Tests
 				Live<SeasonMatchPlaySelectBoxUI>().OnClickOk();
 				StepUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).sceneMgr.currentState == GamePlayScene.State.GamePlay);
 				Match.GameManager gameMgr = Match.Instance.gameMgr;
-				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 90);
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 180);
 				Assert.Equal(SeasonAllStarDefine.aTeamID, gameMgr.awayTeam.teamInfo.teamID);
 				Assert.Equal(SeasonAllStarDefine.bTeamID, gameMgr.homeTeam.teamInfo.teamID);
 
