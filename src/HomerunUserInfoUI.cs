@@ -87,8 +87,8 @@ public class HomerunUserInfoUI : UIBase
                         // shown by itself in slot 3.
                         ItemUnit keepItem = new ItemUnit();
 
-                        // Money is always shown with a count of 1.
-                        ItemUnit iu0 = new ItemUnit(data.rewardMoney, 1);
+                        // Money is shown as the default gold item with its amount as the count.
+                        ItemUnit iu0 = new ItemUnit(Manage.App.Utility.GetDefaultGoldItemID(), data.rewardMoney);
                         ItemUnit iu1 = new ItemUnit(data.rewardItem, data.rewardItem_Value);
                         ItemUnit iu2 = new ItemUnit(data.rewardItem2, data.rewardItem2_Value);
 

@@ -403,6 +403,13 @@ namespace Match
 		protected virtual void OnExitPlayerStatusView() { }
 		/// <summary> An AI pitcher picks his pitch and spot; the user's pitch comes from the pitcher screen. </summary>
 		protected virtual void OnEnterPitchAndSteal() {
+			// The pitch is awaited in the view of the user's player, the pitcher's or the batter's; the camera that a
+			// watched match handed over had locked is freed for it.
+			gameCamera.SetLock(false);
+			if (defenseTeam.isMyTeam)
+				gameCamera.ActivePitcherCamera();
+			else
+				gameCamera.ActiveBatterCamera(attackTeam.curBatter.isLeftHand);
 			if (judge == null)
 				return;
 			gameInfo.ResetResult();

@@ -67,16 +67,6 @@ namespace Match
 			TutorialUI.Open(this, false);
 		}
 
-		/// <summary> The pitch is awaited in the view of the user's player: the pitcher's, or the batter's. </summary>
-		protected override void OnEnterPitchAndSteal()
-		{
-			base.OnEnterPitchAndSteal();
-			if (defenseTeam.isMyTeam)
-				gameCamera.ActivePitcherCamera();
-			else
-				gameCamera.ActiveBatterCamera(attackTeam.curBatter.isLeftHand);
-		}
-
 		/// <summary>
 		/// The pitch is awaited: the opening step and the hits' follow-ups go on, the hold once it holds a
 		/// runner, and the inning change once the user's team is up. An AI pitcher throws only the pitch

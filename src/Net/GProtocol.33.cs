@@ -297,13 +297,15 @@ namespace Net
 
 			int i = 0;
 			int tableID;
+			int recordType;
 			int recordValue;
 			while ( i < count )
 			{
 				tableID = reader.ReadInt32();
+				recordType = reader.ReadByte();
 				recordValue = reader.ReadByte();
 
-				list.Add( new xPlayerRecord( tableID, recordValue ) );
+				list.Add( new xPlayerRecord( tableID, recordType, recordValue ) );
 				++i;
 			}
 		}

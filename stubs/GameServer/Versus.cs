@@ -24,6 +24,7 @@ namespace GameServer
 		public const int TURN_INNINGS = 9;
 		const byte TOP = 0, BOTTOM = 1;		// InningType
 		const byte OPPONENT_TEAM_NO = 1;
+		const byte P_OUTS = 1, P_RUNS = 9;		// PitcherRecord.Type
 
 		// The kept team's players of the Player table: id and main position (PlayerPosition: DH 0,
 		// C 2 .. RF 9, SP 10, RP 11, CP 12).
@@ -79,6 +80,12 @@ namespace GameServer
 			public byte awayBatter;
 			public byte homeBatter;
 			public bool over;
+			// The records (player id, type, value summed over the turns) of the away pitchers, away batters,
+			// home pitchers and home batters, the plays and the pitchers of record, as the turns' ends sent
+			// them; the kept team's halves add to the away pitchers (OnTurnInningEnd).
+			public readonly List<int[]>[] records = { new List<int[]>(), new List<int[]>(), new List<int[]>(), new List<int[]>() };
+			public readonly List<int[]> situations = new List<int[]>();
+			public int winPitcher, savePitcher, losePitcher;
 			public short userScore { get { short s = 0; foreach (short[] i in innings) s += i[0]; return s; } }
 			public short otherScore { get { short s = 0; foreach (short[] i in innings) s += i[1]; return s; } }
 		}
@@ -622,7 +629,7 @@ namespace GameServer
 		}
 
 		/// <summary>The user's half is over: its runs and the next batter are kept for the inning's
-		/// end. No answer.</summary>
+		/// end, its records, plays and pitchers of record for the match's record. No answer.</summary>
 		static void OnTurnEnd(Session session, PacketRead request)
 		{
 			byte runs = request.ReadByte();
@@ -632,6 +639,25 @@ namespace GameServer
 			request.ReadByte();						// pitcher stamina
 			request.ReadInt32();					// pitch count
 			byte batter = request.ReadByte();
+			int win = request.ReadInt32(), save = request.ReadInt32(), lose = request.ReadInt32();
+			List<int[]>[] records = new List<int[]>[4];
+			for (int i = 0; i < records.Length; i++)
+			{
+				records[i] = new List<int[]>();
+				for (int count = request.ReadByte(); count > 0; count--)
+					records[i].Add(new[] { request.ReadInt32(), request.ReadByte(), request.ReadByte() });
+			}
+			// A play: player id, inning, inning type, situation, enchant, position, index, overall,
+			// extra value, rank.
+			List<int[]> situations = new List<int[]>();
+			for (int count = request.ReadByte(); count > 0; count--)
+			{
+				int[] play = new int[10];
+				play[0] = request.ReadInt32();
+				for (int i = 1; i < play.Length; i++)
+					play[i] = request.ReadByte();
+				situations.Add(play);
+			}
 
 			Data data = Of(session.account);
 			lock (data)
@@ -640,7 +666,26 @@ namespace GameServer
 					return;
 				data.playing.turnRuns = runs;
 				data.playing.awayBatter = batter;
+				data.playing.winPitcher = win;
+				data.playing.savePitcher = save;
+				data.playing.losePitcher = lose;
+				for (int i = 0; i < records.Length; i++)
+				{
+					foreach (int[] row in records[i])
+						AddRecord(data.playing.records[i], row[0], row[1], row[2]);
+				}
+				data.playing.situations.AddRange(situations);
 			}
+		}
+
+		// A record kept with its match: a player's value of a type adds to what the turns before gave.
+		static void AddRecord(List<int[]> records, int playerID, int type, int value)
+		{
+			int[] kept = records.Find(r => r[0] == playerID && r[1] == type);
+			if (kept == null)
+				records.Add(new[] { playerID, type, value });
+			else
+				kept[2] += value;
 		}
 
 		/// <summary>The inning's end: the user's half as the turn's end reported it, then the kept
@@ -669,6 +714,10 @@ namespace GameServer
 				lock (random)
 					other = (short)random.Next(4);
 				match.innings.Add(new[] { (short)match.turnRuns, other });
+				// The kept team's half against the user's starter: its three outs, its runs.
+				AddRecord(match.records[0], StartingPitcher(session.account), P_OUTS, 3);
+				if (other > 0)
+					AddRecord(match.records[0], StartingPitcher(session.account), P_RUNS, other);
 				match.latestInningScore = match.turnRuns;
 				int activeAdd = match.turnRuns * 10 + 5;
 				match.turnRuns = 0;
@@ -707,8 +756,9 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_INNING_END, answer);
 		}
 
-		/// <summary>A match's record (running or finished): the teams, both sides' players and the
-		/// score of each inning played. An unknown id is refused with NO_MATCH.</summary>
+		/// <summary>A match's record (running or finished): the teams, both sides' players, the records,
+		/// plays and pitchers of record kept with it and the score of each inning played. An unknown id
+		/// is refused with NO_MATCH.</summary>
 		static void OnTurnMatchInfo(Session session, PacketRead request)
 		{
 			uint matchIDx = request.ReadUInt32();
@@ -736,17 +786,47 @@ namespace GameServer
 					answer.Write(0);				// powers
 				WriteTurnPlayers(answer, session.account, true);
 				WriteTurnPlayers(answer, session.account, false);
-				for (int i = 0; i < 6; i++)
-					answer.Write((byte)0);			// records and changes
-				answer.Write((byte)0);				// situations
+				WriteTurnRecords(answer, match.records[1]);	// away batters
+				WriteTurnRecords(answer, match.records[2]);	// home pitchers
+				answer.Write((byte)0);				// away changes
+				WriteTurnRecords(answer, match.records[3]);	// home batters
+				answer.Write((byte)0);				// home changes
+				WriteTurnRecords(answer, match.records[0]);	// away pitchers
+				answer.Write((byte)match.situations.Count);
+				for (int i = 0; i < match.situations.Count; i++)
+				{
+					answer.Write(i);				// sequence
+					foreach (int field in PLAY_INFO_ORDER)
+					{
+						if (field == 0)
+							answer.Write(match.situations[i][0]);
+						else
+							answer.Write((byte)match.situations[i][field]);
+					}
+				}
 				answer.Write((byte)0);				// stats
 				answer.Write((byte)0);
-				answer.Write(0);					// win, lose and save pitchers
-				answer.Write(0);
-				answer.Write(0);
+				answer.Write(match.winPitcher);
+				answer.Write(match.losePitcher);
+				answer.Write(match.savePitcher);
 				WriteInningScores(answer, match);
 			}
 			session.Send(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_INFO, answer);
+		}
+
+		// A kept play's fields in the order the match info reads them: inning, inning type, player id,
+		// position, index, situation, extra value, enchant, rank, overall.
+		static readonly int[] PLAY_INFO_ORDER = { 1, 2, 0, 5, 6, 3, 8, 4, 9, 7 };
+
+		static void WriteTurnRecords(Answer answer, List<int[]> rows)
+		{
+			answer.Write((byte)rows.Count);
+			foreach (int[] row in rows)
+			{
+				answer.Write(row[0]);
+				answer.Write((byte)row[1]);
+				answer.Write((byte)row[2]);
+			}
 		}
 
 		/// <summary>A substitution in the user's half: the side and its changes are answered back.</summary>

@@ -10,7 +10,8 @@
 // type once along the chain (so classes that refer to each other do not loop). A component type
 // that is already being filled further up the chain gets no blank objects again, so field types that refer
 // to each other do not loop; the depth is limited too. An array the script leaves unsized that its prefab
-// sizes gets the prefab's slots (PrefabSlots), and so a blank or an instance in each.
+// sizes gets the prefab's slots (PrefabSlots), and so a blank or an instance in each, with the values the
+// prefab gives their own fields (PrefabSlotValues), as a blank for a single field gets its prefab's.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -67,6 +68,7 @@ namespace UnityEngine
 							{
 								if (shallow) continue;
 								FillSlots((System.Collections.IList)f.GetValue(c), f.Name, c);
+								SetSlotValues(f, (System.Collections.IList)f.GetValue(c));
 								continue;
 							}
 							Array sized = f.GetValue(c) as Array;
@@ -83,7 +85,7 @@ namespace UnityEngine
 							if (shallow && (IsReferenceType(f.FieldType) || f.FieldType.IsAbstract)) continue;
 
 							object blank = IsPlainSerializable(f.FieldType) ? (shallow ? NewInstance(f.FieldType) : NewPlain(f.FieldType, c)) : Blank(f.FieldType, f.Name, c);
-							if (blank != null) f.SetValue(c, blank);
+							if (blank != null) { f.SetValue(c, blank); SetSlotValues(f, new[] { blank }); }
 						}
 						catch (Exception e) { Debug.LogException(e); }
 					}
@@ -229,7 +231,26 @@ namespace UnityEngine
 			{ "TurnVersusHistoryBoxUI.label", 4 },		// label[0] to label[3]
 			{ "TurnVersusHistoryBoxUI.toggle", 4 },		// TurnVersusHistoryBoxUI.Page
 			{ "MatchPitchGaugeUI+ResultGroup.object_Result", 4 },	// Match.PitchRelease.Max
+			{ "HRDerbyRoundUIs.uiRounds", 7 },			// the matches of the derby, SeasonHomerunTournament's rows
 		};
+
+		// The values that the prefab gives its slots' own serialized fields, by field name, one a slot.
+		static readonly Dictionary<string, Dictionary<string, int[]>> PrefabSlotValues = new Dictionary<string, Dictionary<string, int[]>>
+		{
+			{ "HRDerbyRoundUIs.uiRounds", new Dictionary<string, int[]>	// SeasonHomerunTournament's round and index
+				{ { "round", new[] { 1, 1, 1, 1, 2, 2, 3 } }, { "match", new[] { 1, 2, 3, 4, 1, 2, 1 } } } },
+			{ "TurnVersusHistoryBoxUI.prefab_BatterRec", new Dictionary<string, int[]> { { "recordType", new[] { 1 } } } },	// MatchPlayerRecordListUI.Type.Batter
+			{ "VersusMatchRecordBoxUI.prefab_BatterRec", new Dictionary<string, int[]> { { "recordType", new[] { 1 } } } },
+		};
+
+		static void SetSlotValues(FieldInfo f, System.Collections.IList slots)
+		{
+			Dictionary<string, int[]> values;
+			if (!PrefabSlotValues.TryGetValue(f.DeclaringType.FullName + "." + f.Name, out values)) return;
+			foreach (KeyValuePair<string, int[]> value in values)
+				for (int i = 0; i < slots.Count; i++)
+					slots[i].GetType().GetField(value.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(slots[i], value.Value[i]);
+		}
 
 		static void SizeAsPrefab(FieldInfo f, object owner)
 		{

@@ -171,6 +171,17 @@ namespace Game.Tests
 			return string.Format("{0}-{1} {2} out {3}:{4} #{5}", info.ballCount, info.strikeCount, info.outCount, info.awayScore, info.homeScore, gameMgr.attackTeam.curBatter.playerID);
 		}
 
+		/// <summary>The stick pressed at its centre, pushed to a screen point and let go, a frame each.</summary>
+		static void Stick(Vector2 to)
+		{
+			Input.Press(new Vector2(640f, 360f));
+			EngineLoop.Step();
+			Input.Move(to);
+			EngineLoop.Step();
+			Input.Release();
+			EngineLoop.Step();
+		}
+
 		/// <summary>
 		/// The user's pitches through MatchPitcherUI and swings through MatchBatterUI until he has done both: each
 		/// pitch moves the count, the outs, the score or the batter on, and the score board follows.
@@ -184,12 +195,18 @@ namespace Game.Tests
 				string before = Situation(gameMgr);
 				if (gameMgr.defenseTeam.isMyTeam)
 				{
-					// The user's pitch: the stick let go upward picks a pitch, then aims it low inside the zone; letting go of the button throws.
+					// The user's pitch: the stick let go leftward, where the pitcher has no pitch, picks none; let go rightward it
+					// picks the third; then it aims low inside the zone, and the pitch button pressed and let go throws.
 					MatchPitcherUI pitcherUI = Live<MatchPitcherUI>();
-					pitcherUI.OnReleseStick(new Joystick_N.Result { deltaPosition = new Vector2(0f, 1f) });
-					pitcherUI.joystickUI.onMoveEvent(new Joystick_N.Result { deltaPosition = new Vector2(0.3f, -0.2f) });
-					Assert.Equal(new Vector2(0.3f, -0.2f), gameMgr.gameInfo.pitchPos);
-					pitcherUI.OnReleasePitching();
+					Stick(new Vector2(560f, 360f));
+					Assert.False(pitcherUI.pitchSelecterUI.isLock);
+					Stick(new Vector2(720f, 360f));
+					Assert.True(pitcherUI.pitchSelecterUI.isLock);
+					Assert.Equal(PitchType.Pitch3, pitcherUI.pitchSelecterUI.selectType);
+					Stick(new Vector2(650f, 350f));
+					Assert.True(gameMgr.gameInfo.pitchPos.x > 0f && gameMgr.gameInfo.pitchPos.y < 0f);
+					pitcherUI.button_Pitch.gameObject.SendMessage("OnPress", true);
+					pitcherUI.button_Pitch.gameObject.SendMessage("OnPress", false);
 					Assert.Equal(Match.StateType.ThrowWait, gameMgr.GetGameState());
 					pitched = true;
 				}

@@ -158,6 +158,50 @@ namespace Game.Tests
 			}
 		}
 
+		static string Label(HRDerbyRoundUI ui, string name)
+		{
+			return ui.gameObject.FindChildComponentByName<UILabel>(name).text;
+		}
+
+		[Fact]
+		public void TheDerbysBracketShowsItsPairingsAndAfterItEachMatchsHomerunsAndWinner()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				CreateSeason(server, "events-derby-bracket");
+				PlayRound();
+				Main().OnMatchStart();
+				StepUntil(() => Live<SeasonHRDerbyStartBoxUI>() != null);
+				Match.HRDerbyRounds rounds = SeasonManager.Inst.hrDerbyMgr.rounds;
+				HRDerbyRoundUI[] start = Live<SeasonHRDerbyStartBoxUI>().GetComponentsInChildren<HRDerbyRoundUI>();
+				Assert.Equal(7, start.Length);
+				foreach (Match.HRDerbyRound round in rounds.GetRounds(1))
+				{
+					HRDerbyRoundUI ui = start.Single(u => u.noRound == 1 && u.noMatch == round.playIndex);
+					Assert.Equal(round.awayPlayer.player.name, Label(ui, "label_AwayName"));
+					Assert.Equal(round.homePlayer.player.name, Label(ui, "label_HomeName"));
+				}
+
+				SeasonManager.Inst.SetQuickHRDerby(true);
+				Live<SeasonHRDerbyStartBoxUI>().OnOk();
+				StepUntil(() => Live<SeasonHRDerbyResultBoxUI>() != null);
+				HRDerbyRoundUI[] result = Live<SeasonHRDerbyResultBoxUI>().GetComponentsInChildren<HRDerbyRoundUI>();
+				foreach (Match.HRDerbyRound round in rounds.rounds)
+				{
+					HRDerbyRoundUI ui = result.Single(u => u.noRound == round.noRound && u.noMatch == round.playIndex);
+					Assert.Equal(round.homePlayer.totalCount.ToString(), Label(ui, "label_HomeCount"));
+					Assert.Equal(round.awayPlayer.totalCount.ToString(), Label(ui, "label_AwayCount"));
+					Assert.Equal(round.GetWinner() == round.homePlayer, ui.gameObject.FindChildComponentByName<Transform>("go_HomeWin").gameObject.activeSelf);
+				}
+			}
+			finally
+			{
+				SeasonManager.Inst.SetQuickHRDerby(false);
+				Finish(server);
+			}
+		}
+
 		/// <summary>A season of the events' level at its derby (round 2), logged into again (no season match
 		/// has been loaded in this run), the derby started in the match scene and its first pitch thrown.</summary>
 		static Match.HRDerby StartDerbyInTheMatchScene(server::GameServer.Server server, string player)

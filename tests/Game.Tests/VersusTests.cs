@@ -539,5 +539,75 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void TheTurnsRecordsAndPlaysShowInTheMatchsHistoryBoxAlsoAfterANewLogin()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				Packet.Unlock(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INNING_END);
+				EnterLobby(server, "turnversus-record-team", "Record Team");
+				AppScene.Load(SceneType.TurnVersusScene);
+				TurnVersusManager turnVsMgr = Singleton<TurnVersusManager>.Inst;
+				StepUntil(() => turnVsMgr.matchInfos.Count == 1 && AppScene.scene is TurnVersusScene);
+				uint matchIDx = turnVsMgr.matchInfos[0].matchIDx;
+				((TurnVersusScene)AppScene.scene).sceneUI.OnClickPlay(matchIDx);
+				StepUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).sceneMgr.currentState == GamePlayScene.State.GamePlay);
+				Match.GameManager gameMgr = Match.Instance.gameMgr;
+
+				// The user's batters bat, swinging at every pitch, to the third out.
+				Func<BatterRecord, string> line = r => r.subID + ":" + string.Join(",", r.record);
+				string batted = null;
+				int plays = 0;
+				StepUntil(() =>
+				{
+					Match.StateType state = AppScene.scene is GamePlayScene ? gameMgr.GetGameState() : Match.StateType.None;
+					if (state == Match.StateType.Throw && gameMgr.gameInfo.isSwing == false)
+						Live<MatchBatterUI>().OnSwing();
+					if (batted == null && state == Match.StateType.TurnEnd && gameMgr.gameInfo.outCount == 3)
+					{
+						batted = string.Join(" ", gameMgr.gameRecorder.awayTeam.GetTeamRecord().batterRecords.Select(line));
+						plays = gameMgr.gameSituation.count;
+					}
+					return AppScene.scene is TurnVersusScene;
+				}, 120);
+				Assert.True(plays > 0);
+
+				for (int login = 0; login < 2; login++)
+				{
+					// The match's history box holds the turn's records and plays, as the server kept them.
+					if (login == 1)
+					{
+						EnterLobby(server, "turnversus-record-team", "Record Team");
+						AppScene.Load(SceneType.TurnVersusScene);
+					}
+					StepUntil(() => AppScene.scene is TurnVersusScene && turnVsMgr.matchInfos.Count == 1 && turnVsMgr.matchInfos[0].inning == 2);
+					((TurnVersusScene)AppScene.scene).sceneUI.OnClickMatch(matchIDx);
+					StepUntil(() => Live<TurnVersusHistoryBoxUI>() != null);
+					TurnVersusHistoryBoxUI box = Live<TurnVersusHistoryBoxUI>();
+					Func<MatchPlayerRecordListItemUI[]> rows = () => box.GetComponentsInChildren<MatchPlayerRecordListItemUI>().Where(i => i.gameObject.activeInHierarchy).ToArray();
+					Match.GameResult result = turnVsMgr.GetMatchInfoEx(matchIDx).matchResult;
+					box.OnToggle_BatterRecord();
+					Assert.Equal(batted, string.Join(" ", result.awayTeamRecord.batterRecords.Select(line)));
+					Assert.Equal(batted.Split(' ').Length, rows().Length);
+					Assert.All(rows(), r => Assert.Contains(r.GetComponentsInChildren<UILabel>(), l => !string.IsNullOrEmpty(l.text)));
+					// The kept team's half: its runs against the user's starter, who got its three outs.
+					box.OnToggle_PitcherRecord();
+					PitcherRecord starter = result.awayTeamRecord.pitcherRecords.Single();
+					Assert.Equal(new[] { 3, ServerData(server, "turnversus-record-team").turnMatches[0].otherScore },
+						new[] { starter.GetRecord(PitcherRecord.Type.Outs), starter.GetRecord(PitcherRecord.Type.PRuns) });
+					Assert.Single(rows());
+					box.OnToggle_MatchRecord();
+					Assert.Equal(plays, result.gameSituation.count);
+					box.OnClose();
+				}
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
 	}
 }
