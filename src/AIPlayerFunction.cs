@@ -238,6 +238,18 @@ public partial class AIPlayerFunction
 		return condition != null && condition.runnerSpeedMin <= speed && speed <= condition.runnerSpeedMax;
 	}
 
+	/// <summary>
+	/// Whether the runner on base 1 to 3 tries a steal on this pitch: the row of
+	/// AIRunnerConditionTBL for his base and speed band gives his chance (0: none) and the range
+	/// his try rate is drawn from.
+	/// </summary>
+	public bool CalcSteal(int runnerBase)
+	{
+		Match.Player runner = GetRunner(runnerBase);
+		AIRunnerConditionData condition = runner != null ? AIRunnerConditionTBL.GetDataBySpeed(runnerBase, runner.playerBase.GetStat(PlayerAddStat.B_Speed)) : null;
+		return condition != null && condition.stealChance > 0 && Random.value < Random.Range(condition.stealTryMin, condition.stealTryMax);
+	}
+
 	/// <summary> An AI pitcher throws his pitch at full effort, aimed by his control. </summary>
 	public void CalcPitching(Match.Player pitcher, bool isUser)
 	{

@@ -130,5 +130,11 @@ public class AIRunnerConditionTBL : Singleton<AIRunnerConditionTBL>, ITable
 		return null;
 	}
 
+	//--------------------------------------------------------
 
+	/// <summary> The first row of runnerBase whose speed band holds speed, or null. </summary>
+	public static AIRunnerConditionData GetDataBySpeed( int runnerBase, int speed )
+	{
+		return Inst.listData.Find( data => data.runnerBase == runnerBase && data.runnerSpeedMin <= speed && speed <= data.runnerSpeedMax );
+	}
 }

@@ -275,12 +275,18 @@ namespace Match
 			gameInfo.pitchID = defenseTeam.pitcher.playerStatus.GetRandomPitchID();
 		}
 
-		/// <summary> The AI decides the pitch and whether the batter swings, bunts or a runner steals. </summary>
+		/// <summary> The AI decides the pitch (its pitcher's) and whether the batter swings, bunts or a runner of its own steals. </summary>
 		public void CalcAIPitchAndSteal()
 		{
-			OnSelectPitchType();
-			aiPlayerFunc.CalcPitching(defenseTeam.pitcher, false);
-			aiPlayerFunc.CalcBatting(attackTeam.curBatter, gameInfo);
+			if (defenseTeam.isAI)
+			{
+				OnSelectPitchType();
+				aiPlayerFunc.CalcPitching(defenseTeam.pitcher, false);
+				aiPlayerFunc.CalcBatting(attackTeam.curBatter, gameInfo);
+			}
+			for (int runnerBase = 1; attackTeam.isAI && runnerBase <= 3; ++runnerBase)
+				if (aiPlayerFunc.CalcSteal(runnerBase))
+					SetStealToggle(E_PLAYER_POSITION.ePP_RUNNER_1B + (runnerBase - 1), true);
 		}
 
 		/// <summary> Plays the strikeout direction of the batter just out. </summary>

@@ -401,7 +401,7 @@ namespace Match
 		protected virtual void OnEnterPlayerStatusView() { }
 		protected virtual void OnUpdatePlayerStatusView() { }
 		protected virtual void OnExitPlayerStatusView() { }
-		/// <summary> An AI pitcher picks his pitch and spot; the user's pitch comes from the pitcher screen. </summary>
+		/// <summary> An AI pitcher picks his pitch and spot, AI runners their steals; the user's pitch comes from the pitcher screen. </summary>
 		protected virtual void OnEnterPitchAndSteal() {
 			// The pitch is awaited in the view of the user's player, the pitcher's or the batter's; the camera that a
 			// watched match handed over had locked is freed for it.
@@ -414,7 +414,7 @@ namespace Match
 				return;
 			gameInfo.ResetResult();
 			ballMgr.CatchTheBall(defenseTeam.pitcher.playerThrowHand);
-			if (defenseTeam.isAI)
+			if (defenseTeam.isAI || attackTeam.isAI)
 				gameMgr.CalcAIPitchAndSteal();
 		}
 		protected virtual void OnUpdatePitchAndSteal() {

@@ -295,6 +295,9 @@ namespace Game.Tests
 			try
 			{
 				server = ToLobby("collection-test-team", "Collection Team");
+				// The collections are built once a run, from the cards held then (an earlier test's account's): this
+				// account's are built anew from its cards.
+				typeof(CollectionManager).GetField("dicCollection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Singleton<CollectionManager>.Inst, null);
 				Live<MainMenuSceneUI>().OnMission();
 				StepUntil(() => AppScene.scene is MissionScene && Live<DailyMissionUI>() != null);
 				AppScene.scene.OnMove((int)MissionSubScene.Type.Lobby);

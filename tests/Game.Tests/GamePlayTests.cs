@@ -222,8 +222,9 @@ namespace Game.Tests
 					}
 				}
 				StepUntil(() => gameMgr.GetGameState() == Match.StateType.ThrowEnd || gameMgr.GetGameState() == Match.StateType.TurnEnd || gameMgr.GetGameState() == Match.StateType.Score, 10);
-				// Each pitch moves the count, the outs, the score or the batter on; only a foul with two strikes leaves them.
-				Assert.NotEqual(Match.HitResult.None, gameMgr.gameInfo.hitResult);
+				// Each pitch (or an AI runner's steal at it) moves the count, the outs, the score or the batter on; only a
+				// foul with two strikes leaves them.
+				Assert.True(gameMgr.gameInfo.hitResult != Match.HitResult.None || gameMgr.gameInfo.isSteal);
 				Assert.True(before != Situation(gameMgr) || gameMgr.gameInfo.hitResult == Match.HitResult.Foul);
 				if (gameMgr.GetGameState() == Match.StateType.ThrowEnd)
 				{
@@ -311,6 +312,53 @@ namespace Game.Tests
 				Assert.Equal(Match.PlayModuleType.SingleView, gameMgr.curModuleType);
 				Assert.True(gameMgr.homeTeam.isAI && gameMgr.awayTeam.isAI);
 				Assert.Equal(1, changes);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void InAMatchPlayedByHandAIRunnersStealAndTheUsersHoldIsTakenOnThem()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				StartSeasonMatch(server, "match-steal-team", Match.PlayType.Relay);
+				Match.GameManager gameMgr = Match.Instance.gameMgr;
+
+				// The user pitches (balls while second is open, so that batters walk to first) and takes his pitches at
+				// bat; before a pitch an AI runner is sent now and then, and the user holds on his base: the runner
+				// runs at the pitch and is called safe on the next base or out.
+				Match.Player runner = null;
+				int tries = 0, onBase = 0;
+				for (int pitch = 0; pitch < 300 && (runner == null || gameMgr.gameInfo.isSteal == false); pitch++)
+				{
+					StepUntil(() => gameMgr.GetGameState() == Match.StateType.PitchAndSteal, 20);
+					if (gameMgr.defenseTeam.isMyTeam)
+					{
+						Match.StealInfo steal = gameMgr.gameInfo.stealInfo;
+						E_PLAYER_POSITION pos = steal.steal2Bto3B ? E_PLAYER_POSITION.ePP_RUNNER_2B : E_PLAYER_POSITION.ePP_RUNNER_1B;
+						runner = steal.steal1Bto2B || steal.steal2Bto3B ? gameMgr.playerMgr.GetPlayer(pos) : null;
+						if (runner != null)
+						{
+							tries = runner.recorder.batterRecord.GetRecord(BatterRecord.Type.StealTry);
+							onBase = (int)pos - (int)E_PLAYER_POSITION.ePP_RUNNER_1B;
+							Live<MatchBaseControlUI>().OnHoldBase(pos);
+						}
+						MatchPitcherUI pitcherUI = Live<MatchPitcherUI>();
+						pitcherUI.OnReleseStick(new Joystick_N.Result { deltaPosition = new Vector2(0f, 1f) });
+						pitcherUI.joystickUI.onMoveEvent(new Joystick_N.Result { deltaPosition = gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_2B) == null ? new Vector2(1.5f, 1.5f) : Vector2.zero });
+						pitcherUI.OnReleasePitching();
+					}
+					StepUntil(() => gameMgr.GetGameState() == Match.StateType.ThrowEnd || gameMgr.GetGameState() == Match.StateType.TurnEnd || gameMgr.GetGameState() == Match.StateType.Score, 20);
+				}
+				Assert.True(gameMgr.gameInfo.isSteal);
+				Assert.Equal(Match.BaseType.Base_1 + onBase, gameMgr.gameInfo.holdBase);
+				Assert.Equal(tries + 1, runner.recorder.batterRecord.GetRecord(BatterRecord.Type.StealTry));
+				Assert.NotSame(runner, gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B + onBase));
 			}
 			finally
 			{
