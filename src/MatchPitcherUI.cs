@@ -175,8 +175,12 @@ public class MatchPitcherUI : UIManager, Match.IGameStateUI
         if (joystickUI != null)
             joystickUI.MoveStick(result.deltaPosition);
 
+        // The aim is taken in the judge's units: the drawn zone's half size (in screen pixels) is 1.
         if (isPitchSelected)
-            gameInfo.pitchPos = result.deltaPosition;
+        {
+            Rect zone = Match.GameUtil.GetStrikeZoneSize();
+            gameInfo.pitchPos = new Vector2(result.deltaPosition.x / Mathf.Abs(zone.width), result.deltaPosition.y / zone.height) * 2f / Match.GameUtil.resolutionToNGUI;
+        }
     }
 
     /// <summary>

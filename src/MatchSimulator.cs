@@ -20,6 +20,7 @@ public class MatchSimulator
 		private readonly List<Match.Player> scored = new List<Match.Player>();
 
 		public int scoreCount { get { return scored.Count; } }
+		public Match.Player GetScored(int index) { return scored[index]; }
 		public int runnerCount { get { int n = 0; for (int i = 0; i < 3; ++i) if (bases[i] != null) ++n; return n; } }
 
 		public Match.Player GetRunner(int index) { return bases[index]; }
@@ -515,6 +516,8 @@ public class MatchSimulator
 		int runs = runnerMgr.scoreCount;
 		if (runs > 0)
 			Match.GameRecorder.OnRunsBattedIn(batter, runs);
+		for (int i = 0; i < runs; ++i)
+			Match.GameRecorder.OnRunScored(runnerMgr.GetScored(i));
 
 		SimulationTurnResult result = CalcAITurnEnd(true);
 

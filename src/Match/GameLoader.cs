@@ -133,14 +133,32 @@ namespace Match
 			return result.isValid;
 		}
 
-		/// <summary> A team's records as kept, each row one record of one of its players. </summary>
+		/// <summary> A team's records as kept, each row one record of one of its players, with his place in the line-up where the player list has him. </summary>
 		static TeamRecord MakeTeamRecord(xTeamLoadInfo teamInfo)
 		{
 			TeamRecord record = new TeamRecord(teamInfo.userID, teamInfo.teamID);
 			foreach (xPlayerRecord row in teamInfo.batterRecords)
-				record.MakeBatterRecord(row.playerID, row.playerID, teamInfo.teamID).SetRecord((BatterRecord.Type)row.recordType, row.recordValue);
+			{
+				BatterRecord batter = record.MakeBatterRecord(row.playerID, row.playerID, teamInfo.teamID);
+				batter.SetRecord((BatterRecord.Type)row.recordType, row.recordValue);
+				xPlayerData player = teamInfo.players.Find(p => p.playerID == row.playerID);
+				if (player != null)
+				{
+					batter.SetBaseInfo(player.enchant, player.rank, player.playStyle, player.batter_pos);
+					batter.SetGamePlay(player.batter_idx, 1);
+				}
+			}
 			foreach (xPlayerRecord row in teamInfo.pitcherRecords)
-				record.MakePitcherRecord(row.playerID, row.playerID, teamInfo.teamID).SetRecord((PitcherRecord.Type)row.recordType, row.recordValue);
+			{
+				PitcherRecord pitcher = record.MakePitcherRecord(row.playerID, row.playerID, teamInfo.teamID);
+				pitcher.SetRecord((PitcherRecord.Type)row.recordType, row.recordValue);
+				xPlayerData player = teamInfo.players.Find(p => p.playerID == row.playerID);
+				if (player != null)
+				{
+					pitcher.SetBaseInfo(player.enchant, player.rank, player.playStyle, player.pitcher_pos);
+					pitcher.SetGamePlay(player.pitcher_idx + 1);
+				}
+			}
 			return record;
 		}
 

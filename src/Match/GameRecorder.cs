@@ -107,6 +107,13 @@ namespace Match
 			inningRecord.runs += runs;
 		}
 
+		/// <summary> The runner crossed the plate: a run of his. </summary>
+		public static void OnRunScored(Player runner)
+		{
+			if (runner != null && runner.recorder != null)
+				runner.recorder.batterRecord.AddRecord(BatterRecord.Type.Runs);
+		}
+
 		/// <summary>
 		/// A play happened to the player: it goes into his lines (and his pitcher's) and into the
 		/// match's list of situations.

@@ -57,6 +57,7 @@ namespace GameServer
 			public List<Batter> derby;		// null until the derby is asked for
 			public int derbyRound = 1;
 			public int derbyHomeruns;
+			public byte derbyResult;		// the user's last derby game's SeasonHomerunResult
 			public bool derbyPlaying;
 			public Batter[] derbyGame;		// the user's game under way: home, away
 			public readonly List<Game> games = new List<Game>();
@@ -451,6 +452,7 @@ namespace GameServer
 				result = own < other ? NG : e.derbyRound >= DERBY_ROUNDS ? CMP : ONGOING;
 				e.derbyRound++;
 			}
+			e.derbyResult = result;
 
 			Console.WriteLine("derby round game " + home.number + "-" + away.number + " ended " + user.homeCount + "-" + user.awayCount + ": result " + result);
 			answer.Write(OK);
@@ -462,7 +464,8 @@ namespace GameServer
 		}
 
 		/// <summary>The derby is over: the points for the user's homeruns (a quick derby, played
-		/// on the client alone, earns the ones of a game); the next INFO answers DERBY_PLAYED.</summary>
+		/// on the client alone, earns the ones of a game) and, by mail, the level's rows of the derby
+		/// played: its result's reward and the homerun steps reached; the next INFO answers DERBY_PLAYED.</summary>
 		static void OnDerbyEnd(Session session, PacketRead request)
 		{
 			Events e = Of(session.account);
@@ -477,12 +480,23 @@ namespace GameServer
 			e.derbyPlaying = false;
 			int point = Math.Max(e.derbyHomeruns, 1) * DERBY_POINT;
 			session.account.point += point;
+			int level = e.season.offer.level;
+			List<int[]> items = Season.TableRows("Season_Homerun_Result_Rewards.txt").FindAll(r => r[0] == level && r[1] == e.derbyResult);
+			items.AddRange(Season.TableRows("SeasonHomerun_Count_Rewards.txt").FindAll(r => r[0] == level && r[1] <= e.derbyHomeruns));
+			foreach (int[] item in items)
+				Mail.Give(session.account, item[2], item[3]);
+			Console.WriteLine("derby over " + session.account.userID + " result " + e.derbyResult + ", " + e.derbyHomeruns + " homeruns: " + string.Join(", ", items.ConvertAll(x => x[2] + " x" + x[3])) + " by mail");
 
 			answer.Write(OK);
 			answer.Write(0);
 			answer.Write(session.account.point);	// the user's points
 			answer.Write((byte)1);					// derbies played this season
-			answer.Write((byte)0);					// reward items
+			answer.Write((byte)items.Count);		// reward items
+			foreach (int[] item in items)
+			{
+				answer.Write(item[2]);
+				answer.Write(item[3]);
+			}
 			session.Send(PROTOCOL_TYPE.A_SEASON_HRDERBY_END, answer);
 		}
 	}

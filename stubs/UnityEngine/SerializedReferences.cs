@@ -232,6 +232,8 @@ namespace UnityEngine
 			{ "TurnVersusHistoryBoxUI.toggle", 4 },		// TurnVersusHistoryBoxUI.Page
 			{ "MatchPitchGaugeUI+ResultGroup.object_Result", 4 },	// Match.PitchRelease.Max
 			{ "HRDerbyRoundUIs.uiRounds", 7 },			// the matches of the derby, SeasonHomerunTournament's rows
+			{ "SeasonHRDerbyRewardBoxUI.rewardSlots", 2 },		// a level's Season_Homerun_Result_Rewards rows
+			{ "SeasonAllStarTeamSelectUI.uiAllStarTeamItem", 2 },	// the two all-star teams of SeasonAllStarDefine
 		};
 
 		// The values that the prefab gives its slots' own serialized fields, by field name, one a slot.

@@ -193,7 +193,8 @@ namespace Game.Tests
 			{
 				StepUntil(() => gameMgr.GetGameState() == Match.StateType.PitchAndSteal, 20);
 				string before = Situation(gameMgr);
-				if (gameMgr.defenseTeam.isMyTeam)
+				bool pitching = gameMgr.defenseTeam.isMyTeam;
+				if (pitching)
 				{
 					// The user's pitch: the stick let go leftward, where the pitcher has no pitch, picks none; let go rightward it
 					// picks the third; then it aims low inside the zone, and the pitch button pressed and let go throws.
@@ -208,7 +209,6 @@ namespace Game.Tests
 					pitcherUI.button_Pitch.gameObject.SendMessage("OnPress", true);
 					pitcherUI.button_Pitch.gameObject.SendMessage("OnPress", false);
 					Assert.Equal(Match.StateType.ThrowWait, gameMgr.GetGameState());
-					pitched = true;
 				}
 				else
 				{
@@ -226,6 +226,12 @@ namespace Game.Tests
 				// foul with two strikes leaves them.
 				Assert.True(gameMgr.gameInfo.hitResult != Match.HitResult.None || gameMgr.gameInfo.isSteal);
 				Assert.True(before != Situation(gameMgr) || gameMgr.gameInfo.hitResult == Match.HitResult.Foul);
+				// Aimed off the centre inside the drawn zone, the user's pitch is a strike when the batter takes it.
+				if (pitching && !gameMgr.gameInfo.isSwing && !gameMgr.gameInfo.isSteal)
+				{
+					Assert.Contains(gameMgr.gameInfo.hitResult, new[] { Match.HitResult.Strike, Match.HitResult.StrikeOut });
+					pitched = true;
+				}
 				if (gameMgr.GetGameState() == Match.StateType.ThrowEnd)
 				{
 					// The match's score board shows both scores, the inning and the pitcher's pitch count.
@@ -350,7 +356,7 @@ namespace Game.Tests
 						}
 						MatchPitcherUI pitcherUI = Live<MatchPitcherUI>();
 						pitcherUI.OnReleseStick(new Joystick_N.Result { deltaPosition = new Vector2(0f, 1f) });
-						pitcherUI.joystickUI.onMoveEvent(new Joystick_N.Result { deltaPosition = gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_2B) == null ? new Vector2(1.5f, 1.5f) : Vector2.zero });
+						pitcherUI.joystickUI.onMoveEvent(new Joystick_N.Result { deltaPosition = gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_2B) == null ? new Vector2(30f, 30f) : Vector2.zero });
 						pitcherUI.OnReleasePitching();
 					}
 					StepUntil(() => gameMgr.GetGameState() == Match.StateType.ThrowEnd || gameMgr.GetGameState() == Match.StateType.TurnEnd || gameMgr.GetGameState() == Match.StateType.Score, 20);

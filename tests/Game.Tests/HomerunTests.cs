@@ -184,7 +184,8 @@ namespace Game.Tests
 				StepUntil(() => AppScene.scene is GamePlayScene);
 
 				// Two pitches met as they reach the plate, each driven deep (a play forced as the tutorial forces
-				// one): two home runs, each worth the points the mode counts for it.
+				// one): two home runs, a short one and a long one, each worth the points the mode counts for it;
+				// the camera follows each ball's flight as its table row sets it.
 				int points = 0;
 				for (int pitch = 0; pitch < 2; pitch++)
 				{
@@ -192,11 +193,13 @@ namespace Game.Tests
 					StepUntil(() => (gameMgr = Match.Instance.gameMgr) != null && gameMgr.GetGameState() == Match.StateType.Throw && gameMgr.gameInfo.hitRatio > 0.5f);
 					gameMgr.gameForce.Start();
 					gameMgr.gameForce.hitForce.isForceHit = true;
-					gameMgr.gameForce.hitForce.hitForce = 250f;
+					gameMgr.gameForce.hitForce.hitForce = pitch == 0 ? 130f : 250f;
 					gameMgr.gameForce.hitForce.LHValue = 30f;
+					gameMgr.gameForce.hitForce.LRValue = 40f;
 					Live<MatchBatterUI>().OnSwing();
 					StepUntil(() => gameMgr.GetGameState() == Match.StateType.TurnEnd);
 					Assert.Equal(Match.HitResult.Homerun, gameMgr.gameInfo.hitResult);
+					Assert.NotEqual(CameraActionType.None, gameMgr.gameCamera.actionType);
 					points += ((Match.HomerunModeModule)gameMgr.gameModule.curModule).hrPoint.totalPoint;
 					gameMgr.gameForce.Stop();
 				}

@@ -232,6 +232,8 @@ namespace Game.Tests
 				// After its match info the round is asked to start; the server's answer sets the pitching going
 				// from the mound to the user's derby batter, and the pitch is thrown.
 				Match.HRDerby hrDerby = StartDerbyInTheMatchScene(server, "events-derby-play");
+				var mailbox = server::GameServer.Mail.Of(server.accounts.FindOrCreate("events-derby-play"));
+				int mails = mailbox.Count;
 				Match.GameManager gameMgr = Match.Instance.gameMgr;
 				Assert.True(hrDerby.GetPlayerRound().isPlaying);
 				Assert.Equal(Match.HRDerbyStatus.Playing, hrDerby.info.status);
@@ -242,12 +244,18 @@ namespace Game.Tests
 				// whose answer (a loss) ends the user's derby and the match; the season plays the derby's other
 				// games to its result.
 				Match.HRDerbyRound round = hrDerby.GetPlayerRound();
-				round.GetAIPlayer().AddHomerun(1, 120f, 0, 0);
+				round.GetUserPlayer().AddHomerun(1, 110f, 0, 0);
+				round.GetAIPlayer().AddHomerun(2, 120f, 0, 0);
 				hrDerby.info.playTime = 0f;
 				StepUntil(() => SubScene() is SeasonHRDerbyResultScene, 20);
 				Assert.Equal((int)SeasonHomerunResult.NG, hrDerby.info.resultRound);
 				Assert.True(round.GetAIPlayer().totalCount > round.GetUserPlayer().totalCount);
 				Assert.True(hrDerby.rounds.GetRounds(3).Single().isResult);
+
+				// The level's reward of the loss and that of the one homerun hit show, and come by mail.
+				string reward = Manage.Utility.GetItemName(74000002, 1);
+				Assert.Equal(new[] { reward, reward }, Live<SeasonHRDerbyResultSceneUI>().GetComponentsInChildren<MatchRewardViewFrameUI>().Select(f => f.gameObject.FindChildComponentByName<UILabel>("label_Value").text));
+				Assert.Equal(new[] { 74000002, 74000002 }, mailbox.Skip(mails).Select(m => m.itemUID));
 
 				// The result leads back to the round's game.
 				Live<SeasonHRDerbyResultSceneUI>().OnAction();

@@ -592,11 +592,14 @@ namespace Game.Tests
 					Assert.Equal(batted, string.Join(" ", result.awayTeamRecord.batterRecords.Select(line)));
 					Assert.Equal(batted.Split(' ').Length, rows().Length);
 					Assert.All(rows(), r => Assert.Contains(r.GetComponentsInChildren<UILabel>(), l => !string.IsNullOrEmpty(l.text)));
+					// Each batter's row has his order and position as his plays have them, and the runs each scored add up to the user's.
+					Assert.All(Enumerable.Range(0, plays).Select(i => result.gameSituation[i]).Where(s => s.position < PlayerPosition.SP), s => Assert.Contains(result.awayTeamRecord.batterRecords, r => r.subID == s.playerID && r.position == (int)s.position && r.lineup == s.index && r.order == 1));
+					Assert.Equal(ServerData(server, "turnversus-record-team").turnMatches[0].userScore, result.awayTeamRecord.batterRecords.Sum(r => r.GetRecord(BatterRecord.Type.Runs)));
 					// The kept team's half: its runs against the user's starter, who got its three outs.
 					box.OnToggle_PitcherRecord();
 					PitcherRecord starter = result.awayTeamRecord.pitcherRecords.Single();
-					Assert.Equal(new[] { 3, ServerData(server, "turnversus-record-team").turnMatches[0].otherScore },
-						new[] { starter.GetRecord(PitcherRecord.Type.Outs), starter.GetRecord(PitcherRecord.Type.PRuns) });
+					Assert.Equal(new[] { 3, ServerData(server, "turnversus-record-team").turnMatches[0].otherScore, (int)PlayerPosition.SP },
+						new[] { starter.GetRecord(PitcherRecord.Type.Outs), starter.GetRecord(PitcherRecord.Type.PRuns), starter.position });
 					Assert.Single(rows());
 					box.OnToggle_MatchRecord();
 					Assert.Equal(plays, result.gameSituation.count);
