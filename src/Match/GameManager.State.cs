@@ -190,6 +190,12 @@ namespace Match
 			StateType prev = gameState;
 			if (prev != StateType.None)
 			{
+				// A module that moves on inside its Enter gives its screens the state it leaves first.
+				if (uiPending == prev)
+				{
+					uiPending = StateType.None;
+					gameModuleUI.Enter(prev);
+				}
 				gameModule.Exit(prev);
 				gameInterface.OnExit(prev);
 				gameModuleUI.Exit(prev);
@@ -205,12 +211,17 @@ namespace Match
 			gameInterface.OnEnter(state);
 			if (reserved)
 				return;
+			uiPending = state;
 			gameModule.Enter(state);
-			// A module that moved on inside its Enter has already shown the newer state.
+			// A module that moved on inside its Enter has already shown this state and the newer one.
 			if (gameState != state)
 				return;
+			uiPending = StateType.None;
 			gameModuleUI.Enter(state);
 		}
+
+		// The state whose screens wait for the module's Enter to end.
+		StateType uiPending = StateType.None;
 
 		public void Update()
 		{

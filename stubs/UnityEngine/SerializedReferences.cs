@@ -188,6 +188,7 @@ namespace UnityEngine
 			{ "StaffTradeBoxUI.button_Increase", 3 },
 			{ "StaffTradeBoxUI.label_Button", 3 },
 			{ "GameHRModeBuffUI.item_Buffs", 4 },
+			{ "GameHRModeHitResultUI.item_HitResults", 6 },	// each Match.HRGameResult the homerun mode shows (Hit to BullsEye)
 			{ "VersusHistoryRankTabUI.uiToggleTab", 5 },		// Versus.eRankKind.Max
 			{ "VersusHistoryRankTabUI.uiToggleTitle", 5 },
 			{ "VersusHistoryRankInfoUI.uiItemSlot", 4 },		// the rank icon, the money and two items (SetReward)
@@ -243,6 +244,7 @@ namespace UnityEngine
 				{ { "round", new[] { 1, 1, 1, 1, 2, 2, 3 } }, { "match", new[] { 1, 2, 3, 4, 1, 2, 1 } } } },
 			{ "TurnVersusHistoryBoxUI.prefab_BatterRec", new Dictionary<string, int[]> { { "recordType", new[] { 1 } } } },	// MatchPlayerRecordListUI.Type.Batter
 			{ "VersusMatchRecordBoxUI.prefab_BatterRec", new Dictionary<string, int[]> { { "recordType", new[] { 1 } } } },
+			{ "GameHRModeHitResultUI.item_HitResults", new Dictionary<string, int[]> { { "enum_Result", new[] { 0, 1, 2, 3, 4, 5 } } } },	// Match.HRGameResult
 		};
 
 		static void SetSlotValues(FieldInfo f, System.Collections.IList slots)

@@ -184,12 +184,17 @@ namespace Game.Tests
 				StepUntil(() => AppScene.scene is GamePlayScene);
 
 				// Two pitches met as they reach the plate, each driven deep (a play forced as the tutorial forces
-				// one): two home runs, a short one and a long one, each worth the points the mode counts for it;
-				// the camera follows each ball's flight as its table row sets it.
-				int points = 0;
+				// one): two home runs, a short one and a long one, each worth the points the mode counts for it,
+				// the long one more for its distance (HomerunDistancePointInfo's rows); the camera follows each
+				// ball's flight as its table row sets it. As each pitch comes the record panel counts the home runs
+				// so far and shows the last one's points; each hit's result item shows its kind and points.
+				int points = 0, distancePoint = 0, lastPoint = 0;
+				Func<string, UILabel> record = name => Live<GameHRModeRecordUI>().gameObject.FindChildComponentByName<UILabel>(name);
 				for (int pitch = 0; pitch < 2; pitch++)
 				{
 					Match.GameManager gameMgr = null;
+					StepUntil(() => Live<GameHRModeRecordUI>() != null && record("label_HRCount").text == pitch.ToString());
+					Assert.Equal(pitch == 0 ? string.Empty : lastPoint.ToString(), record("label_CurrPoint").text);
 					StepUntil(() => (gameMgr = Match.Instance.gameMgr) != null && gameMgr.GetGameState() == Match.StateType.Throw && gameMgr.gameInfo.hitRatio > 0.5f);
 					gameMgr.gameForce.Start();
 					gameMgr.gameForce.hitForce.isForceHit = true;
@@ -200,10 +205,17 @@ namespace Game.Tests
 					StepUntil(() => gameMgr.GetGameState() == Match.StateType.TurnEnd);
 					Assert.Equal(Match.HitResult.Homerun, gameMgr.gameInfo.hitResult);
 					Assert.NotEqual(CameraActionType.None, gameMgr.gameCamera.actionType);
-					points += ((Match.HomerunModeModule)gameMgr.gameModule.curModule).hrPoint.totalPoint;
+					Match.HomerunDerbyModule.HR_POINT hrPoint = ((Match.HomerunModeModule)gameMgr.gameModule.curModule).hrPoint;
+					Assert.Equal(HomerunDistancePointTBL.GetPoint(gameMgr.gameInfo.impactDistance), hrPoint.distancePoint);
+					Assert.True(hrPoint.distancePoint > distancePoint);
+					distancePoint = hrPoint.distancePoint;
+					GameHRModeHitResultItem item = Live<GameHRModeHitResultUI>().GetComponentsInChildren<GameHRModeHitResultItem>().Single(i => i.IsEqualType(Match.HRGameResult.Homerun));
+					Assert.Equal(Manage.Utility.GetString(910099) + " : " + (hrPoint.distancePoint + hrPoint.homerunPoint) * hrPoint.burningMult, item.gameObject.FindChildComponentByName<UILabel>("label_Text").text);
+					lastPoint = hrPoint.totalPoint;
+					points += lastPoint;
 					gameMgr.gameForce.Stop();
 				}
-				Assert.True(points > 0);
+				StepUntil(() => record("label_HRCount").text == "2" && record("label_MyPoint").text == Manage.Utility.GetMoneyText(points));
 				GameData.matchDataMgr.hrDerby.info.playTime = 1f;
 
 				// The result screen shows both home runs and the points of both; the server keeps them as the best.
