@@ -9,7 +9,9 @@
 // an instance the script made itself) get blanks in turn; plain classes inside it get instances too, each
 // type once along the chain (so classes that refer to each other do not loop). A component type
 // that is already being filled further up the chain gets no blank objects again, so field types that refer
-// to each other do not loop; the depth is limited too. An array the script leaves unsized that its prefab
+// to each other do not loop; the depth is limited too. A serialized [Serializable] struct of the game's own gets its
+// own fields filled as such a class's. A field that the prefab holds inside another field's object gets its blank
+// there (PrefabParents). An array the script leaves unsized that its prefab
 // sizes gets the prefab's slots (PrefabSlots), and so a blank or an instance in each, with the values the
 // prefab gives their own fields (PrefabSlotValues), as a blank for a single field gets its prefab's.
 using System;
@@ -80,11 +82,12 @@ namespace UnityEngine
 								continue;
 							}
 							// A plain class the script made itself gets its reference fields as Unity fills it.
-							if (f.GetValue(c) != null && !shallow && IsPlainSerializable(f.GetValue(c).GetType())) FillMade(f.GetValue(c), c);
+							object made = f.GetValue(c);
+							if (made != null && !shallow && IsPlainSerializable(made.GetType())) { FillMade(made, c); f.SetValue(c, made); }
 							if (f.GetValue(c) != null) continue;
 							if (shallow && (IsReferenceType(f.FieldType) || f.FieldType.IsAbstract)) continue;
 
-							object blank = IsPlainSerializable(f.FieldType) ? (shallow ? NewInstance(f.FieldType) : NewPlain(f.FieldType, c)) : Blank(f.FieldType, f.Name, c);
+							object blank = IsPlainSerializable(f.FieldType) ? (shallow ? NewInstance(f.FieldType) : NewPlain(f.FieldType, c)) : Blank(f.FieldType, f.Name, PrefabParent(f, c));
 							if (blank != null) { f.SetValue(c, blank); SetSlotValues(f, new[] { blank }); }
 						}
 						catch (Exception e) { Debug.LogException(e); }
@@ -94,10 +97,10 @@ namespace UnityEngine
 			finally { s_Depth--; s_Filling.RemoveAt(s_Filling.Count - 1); }
 		}
 
-		// A class of the game's own that Unity serializes inline: not the runtime's or the engine's.
+		// A class or struct of the game's own that Unity serializes inline: not the runtime's or the engine's.
 		internal static bool IsPlainSerializable(Type t)
 		{
-			return t.IsClass && !t.IsArray && !t.IsAbstract && !t.ContainsGenericParameters && !typeof(Delegate).IsAssignableFrom(t) && (t.Attributes & TypeAttributes.Serializable) != 0
+			return (t.IsClass || t.IsValueType && !t.IsEnum) && !t.IsArray && !t.IsAbstract && !t.ContainsGenericParameters && !typeof(Delegate).IsAssignableFrom(t) && (t.Attributes & TypeAttributes.Serializable) != 0
 				&& !typeof(Object).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly && t.Assembly != typeof(Object).Assembly;
 		}
 
@@ -140,7 +143,7 @@ namespace UnityEngine
 					if (IsPlainSerializable(f.FieldType))
 					{
 						if (f.GetValue(plain) == null && !s_Plain.Contains(f.FieldType)) f.SetValue(plain, NewPlain(f.FieldType, owner));
-						else if (f.GetValue(plain) != null && !s_Plain.Contains(f.GetValue(plain).GetType())) FillMade(f.GetValue(plain), owner);
+						else if (f.GetValue(plain) != null && !s_Plain.Contains(f.GetValue(plain).GetType())) { object made = f.GetValue(plain); FillMade(made, owner); f.SetValue(plain, made); }
 						continue;
 					}
 					if (SlotType(f.GetValue(plain)) != null) FillSlots((System.Collections.IList)f.GetValue(plain), f.Name, owner);
@@ -233,6 +236,7 @@ namespace UnityEngine
 			{ "MatchPitchGaugeUI+ResultGroup.object_Result", 4 },	// Match.PitchRelease.Max
 			{ "HRDerbyRoundUIs.uiRounds", 7 },			// the matches of the derby, SeasonHomerunTournament's rows
 			{ "SeasonHRDerbyRewardBoxUI.rewardSlots", 2 },		// a level's Season_Homerun_Result_Rewards rows
+			{ "SeasonAllStarTeamRosterUI.uiPlayers", 10 },	// a slot a position of an AllStarTeam, DH to RF
 			{ "SeasonAllStarTeamSelectUI.uiAllStarTeamItem", 2 },	// the two all-star teams of SeasonAllStarDefine
 		};
 
@@ -241,9 +245,24 @@ namespace UnityEngine
 		{
 			{ "HRDerbyRoundUIs.uiRounds", new Dictionary<string, int[]>	// SeasonHomerunTournament's round and index
 				{ { "round", new[] { 1, 1, 1, 1, 2, 2, 3 } }, { "match", new[] { 1, 2, 3, 4, 1, 2, 1 } } } },
+			{ "SeasonAllStarTeamRosterUI.uiPlayers", new Dictionary<string, int[]>	// PlayerPosition.DH to RF, P the starter
+				{ { "position", new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 } } } },
 			{ "TurnVersusHistoryBoxUI.prefab_BatterRec", new Dictionary<string, int[]> { { "recordType", new[] { 1 } } } },	// MatchPlayerRecordListUI.Type.Batter
 			{ "VersusMatchRecordBoxUI.prefab_BatterRec", new Dictionary<string, int[]> { { "recordType", new[] { 1 } } } },
 		};
+
+		// The fields whose object the prefab holds inside another field's, by the field's class and name: that field.
+		static readonly Dictionary<string, string> PrefabParents = new Dictionary<string, string>
+		{
+			{ "SeasonAllStarTeamSelectUI.uiWrapContent", "uiScrollView" },	// its UICenterOnChild centres the scroll view
+		};
+
+		static Component PrefabParent(FieldInfo f, Component owner)
+		{
+			string parent;
+			if (!PrefabParents.TryGetValue(f.DeclaringType.FullName + "." + f.Name, out parent)) return owner;
+			return f.DeclaringType.GetField(parent, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner) as Component ?? owner;
+		}
 
 		static void SetSlotValues(FieldInfo f, System.Collections.IList slots)
 		{

@@ -357,6 +357,45 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheAllStarScreenShowsEachTeamsTitleAndRosterAndItsArrowsSwitchThem()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				PlayToTheAllStarBreak(server, "events-allstar-screen");
+				Main().OnMatchStart();
+				StepUntil(() => SubScene() is SeasonAllStarGameScene && Live<SeasonAllStarTeamSelectUI>() != null);
+				EngineLoop.Step();	// the screen's scripts start before the first tap
+				Season.AllStarFactory asFactory = SeasonManager.Inst.asFactory;
+				UILabel[] labels = Live<SeasonAllStarGameSceneUI>().transform.Find("goRoot").GetComponentInChildren<MatchTopTitleUI>(true).GetComponentsInChildren<UILabel>(true);
+				Func<string, string> label = name => labels.First(l => l.name == name).text;
+				Func<Season.AllStarTeam, bool> showsRoster = team => Live<SeasonAllStarTeamRosterUI>().GetComponentsInChildren<SeasonAllStarPlayerItemUI>(true).Select(p => p.playerID).OrderBy(id => id)
+					.SequenceEqual(team.players.Where(p => p.position != PlayerPosition.P || p.lineup == 0).Select(p => p.playerID).OrderBy(id => id));
+
+				// The user's team first: its name and the season's level in the title, its all-star players below.
+				string level = Manage.Utility.GetStringFormat(911813, Manage.Utility.GetString(Season.Utility.GetSeasonDifficultData(EVENT_LEVEL).nameStringID));
+				Assert.Equal(Manage.Utility.GetString(911810), label("label_Title"));
+				Assert.Equal(Manage.Utility.GetString(911811), label("label_left"));
+				Assert.Equal(level, label("label_right"));
+				Assert.True(showsRoster(asFactory.aTeam));
+
+				// The arrows centre the other team's emblem and show that team, then the user's again.
+				Live<SeasonAllStarTeamSelectUI>().OnChangeNextTeam();
+				StepUntil(() => label("label_left") == Manage.Utility.GetString(911812));
+				Assert.Equal(level, label("label_right"));
+				Assert.True(showsRoster(asFactory.bTeam));
+				Assert.False(showsRoster(asFactory.aTeam));
+				Live<SeasonAllStarTeamSelectUI>().OnChangePrevTeam();
+				StepUntil(() => label("label_left") == Manage.Utility.GetString(911811));
+				Assert.True(showsRoster(asFactory.aTeam));
+			}
+			finally
+			{
+				Finish(server);
+			}
+		}
+
+		[Fact]
 		public void SkippingTheAllStarGameGoesOnToTheNextRound()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());

@@ -111,6 +111,9 @@ public static class NGUITools
 	/// <summary>The first component of the type on the object or one of its parents.</summary>
 	public static T FindInParents<T>(Transform trans) where T : Component
 	{
+		// One that the object or a parent holds comes before one that a blank placeholder on the way would add.
+		T[] held = trans == null ? new T[0] : trans.GetComponentsInParent<T>(true);
+		if (held.Length > 0) return held[0];
 		for (Transform t = trans; t != null; t = t.parent)
 		{
 			T comp = t.GetComponent<T>();
