@@ -49,6 +49,7 @@ public class RelayMatchSimulator : MatchSimulator {
             this.gameMgr.ChangeInning(this.gameInfo.inningType, true);
 
             this.gameMgr.playerMgr.ClearRunner();
+            this.runnerMgr.Clear();
 
             
             this.InitBatter();

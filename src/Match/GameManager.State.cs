@@ -338,7 +338,11 @@ namespace Match
 		{
 			Team team = fieldType == FieldType.Home ? homeTeam : awayTeam;
 			for (int i = 0; i < datas.Count; ++i)
+			{
 				team.ChangePlayer(datas[i].outPlayerID, datas[i].inPlayerID);
+				if (gameRecorder != null)
+					(fieldType == FieldType.Home ? gameRecorder.homeTeam : gameRecorder.awayTeam).Enter(team.FindPlayer(datas[i].inPlayerID));
+			}
 			if (datas.Count > 0)
 				SetGameState(StateType.ChangePlayer, true);
 		}

@@ -13,27 +13,52 @@ namespace Match
 		{
 			public int holdCondition { get; set; }
 			private readonly TeamRecord teamRecord;
+			private readonly Team team;
 
 			public TeamRecorder(Team team)
 			{
+				this.team = team;
 				int teamID = team.teamInfo.teamID;
 				teamRecord = new TeamRecord(team.teamInfo.userCode, teamID, team.isMyTeam);
 				foreach (Player player in team.batters)
 					Regist(player, teamID);
 				foreach (Player player in team.pitchers)
 					Regist(player, teamID);
+				foreach (Player player in team.batters)
+					Enter(player);
 				if (team.pitcher != null && team.pitcher.recorder != null)
 					team.pitcher.recorder.pitcherOrder = 1;
 			}
 
+			/// <summary> Every player gets his lines; a pitcher's pitching line, with his place on the staff, goes into the team's records. </summary>
 			void Regist(Player player, int teamID)
 			{
 				if (player.recorder != null)
 					return;
-				BatterRecord batter = teamRecord.MakeBatterRecord(player.uniqueId, player.playerID, teamID);
+				BatterRecord batter = new BatterRecord(player.uniqueId, player.playerID, teamID);
 				PitcherRecord pitcher = player.playerBase.isPitcher ? teamRecord.MakePitcherRecord(player.uniqueId, player.playerID, teamID) : new PitcherRecord(player.uniqueId, player.playerID, teamID);
-				batter.AddRecord(BatterRecord.Type.Game);
+				PlayerBase playerBase = player.playerBase;
+				pitcher.SetBaseInfo(playerBase.playerEnchant, playerBase.rank, (byte)playerBase.playStyle, (int)player.pitcherPos);
+				if (playerBase.isPitcher)
+					pitcher.SetGamePlay(player.pitcherIdx + 1);
 				player.recorder = new PlayerRecorder(batter, pitcher);
+			}
+
+			/// <summary>
+			/// A player in a slot of the batting order, from the start or coming in for another, gets
+			/// his batting line into the team's records, with that slot, his position and his turn in
+			/// the slot (1 the starter); a player out of it (the bench, a pitcher beside a DH) gets none.
+			/// </summary>
+			public void Enter(Player player)
+			{
+				int slot = System.Array.IndexOf(team.batters, player);
+				BatterRecord batter = player == null || player.recorder == null ? null : player.recorder.batterRecord;
+				if (slot < 0 || slot >= Team.BATTER_COUNT || batter == null || teamRecord.batterRecords.Contains(batter))
+					return;
+				batter.SetBaseInfo(player.playerBase.playerEnchant, player.playerBase.rank, (byte)player.playerBase.playStyle, (int)player.batterPos);
+				batter.SetGamePlay(slot, teamRecord.batterRecords.FindAll(r => r.lineup == slot).Count + 1);
+				batter.AddRecord(BatterRecord.Type.Game);
+				teamRecord.InsertBatterRecord(batter, false);
 			}
 
 			public TeamRecord GetTeamRecord()

@@ -251,6 +251,9 @@ namespace Match {
 
 			GameRecorder.OnRunsBattedIn(attackTeam.curBatter, runCount);
 			gameInfo.AddScore(runCount);
+			foreach (PlayerAIAttack runner in runnerMgr.m_PlayerRunner)
+				if (runner != null && runner.isScore)
+					GameRecorder.OnRunScored(runner.m_Player);
 
 			// With two or more outs recorded on the runners, the module moves to TurnEnd right
 			// away. Otherwise OnUpdateScore moves on to TurnEnd once scoreTime has passed.

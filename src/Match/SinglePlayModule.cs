@@ -139,6 +139,8 @@ namespace Match
 				runnerMgr.TurnEnd(true);
 				if (runnerMgr.scoreCount > 0)
 					gameInfo.AddScore(runnerMgr.scoreCount);
+				for (int i = 0; i < runnerMgr.scoreCount; ++i)
+					GameRecorder.OnRunScored(runnerMgr.GetScored(i));
 				runnerMgr.RunEnd();
 				return ran;
 			}

@@ -391,6 +391,23 @@ namespace Game.Tests
 				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 60);
 				Assert.True(gameMgr.gameInfo.IsGameEnd());
 				StepUntil(() => SeasonSub() != null && SeasonSub().sceneType == SeasonSubScene.Type.MatchResult, 20);
+
+				// The record page: each side's starting nine in their line-up's slots and positions (no pitcher beside the
+				// DH, no one from the bench who did not come in), its pitchers at theirs, and the runs each scored add up to the side's.
+				Live<SeasonMatchResultViewUI>().OnClickGameRecord();
+				StepUntil(() => Live<SeasonMatchRecordBoxUI>() != null);
+				Match.GameResult result = SeasonManager.Inst.GetUserMatchPlay().matchResult;
+				foreach (Match.Team team in new[] { gameMgr.awayTeam, gameMgr.homeTeam })
+				{
+					TeamRecord record = team == gameMgr.homeTeam ? result.homeTeamRecord : result.awayTeamRecord;
+					Assert.Equal(string.Join(" ", team.teamInfo.players.Where(p => p.batterIndex < 9 && p.batterPosition < PlayerPosition.SP).OrderBy(p => p.batterIndex).Select(p => p.batterIndex + ":" + p.playerID + ":" + (int)p.batterPosition)),
+						string.Join(" ", record.batterRecords.Where(r => r.order == 1).OrderBy(r => r.lineup).Select(r => r.lineup + ":" + r.subID + ":" + r.position)));
+					Assert.All(record.batterRecords, r => Assert.True(r.order == 1 || team.changeList.Exists(c => c.inPlayer.playerID == r.subID)));
+					Assert.All(record.pitcherRecords, r => Assert.Equal((int)team.FindPlayer(r.subID).pitcherPos, r.position));
+					Assert.Equal(team == gameMgr.homeTeam ? result.homeScore : result.awayScore, record.batterRecords.Sum(r => r.GetRecord(BatterRecord.Type.Runs)));
+				}
+				Live<MatchRecordTapUI>().OnClickBatterRecord();
+				Assert.Equal((gameMgr.homeTeam.isMyTeam ? result.homeTeamRecord : result.awayTeamRecord).batterRecords.Count, Live<SeasonMatchRecordBoxUI>().GetComponentsInChildren<MatchPlayerRecordListItemUI>().Count(i => i.gameObject.activeInHierarchy));
 			}
 			finally
 			{

@@ -591,6 +591,8 @@ namespace Game.Tests
 					box.OnToggle_BatterRecord();
 					Assert.Equal(batted, string.Join(" ", result.awayTeamRecord.batterRecords.Select(line)));
 					Assert.Equal(batted.Split(' ').Length, rows().Length);
+					// The nine of the DH line-up, no pitcher among them.
+					Assert.Equal(Match.Team.BATTER_COUNT, rows().Length);
 					Assert.All(rows(), r => Assert.Contains(r.GetComponentsInChildren<UILabel>(), l => !string.IsNullOrEmpty(l.text)));
 					// Each batter's row has his order and position as his plays have them, and the runs each scored add up to the user's.
 					Assert.All(Enumerable.Range(0, plays).Select(i => result.gameSituation[i]).Where(s => s.position < PlayerPosition.SP), s => Assert.Contains(result.awayTeamRecord.batterRecords, r => r.subID == s.playerID && r.position == (int)s.position && r.lineup == s.index && r.order == 1));
