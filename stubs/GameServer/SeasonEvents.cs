@@ -22,7 +22,7 @@ namespace GameServer
 		const int WIN_POINT = 200, GAME_POINT = 100;
 
 		// SeasonHomerunResult of the user's derby game.
-		const byte ONGOING = 1, CONTINUE = 2, NG = 3, CMP = 4;
+		const byte ONGOING = 1, CONTINUE = 2, CMP = 3, NG = 4;
 		const int DERBY_PLAYERS = 8, DERBY_ROUNDS = 3, DERBY_PITCHES = 10;
 		const int DERBY_POINT = 50;				// points paid for each homerun the user hit
 
@@ -175,8 +175,8 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>The all-star game's score: the user's team's result and reward; the season moves
-		/// on past the all-star break.</summary>
+		/// <summary>The all-star game's score: the user's team's result and reward, and by mail the
+		/// level's all-star bonus (SeasonAllStarBonusReward.txt); the season moves on past the all-star break.</summary>
 		static void OnAllStarEnd(Session session, PacketRead request)
 		{
 			Events e = Of(session.account);
@@ -201,6 +201,9 @@ namespace GameServer
 			e.allStars++;
 			e.season.round++;
 			session.account.point += point;
+			List<int[]> items = Season.TableRows("SeasonAllStarBonusReward.txt").FindAll(r => r[0] == e.season.offer.level);
+			foreach (int[] item in items)
+				Mail.Give(session.account, item[1], item[2]);
 
 			answer.Write(OK);
 			answer.Write((byte)e.allStars);			// all-star games played
@@ -218,7 +221,13 @@ namespace GameServer
 			answer.Write(session.account.point);	// the user's points
 			answer.Write(e.season.actionPoint);		// action point now
 			answer.Write((byte)0);					// player statuses
-			answer.Write((byte)0);					// picked items
+			answer.Write((byte)items.Count);		// picked items: the level's bonus
+			foreach (int[] item in items)
+			{
+				answer.Write((byte)0);				// item type: picked
+				answer.Write(item[1]);
+				answer.Write(item[2]);
+			}
 			answer.Write(0.0);						// play time
 			answer.Write(0.0);
 			answer.Write((byte)0);					// deco items

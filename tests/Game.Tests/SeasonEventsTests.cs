@@ -128,6 +128,11 @@ namespace Game.Tests
 				Assert.Equal(SeasonMainScene.Mode.HomerunDerby, Main().mode);
 				long point = UserBase.Inst.GetMoney(E_GAME_MONEY.eGM_POINT);
 
+				// The derby panel offers the winner's reward: the one the champion's result pays.
+				ItemUnit winner = SeasonHomerunResultRewardTBL.GetData(EVENT_LEVEL).GetRoundReward((int)SeasonHomerunResult.Cmp);
+				Assert.Equal(Manage.Utility.GetItemName(74000002, 3), Manage.Utility.GetItemName(winner));
+				Assert.Equal(Manage.Utility.GetItemName(winner), Live<SeasonHomerunDerbyStateUI>().gameObject.FindChildComponentByName<UILabel>("label_Value").text);
+
 				// The derby's eight batters, one of them the user's, seated in its first round.
 				Main().OnMatchStart();
 				StepUntil(() => Live<SeasonHRDerbyStartBoxUI>() != null);
@@ -317,6 +322,12 @@ namespace Game.Tests
 			{
 				PlayToTheAllStarBreak(server, "events-allstar-team");
 				long point = UserBase.Inst.GetMoney(E_GAME_MONEY.eGM_POINT);
+				var mailbox = server::GameServer.Mail.Of(server.accounts.FindOrCreate("events-allstar-team"));
+				int mails = mailbox.Count;
+
+				// The all-star panel offers the level's bonus.
+				string bonus = Manage.Utility.GetItemName(74000002, 1);
+				Assert.Equal(bonus, Live<SeasonAllStarGameStateUI>().gameObject.FindChildComponentByName<UILabel>("label_Value").text);
 
 				// The all-star screen shows the two teams picked from the position rankings.
 				Main().OnMatchStart();
@@ -339,8 +350,10 @@ namespace Game.Tests
 				Assert.Equal(SeasonAllStarDefine.aTeamID, gameMgr.awayTeam.teamInfo.teamID);
 				Assert.Equal(SeasonAllStarDefine.bTeamID, gameMgr.homeTeam.teamInfo.teamID);
 
-				// Its score goes to the server; the result leads on to the next round's games.
+				// Its score goes to the server, which pays the bonus by mail; the result leads on to the next round's games.
 				StepUntil(() => SubScene() is SeasonMatchResultScene, 20);
+				Assert.Equal(bonus, Manage.Utility.GetItemName(SeasonManager.Inst.GetUserMatchPlay().matchReward.pickItem));
+				Assert.Equal(new[] { 74000002 }, mailbox.Skip(mails).Select(m => m.itemUID));
 				for (int page = 0; page < 3 && SubScene() is SeasonMatchResultScene; page++)
 				{
 					try { ((SeasonMatchResultScene)SubScene()).OnNextPage(); } catch (NullReferenceException) { }
