@@ -4,7 +4,8 @@
 // the user's lineup at home, the kept team of Versus.cs away; or a friendly room's sides, Friendly.cs),
 // and N_MATCH_BUFFITEM, the end of the
 // start countdown, with the match played out here (Versus.PlayOut: the server's own draw) and sent as
-// E_MATCH_GAME_RESULT (its rank the ranking list's, its successive wins the kept games'), a ranked one
+// E_MATCH_GAME_RESULT (its rank the ranking list's, its successive wins the kept games', each side's records
+// its line-up's batters, among whom its runs are drawn, and its starting pitcher), a ranked one
 // followed on the game server's session by the mode's history and the week's reward (Versus.SendHistory).
 // No pitch-by-pitch play is relayed.
 using System;
@@ -40,6 +41,7 @@ namespace GameServer
 		const byte RANKED = 0, FRIENDLY = 1;	// the match kind
 		const byte TOP = 0, BOTTOM = 1;			// InningType
 		const int INNINGS = 9;
+		const byte B_GAME = 0, B_RUNS = 8, P_GAME = 0;	// BatterRecord.Type, PitcherRecord.Type
 
 		// The match's points by result (won, lost, drawn): the result, the play and the addition.
 		static readonly int[,] rewardPoints = { { 300, 100, 50 }, { 100, 100, 0 }, { 200, 100, 0 } };
@@ -284,10 +286,13 @@ namespace GameServer
 				answer.Write(BOTTOM);
 				answer.Write(home[i]);
 			}
-			WriteResultPlayers(answer, Side(pending, userHome == false));
-			WriteResultPlayers(answer, Side(pending, userHome));
-			for (int i = 0; i < 2 + 4; i++)
-				answer.Write((byte)0);						// changes, then records
+			List<int[]> awaySide = Side(pending, userHome == false), homeSide = Side(pending, userHome);
+			WriteResultPlayers(answer, awaySide);
+			WriteResultPlayers(answer, homeSide);
+			answer.Write((byte)0);							// changes, away then home
+			answer.Write((byte)0);
+			WriteRecords(answer, homeSide, game.home);		// records, home then away
+			WriteRecords(answer, awaySide, game.away);
 			answer.Write(0);								// win, lose and save pitchers
 			answer.Write(0);
 			answer.Write(0);
@@ -321,6 +326,28 @@ namespace GameServer
 					innings[random.Next(INNINGS)]++;
 			}
 			return innings;
+		}
+
+		// A side's records, pitchers then batters: its starting pitcher's game, each batter's of the
+		// line-up, and the side's runs, each run's scorer among those batters drawn here.
+		static void WriteRecords(Answer answer, List<int[]> side, short runs)
+		{
+			List<int[]> pitchers = new List<int[]>(), batters = new List<int[]>();
+			foreach (int[] p in side)
+			{
+				if (Versus.IsPitcher(p) == false)
+					Versus.AddRecord(batters, p[1], B_GAME, 1);
+				else if (p[2] == Versus.SP && p[3] == 0)
+					Versus.AddRecord(pitchers, p[1], P_GAME, 1);
+			}
+			int nine = batters.Count;
+			lock (random)
+			{
+				for (int i = 0; i < runs; i++)
+					Versus.AddRecord(batters, batters[random.Next(nine)][0], B_RUNS, 1);
+			}
+			Versus.WriteTurnRecords(answer, pitchers);
+			Versus.WriteTurnRecords(answer, batters);
 		}
 
 		static void WriteResultPlayers(Answer answer, List<int[]> side)

@@ -679,7 +679,7 @@ namespace GameServer
 		}
 
 		// A record kept with its match: a player's value of a type adds to what the turns before gave.
-		static void AddRecord(List<int[]> records, int playerID, int type, int value)
+		internal static void AddRecord(List<int[]> records, int playerID, int type, int value)
 		{
 			int[] kept = records.Find(r => r[0] == playerID && r[1] == type);
 			if (kept == null)
@@ -818,7 +818,7 @@ namespace GameServer
 		// position, index, situation, extra value, enchant, rank, overall.
 		static readonly int[] PLAY_INFO_ORDER = { 1, 2, 0, 5, 6, 3, 8, 4, 9, 7 };
 
-		static void WriteTurnRecords(Answer answer, List<int[]> rows)
+		internal static void WriteTurnRecords(Answer answer, List<int[]> rows)
 		{
 			answer.Write((byte)rows.Count);
 			foreach (int[] row in rows)

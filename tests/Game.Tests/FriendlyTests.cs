@@ -374,6 +374,23 @@ namespace Game.Tests
 				Match.GameScore score = versusMgr.matchDataMgr.gameResult.gameScore;
 				Assert.Contains(Live<FriendShipMatchResultViewUI>().GetComponentsInChildren<MatchScoreBoardItemUI>(), item => item.name == "R_Item"
 					&& item.transform.Find("label_TopValue").GetComponent<UILabel>().text == score.awayScore.ToString() && item.transform.Find("label_BotValue").GetComponent<UILabel>().text == score.homeScore.ToString());
+
+				// The record page: each side's nine at their line-up's order and positions, the runs each scored adding up to
+				// the side's, and its starting pitcher at his position.
+				Live<FriendShipMatchResultViewUI>().OnClickGameRecord();
+				StepUntil(() => Live<VersusMatchRecordBoxUI>() != null);
+				Match.GameResult result = versusMgr.matchDataMgr.gameResult;
+				foreach (Match.TeamInfo team in new[] { versusMgr.matchDataMgr.teamMgr.awayTeam, versusMgr.matchDataMgr.teamMgr.homeTeam })
+				{
+					bool home = team.fieldType == FieldType.Home;
+					TeamRecord record = home ? result.homeTeamRecord : result.awayTeamRecord;
+					Assert.Equal(string.Join(" ", team.players.Where(p => p.batterIndex < 9 && p.batterPosition < PlayerPosition.SP).OrderBy(p => p.batterIndex).Select(p => p.batterIndex + ":" + p.playerID + ":" + (int)p.batterPosition)),
+						string.Join(" ", record.batterRecords.OrderBy(r => r.lineup).Select(r => r.lineup + ":" + r.subID + ":" + r.position)));
+					Assert.Equal(home ? score.homeScore : score.awayScore, record.batterRecords.Sum(r => r.GetRecord(BatterRecord.Type.Runs)));
+					Assert.Equal(team.startPitcherID + ":" + (int)PlayerPosition.SP, string.Join(" ", record.pitcherRecords.Select(r => r.subID + ":" + r.position)));
+				}
+				Live<MatchRecordTapUI>().OnClickBatterRecord();
+				Assert.Equal(Match.Team.BATTER_COUNT, Live<VersusMatchRecordBoxUI>().GetComponentsInChildren<MatchPlayerRecordListItemUI>().Count(i => i.gameObject.activeInHierarchy));
 			}
 			finally
 			{
