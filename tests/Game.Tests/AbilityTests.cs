@@ -21,7 +21,7 @@ namespace Game.Tests
 		static void StepUntil(Func<bool> done)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
-			while (done() == false && watch.Elapsed.TotalSeconds < 10)
+			for (int frame = 0; done() == false && (frame < 10 * EngineLoop.FramesPerSecond || watch.Elapsed.TotalSeconds < 10); ++frame)
 			{
 				EngineLoop.Step();
 				Thread.Sleep(5);
@@ -156,7 +156,7 @@ namespace Game.Tests
 				TeamAbilityDeckInfoUI deck = OpenDeck(server, "ability-test-deck");
 				deck.OnRegisterInfo(Singleton<TeamAbilityManager>.Inst.GetTeamAbilityInfo(7001));
 				server::GameServer.Account account = server.accounts.FindOrCreate("ability-test-deck");
-				StepUntil(() => server::GameServer.Ability.DeckOf(account, 1)[3] == 7001);
+				StepUntil(() => server::GameServer.Ability.DeckOf(account, 1)[3] == 7001 && Singleton<RosterManager>.Inst.FindRoster(1).teamAbilityIDs[3] == 7001);
 				Steps(20);
 
 				Assert.Equal(7001, Singleton<RosterManager>.Inst.FindRoster(1).teamAbilityIDs[3]);

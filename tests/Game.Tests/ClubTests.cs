@@ -20,7 +20,7 @@ namespace Game.Tests
 		static void StepUntil(Func<bool> done)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
-			while (done() == false && watch.Elapsed.TotalSeconds < 10)
+			for (int frame = 0; done() == false && (frame < 10 * EngineLoop.FramesPerSecond || watch.Elapsed.TotalSeconds < 10); ++frame)
 			{
 				EngineLoop.Step();
 				Thread.Sleep(5);
@@ -450,7 +450,7 @@ namespace Game.Tests
 				StepUntil(() => Live<ClubEnterBoxUI>() != null);
 				Live<ClubEnterBoxUI>().OnClickOK();
 				int joiner = server.accounts.FindOrCreate("club-test-house-joiner").userKey;
-				StepUntil(() => club.requests.Exists(x => x.account.userKey == joiner));
+				StepUntil(() => club.requests.Exists(x => x.account.userKey == joiner) && MessageUI.main != null && MessageUI.main.GetComponentsInChildren<UILabel>(true).Any(l => l.text == Manage.Utility.GetString(970153)));
 				Quit();
 
 				// The master starts again: the club house; the offline joiner accepted, the master's connection goes on.

@@ -20,7 +20,7 @@ namespace Game.Tests
 		static void StepUntil(Func<bool> done)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
-			while (done() == false && watch.Elapsed.TotalSeconds < 10)
+			for (int frame = 0; done() == false && (frame < 10 * EngineLoop.FramesPerSecond || watch.Elapsed.TotalSeconds < 10); ++frame)
 			{
 				EngineLoop.Step();
 				Thread.Sleep(5);
@@ -133,7 +133,10 @@ namespace Game.Tests
 				Live<MainMenuSceneUI>().OnMail();
 				StepUntil(() => Live<MailGroupUI>() != null && ((MailGroupScene)Live<MailBoxScene>().sceneMgr.Find(MailBoxSubScene.Type.Mail)).recvCount == server::GameServer.Mail.Of(account).Count);
 				Live<MailGroupUI>().OnRecvAll();
-				StepUntil(() => server::GameServer.Mail.Of(account).Count == 0);
+				// The client has read the answer: its list is empty and the taken items are shown.
+				StepUntil(() => Live<MessageItemBoxExtendUI>() != null && ((MailGroupScene)Live<MailBoxScene>().sceneMgr.Find(MailBoxSubScene.Type.Mail)).recvCount == 0);
+				Assert.Empty(server::GameServer.Mail.Of(account));
+				Live<MessageItemBoxExtendUI>().OnClick_Ok();
 				Assert.True(AppMaster.OnBack());
 				StepUntil(() => Live<MainMenuSceneUI>() != null);
 				Live<MainMenuSceneUI>().OnFriend();
@@ -198,7 +201,7 @@ namespace Game.Tests
 
 				// The second achievement's first step is not reached: the server refuses and nothing is taken.
 				((Achievement)((MissionScene)AppScene.scene).sceneMgr.Find(MissionSubScene.Type.Achievement)).SendReward(3010102, 0);
-				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_ACHIEVEMENT_REWARD); Packet.Unlock(PROTOCOL_TYPE.R_ACHIEVEMENT_REWARD); return answered; });
+				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_ACHIEVEMENT_REWARD); if (answered) Packet.Unlock(PROTOCOL_TYPE.R_ACHIEVEMENT_REWARD); return answered; });
 				Assert.Equal(0, achievements.GetAchievementData(3010102).nClearLevel);
 				Assert.Equal(5, server::GameServer.Mail.Of(account).Count);
 			}
@@ -240,7 +243,7 @@ namespace Game.Tests
 
 				// A trophy no team holds has no ranking: its box is not shown.
 				Live<TrophyRoomUI>().OnClickTrophyItem(3);
-				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_TROPHY_RANKING_LIST); Packet.Unlock(PROTOCOL_TYPE.R_TROPHY_RANKING_LIST); return answered; });
+				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_TROPHY_RANKING_LIST); if (answered) Packet.Unlock(PROTOCOL_TYPE.R_TROPHY_RANKING_LIST); return answered; });
 				EngineLoop.Step();
 				Assert.Null(Live<TrophyRoomBoxUI>());
 			}
@@ -267,7 +270,7 @@ namespace Game.Tests
 
 				// Asked before two missions are rewarded: refused, nothing given.
 				ui.OnEventReward();
-				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_DAILY_MISSION_EVENT_REWARD); Packet.Unlock(PROTOCOL_TYPE.R_DAILY_MISSION_EVENT_REWARD); return answered; });
+				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_DAILY_MISSION_EVENT_REWARD); if (answered) Packet.Unlock(PROTOCOL_TYPE.R_DAILY_MISSION_EVENT_REWARD); return answered; });
 				Assert.NotEqual(MissionDailyData.STATE_REWARD, missions.eventState);
 
 				ui.OnReward(1);

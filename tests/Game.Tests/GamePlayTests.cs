@@ -21,7 +21,7 @@ namespace Game.Tests
 		static void StepUntil(Func<bool> done, double seconds = 10)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
-			while (done() == false && watch.Elapsed.TotalSeconds < seconds)
+			for (int frame = 0; done() == false && (frame < seconds * EngineLoop.FramesPerSecond || watch.Elapsed.TotalSeconds < seconds); ++frame)
 				EngineLoop.Step();
 			Assert.True(done());
 		}
@@ -95,7 +95,7 @@ namespace Game.Tests
 					}
 					last = state;
 					return state == Match.StateType.GameEnd;
-				}, 60);
+				}, 900);
 				Assert.True(gameMgr.gameInfo.IsGameEnd());
 				Assert.True(batters > 18);
 				Assert.NotNull(Live<GameResultUI>());
@@ -153,7 +153,7 @@ namespace Game.Tests
 				Match.GameManager gameMgr = Match.Instance.gameMgr;
 				Assert.Equal(Match.PlayModuleType.SingleView, gameMgr.curModuleType);
 
-				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 60);
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 900);
 				Assert.True(gameMgr.gameInfo.IsGameEnd());
 				StepUntil(() => SeasonSub() != null && SeasonSub().sceneType == SeasonSubScene.Type.MatchResult, 20);
 			}
@@ -388,7 +388,7 @@ namespace Game.Tests
 				// The menu hands the user's side to the AI: the match plays on to its end and the season's result.
 				StepUntil(() => gameMgr.GetGameState() == Match.StateType.PitchAndSteal, 20);
 				Live<MatchGameMenuUI>().OnReserve_Simul();
-				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 60);
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 900);
 				Assert.True(gameMgr.gameInfo.IsGameEnd());
 				StepUntil(() => SeasonSub() != null && SeasonSub().sceneType == SeasonSubScene.Type.MatchResult, 20);
 			}

@@ -20,7 +20,7 @@ namespace Game.Tests
 		static void StepUntil(Func<bool> done)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
-			while (done() == false && watch.Elapsed.TotalSeconds < 10)
+			for (int frame = 0; done() == false && (frame < 10 * EngineLoop.FramesPerSecond || watch.Elapsed.TotalSeconds < 10); ++frame)
 			{
 				EngineLoop.Step();
 				Thread.Sleep(5);
@@ -70,7 +70,7 @@ namespace Game.Tests
 				Live<DirectChargeEventBoxUI>().OnClickBuy();
 				StepUntil(() => AppScene.scene is MissionScene || AppScene.scene is RouletteScene);
 				// The scene's own requests are answered before it is left, and the lobby's on return.
-				Steps(60);
+				StepUntil(() => Live<WaitingUI>() == null);
 				Assert.True(AppMaster.OnBack());
 				StepUntil(() => AppScene.scene is MainMenuScene && MainUI.IsActiveUI(UI.DailyCheckBox));
 
@@ -78,7 +78,7 @@ namespace Game.Tests
 				CommonMainBannerData roulette = CommonMainBannerTBL.GetDataList(1, (int)GameSetting.Language).First(data => data.linkCode == (int)SceneType.RouletteScene);
 				Live<MainMenuSceneUI>().OnBanner(roulette);
 				StepUntil(() => AppScene.scene is RouletteScene);
-				Steps(60);
+				StepUntil(() => Live<WaitingUI>() == null);
 			}
 			finally
 			{

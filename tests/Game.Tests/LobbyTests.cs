@@ -20,7 +20,7 @@ namespace Game.Tests
 		static void StepUntil(Func<bool> done)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
-			while (done() == false && watch.Elapsed.TotalSeconds < 10)
+			for (int frame = 0; done() == false && (frame < 10 * EngineLoop.FramesPerSecond || watch.Elapsed.TotalSeconds < 10); ++frame)
 			{
 				EngineLoop.Step();
 				Thread.Sleep(5);
@@ -58,11 +58,7 @@ namespace Game.Tests
 				StepUntil(() => AppScene.scene is MissionScene);
 				Assert.Equal(SceneType.MissionScene, AppScene.sceneType);
 				// The missions' own request is answered before the scene is left (its lock would stay).
-				for (int i = 0; i < 60; ++i)
-				{
-					EngineLoop.Step();
-					Thread.Sleep(5);
-				}
+				StepUntil(() => Live<WaitingUI>() == null);
 
 				Assert.True(AppMaster.OnBack());
 				StepUntil(() => AppScene.sceneType == SceneType.MainMenuScene && EngineLoop.AllObjects.Any(go => go.GetComponents<MainMenuScene>().Length > 0));

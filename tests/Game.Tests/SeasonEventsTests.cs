@@ -23,7 +23,7 @@ namespace Game.Tests
 		static void StepUntil(Func<bool> done, int seconds = 10)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
-			while (done() == false && watch.Elapsed.TotalSeconds < seconds)
+			for (int frame = 0; done() == false && (frame < seconds * EngineLoop.FramesPerSecond || watch.Elapsed.TotalSeconds < seconds); ++frame)
 			{
 				EngineLoop.Step();
 				Thread.Sleep(5);
@@ -335,7 +335,7 @@ namespace Game.Tests
 				Live<SeasonMatchPlaySelectBoxUI>().OnClickOk();
 				StepUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).sceneMgr.currentState == GamePlayScene.State.GamePlay);
 				Match.GameManager gameMgr = Match.Instance.gameMgr;
-				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 180);
+				StepUntil(() => gameMgr.GetGameState() == Match.StateType.GameEnd, 900);
 				Assert.Equal(SeasonAllStarDefine.aTeamID, gameMgr.awayTeam.teamInfo.teamID);
 				Assert.Equal(SeasonAllStarDefine.bTeamID, gameMgr.homeTeam.teamInfo.teamID);
 

@@ -20,7 +20,7 @@ namespace Game.Tests
 		static void StepUntil(Func<bool> done)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
-			while (done() == false && watch.Elapsed.TotalSeconds < 10)
+			for (int frame = 0; done() == false && (frame < 10 * EngineLoop.FramesPerSecond || watch.Elapsed.TotalSeconds < 10); ++frame)
 			{
 				EngineLoop.Step();
 				Thread.Sleep(5);
@@ -85,7 +85,8 @@ namespace Game.Tests
 				// The one-minute notice runs out: taking all is refused as expired and nothing is taken.
 				mails.Last().expires = DateTime.Now.AddSeconds(-1);
 				Live<MailGroupUI>().OnRecvAll();
-				StepUntil(() => mails.Count == 1);
+				StepUntil(() => Live<MessageUI>() != null && Live<MessageUI>().gameObject.FindChildComponentByName<UILabel>("label_Message").text == Manage.Utility.GetString(981066));
+				Assert.Single(mails);
 				Assert.Equal(2, group.recvCount);
 				Assert.Equal(0, ItemCount(71000001));
 
@@ -120,7 +121,7 @@ namespace Game.Tests
 
 				// 300 left of a 500 price: the server refuses and nothing changes.
 				PurchaseManager.Purchase(goods);
-				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_SHOP_BUY); Packet.Unlock(PROTOCOL_TYPE.R_SHOP_BUY); return answered; });
+				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_SHOP_BUY); if (answered) Packet.Unlock(PROTOCOL_TYPE.R_SHOP_BUY); return answered; });
 				Assert.Equal(1, ItemCount(goods.itemUID));
 				Assert.Equal(300, account.point);
 				Assert.Equal(300, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
@@ -155,7 +156,7 @@ namespace Game.Tests
 
 		static void StepUntilListed()
 		{
-			StepUntil(() => { bool listed = Packet.Lock(PROTOCOL_TYPE.R_SHOP_LIST); Packet.Unlock(PROTOCOL_TYPE.R_SHOP_LIST); return listed; });
+			StepUntil(() => { bool listed = Packet.Lock(PROTOCOL_TYPE.R_SHOP_LIST); if (listed) Packet.Unlock(PROTOCOL_TYPE.R_SHOP_LIST); return listed; });
 		}
 
 		[Fact]
@@ -180,7 +181,7 @@ namespace Game.Tests
 				// 30 mileage left of a 50 price: refused, nothing given.
 				StepUntilListed();
 				PurchaseManager.Purchase(ShopPopUp.Inst.productList.First(x => x.goodsID == secondID));
-				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_SHOP_BUY); Packet.Unlock(PROTOCOL_TYPE.R_SHOP_BUY); return answered; });
+				StepUntil(() => { bool answered = Packet.Lock(PROTOCOL_TYPE.R_SHOP_BUY); if (answered) Packet.Unlock(PROTOCOL_TYPE.R_SHOP_BUY); return answered; });
 				Assert.Equal(0, ItemCount(secondItem));
 				Assert.Equal(30, account.mileage);
 
@@ -300,7 +301,7 @@ namespace Game.Tests
 				Assert.Contains(server::GameServer.Mail.Of(account), x => x.itemUID == package.slotData[0].bonusItemUID && x.itemCount == package.slotData[0].bonusCount);
 
 				// The monthly pass's tab (once the bought tab is listed again): a real-money goods whose charge is a monthly pass.
-				StepUntil(() => { bool listed = Packet.Lock(PROTOCOL_TYPE.R_SHOP_LIST); Packet.Unlock(PROTOCOL_TYPE.R_SHOP_LIST); return listed; });
+				StepUntil(() => { bool listed = Packet.Lock(PROTOCOL_TYPE.R_SHOP_LIST); if (listed) Packet.Unlock(PROTOCOL_TYPE.R_SHOP_LIST); return listed; });
 				ShopPopUp.Open((int)GoodsCategory.Monthly);
 				StepUntil(() => ShopPopUp.Inst.productList.Count == 3);
 				GoodsData pass = ShopPopUp.Inst.productList[0];

@@ -20,7 +20,7 @@ namespace Game.Tests
 		static void StepUntil(Func<bool> done)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
-			while (done() == false && watch.Elapsed.TotalSeconds < 10)
+			for (int frame = 0; done() == false && (frame < 10 * EngineLoop.FramesPerSecond || watch.Elapsed.TotalSeconds < 10); ++frame)
 			{
 				EngineLoop.Step();
 				Thread.Sleep(5);
@@ -371,11 +371,7 @@ namespace Game.Tests
 			{
 				// The two coaches off the slots (grade 1), with one step of the trade box bought.
 				TradeScene trade = (TradeScene)Move(TeamManageSubScene.Type.PlayerTrade);
-				for (int i = 0; i < 20; ++i)
-				{
-					EngineLoop.Step();			// the answers of the offer checks
-					Thread.Sleep(5);
-				}
+				StepUntil(() => Live<WaitingUI>() == null);		// the answers of the offer checks
 				Live<TradeSceneUI>().OnClick_Coach();
 				Live<StaffTradeUI>().OnClick_RosterCard(4, false);
 				Live<StaffTradeUI>().OnClick_RosterCard(5, false);
@@ -433,7 +429,7 @@ namespace Game.Tests
 				int[] uids = { roster.lineupList[0].uniqueID, roster.lineupList[1].uniqueID };
 				byte[] positions = uids.Select(uid => Kept(server, "team-test-position").lineup.Find(s => s.uid == uid).position).ToArray();
 				EngineLoop.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<TeamManageCardItem>()).First(c => c.uniqueID == uids[0]).OnClickPositionChange();
-				StepUntil(() => Kept(server, "team-test-position").lineup.Find(s => s.uid == uids[0]).position == positions[1]);
+				StepUntil(() => Live<WaitingUI>() == null && Kept(server, "team-test-position").lineup.Find(s => s.uid == uids[0]).position == positions[1]);
 
 				Assert.Equal(positions[0], Kept(server, "team-test-position").lineup.Find(s => s.uid == uids[1]).position);
 				Assert.Equal(uids, roster.lineupList.Take(2).Select(p => p.uniqueID));
@@ -471,6 +467,7 @@ namespace Game.Tests
 			{
 				// The trade screen left first takes no refresh of the shop's close with it.
 				Move(TeamManageSubScene.Type.PlayerTrade);
+				StepUntil(() => Live<WaitingUI>() == null);		// its offer checks answered before it is left (their locks would stay)
 				AppScene.Load(SceneType.MainMenuScene);
 
 				// The screen's shop button opens the uniforms' tab: a uniform's row, bought for points.

@@ -20,7 +20,7 @@ namespace Game.Tests
 		static void StepUntil(Func<bool> done, double seconds = 10)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
-			while (done() == false && watch.Elapsed.TotalSeconds < seconds)
+			for (int frame = 0; done() == false && (frame < seconds * EngineLoop.FramesPerSecond || watch.Elapsed.TotalSeconds < seconds); ++frame)
 			{
 				EngineLoop.Step();
 				Thread.Sleep(5);
