@@ -75,7 +75,7 @@ public class Achievement : MissionSubScene
                     break;
 
                 uids.Add(data.Value.UID);
-                levels.Add(data.Value.nClearLevel);
+                levels.Add(i);
             }
         }
 
