@@ -37,7 +37,7 @@ public class AchievementItem : UIDragScrollView
             Complete.SetActive(true);
 
             // The rewardable mark follows the data's own state.
-            sprite_rewardable.SetActive((data.state == AchievementState.Complete) ? true : false);
+            sprite_rewardable.SetActive((data.state == AchievementState.Reward) ? true : false);
 
             // At 5 all steps are claimed, so the count shows 5. Otherwise it shows the step in
             // progress 1-based, so clear level 2 shows 3.
@@ -61,7 +61,7 @@ public class AchievementItem : UIDragScrollView
             else
                 UIUtil.SetLabel(label_title, data.missionAchieveData.szNormal_String);
 
-            sprite_rewardable.SetActive((Singleton<AchievementManager>.Inst.CheckStateReward(type, data) == AchievementState.Complete) ? true : false);
+            sprite_rewardable.SetActive((Singleton<AchievementManager>.Inst.CheckStateReward(type, data) == AchievementState.Reward) ? true : false);
 
             if (Singleton<AchievementManager>.Inst.CheckStateAllComplete(type, data) == AchievementState.Complete)
             {

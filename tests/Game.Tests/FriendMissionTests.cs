@@ -181,6 +181,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AchievementScreenMarksTheReachedStepOnItsRowAndItsGroups()
+		{
+			server::GameServer.Server server = null;
+			try
+			{
+				server = ToLobby("achievement-mark-team", "Achievement Mark Team");
+				Live<MainMenuSceneUI>().OnAchievement();
+				AchievementManager achievements = Singleton<AchievementManager>.Inst;
+				StepUntil(() => Live<AchievementUI>() != null && achievements.GetAchievementData(3010101).nProgress == 3);
+
+				// Three games played reach the first achievement's first step: every row shows the mark but the second achievement's.
+				StepUntil(() => Live<AchievementUI>().GetComponentsInChildren<AchievementItem>().Count(x => x.transform.Find("sprite_rewardable").gameObject.activeSelf) == Live<AchievementUI>().GetComponentsInChildren<AchievementItem>().Length - 1);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				if (server != null)
+					server.Stop();
+			}
+		}
+
+		[Fact]
 		public void AchievementStepsAreTakenAndAnUnreachedOneIsRefused()
 		{
 			server::GameServer.Server server = null;
