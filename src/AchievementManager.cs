@@ -161,7 +161,7 @@ public class AchievementManager : Singleton<AchievementManager>
 
     /// <summary>
     /// Always returns a new list. An entry is skipped when the list already holds one whose group
-    /// at index (int)groupType equals this entry's third group value, so the first one in
+    /// at index (int)groupType equals this entry's group at the same index, so the first one in
     /// dictionary order stands for that value.
     /// </summary>
     public void GetAchievementDataByGroup(ELEMENT_ACHIEVEMENT_TYPE groupType, int nLargeGroup, int nMiddleGroup, out List<AchievementData> dataList)
@@ -179,7 +179,7 @@ public class AchievementManager : Singleton<AchievementManager>
                     continue;
             }
 
-            if (!CheckContainData(groupType, data.Value.missionAchieveData.nMission_Group[2], dataList))
+            if (!CheckContainData(groupType, data.Value.missionAchieveData.nMission_Group[(int)groupType], dataList))
             {
                 dataList.Add(data.Value);
             }
@@ -248,11 +248,11 @@ public class AchievementManager : Singleton<AchievementManager>
         {
             GetAchievementDataByGroup(ELEMENT_ACHIEVEMENT_TYPE.Middle, data.missionAchieveData.nMission_Group[0], data.missionAchieveData.nMission_Group[1], out dataList);
 
-            // Returns Progress at the first middle-group entry whose own state is not Complete.
+            // Returns Progress at the first middle-group entry whose small group is not all Complete.
             for (int i = 0; i < dataList.Count; i++)
             {
                 state = CheckStateAllComplete(ELEMENT_ACHIEVEMENT_TYPE.Middle, dataList[i]);
-                if (dataList[i].state == AchievementState.Complete)
+                if (state == AchievementState.Complete)
                     continue;
 
                 return AchievementState.Progress;

@@ -203,6 +203,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AchievementScreenListsAGroupOnce()
+		{
+			server::GameServer.Server server = null;
+			try
+			{
+				server = ToLobby("achievement-group-team", "Achievement Group Team");
+				Live<MainMenuSceneUI>().OnAchievement();
+				AchievementManager achievements = Singleton<AchievementManager>.Inst;
+				StepUntil(() => Live<AchievementUI>() != null && achievements.GetAchievementData(3010101).nProgress == 3);
+
+				// The two achievements share their large and middle group: one row for each group, one for each achievement.
+				StepUntil(() => Live<AchievementUI>().GetComponentsInChildren<AchievementItem>().Length == 4);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				if (server != null)
+					server.Stop();
+			}
+		}
+
+		[Fact]
 		public void AchievementStepsAreTakenAndAnUnreachedOneIsRefused()
 		{
 			server::GameServer.Server server = null;
