@@ -48,6 +48,7 @@ public class AddStatData
         if (addStat.statType == this.statType)
         {
             this.statValue += addStat.statValue;
+            return true;
         }
 
         // デバッグ
