@@ -215,7 +215,7 @@ public partial class AttackAIManager
                 m_PlayerRunner[(int)(E_PLAYER_POSITION.ePP_BATTER)].IsEnableRun(false))
             {
                 //타자 달리기
-                SetChangeToBase(m_PlayerRunner[(int)(E_PLAYER_POSITION.ePP_BATTER)].m_Player.playerRole, true, m_PlayerRunner[(int)(E_PLAYER_POSITION.ePP_BATTER)].targetBase + 1);
+                SetChangeToBase(m_PlayerRunner[(int)(E_PLAYER_POSITION.ePP_BATTER)].m_Player.playerRole, true, m_PlayerRunner[(int)(E_PLAYER_POSITION.ePP_BATTER)].currentBase + 1);
                 m_PlayerRunner[(int)(E_PLAYER_POSITION.ePP_BATTER)].SetTargetBase(m_PlayerRunner[(int)(E_PLAYER_POSITION.ePP_BATTER)].currentBase + 1, false);
                 m_PlayerRunner[(int)(E_PLAYER_POSITION.ePP_BATTER)].SetReachMotion(ReachType.none);
                 m_PlayerRunner[(int)(E_PLAYER_POSITION.ePP_BATTER)].motionFadeDist = 5.0f;
