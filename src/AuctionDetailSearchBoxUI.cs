@@ -65,7 +65,7 @@ public class AuctionDetailSearchBoxUI : UIBase
 			a.Apply ();
 		}
 
-		return null;
+		return a;
 	}
 
 	public static void Close ()
