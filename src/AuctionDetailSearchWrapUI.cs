@@ -219,7 +219,7 @@ public class AuctionDetailSearchWrapUI : UIBase
 	
 	private void SetListItem(GameObject go, int value, string name)
 	{
-		go.name = value.ToString("forSort");
+		go.name = "forSort" + value.ToString("D10");
 		
 		var item = go.GetComponent<AuctionDetailSearchListItemUI>();
 		
@@ -232,7 +232,7 @@ public class AuctionDetailSearchWrapUI : UIBase
 	}
 	private void SetListItem(GameObject go, int value, int league, string name)
 	{
-		go.name = value.ToString("ForSort");
+		go.name = "ForSort" + value.ToString("D10");
 
 		var item = go.GetComponent<AuctionDetailSearchListItemUI>();
 
