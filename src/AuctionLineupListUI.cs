@@ -169,15 +169,14 @@ public class AuctionLineupListUI : UIBase
             return;
         }
 
-        // The last entry marks the end of the lineup, so pList must hold at least one player by
-        // this point.
-        endUID = pList[pList.Count - 1].uniqueID;
+        // The last entry marks the end of the lineup. An empty list has no end card.
+        endUID = pList.Count > 0 ? pList[pList.Count - 1].uniqueID : 0;
 
         //감독과 선수가 같은 스타일인지 확인
         staffList = staffMgr.GetRosterManager(setInfo.rosterNo);
         // Only the first manager and the first player are compared. With no manager list, or an
         // empty one, no card shows the style line.
-        isSameStyle = staffList != null && staffList.Count > 0 ? staffList[0].staffStyle == pList[0].playStyle : false;
+        isSameStyle = staffList != null && staffList.Count > 0 && pList.Count > 0 ? staffList[0].staffStyle == pList[0].playStyle : false;
 
         foreach (var player in pList)
         {
