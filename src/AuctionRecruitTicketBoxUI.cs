@@ -178,9 +178,9 @@ public class AuctionRecruitTicketBoxUI : UIBase
     {
         AppSound.PlayUISound(UIEffectSound.Ok);
 
-        // When isEvent is set the event count is charged even if it is not below the base count,
-        // though the event group is shown only when it is lower.
-        int needCount = isEvent ? ticketEventCount : needItemCount;
+        // When isEvent is set the event count is charged only if it is below the base count,
+        // matching when the event group is shown.
+        int needCount = (isEvent && ticketEventCount < needItemCount) ? ticketEventCount : needItemCount;
         // Extra tickets needed to reach needCount, e.g. 5 needed and 2 owned gives 3; zero or
         // negative when enough are owned.
         int count = needCount - itemCount; // 추가로 필요한 갯수
