@@ -99,11 +99,11 @@ public class BallBounce
 		// cfBoundAtten2 and cfBoundAtten3, times matAttenValue. At 90 degrees or more the material
 		// value is used unscaled.
 		if(fAbsLHDegree < 15)
-			return Mathf.Lerp(PhysicsUtil.cfBoundAtten1, PhysicsUtil.cfBoundAtten2, fLHDegree / 15.0f) * matAttenValue;
+			return Mathf.Lerp(PhysicsUtil.cfBoundAtten1, PhysicsUtil.cfBoundAtten2, fAbsLHDegree / 15.0f) * matAttenValue;
 		else if(fAbsLHDegree >= 15 && fAbsLHDegree < 30)
-			return Mathf.Lerp(PhysicsUtil.cfBoundAtten2, PhysicsUtil.cfBoundAtten3, ((fLHDegree - 15.0f) / 15.0f)) * matAttenValue;
+			return Mathf.Lerp(PhysicsUtil.cfBoundAtten2, PhysicsUtil.cfBoundAtten3, ((fAbsLHDegree - 15.0f) / 15.0f)) * matAttenValue;
 		else if(fAbsLHDegree >= 30 && fAbsLHDegree < 90)
-			return Mathf.Lerp(PhysicsUtil.cfBoundAtten3, PhysicsUtil.cfBoundAtten4, (fLHDegree - 30.0f) / 60.0f) * matAttenValue;
+			return Mathf.Lerp(PhysicsUtil.cfBoundAtten3, PhysicsUtil.cfBoundAtten4, (fAbsLHDegree - 30.0f) / 60.0f) * matAttenValue;
 		else if(fAbsLHDegree >= 90)
 			return matAttenValue;
 		else
