@@ -173,11 +173,11 @@ public class BallBounceItem
         qrt = Quaternion.identity;
         // The slice starts at fraction SliceStartPoint of the span from start to ground impact.
         // For example, with start 0, impact 4 and point 0.5 it starts at 2.
-        if (m_fGroundImpactTime < m_fStartTime)
+        if (m_fGroundImpactTime < 0f)
         {
             return false;
         }
-        float tempStartTime = (m_fGroundImpactTime - m_fStartTime) * SliceStartPoint + m_fStartTime;
+        float tempStartTime = m_fGroundImpactTime * SliceStartPoint;
         // A SliceStartPoint above 1 puts the start past the ground impact, so no slice happens.
         if (m_fGroundImpactTime < tempStartTime)
         {
@@ -574,7 +574,7 @@ public class BallBounceItem
         {
             m_fImpactLHDegree = 0f;
             m_fImpactLRDegree = m_fLRDegree;
-            m_fEndTime = m_fImpactTime;
+            m_fEndTime = m_fStartTime + m_fImpactTime;
             SetSlice(false, 0f, 0f);
             return true;
         }
