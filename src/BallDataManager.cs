@@ -174,7 +174,7 @@ public class BallDataManager {
 		FileInfo fi = new FileInfo(Application.dataPath+filename);
 		StreamWriter sr = fi.CreateText();
 		
-		sr.WriteLine("XLBINARY");
+		sr.WriteLine("1");
 		sr.WriteLine(ballList.Count.ToString());
 		
 		// Fields must be written in the same order LoadData reads them, one value per line, or
