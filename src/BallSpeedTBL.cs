@@ -90,6 +90,11 @@ public class BallSpeedTBL : Singleton<BallSpeedTBL>, ITable
                     return ballSpeedData.addBallSpeed[110];
                 }
 
+                if (stat_Speed < 40)
+                {
+                    return ballSpeedData.addBallSpeed[0];
+                }
+
                 return ballSpeedData.addBallSpeed[stat_Speed - 40];
             }
         }
