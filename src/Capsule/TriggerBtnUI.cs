@@ -79,6 +79,7 @@ namespace Capsule
 
 			if (isEvt)
 			{
+				UIUtil.SetActive(txtOriginMoney.gameObject, true);
 				UIUtil.SetLabel(txtOriginMoney, originMoney.ToString());
 			}
 			else
