@@ -232,7 +232,7 @@ public class ChainGoodsBoxUI : UIBase
 					UIUtil.SetLabel( label_date, string.Format( "{0} {1}", Utility.GetString( 936336 ), t ) );
 				}
 
-				if( rt.Minutes <= 0 )
+				if( rt.TotalMinutes < 1 )
 				{
 					yield break;
 				}
@@ -414,7 +414,8 @@ public class ChainGoodsBoxUI : UIBase
 		var rt = Singleton<GoodsManager>.Inst.chainGoodsRemainTime;
 
 		// 時間切れかどうか判定.
-		if( rt.Hours <= 0 &&
+		if( rt.Days <= 0 &&
+			rt.Hours <= 0 &&
 			rt.Minutes <= 0 &&
 			rt.Seconds <= 0 )
 		{
