@@ -161,7 +161,7 @@ namespace Club
                 {
                     // The entry is swapped for a blank user rather than removed, so the list count
                     // and the other slots' positions stay the same.
-                    users[i] = new OccupyUser();
+                    users[i] = new OccupyUser(users[i].fieldIdx, users[i].slotIdx);
                     // Only the first slot holding this key is reset.
                     break;
                 }
