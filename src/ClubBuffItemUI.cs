@@ -184,7 +184,7 @@ public class ClubBuffItemUI : UIBase
         {
             UIUtil.SetLabel(label_Time, Utility.GetStringFormat(970084, buffSlot.expireTimer.hours));
         }
-        else if (1 > buffSlot.expireTimer.hours && 1 <= buffSlot.expireTimer.minutes)
+        else if (1 > buffSlot.expireTimer.days && 1 > buffSlot.expireTimer.hours && 1 <= buffSlot.expireTimer.minutes)
         {
             UIUtil.SetLabel(label_Time, Utility.GetStringFormat(901021, buffSlot.expireTimer.minutes));
         }
