@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using LitJson;
 
 public class ClubChangeData
@@ -50,9 +51,9 @@ public class ClubChangeTBL : Singleton<ClubChangeTBL>, ITable
 
 			int index = 0;
 			changeData.uID = int.Parse(arData[index++]);
-			// float.Parse uses the current culture's decimal separator.
-			changeData.GoldCount = float.Parse(arData[index++]);
-			changeData.DiaCount = float.Parse(arData[index++]);
+			// float.Parse uses the invariant culture's decimal separator.
+			changeData.GoldCount = float.Parse(arData[index++], CultureInfo.InvariantCulture);
+			changeData.DiaCount = float.Parse(arData[index++], CultureInfo.InvariantCulture);
 
 			lstData.Add(changeData);
 		}
