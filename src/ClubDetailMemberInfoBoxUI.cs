@@ -48,14 +48,14 @@ public class ClubDetailMemberInfoBoxUI : UIBase
             if (infos == null)
                 return;
 
-            if (null == infos.currWeeklyInfo)
+            if (weekType == WeekType.Current && null == infos.currWeeklyInfo)
                 return;
 
-            if (0 >= infos.currWeeklyInfo.Count)
+            if (weekType == WeekType.Current && 0 >= infos.currWeeklyInfo.Count)
                 return;
 
-            // Only one week's list is read per box. A box for the previous week still stays at
-            // zero when the current-week list is null or empty, because of the checks above.
+            // Only one week's list is read per box. A box for the previous week does not depend
+            // on the current-week list.
             if (weekType == WeekType.Current)
             {
                 foreach(var info in infos.currWeeklyInfo)
