@@ -36,16 +36,13 @@ public class ClubJoinRecvBoxUI : UIBase
         var ui = MainUI.GetUI<ClubJoinRecvBoxUI>(UI.ClubJoinRecvBoxUI);
         if (ui != null)
         {
-            // Steps back one page, never below 0, before re-requesting the list. For example,
-            // pageNO 2 becomes 1.
-            ui.setInfo.pageNO = Mathf.Max(0, ui.setInfo.pageNO - 1);
-
-            // The waiting count is re-read first so the page-count check below uses the updated
+            // The waiting count is re-read first so the page clamp below uses the updated
             // total. For example, 15 waiting gives maxPageNO 2, so page index 1 is still
             // requested.
             ui.setInfo.waitingCount = Singleton<ClubManager>.Inst.joinRecvCount;
-            // If the stepped-back page is past the last page, nothing is requested, but pageNO
-            // stays lowered.
+            // Keeps the current page, never below 0, unless it is now past the last page, in
+            // which case the last page is requested instead. For example, pageNO 2 becomes 1.
+            ui.setInfo.pageNO = Mathf.Max(0, Mathf.Min(ui.setInfo.pageNO, ui.setInfo.maxPageNO - 1));
             if ((ui.setInfo.pageNO + 1) <= ui.setInfo.maxPageNO)
             {
                 ClubInterface.OnClubJoinRecvList(ui.setInfo.pageNO);
