@@ -107,7 +107,7 @@ public class ClubMissionListItemUI : UIBase
     }
 
     /// <summary>
-    /// Doing disables the button, while None and Complete enable it. Any other state leaves the
+    /// Doing and Complete disable the button, while None and Reward enable it. Any other state leaves the
     /// button as it was.
     /// </summary>
     void SetButton(MissionState stat)
@@ -121,6 +121,10 @@ public class ClubMissionListItemUI : UIBase
             UIUtil.SetButton(button_Reward, false);
         }
         else if(MissionState.Complete == stat)
+        {
+            UIUtil.SetButton(button_Reward, false);
+        }
+        else if(MissionState.Reward == stat)
         {
             UIUtil.SetButton(button_Reward, true);
         }
