@@ -204,6 +204,7 @@ public partial class ClubSceneProtocol : IProtocol
                         }
                 }
 
+                WaitingUI.Active(false, null);
                 // On failure the handler returns here, so nothing below runs and the join flow
                 // does not advance.
                 return;

@@ -482,5 +482,26 @@ namespace Game.Tests
 				Leave(server);
 			}
 		}
+
+		[Fact]
+		public void AMemberPutOutOfHisClubWhileInTheLobbyIsToldSoWhenHeOpensItAndIsNotLeftWaiting()
+		{
+			server::GameServer.Server server = EnterOwnClub("club-test-put-out");
+			try
+			{
+				server::GameServer.ClubEntry club = server::GameServer.Club.ByKey(Singleton<ClubManager>.Inst.clubBase.clubKey);
+				AppScene.Load(SceneType.MainMenuScene);
+				StepUntil(() => AppScene.scene is MainMenuScene && Live<MainMenuSceneUI>() != null);
+				club.members.Remove(server.accounts.FindOrCreate("club-test-put-out"));
+
+				// The club server refuses his join: its notice shows, and the waiting overlay goes.
+				Live<MainMenuSceneUI>().OnClub();
+				StepUntil(() => MessageUI.main != null && MessageUI.main.GetComponentsInChildren<UILabel>(true).Any(l => l.text == Manage.Utility.GetString(970265)) && Live<WaitingUI>() == null);
+			}
+			finally
+			{
+				Leave(server);
+			}
+		}
 }
 }
