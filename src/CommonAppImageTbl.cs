@@ -74,7 +74,7 @@ public class CommonAppImageTBL : Singleton<CommonAppImageTBL>
 
 			// 파일 닫기
 			reader.Close();
-			return false;
+			return true;
 		}
 
 		return false;
