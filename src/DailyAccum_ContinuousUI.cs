@@ -207,7 +207,10 @@ public class DailyAccum_ContinuousUI : UIBase
 					data = AccumulateGiftTBL.GetData((int)type, i);
 
 					if (data == null)
+					{
+						i ++;
 						continue;
+					}
 
 					GameObject go = goPool.AddChild(uiGrid.gameObject);
 
