@@ -163,7 +163,7 @@ public class DailyCheckUI : UIBase
 			{
 				this.bonusItem_14.Apply(data);
 				this.bonusItem_14.SetAnimation(false);
-				this.bonusItem_14.SetNormal(this.bonusDay1 >= Singleton<UserBase>.Inst.dailyData.GetLoginCount());
+				this.bonusItem_14.SetNormal(Singleton<UserBase>.Inst.dailyData.GetLoginCount() >= this.bonusDay1);
 				// Blocks the bonus if it cannot be reached. For example, with 3 logins remaining
 				// and a count of 10, 14 > 13 and the day-14 bonus is blocked.
 				this.bonusItem_14.SetBlock(this.bonusDay1 > this.remainCnt + Singleton<UserBase>.Inst.dailyData.GetLoginCount());
@@ -172,7 +172,7 @@ public class DailyCheckUI : UIBase
 			{
 				this.bonusItem_28.Apply(data2);
 				this.bonusItem_28.SetAnimation(false);
-				this.bonusItem_28.SetNormal(this.bonusDay2 >= Singleton<UserBase>.Inst.dailyData.GetLoginCount());
+				this.bonusItem_28.SetNormal(Singleton<UserBase>.Inst.dailyData.GetLoginCount() >= this.bonusDay2);
 				this.bonusItem_28.SetBlock(this.bonusDay2 > this.remainCnt + Singleton<UserBase>.Inst.dailyData.GetLoginCount());
 			}
 			this.SetToolTip();
@@ -380,9 +380,9 @@ public class DailyCheckUI : UIBase
 	{
 		if (this.m_LoginCount != 0)
 		{
-			if (this.m_LoginCount < this.dailyObjList.Count)
+			if (this.m_LoginCount <= this.dailyObjList.Count)
 			{
-				GameObject gameObject = GameObjectUtil.FindChildByName(this.dailyObjList[this.m_LoginCount - 1], "EffectBelow");
+				GameObject gameObject = GameObjectUtil.FindChildByName(this.dailyObjList[this.m_LoginCount], "EffectBelow");
 				if (gameObject != null)
 				{
 					gameObject.SetActive(true);
