@@ -171,7 +171,7 @@ public partial class DefenseAI : PlayerAI
         if (m_Player.isLeftHand)
         {
             if (fAngle >= 40) { return BALL_CATCH_DIRECTION.Forehand; }
-            if (fAngle > -40) { return BALL_CATCH_DIRECTION.Backhand; }
+            if (fAngle <= -40) { return BALL_CATCH_DIRECTION.Backhand; }
             return BALL_CATCH_DIRECTION.Front;
         }
         else
@@ -196,7 +196,7 @@ public partial class DefenseAI : PlayerAI
         if (m_Player.isLeftHand)
         {
             if (fAngle >= 40) { return BALL_CATCH_DIRECTION.Forehand; }
-            if (fAngle < 40 && fAngle > -40) { return BALL_CATCH_DIRECTION.Backhand; }
+            if (fAngle <= -40) { return BALL_CATCH_DIRECTION.Backhand; }
             return BALL_CATCH_DIRECTION.Front;
         }
         else
