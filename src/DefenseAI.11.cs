@@ -108,7 +108,7 @@ public partial class DefenseAI : PlayerAI
 		// Adding the forward vector to the unit target gives their bisector, so this angle is half
 		// the angle to the target itself.
 		float angleXZ = PhysicsUtil.GetAngleXZ(Vector3.zero - a, targetPos - a);
-		if (angleXZ > -90f && angleXZ < 90f)
+		if (angleXZ > -45f && angleXZ < 45f)
 		{
 			return BALL_CATCH_DIRECTION.Front;
 		}
