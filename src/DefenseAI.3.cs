@@ -237,7 +237,8 @@ public partial class DefenseAI : PlayerAI
 			m_TargetPos = Match.Utility.ExtendVector(m_vOrigPos, m_TargetPos, -DefenseConst_No_TBL.Base_Reaching_Start_Dist);
 		}
 		
-		Dist -= DefenseConst_No_TBL.Base_Reaching_Start_Dist;
+		if ( next == DEFENSE_ACTION.eDR_BASE_FAST_COVER || next == DEFENSE_ACTION.eDR_BASE_FAST_COVER_WITHOUT_DELAY )
+			Dist -= DefenseConst_No_TBL.Base_Reaching_Start_Dist;
 		
 		next = CurAction;
 		
