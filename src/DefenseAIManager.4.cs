@@ -140,7 +140,7 @@ public partial class DefenseAIManager
                     StopAndBoundCatchDictionary.TryGetValue(key3, out float num9);
                     // Take a faster stop-and-bound time while it also beats the line-drive time,
                     // or take any faster one once the current time no longer beats it.
-                    if ((num9 < num3 && num9 < num) || (num3 >= num && num9 < num3))
+                    if (key3 != divingFailPlayer && ((num9 < num3 && num9 < num) || (num3 >= num && num9 < num3)))
                     {
                         e_PLAYER_POSITION5 = key3;
                         num3 = num9;
@@ -162,7 +162,7 @@ public partial class DefenseAIManager
                 Vector3 position = Ball.GetPosition(num11);
                 // Only infielders can dive. On equal times, a fielder without a running entry wins
                 // when it is closer to the ball.
-                if (Match.GameUtil.IsInFielder(key4))
+                if (key4 != divingFailPlayer && Match.GameUtil.IsInFielder(key4))
                 {
                     if (num11 < num10)
                     {
