@@ -197,7 +197,7 @@ public partial class DefenseAIManager
 
         // 주자가 베이스에 도달하는 시간에 맞춰서 캐치 진입이 가능한지?
         // 계산 중 Min( 수비가 도달한 시간 , 주자가 도달한 시간 )
-        fTargetBaseReachTime = Vector3.Distance(Match.Utility.GetBasePos(TargetBase), ThrowStartPos) / Thrower.DefenseRunSpeed + fBaseDiff;
+        fTargetBaseReachTime = Vector3.Distance(Match.Utility.GetBasePos(TargetBase), ThrowStartPos) / Thrower.DefenseRunSpeed + fBaseDiff + (fAddTime > 0 ? fAddTime : 0);
         // In simulation the defender's own run to the base always replaces the throw estimate.
         // Otherwise it replaces it only when that run beats the runner.
         if( SIMULATION_TIME_BASE == false)
@@ -425,9 +425,9 @@ public partial class DefenseAIManager
             float fTargetBaseReachTime;
             fTargetBaseReachTime = Vector3.Distance(Match.Utility.GetBasePos(TargetBase), target.m_Player.GetFootStepPos_YZero()) / target.DefenseRunSpeed + DefenseConst_No_TBL.Base_Reach_End_Time;
 
-            // When the covering fielder reaches the base no later than the ball, his arrival plus
+            // When the covering fielder reaches the base later than the ball, his arrival plus
             // Normal_Throw_Delay_Diff becomes the reach time.
-            if( fTargetBaseReachTime <= fThrowReachTime)
+            if( fTargetBaseReachTime > fThrowReachTime)
             {
                 fThrowReachTime = fTargetBaseReachTime + DefenseConst_No_TBL.Normal_Throw_Delay_Diff;
             }
