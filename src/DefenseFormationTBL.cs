@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Loads formation rows and groups them by stadium ID. Each stadium's list keeps the rows in file
@@ -62,19 +63,19 @@ public class DefenseFormationTBL : Singleton<DefenseFormationTBL>, ITable
 			formationData.runner1B					= int.Parse(strLine[i++]);
 			formationData.runner3B					= int.Parse(strLine[i++]);
 
-			x										= float.Parse(strLine[i++]);
-			z										= float.Parse(strLine[i++]);
+			x										= float.Parse(strLine[i++], CultureInfo.InvariantCulture);
+			z										= float.Parse(strLine[i++], CultureInfo.InvariantCulture);
 			// y is always 0, so all positions lie on the ground plane.
 			formationData.positionFB				= new Vector3(x,0,z);
 
-			x										= float.Parse(strLine[i++]);
-			z										= float.Parse(strLine[i++]);
+			x										= float.Parse(strLine[i++], CultureInfo.InvariantCulture);
+			z										= float.Parse(strLine[i++], CultureInfo.InvariantCulture);
 			formationData.positionTB				= new Vector3(x,0,z);
 
 			for(j=0;j<9;j++)
 			{
-				x									= float.Parse(strLine[i++]);
-				z									= float.Parse(strLine[i++]);
+				x									= float.Parse(strLine[i++], CultureInfo.InvariantCulture);
+				z									= float.Parse(strLine[i++], CultureInfo.InvariantCulture);
 				// The position array built by FormationData must already have at least 9 slots.
 				formationData.position[j]			= new Vector3(x,0,z);
 			}
