@@ -14,7 +14,7 @@ public class DefenseMotionController : MonoBehaviour
 	//평칭 Reset();
 	public void Reset()
 	{
-		StopCoroutine("MotionTriggerFunc");
+		StopAllCoroutines();
 	}
 
 	//평칭 ReserveMotionTrigger(delayTime, TriggerName);
