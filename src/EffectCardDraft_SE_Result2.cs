@@ -52,13 +52,17 @@ public class EffectCardDraft_SE_Result2 : MonoBehaviour
     UILabel label_close;
 
     /// <summary>
-    /// Restarts the reveal from the first card; the price totals are not reset here, so they add to
-    /// any earlier run's sums.
+    /// Restarts the reveal from the first card; the price totals are reset here, so they start
+    /// from zero for each run.
     /// </summary>
     public void ApplyData(ItemTBLData data, List<PlayerBase> list, Action finish)
     {
+        StopAllCoroutines();
         idx = 0;
         bInit = false;
+        pitcherPrice = 0;
+        batterPrice = 0;
+        totalPrice = 0;
 
         itemData = data;
         draftList = list;
