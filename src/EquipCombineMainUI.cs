@@ -32,7 +32,7 @@ public class EquipCombineMainUI : UIBase
             {
                 // Reads the state of the placeholder label, so a slot whose placeholder is missing
                 // reports false.
-                return null != label_NoneSelect && label_NoneSelect.gameObject.activeSelf;
+                return null != label_NoneSelect && !label_NoneSelect.gameObject.activeSelf;
             }
         }
 
