@@ -203,7 +203,7 @@ public class EquipEnchantUI : UIBase
 		if (IsVilidWrapItem(realIndex))
 		{
 			// The real index is negated to get the row position, matching minIndex above.
-			wrapItems[wrapIndex].Apply(lstGroupDatas[-realIndex]);
+			go.GetComponent<EquipUpgradeItemInfoWrapItemsUI>().Apply(lstGroupDatas[-realIndex]);
 		}
 	}
 

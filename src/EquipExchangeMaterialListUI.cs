@@ -245,7 +245,7 @@ public class EquipExchangeMaterialListUI : UIBase
     {
         if(true == IsVilidWrapItem(realIndex))
         {
-            equipInfosWrapItems[wrapIndex].Apply(lstGroupDatas[-realIndex]);
+            go.GetComponent<EquipSelectEquipInfosWrapItemsUI>().Apply(lstGroupDatas[-realIndex]);
             SetSelected(setInfoClone);
         }
     }

@@ -153,7 +153,7 @@ public class EquipmentEquipSelectEquipListUI :UIBase {
         if (IsVilidWrapItem(realIndex)) {
             // realIndex is zero or negative here, so it is negated to get the row index into
             // lstGroupDatas.
-            equipInfosWrapItems[wrapIndex].Apply(lstGroupDatas[-realIndex]);
+            go.GetComponent<EquipSelectEquipInfosWrapItemsUI>().Apply(lstGroupDatas[-realIndex]);
             // Row objects are recycled while scrolling, so selection marks are reapplied after
             // every rebind.
             SetSelected(setInfoClone);

@@ -245,7 +245,7 @@ public class InventoryGroupUI : UIBase
 	{
 		if (this.IsVilidWrapItem(realIndex))
 		{
-			this.invenWrapItems[wrapIndex].Apply(this.lstGroupDatas[-realIndex]);
+			go.GetComponent<InventoryWrapItemsUI>().Apply(this.lstGroupDatas[-realIndex]);
 			// A recycled row has just been given a different group, so the selection highlight is
 			// applied again to match it.
 			this.SetSelected(this.SelectedItemData);
