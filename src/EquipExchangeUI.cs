@@ -176,7 +176,7 @@ public class EquipExchangeUI : UIBase
         }
 
         UIUtil.SetColor(sprite_MatLstEdge, _color);
-        UIUtil.SetActive(sprite_EventSelect, !bEvent);
+        UIUtil.SetActive(sprite_EventSelect, bEvent);
     }
 
     // 필터 & 정렬 정보 설정 
