@@ -60,6 +60,7 @@ public class EquipSelectEquipInfosWrapItemsUI : UIBase
 		int dataCount = Mathf.Min (maxCount, this.slotCount);
 		if (dataCount <= 0)
 			return;
+		dataCount = Mathf.Min (dataCount, this.itemEquipInfos.Count);
 
 		int i = 0;
 		while (i < dataCount) {
