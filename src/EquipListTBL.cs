@@ -34,6 +34,7 @@ public class EquipListTBL : Singleton<EquipListTBL>, ITable
 	public void Destroy()
 	{
 		dicData.Clear();
+		dicSetData.Clear();
 	}
 	
 	#region Main

@@ -50,6 +50,7 @@ public class EquipSetEffectTBL : Singleton<EquipSetEffectTBL>, ITable
 	public void Destroy()
 	{
 		dicData.Clear();
+		dicSetData.Clear();
 	}
 	
 	#region Main

@@ -34,6 +34,7 @@ public class ManageRankUpStepTBL : Singleton<ManageRankUpStepTBL>, ITable
 
 	public void Destroy()
 	{
+		lstData.Clear();
 	}
 
 	//////////////////////////////////////////////////////////////////

@@ -38,7 +38,7 @@ public class ManageRankUpBonusTBL : Singleton<ManageRankUpBonusTBL>, ITable
 
     public void Destroy()
     {
-
+        lstData.Clear();
     }
 
     private bool LoadData(string path, string file)

@@ -23,7 +23,7 @@ public class ManageScoutOptionTBL : Singleton<ManageScoutOptionTBL> , ITable
 
     public void Destroy()
     {
-
+        lstData.Clear();
     }
 
     private bool LoadData(string path, string file)

@@ -120,12 +120,10 @@ public class TeamAbilityTBL : Singleton<TeamAbilityTBL>, ITable
         return LoadData(Define.TABLE_PATH, Define.TeamAbilityTBL);
     }
 
-    /// <summary>
-    /// Only lstData is emptied here; lstAIData keeps its rows.
-    /// </summary>
     public void Destroy()
     {
         lstData.Clear();
+        lstAIData.Clear();
     }
 
     bool LoadData(string path, string file)
