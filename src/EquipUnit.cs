@@ -109,6 +109,7 @@ public class EquipUnit
         result.equipData = this.equipData;
 
         result.itemUnit = (this.itemUnit != null) ? this.itemUnit.Clone() : null;
+        result.setData = this.setData;
 
         return result;
     }
