@@ -155,7 +155,7 @@ public class EventDailyItem : UIBase
 	{
 		// A day before the viewer's day is always checked; the viewer's own day is checked only
 		// after the first open, so its check can be played as an animation instead.
-		bool bActive = day < this.day || (day == this.day && !bFirstOpen);
+		bool bActive = this.day < day || (day == this.day && !bFirstOpen);
 		using (List<Element_Daily>.Enumerator enumerator = this.lstDaily.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
