@@ -105,9 +105,9 @@ public class EventPopupUI : UIBase
 		// top.
 		this.eventSV.ResetPosition();
 		this.eventGrid.Reposition();
-		// Only a null list shows the "none" label. A list that is present, even an empty one,
-		// keeps the center panel showing.
-		if (null == e.events)
+		// A null or empty list shows the "none" label. A list with items keeps the center panel
+		// showing.
+		if (null == e.events || e.events.Count == 0)
 		{
 			this.OnDataNone();
 			return;
