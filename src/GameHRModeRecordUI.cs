@@ -107,11 +107,11 @@ public class GameHRModeRecordUI : UIBase, IGameStateUI
     
     string GetPointString(int point)
     {
-        return string.Format ("S_HR_POINT", point);
+        return string.Format ("{0}", point);
     }
     string GetDistanceString()
     {
-        return string.Format ("S_HR_DISTANCE", curDist, maxDist);
+        return string.Format ("{0} / {1}", curDist, maxDist);
     }
 
     /// <summary>
