@@ -123,7 +123,10 @@ public class GameSimulChangeViewUI : UIBase, RelayEffect, IGameStateUI
 		SetActive(state);
 
 		if(isActive)
+		{
+			SetStrings();
 			Apply();
+		}
 	}
 
 	public void OnUpdate(Match.StateType state)
