@@ -64,7 +64,7 @@ namespace Garlania.Mail
                     // throws.
                     string[] spliaddr = from.Split(new char[] { '@' });
                     StringBuilder sb = new StringBuilder();
-                    sb.AppendFormat("{0}({1}){2}", spliaddr[0], lable, spliaddr[1]);
+                    sb.AppendFormat("{0}({1})@{2}", spliaddr[0], lable, spliaddr[1]);
                     msg.From = new MailAddress(sb.ToString());
                 }
                 else
@@ -124,6 +124,8 @@ namespace Garlania.Mail
         /// </summary>
         public static void AsyncSendMail(SmtpClient client, MailMessage msg, SendCompletedEventHandler completeHandler)
         {
+            bool started = false;
+            SendCompletedEventHandler disposer = null;
             try
             {
                 // Handlers stay attached to the client, so calling this repeatedly with one client
@@ -133,7 +135,14 @@ namespace Garlania.Mail
 
                 // The sender address is passed as the user token and arrives as UserState in the
                 // completion arguments.
+                disposer = (sender, args) =>
+                {
+                    client.SendCompleted -= disposer;
+                    msg.Dispose();
+                };
+                client.SendCompleted += disposer;
                 client.SendAsync(msg, msg.From);
+                started = true;
             }
             catch (Exception e)
             {
@@ -141,7 +150,9 @@ namespace Garlania.Mail
             }
             finally
             {
-                if (msg != null)
+                if (!started && disposer != null)
+                    client.SendCompleted -= disposer;
+                if (msg != null && !started)
                     msg.Dispose();
             }
         }
