@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class AIBuntConditionData
 {
@@ -59,12 +60,12 @@ public class AIBuntConditionTBL : Singleton<AIBuntConditionTBL>, ITable
 			
 			int	pos = 0;
 			// The file lists contact max before min, but try min before max.
-			d.contectMax	= float.Parse( item[pos++] );
-			d.contectMin	= float.Parse( item[pos++] );
-			d.power			= float.Parse( item[pos++] );
-			d.speed			= float.Parse( item[pos++] );
-			d.tryMin		= float.Parse( item[pos++] );
-			d.tryMax		= float.Parse( item[pos++] );
+			d.contectMax	= float.Parse( item[pos++], CultureInfo.InvariantCulture );
+			d.contectMin	= float.Parse( item[pos++], CultureInfo.InvariantCulture );
+			d.power			= float.Parse( item[pos++], CultureInfo.InvariantCulture );
+			d.speed			= float.Parse( item[pos++], CultureInfo.InvariantCulture );
+			d.tryMin		= float.Parse( item[pos++], CultureInfo.InvariantCulture );
+			d.tryMax		= float.Parse( item[pos++], CultureInfo.InvariantCulture );
 			
 			d.inning		= int.Parse( item[pos++] );
 			d.situationID	= int.Parse( item[pos++] );

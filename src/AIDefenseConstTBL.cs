@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Holds a single row of floats indexed by AIDefenseConstantsType. Capacity is fixed at 128
@@ -54,7 +55,7 @@ public class AIDefenseConstTBL : Singleton< AIDefenseConstTBL >, ITable
 				// The column index doubles as the AIDefenseConstantsType value, so column order
 				// must follow the enum. More than 128 columns fails the load, and fewer leaves the
 				// trailing entries at 0.
-				if ( !AddData( type, float.Parse( input[ type ] ) ) )
+				if ( !AddData( type, float.Parse( input[ type ], CultureInfo.InvariantCulture ) ) )
 				{
 					Debug.LogErrorFormat( "{0} - There are fewer data. Index - {1}", this, ( AIDefenseConstantsType )type );
 					return false;

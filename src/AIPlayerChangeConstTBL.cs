@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// One row of the player-change table. Fields are parsed in the order declared here.
@@ -89,7 +90,7 @@ public class AIPlayerChangeConstTBL : Singleton<AIPlayerChangeConstTBL>, ITable
 			data.hits = int.Parse( input[i++] );
 			data.homerun = int.Parse( input[i++] );
 			data.BSD = int.Parse( input[i++] );
-			data.stamina = float.Parse( input[i++] );
+			data.stamina = float.Parse( input[i++], CultureInfo.InvariantCulture );
 			data.inningRuns = int.Parse( input[i++] );
             data.runs = int.Parse( input[i++] ); 
 			data.outs = int.Parse( input[i++] );

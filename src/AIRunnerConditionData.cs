@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// One steal-condition row. Lookups key on runnerBase and stealChance, optionally narrowed by
@@ -74,8 +75,8 @@ public class AIRunnerConditionTBL : Singleton<AIRunnerConditionTBL>, ITable
 			data.runnerSpeedMax = int.Parse( input[ i++ ] );
 			data.stealChance = int.Parse( input[ i++ ] );
 			// The steal-try bounds are parsed as floats, while the speed bounds are integers.
-			data.stealTryMin = float.Parse( input[ i++ ] );
-			data.stealTryMax = float.Parse( input[ i++ ] );
+			data.stealTryMin = float.Parse( input[ i++ ], CultureInfo.InvariantCulture );
+			data.stealTryMax = float.Parse( input[ i++ ], CultureInfo.InvariantCulture );
 			data.situationID = int.Parse( input[ i++ ] );
 
 			listData.Add(data);

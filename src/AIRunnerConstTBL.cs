@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class AIRunnerConstTBL : Singleton< AIRunnerConstTBL > , ITable
 {
@@ -50,7 +51,7 @@ public class AIRunnerConstTBL : Singleton< AIRunnerConstTBL > , ITable
 			{
 				// Column position is the AIRunnerConstType value, and missing trailing columns
 				// stay 0.
-				if ( !AddData( type, float.Parse( input[ type ] ) ) )
+				if ( !AddData( type, float.Parse( input[ type ], CultureInfo.InvariantCulture ) ) )
 				{
 					Debug.LogErrorFormat( "{0} - There are fewer data. Index - {1}", this, ( AIRunnerConstType )type );
 					return false; 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class AISimulationDataTBL : Singleton< AISimulationDataTBL > , ITable
 {
@@ -69,8 +70,8 @@ public class AISimulationDataTBL : Singleton< AISimulationDataTBL > , ITable
 			type += 1;
 			// Column 0 is the season value and column 1 is the versus value. Any extra columns are
 			// ignored.
-			seasonData = float.Parse(input[i++]);
-			vursusData = float.Parse(input[i++]);
+			seasonData = float.Parse(input[i++], CultureInfo.InvariantCulture);
+			vursusData = float.Parse(input[i++], CultureInfo.InvariantCulture);
 
 			// A 54th row fails the load. Fewer than 53 rows leave the remaining types at 0.
 			if( type >= 53)

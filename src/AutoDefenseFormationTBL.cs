@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// The auto defence formation rows, in table order, filled from the AutoDefenseFormation table.
@@ -61,16 +62,16 @@ public class AutoDefenseFormationTBL : Singleton<AutoDefenseFormationTBL>, ITabl
 			data.runner1B3B = int.Parse(s[n++]);
 			data.runner2B3B = int.Parse(s[n++]);
 			data.runnerFull = int.Parse(s[n++]);
-			data.runner1BSpeedMin = float.Parse(s[n++]);
-			data.runner1BSpeedMax = float.Parse(s[n++]);
-			data.runner2BSpeedMin = float.Parse(s[n++]);
-			data.runner2BSpeedMax = float.Parse(s[n++]);
-			data.runner3BSpeedMin = float.Parse(s[n++]);
-			data.runner3BSpeedMax = float.Parse(s[n++]);
-			data.hitterSpeedMin = float.Parse(s[n++]);
-			data.hitterSpeedMax = float.Parse(s[n++]);
-			data.hitterPowerMin = float.Parse(s[n++]);
-			data.hitterPowerMax = float.Parse(s[n++]);
+			data.runner1BSpeedMin = float.Parse(s[n++], CultureInfo.InvariantCulture);
+			data.runner1BSpeedMax = float.Parse(s[n++], CultureInfo.InvariantCulture);
+			data.runner2BSpeedMin = float.Parse(s[n++], CultureInfo.InvariantCulture);
+			data.runner2BSpeedMax = float.Parse(s[n++], CultureInfo.InvariantCulture);
+			data.runner3BSpeedMin = float.Parse(s[n++], CultureInfo.InvariantCulture);
+			data.runner3BSpeedMax = float.Parse(s[n++], CultureInfo.InvariantCulture);
+			data.hitterSpeedMin = float.Parse(s[n++], CultureInfo.InvariantCulture);
+			data.hitterSpeedMax = float.Parse(s[n++], CultureInfo.InvariantCulture);
+			data.hitterPowerMin = float.Parse(s[n++], CultureInfo.InvariantCulture);
+			data.hitterPowerMax = float.Parse(s[n++], CultureInfo.InvariantCulture);
 			data.HitType = int.Parse(s[n++]);
 			listData.Add(data);
 		}

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
+using System.Globalization;
 
 /// <summary>
 /// Holds player and AI pitch records in separate lists; lookups pick the list by the isAI flag.
@@ -88,11 +89,11 @@ public class BallDataTBL : Singleton<BallDataTBL>, ITable
             {
                 Vector3 vData = new Vector3();
                 line = reader.ReadLine();
-                vData.x = float.Parse(line);
+                vData.x = float.Parse(line, CultureInfo.InvariantCulture);
                 line = reader.ReadLine();
-                vData.y = float.Parse(line);
+                vData.y = float.Parse(line, CultureInfo.InvariantCulture);
                 line = reader.ReadLine();
-                vData.z = float.Parse(line);
+                vData.z = float.Parse(line, CultureInfo.InvariantCulture);
                 data.SPMax[i] = vData;
             }
 
@@ -102,26 +103,26 @@ public class BallDataTBL : Singleton<BallDataTBL>, ITable
             {
                 Vector3 vData = new Vector3();
                 line = reader.ReadLine();
-                vData.x = float.Parse(line);
+                vData.x = float.Parse(line, CultureInfo.InvariantCulture);
                 line = reader.ReadLine();
-                vData.y = float.Parse(line);
+                vData.y = float.Parse(line, CultureInfo.InvariantCulture);
                 line = reader.ReadLine();
-                vData.z = float.Parse(line);
+                vData.z = float.Parse(line, CultureInfo.InvariantCulture);
                 data.SPMin[i] = vData;
             }
 
             line = reader.ReadLine();
-            data.inTime = float.Parse(line);
+            data.inTime = float.Parse(line, CultureInfo.InvariantCulture);
             line = reader.ReadLine();
-            data.outTime = float.Parse(line);
+            data.outTime = float.Parse(line, CultureInfo.InvariantCulture);
             line = reader.ReadLine();
-            data.minSpeed = float.Parse(line);
+            data.minSpeed = float.Parse(line, CultureInfo.InvariantCulture);
             line = reader.ReadLine();
-            data.maxSpeed = float.Parse(line);
+            data.maxSpeed = float.Parse(line, CultureInfo.InvariantCulture);
             line = reader.ReadLine();
-            data.throwViewThrowRatio = float.Parse(line);
+            data.throwViewThrowRatio = float.Parse(line, CultureInfo.InvariantCulture);
             line = reader.ReadLine();
-            data.hitViewThrowRatio = float.Parse(line);
+            data.hitViewThrowRatio = float.Parse(line, CultureInfo.InvariantCulture);
 
             if(!isAI)
                 ballList.Add(data);

@@ -65,7 +65,7 @@ public class BallSpeedTBL : Singleton<BallSpeedTBL>, ITable
             newBallSpeed.ballName = tokens[temp++];
             for (i = 0; i < 111; ++i)
             {
-                newBallSpeed.addBallSpeed[i] = float.Parse(tokens[temp++]);
+                newBallSpeed.addBallSpeed[i] = float.Parse(tokens[temp++], System.Globalization.CultureInfo.InvariantCulture);
             }
             lstData.Add(newBallSpeed);
         }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 public class BeginnerCareData
 {
@@ -65,9 +66,9 @@ public class BeginnerCareTBL : Singleton<BeginnerCareTBL>, ITable
             temp = 0;
             data = new BeginnerCareData();
             int type = int.Parse(tokens[temp++]);
-            data.degreeY = float.Parse(tokens[temp++]);
-            data.degreeX = float.Parse(tokens[temp++]);
-            data.hitForce = float.Parse(tokens[temp++]);
+            data.degreeY = float.Parse(tokens[temp++], CultureInfo.InvariantCulture);
+            data.degreeX = float.Parse(tokens[temp++], CultureInfo.InvariantCulture);
+            data.hitForce = float.Parse(tokens[temp++], CultureInfo.InvariantCulture);
             // Rows whose type is outside 0 to 1 are rejected by AddData and skipped without a log.
             AddData(type, data);
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using DG.Tweening;
+using System.Globalization;
 
 //カメラ情報
 public class CameraDataTBL : Singleton<CameraDataTBL>, ITable
@@ -69,20 +70,20 @@ public class CameraDataTBL : Singleton<CameraDataTBL>, ITable
             dat.name = buf[index++];
             dat.type = ( CameraType )Enum.Parse( typeof( CameraType ), buf[index++] );
             dat.level = (CameraLevel)Enum.Parse(typeof(CameraLevel), buf[index++]);
-            dat.position.x = float.Parse( buf[index++] );
-            dat.position.y = float.Parse( buf[index++] );
-            dat.position.z = float.Parse( buf[index++] );
-            dat.rotation.x = float.Parse( buf[index++] );
-            dat.rotation.y = float.Parse( buf[index++] );
-            dat.rotation.z = float.Parse( buf[index++] );
-            dat.fov = float.Parse( buf[index++] );
-            dat.near = float.Parse( buf[index++] );
-            dat.far = float.Parse( buf[index++] );
+            dat.position.x = float.Parse( buf[index++], CultureInfo.InvariantCulture );
+            dat.position.y = float.Parse( buf[index++], CultureInfo.InvariantCulture );
+            dat.position.z = float.Parse( buf[index++], CultureInfo.InvariantCulture );
+            dat.rotation.x = float.Parse( buf[index++], CultureInfo.InvariantCulture );
+            dat.rotation.y = float.Parse( buf[index++], CultureInfo.InvariantCulture );
+            dat.rotation.z = float.Parse( buf[index++], CultureInfo.InvariantCulture );
+            dat.fov = float.Parse( buf[index++], CultureInfo.InvariantCulture );
+            dat.near = float.Parse( buf[index++], CultureInfo.InvariantCulture );
+            dat.far = float.Parse( buf[index++], CultureInfo.InvariantCulture );
             dat.action = (CameraActionType)Enum.Parse(typeof(CameraActionType), buf[index++]);
-            dat.offset.x = float.Parse( buf[index++] );
-            dat.offset.y = float.Parse( buf[index++] );
-            dat.offset.z = float.Parse( buf[index++] );
-            dat.damping = float.Parse( buf[index++] );
+            dat.offset.x = float.Parse( buf[index++], CultureInfo.InvariantCulture );
+            dat.offset.y = float.Parse( buf[index++], CultureInfo.InvariantCulture );
+            dat.offset.z = float.Parse( buf[index++], CultureInfo.InvariantCulture );
+            dat.damping = float.Parse( buf[index++], CultureInfo.InvariantCulture );
             dat.activeName      = bool.Parse( buf[index++] );
             dat.activeCatcherArm = bool.Parse( buf[index++] );
             dat.animationClip = buf[index++];

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// カプセル管理用定義
@@ -50,7 +51,7 @@ public class CapsuleDefineTBL: Singleton<CapsuleDefineTBL>,ITable
             {
                 for (int index = 0; index < buf.Length; index++)
                 {
-                    if (!AddData(index, float.Parse(buf[index])))
+                    if (!AddData(index, float.Parse(buf[index], CultureInfo.InvariantCulture)))
                     {
                         Debug.LogErrorFormat("{0} 値が不足しています{1}", ToString(), (Capsule.CapsuleDefine)index);
                     }

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// CSV Table Data Array
@@ -48,7 +49,7 @@ public class ClubBattleDefineTBL : Singleton<ClubBattleDefineTBL>, ITable
             {
                 // float.Parse throws on a malformed cell, so a bad value stops the load instead of
                 // returning false.
-                if (this.AddData(index, float.Parse(strArray[index])) == false ) {
+                if (this.AddData(index, float.Parse(strArray[index], CultureInfo.InvariantCulture)) == false ) {
                     Debug.LogErrorFormat(AppText.GetCommonText(48), this.ToString(), (ClubBattleDefine)index);
                 }
             }

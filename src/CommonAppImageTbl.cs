@@ -65,7 +65,7 @@ public class CommonAppImageTBL : Singleton<CommonAppImageTBL>
 				// the list.
 				tbl.index = int.Parse(str[col++]);
 				tbl.imageName = str[col++];
-				tbl.second = float.Parse(str[col++]);
+				tbl.second = float.Parse(str[col++], System.Globalization.CultureInfo.InvariantCulture);
 				tbl.stringID = int.Parse(str[col++]);
 
 				// 데이터 추가

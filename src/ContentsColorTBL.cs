@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class ContentsColorTBL : Singleton<ContentsColorTBL>, ITable
 {
@@ -65,9 +66,9 @@ public class ContentsColorTBL : Singleton<ContentsColorTBL>, ITable
 			data.name = list[i++];
 
 			// Unity Color expects components from 0 to 1. Alpha is not read and stays 1.
-			float r = float.Parse(list[i++]);
-			float g = float.Parse(list[i++]);
-			float b = float.Parse(list[i++]);
+			float r = float.Parse(list[i++], CultureInfo.InvariantCulture);
+			float g = float.Parse(list[i++], CultureInfo.InvariantCulture);
+			float b = float.Parse(list[i++], CultureInfo.InvariantCulture);
 
 			data.color = new Color(r, g, b);
 			// Dictionary.Add throws on a repeated uID, so each id must appear only once in the

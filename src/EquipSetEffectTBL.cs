@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 
 public class EquipSetEffectData
@@ -80,18 +81,18 @@ public class EquipSetEffectTBL : Singleton<EquipSetEffectTBL>, ITable
 			data.partsEffectRimColor = new Color();
 			// The table stores channels as 0–255 while Color expects 0–1, so 255 becomes 1.0 and
 			// 128 about 0.502. Alpha is scaled the same way.
-			data.partsEffectRimColor.r = float.Parse(column_dat[column++]) / 255f;
-			data.partsEffectRimColor.g = float.Parse(column_dat[column++]) / 255f;
-			data.partsEffectRimColor.b = float.Parse(column_dat[column++]) / 255f;
-			data.partsEffectRimColor.a = float.Parse(column_dat[column++]) / 255f;
-			data.partsEffectRimPower = float.Parse(column_dat[column++]);
+			data.partsEffectRimColor.r = float.Parse(column_dat[column++], CultureInfo.InvariantCulture) / 255f;
+			data.partsEffectRimColor.g = float.Parse(column_dat[column++], CultureInfo.InvariantCulture) / 255f;
+			data.partsEffectRimColor.b = float.Parse(column_dat[column++], CultureInfo.InvariantCulture) / 255f;
+			data.partsEffectRimColor.a = float.Parse(column_dat[column++], CultureInfo.InvariantCulture) / 255f;
+			data.partsEffectRimPower = float.Parse(column_dat[column++], CultureInfo.InvariantCulture);
 			data.itemEffectTexture = column_dat[column++];
 			data.itemEffectTintColor = new Color();
-			data.itemEffectTintColor.r = float.Parse(column_dat[column++]) / 255f;
-			data.itemEffectTintColor.g = float.Parse(column_dat[column++]) / 255f;
-			data.itemEffectTintColor.b = float.Parse(column_dat[column++]) / 255f;
-			data.itemEffectTintColor.a = float.Parse(column_dat[column++]) / 255f;
-			data.itemEffectSize = float.Parse(column_dat[column++]);
+			data.itemEffectTintColor.r = float.Parse(column_dat[column++], CultureInfo.InvariantCulture) / 255f;
+			data.itemEffectTintColor.g = float.Parse(column_dat[column++], CultureInfo.InvariantCulture) / 255f;
+			data.itemEffectTintColor.b = float.Parse(column_dat[column++], CultureInfo.InvariantCulture) / 255f;
+			data.itemEffectTintColor.a = float.Parse(column_dat[column++], CultureInfo.InvariantCulture) / 255f;
+			data.itemEffectSize = float.Parse(column_dat[column++], CultureInfo.InvariantCulture);
 
 			// A repeated UID throws here, before the row reaches its set list.
 			dicData.Add(data.UID, data);

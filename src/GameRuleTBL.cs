@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Rule values per difficulty, indexed by GameRuleData. The level is public and static, so it can
@@ -50,9 +51,9 @@ public class GameRuleTBL : Singleton<GameRuleTBL>, ITable
         while (tr.ReadLine(out tableItem))
         {
             int t = 0;
-            float veValue = float.Parse(tableItem[t++]);
-            float eValue = float.Parse(tableItem[t++]);
-            float nValue = float.Parse(tableItem[t++]);
+            float veValue = float.Parse(tableItem[t++], CultureInfo.InvariantCulture);
+            float eValue = float.Parse(tableItem[t++], CultureInfo.InvariantCulture);
+            float nValue = float.Parse(tableItem[t++], CultureInfo.InvariantCulture);
             if (AddData(index, veValue, eValue, nValue) == false)
             {
                 Debug.LogErrorFormat("GameRule {0} {1}", ToString(), (GameRuleData)index);

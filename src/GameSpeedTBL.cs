@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Speed values indexed by GameSpeedType, one value per type with no difficulty split.
@@ -47,7 +48,7 @@ public class GameSpeedTBL : Singleton<GameSpeedTBL>, ITable
             }
 
             // A row past GameSpeedType.Max is logged and skipped, and loading still returns true.
-            if (AddData(dataIndex, float.Parse(tableItem[dataIndex])) == false)
+            if (AddData(dataIndex, float.Parse(tableItem[dataIndex], CultureInfo.InvariantCulture)) == false)
             {
                 Debug.LogErrorFormat("GameConfig {0} {1}", ToString(), (GameSpeedType)dataIndex);
             }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -351,14 +352,14 @@ public class GlobalConstTBL : Singleton<GlobalConstTBL>, ITable
         float fData;
 
         // Each row must have at least six cells, or an IndexOutOfRangeException ends the load. A
-        // non-numeric cell makes float.Parse throw, which also ends it. float.Parse follows the
-        // current culture's decimal separator.
+        // non-numeric cell makes float.Parse throw, which also ends it. float.Parse uses the
+        // invariant culture's decimal separator.
         for (index = 0; reader.ReadLine(out szData); ++index)
         {
             value = 0;
             while (value < 6)
             {
-                fData = float.Parse(szData[value]);
+                fData = float.Parse(szData[value], CultureInfo.InvariantCulture);
                 // Rows past index 89 fail here. The error is logged, and loading goes on with the
                 // next cell and row.
                 if (AddData(index, value, fData) == false)

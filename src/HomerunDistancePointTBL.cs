@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 //HomerunDistancePointTBL
 //이 파일은 CSTableLoader.exe 도구로 자동 생성됩니다.
@@ -74,8 +75,8 @@ public class HomerunDistancePointTBL : Singleton<HomerunDistancePointTBL>, ITabl
             tmpData = new HomerunDistancePointData();
 
             column = 0;
-            tmpData.distMin = float.Parse(values[column++]);
-            tmpData.distMax = float.Parse(values[column++]);
+            tmpData.distMin = float.Parse(values[column++], CultureInfo.InvariantCulture);
+            tmpData.distMax = float.Parse(values[column++], CultureInfo.InvariantCulture);
             tmpData.point = int.Parse(values[column++]);
 
             lstData.Add(tmpData);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// One direction row. nextDirection is Max when the row names no follow-up direction.
@@ -82,7 +83,7 @@ public class IngameDirectionConditionTBL : Singleton<IngameDirectionConditionTBL
             data.camType = szData[nData++];
             data.camTarget = int.Parse(szData[nData++]);
 
-            data.directionTime = float.Parse(szData[nData++]);
+            data.directionTime = float.Parse(szData[nData++], CultureInfo.InvariantCulture);
 
             data.motionPlayer = int.Parse(szData[nData++]);
             data.motion = szData[nData++];

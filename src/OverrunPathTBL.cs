@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// LoadData fills every field except vSrcPos and vDstPos, which it leaves at zero.
@@ -64,20 +65,20 @@ public class OverrunPathTBL : Singleton<OverrunPathTBL>, ITable
             // 도착베이스
             data.nTargetBase = int.Parse(szData[nSize++]);
             // 골을 돌때의 진행율
-            data.fStartDist = float.Parse(szData[nSize++]);
+            data.fStartDist = float.Parse(szData[nSize++], CultureInfo.InvariantCulture);
             // 목표 베이스에 도달하기까지의 진행율
-            data.fMidDist = float.Parse(szData[nSize++]);
+            data.fMidDist = float.Parse(szData[nSize++], CultureInfo.InvariantCulture);
             // 각도
-            data.fMidAngle = float.Parse(szData[nSize++]);
+            data.fMidAngle = float.Parse(szData[nSize++], CultureInfo.InvariantCulture);
             // 총 이동 거리
-            data.fTotalDist = float.Parse(szData[nSize++]);
+            data.fTotalDist = float.Parse(szData[nSize++], CultureInfo.InvariantCulture);
 
             // 목표점 X
-            data.vMidPos.x = float.Parse(szData[nSize++]);
+            data.vMidPos.x = float.Parse(szData[nSize++], CultureInfo.InvariantCulture);
             // 목표점 Y
-            data.vMidPos.y = float.Parse(szData[nSize++]);
+            data.vMidPos.y = float.Parse(szData[nSize++], CultureInfo.InvariantCulture);
             // 목표점 Z
-            data.vMidPos.z = float.Parse(szData[nSize++]);
+            data.vMidPos.z = float.Parse(szData[nSize++], CultureInfo.InvariantCulture);
 
             lstData.Add(data);
         }

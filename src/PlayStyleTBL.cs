@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using UnityEngine;
+using System.Globalization;
 
 
 /// <summary>	PlayStyle 테이블 데이터	</summary>
@@ -66,7 +67,7 @@ public class PlayStyleTBL : Singleton<PlayStyleTBL>, ITable
 		    // key 1 to 4, so a zero leaves a gap.
 		    for (int j = 0; j < 4; ++j)
 		    {
-		        var prob = double.Parse(s[i++]);
+		        var prob = double.Parse(s[i++], CultureInfo.InvariantCulture);
 		        if (prob != 0.0f)
 		        {
 		            data.dicProb.Add(j + 1, prob);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// param has 16 slots indexed by HitParamType ordinal. Slots the table row does not supply stay 0.
@@ -73,7 +74,7 @@ public class PlayerDefineParamTBL : Singleton<PlayerDefineParamTBL>, ITable
 
             while (nValue < nLength)
             {
-                data.param[nValue] = float.Parse(szData[nData++]);
+                data.param[nValue] = float.Parse(szData[nData++], CultureInfo.InvariantCulture);
                 ++nValue;
             }
 

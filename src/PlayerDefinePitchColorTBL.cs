@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class PlayerDefinePitchGradeData
 {
@@ -43,7 +44,7 @@ public class PlayerDefinePitchColorTBL : Singleton<PlayerDefinePitchColorTBL>, I
             data.grade = (strs[n++]);
             data.colorNo = int.Parse(strs[n++]);
             // The alpha is parsed as a float, so a malformed cell throws and aborts the load.
-            data.alpha = float.Parse(strs[n++]);
+            data.alpha = float.Parse(strs[n++], CultureInfo.InvariantCulture);
             lstData.Add(data);
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
+using System.Globalization;
 
 using PlayerID = System.Int32;
 
@@ -70,10 +71,10 @@ public class PlayerDefinePitchTBL : Singleton<PlayerDefinePitchTBL>, ITable
             instance.pitchTurnCount86100 = byte.Parse(szWord[i++]);
             instance.pitchTurnCount101120 = byte.Parse(szWord[i++]);
             instance.pitchTurnCount121150 = byte.Parse(szWord[i++]);
-            instance.pitchStartX100 = float.Parse(szWord[i++]);
-            instance.pitchStartX40 = float.Parse(szWord[i++]);
-            instance.pitchStartY100 = float.Parse(szWord[i++]);
-            instance.pitchStartY40 = float.Parse(szWord[i++]);
+            instance.pitchStartX100 = float.Parse(szWord[i++], CultureInfo.InvariantCulture);
+            instance.pitchStartX40 = float.Parse(szWord[i++], CultureInfo.InvariantCulture);
+            instance.pitchStartY100 = float.Parse(szWord[i++], CultureInfo.InvariantCulture);
+            instance.pitchStartY40 = float.Parse(szWord[i++], CultureInfo.InvariantCulture);
 
             // A duplicate uID makes Add throw, which ends the load.
             dicData.Add(instance.uID, instance);

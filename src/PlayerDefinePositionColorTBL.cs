@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 //============================================================
 //
@@ -117,7 +118,7 @@ public class PlayerDefinePositionColorTBL : Singleton<PlayerDefinePositionColorT
 			pData.colorNo = int.Parse(data[nNo++]);
 			pData.min = int.Parse(data[nNo++]);
 			pData.max = int.Parse(data[nNo++]);
-			pData.alpha = float.Parse(data[nNo++]);
+			pData.alpha = float.Parse(data[nNo++], CultureInfo.InvariantCulture);
 			lstData.Add(pData);
 		}
 

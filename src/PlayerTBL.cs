@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 //==============================================================================================================================
 /// <summary>
@@ -70,7 +71,7 @@ public class PlayerTBL : Singleton<PlayerTBL>, ITable
 				data.positionStat[n] = int.Parse(strData[i++]);
 
 			for (int n = 0; n < data.baseRecord.Length; ++n)
-				data.baseRecord[n] = float.Parse(strData[i++]);
+				data.baseRecord[n] = float.Parse(strData[i++], CultureInfo.InvariantCulture);
 
 			// A repeated playerID throws, which aborts the whole load.
 			dicData.Add(data.playerID, data);

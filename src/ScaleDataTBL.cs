@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// The body types by ID, filled from the ScaleData table: a row a bone (ID, bone name, scale x y z,
@@ -58,8 +59,8 @@ public class ScaleDataTBL : Singleton<ScaleDataTBL>, ITable
 			{
 				string[] row = pair.Value[i];
 				data.szName[i] = row[1];
-				data.localScale[i] = new Vector3(float.Parse(row[2]), float.Parse(row[3]), float.Parse(row[4]));
-				data.localPos[i] = new Vector3(float.Parse(row[5]), float.Parse(row[6]), float.Parse(row[7]));
+				data.localScale[i] = new Vector3(float.Parse(row[2], CultureInfo.InvariantCulture), float.Parse(row[3], CultureInfo.InvariantCulture), float.Parse(row[4], CultureInfo.InvariantCulture));
+				data.localPos[i] = new Vector3(float.Parse(row[5], CultureInfo.InvariantCulture), float.Parse(row[6], CultureInfo.InvariantCulture), float.Parse(row[7], CultureInfo.InvariantCulture));
 			}
 			dicData[data.id] = data;
 		}

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using System.Globalization;
 
  
 
@@ -299,9 +300,9 @@ public class StadiumOptionTBL : Singleton<StadiumOptionTBL>, ITable
                     // then the texture path.
                     for (int texture = 0; texture < mat.nTextureCnt; ++texture)
                     {
-                        mat.Color[texture] = new Color(float.Parse(token[i++]), float.Parse(token[i++]), float.Parse(token[i++]), float.Parse(token[i++]));
-                        mat.ptTiling[texture] = new Vector2(float.Parse(token[i++]), float.Parse(token[i++]));
-                        mat.ptOffset[texture] = new Vector2(float.Parse(token[i++]), float.Parse(token[i++]));
+                        mat.Color[texture] = new Color(float.Parse(token[i++], CultureInfo.InvariantCulture), float.Parse(token[i++], CultureInfo.InvariantCulture), float.Parse(token[i++], CultureInfo.InvariantCulture), float.Parse(token[i++], CultureInfo.InvariantCulture));
+                        mat.ptTiling[texture] = new Vector2(float.Parse(token[i++], CultureInfo.InvariantCulture), float.Parse(token[i++], CultureInfo.InvariantCulture));
+                        mat.ptOffset[texture] = new Vector2(float.Parse(token[i++], CultureInfo.InvariantCulture), float.Parse(token[i++], CultureInfo.InvariantCulture));
                         mat.szTexture[texture] = token[i++];
                     }
 
@@ -309,7 +310,7 @@ public class StadiumOptionTBL : Singleton<StadiumOptionTBL>, ITable
                     // position depends on nTextureCnt.
                     mat.fValue = new float[mat.valueCount];
                     for (int j = 0; j < mat.valueCount; j++)
-                        mat.fValue[j] = float.Parse(token[i++]);
+                        mat.fValue[j] = float.Parse(token[i++], CultureInfo.InvariantCulture);
 
                     row.materials[matNum] = mat;
                 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 public class StadiumTBL : Singleton<StadiumTBL> , ITable
 {
@@ -46,10 +47,10 @@ public class StadiumTBL : Singleton<StadiumTBL> , ITable
                 num2++;
                 num2++;
                 stadiumData.icon = fields[num2++];
-                stadiumData.penceL = float.Parse(fields[num2++]);
-                stadiumData.penceC = float.Parse(fields[num2++]);
-                stadiumData.penceR = float.Parse(fields[num2++]);
-                stadiumData.length = float.Parse(fields[num2++]);
+                stadiumData.penceL = float.Parse(fields[num2++], CultureInfo.InvariantCulture);
+                stadiumData.penceC = float.Parse(fields[num2++], CultureInfo.InvariantCulture);
+                stadiumData.penceR = float.Parse(fields[num2++], CultureInfo.InvariantCulture);
+                stadiumData.length = float.Parse(fields[num2++], CultureInfo.InvariantCulture);
                 stadiumData.home = int.Parse(fields[num2++]);
                 stadiumData.szInitial = fields[num2++];
                 // Only the value 1 counts as true; any other integer reads as false.

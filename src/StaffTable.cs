@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
+using System.Globalization;
 
 public class StaffDefineKindData
 {
@@ -326,7 +327,7 @@ public class StaffTBL : Singleton<StaffTBL>, ITable
 			data.teamEffectType = int.Parse(strData[i++]);
 			// Parsed as float and widened to double, so the stored value carries only float
 			// precision.
-			data.teamEffectValue = float.Parse(strData[i++]);
+			data.teamEffectValue = float.Parse(strData[i++], CultureInfo.InvariantCulture);
 			data.teamEffectNameID = int.Parse(strData[i++]);
 			data.shortNameData = new PlayerName( int.Parse(strData[i++]) );
 			data.fullNameData = new PlayerName( int.Parse( strData[i++] ) );

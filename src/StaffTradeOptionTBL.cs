@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 //=============================================================================
@@ -69,14 +70,14 @@ public class StaffTradeOptionTBL : Singleton<StaffTradeOptionTBL>, ITable
 			pData.kindID			= byte.Parse(szTokens[nFieldCount++]);
 			pData.materialGrade	= byte.Parse(szTokens[nFieldCount++]);
   			pData.increaseGrade	= byte.Parse(szTokens[nFieldCount++]);
-			pData.maxProb		= double.Parse(szTokens[nFieldCount++]);
+			pData.maxProb		= double.Parse(szTokens[nFieldCount++], CultureInfo.InvariantCulture);
 			pData.lstIncrease	= new List<StaffTradeOptionData.IncreaseProbability>();
 
 			byte index = 0;
 			while(index < 3)
 			{
 				StaffTradeOptionData.IncreaseProbability Inc = new StaffTradeOptionData.IncreaseProbability();
-				Inc.probVal = double.Parse(szTokens[nFieldCount++]);
+				Inc.probVal = double.Parse(szTokens[nFieldCount++], CultureInfo.InvariantCulture);
 				Inc.cost = long.Parse(szTokens[nFieldCount++]);
 
 				// Slots with zero probability are dropped, so lstIncrease holds 0 to 3 entries and

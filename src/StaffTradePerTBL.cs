@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 //=============================================================================
 // Class : StaffTradePerData
@@ -74,8 +75,8 @@ public class StaffTradePerTBL : Singleton<StaffTradePerTBL>, ITable
 			// then five coach grade probabilities, 14 tokens in all.
 			pData.kindID			= byte.Parse(szTokens[nFieldCount++]);
 			pData.materialGrade	= byte.Parse(szTokens[nFieldCount++]);
-			pData.managerPer		= double.Parse(szTokens[nFieldCount++]);
-  			pData.coachPer	= double.Parse(szTokens[nFieldCount++]);
+			pData.managerPer		= double.Parse(szTokens[nFieldCount++], CultureInfo.InvariantCulture);
+  			pData.coachPer	= double.Parse(szTokens[nFieldCount++], CultureInfo.InvariantCulture);
 			pData.managerGradeProb	= new List<StaffTradePerData.GradeProbability>();
             pData.coachGradeProb = new List<StaffTradePerData.GradeProbability>();
 
@@ -86,7 +87,7 @@ public class StaffTradePerTBL : Singleton<StaffTradePerTBL>, ITable
 				// Grade is the one-based column position, so the first of the five manager columns
 				// is grade 1 and the fifth is grade 5.
 				GdProb.grade = (byte)(index+1);
-				GdProb.probability = double.Parse(szTokens[nFieldCount++]);
+				GdProb.probability = double.Parse(szTokens[nFieldCount++], CultureInfo.InvariantCulture);
 
 				// Zero entries are skipped, so list positions need not match grades; read grade
 				// from the entry itself.
@@ -103,7 +104,7 @@ public class StaffTradePerTBL : Singleton<StaffTradePerTBL>, ITable
 			{
 				StaffTradePerData.GradeProbability GdProb = new StaffTradePerData.GradeProbability();
 				GdProb.grade = (byte)(index+1);
-				GdProb.probability = double.Parse(szTokens[nFieldCount++]);
+				GdProb.probability = double.Parse(szTokens[nFieldCount++], CultureInfo.InvariantCulture);
 
 				if( GdProb.probability != 0)
 					pData.coachGradeProb.Add( GdProb );				

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 //-------------------------------------------------------------------------------
 ///ClientConstantBO.txt : 로컬에서만 설정
@@ -39,7 +40,7 @@ public class SystemDefineTBL : Singleton<SystemDefineTBL>, ITable
             {
                 // float.Parse throws on a non-numeric cell. Columns past index 6 are logged and
                 // skipped.
-                if( !AddData( index, float.Parse( cells[index] ) ) )
+                if( !AddData( index, float.Parse( cells[index], CultureInfo.InvariantCulture ) ) )
                     Debug.LogErrorFormat( "error {0}: AddData() failed index {1}", this, index);
             }
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// CSV 테이블 데이터 1줄.
@@ -56,7 +57,7 @@ public class ClubBattlePointBonusRatioTBL : Singleton<ClubBattlePointBonusRatioT
 
             // byte.Parse throws for member counts outside 0 to 255.
             data.memberCount = byte.Parse(token[tokenIndex++]);
-            data.bonusRatio = float.Parse(token[tokenIndex++]);
+            data.bonusRatio = float.Parse(token[tokenIndex++], CultureInfo.InvariantCulture);
 
             lstData.Add(data);
         }

@@ -2,6 +2,7 @@ using UnityEngine;
 
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class TeamColorData
 {
@@ -58,7 +59,7 @@ public class TeamColorTBL : Singleton<TeamColorTBL>, ITable
 
 			data.nColorID		= int.Parse( rowDatas[column++] );
 			data.szColorName	= rowDatas[column++];
-			data.color			= new Color( float.Parse( rowDatas[column++] ), float.Parse( rowDatas[column++] ), float.Parse( rowDatas[column++] ), 1.0f );
+			data.color			= new Color( float.Parse( rowDatas[column++], CultureInfo.InvariantCulture ), float.Parse( rowDatas[column++], CultureInfo.InvariantCulture ), float.Parse( rowDatas[column++], CultureInfo.InvariantCulture ), 1.0f );
 
 			dicData.Add( data.nColorID, data );
 		}

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// One scripted play of the in-game tutorial: the forced hit (power and direction), where the
@@ -51,12 +52,12 @@ public class TutorialGameConfigTBL : Singleton<TutorialGameConfigTBL>, ITable
                 TutorialGameConfingData data = new TutorialGameConfingData();
                 int i = 0;
                 data.index = int.Parse(strArray[i++]);
-                data.hitfroce = float.Parse(strArray[i++]);
-                data.lhvalue = float.Parse(strArray[i++]);
-                data.lrvalue = float.Parse(strArray[i++]);
-                data.pitcharriveX = float.Parse(strArray[i++]);
-                data.pitcharriveY = float.Parse(strArray[i++]);
-                data.StealDelay = float.Parse(strArray[i++]);
+                data.hitfroce = float.Parse(strArray[i++], CultureInfo.InvariantCulture);
+                data.lhvalue = float.Parse(strArray[i++], CultureInfo.InvariantCulture);
+                data.lrvalue = float.Parse(strArray[i++], CultureInfo.InvariantCulture);
+                data.pitcharriveX = float.Parse(strArray[i++], CultureInfo.InvariantCulture);
+                data.pitcharriveY = float.Parse(strArray[i++], CultureInfo.InvariantCulture);
+                data.StealDelay = float.Parse(strArray[i++], CultureInfo.InvariantCulture);
                 dicData[data.index] = data;
             }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Channels are stored as 0–255 integers and scaled when read.
@@ -139,9 +140,9 @@ public class UILabelOptionTBL : Singleton<UILabelOptionTBL>, ITable
 
                 //加入spacing設定
                 {
-                    // float.Parse follows the current culture's decimal separator.
-                    x = float.Parse(strArray[i++]);
-                    y = float.Parse(strArray[i++]);
+                    // float.Parse uses the invariant culture's decimal separator.
+                    x = float.Parse(strArray[i++], CultureInfo.InvariantCulture);
+                    y = float.Parse(strArray[i++], CultureInfo.InvariantCulture);
                     // The file's spacing goes into effect.spacing and replaces its default of (1,
                     // 1).
                     data.effect.spacing = new Vector2(x, y);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Singleton holding one shared settings record that every caller reads through GetData.
@@ -68,7 +69,7 @@ public class VersusDefineTBL : Singleton<VersusDefineTBL>, ITable
             vsData.fullcountPitchingMin       = int.Parse(filed[idx++]);
             vsData.fullcountPitchingMax       = int.Parse(filed[idx++]);
             // This column is parsed as a float, unlike the integer columns before it.
-            vsData.matchingSceneCount         = float.Parse(filed[idx++]);
+            vsData.matchingSceneCount         = float.Parse(filed[idx++], CultureInfo.InvariantCulture);
         }
 
         tblReader.Close();

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +20,26 @@ namespace Game.Tests
 
 			Assert.True(AppTables.isValid);
 			Assert.Equal("Connecting to the server...", Manage.Utility.GetString(999030));
+		}
+
+		[Fact]
+		public void OnADeviceWhoseLocaleWritesACommaForTheDecimalTheTablesKeepTheirDecimals()
+		{
+			EngineLoop.Reset();
+			AppTables.Destroy();
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				AppTables.Initialize();
+				Assert.True(AppTables.isValid);
+				// The table's "0.5" is half a metre, not five.
+				Assert.Equal(0.5f, GameConfigTBL.GetData(GameConfigType.StrikeZoneWidth));
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		[Fact]
