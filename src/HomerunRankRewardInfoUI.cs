@@ -93,7 +93,10 @@ public class HomerunRankRewardInfoUI : UIBase
 
         HomerunWeeklyResultRewardData data = HomerunWeeklyResultRewardTBL.GetRewardItemData(info.rank);
         if (data == null)
+        {
+            SetActiveReward(false);
             return;
+        }
 
         SetReward(data);
 
