@@ -101,7 +101,10 @@ public class HomerunWeeklyRewardBoxUI : UIBase
     private void SetTitle()
     {
         // xx주차 보상
-        UIUtil.SetLabel(uiBoxFrame.Title, Manage.Utility.GetStringFormat(914033, rewardInfo.weeklyIndex));
+        if (uiBoxFrame != null)
+        {
+            UIUtil.SetLabel(uiBoxFrame.Title, Manage.Utility.GetStringFormat(914033, rewardInfo.weeklyIndex));
+        }
     }
     private void SetResultInfo()
     {
