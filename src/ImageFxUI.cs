@@ -54,6 +54,12 @@ public class ImageFxUI : UIBase
 
     public bool SetImageFx(UIResc rcImageFx)
     {
+        if (null != goImageFx)
+        {
+            goImageFx.transform.parent = null;
+            goImageFx.SetActive(false);
+            goImageFx = null;
+        }
         goImageFx = UIManager.MakeOBJ(rcImageFx);
         if (null == goImageFx)
             return false;
