@@ -155,15 +155,11 @@ public class ItemExchangeBoxUI : UIBase
             int itemCount = itemExchangeData.MaterailCount[0];
 
             var ownItemData = Singleton<ItemManager>.Inst.GetItemByItemID(itemID);
-            // If the material is not owned, ownItemCount and both labels keep the values from the
-            // previous Apply, starting at 0.
-            if (ownItemData != null)
-            {
-                ownItemCount = ownItemData.nStackCount;
+            // If the material is not owned, ownItemCount is 0.
+            ownItemCount = ownItemData != null ? ownItemData.nStackCount : 0;
 
-                UIUtil.SetLabel(label_OwnItemCount, ownItemCount.ToString());
-                UIUtil.SetLabel(label_ExchangeRate, string.Format("{0}", itemCount));
-            }
+            UIUtil.SetLabel(label_OwnItemCount, ownItemCount.ToString());
+            UIUtil.SetLabel(label_ExchangeRate, string.Format("{0}", itemCount));
         }
     }
     /// <summary>

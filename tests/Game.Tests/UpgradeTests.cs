@@ -453,6 +453,34 @@ namespace Game.Tests
 				Stop(server);
 			}
 		}
+
+		[Fact]
+		public void AnExchangeWhoseMaterialIsAllUsedShowsNoneOwned()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterLobby(server, "upgrade-test-exchange-none");
+				Live<MainMenuSceneUI>().OnMail();
+				StepUntil(() => Live<MailBoxSceneUI>() != null);
+				Live<MailBoxSceneUI>().OnExchange();
+				StepUntil(() => Live<ItemExchangeUI>() != null && Live<ItemExchangeUI>().GetComponentsInChildren<ItemExchangeItemUI>().Length == 2);
+				ItemExchangeItemUI[] rows = Live<ItemExchangeUI>().GetComponentsInChildren<ItemExchangeItemUI>();
+
+				// All three stamina items go for exp items; the package, of the same material, then shows none owned.
+				rows[1].OnClickExchangeBtn();
+				Live<ItemExchangeBoxUI>().OnClickExchange();
+				StepUntil(() => Singleton<ItemManager>.Inst.GetItemByItemID(75000003) == null);
+				rows[0].OnClickExchangeBtn();
+				ItemExchangeBoxUI box = Live<ItemExchangeBoxUI>();
+				StepUntil(() => box.transform.Find("label_OwnItemCount").GetComponent<UILabel>().text == "0");
+				Assert.Equal("0", box.transform.Find("input_ExchangeItemCount").GetComponent<UIInput>().value);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
 	
 		[Fact]
 		public void CombineTakesThreePiecesAndIsNotSentWithTwo()
