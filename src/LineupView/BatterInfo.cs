@@ -16,7 +16,7 @@ namespace LineupView
 		{
 			playerBase = player;
 			orderName = GetOrderName(player, index);
-			record = ((rec == null) ? "-" : rec.AVG.ToString("-"));
+			record = ((rec == null) ? "-" : rec.AVG.ToString(".000"));
 		}
 
 		private string GetOrderName(PlayerBase player, int index)
