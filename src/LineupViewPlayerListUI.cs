@@ -323,7 +323,7 @@ public class LineupViewPlayerListUI : UIBase
         StaffBase coach = null;
 
         // Null entries are skipped. The last manager wins, and the coach slot takes the last
-        // pitcher or batter coach, whichever comes later, regardless of bPitcher.
+        // pitcher coach when bPitcher is set, otherwise the last batter coach.
         while (true)
         {
             if (i >= staffs.Count)
@@ -337,9 +337,9 @@ public class LineupViewPlayerListUI : UIBase
 
             if (staffs[i].staffPosition == Staff.Position.Manager)
                 manager = staffs[i];
-            else if (staffs[i].staffPosition == Staff.Position.Pitcher)
+            else if (staffs[i].staffPosition == Staff.Position.Pitcher && bPitcher)
                 coach = staffs[i];
-            else if (staffs[i].staffPosition == Staff.Position.Batter)
+            else if (staffs[i].staffPosition == Staff.Position.Batter && !bPitcher)
                 coach = staffs[i];
 
             i++;
