@@ -7,7 +7,7 @@ using hive;
 public static class BuildConfig
 {
 	/// <summary>
-	/// Compared, dots removed, with the market config's mustUpdate version.
+	/// Compared part by part, split on its dots, with the market config's mustUpdate version.
 	/// </summary>
 	public const string VersionName = "1.0.0";
 

@@ -53,13 +53,13 @@ public class LoginStateCDNCheck : LoginState
             LoadAppConfig();
 
             // 설정 처리
-            ConfigrationSetting();
+            if (ConfigrationSetting() == false) return;
 
             // hive sdk 초기화
             HIVEUnityPlugin.InitPlugin();
 
-            // A failed load above sets Error but does not return from Enter, so the later steps
-            // still run.
+            // A failed load or a required update makes ConfigrationSetting return false, and Enter
+            // stops before this point.
             ChangeState(LoginSceneSeq.PatchComplete, false);
         }
     }
@@ -88,8 +88,13 @@ public class LoginStateCDNCheck : LoginState
         // 서버 설정 체크
         if (loadComplete == false) yield break;
 
+        marketConfig = s_configData.GetConfigJson<MarketConfigJson>(E_CONFIG_JSON.MarketConfigJson)?.GetMarketConfig(BuildConfig.buildMarket);
+        var serverConfigJson = s_configData.GetConfigJson<ServerConfigJson>(E_CONFIG_JSON.ServerConfigJson);
+        serverConfig = serverConfigJson?.GetConfig(serverConfigJson.selected_config);
+        appConfig = s_configData.GetConfigJson<AppConfigJson>(E_CONFIG_JSON.AppConfigJson);
+
         // 설정 처리
-        ConfigrationSetting();
+        if (ConfigrationSetting() == false) yield break;
 
         ChangeState(LoginSceneSeq.HiveInit, false);
     }
@@ -199,27 +204,24 @@ public class LoginStateCDNCheck : LoginState
     }
 
     /// <summary>
-    /// Returns true only after the game server address is set. It returns false when the market or
-    /// app config is missing or when an update is required.
+    /// Returns true only after the game server address is set. It returns false when the market,
+    /// app or server config is missing or when an update is required.
     /// </summary>
     private bool ConfigrationSetting()
     {
         // 설정 처리
         if (marketConfig != null)
         {
-            if (appConfig != null)
+            if (appConfig != null && serverConfig != null)
             {
                 // 업데이트 체크
                 if (string.IsNullOrEmpty(marketConfig.mustUpdate) == false)
                 {
-                    // Dots are stripped and the digits read as one number, so "1.2.3" gives 123;
-                    // int.Parse throws if any other non-digit is left.
-                    int cur_version = int.Parse(BuildConfig.VersionName.Replace(".", string.Empty));
-                    // Dashes are stripped the same way, so "1-2-3" gives 123 and the two can be
-                    // compared.
-                    int need_version = int.Parse(marketConfig.mustUpdate.Replace("-", string.Empty));
+                    // The build version is split on dots and the listed version on dashes, and the
+                    // parts are compared one by one as numbers; int.Parse throws on a non-number part.
+                    int version_cmp = CompareVersion(BuildConfig.VersionName.Split('.'), marketConfig.mustUpdate.Split('-'));
                     // A build equal to the listed version is also blocked, not only an older one.
-                    if (cur_version <= need_version)
+                    if (version_cmp <= 0)
                     {
                         sceneUI.UpdateStateMsg(marketConfig.mustUpdateMessage);
                         MessageBoxUI.Open(MsgType.OK, AppMaster.OnUpdateVersion, NotiType.Alert, null, marketConfig.mustUpdateMessage);
@@ -237,5 +239,16 @@ public class LoginStateCDNCheck : LoginState
         }
 
         return false;
+    }
+
+    private static int CompareVersion(string[] cur, string[] need)
+    {
+        for (int i = 0; i < Math.Max(cur.Length, need.Length); i++)
+        {
+            int c = i < cur.Length ? int.Parse(cur[i]) : 0;
+            int n = i < need.Length ? int.Parse(need[i]) : 0;
+            if (c != n) return c.CompareTo(n);
+        }
+        return 0;
     }
 }
