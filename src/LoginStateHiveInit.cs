@@ -103,6 +103,8 @@ public class LoginStateHiveInit : LoginState
             if (Singleton<Garlania.Social.Social>.Inst.IsAuthenticated())
             {
                 Debug.Log(Module1.ke<string>(669731415u));
+                HiveManager.SetAuthInitResult(authInitResult);
+                Auth.checkMaintenance(true, OnAuthMaintenance);
             }
             else
             {
