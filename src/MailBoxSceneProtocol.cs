@@ -356,7 +356,7 @@ public class MailBoxSceneProtocol : IProtocol
 
 			((InventoryGroupScene)scene.sceneMgr.Find(MailBoxSubScene.Type.Inventory)).RefreshInven();
 
-			MessageItemBoxExUI.OpenDialog(info.useItemID, info.useCount, MsgType.Ok, null, NotiType.Notification, null, string.Format(Module1.kf<string>(4264849468u), Manage.Utility.GetString(itemInfo.itemName), Manage.Utility.GetString(981019)));
+			MessageItemBoxExUI.OpenDialog(info.useItemID, info.useCount, MsgType.Ok, null, NotiType.Notification, null, string.Format(Module1.kf<string>(4264849468u), (itemInfo != null ? Manage.Utility.GetString(itemInfo.itemName) : string.Empty), Manage.Utility.GetString(981019)));
 		}
 	}
 	#endregion
