@@ -59,6 +59,10 @@ public class MainShopNoticeUI : UIBase
 				lstNotice.Add(item);
 			}
 		}
+		if (currGoodsIndex >= lstNotice.Count)
+		{
+			currGoodsIndex = 0;
+		}
 	}
 
 	private void UpdateNoticeString()
