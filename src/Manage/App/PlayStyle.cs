@@ -27,9 +27,11 @@ namespace Manage.App {
                 useItemUID = data.uID;
             }
             List<ItemData> itemDataList = null;
+            useItemInvenUID = 0;
+            useItemCount = 0;
             // An inventory item, when present, overrides the table entry, so the request names a
-            // held item. These fields are static and only assigned when a source is found, so
-            // values from an earlier call stay otherwise.
+            // held item. These fields are static; the inventory fields are cleared above so that
+            // values from an earlier call do not carry over.
             if (Singleton<ItemManager>.Inst.GatherItemByEffCategory((int)ITEM_EFFECT_CATEGORY.PlayStyleChangeItem, out itemDataList) && 0 < itemDataList.Count) {
                 useItemUID = itemDataList[0].nItemID;
                 useItemInvenUID = itemDataList[0].nUniqueID;
