@@ -88,7 +88,7 @@ namespace Manage
 			double num4 = (double)num2 * num3;
 			// The format string is built from the precision digit itself, so it changes with
 			// precision.
-			text = "##0." + precision.ToString() + "%";
+			text = "{0:F" + precision.ToString() + "}%";
 			result = string.Format(text, num4);
 			return result;
 		}
@@ -101,7 +101,7 @@ namespace Manage
 			int num2 = (int)(num * Math.Pow(10.0, (double)precision) * 100.0);
 			double num3 = Math.Pow(10.0, (double)(-(double)precision));
 			double num4 = (double)num2 * num3;
-			string str = "##0." + precision.ToString() + "%";
+			string str = "{0:F" + precision.ToString() + "}%";
 			return string.Format(str, num4);
 		}
 
