@@ -16,15 +16,13 @@ namespace Match
 		public ChangeType changeType { get; set; }
 
 		/// <summary>
-		/// Incoming pitchers sort first, then player changes ahead of position changes; only left
-		/// is inspected.
+		/// Incoming pitchers sort first, then player changes ahead of position changes.
 		/// </summary>
 		public static int SortDefense (ChangeViewData left, ChangeViewData right)
 		{
-			if (left.inPlayer.playerRole == E_PLAYER_POSITION.ePP_P)
-				return -1;
-			else
-				return left.changeType == ChangeType.PlayerChange ? -1 : 1;
+			int leftRank = left.inPlayer.playerRole == E_PLAYER_POSITION.ePP_P ? 0 : (left.changeType == ChangeType.PlayerChange ? 1 : 2);
+			int rightRank = right.inPlayer.playerRole == E_PLAYER_POSITION.ePP_P ? 0 : (right.changeType == ChangeType.PlayerChange ? 1 : 2);
+			return leftRank.CompareTo (rightRank);
 		}
 
 		/// <summary>
@@ -32,10 +30,12 @@ namespace Match
 		/// </summary>
 		public static int SortAttack (ChangeViewData left, ChangeViewData right)
 		{
-			if (left.inPlayer.playerRole == E_PLAYER_POSITION.ePP_BATTER)
-				return -1;
+			bool leftBatter = left.inPlayer.playerRole == E_PLAYER_POSITION.ePP_BATTER;
+			bool rightBatter = right.inPlayer.playerRole == E_PLAYER_POSITION.ePP_BATTER;
+			if (leftBatter == rightBatter)
+				return 0;
 			else
-				return 1;
+				return leftBatter ? -1 : 1;
 		}
 
 		public enum ChangeType
