@@ -84,7 +84,8 @@ namespace Match
                 // 調整値 - 球数補正
                 float decrease = GameRuleTBL.GetData(GameRuleData.RECOVERY_INN_VARIABLE_DECREASE_CON);
                 // 調整値 - アウト補正
-                float val = recoverySituation * defenseTeam.pitcher.playerBase.pitchCount * decrease / defenseTeam.pitcher.pitcherRec.GetRecord(PitcherRecord.Type.Outs) / basicVar;
+                var outs = defenseTeam.pitcher.pitcherRec.GetRecord(PitcherRecord.Type.Outs);
+                float val = outs > 0 ? recoverySituation * defenseTeam.pitcher.playerBase.pitchCount * decrease / outs / basicVar : 0.0f;
                 // 調整値
                 defenseTeam.pitcher.StaminaValue += Mathf.Min((basic + val) * rate, limit);
             }
