@@ -292,7 +292,7 @@ namespace Match
                         Instance.matchProtocol.OnSend_N_MATCH_STATUS(MatchStatus.ChangePlayerComplete);
                     break;
                 case StateType.Pause:
-                    if (gameInfo.isMyPause == false)
+                    if (gameInfo.isMyPause == true)
                     {
                         gameInfo.isMyPause = false;
                         Instance.matchProtocol.OnSend_N_MATCH_PAUSE(false, false); 
