@@ -218,8 +218,6 @@ namespace Match
 					isCalcTime = false;
 				}
 				
-				hrDir.Reset();
-				
 				if (rand == 0)
 				{
 					hrDir.left = true;
