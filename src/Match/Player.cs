@@ -1058,7 +1058,7 @@ namespace Match
 			// depends on this.
 			if( playerBase == null )return null;
 			
-			if( playerBase.equipment.setEquips.Count != 1 )return null;
+			if( playerBase.equipment.setEquips.Count == 0 )return null;
 
 			List<int> setIDs = null;
 			for(int i = 0; i < playerBase.equipment.setEquips.Count; i++){
