@@ -52,6 +52,7 @@ namespace Match
 
 				//初期化
 				batter.playerBase.badgeStatus.Reset();
+				batter.playerStatus.RefreshStatus();
 
 				// The status was reset just above, so a repeated refresh rebuilds the bonuses
 				// instead of stacking them.
@@ -76,6 +77,7 @@ namespace Match
 
 				//初期化
 				pitcher.playerBase.badgeStatus.Reset();
+				pitcher.playerStatus.RefreshStatus();
 
 				for ( int ii = 0; ii < ability.Length; ii++ )
 				{
