@@ -270,6 +270,8 @@ public class MatchBatterSituationItem : UIBase
             return;
         }
 
+        SetActive(true);
+
         //====================
         // Base
         //====================
