@@ -480,7 +480,7 @@ public class MatchBatterUI : UIManager, Match.IGameStateUI
     /// <param name="type">Type.</param>
     private void OnBuntRelease(Match.BuntType type)
     {
-        gameInterface.OnReleaseBunt(Match.BuntType.Left);
+        gameInterface.OnReleaseBunt(type);
 
         // バッティング ポイント表示.
         if (batterPointUI != null)
