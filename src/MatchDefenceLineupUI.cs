@@ -99,7 +99,7 @@ public class MatchDefenceLineupUI : UIBase, IGameStateUI {
 				unit_TeamAbility[i].Apply( ability );
 			}
 		}
-		if( team.teamInfo.teamAbilityIDs.Length < 3 ){
+		if( team.teamInfo.teamAbilityIDs.Length < 5 ){
 			return;
 		}
 		// 4はスタッフ
