@@ -129,7 +129,7 @@ public class MatchOffenceLineupUI : UIBase, Match.IGameStateUI
 				this.unit_TeamAbility[i].Apply(data);
 			}
 		}
-		if (this.team.teamInfo.teamAbilityIDs.Length < 3)
+		if (this.team.teamInfo.teamAbilityIDs.Length < 5)
 		{
 			return;
 		}
