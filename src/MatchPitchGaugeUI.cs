@@ -59,7 +59,7 @@ public class MatchPitchGaugeUI : UIBase, IGameStateUI
 		public float CalcPitchValue( PitchRelease release, float value )
 		{
 			float		fillAmount		= ( null != sprite_Gauge[ ( int )release ] ? sprite_Gauge[ ( int )release ].fillAmount : 1.0f );
-			float		width			= ( 0.0f < widths[ ( int )release ] ? widths[ ( int )release ] : 0.0f );
+			float		width			= ( 0.0f < widths[ ( int )release ] ? widths[ ( int )release ] : 1.0f );
 
 			return Mathf.Max( 0.0f, ( value + fillAmount - 1.0f ) / width );
 		}
@@ -230,7 +230,8 @@ public class MatchPitchGaugeUI : UIBase, IGameStateUI
 
         OnUpdate(currValue);
 
-		if( null != onFinish )
+		// OnUpdate has already called onFinish when it judged Fail.
+		if( null != onFinish && ( item_GaugeGroup == null || pitchRelease != PitchRelease.Fail ) )
 			onFinish();
 
 		JudgeReuslt();
