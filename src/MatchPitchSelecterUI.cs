@@ -254,7 +254,7 @@ public class MatchPitchSelecterUI : UIBase, IGameStateUI
 		if (pitchStat == null)
 			return;
 
-		item_Selected.SetActive(pitchStat.isValid);
+		item_Selected.SetActive(bNext && pitchStat.isValid);
 		item_Selected.SetName(pitchStat.pitchID);
 		item_Selected.SetRank(pitchStat.average);
 		item_Selected.SetRankLabelColor(true);
