@@ -56,6 +56,7 @@ public class MatchPitcherSituationItem : UIBase
         if (progress_Stamina != null)
         {
             // The bar takes a value from 0 to 1, so a StaminaRate of 0.75 fills three quarters.
+            UIUtil.SetActive(progress_Stamina, true);
             UIUtil.SetProgressBar(progress_Stamina, (1) * player.StaminaRate);
         }
 
