@@ -161,7 +161,7 @@ public class MatchPlayerChangeUI : UIBase, IGameStateUI
 		if (gameMgr.gameInfo.isOtherPause)
 		{
 			// 다른 아무것도 안하는 창으로 만들어준다.
-			stateMgr.ChangeState(PopupState.Waiting);
+			ChangeState(PopupState.Waiting);
 		}
 		else
 		{
