@@ -333,6 +333,7 @@ public class MatchRelayHitResultUI : UIBase, RelayEffect, Match.IGameStateUI
         //결과 재설정
         isPlaying = true;
 
+        Reset();
         Apply();
     }
 
