@@ -45,9 +45,10 @@ public class MatchRelayPitcherSituationUI : UIBase, IGameStateUI
 
         UIUtil.SetActive(item_relayPitcher, true);
 
-        // The panel is shown but not filled until SetPlayer has stored a pitcher. The stored
+        // When SetPlayer has not stored a pitcher yet, the current defense pitcher is taken. The stored
         // pitcher is replaced when the defense pitcher differs by instance or by playerID.
-        if (curPitcher == null) return;
+        if (curPitcher == null)
+            curPitcher = gameMgr.defenseTeam.pitcher;
 
         //수비팀 투수가 바뀌었다면 현재 투수를 갱신
         if (!ReferenceEquals(curPitcher.playerBase, gameMgr.defenseTeam.pitcher.playerBase)
@@ -82,8 +83,7 @@ public class MatchRelayPitcherSituationUI : UIBase, IGameStateUI
                 // faced no batter yet, which is only at the game's opening.
                 if (gameInfo.inning == 1)
                 {
-                    // curPitcher is dereferenced here, so SetPlayer must have run before
-                    // BatterAdmission.
+                    // curPitcher is dereferenced here; Apply above has already filled it.
                     if (curPitcher.pitcherRec.GetRecord(PitcherRecord.Type.OpponentBat) == 0)
                     {
                         if (item_relayPitcher != null)
