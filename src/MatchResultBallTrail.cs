@@ -12,6 +12,8 @@ public class MatchResultBallTrail
 	/// </summary>
 	bool isActive;
 
+	bool isRootActive;
+
     public void Apply()
     {
         if (ballTrail == null) return;
@@ -47,9 +49,9 @@ public class MatchResultBallTrail
     }
 	public void SetActive(bool bActive)
 	{
-		if(isActive == bActive) return;
+		if(isRootActive == bActive) return;
 
-		isActive = bActive;
+		isRootActive = bActive;
 
 		UIUtil.SetActive(root, bActive);
 	}
