@@ -42,7 +42,7 @@ public class MatchSituationListUI : UIBase {
 		List<Match.GameSituationInfo> listSituation = gameSituation.GetListToInning(gameInfo.gameScore.inning, inningType);
 		if (listSituation != null)
 		{
-			int maxShow = 3;
+			int maxShow = Math.Min(3, listSituation.Count);
 			// Applies the last up-to-three entries oldest first. With 5 entries this shows indexes
 			// 2, 3, 4; with 2 entries maxShow drops to 2 and shows indexes 0 and 1.
 			while(maxShow > 0 && listSituation.Count - maxShow >= 0)
