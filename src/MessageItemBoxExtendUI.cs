@@ -145,14 +145,15 @@ public class MessageItemBoxExtendUI : UIBase {
 	}
 
 	/// <summary>
-	/// Hides the popup first, then fires the callback once and clears it, so a later close or click
+	/// Hides the popup first, then clears the callback and fires it once, so a later close or click
 	/// cannot report a second choice for the same dialog.
 	/// </summary>
 	private void OnMessage(MsgID msgID)
 	{
 		SetActive(false);
-		if (onMessage != null) onMessage(msgID);
+		dgMsgInvoke invoke = onMessage;
 		onMessage = null;
+		if (invoke != null) invoke(msgID);
 	}
 
 	/// <summary>
@@ -170,8 +171,8 @@ public class MessageItemBoxExtendUI : UIBase {
 	public void OnClick_Ok()
 	{
 		AppSound.PlayUISound(UIEffectSound.Ok);
-		OnMessage(MsgID.Ok);
 		UIUtil.SetActive(this, false);
+		OnMessage(MsgID.Ok);
 	}
 
 	public void OnClick_Cancel()
