@@ -126,7 +126,7 @@ public class MessageItemCostBoxUI : UIBase
 	}
 
 	/// <summary>
-	/// Hides the dialog before invoking the handler, then drops it, so the callback fires at most
+	/// Hides the dialog and drops the handler before invoking it, so the callback fires at most
 	/// once per Apply even if both a click and a close arrive.
 	/// </summary>
 	private void OnMessage(MsgID msgID)
@@ -134,8 +134,9 @@ public class MessageItemCostBoxUI : UIBase
 		SetActive(active: false);
 		if (onMessage != null)
 		{
-			onMessage(msgID);
+			dgMsgInvoke handler = onMessage;
 			onMessage = null;
+			handler(msgID);
 		}
 	}
 
