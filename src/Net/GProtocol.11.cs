@@ -339,6 +339,7 @@ namespace Net
             }
             else
             {
+                WaitingUI.Active(false);
                 var friendIndex = reader.ReadInt32();
                 data = friendMgr.RemoveFriend( FriendType.Request, friendIndex );
             }

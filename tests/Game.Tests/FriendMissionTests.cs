@@ -87,6 +87,37 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFriendRequestCancelledFromTheRelationScreenGoesAndFreesTheScreen()
+		{
+			server::GameServer.Server server = null;
+			try
+			{
+				server = ToLobby("friend-cancel-team", "Cancel Team");
+				FriendList requests = Singleton<FriendManager>.Inst.GetFriends(FriendType.Request);
+				FriendList responds = Singleton<FriendManager>.Inst.GetFriends(FriendType.Respond);
+				Live<MainMenuSceneUI>().OnFriend();
+				StepUntil(() => AppScene.scene is FriendScene && responds.friendCount == 1);
+				Live<FriendSceneUI>().GetComponentsInChildren<UIInput>(true).First().value = "iron bats";
+				Live<FriendSceneUI>().OnSearchFriend();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => requests.friendCount == 1 && Live<WaitingUI>() == null);
+
+				// The request, cancelled from the relation screen, goes; the waiting veil goes with the answer.
+				Live<FriendSceneUI>().stateChange(FriendSubScene.Type.relation);
+				StepUntil(() => Live<FriendRelationSceneUI>() != null && Live<FriendRelationSceneUI>().onCancel != null);
+				Live<FriendRelationSceneUI>().onCancel(requests[0]);
+				StepUntil(() => requests.friendCount == 0 && Live<WaitingUI>() == null);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				if (server != null)
+					server.Stop();
+			}
+		}
+
+		[Fact]
 		public void FriendshipPointsAreSentAndReceived()
 		{
 			server::GameServer.Server server = null;
