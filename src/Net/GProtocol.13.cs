@@ -318,7 +318,7 @@ namespace Net
 		}
 		public static Result OnRecv_A_HOMERUNMODE_START( PacketRead reader )
 		{
-			Packet.Unlock( PROTOCOL_TYPE.A_HOMERUNMODE_START );
+			Packet.Unlock( PROTOCOL_TYPE.R_HOMERUNMODE_START );
 			WaitingUI.Active( false );
 
 			byte state = reader.ReadByte();
