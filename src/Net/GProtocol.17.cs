@@ -322,6 +322,9 @@ namespace Net
             // read so the reader stays aligned, but they are dropped.
             scouter = scoutMgr.GetScouterByKind(btScoutKind);
 
+            if (scouter != null)
+                scouter.lstPlayerData.Clear();
+
             while (nIndex < btCount)
             {
                 player = new ScouterPlayer();
