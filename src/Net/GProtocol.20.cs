@@ -236,7 +236,13 @@ namespace Net
                 PacketWriter writer = netMgr.PacketEx(PROTOCOL_TYPE.R_SEASON_BREAKTIME, PACKET_ENCRYPT_TYPE.pET_NONE);
                 writer.Serialize((byte)seasonMgr.playRoster);
                 MatchPlaying matchPlaying = seasonMgr.pennantRace.matchPlaying;
-                writer.Serialize((byte)matchPlaying.roundMatches.Count);
+                int validCount = 0;
+                foreach (MatchPlay countedMatch in matchPlaying.roundMatches)
+                {
+                    if (countedMatch.matchResult.isValid)
+                        ++validCount;
+                }
+                writer.Serialize((byte)validCount);
 
                 using (var iter = matchPlaying.roundMatches.GetEnumerator())
                     for (MatchPlay matchPlay; iter.MoveNext(); )
