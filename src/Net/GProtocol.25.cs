@@ -108,7 +108,6 @@ namespace Net
 					int statusType = reader.ReadByte();
 					int statusValue = reader.ReadByte();
 
-					if (player == null)
 					{
 						Match.HRDerbyPlayer derbyPlayer = sHRDerbyMgr.players.GetPlayer(derbyNumber);
 						player = (derbyPlayer != null) ? derbyPlayer.player : null;
@@ -242,7 +241,10 @@ namespace Net
 				}
 
 				if (writer.SendPacketEx() == false)
+				{
+					Packet.Unlock(PROTOCOL_TYPE.R_SEASON_HRDERBY_START);
 					return Result.Failed;
+				}
 
 				// The waiting UI is shown only after a successful send. The reply handler hides it
 				// again.
@@ -380,7 +382,10 @@ namespace Net
 				writer.Serialize(round.awayPlayer.simulCount);
 
 				if (writer.SendPacketEx() == false)
+				{
+					Packet.Unlock(PROTOCOL_TYPE.R_SEASON_HRDERBY_MATCHSTART);
 					return Result.Failed;
+				}
 
 				WaitingUI.Active(true);
 
