@@ -280,6 +280,8 @@ namespace Net
 
                 if ( packetWriter.SendPacketEx() == false )
                 {
+                    Packet.Unlock( PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INNING_END );
+                    WaitingUI.Active(false);
                     return Result.Failed;
                 }
                 return Result.OK;
@@ -404,7 +406,7 @@ namespace Net
         }
 
         /// <summary>
-        /// Has no payload. The lock blocks a second save until the reply arrives.
+        /// Has no payload. The lock blocks a second save until the reply arrives or the send fails.
         /// </summary>
         static public Result OnSend_R_TURNVERSUS_MATCH_SAVE()
         {
@@ -419,6 +421,8 @@ namespace Net
                 if ( packetWriter.SendPacketEx() == false )
                 {
                     UnityEngine.Debug.LogError( "[OnSend_R_TURNVERSUS_MATCH_SAVE] error" );
+                    Packet.Unlock( PROTOCOL_TYPE.R_TURNVERSUS_MATCH_SAVE );
+                    WaitingUI.Active(false);
                     return Result.Failed;
                 }
 
@@ -454,6 +458,8 @@ namespace Net
 
                 if (packetWriter.SendPacketEx() == false)
                 {
+                    Packet.Unlock(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_PUSH);
+                    WaitingUI.Active(false);
                     return Result.Failed;
                 }
 
