@@ -24,13 +24,18 @@ namespace Net
             }
 
             // If this request is still pending, the lock fails and nothing is sent. The lock is
-            // released only by the matching OnRecv handler.
+            // released by the matching OnRecv handler or a failed send.
             if (!Packet.Lock(PROTOCOL_TYPE.R_VERSUS_HISTORY)) return Result.Locked;
 
             WaitingUI.Active(true);
             var writer = netMgr.PacketEx(PROTOCOL_TYPE.R_VERSUS_HISTORY);
             writer.Serialize((byte)month);
-            if (!writer.SendPacketEx()) return Result.Failed;
+            if (!writer.SendPacketEx())
+            {
+                Packet.Unlock(PROTOCOL_TYPE.R_VERSUS_HISTORY);
+                WaitingUI.Active(false);
+                return Result.Failed;
+            }
             return Result.OK;
         }
         public static Result OnRecv_A_VERSUS_HISTORY(PacketRead reader, out Versus.eModeType modeType)
