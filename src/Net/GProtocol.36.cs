@@ -23,13 +23,13 @@ public static partial class GProtocol {
     /// <param name="versusMode">0:일반, 1:랭킹</param>
     /// <returns></returns>
     public static Result OnSend_R_USER_JOIN(string playerID, string versionName, byte buildMarket, byte versusMode) {
-        // Only one join request may be in flight. A second call returns Locked until the reply or
-        // a match re-creation unlocks R_USER_JOIN.
+        // Only one join request may be in flight. A second call returns Locked until the reply, a
+        // failed send or a match re-creation unlocks R_USER_JOIN.
         if (!Packet.Lock(PROTOCOL_TYPE_AX.R_USER_JOIN)) {
             return Result.Locked;
         }
 
-        // The waiting overlay stays up until OnRecv_A_USER_JOIN hides it.
+        // The waiting overlay stays up until OnRecv_A_USER_JOIN hides it, or the send fails.
         WaitingUI.Active(true);
 
         var writer = Singleton<NetworkManager>.Inst.PacketEx(PROTOCOL_TYPE_AX.R_USER_JOIN, PACKET_ENCRYPT_TYPE.pET_NONE);
@@ -41,7 +41,13 @@ public static partial class GProtocol {
         writer.Serialize(buildMarket);
         writer.Serialize(versusMode);
 
-        return writer.SendPacketAx() ? Result.OK : Result.Failed;
+        if (writer.SendPacketAx()) {
+            return Result.OK;
+        }
+
+        Packet.Unlock(PROTOCOL_TYPE_AX.R_USER_JOIN);
+        WaitingUI.Active(false);
+        return Result.Failed;
     }
 
     #endregion
