@@ -171,6 +171,7 @@ namespace Net
                 // searchCount is a byte, so one page holds at most 255 clubs.
                 resultInfo.lstSearch        = new List<ClubSearch>(searchCount);
                 int joinSendCount           = 0;
+                List<int> joinKeys          = new List<int>();
                 for(int i = 0; i < searchCount; ++i)
                 {
                     // clubBase starts as null and is allocated by OnRead_ClubDetail.
@@ -194,18 +195,20 @@ namespace Net
                     // example, with joinSendCount 2, only clubs 0 and 1 are considered.
                     if (joinSendCount < resultInfo.joinSendCount)
                     {
-                        for(int j = 0; j < resultInfo.lstSearch.Count; ++j)
-                        {
-                            if (resultInfo.lstSearch[j].clubKey != joinIdx)
-                                continue;
-
-                            resultInfo.lstSearch[j].isWait = true;
-                        }
+                        joinKeys.Add(joinIdx);
 
                         ++joinSendCount;
                     }
 
                     resultInfo.lstSearch.Add(search);
+                }
+
+                for(int j = 0; j < resultInfo.lstSearch.Count; ++j)
+                {
+                    if (!joinKeys.Contains(resultInfo.lstSearch[j].clubKey))
+                        continue;
+
+                    resultInfo.lstSearch[j].isWait = true;
                 }
             }
 
