@@ -237,6 +237,7 @@ namespace Net
 				// search.
 				if ( d == null || d.uniqueID != seq )
 				{
+					d = null;
 					foreach ( xPlayerData _d in list )
 					{
 						if ( _d.uniqueID == seq )

@@ -316,6 +316,7 @@ namespace Net
                 // match means the list is searched only when the ID changes.
                 if (hitter == null || hitter.uniqueID != playerID)
                 {
+                    hitter = null;
                     _enum = list.GetEnumerator();
                     while (_enum.MoveNext())
                     {
