@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// One request of each protocol in flight at a time: Lock refuses a protocol that is already
-/// locked, and the handler of its answer calls Unlock.
+/// locked, and the handler of its answer calls Unlock (PacketWriter unlocks one that fails to go out).
 /// </summary>
 public static class Packet
 {

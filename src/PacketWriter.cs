@@ -65,6 +65,10 @@ public class PacketWriter
 		writer.Flush();
 		if (bLog)
 			UnityEngine.Debug.LogFormat("[Send] {0} {1} bytes to {2}", protocol, stream.Length, serverType);
-		return netMgr.Send(serverType, protocol, encrypt, stream.GetBuffer(), (int)stream.Length);
+		if (netMgr.Send(serverType, protocol, encrypt, stream.GetBuffer(), (int)stream.Length))
+			return true;
+		// A request that does not go out gets no answer, so its lock is released here.
+		Packet.Unlock((PROTOCOL_TYPE)protocol);
+		return false;
 	}
 }

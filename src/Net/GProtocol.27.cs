@@ -78,8 +78,8 @@ namespace Net
             writer.Serialize(srcUID);
             writer.Serialize(srcPlayerID);
 
-            // On send failure the lock stays held and the waiting UI stays shown, since only the
-            // receive handler clears them.
+            // On send failure the waiting UI stays shown, since only the receive handler hides it;
+            // the writer releases the lock.
             if (writer.SendPacketEx() == false)
             {
                 return Result.Failed;

@@ -250,8 +250,8 @@ namespace Net
 			WaitingUI.Active( true );
 
 			PacketWriter writer = netMgr.PacketEx( PROTOCOL_TYPE.R_DAILY_UPDATE_ATTENDANCE, PACKET_ENCRYPT_TYPE.pET_NONE );
-			// The send result is not checked. The lock and waiting UI are released only when the
-			// A_ reply is received.
+			// The send result is not checked. The waiting UI is hidden only when the A_ reply is
+			// received; a failed send releases the lock in the writer.
 			writer.SendPacketEx();
 		}
 

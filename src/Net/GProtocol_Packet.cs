@@ -7,7 +7,7 @@ namespace Net {
         /// <summary> #. Message Send </summary>
         public static Result OnSend_R_MAIL_RECV(List<MailData> lstMail) {
             // The lock stops a second claim being sent while one is pending. It is released when
-            // the answer arrives.
+            // the answer arrives or the send fails.
             if (Packet.Lock(PROTOCOL_TYPE.R_MAIL_RECV) == false)
                 return Result.Locked; // message send already running ...
 
@@ -25,8 +25,11 @@ namespace Net {
                 w.Serialize(mail.btConditionValue);
                 w.Serialize(mail.btConditionValue2);
             }
-            if (w.SendPacketEx(false) == false)
+            if (w.SendPacketEx(false) == false) {
+                Packet.Unlock(PROTOCOL_TYPE.R_MAIL_RECV);
+                WaitingUI.Active(false, null);
                 return Result.Failed;
+            }
             return Result.OK;
         }
         public static Result OnRecv_A_MAIL_RECV(PacketRead reader, ref MailOpenInfo openInfo) {
@@ -310,8 +313,11 @@ namespace Net {
 
             WaitingUI.Active(true, null);
             var w = netMgr.PacketEx(PROTOCOL_TYPE.R_MISSION_LOBBY_INFO, PACKET_ENCRYPT_TYPE.pET_NONE);
-            if (w.SendPacketEx(false) == false)
+            if (w.SendPacketEx(false) == false) {
+                Packet.Unlock(PROTOCOL_TYPE.R_MISSION_LOBBY_INFO);
+                WaitingUI.Active(false, null);
                 return Result.Failed;
+            }
             return Result.OK;
         }
     }
