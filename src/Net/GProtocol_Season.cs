@@ -39,8 +39,8 @@ namespace Net
         }
         static public Result OnSend_R_SEASON_INFO()
         {
-            // Lock rejects a second request of this type until its reply unlocks it. The caller
-            // gets Locked instead of a duplicate send.
+            // Lock rejects a second request of this type until its reply or a failed send unlocks
+            // it. The caller gets Locked instead of a duplicate send.
             if (true == Packet.Lock(PROTOCOL_TYPE.R_SEASON_INFO))
             {
                 WaitingUI.Active(true);
@@ -50,6 +50,8 @@ namespace Net
                 }
                 else
                 {
+                    Packet.Unlock(PROTOCOL_TYPE.R_SEASON_INFO);
+                    WaitingUI.Active(false);
                     return Result.Failed;
                 }
             }
@@ -248,6 +250,8 @@ namespace Net
                 }
                 else
                 {
+                    Packet.Unlock(PROTOCOL_TYPE.R_SEASON_START);
+                    WaitingUI.Active(false);
                     return Result.Failed;
                 }
             }
@@ -346,6 +350,8 @@ namespace Net
                 }
                 else
                 {
+                    Packet.Unlock(PROTOCOL_TYPE.R_SEASON_ROUND);
+                    WaitingUI.Active(false);
                     return Result.Failed;
                 }
             }

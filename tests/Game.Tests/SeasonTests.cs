@@ -331,6 +331,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASeasonStartLostWithTheConnectionIsSentAgainAfterLoggingInAgain()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterSeason(server, "season-start-lost-team");
+				StepUntil(() => SubScene() is SeasonCreateScene);
+
+				// The connection is gone when the start is asked: nothing is sent and the waiting overlay goes.
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				((SeasonCreateScene)SubScene()).OnSelectSeasonLevel(2);
+				((SeasonCreateScene)SubScene()).OnCreateSeason();
+				StepUntil(() => Live<SeasonCreateConfirmBoxUI>() != null);
+				Live<SeasonCreateConfirmBoxUI>().OnClick1stBtn();
+				StepUntil(() => Live<WaitingUI>() == null);
+
+				// Logged in again, the start goes out and the season is created.
+				CreateSeason(server, "season-start-lost-team");
+				Assert.Equal(SeasonStatus.Playing, SeasonManager.Inst.status);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void LoggingInAgainBringsTheRunningSeasonBack()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
