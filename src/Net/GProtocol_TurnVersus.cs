@@ -60,7 +60,7 @@ namespace Net
             OnSend_R_TURNVERSUS_MATCH_INFO(uint matchIDx)
         {
             // The lock blocks a second request of this type until OnRecv_A_TURNVERSUS_MATCH_INFO
-            // unlocks it.
+            // or a failed send unlocks it.
             if (Packet.Lock(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INFO) == false)
             {
                 return Result.Locked;
@@ -72,6 +72,8 @@ namespace Net
             writer.Serialize(matchIDx);
             if (writer.SendPacketEx() == false)
             {
+                Packet.Unlock(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INFO);
+                WaitingUI.Active(false);
                 return Result.Failed;
             }
 
@@ -222,7 +224,8 @@ namespace Net
                 {
                     Debug.LogError("Failed to apply matchData !");
                     Debug.Break();
-                    return new Result((int)btRC);
+                    gameMgr.Destroy();
+                    return Result.Failed;
                 }
 
                 // The loader is applied before the player lists are linked and before
@@ -246,7 +249,8 @@ namespace Net
 
                 if (matchResult.ApplyMatchResult(gameMgr) == false)
                 {
-                    return new Result((int)btRC);
+                    gameMgr.Destroy();
+                    return Result.Failed;
                 }
 
                 TurnVersus.MatchInfoEx matchInfo = new TurnVersus.MatchInfoEx();
@@ -286,6 +290,8 @@ namespace Net
             writer.Serialize(matchIDx);
             if (writer.SendPacketEx() == false)
             {
+                Packet.Unlock(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_PLAY);
+                WaitingUI.Active(false);
                 return Result.Failed;
             }
 
