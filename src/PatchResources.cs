@@ -130,6 +130,11 @@ public partial class PatchResources : LoginState
                 }
             }
 
+            if (www.isError || www.downloadHandler.data == null)
+            {
+                return null;
+            }
+
             string resourcesJson;
             using (var stream = new MemoryStream(www.downloadHandler.data))
             using (TextReader reader = new StreamReader(stream, System.Text.Encoding.UTF8))
@@ -458,9 +463,9 @@ public partial class PatchResources : LoginState
     {
         Debug.LogFormat(DEBUG_SAVE_ASSET_BUNDLE, fileName);
 
-        if (!Directory.Exists(PatchDir.assetBundleDir))
+        if (!Directory.Exists(PatchDir.assetBundleDir + "/Resources"))
         {
-            Directory.CreateDirectory(PatchDir.assetBundleDir);
+            Directory.CreateDirectory(PatchDir.assetBundleDir + "/Resources");
         }
 
         // FileMode.Create overwrites any older copy of the bundle.
