@@ -133,7 +133,7 @@ public class PitcherRecord : IRecord
     /// </summary>
     public float ERA  { get { return RecordCalc.ERA(GetRecord(Type.Game), GetRecord(Type.PRuns), GetRecord(Type.Outs)); } }
     public float OBA  { get { return RecordCalc.OBA(GetRecord(Type.PHit), GetRecord(Type.OpponentBat)); } }
-    public float WHIP { get { return RecordCalc.WHIP(GetRecord(Type.Game), GetRecord(Type.Balls), GetRecord(Type.PHit), Inning); } }
+    public float WHIP { get { return RecordCalc.WHIP(GetRecord(Type.Game), GetRecord(Type.BallD), GetRecord(Type.PHit), Inning); } }
 
 
 

@@ -173,7 +173,7 @@ public class TotalRecord : IRecord {
 	/// The innings passed here come from the same summed game and season outs as Inning.
 	/// </summary>
 	public float WHIP{get{ return RecordCalc.WHIP( GetRecord(PitcherRecord.Type.Game),
-		                                           GetRecord(PitcherRecord.Type.Balls),
+		                                           GetRecord(PitcherRecord.Type.BallD),
 		                                           GetRecord(PitcherRecord.Type.PHit),
 		                                           Inning)	; } }
 }
