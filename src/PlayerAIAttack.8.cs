@@ -100,9 +100,9 @@ public partial class PlayerAIAttack : PlayerAI
     {
         float fPlayerSpeed = m_Player.playerStatus.GetStatus(PlayerStatusType.R_SpeedTime);
 
-        // Any explicit expectedIndex uses the first overrun entry; only -1 uses the current
+        // Any explicit expectedIndex selects that overrun entry; only -1 uses the current
         // overrunDataIndex.
-        int overrunIndex = (expectedIndex == -1) ? overrunDataIndex : 0;
+        int overrunIndex = (expectedIndex == -1) ? overrunDataIndex : expectedIndex;
 
         float fSrcParam = m_Player.playerStatus.GetStatus(PlayerStatusType.C_Speed);
 
