@@ -42,7 +42,7 @@ public class PlayerBatterStateHR1B : PlayerStateMachineBase
 			return;
 		}
 
-		PlayerBatterStateHR hit = m_Player.FindStateMachine<PlayerBatterStateHR> ("Run");
+		PlayerBatterStateHR hit = m_Player.FindStateMachine<PlayerBatterStateHR> ("Situation");
 		if (hit == null) {
 			return;
 		}
@@ -145,7 +145,7 @@ public class PlayerBatterStateHR3B : PlayerStateMachineBase
 			return;
 		}
 
-		PlayerBatterStateHR hit = m_Player.FindStateMachine<PlayerBatterStateHR> ("HR");
+		PlayerBatterStateHR hit = m_Player.FindStateMachine<PlayerBatterStateHR> ("Situation");
 
 		if (hit == null) {
 			return;
