@@ -73,6 +73,7 @@ public class PlayerDefenderStateCatch : PlayerStateMachineBase
 		if ( CatchIndex != -1 )
 		{
 			m_Player.aiDefense.HitCatchDelayTime = float.MaxValue;
+			bErrorCatch = false;
 			lookingTarget = m_Player.GetPosition();
 			lookingTarget.y = 0f;
 		}
@@ -88,8 +89,8 @@ public class PlayerDefenderStateCatch : PlayerStateMachineBase
 			}
 		}
 
-		// Once an error catch is flagged, every later entry stops here, before any sound,
-		// scheduling or turning.
+		// Once an error catch is flagged, later entries of that catch stop here, before any
+		// sound, scheduling or turning; the next catch state clears the flag.
 		if ( m_Player.playerObject == null || m_Player.aiDefense == null || bErrorCatch ) return;
 
 		E_DEF_CATCH_TYPE_NEW catchType = CatchActionEnumValue[CatchIndex];
@@ -101,7 +102,7 @@ public class PlayerDefenderStateCatch : PlayerStateMachineBase
 				Match.Instance.gameMgr.gameSound.PlaySound(EffectSoundType.DefenderSliding);
 			}
 		}
-		else if ( m_Player.aiDefense.m_Manager.SIMULATION_TIME_BASE == false )
+		if ( m_Player.aiDefense.m_Manager.SIMULATION_TIME_BASE == false )
 		{
 			if ( m_Player.aiDefense.CheckCatchFailType( m_Player.aiDefense.CurAction ) == false )
 			{
