@@ -95,6 +95,9 @@ public class PlayerDefenderStateCatchEnd : PlayerStateMachineBase
     {
         Vector3 stablePos;
 
+        if (m_Player == null)
+            return;
+
         if (!Utility.IsFloor_NotCheckFromSky(m_Player.GetPosition(), out stablePos))
         {
             // Dropping y makes the pull-back depend only on horizontal distance from the origin.
