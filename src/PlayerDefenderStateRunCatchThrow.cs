@@ -82,7 +82,7 @@ public class PlayerDefenderStateRunCatchThrow : PlayerStateMachineBase
     {
         if (m_Player != null)
         {
-            if (m_Player.aiDefense == null)
+            if (m_Player.aiDefense == null || m_Player.aiDefense.m_Manager == null)
                 return;
 
             // 던진 바로 다음 CatchDelay(이후 캐치 모션 연장 시간)
