@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 
@@ -48,7 +49,7 @@ public class PlayerDefinePositionPenaltyTBL : Singleton<PlayerDefinePositionPena
             {
                 // The nth value goes to index n. More values than MaxCnt fail the load, while
                 // fewer leave the rest at 0.
-                if (!AddData(pos, float.Parse(szWord[pos])))
+                if (!AddData(pos, float.Parse(szWord[pos], CultureInfo.InvariantCulture)))
                 {
                     Debug.LogErrorFormat("{0} Invalid param ({1})", ToString(), (PositionPenaltyType)pos);
                     return false;
