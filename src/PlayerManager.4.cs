@@ -136,7 +136,7 @@ public partial class PlayerManager
         float LHValue = Mathf.Lerp(
             GameConfigTBL.GetData(GameConfigType.BuntZone_Height_Degree_LO),
             GameConfigTBL.GetData(GameConfigType.BuntZone_Height_Degree_HI),
-            ratioL);
+            ratioH);
         // The offset only raises the angle, adding between 0 and the configured amount.
         LHValue += UnityEngine.Random.Range(0f, GameConfigTBL.GetData(GameConfigType.BuntZone_Height_Degree_OFFSET));
 
