@@ -193,7 +193,7 @@ public partial class PlayerManager
         {
             //펜스 판정이 달라지면 원래 타구로 되돌린다
             Debug.LogWarning("@Fence result changed, restore hit ball");
-            ballMgr.MakeHitBall(gameInfo.hitPos, gameInfo.LHValue, gameInfo.LRValue, gameInfo.hitForce, false);
+            ballMgr.MakeHitBall(gameInfo.hitPos, gameInfo.LHValue, gameInfo.LRValue, gameInfo.hitForce, gameInfo.hitSlice, gameInfo.sliceAngle, gameInfo.slicePoint);
 
             if (ballMgr.ballPhysics != null)
                 gameInfo.impactDistance = ballMgr.ballPhysics.GetImpactPosition(0).magnitude;
