@@ -290,6 +290,7 @@ public partial class PlayerRecruitCommonPopupUI : UIBase
     private void Apply(Type type, string btn1Text = "", string btn2Text = "")
     {
         currType = type;
+        isEffectPopup = false;
         ResetGroupUI();
         SetButtonText(btn1Text, btn2Text);
 
@@ -313,7 +314,7 @@ public partial class PlayerRecruitCommonPopupUI : UIBase
             case Type.Scout_Confirm:
                 SetTitle(931018); // 스카우트 출항 확인
                 SetScoutConfirmInfo();
-                // Only these two types set the effect flag. Init and OnClose clear it.
+                // Only these two types set the effect flag. Apply clears it first for every type.
                 isEffectPopup = true;
                 break;
             case Type.PlayerPiece_Exchange:
