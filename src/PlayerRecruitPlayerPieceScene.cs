@@ -130,7 +130,7 @@ public class PlayerRecruitPlayerPieceScene : PlayerRecruitSubScene
                 // The limit text runs from count to count + addValue; a limit of 5 with an add
                 // value of 3 reads 5 to 8.
                 string strValue = Manage.Utility.GetStringFormat(928023, count.ToString(), (count + addValue).ToString());
-                string strMsg = string.Format("{0}\n{1}", Manage.Utility.GetString(928020), Manage.Utility.GetString(928021), strValue);
+                string strMsg = string.Format("{0}\n{1}\n{2}", Manage.Utility.GetString(928020), Manage.Utility.GetString(928021), strValue);
                 MessageBoxUI.Open(MsgType.OkCancel, OnMsgExpandPiece, NotiType.Notification, Manage.Utility.GetString(900088), strMsg, string.Empty, string.Empty, costCash);
             }
         }
