@@ -68,7 +68,7 @@ public class PlayerRecruitPlayerPieceSceneUI : UIManager
         PlayerPieceListItem item = uiPieceExchangeBox.FindPlayerPieceItem(info.slotNo, info.playerUID, info.enchant);
         if (item != null)
         {
-            item.onClickCard = new dgOnUIEvent(OnClickBack);
+            item.onClickCard = new dgOnUIEvent(OnClickCard);
             item.Apply(info, item.SLOT_NO);
             item.onClickExchange = new dgOnClickExchange(OnClickExchange);
         }
@@ -90,6 +90,12 @@ public class PlayerRecruitPlayerPieceSceneUI : UIManager
         // The null check lets clicks arrive before the scene has attached handlers.
         if (onClickExchange != null)
             onClickExchange(slotNo);
+    }
+
+    private void OnClickCard()
+    {
+        if (onClickCard != null)
+            onClickCard();
     }
 
     public void OnClickExpandPiece()
