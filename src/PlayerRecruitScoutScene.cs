@@ -64,7 +64,7 @@ public class PlayerRecruitScoutScene : PlayerRecruitSubScene {
 		
 		// Returns true only when the back press was handled here, by leaving the report view.
 		if( scoutMgr.sceneState == SCOUT_STATE.eSTS_SCOUT_REPORT ){
-			scoutMgr.OnStatus( SCOUT_STATE.eSTS_SCOUT_REPORT );
+			scoutMgr.OnStatus( SCOUT_STATE.eSTS_SCOUT_SEND );
 
 			RefreshScouterInfo();
 
@@ -122,8 +122,8 @@ public class PlayerRecruitScoutScene : PlayerRecruitSubScene {
 		// display.
 		if( second2 <= 0 ){
 			selectOne.IsEmpty = 1;
-			scoutSceneUI.SetScouterTime_Player(second2);
 		}
+		scoutSceneUI.SetScouterTime_Player(second2);
 	}
 	
 	void UpdateFreeScoutTime(){
