@@ -212,7 +212,7 @@ public class PlayerStateMachineBase : StateMachineBehaviour {
                     break;
             }
 
-            m_Player.isUseShadowUpdate = true;
+            m_Player.isUseShadowUpdate = CheckShadowUpdateAnimation(type, stateHash);
         }
     }
     #endregion
