@@ -202,6 +202,8 @@ public class PlayerTradePopupUI : UIBase
         // before any toggle is used.
         if (offerState)
             addCost += ManageTradeCountTBL.GetOfferCost(offerCnt);
+        if (overallState)
+            addCost += GetTradeOverallUpPoint();
 
         Refresh();
     }

@@ -359,6 +359,36 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheTradesOverallUpAddsItsCostToTheGoldShown()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			Bench(server, "team-test-trade-up", 100002, 100005, 100006, 100007);
+			StartInLobby(server, "team-test-trade-up");
+			try
+			{
+				Move(TeamManageSubScene.Type.PlayerTrade);
+				StepUntil(() => Live<WaitingUI>() == null);		// the answers of the offer checks
+				PlayerTradeUI ui = Live<PlayerTradeUI>();
+				ui.OnClickCard(14);
+				ui.OnClickCard(15);
+				ui.OnClickCard(16);
+				ui.OnClick_TradeBtn();
+				StepUntil(() => Live<PlayerTradePopupUI>() != null);
+				PlayerTradePopupUI popup = Live<PlayerTradePopupUI>();
+				UILabel gold = popup.gameObject.FindChildComponentByName<UILabel>("label_GoldCost");
+				int cost = int.Parse(gold.text) + GameCommonTBL.GetData(GameCommonData.TradeOverallUpPoint);
+
+				popup.gameObject.FindChildComponentByName<UIToggle>("toggle_overallUp").value = true;
+				popup.OnClick_OverallUp();
+				StepUntil(() => gold.text == cost.ToString());
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
 		public void TwoBenchCoachesAreTradedForAChosenOfferAndALockedOneIsRefused()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
