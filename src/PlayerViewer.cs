@@ -661,7 +661,27 @@ public class PlayerViewer : MonoBehaviour
         {
             return;
         }
+        listDefaultEquipItem.Remove(uniformData.nShoes);
+        listDefaultEquipItem.Remove(uniformData.nUnderShirtLongL);
+        listDefaultEquipItem.Remove(uniformData.nUnderShirtLongR);
+        listDefaultEquipItem.Remove(uniformData.nUnderShirtHalf);
         uniformData = t_TeamUniformData;
+        if (uniformData.nShoes != -1)
+        {
+            listDefaultEquipItem.Add(uniformData.nShoes);
+        }
+        if (uniformData.nUnderShirtLongL != -1)
+        {
+            listDefaultEquipItem.Add(uniformData.nUnderShirtLongL);
+        }
+        if (uniformData.nUnderShirtLongR != -1)
+        {
+            listDefaultEquipItem.Add(uniformData.nUnderShirtLongR);
+        }
+        if (uniformData.nUnderShirtHalf != -1)
+        {
+            listDefaultEquipItem.Add(uniformData.nUnderShirtHalf);
+        }
 
         // Each non-empty part is loaded before SetTeamEquip uses the new uniform. partsData stays
         // the player's own, while the name texture and back number follow the new uniform.
