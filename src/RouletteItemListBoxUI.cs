@@ -155,6 +155,6 @@ public class RouletteItemListBoxUI : UIBase
             ui.Apply( type );
         }
 
-        return null;
+        return ui;
     }
 }
