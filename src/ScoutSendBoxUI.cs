@@ -145,9 +145,9 @@ public class ScoutSendBoxUI : UIBase
             if(item.SCOUT_KIND != scoutKind)
                 continue;
 
-            // A positive timer shows the item as free at cost 0 and records a WAIT free event in
+            // An expired timer shows the item as free at cost 0 and records a WAIT free event in
             // the manager. The timer is then set to zero, so no time is left to show.
-            if(0 < nTimer)
+            if(nTimer <= 0)
             {
                 item.SetCostInfo(true, 0);
                 scoutMgr.SetScoutFreeEvent(scoutKind, new ScoutFreeEvent((byte)ScoutFreeState.WAIT, 0));
