@@ -159,9 +159,10 @@ namespace Season
 		public static int GetSeasonTeamIDFromPlayerID(int level, int playerID)
 		{
 			// The player-to-team map is rebuilt only when the requested level differs from the
-			// cached one; calls with the same level reuse the map built earlier.
-			if (seasonLevel != level) {
+			// cached one or no map exists yet; calls with the same level reuse the map built earlier.
+			if (seasonLevel != level || dicPlayerTeam == null) {
 				seasonLevel = level;
+				dicPlayerTeam = new Dictionary<int, int>();
 				SeasonSpecData spec = GetSeasonSpecData(level);
 				if (spec != null) {
 					// Capacity is 26 slots per team, so a season with 10 teams reserves 260
