@@ -185,7 +185,14 @@ public class SeasonCreateConfirmBoxUI : UIBase
 		}
 		UIUtil.SetLabel(label_LevelName, levelName);
 		UIUtil.SetLabel(label_GameCountValue, gameCountValue);
-		SetTeamPowerInfo(settingDifficultData.recommendTeamPower);
+		if (settingDifficultData != null)
+		{
+			SetTeamPowerInfo(settingDifficultData.recommendTeamPower);
+		}
+		else
+		{
+			UIUtil.SetLabel(label_RecommendNoti, string.Empty);
+		}
 		if (uiRewardInfo != null)
 		{
 			uiRewardInfo.Apply(level);
