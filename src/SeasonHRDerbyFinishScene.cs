@@ -41,7 +41,7 @@ public class SeasonHRDerbyFinishScene : SeasonSubScene
             {
                 hrRound = hrDerbyMgr.rounds.GetRound((resultRound + 1), tempForedr++);
                 if (null != hrRound && !hrRound.isResult)
-                    isSuccess |= OnResult(hrRound);
+                    isSuccess &= OnResult(hrRound) || hrRound.isUserCtrl;
             } while (null != hrRound);
         }
 
