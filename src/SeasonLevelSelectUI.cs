@@ -99,13 +99,12 @@ public class SeasonLevelSelectUI : UIBase
 				firstLevel = data.difficult;
 			}
 
-			// lastLevel takes the first difficulty seen, then becomes 1 whenever a level with
-			// difficulty 1 follows.
+			// lastLevel takes the first difficulty seen, then ends as the largest difficulty seen.
 			if (0 == lastLevel)
 			{
 				lastLevel = data.difficult;
 			}
-			else if (data.difficult == 1)
+			else if (lastLevel < data.difficult)
 			{
 				lastLevel = data.difficult;
 			}
@@ -223,9 +222,9 @@ public class SeasonLevelSelectUI : UIBase
 			}
 		}
 
-		uiScrollView.grid.GetComponent<UICenterOnChild>().CenterOn(centerObj.transform);
-
 		currLevel += selectState;
+
+		uiScrollView.grid.GetComponent<UICenterOnChild>().CenterOn(centerObj.transform);
 	}
 
 	private void RefreshAutoScrollButton()

@@ -98,6 +98,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheCreateScreensArrowsStepOneLevelAtATimeAndTheRightOneHidesAtTheLast()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterSeason(server, "season-arrows-team");
+				StepUntil(() => SubScene() is SeasonCreateScene && ((SeasonCreateScene)SubScene()).seasonSetInfo.seasonLevel == 4);
+				SeasonCreateScene create = (SeasonCreateScene)SubScene();
+				SeasonLevelSelectUI select = Live<SeasonLevelSelectUI>();
+				foreach (int level in new[] { 3, 2, 3, 4, 5 })
+				{
+					if (level < create.seasonSetInfo.seasonLevel)
+						select.OnClickPrev();
+					else
+						select.OnClickNext();
+					StepUntil(() => create.seasonSetInfo.seasonLevel == level);
+				}
+				Assert.False(select.gameObject.FindChildComponentByName<UIButton>("button_Right").gameObject.activeSelf);
+				Assert.True(select.gameObject.FindChildComponentByName<UIButton>("button_Left").gameObject.activeSelf);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void ASimulatedSeasonGameUpdatesTheStandings()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
