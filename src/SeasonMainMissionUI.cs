@@ -33,7 +33,7 @@ public class SeasonMainMissionUI : UIBase
 
     Season.MissionManager missionMgr;
     /// <summary>
-    /// Stays None until the first tab change, so the first call to OnClickChangeTab always passes
+    /// Is None until the first tab change after each Apply, so the first call to OnClickChangeTab always passes
     /// the same-tab check.
     /// </summary>
     TabType currentType = TabType.None;
@@ -87,8 +87,9 @@ public class SeasonMainMissionUI : UIBase
         this.missionMgr = seasonMgr.missionMgr;
         {
             this.uiMissionList.Apply(SeasonMainMissionListUI.MissionGroup.TeamMission, seasonMgr.missionMgr);
+            this.currentType = TabType.None;
             // Goes through the tab's event, so it reaches OnClickChangeTab only while the tab
-            // component is enabled and only when TeamMission is not already current.
+            // component is enabled.
             this.uiMissionTab.OnClickTeamMissionTab();
         }
 
