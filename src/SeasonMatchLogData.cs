@@ -91,7 +91,7 @@ public class SeasonMatchLogData : MatchLogUtil, IMatchLogData
     /// Example: matchPoint 10, activePoint 5 and mvpPoint 3, with the rest 0, give 18.
     /// </summary>
     int matchTotal { get { return matchPoint + activePoint + additionPoint + missionPoint + mvpPoint; } }
-    int seriesTotal { get { return seasonMVP + seasonRank + goldenGlove + playerRecord + seriesMVP + seriesMVP + seriesRank; } }
+    int seriesTotal { get { return seasonMVP + seasonRank + goldenGlove + playerRecord + seriesMVP + seriesRank; } }
     /// <summary>
     /// On either kind of row one of the two parts is 0, so this last column equals the other part.
     /// </summary>
