@@ -58,7 +58,7 @@ public class SeasonMatchMissionBoxUI : UIBase {
 				uiTeamInfo.SetUserName(userName);
 				uiPlayerInfo.Apply(player);
 				SetActivePlayer(true);
-				SetActiveTeam(false);
+				SetActiveTeam(true);
 			}
 			else {
 				SetActivePlayer(false);
