@@ -36,7 +36,8 @@ public class SeasonMatchSimulScene : SeasonSubScene
 		}
 
 		Match.Instance.matchSimulator.Start();
-		gameMgr.gameKeeper.ResetSimul();
+		if (null != gameMgr.gameKeeper)
+			gameMgr.gameKeeper.ResetSimul();
 		Match.GameKeeper.OnSend_INGAME_GAMEEND();
 		seasonMgr.OnStatus( SeasonStatus.MatchFinish );
 		sceneMgr.ChangeState( SeasonSubScene.Type.MatchFinish, true );
