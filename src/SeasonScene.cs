@@ -267,18 +267,14 @@ public class SeasonScene : MonoBehaviour, IScene
                     Debug.Break();
                 }
                 seasonMgr.ApplyNextSeries( SeasonSeries.PostSeason_B );
-            }
-
-            if( seasonInfo.seriesType == SeasonSeries.PostSeason_B && seasonInfo.nextSeriesType == SeasonSeries.PostSeason_A ){
+            } else if( seasonInfo.seriesType == SeasonSeries.PostSeason_B && seasonInfo.nextSeriesType == SeasonSeries.PostSeason_A ){
                 seasonMgr.Reset( seasonInfo.nextSeriesType, seasonInfo.nextRoundIndex, SeasonMatchStatus.Waiting );
                 if( seasonInfo.isHasPostSeason == false ){
                     Debug.LogError("post season info is missing.");
                     Debug.Break();
                 }
                 seasonMgr.ApplyNextSeries( SeasonSeries.PostSeason_A );
-            }
-
-            if( seasonInfo.seriesType == SeasonSeries.PostSeason_A && seasonInfo.nextSeriesType == SeasonSeries.PostSeason_S ){
+            } else if( seasonInfo.seriesType == SeasonSeries.PostSeason_A && seasonInfo.nextSeriesType == SeasonSeries.PostSeason_S ){
                 seasonMgr.Reset( seasonInfo.nextSeriesType, seasonInfo.nextRoundIndex, SeasonMatchStatus.Waiting );
                 if( seasonInfo.isHasPostSeason == false ){
                     Debug.LogError("post season is not available.");
