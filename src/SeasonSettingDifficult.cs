@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class SeasonSettingDifficult
@@ -128,9 +129,9 @@ public class SeasonSettingDifficultTBL : Singleton<SeasonSettingDifficultTBL>, I
 					}
 					seasonSettingDifficult.gameCount = int.Parse(columns[index++]);
 					seasonSettingDifficult.gameCountStringID = int.Parse(columns[index++]);
-					// double.Parse with no format provider uses the current culture's decimal
-					// separator.
-					seasonSettingDifficult.rewardRate = double.Parse(columns[index++]);
+					// double.Parse with the invariant culture reads the decimal separator the same
+					// way on every device.
+					seasonSettingDifficult.rewardRate = double.Parse(columns[index++], CultureInfo.InvariantCulture);
 					seasonSettingDifficult.openTerms = int.Parse(columns[index++]);
 					seasonSettingDifficult.openTermsStringID = int.Parse(columns[index++]);
 					seasonSettingDifficult.openTermsValue = int.Parse(columns[index++]);
