@@ -65,7 +65,7 @@ public class BallSpeedTBL : Singleton<BallSpeedTBL>, ITable
             newBallSpeed.ballName = tokens[temp++];
             for (i = 0; i < 111; ++i)
             {
-                newBallSpeed.addBallSpeed[i] = float.Parse(tokens[temp++]);
+                newBallSpeed.addBallSpeed[i] = float.Parse(tokens[temp++], System.Globalization.CultureInfo.InvariantCulture);
             }
             lstData.Add(newBallSpeed);
         }
@@ -88,6 +88,11 @@ public class BallSpeedTBL : Singleton<BallSpeedTBL>, ITable
                 if (150 < stat_Speed)
                 {
                     return ballSpeedData.addBallSpeed[110];
+                }
+
+                if (stat_Speed < 40)
+                {
+                    return ballSpeedData.addBallSpeed[0];
                 }
 
                 return ballSpeedData.addBallSpeed[stat_Speed - 40];

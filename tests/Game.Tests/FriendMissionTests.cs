@@ -87,6 +87,37 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFriendRequestCancelledFromTheRelationScreenGoesAndFreesTheScreen()
+		{
+			server::GameServer.Server server = null;
+			try
+			{
+				server = ToLobby("friend-cancel-team", "Cancel Team");
+				FriendList requests = Singleton<FriendManager>.Inst.GetFriends(FriendType.Request);
+				FriendList responds = Singleton<FriendManager>.Inst.GetFriends(FriendType.Respond);
+				Live<MainMenuSceneUI>().OnFriend();
+				StepUntil(() => AppScene.scene is FriendScene && responds.friendCount == 1);
+				Live<FriendSceneUI>().GetComponentsInChildren<UIInput>(true).First().value = "iron bats";
+				Live<FriendSceneUI>().OnSearchFriend();
+				StepUntil(() => Live<MessageBoxUI>() != null);
+				Live<MessageBoxUI>().OnClickOk();
+				StepUntil(() => requests.friendCount == 1 && Live<WaitingUI>() == null);
+
+				// The request, cancelled from the relation screen, goes; the waiting veil goes with the answer.
+				Live<FriendSceneUI>().stateChange(FriendSubScene.Type.relation);
+				StepUntil(() => Live<FriendRelationSceneUI>() != null && Live<FriendRelationSceneUI>().onCancel != null);
+				Live<FriendRelationSceneUI>().onCancel(requests[0]);
+				StepUntil(() => requests.friendCount == 0 && Live<WaitingUI>() == null);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				if (server != null)
+					server.Stop();
+			}
+		}
+
+		[Fact]
 		public void FriendshipPointsAreSentAndReceived()
 		{
 			server::GameServer.Server server = null;
@@ -171,6 +202,50 @@ namespace Game.Tests
 				// A done mission's reward is taken once.
 				UnityEngine.Object.FindObjectOfType<DailyMissionUI>().OnReward(1);
 				StepUntil(() => missions.GetMissionDailyData(1).isReward);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				if (server != null)
+					server.Stop();
+			}
+		}
+
+		[Fact]
+		public void AchievementScreenMarksTheReachedStepOnItsRowAndItsGroups()
+		{
+			server::GameServer.Server server = null;
+			try
+			{
+				server = ToLobby("achievement-mark-team", "Achievement Mark Team");
+				Live<MainMenuSceneUI>().OnAchievement();
+				AchievementManager achievements = Singleton<AchievementManager>.Inst;
+				StepUntil(() => Live<AchievementUI>() != null && achievements.GetAchievementData(3010101).nProgress == 3);
+
+				// Three games played reach the first achievement's first step: every row shows the mark but the second achievement's.
+				StepUntil(() => Live<AchievementUI>().GetComponentsInChildren<AchievementItem>().Count(x => x.transform.Find("sprite_rewardable").gameObject.activeSelf) == Live<AchievementUI>().GetComponentsInChildren<AchievementItem>().Length - 1);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				if (server != null)
+					server.Stop();
+			}
+		}
+
+		[Fact]
+		public void AchievementScreenListsAGroupOnce()
+		{
+			server::GameServer.Server server = null;
+			try
+			{
+				server = ToLobby("achievement-group-team", "Achievement Group Team");
+				Live<MainMenuSceneUI>().OnAchievement();
+				AchievementManager achievements = Singleton<AchievementManager>.Inst;
+				StepUntil(() => Live<AchievementUI>() != null && achievements.GetAchievementData(3010101).nProgress == 3);
+
+				// The two achievements share their large and middle group: one row for each group, one for each achievement.
+				StepUntil(() => Live<AchievementUI>().GetComponentsInChildren<AchievementItem>().Length == 4);
 			}
 			finally
 			{

@@ -98,6 +98,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheCreateScreensArrowsStepOneLevelAtATimeAndTheRightOneHidesAtTheLast()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterSeason(server, "season-arrows-team");
+				StepUntil(() => SubScene() is SeasonCreateScene && ((SeasonCreateScene)SubScene()).seasonSetInfo.seasonLevel == 4);
+				SeasonCreateScene create = (SeasonCreateScene)SubScene();
+				SeasonLevelSelectUI select = Live<SeasonLevelSelectUI>();
+				foreach (int level in new[] { 3, 2, 3, 4, 5 })
+				{
+					if (level < create.seasonSetInfo.seasonLevel)
+						select.OnClickPrev();
+					else
+						select.OnClickNext();
+					StepUntil(() => create.seasonSetInfo.seasonLevel == level);
+				}
+				Assert.False(select.gameObject.FindChildComponentByName<UIButton>("button_Right").gameObject.activeSelf);
+				Assert.True(select.gameObject.FindChildComponentByName<UIButton>("button_Left").gameObject.activeSelf);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void ASimulatedSeasonGameUpdatesTheStandings()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
@@ -325,6 +353,34 @@ namespace Game.Tests
 			finally
 			{
 				SeasonAutoTool.isTest = false;
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void ASeasonStartLostWithTheConnectionIsSentAgainAfterLoggingInAgain()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterSeason(server, "season-start-lost-team");
+				StepUntil(() => SubScene() is SeasonCreateScene);
+
+				// The connection is gone when the start is asked: nothing is sent and the waiting overlay goes.
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				((SeasonCreateScene)SubScene()).OnSelectSeasonLevel(2);
+				((SeasonCreateScene)SubScene()).OnCreateSeason();
+				StepUntil(() => Live<SeasonCreateConfirmBoxUI>() != null);
+				Live<SeasonCreateConfirmBoxUI>().OnClick1stBtn();
+				StepUntil(() => Live<WaitingUI>() == null);
+
+				// Logged in again, the start goes out and the season is created.
+				CreateSeason(server, "season-start-lost-team");
+				Assert.Equal(SeasonStatus.Playing, SeasonManager.Inst.status);
+			}
+			finally
+			{
 				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
 				server.Stop();
 			}
