@@ -661,27 +661,12 @@ public class PlayerViewer : MonoBehaviour
         {
             return;
         }
-        listDefaultEquipItem.Remove(uniformData.nShoes);
-        listDefaultEquipItem.Remove(uniformData.nUnderShirtLongL);
-        listDefaultEquipItem.Remove(uniformData.nUnderShirtLongR);
-        listDefaultEquipItem.Remove(uniformData.nUnderShirtHalf);
+        // The old uniform's slots leave the default list and the new one's take their place.
+        foreach (int id in new int[] { uniformData.nShoes, uniformData.nUnderShirtLongL, uniformData.nUnderShirtLongR, uniformData.nUnderShirtHalf })
+            listDefaultEquipItem.Remove(id);
         uniformData = t_TeamUniformData;
-        if (uniformData.nShoes != -1)
-        {
-            listDefaultEquipItem.Add(uniformData.nShoes);
-        }
-        if (uniformData.nUnderShirtLongL != -1)
-        {
-            listDefaultEquipItem.Add(uniformData.nUnderShirtLongL);
-        }
-        if (uniformData.nUnderShirtLongR != -1)
-        {
-            listDefaultEquipItem.Add(uniformData.nUnderShirtLongR);
-        }
-        if (uniformData.nUnderShirtHalf != -1)
-        {
-            listDefaultEquipItem.Add(uniformData.nUnderShirtHalf);
-        }
+        foreach (int id in new int[] { uniformData.nShoes, uniformData.nUnderShirtLongL, uniformData.nUnderShirtLongR, uniformData.nUnderShirtHalf })
+            if (id != -1) listDefaultEquipItem.Add(id);
 
         // Each non-empty part is loaded before SetTeamEquip uses the new uniform. partsData stays
         // the player's own, while the name texture and back number follow the new uniform.
