@@ -127,6 +127,7 @@ public class ShopOptionProductBoxUI : UIBase
 		public void Apply(GoodsData goods)
 		{
 			this.ClearListItem();
+			this.selectCountIndex = 0;
 			int num = 0;
 			while(num < goods.slotData.Count)
 			{
