@@ -199,11 +199,11 @@ public class Spline {
             // which gives a straight line.
             z = fDelta * (m_OrigNumPoints -1.0f) - idx;
 
-            yMin = (m_OrigPoints[idx+2].z - m_OrigPoints[idx+1].z) / (m_OrigPoints[idx+1].z - m_OrigPoints[idx].z) -1.0f;
+            yMin = (m_OrigPoints[idx+1].z == m_OrigPoints[idx].z) ? 0.0f : (m_OrigPoints[idx+2].z - m_OrigPoints[idx+1].z) / (m_OrigPoints[idx+1].z - m_OrigPoints[idx].z) -1.0f;
 
             retPoint.z = m_OrigPoints[idx].z + z * (m_OrigPoints[idx+1].z - m_OrigPoints[idx].z) * (1.0f -yMin * 0.5f * (1.0f - z));
 
-            yMax = (m_OrigPoints[idx+2].y - m_OrigPoints[idx+1].y) / (m_OrigPoints[idx+1].y - m_OrigPoints[idx].y) - 1.0f;
+            yMax = (m_OrigPoints[idx+1].y == m_OrigPoints[idx].y) ? 0.0f : (m_OrigPoints[idx+2].y - m_OrigPoints[idx+1].y) / (m_OrigPoints[idx+1].y - m_OrigPoints[idx].y) - 1.0f;
 
             retPoint.y = m_OrigPoints[idx].y + z* (m_OrigPoints[idx+1].y - m_OrigPoints[idx].y) * (1.0f - yMax * 0.5f * (1.0f - z));
         }

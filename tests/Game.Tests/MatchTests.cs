@@ -333,6 +333,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALevelPitchKeepsItsHeightOnTheWayToThePlate()
+		{
+			// Released at the height it is aimed at: the default straight spline, no step in height.
+			BallManager ballMgr = new BallManager();
+			ballMgr.BuildSplinePoint(null, 0, new Vector3(0f, 1f, 18.44f), new Vector3(0f, 1f, 0f));
+			ballMgr.UpdateBallLocation(0.2f, 130f);
+			Assert.Equal(1.0, (double)ballMgr.GetBallPos().y, 3);
+		}
+
+		[Fact]
 		public void RelaySimulatorReportsEachPlay()
 		{
 			Assert.True(Match.Instance.Initialize(SeasonMatch(Side(101, 1000), Side(102, 2000)), null, true));
