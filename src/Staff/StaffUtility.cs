@@ -16,10 +16,14 @@ namespace Staff
             var pitcher = teamInfo.GetStaffPitcherCoach();
             var batter  = teamInfo.GetStaffBatterCoach();
 
-            // Without a manager no bonus is applied and no player's staffStatus is reset, so
-            // values from an earlier call stay in place.
+            // Without a manager no bonus is applied, but every player's staffStatus is still
+            // reset so values from an earlier call do not stay in place.
             if (manager == null)
             {
+                for (int i = 0; i < teamInfo.players.Length; i++)
+                {
+                    teamInfo.players[i].staffStatus.Reset();
+                }
                 return;
             }
 
