@@ -29,6 +29,7 @@ public class StaffDetailBoxUI : UIBase {
 		// Cleared so the compare and detail buttons do nothing after a detail-only open follows an
 		// earlier compare.
 		setInfo  = null;  // 情報をクリアする 2014.2.15
+		onChange = null;
 		SetActive( false );
 	}
 
@@ -55,7 +56,7 @@ public class StaffDetailBoxUI : UIBase {
 		}
 
 		setInfo     = info;
-		// Kept until the next compare open; OnClose clears setInfo but not this callback.
+		// Kept until the box closes; OnClose clears setInfo and this callback.
 		this.onChange = onChange;
 
 		SetTitleName( Type.Compare );
