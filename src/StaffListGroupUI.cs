@@ -29,9 +29,9 @@ public class StaffListGroupUI : UIBase
     int                                     wrapCount = 10;
 
     // Lock상태로 변경가능한가?
-    bool bLock      { get { return CheckLockCard(true); } }
+    bool bLock      { get { return CheckLockCard(false); } }
     // Lock상태를 해제가능한가?
-    bool bUnLock    { get { return CheckLockCard(false); } }
+    bool bUnLock    { get { return CheckLockCard(true); } }
     // 로스터 포함 해제가능한가?
     bool bRoster    { get { return CheckRosterCard(); } }
 
