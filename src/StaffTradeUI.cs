@@ -493,6 +493,8 @@ public class StaffTradeUI : UIBase
     public void OnClick_AutoSelect()
     {
         byte grade                      = 0;
+        // Auto-select starts from an empty selection, so earlier picks are dropped first.
+        OnClick_Cancel();
         // Follows the current filter, so auto-select only considers staff that are visible.
         List<StaffBase> staffs          = GetRosterStaffList();
 
@@ -525,7 +527,7 @@ public class StaffTradeUI : UIBase
         }
         else
         {
-            targetStaffs.Clear();
+            OnClick_Cancel();
 
             MessageUI.Active(941022, -1f, true, false, null, true);
         }

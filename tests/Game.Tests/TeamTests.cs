@@ -445,6 +445,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AutoSelectAfterAPickCountsEachSpareCoachOnceAndTooFewAreDropped()
+		{
+			server::GameServer.Server server = StartInLobby("team-test-staffauto");
+			try
+			{
+				// The two coaches off the slots, one picked by hand: two are fewer than auto-select takes.
+				Move(TeamManageSubScene.Type.PlayerTrade);
+				StepUntil(() => Live<WaitingUI>() == null);
+				Live<TradeSceneUI>().OnClick_Coach();
+				Live<StaffTradeUI>().OnClick_RosterCard(4, false);
+				Live<StaffTradeUI>().OnClick_AutoSelect();
+
+				StepUntil(() => Live<MessageUI>() != null);
+				Assert.Equal(Manage.Utility.GetString(941022), Live<MessageUI>().gameObject.FindChildComponentByName<UILabel>("label_Message").text);
+				Assert.DoesNotContain(EngineLoop.AllObjects.SelectMany(go => go.GetComponents<StaffSmallCardUI>()), c => c.isSelected);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
 		public void TwoBattersTradeFieldPositionsByThePickedCardsButton()
 		{
 			server::GameServer.Server server = StartInLobby("team-test-position");
