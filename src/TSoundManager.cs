@@ -344,8 +344,10 @@ public class TSoundManager<ESound> where ESound : struct, System.IComparable, Sy
 
 		foreach (KeyValuePair<ESound, SoundInfo> S in sounds)
 		{
-			S.Value.audio.Stop();
-			fading.FadeOut(S.Value.audio, 0.0f, fadeTime);
+			if (0.0f < fadeTime)
+				fading.FadeOut(S.Value.audio, 0.0f, fadeTime);
+			else
+				S.Value.audio.Stop();
 		}
 	}
 
