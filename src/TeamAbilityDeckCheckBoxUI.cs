@@ -134,16 +134,15 @@ public class TeamAbilityDeckCheckBoxUI : UIBase
 		// Roster A entries fill labels from slot 0, then roster B continues from the next free
 		// slot. With 2 A and 1 B entries, slots 0 and 1 are A and slot 2 is B. "[-]" ends the
 		// prefix colour, and the ability name then uses the checkbox colour.
-		for (int eLoopA = 0; eLoopA < lstAbilityRosterAData.Count; ++eLoopA)
+		for (int eLoopA = 0; eLoopA < lstAbilityRosterAData.Count && nAbilityDataCount < label_Ability.Length; ++eLoopA)
 		{
 			string					strName	= Manage.Utility.GetString(925003) + "[-][" + AppColor.CHECKBOX_ABILITY + "]" + Manage.Utility.GetString(lstAbilityRosterAData[eLoopA].name);
 			UIUtil.SetActive(label_Ability[nAbilityDataCount], true);
 			UIUtil.SetLabel(label_Ability[nAbilityDataCount], strName);
 			++nAbilityDataCount;
 		}
-		uiGrid.Reposition();
 
-		for (int eLoopB = 0; eLoopB < lstAbilityRosterBData.Count; ++eLoopB)
+		for (int eLoopB = 0; eLoopB < lstAbilityRosterBData.Count && nAbilityDataCount < label_Ability.Length; ++eLoopB)
 		{
 			string					strName	= Manage.Utility.GetString(925004) + "[-][" + AppColor.CHECKBOX_ABILITY + "]" + Manage.Utility.GetString(lstAbilityRosterBData[eLoopB].name);
 
@@ -152,6 +151,7 @@ public class TeamAbilityDeckCheckBoxUI : UIBase
 
 			++nAbilityDataCount;
 		}
+		uiGrid.Reposition();
 	}
 
 	/// <summary>
@@ -215,7 +215,7 @@ public class TeamAbilityDeckCheckBoxUI : UIBase
 		}
 		else
 		{
-			ui.OnClose();
+			return;
 		}
 
 		// An empty list still opens and fills the popup, then closes it at once.
@@ -239,7 +239,7 @@ public class TeamAbilityDeckCheckBoxUI : UIBase
 		}
 		else
 		{
-			ui.OnClose();
+			return;
 		}
 
 		// The popup closes right away when both lists are empty.
