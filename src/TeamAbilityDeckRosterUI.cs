@@ -128,7 +128,7 @@ public class TeamAbilityDeckRosterUI : UIBase
         if (info.data.deckEnchant >= 7)
             UIUtil.SetActive(efx_Enchant[2], true);
 
-        if (info.data.deckEnchant >= 10)
+        if (info.data.deckEnchant >= 10 && efx_Enchant.Length > 3)
             UIUtil.SetActive(efx_Enchant[3], true);
     }
 
