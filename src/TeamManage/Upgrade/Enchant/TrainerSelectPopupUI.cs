@@ -87,6 +87,8 @@ namespace TeamManage.Upgrade.Enchant
                 // Apply adds items without clearing old ones. Close must run between two Opens, or
                 // the list holds duplicates.
                 AddTrainer(pair.Value, pair.Key.Equals(selectedTrainerGrade));
+                if (pair.Key.Equals(selectedTrainerGrade))
+                    SetTrainerDesc(pair.Value);
             }
             grid.sorting = UIGrid.Sorting.Custom;
             // Names are "TrainerItem_{grade}", so the grid is ordered by that text in descending
@@ -150,23 +152,25 @@ namespace TeamManage.Upgrade.Enchant
                     UIUtil.SetActive(label_TrainerDesc, item.isSelected);
 
                     if (item.isSelected)
-                    {
-                        // Event-boosted rate, rounded to two decimals. For example, ratio 10 with
-                        // evtRate 50 gives 10 + 10 * 50 / 100 = 15, shown as "15%".
-                        var bonusRatio = (float)System.Math.Round(item.trainerData.ratio + item.trainerData.ratio *
-                            MANAGE_LOBBY_INFO.enchantTrainerEvtRate / 100f, 2);
-
-
-                        // A negative result is shown as 0%.
-                        var str = string.Format("{0}%", (bonusRatio >= 0 ? bonusRatio : 0f).ToString());
-                        UIUtil.SetLabel(label_TrainerDesc, Manage.Utility.GetStringFormat(925678, str));
-                    }
+                        SetTrainerDesc(item.trainerData);
                 }
                 else
                 {
                     item.SetSelect(false);
                 }
             }
+        }
+        // 트레이너 보너스 설명 설정
+        private void SetTrainerDesc(EnchantTrainerData data)
+        {
+            // Event-boosted rate, rounded to two decimals. For example, ratio 10 with
+            // evtRate 50 gives 10 + 10 * 50 / 100 = 15, shown as "15%".
+            var bonusRatio = (float)System.Math.Round(data.ratio + data.ratio *
+                MANAGE_LOBBY_INFO.enchantTrainerEvtRate / 100f, 2);
+
+            // A negative result is shown as 0%.
+            var str = string.Format("{0}%", (bonusRatio >= 0 ? bonusRatio : 0f).ToString());
+            UIUtil.SetLabel(label_TrainerDesc, Manage.Utility.GetStringFormat(925678, str));
         }
         public void OnClick_MoveToShop()
         {
