@@ -40,7 +40,8 @@ namespace TeamManage.Upgrade
                 this.SetSelect(select);
                 // Kept in a static list so selecting one item can deselect the other items of its
                 // type.
-                lstMenuItem.Add(this);
+                if (lstMenuItem.Contains(this) == false)
+                    lstMenuItem.Add(this);
             }catch(Exception e)
             {
                 throw e;
@@ -84,6 +85,11 @@ namespace TeamManage.Upgrade
             SetSelect(true);
             if (onClick != null)
                 onClick(this);
+        }
+
+        private void OnDestroy()
+        {
+            lstMenuItem.Remove(this);
         }
 
         // 선택된 type idx 반환
