@@ -533,7 +533,7 @@ namespace TeamManage
 			{
 				if (setInfo.srcSelType == Roster.SelectCardType.Lineup)
 				{
-					if (abilityData.deckTeamNo != setInfo.srcPlayer.teamNo)
+					if (abilityData.deckTeamNo == setInfo.srcPlayer.teamNo)
 						nCount -= 1;
 
 					if (abilityData.deckTeamNo == setInfo.destPlayer.teamNo)
@@ -541,7 +541,7 @@ namespace TeamManage
 				}
 				else if (setInfo.srcSelType == Roster.SelectCardType.Inven && setInfo.destSelType == Roster.SelectCardType.Lineup)
 				{
-					if (abilityData.deckTeamNo != setInfo.srcPlayer.teamNo)
+					if (abilityData.deckTeamNo == setInfo.srcPlayer.teamNo)
 						nCount += 1;
 
 					if (abilityData.deckTeamNo == setInfo.destPlayer.teamNo)
@@ -572,10 +572,10 @@ namespace TeamManage
 				bool blEDst = false;
 				if (setInfo.srcSelType == Roster.SelectCardType.Lineup)
 				{
-					if (abilityData.deckEnchant > setInfo.srcPlayer.playerEnchant)
+					if (abilityData.deckEnchant <= setInfo.srcPlayer.playerEnchant)
 						blESrc = true;
 
-					if (abilityData.deckEnchant > setInfo.destPlayer.playerEnchant)
+					if (abilityData.deckEnchant <= setInfo.destPlayer.playerEnchant)
 						blEDst = true;
 				}
 				else if (setInfo.srcSelType == Roster.SelectCardType.Inven && setInfo.destSelType == Roster.SelectCardType.Lineup)
