@@ -30,9 +30,9 @@ public class TileUVAnimator : MonoBehaviour
         {
             m_OldTextureScale = m_Renderer.material.GetTextureScale("_MainTex");
 
-            // With more than one column, the material's own horizontal scale is kept instead of
+            // With a single column, the material's own horizontal scale is kept instead of
             // 1/m_TileX.
-            if (m_TileX != 1)
+            if (m_TileX == 1)
             {
                 m_TextureScale.x = m_OldTextureScale.x;
             }
