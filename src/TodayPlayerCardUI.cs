@@ -49,7 +49,7 @@ public class TodayPlayerCardUI : UIBase
     {
         base.Clear();
 
-        lstInfo.Clear();
+        lstInfo = null;
     }
 
     /// <summary>
@@ -190,11 +190,12 @@ public class TodayPlayerCardUI : UIBase
     }
 
     /// <summary>
-    /// Called only when lstInfo was set; an empty list would fail on the index lookup after the
-    /// wrap.
+    /// Does nothing while lstInfo is unset or empty.
     /// </summary>
     void SetNextScroll()
     {
+        if (lstInfo == null || lstInfo.Count == 0) return;
+
         currScrollOrder++;
 
         // Equality check wraps back to the first player after the last one.
