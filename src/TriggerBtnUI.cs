@@ -122,6 +122,8 @@ public class TriggerBtnUI : Garlania.Object.IGameObject
 
     private void SetMoneyIcon(MoneyType type)
     {
+        UIUtil.SetActive(spMoneyIcon, type != MoneyType.Directly);
+
         switch (type)
         {
             case MoneyType.Gold:
