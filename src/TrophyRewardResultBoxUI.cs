@@ -19,7 +19,8 @@ public class TrophyRewardResultBoxUI : UIBase
     {
         base.Init();
 
-        goPool = GameObjectPool.MakeComponent(this.gameObject, UIManager.LoadOBJ(new UIResc("TrophyInfoItemUI")), 20, 10);
+        if (goPool == null)
+            goPool = GameObjectPool.MakeComponent(this.gameObject, UIManager.LoadOBJ(new UIResc("TrophyInfoItemUI")), 20, 10);
         Unit.StringUIs.SetLabel(this.stringUIs, (int)LabelType.Label_0, LocalizeKey.Key961057);
         Unit.StringUIs.SetLabel(this.stringUIs, (int)LabelType.Label_1, LocalizeKey.Key961047);
         Unit.StringUIs.SetLabel(this.stringUIs, (int)LabelType.Label_2, LocalizeKey.Key900081);
@@ -72,7 +73,7 @@ public class TrophyRewardResultBoxUI : UIBase
         uiBox = MainUI.ActiveUI<TrophyRewardResultBoxUI>(UI.TrophyRewardResultBoxUI, new UIResc("TrophyRewardResultBoxUI"), true);
         if (uiBox != null)
         {
-            // Init runs on every open, making a new pool and setting the labels again.
+            // Init runs on every open, making the pool if missing and setting the labels again.
             uiBox.Init();
             uiBox.Apply(lstTrophyData);
 
