@@ -326,7 +326,7 @@ namespace Unit
 
             // A usable staff only has the icon hidden. The sprite is set only when the icon is
             // shown.
-            if (!isUsable)
+            if (isUsable)
             {
                 return;
             }
