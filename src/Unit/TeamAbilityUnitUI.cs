@@ -267,6 +267,7 @@ namespace Unit
 			// A team number with no table row gives an empty sprite name.
 			UIUtil.SetSprite(abilityInfo.sprite_Icon, (dataFromTeamNO == null) ? string.Empty : dataFromTeamNO.teamLogo_Temp01);
 			abilityInfo.sprite_Icon.transform.localScale = new Vector3(0.8f, 0.8f);
+			UIUtil.SetActive(abilityInfo.sprite_IconBG, true);
 			UIUtil.SetSprite(abilityInfo.sprite_IconBG, "Card_Img_Team_Over_Back");
 		}
 

@@ -163,6 +163,8 @@ namespace Game.Tests
 				// The roster's card shows the deck's bonuses.
 				string stats = Manage.Utility.GetStatDescByRow(TeamAbility.Utility.GetResultAddStat(TeamAbilityTBL.GetData(7001).addStat, null), 2);
 				Assert.Contains(Live<TeamAbilityDeckRosterUI>().GetComponentsInChildren<UILabel>(true), label => label.text == stats);
+				// The deck team's logo shows over its back.
+				Assert.True(Live<TeamAbilityDeckRosterUI>().GetComponentInChildren<Unit.TeamAbilityUnitUI>(true).abilityInfo.sprite_IconBG.gameObject.activeSelf);
 				// The team deck of the lineup's team is earned; one of another team is not.
 				Assert.True(Singleton<TeamAbilityManager>.Inst.GetTeamAbilityInfo(7001).isTeamDeckActive);
 				Assert.False(Singleton<TeamAbilityManager>.Inst.GetTeamAbilityInfo(7004).isTeamDeckActive);
