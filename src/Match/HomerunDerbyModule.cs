@@ -73,10 +73,10 @@ namespace Match
                 #region PLAY
                 if (isCalcTime)
                 {
-                    // Dividing by timeScale turns scaled frame time back into real time, so the
-                    // countdown runs at wall-clock speed through slow-motion replays.
-                    remainTime -= Time.deltaTime / Time.timeScale;
-                    aiRemainTime -= Time.deltaTime / Time.timeScale;
+                    // The unscaled frame time is real time, so the countdown runs at wall-clock
+                    // speed through slow-motion replays.
+                    remainTime -= Time.unscaledDeltaTime;
+                    aiRemainTime -= Time.unscaledDeltaTime;
                     hrDerby.hrInfo.UpdateBurning();
 
                     #region AI
@@ -107,7 +107,7 @@ namespace Match
                 {
                     // While the user's clock is paused, the AI clock still runs at a fifth of real
                     // speed, so the rival keeps scoring during the user's home-run sequence.
-                    aiRemainTime -= Time.deltaTime / Time.timeScale * 0.2f;
+                    aiRemainTime -= Time.unscaledDeltaTime * 0.2f;
                 }
                 #endregion
             }

@@ -27,9 +27,9 @@ namespace Unit
 		  {
 				if (false == isPlaying)
                     return;
-				// Dividing by timeScale cancels the game's time scaling, so the tween follows real
+				// Using the unscaled delta ignores the game's time scaling, so the tween follows real
 				// time. With a 2 s tween at 60 fps, each frame adds about 0.0167 * 0.5 ≈ 0.0083.
-				deltaValue += Time.deltaTime / Time.timeScale * timeValue;
+				deltaValue += Time.unscaledDeltaTime * timeValue;
 				deltaValue = Mathf.Min(deltaValue, 1.0f);
 				var value = Mathf.Lerp(startValue, endValue, deltaValue);
 				// The final frame goes only to onFinish, never to onPlaying. Lerp at 1 returns
