@@ -74,7 +74,7 @@ public class UserRosterList
 		rosters.Add(_roster);
 		Debug.LogFormat("Roster built rosterNo({0})", _roster.rosterNo);
 
-		return roster;
+		return _roster;
 	}
 
 	public Roster FindRoster(int rosterNo)
