@@ -10,12 +10,12 @@ public class UserTeamInfo
 
 	public string userName
 	{
-		get { return rosterInfo.userName; }
+		get { return rosterInfo != null ? rosterInfo.userName : lineupInfo.userName; }
 	}
 
 	public int userIndex
 	{
-		get { return rosterInfo.userIndex; }
+		get { return rosterInfo != null ? rosterInfo.userIndex : lineupInfo.userIndex; }
 	}
 	
 	public int userDivision
