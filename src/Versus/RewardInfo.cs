@@ -96,6 +96,7 @@ namespace Versus
 				ItemUnit iU = rewards[i];
 				if (iU.itemID == reward.itemID) {
 					iU.AddCount(reward.itemCount);
+					rewards[i] = iU;
 					return;
 				}
 			}
