@@ -508,7 +508,14 @@ public class VersusLineupViewBoxUI : UIBase
     public static VersusLineupViewBoxUI Open(Versus.eModeType mode, int _rosterNo)
     {
         // The versus mode is mapped to a lineup contents type before the shared Open runs.
-        return Open(LineupView.Utility.GetConvertByVersusMode(mode), _rosterNo);
+        VersusLineupViewBoxUI obj = Open(LineupView.Utility.GetConvertByVersusMode(mode), _rosterNo);
+        if (obj != null)
+        {
+            obj.curMode = mode;
+            obj.ApplyPlayers();
+        }
+
+        return obj;
     }
 
     // 인스턴스를열어줍니다.

@@ -417,6 +417,33 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheSimulationItemsLineupShowsItsModesRecords()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterVersusMain(server, "versus-lineup-team");
+				VersusManager versusMgr = Singleton<VersusManager>.Inst;
+				((VersusScene)AppScene.scene).sceneProtocol.OnSend_R_VERSUS_PLAYER_RECORD();
+				StepUntil(() => versusMgr.vsSimulation.userRecords.batterRecords.Count > 0);
+
+				// The server keeps the batters' records in simulation only: its item's lineup shows them.
+				VersusMainListItem item = null;
+				StepUntil(() => (item = EngineLoop.AllObjects.Where(go => go.activeInHierarchy && go.name == "List_Tutorial_ModeTypeItem.0")
+					.Select(go => go.GetComponent<VersusMainListItem>()).FirstOrDefault()) != null);
+				item.OnClick_LineupView();
+				StepUntil(() => Live<VersusLineupViewBoxUI>() != null);
+				Live<VersusLineupViewBoxUI>().OnClickBatter();
+				Assert.Contains(Live<VersusLineupViewBoxUI>().GetComponentsInChildren<LineupViewCardItemUI>(), card => card.transform.Find("label_Record").GetComponent<UILabel>().text == ".000");
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void TurnVersusShowsTheWeekAndTheRunningMatchAgainstTheKeptTeam()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
