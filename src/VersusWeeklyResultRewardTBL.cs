@@ -136,6 +136,9 @@ public class VersusWeeklyResultRewardTBL : Singleton<VersusWeeklyResultRewardTBL
 
 			AddData(data, ref key, ref cLstData);
 		}
+		if(cLstData != null){
+			dicData[key] = cLstData;
+		}
 		reader.Close();
 		return true;
 	}
