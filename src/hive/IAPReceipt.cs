@@ -33,6 +33,7 @@ namespace hive
 			product = new IAPProduct(productJson);
 			resJsonParam.GetField(ref iapTransactionId,  "iapTransactionId",  null);
 			resJsonParam.GetField(ref additionalInfo,    "additionalInfo",    null);
+			resJsonParam.GetField(ref originalJson,      "originalJson",      null);
 		}
 		
 		public string toString() {
