@@ -216,12 +216,6 @@ public partial class DefenseAI : PlayerAI
 		return false;
 	}
 
-	/// <summary> A random time between fMin and fMax. </summary>
-	private float hhh(float fMin, float fMax)
-	{
-		return Random.Range(fMin, fMax);
-	}
-
 	/// <summary> The catch update of the current catching action. </summary>
 	private void UpdateCatch()
 	{

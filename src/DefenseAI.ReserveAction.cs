@@ -10,7 +10,7 @@ public partial class DefenseAI : PlayerAI
 		ReserveDirectionAction = Action;
 		if (Action == DEFENSE_ACTION.eDR_END_RETURN)
 		{
-			ReserveDirectionTime = hhh(DefenseConst_No_TBL.Other_Player_Catch_End_Return_Min_Time, DefenseConst_No_TBL.Other_Player_Catch_End_Return_Max_Time) + m_Manager.CurTime;
+			ReserveDirectionTime = UnityEngine.Random.Range(DefenseConst_No_TBL.Other_Player_Catch_End_Return_Min_Time, DefenseConst_No_TBL.Other_Player_Catch_End_Return_Max_Time) + m_Manager.CurTime;
 			return;
 		}
 		// ReserveDirectionAction was already stored above. On this early return the earlier
@@ -19,7 +19,7 @@ public partial class DefenseAI : PlayerAI
 		{
 			return;
 		}
-		ReserveDirectionTime = hhh(DefenseConst_No_TBL.Go_Dugout_Start_Min_Time, DefenseConst_No_TBL.Go_Dugout_Start_Max_Time) + m_Manager.CurTime;
+		ReserveDirectionTime = UnityEngine.Random.Range(DefenseConst_No_TBL.Go_Dugout_Start_Min_Time, DefenseConst_No_TBL.Go_Dugout_Start_Max_Time) + m_Manager.CurTime;
 		if (m_Manager.CatchPlayerPosition == m_Player.playerRole)
 		{
 			// The fielder who made the catch waits a fixed time instead of the random range. The

@@ -71,7 +71,7 @@ public partial class DefenseAIManager
     {
         BallPhysics Ball = ballMgr.ballPhysics;
 
-        if (!gsv(Ball, null))
+        if (Ball != null)
         {
             if (CatchPlayerPosition != E_PLAYER_POSITION.ePP_NONE)
             {
@@ -107,7 +107,7 @@ public partial class DefenseAIManager
     void CheckInfieldFly()
     {
         BallPhysics Ball = ballMgr.ballPhysics;
-        if (!gsv(Ball, null))
+        if (Ball != null)
         {
             // An infield fly needs a fair fly out of an infield fly type whose catch point lies
             // within the call length of the origin.

@@ -68,7 +68,7 @@ public partial class DefenseAIManager
             case E_PLAYER_POSITION.ePP_RF:
                 // 주자가 없고 타자가 아웃이면 일정 확률로 중계 송구
                 if (playerMgr.GetAliveRunnerCount() == 0 && playerMgr.runnerMgr.GetRunner(E_PLAYER_POSITION.ePP_BATTER).isOut)
-                    return gtb(0f, 3f) > 1f ? DEFENSE_ACTION_BASE.None : DEFENSE_ACTION_BASE.Relay;
+                    return Random.Range(0f, 3f) > 1f ? DEFENSE_ACTION_BASE.None : DEFENSE_ACTION_BASE.Relay;
 
                 recalcBestTarget = true;
                 break;

@@ -62,7 +62,7 @@ public partial class DefenseAIManager
         // exceeds 50, otherwise LeftRight.
         if (GetDefensePlayer(throwPlayerRole).CatchType == 701 && errorType == THROW_ERROR_TYPE.Juggle)
         {
-            if (gtc(0, 100) > 50)
+            if (Random.Range(0, 100) > 50)
                 errorType = THROW_ERROR_TYPE.High;
             else
                 errorType = THROW_ERROR_TYPE.LeftRight;

@@ -530,12 +530,4 @@ public partial class DefenseAIManager
 		// keeps growing across plays, while CurTime restarts at 0 each play.
 		GlobalTime += Time.deltaTime;
 	}
-
-	// The hiding tool's call proxies that the first commit's lines go through: a random draw in a
-	// float or an int range, and the engine's object equality.
-	static float gtb(float min, float max) { return Random.Range(min, max); }
-
-	static int gtc(int min, int max) { return Random.Range(min, max); }
-
-	static bool gsv(Object a, Object b) { return a == b; }
 }
