@@ -7,14 +7,14 @@ public partial class DefenseAI : PlayerAI
 		// Negating twice leaves the catch target position itself as the reference direction. The
 		// front sector is frontAngle wide around it, so the default of 90 gives Front between -45
 		// and 45 degrees.
-		Vector3 a = m_Manager.BallCatchTargetPosition * -1f;
+		Vector3 frontVector = m_Manager.BallCatchTargetPosition * -1f;
 		targetPos.Normalize();
-		float num = PhysicsUtil.GetAngleXZ(Vector3.zero - a, targetPos);
-		if (num > -0.5f * frontAngle && num < 0.5f * frontAngle)
+		float fAngle = PhysicsUtil.GetAngleXZ(Vector3.zero - frontVector, targetPos);
+		if (fAngle > -0.5f * frontAngle && fAngle < 0.5f * frontAngle)
 		{
 			return BALL_CATCH_DIRECTION.Front;
 		}
-		if (num >= 0.5f * frontAngle && num < 180f - 0.5f * frontAngle)
+		if (fAngle >= 0.5f * frontAngle && fAngle < 180f - 0.5f * frontAngle)
 		{
 			if (!m_Player.isLeftHand)
 			{
@@ -22,7 +22,7 @@ public partial class DefenseAI : PlayerAI
 			}
 			return BALL_CATCH_DIRECTION.Backhand;
 		}
-		if (num <= -0.5f * frontAngle && num > -180f + 0.5f * frontAngle)
+		if (fAngle <= -0.5f * frontAngle && fAngle > -180f + 0.5f * frontAngle)
 		{
 			if (m_Player.isLeftHand)
 			{
@@ -37,9 +37,9 @@ public partial class DefenseAI : PlayerAI
 	{
 		// The reference is the fielder's forward. There are eight 45-degree sectors, with Front at
 		// plus or minus 22.5, and each side swaps for left-handers.
-		Vector3 vector = -1f * m_Player.playerObject.transform.forward;
+		Vector3 frontVector = -1f * m_Player.playerObject.transform.forward;
 		targetPos.Normalize();
-		float angleXZ = PhysicsUtil.GetAngleXZ(Vector3.zero - vector, targetPos);
+		float angleXZ = PhysicsUtil.GetAngleXZ(Vector3.zero - frontVector, targetPos);
 		if (angleXZ > -22.5f && angleXZ < 22.5f)
 		{
 			return BALL_CATCH_DIRECTION.Front;
@@ -103,11 +103,11 @@ public partial class DefenseAI : PlayerAI
 
 	public BALL_CATCH_DIRECTION Is_Front_Or_Back(Vector3 targetPos)
 	{
-		Vector3 a = -1f * m_Player.playerObject.transform.forward;
+		Vector3 frontVector = -1f * m_Player.playerObject.transform.forward;
 		targetPos.Normalize();
 		// Adding the forward vector to the unit target gives their bisector, so this angle is half
 		// the angle to the target itself.
-		float angleXZ = PhysicsUtil.GetAngleXZ(Vector3.zero - a, targetPos - a);
+		float angleXZ = PhysicsUtil.GetAngleXZ(Vector3.zero - frontVector, targetPos - frontVector);
 		if (angleXZ > -45f && angleXZ < 45f)
 		{
 			return BALL_CATCH_DIRECTION.Front;
@@ -117,11 +117,11 @@ public partial class DefenseAI : PlayerAI
 
 	public BALL_CATCH_DIRECTION Is_Forehand_Or_BackHand(Vector3 targetPos)
 	{
-		Vector3 plhs = -1f * m_Player.playerObject.transform.forward;
+		Vector3 frontVector = -1f * m_Player.playerObject.transform.forward;
 		targetPos.Normalize();
 		// The bisector keeps the target's side, so only the sign of this angle decides the hand,
 		// and left-handers get the mirrored result.
-		float angleXZ = PhysicsUtil.GetAngleXZ(Vector3.zero - plhs, targetPos - plhs);
+		float angleXZ = PhysicsUtil.GetAngleXZ(Vector3.zero - frontVector, targetPos - frontVector);
 		if (m_Player.isLeftHand)
 		{
 			if (angleXZ <= 0f)
@@ -139,85 +139,85 @@ public partial class DefenseAI : PlayerAI
 
 	private int Decide_Throw_Motion()
 	{
-		int num = 302;
-		float num2 = Vector3.Distance(Position, m_TargetPos);
+		int nThrowMotion = 302;
+		float fDist = Vector3.Distance(Position, m_TargetPos);
 		if (IsInFielder)
 		{
-			if (num2 <= 10f)
+			if (fDist <= 10f)
 			{
-				num = ((UnityEngine.Random.Range(0f, 1f) > 1f) ? 101 : 204);
+				nThrowMotion = ((UnityEngine.Random.Range(0f, 1f) > 1f) ? 101 : 204);
 			}
-			else if (num2 <= 20f)
+			else if (fDist <= 20f)
 			{
 				if (m_Manager.m_CatchType_ForJudge == BALL_CATCH_TYPE.Hitball)
 				{
-					num = ((UnityEngine.Random.Range(0f, 2f) > 1f) ? 301 : 202);
+					nThrowMotion = ((UnityEngine.Random.Range(0f, 2f) > 1f) ? 301 : 202);
 					// A high throw error overrides the random pick, so this must stay after it.
 					if (ThrowError == THROW_ERROR_TYPE.High)
 					{
-						num = 203;
+						nThrowMotion = 203;
 					}
 				}
 				else
 				{
-					num = 203;
+					nThrowMotion = 203;
 				}
 			}
-			else if (num2 <= 30f)
+			else if (fDist <= 30f)
 			{
 				if (m_Manager.m_CatchType_ForJudge == BALL_CATCH_TYPE.Hitball)
 				{
-					num = ((UnityEngine.Random.Range(0f, 2f) > 1f) ? 302 : 203);
+					nThrowMotion = ((UnityEngine.Random.Range(0f, 2f) > 1f) ? 302 : 203);
 				}
 				else
 				{
-					num = 302;
+					nThrowMotion = 302;
 				}
 			}
-			else if (num2 <= 40f)
+			else if (fDist <= 40f)
 			{
 				if (m_Manager.m_CatchType_ForJudge == BALL_CATCH_TYPE.Hitball)
 				{
-					num = ((ActionBase == DEFENSE_ACTION_BASE.Base1) ? 304 : 306);
+					nThrowMotion = ((ActionBase == DEFENSE_ACTION_BASE.Base1) ? 304 : 306);
 				}
 				else
 				{
-					num = 302;
+					nThrowMotion = 302;
 				}
 			}
 			else if (MyBase == DEFENSE_ACTION_BASE.Relay)
 			{
-				num = 306;
+				nThrowMotion = 306;
 			}
 			else if (ActionBase == DEFENSE_ACTION_BASE.Base1)
 			{
-				num = 304;
+				nThrowMotion = 304;
 			}
 			else
 			{
-				num = 306;
+				nThrowMotion = 306;
 			}
 		}
-		else if (num2 > 60f)
+		else if (fDist > 60f)
 		{
-			num = 305;
+			nThrowMotion = 305;
 		}
-		else if (num2 > 45f)
+		else if (fDist > 45f)
 		{
-			num = 306;
+			nThrowMotion = 306;
 		}
 		else
 		{
-			num = 303;
+			nThrowMotion = 303;
 		}
 		// This runs after every distance branch, so in simulation timing 304 never reaches the
 		// animator.
-		if (m_Manager.SIMULATION_TIME_BASE && num == 304)
+		if (m_Manager.SIMULATION_TIME_BASE && nThrowMotion == 304)
 		{
-			num = 306;
+			nThrowMotion = 306;
 		}
-		m_Player.parameter.SetParameterINT(E_DEF_ANIMATOR_PARAM.ThrowType.ToString(), num);
-		return num;
+		m_Player.parameter.SetParameterINT(E_DEF_ANIMATOR_PARAM.ThrowType.ToString(), nThrowMotion);
+		return nThrowMotion;
 	}
 
 	public void Event_RunnerRun(int TargetBase, bool bOnCatch = false, bool bOnThrow = false)

@@ -192,10 +192,10 @@ public partial class DefenseAI : PlayerAI
 				}
 				ResetMoveDelegate();
 				// Runners are judged at the bounce before this fielder gives up any base.
-				HITBALL_CATCH_TYPE hITBALL_CATCH_TYPE = m_Manager.RunnerJudgment_HitBall(RunnerBallJudgmentTiming.OnBound);
-				if (hITBALL_CATCH_TYPE != HITBALL_CATCH_TYPE.None)
+				HITBALL_CATCH_TYPE hitBallCatchType = m_Manager.RunnerJudgment_HitBall(RunnerBallJudgmentTiming.OnBound);
+				if (hitBallCatchType != HITBALL_CATCH_TYPE.None)
 				{
-					m_Manager.playerMgr.runnerMgr.OnCatchRunnerState(false, hITBALL_CATCH_TYPE);
+					m_Manager.playerMgr.runnerMgr.OnCatchRunnerState(false, hitBallCatchType);
 				}
 				MyBase = DEFENSE_ACTION_BASE.None;
 				ActionBase = DEFENSE_ACTION_BASE.None;
@@ -252,16 +252,16 @@ public partial class DefenseAI : PlayerAI
 			fAccelTime = AccelTime;
 		}
 		// Acceleration. Example: speed 8 and accel time 1 give 8.
-		float num = fSpeed / fAccelTime;
+		float fAccel = fSpeed / fAccelTime;
 		// Distance covered while accelerating. With the numbers above it is 1 * 8 / 2 = 4.
-		float num2 = fAccelTime * fSpeed / 2f;
-		if (num2 > fDist)
+		float fAccelDist = fAccelTime * fSpeed / 2f;
+		if (fAccelDist > fDist)
 		{
 			// Target is reached before top speed. Distance 2 takes sqrt(2 * 2 / 8) ≈ 0.71 after
 			// StartTime.
-			return StartTime + Mathf.Sqrt(2f * fDist / num);
+			return StartTime + Mathf.Sqrt(2f * fDist / fAccel);
 		}
 		// Full ramp, then constant speed. Distance 12 takes 1 + (12 - 4) / 8 = 2 after StartTime.
-		return StartTime + fAccelTime + (fDist - num2) / fSpeed;
+		return StartTime + fAccelTime + (fDist - fAccelDist) / fSpeed;
 	}
 }

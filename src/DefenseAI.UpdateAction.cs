@@ -54,10 +54,10 @@ public partial class DefenseAI : PlayerAI
     public void SetupStandTurn(bool bForce = false)
     {
         Vector3 turnTargetPos = this.GetTurnTargetPos();
-        float num = 0f;
-        BALL_CATCH_DIRECTION direction = this.Is_Forehand_Or_BackHand_Or_Front_Or_Back2(turnTargetPos - this.m_Player.GetFootStepPos_YZero(), out num);
+        float fAngle = 0f;
+        BALL_CATCH_DIRECTION direction = this.Is_Forehand_Or_BackHand_Or_Front_Or_Back2(turnTargetPos - this.m_Player.GetFootStepPos_YZero(), out fAngle);
         // A NaN angle yields no turn, and ReachTime and Ready are left as they were.
-        if (float.IsNaN(num))
+        if (float.IsNaN(fAngle))
         {
             return;
         }
@@ -73,19 +73,19 @@ public partial class DefenseAI : PlayerAI
             case BALL_CATCH_DIRECTION.BackHand:
                 // Small angles are ignored unless forced, so a fielder already roughly facing the
                 // target does not fidget.
-                if (Mathf.Abs(num) < DefenseConst_No_TBL.Stand_Turn_Minimum_Angle && !bForce)
+                if (Mathf.Abs(fAngle) < DefenseConst_No_TBL.Stand_Turn_Minimum_Angle && !bForce)
                 {
                     return;
                 }
                 // The turn type encodes side and size: 1 or 2 for a non-negative angle, 4 or 5 for
                 // a negative one, and 3 or 6 for a turn to the back.
-                if (num >= 0f)
+                if (fAngle >= 0f)
                 {
-                    turnType = (Mathf.Abs(num) < DefenseConst_No_TBL.Stand_Turn_Big_Turn_Angle) ? 1 : 2;
+                    turnType = (Mathf.Abs(fAngle) < DefenseConst_No_TBL.Stand_Turn_Big_Turn_Angle) ? 1 : 2;
                 }
                 else
                 {
-                    turnType = (Mathf.Abs(num) < DefenseConst_No_TBL.Stand_Turn_Big_Turn_Angle) ? 4 : 5;
+                    turnType = (Mathf.Abs(fAngle) < DefenseConst_No_TBL.Stand_Turn_Big_Turn_Angle) ? 4 : 5;
                 }
                 this.m_Player.parameter.SetParameterINT(E_DEF_ANIMATOR_PARAM.TurnType.ToString(), turnType);
                 this.m_Player.parameter.SetParameterTRIGGER(E_DEF_ANIMATOR_TRIGGER.StartTurn.ToString(), false, 0);
@@ -93,7 +93,7 @@ public partial class DefenseAI : PlayerAI
                 this.AddValueDelegate(DefenseValueType.Ready, false);
                 break;
             case BALL_CATCH_DIRECTION.Back:
-                turnType = (num >= 0f) ? 3 : 6;
+                turnType = (fAngle >= 0f) ? 3 : 6;
                 this.m_Player.parameter.SetParameterINT(E_DEF_ANIMATOR_PARAM.TurnType.ToString(), turnType);
                 this.m_Player.parameter.SetParameterTRIGGER(E_DEF_ANIMATOR_TRIGGER.StartTurn.ToString(), false, 0);
                 this.Rotator.SetRotate(turnTargetPos - footStepPos, 0.5f, 0.1f);
@@ -257,27 +257,27 @@ public partial class DefenseAI : PlayerAI
                         this.m_TargetPos = UnityEngine.Vector3.Lerp(new UnityEngine.Vector3(-25f, 0f, 5f), new UnityEngine.Vector3(-30f, 0f, 10f), UnityEngine.Random.Range(0f, 1f));
                     }
                     INNING_END_EMOTION_TYPE inningEndEmotionType = Match.Utility.GetInningEndEmotionType(this.gameMgr.gameInfo.homeScore, this.gameMgr.gameInfo.awayScore, this.gameMgr.gameInfo.inningScore, this.m_Player.isHomeTeam, this.gameMgr.gameInfo.inning);
-                    int value = 0;
-                    E_DEF_ANIMATOR_TRIGGER value2 = E_DEF_ANIMATOR_TRIGGER.SituationEnd;
+                    int iEndType = 0;
+                    E_DEF_ANIMATOR_TRIGGER eEndTrigger = E_DEF_ANIMATOR_TRIGGER.SituationEnd;
                     if (this.m_Manager.CatchPlayerPosition == this.m_Player.playerRole)
                     {
-                        Match.Utility.Get1BEndMotionType(inningEndEmotionType, out value2, out value);
+                        Match.Utility.Get1BEndMotionType(inningEndEmotionType, out eEndTrigger, out iEndType);
                     }
                     // A type of 0 means no end motion was chosen, either because this player did
                     // not make the catch or none matched the emotion. Range(0, 2) above 1 picks
                     // 12, otherwise 13, about half each.
-                    if (value == 0)
+                    if (iEndType == 0)
                     {
-                        float num = 0f;
-                        value2 = E_DEF_ANIMATOR_TRIGGER.SituationEnd;
-                        num = UnityEngine.Random.Range(0f, 2f);
-                        if (num > 1f)
+                        float fRan = 0f;
+                        eEndTrigger = E_DEF_ANIMATOR_TRIGGER.SituationEnd;
+                        fRan = UnityEngine.Random.Range(0f, 2f);
+                        if (fRan > 1f)
                         {
-                            value = 12;
+                            iEndType = 12;
                         }
                         else
                         {
-                            value = 13;
+                            iEndType = 13;
                         }
                     }
                     // The facing is taken from m_vOrigPos, not the current foot position, so the
@@ -286,10 +286,10 @@ public partial class DefenseAI : PlayerAI
                     // Only the SituationEnd trigger is fired here. Any other trigger from
                     // Get1BEndMotionType that comes with a nonzero type is not fired in this
                     // block.
-                    if (value2 == E_DEF_ANIMATOR_TRIGGER.SituationEnd)
+                    if (eEndTrigger == E_DEF_ANIMATOR_TRIGGER.SituationEnd)
                     {
-                        this.m_Player.parameter.SetParameterINT(E_DEF_ANIMATOR_PARAM.SituationEndType.ToString(), value);
-                        this.m_Player.parameter.SetParameterTRIGGER(value2.ToString(), true, 0);
+                        this.m_Player.parameter.SetParameterINT(E_DEF_ANIMATOR_PARAM.SituationEndType.ToString(), iEndType);
+                        this.m_Player.parameter.SetParameterTRIGGER(eEndTrigger.ToString(), true, 0);
                     }
                     break;
                 }
