@@ -125,8 +125,8 @@ public partial class DefenseAIManager
 
                 if (BallBounceMaxY > AIDefenseConstTBL.GetData(AIDefenseConstantsType.INFIELDFLY_CALL_HEIGHT_MIN))// 在常數表定義最小值
                 {
-                    int F = gameInfo.outCount;
-                    if ((F == 0 || F == 1) && // 0 或 1 出局且一、二壘都有人時宣告內野飛球
+                    int outCount = gameInfo.outCount;
+                    if ((outCount == 0 || outCount == 1) && // 0 或 1 出局且一、二壘都有人時宣告內野飛球
                         playerMgr.runnerMgr.GetRunner(E_PLAYER_POSITION.ePP_RUNNER_1B) != null &&
                         playerMgr.runnerMgr.GetRunner(E_PLAYER_POSITION.ePP_RUNNER_2B) != null)
                     {

@@ -10,24 +10,24 @@ public partial class DefenseAIManager
     /// </summary>
     private void CalcBestGroundCatcher(BallPhysics Ball, E_PLAYER_POSITION divingFailPlayer = E_PLAYER_POSITION.ePP_NONE)
     {
-        float num = float.MaxValue;
+        float fLineDriveTime = float.MaxValue;
         E_PLAYER_POSITION catchPlayerPosition = E_PLAYER_POSITION.ePP_NONE;
         foreach (E_PLAYER_POSITION key in LineDriveBoundCatchDictionary.Keys)
         {
-            float num2;
-            LineDriveBoundCatchDictionary.TryGetValue(key, out num2);
-            if (key == divingFailPlayer || num2 >= num)
+            float fCatchTime;
+            LineDriveBoundCatchDictionary.TryGetValue(key, out fCatchTime);
+            if (key == divingFailPlayer || fCatchTime >= fLineDriveTime)
             {
                 continue;
             }
-            num = num2;
+            fLineDriveTime = fCatchTime;
             catchPlayerPosition = key;
         }
         // Stays float.MaxValue when no fielder had a line-drive time.
-        CatchTargetTime = num;
+        CatchTargetTime = fLineDriveTime;
         CatchPlayerPosition = catchPlayerPosition;
         // Later steps may move CatchPlayerPosition without clearing this action.
-        GetDefensePlayer(CatchPlayerPosition).SetAction(DEFENSE_ACTION.eDR_CATCH_LINEDRIVE_GROUND_BALL, Vector3.zero, num, DEFENSE_ACTION.eDR_NONE);
+        GetDefensePlayer(CatchPlayerPosition).SetAction(DEFENSE_ACTION.eDR_CATCH_LINEDRIVE_GROUND_BALL, Vector3.zero, fLineDriveTime, DEFENSE_ACTION.eDR_NONE);
         E_PLAYER_POSITION e_PLAYER_POSITION = E_PLAYER_POSITION.ePP_NONE;
         float num3 = float.MaxValue;
         E_PLAYER_POSITION e_PLAYER_POSITION2 = E_PLAYER_POSITION.ePP_NONE;
@@ -117,7 +117,7 @@ public partial class DefenseAIManager
         // && binds tighter than ||. The first clause takes a running pick when a line-drive time
         // exists. The second uses stop-and-bound when nothing was found, or when only a line-drive
         // time exists and the running pick is not the pitcher.
-        if (e_PLAYER_POSITION != E_PLAYER_POSITION.ePP_NONE && float.MaxValue > num || (StopAndBoundCatchDictionary.Count > 0 && ((float.MaxValue == num && float.MaxValue == num3) || (float.MaxValue > num && float.MaxValue == num3 && e_PLAYER_POSITION != E_PLAYER_POSITION.ePP_P))))
+        if (e_PLAYER_POSITION != E_PLAYER_POSITION.ePP_NONE && float.MaxValue > fLineDriveTime || (StopAndBoundCatchDictionary.Count > 0 && ((float.MaxValue == fLineDriveTime && float.MaxValue == num3) || (float.MaxValue > fLineDriveTime && float.MaxValue == num3 && e_PLAYER_POSITION != E_PLAYER_POSITION.ePP_P))))
         {
             CatchPlayerPosition = e_PLAYER_POSITION;
             // Outfielders keep CatchPlayerPosition but are cleared from the infield comparison
@@ -140,7 +140,7 @@ public partial class DefenseAIManager
                     StopAndBoundCatchDictionary.TryGetValue(key3, out float num9);
                     // Take a faster stop-and-bound time while it also beats the line-drive time,
                     // or take any faster one once the current time no longer beats it.
-                    if (key3 != divingFailPlayer && ((num9 < num3 && num9 < num) || (num3 >= num && num9 < num3)))
+                    if (key3 != divingFailPlayer && ((num9 < num3 && num9 < fLineDriveTime) || (num3 >= fLineDriveTime && num9 < num3)))
                     {
                         e_PLAYER_POSITION5 = key3;
                         num3 = num9;
@@ -181,12 +181,12 @@ public partial class DefenseAIManager
                 CatchPlayerPosition = e_PLAYER_POSITION6;
                 // A line-drive time no later than the dive becomes a running catch at that point,
                 // grounded to y = 0.
-                if (num <= num10)
+                if (fLineDriveTime <= num10)
                 {
-                    CatchTargetTime = num;
-                    Vector3 position2 = Ball.GetPosition(num);
+                    CatchTargetTime = fLineDriveTime;
+                    Vector3 position2 = Ball.GetPosition(fLineDriveTime);
                     position2.y = 0f;
-                    GetDefensePlayer(CatchPlayerPosition).SetAction(DEFENSE_ACTION.eDR_RUNNING_CATCH_GROUND_BALL, position2, num, DEFENSE_ACTION.eDR_NONE);
+                    GetDefensePlayer(CatchPlayerPosition).SetAction(DEFENSE_ACTION.eDR_RUNNING_CATCH_GROUND_BALL, position2, fLineDriveTime, DEFENSE_ACTION.eDR_NONE);
                 }
                 else
                 {

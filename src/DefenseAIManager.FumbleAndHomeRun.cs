@@ -164,13 +164,13 @@ public partial class DefenseAIManager
             this.CatchTargetTime = errorBackupTime;
             // Relies on the enum running contiguously from ePP_P to ePP_RF. The catcher and the
             // fumbling player are never candidates.
-            for (E_PLAYER_POSITION e_PLAYER_POSITION = E_PLAYER_POSITION.ePP_P; e_PLAYER_POSITION <= E_PLAYER_POSITION.ePP_RF; e_PLAYER_POSITION++)
+            for (E_PLAYER_POSITION fielder = E_PLAYER_POSITION.ePP_P; fielder <= E_PLAYER_POSITION.ePP_RF; fielder++)
             {
-                if (e_PLAYER_POSITION == E_PLAYER_POSITION.ePP_C || e_PLAYER_POSITION == errorPosition)
+                if (fielder == E_PLAYER_POSITION.ePP_C || fielder == errorPosition)
                 {
                     continue;
                 }
-                DefenseAI defenseAI = this.GetDefensePlayer(e_PLAYER_POSITION);
+                DefenseAI defenseAI = this.GetDefensePlayer(fielder);
                 // Clamp the reach so the projected spot never passes the fielder's own target.
                 // Example: reach 12, move 8 gives orig + dir*8, the target itself. If target
                 // equals origin, Normalize yields a zero vector and the spot stays at the origin.
@@ -182,7 +182,7 @@ public partial class DefenseAIManager
                 }
                 Vector3 moveDir = defenseAI.TargetPosition - defenseAI.OrigPosition;
                 Vector3 detailPosition = Vector3.Normalize(moveDir) * reachDist + defenseAI.OrigPosition;
-                float backupTime = this.CheckBackupTime(Ball, e_PLAYER_POSITION, fErrorTime, detailPosition);
+                float backupTime = this.CheckBackupTime(Ball, fielder, fErrorTime, detailPosition);
                 // The fumbling player keeps the ball unless another fielder beats his time by more
                 // than Fumble_Orig_Catch_Time_Diff. Once someone else holds it, any strictly
                 // faster time takes over. Example: fumbler 2.0, gap 0.5; a 1.6 is ignored, a 1.4
@@ -191,13 +191,13 @@ public partial class DefenseAIManager
                 {
                     if (this.CatchPlayerPosition != errorPosition)
                     {
-                        this.CatchPlayerPosition = e_PLAYER_POSITION;
+                        this.CatchPlayerPosition = fielder;
                         this.CatchTargetTime = backupTime;
                     }
                     else if (backupTime + DefenseConst_No_TBL.Fumble_Orig_Catch_Time_Diff < this.CatchTargetTime)
                     {
                         this.CatchTargetTime = backupTime;
-                        this.CatchPlayerPosition = e_PLAYER_POSITION;
+                        this.CatchPlayerPosition = fielder;
                     }
                 }
             }
@@ -206,17 +206,17 @@ public partial class DefenseAIManager
         }
         this.CatchPlayerPosition = errorPosition;
         this.CatchTargetTime = errorBackupTime;
-        for (E_PLAYER_POSITION e_PLAYER_POSITION2 = E_PLAYER_POSITION.ePP_LF; e_PLAYER_POSITION2 <= E_PLAYER_POSITION.ePP_RF; e_PLAYER_POSITION2++)
+        for (E_PLAYER_POSITION outfielder = E_PLAYER_POSITION.ePP_LF; outfielder <= E_PLAYER_POSITION.ePP_RF; outfielder++)
         {
-            if (e_PLAYER_POSITION2 != errorPosition)
+            if (outfielder != errorPosition)
             {
                 // Outfield fumble: other outfielders are timed from where they stand now, with no
                 // reaction delay, unlike the infield branch.
-                float num = this.CheckBackupTime(Ball, e_PLAYER_POSITION2, 0f, this.GetDefensePlayer(e_PLAYER_POSITION2).Position);
-                if (num < this.CatchTargetTime)
+                float backupTime = this.CheckBackupTime(Ball, outfielder, 0f, this.GetDefensePlayer(outfielder).Position);
+                if (backupTime < this.CatchTargetTime)
                 {
-                    this.CatchTargetTime = num;
-                    this.CatchPlayerPosition = e_PLAYER_POSITION2;
+                    this.CatchTargetTime = backupTime;
+                    this.CatchPlayerPosition = outfielder;
                 }
             }
         }
