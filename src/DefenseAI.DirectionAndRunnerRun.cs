@@ -248,8 +248,7 @@ public partial class DefenseAI : PlayerAI
 		{
 			return;
 		}
-		DEFENSE_ACTION curAction = CurAction;
-		if (curAction == DEFENSE_ACTION.eDR_FAST_MOVE_NEAR_BASE || curAction == DEFENSE_ACTION.eDR_SLOW_MOVE_NEAR_BASE || curAction == DEFENSE_ACTION.eDR_BASE_ROAMING || curAction == DEFENSE_ACTION.eDR_START_TOWARD_BALL || curAction == DEFENSE_ACTION.eDR_GIVEUP_BASE)
+		if (CurAction == DEFENSE_ACTION.eDR_FAST_MOVE_NEAR_BASE || CurAction == DEFENSE_ACTION.eDR_SLOW_MOVE_NEAR_BASE || CurAction == DEFENSE_ACTION.eDR_BASE_ROAMING || CurAction == DEFENSE_ACTION.eDR_START_TOWARD_BALL || CurAction == DEFENSE_ACTION.eDR_GIVEUP_BASE)
 		{
 			ActionBase = MyBase;
 			// For a catch that is not a hit ball, cover at once and clear any queued action.
@@ -285,8 +284,7 @@ public partial class DefenseAI : PlayerAI
 			}
 		}
 		// If a base move was queued, cover now instead and clear the queue.
-		DEFENSE_ACTION forcedNextAction = ForcedNextAction;
-		if (forcedNextAction == DEFENSE_ACTION.eDR_FAST_MOVE_NEAR_BASE || forcedNextAction == DEFENSE_ACTION.eDR_SLOW_MOVE_NEAR_BASE || forcedNextAction == DEFENSE_ACTION.eDR_BASE_ROAMING || forcedNextAction == DEFENSE_ACTION.eDR_GIVEUP_BASE)
+		if (ForcedNextAction == DEFENSE_ACTION.eDR_FAST_MOVE_NEAR_BASE || ForcedNextAction == DEFENSE_ACTION.eDR_SLOW_MOVE_NEAR_BASE || ForcedNextAction == DEFENSE_ACTION.eDR_BASE_ROAMING || ForcedNextAction == DEFENSE_ACTION.eDR_GIVEUP_BASE)
 		{
 			SetAction(DEFENSE_ACTION.eDR_BASE_FAST_COVER_WITHOUT_DELAY, Vector3.zero, -1f, DEFENSE_ACTION.eDR_NONE);
 			ForceNextAction(DEFENSE_ACTION.eDR_NONE, Vector3.zero, -1f, -1f, DEFENSE_ACTION_BASE.None);

@@ -104,16 +104,14 @@ public partial class DefenseAI : PlayerAI
 
 	private void Update_ReserveAction()
 	{
-		DEFENSE_ACTION reserveDirectionAction = ReserveDirectionAction;
-		if ((reserveDirectionAction == DEFENSE_ACTION.eDR_END_RETURN || reserveDirectionAction == DEFENSE_ACTION.eDR_GO_DUGOUT) && m_Manager.CurTime > ReserveDirectionTime)
+		if ((ReserveDirectionAction == DEFENSE_ACTION.eDR_END_RETURN || ReserveDirectionAction == DEFENSE_ACTION.eDR_GO_DUGOUT) && m_Manager.CurTime > ReserveDirectionTime)
 		{
 			ResetMoveDelegate();
 			SetAction(ReserveDirectionAction, Vector3.zero, -1f, DEFENSE_ACTION.eDR_NONE);
 			// Cleared after firing so the walk or return starts only once.
 			ReserveDirectionAction = DEFENSE_ACTION.eDR_NONE;
 		}
-		DEFENSE_ACTION forcedNextAction = ForcedNextAction;
-		switch (forcedNextAction)
+		switch (ForcedNextAction)
 		{
 		case DEFENSE_ACTION.eDR_OUTFIELDER_JUST_FOLLOW:
 			if (m_Manager.CurTime > ForcedNextActionStartTime)

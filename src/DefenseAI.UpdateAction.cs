@@ -126,8 +126,7 @@ public partial class DefenseAI : PlayerAI
         this.UpdateRunAndStop();
         this.UpdateThrow();
         this.UpdateBaseStep();
-        DEFENSE_ACTION state = this.CurAction;
-        switch (state)
+        switch (this.CurAction)
         {
             case DEFENSE_ACTION.eDR_BASE_FAST_COVER:
             case DEFENSE_ACTION.eDR_BASE_FAST_COVER_WITHOUT_DELAY:
@@ -244,8 +243,7 @@ public partial class DefenseAI : PlayerAI
                         break;
                     }
                     this.AddValueDelegate(DefenseValueType.Stop, true);
-                    bool flag = Match.Utility.Is1BDugOut(this.m_Player.isHomeTeam);
-                    if (flag)
+                    if (Match.Utility.Is1BDugOut(this.m_Player.isHomeTeam))
                     {
                         // This is a random point on the segment between the two field points on
                         // the dugout side. For example, 0.5 gives (27.5, 0, 7.5). The other branch
@@ -268,9 +266,8 @@ public partial class DefenseAI : PlayerAI
                     // 12, otherwise 13, about half each.
                     if (iEndType == 0)
                     {
-                        float fRan = 0f;
                         eEndTrigger = E_DEF_ANIMATOR_TRIGGER.SituationEnd;
-                        fRan = UnityEngine.Random.Range(0f, 2f);
+                        float fRan = UnityEngine.Random.Range(0f, 2f);
                         if (fRan > 1f)
                         {
                             iEndType = 12;

@@ -9,8 +9,7 @@ public partial class DefenseAI : PlayerAI
 
 	private void UpdateThrow()
 	{
-		DEFENSE_ACTION action = this.CurAction;
-		if (action == DEFENSE_ACTION.eDR_THROW_BALL)
+		if (this.CurAction == DEFENSE_ACTION.eDR_THROW_BALL)
 		{
 			if (this.m_Manager.CurTime >= this.ReachTime)
 			{
@@ -19,7 +18,7 @@ public partial class DefenseAI : PlayerAI
 			// A plain throw returns even when not yet due.
 			return;
 		}
-		if (action != DEFENSE_ACTION.eDR_THROW_BALL_DELAY_STEP || this.m_Manager.CurTime < this.ReachTime)
+		if (this.CurAction != DEFENSE_ACTION.eDR_THROW_BALL_DELAY_STEP || this.m_Manager.CurTime < this.ReachTime)
 		{
 			return;
 		}
