@@ -11,7 +11,7 @@ public partial class DefenseAI : PlayerAI
 			case DEFENSE_ACTION.eDR_FAST_MOVE_NEAR_BASE:
 			case DEFENSE_ACTION.eDR_START_TOWARD_BALL:
 			case DEFENSE_ACTION.eDR_GIVEUP_BASE:
-				if((int)(MyBase) != 0)
+				if(MyBase != DEFENSE_ACTION_BASE.None)
 				{
 					if (m_Manager.GetBaseAheadRunner(MyBase, false) != null)
 						Event_RunnerRun((int)(MyBase), false, true);//태그하러 가기
@@ -37,7 +37,7 @@ public partial class DefenseAI : PlayerAI
 					case DEFENSE_ACTION.eDR_BASE_ROAMING:
 					case DEFENSE_ACTION.eDR_START_TOWARD_BALL:
 					case DEFENSE_ACTION.eDR_GIVEUP_BASE:
-						if((int)MyBase != 0)
+						if(MyBase != DEFENSE_ACTION_BASE.None)
 						{
 							if (m_Manager.GetBaseAheadRunner(MyBase, false) != null)
 								Event_RunnerRun((int)MyBase, true, false);//카바하러
@@ -107,7 +107,7 @@ public partial class DefenseAI : PlayerAI
 					case DEFENSE_ACTION.eDR_BASE_ROAMING:
 					case DEFENSE_ACTION.eDR_START_TOWARD_BALL:
 					case DEFENSE_ACTION.eDR_GIVEUP_BASE:
-						if((int)MyBase != 0)
+						if(MyBase != DEFENSE_ACTION_BASE.None)
 						{
 							if (m_Manager.GetBaseAheadRunner(MyBase, false) != null)
 								Event_RunnerRun((int)MyBase, true, false);//태그하러 가기

@@ -12,9 +12,9 @@ public partial class DefenseAI : PlayerAI
         if( m_Player.playerObject == null )
             return;
 
-        // A throw target that converts to 0 means no throw: the Wait trigger is cleared and the
-        // fielder goes to a delayed catch wait at its own Position instead.
-        if( (int)m_Manager.ThrowTargetPlayer == 0 )
+        // No throw target means no throw: the Wait trigger is cleared and the fielder goes to a
+        // delayed catch wait at its own Position instead.
+        if( m_Manager.ThrowTargetPlayer == E_PLAYER_POSITION.ePP_NONE )
         {   //-- Animator Param 복구
             m_Player.parameter.SetParameterTRIGGER( E_DEF_ANIMATOR_TRIGGER.Wait.ToString(), false );
             SetAction( DEFENSE_ACTION.eDR_CATCH_BALL_DELAY_WAIT, Position, 1.0f, DEFENSE_ACTION.eDR_NONE );

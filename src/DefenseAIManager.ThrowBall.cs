@@ -31,7 +31,7 @@ public partial class DefenseAIManager
 
         BallCatchDone = false;
         // The last argument is true only while a moving catch is in progress.
-        ballMgr.MakeThrowBall(StartPos, dir, LHValue, speed, (CurMoveCatchType == MOVE_CATCH_TYPE.NONE ? false : true));
+        ballMgr.MakeThrowBall(StartPos, dir, LHValue, speed, CurMoveCatchType != MOVE_CATCH_TYPE.NONE);
         if (CurMoveCatchType != MOVE_CATCH_TYPE.NONE)
         {
             // If the ball leaves before the throw motion finishes, its timing is measured from
