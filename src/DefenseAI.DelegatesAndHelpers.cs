@@ -96,11 +96,7 @@ public partial class DefenseAI : PlayerAI
 	public void LookAtPosition( Vector3 vPos )
 	{
         Rotator.ResetRotator();
-		while( true )
-		{
-			m_Player.LookAt( vPos );
-			break;			
-		}
+		m_Player.LookAt( vPos );
 	}
 
 	public Vector3 GetFrontPosition()
@@ -152,7 +148,7 @@ public partial class DefenseAI : PlayerAI
 		// A zero Time gives an infinite speed, which lands in the top band.
 		float speed = dist / Time;					// 도착예상 지점까지 가기 위해 필요한 속도 도출		
 		
-		float blend = DefenseConst_No_TBL.Run_Blend_Max_Value;;
+		float blend = DefenseConst_No_TBL.Run_Blend_Max_Value;
 		
 		// Speeds from 0 to Min map linearly to blends from 0 to the Min value, Min to Mid map to
 		// the Min to Mid values, and Mid to Max map to the Mid to Max values. Mathf.Lerp clamps,
