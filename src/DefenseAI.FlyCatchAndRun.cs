@@ -75,7 +75,7 @@ public partial class DefenseAI : PlayerAI
 
 		// Within 3 units of the target this switches once to SlowDown. RunType values with no
 		// case, including the +10 normal-speed ones, leave StepType unchanged.
-		if( BallCatchMoveType == 0
+		if( BallCatchMoveType == BALL_CATCH_MOVE_TYPE.FullSpeed
 			&& GetValueDelegate( DefenseValueType.Catch ) == false
 			&& GetValueDelegate( DefenseValueType.Stop ) == false )
 		{
@@ -232,8 +232,8 @@ public partial class DefenseAI : PlayerAI
 	
 	private void StartRunAndCatch_GoFirst( BALL_CATCH_DIRECTION dir = BALL_CATCH_DIRECTION.None )
 	{
-		// A zero dir means derive the direction from the run displacement.
-		if( dir == 0 )
+		// No dir means derive the direction from the run displacement.
+		if( dir == BALL_CATCH_DIRECTION.None )
 		{
 			dir = Is_Forehand_Or_BackHand_Or_Front_Or_Back( m_TargetPos - m_vOrigPos );
 		}

@@ -22,7 +22,7 @@ public partial class DefenseAI : PlayerAI
 
 		m_ThrowCheckTick = m_Manager.CurTime + DefenseConst_No_TBL.Throw_Check_Tick;	//정보 변경 체크
 
-		if ( m_Manager.ThrowTargetPlayer != 0 )
+		if ( m_Manager.ThrowTargetPlayer != E_PLAYER_POSITION.ePP_NONE )
 			return;
 
 		if ( ThrowAction != DEFENSE_ACTION.None )

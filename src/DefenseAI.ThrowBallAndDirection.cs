@@ -41,7 +41,7 @@ public partial class DefenseAI : PlayerAI
             Vector3 handPos = m_Player.playerThrowHand.transform.position;
             handPos.y = 0.0f;
 
-            if( FastThrowMotion == 610 || FastThrowMotion == 611 )
+            if( FastThrowMotion == DefenseConst_No_TBL.GP_INFIELD_POSE_FASTTOSS_FRONT || FastThrowMotion == 611 )
                 startPos.y = 1.6f;
 
             // Under SIMULATION_TIME_BASE the release height comes from the motion id instead of

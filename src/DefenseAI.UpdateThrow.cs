@@ -22,9 +22,9 @@ public partial class DefenseAI : PlayerAI
 		{
 			return;
 		}
-		// Fielders without a base of their own (zero, relay or cut man) go back to watching the
+		// Fielders without a base of their own (none, relay or cut man) go back to watching the
 		// ball instead of roaming.
-		if (this.MyBase == 0 || this.MyBase == DEFENSE_ACTION_BASE.Relay || this.MyBase == DEFENSE_ACTION_BASE.CutMan)
+		if (this.MyBase == DEFENSE_ACTION_BASE.None || this.MyBase == DEFENSE_ACTION_BASE.Relay || this.MyBase == DEFENSE_ACTION_BASE.CutMan)
 		{
 			this.SetAction(DEFENSE_ACTION.eDR_JUST_LOOK_THE_BALL, Vector3.zero, -1f, DEFENSE_ACTION.eDR_NONE);
 			return;

@@ -132,7 +132,7 @@ public partial class DefenseAIManager
             {
                 num3 = num8;
             }
-            else if (e_PLAYER_POSITION != 0)
+            else if (e_PLAYER_POSITION != E_PLAYER_POSITION.ePP_NONE)
             {
                 E_PLAYER_POSITION e_PLAYER_POSITION5 = E_PLAYER_POSITION.ePP_NONE;
                 foreach (E_PLAYER_POSITION key3 in StopAndBoundCatchDictionary.Keys)

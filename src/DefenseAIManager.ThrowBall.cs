@@ -39,7 +39,7 @@ public partial class DefenseAIManager
             // time of 0.5 and CurTime 2.3 give a difference of -0.2.
             float TimeCorrect = ThrowActionStartTime;  //모션이 실행되지 않고 공을 던진 경우 모션이 실행된 시간으로 보정
             int fThrowMotion = pThrowPlayer.FastThrowMotion;
-            if (fThrowMotion == 610)
+            if (fThrowMotion == DefenseConst_No_TBL.GP_INFIELD_POSE_FASTTOSS_FRONT)
             {
                 TimeCorrect += DefenseConst_No_TBL.Toss_Action_Time;
             }
