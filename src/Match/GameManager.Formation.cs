@@ -161,12 +161,12 @@ namespace Match
 			}
 
 			// Fireworks play only at open-air stadiums after the fifth inning.
-			if (!this.stadiumMgr.stadiumData.isDome && this.gameInfo.inning > 5 && this.hao(this.stadiumMgr.stadiumData.HRFirePath) > 5)
+			if (!this.stadiumMgr.stadiumData.isDome && this.gameInfo.inning > 5 && this.PathLength(this.stadiumMgr.stadiumData.HRFirePath) > 5)
 			{
 				this.effectMgr.PlayEffect(EffectType.HomeRun, this.stadiumMgr.stadiumData.HRFirePath);
 			}
 
-			if (this.hao(this.stadiumMgr.stadiumData.HRFlashPath) > 5)
+			if (this.PathLength(this.stadiumMgr.stadiumData.HRFlashPath) > 5)
 			{
 				this.effectMgr.PlayEffect(EffectType.Flash, this.stadiumMgr.stadiumData.HRFlashPath);
 			}

@@ -360,7 +360,7 @@ namespace Match
 		#endregion
 
 		/// <summary> Length of an effect path; an unset path is shorter than any real one. </summary>
-		private int hao(string path)
+		private int PathLength(string path)
 		{
 			return path == null ? 0 : path.Length;
 		}
