@@ -156,8 +156,8 @@ public partial class PlayerAIAttack : PlayerAI
 			// that is 2.
 			this.overrunCnt = this.targetBase - this.currentBase - 1;
 			this.motionFadeDist = 0f;
-			float num = Vector3.Distance(this.m_Player.GetPosition(), Utility.GetBasePos(this.currentBase + 1));
-			if (this.motionFadeDist >= num && !this.isOverrunMove)
+			float distToNextBase = Vector3.Distance(this.m_Player.GetPosition(), Utility.GetBasePos(this.currentBase + 1));
+			if (this.motionFadeDist >= distToNextBase && !this.isOverrunMove)
 			{
 				this.isIgnoreOverrunMove = true;
 			}
@@ -219,31 +219,31 @@ public partial class PlayerAIAttack : PlayerAI
 			}
 			else
 			{
-				bool flag = true;
-				bool flag2 = true;
-				int num = Match.Instance.gameMgr.playerMgr.runnerMgr.currOutCount;
+				bool settlePending = true;
+				bool reportPending = true;
+				int runnerOutCount = Match.Instance.gameMgr.playerMgr.runnerMgr.currOutCount;
 				// Once the runner manager has two outs, the remaining runners are not completed.
-				if (num == 2)
+				if (runnerOutCount == 2)
 				{
-					flag2 = false;
+					reportPending = false;
 				}
-				else if (num == 1 || num == 0)
+				else if (runnerOutCount == 1 || runnerOutCount == 0)
 				{
 					PlayerAIAttack runner = this.m_Manager.GetRunner(this.m_Player.playerRole - 1);
 					// If there is a runner in the preceding role, nothing is completed or cleared
 					// here.
 					if (runner != null)
 					{
-						flag = false;
+						settlePending = false;
 					}
 					if (Match.Instance.gameMgr.gameInfo.outCount == 2 && this.m_Manager.CheckDoublePlay())
 					{
-						flag2 = false;
+						reportPending = false;
 					}
 				}
-				if (flag)
+				if (settlePending)
 				{
-					if (flag2)
+					if (reportPending)
 					{
 						this.SetCompleteRunner();
 					}
@@ -267,8 +267,8 @@ public partial class PlayerAIAttack : PlayerAI
 				// base.
 				if (hitResult != HitResult.StrikeOut && hitResult != HitResult.BuntOut && !isFoulFly && this.currentBase == 0)
 				{
-					float num2 = Vector3.Distance(this.m_Player.GetPosition(), Utility.GetBasePos(1));
-					if (num2 >= 7f || this.isBaseReach)
+					float distToFirst = Vector3.Distance(this.m_Player.GetPosition(), Utility.GetBasePos(1));
+					if (distToFirst >= 7f || this.isBaseReach)
 					{
 						this.SetReachMotion(ReachType.finish_out);
 					}
@@ -362,10 +362,10 @@ public partial class PlayerAIAttack : PlayerAI
 		// AI.
 		if (!this.m_Player.bTool && player != null && player.playerObject != null)
 		{
-			DefenseMoveController component = player.playerObject.GetComponent<DefenseMoveController>();
-			if (component != null)
+			DefenseMoveController moveController = player.playerObject.GetComponent<DefenseMoveController>();
+			if (moveController != null)
 			{
-				component.enabled = false;
+				moveController.enabled = false;
 			}
 		}
 	}
@@ -384,15 +384,15 @@ public partial class PlayerAIAttack : PlayerAI
 			this.leadEndPosition = AIRunnerConstTBL.GetData(AIRunnerConstType.LEAD_MAXIMUM_DISTANCE);
 		}
 		Vector3 basePos = Utility.GetBasePos(this.startBase);
-		Vector3 basePos2 = Utility.GetBasePos(this.startBase + 1);
-		float num = Vector3.Distance(basePos, basePos2);
-		Vector3 vector = basePos2 - basePos;
-		vector.Normalize();
-		Vector3 vector2 = basePos + vector * this.leadEndPosition;
-		this.m_Player.SetPosition(vector2, true, false);
+		Vector3 nextBasePos = Utility.GetBasePos(this.startBase + 1);
+		float num = Vector3.Distance(basePos, nextBasePos);
+		Vector3 direction = nextBasePos - basePos;
+		direction.Normalize();
+		Vector3 leadPos = basePos + direction * this.leadEndPosition;
+		this.m_Player.SetPosition(leadPos, true, false);
 		// Both the player position and the transform are set, so the object is at the lead spot at
 		// once.
-		this.m_Player.playerObject.transform.position = vector2;
+		this.m_Player.playerObject.transform.position = leadPos;
 	}
 
 	public override void Update()
