@@ -385,7 +385,6 @@ public partial class PlayerAIAttack : PlayerAI
 		}
 		Vector3 basePos = Utility.GetBasePos(this.startBase);
 		Vector3 nextBasePos = Utility.GetBasePos(this.startBase + 1);
-		float num = Vector3.Distance(basePos, nextBasePos);
 		Vector3 direction = nextBasePos - basePos;
 		direction.Normalize();
 		Vector3 leadPos = basePos + direction * this.leadEndPosition;
