@@ -387,30 +387,30 @@ public partial class PlayerAIAttack : PlayerAI
         float callDist = fTotalDist * fRate;
         float fSumDist = 0.0f;
         float fPrevDist = 0.0f;
-        float clled = 1.0f;
+        float curveRate = 1.0f;
 
         // 区間距離の配列から、進行距離に当たる曲線上の位置を求める
-        for (int secondCnt = 0; secondCnt < 20; secondCnt++)
+        for (int sectionIdx = 0; sectionIdx < 20; sectionIdx++)
         {
-            fSumDist += listSection[secondCnt];
+            fSumDist += listSection[sectionIdx];
             if (callDist <= fSumDist)
             {
                 // Converts the distance to a curve parameter: the section index / 20, plus the
                 // fraction of that section / 20. Example: index 8, 0.2 into a 0.6-long section
                 // gives 0.4 + 0.0167 ≈ 0.417. If no section matches, the parameter stays at 1.0,
                 // which is the end point.
-                clled = secondCnt / 20.0f + (callDist - fPrevDist) / listSection[secondCnt] / 20.0f;
+                curveRate = sectionIdx / 20.0f + (callDist - fPrevDist) / listSection[sectionIdx] / 20.0f;
                 break;
             }
-            fPrevDist += listSection[secondCnt];
+            fPrevDist += listSection[sectionIdx];
         }
 
         //計算
-        Vector3 Org = (overrunStartPos * ((1f - clled) * (1f - clled)));
+        Vector3 Org = (overrunStartPos * ((1f - curveRate) * (1f - curveRate)));
         //布石
-        Vector3 Mid = (stOverrun.vMid * 2f * clled * (1f - clled));
+        Vector3 Mid = (stOverrun.vMid * 2f * curveRate * (1f - curveRate));
         //オーバーラン位置
-        Vector3 End = (stOverrun.vDst * clled * clled);
+        Vector3 End = (stOverrun.vDst * curveRate * curveRate);
 
         SetPlayerLookAt(Org + Mid + End);
         m_Player.SetPosition(Org + Mid + End, false);

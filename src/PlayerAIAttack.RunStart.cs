@@ -94,8 +94,8 @@ public partial class PlayerAIAttack : PlayerAI
         PlayerAnimatorParameterManager pam = m_Player.parameter;
         pam.SetParameterBOOL(E_PARAMETER_ATTACKER.bMoveComplete.ToString(), 0);
 
-        bool type = IsUseCastMotion();
-        if (type)
+        bool useCastMotion = IsUseCastMotion();
+        if (useCastMotion)
         {
             pam.SetParameterTRIGGER(E_PARAMETER_ATTACKER.tRunCastMove.ToString(), true, 1);
         }
@@ -175,7 +175,7 @@ public partial class PlayerAIAttack : PlayerAI
         // Falls back to a straight move when the overrun path was not created.
         if (!isOverrunMove || stOverrun == null)
         {
-            SetLinearMove(m_Player.GetPosition(), m_Player.GetGoalPosition(), type);
+            SetLinearMove(m_Player.GetPosition(), m_Player.GetGoalPosition(), useCastMotion);
         }
 
         // The timer and defence report come last, once the goal, speed and run state are set.
