@@ -20,14 +20,14 @@ public partial class PlayerManager
 			return true;
 
 		//바로 펜스를 넘어가면 파울이 아니다.
-		int bOverFence = 0;
+		int fenceIdx = 0;
 		// This runs after the behind-home check, so a ball that clears the fence before bouncing
 		// is fair at any angle.
-		if(ball.IsOverFence(out bOverFence) && bOverFence == 0)
+		if(ball.IsOverFence(out fenceIdx) && fenceIdx == 0)
 			return false;
 
 		float	fZpos		= 0.0f;
-		int		fThirdBase	= 0;
+		int		bounceIdx	= 0;
 		Vector3 v3impactPos = Vector3.zero;
 		
 		// A non-negative index judges at that bounce. The default of -1 judges at the first-base
@@ -42,8 +42,8 @@ public partial class PlayerManager
 			if(0.0f < fZpos)
 			{
 				// 1루 거리까지 바운스가 있으면 바운스 위치로 검사
-				if(ball.IsBounce(fZpos, out fThirdBase))
-					v3impactPos = ball.GetImpactPosition(fThirdBase);
+				if(ball.IsBounce(fZpos, out bounceIdx))
+					v3impactPos = ball.GetImpactPosition(bounceIdx);
 				else
 					v3impactPos = ball.GetPosition(fZpos);
 			}
