@@ -15,7 +15,7 @@ public partial class AttackAIManager
             return;
         }
 
-        int currentBase = 0;
+        int aheadBase = 0;
 
         PlayerAnimatorParameterManager parameterMgr = m_PlayerRunner[nIndex].m_Player.parameter;
         // The animator flag is written before the early return, so calling with bSteal false still
@@ -36,13 +36,13 @@ public partial class AttackAIManager
         m_PlayerRunner[nIndex].mustBase = -1;
         // The steal target is the next base. Wrapping 4 to 0 makes a runner leaving base 3 target
         // 0, not 4.
-        currentBase = m_PlayerRunner[nIndex].currentBase + 1;
-        if (currentBase == 4)
+        aheadBase = m_PlayerRunner[nIndex].currentBase + 1;
+        if (aheadBase == 4)
         {
-            currentBase = 0;
+            aheadBase = 0;
         }
 
-        SetAheadBase(ePosition, currentBase);
+        SetAheadBase(ePosition, aheadBase);
 
         // A non-zero delay leaves bStealDelay set, so the steal action does not start here.
         if (fDelay == 0)
@@ -312,7 +312,7 @@ public partial class AttackAIManager
 
     public void CheckScoreRunner(E_PLAYER_POSITION ePosition, bool bForce)
     {
-        E_PLAYER_POSITION nStatus = E_PLAYER_POSITION.ePP_RUNNER_3B;
+        E_PLAYER_POSITION eRole = E_PLAYER_POSITION.ePP_RUNNER_3B;
         PlayerAIAttack playerAIAttack = null;
 
         // Scored flags are cleared only for a forced play.
@@ -323,15 +323,15 @@ public partial class AttackAIManager
 
         // This walks down from ePP_RUNNER_3B to ePP_RUNNER_1B, so those values must be consecutive
         // in the enum.
-        while (nStatus >= E_PLAYER_POSITION.ePP_RUNNER_1B)
+        while (eRole >= E_PLAYER_POSITION.ePP_RUNNER_1B)
         {
-            playerAIAttack = GetRunner(nStatus);
+            playerAIAttack = GetRunner(eRole);
             if (playerAIAttack != null)
             {
                 playerAIAttack.isScore = false;
             }
 
-            nStatus--;
+            eRole--;
         }
     }
 
