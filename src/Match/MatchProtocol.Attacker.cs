@@ -286,13 +286,13 @@ namespace Match
         {
             // 공격수 베이스 터치
             Debug.Log(Misc.kr("반수신: ") + PROTOCOL_TYPE_AX.E_MATCH_ATTACKER_BASE_REACH);
-            var a = reader.ReadByte();
+            var roleOffset = reader.ReadByte();
 
             // 이 타이밍에 수비수 홈런때문에 ControlEnd로 변경된 경우 Control로 변경해준다.
             if (gameMgr.GetGameState() == StateType.ControlEnd)
                 gameMgr.SetGameState(StateType.Control);
 
-            var pos = (E_PLAYER_POSITION)(10 + a); // 선수 포지션
+            var pos = (E_PLAYER_POSITION)(10 + roleOffset); // 선수 포지션
             var player = gameMgr.playerMgr.GetPlayer(pos);
             if (player == null) return;
 
@@ -368,8 +368,8 @@ namespace Match
             if (gameMgr.GetGameState() == StateType.ControlEnd)
                 gameMgr.SetGameState(StateType.Control);
 
-            var a = reader.ReadByte();
-            var role = (E_PLAYER_POSITION)(10 + a);
+            var roleOffset = reader.ReadByte();
+            var role = (E_PLAYER_POSITION)(10 + roleOffset);
             var runState = (E_RUN_STATE)reader.ReadByte(); // 뛰던 상태
             var pos = new Vector3(reader.ReadFloat(), reader.ReadFloat(), reader.ReadFloat());
 

@@ -95,8 +95,8 @@ namespace Match
 			float fThrowStartTime = reader.ReadFloat();
 			float fThrowAngle = reader.ReadFloat();
 			float fThrowSpeed = reader.ReadFloat();
-			byte fMoveCatchType = reader.ReadByte();
-			byte fThrowError = reader.ReadByte();
+			byte moveCatchType = reader.ReadByte();
+			byte throwError = reader.ReadByte();
 			float fThrowTargetTime = reader.ReadFloat();
 			bool bOpenBaseCatch = reader.ReadBoolean();
 			//
@@ -104,7 +104,7 @@ namespace Match
 				gameMgr.SetGameState(StateType.Control, true);	// "E_MATCH_DEFENDER_THROW"
 			//
 			gameMgr.defenseAIMgr.Setup_Defender_Throw(throwPlayerRole, throwTargetRole, targetBase, targetPosition,
-												fThrowStartTime, fThrowTargetTime, fThrowAngle, fThrowSpeed, (MOVE_CATCH_TYPE)fMoveCatchType, bOpenBaseCatch, (THROW_ERROR_TYPE)fThrowError);
+												fThrowStartTime, fThrowTargetTime, fThrowAngle, fThrowSpeed, (MOVE_CATCH_TYPE)moveCatchType, bOpenBaseCatch, (THROW_ERROR_TYPE)throwError);
 		}
 
 		/// <summary>

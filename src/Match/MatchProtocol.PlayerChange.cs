@@ -47,9 +47,9 @@ namespace Match
             else
                 team = gameMgr.homeTeam;
 
-            int num = reader.ReadByte();
+            int positionCount = reader.ReadByte();
             int j = 0;
-            while (j < num)
+            while (j < positionCount)
             {
                 int playerID = reader.ReadInt32();
                 int pitcherPosition = reader.ReadByte();
@@ -137,7 +137,7 @@ namespace Match
             // A value of 2 does nothing further. Any other value only asks to resume play.
             if (possibleAdjust == 0)
             {
-                int[] array = new int[3];
+                int[] runnerIDs = new int[3];
                 // Each entry stays 0 when the runner check reports none or when no player is found
                 // at that position.
                 if (!gameMgr.playerMgr.IsEmptyRunner())
@@ -150,16 +150,16 @@ namespace Match
                         playerByPosition = gameMgr.playerMgr.GetPlayer((E_PLAYER_POSITION)(11 + i));
                         if (playerByPosition != null)
                         {
-                            array[i] = playerByPosition.playerID;
+                            runnerIDs[i] = playerByPosition.playerID;
                         }
                         ++i;
                     }
                 }
 
-                byte num = reader.ReadByte();
+                byte changeCount = reader.ReadByte();
                 int cnt = 0;
-                var changeList = new List<ChangeData>((int)num);
-                while (cnt < num)
+                var changeList = new List<ChangeData>((int)changeCount);
+                while (cnt < changeCount)
                 {
                     int outPlayerID = reader.ReadInt32();
                     int inPlayerID = reader.ReadInt32();
@@ -168,7 +168,7 @@ namespace Match
                     ++cnt;
                 }
 
-                gameMgr.ChangePlayer(fieldType, changeList, array);
+                gameMgr.ChangePlayer(fieldType, changeList, runnerIDs);
                 // Only the controlling side or the AI side asks the server to resume play.
                 if (team.isControl || team.isAI)
                 {
@@ -270,23 +270,23 @@ namespace Match
 
             byte awayScore = reader.ReadByte();
             byte homeScore = reader.ReadByte();
-            int num = 0;
+            int runs = 0;
             if (gameInfo.inningType == InningType.Top)
             {
                 // Only the batting side's score is diffed, and the difference goes to AddScore and
                 // is credited to the current batter. For example, a stored away score of 3 and a
                 // packet value of 5 in the top half give 2. The checks below log an error if the
                 // stored scores still differ from the packet afterwards.
-                num = awayScore - gameInfo.awayScore;
+                runs = awayScore - gameInfo.awayScore;
             }
             else
             {
-                num = homeScore - gameInfo.homeScore;
+                runs = homeScore - gameInfo.homeScore;
             }
 
-            gameInfo.AddScore(num);
+            gameInfo.AddScore(runs);
 
-            GameRecorder.OnRunsBattedIn(attackTeam.curBatter, num);
+            GameRecorder.OnRunsBattedIn(attackTeam.curBatter, runs);
 
             if (gameInfo.awayScore != awayScore)
             {
