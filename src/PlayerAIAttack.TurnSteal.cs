@@ -30,7 +30,7 @@ public partial class PlayerAIAttack : PlayerAI
         // The motion below is R_TO_2ND only when that base is Home or beyond, otherwise R_TO_1ST.
         m_Manager.SetBaseRun(m_Player.playerRole, startBase + 1, false, false, false);
         //リーチモーションを割り当て
-        SetReachMotion((ReachType)(((startBase + 1) >= (int)DEFENSE_ACTION_BASE.BaseH) ? (int)ReachType.R_TO_2ND : (int)ReachType.R_TO_1ST));
+        SetReachMotion(((startBase + 1) >= (int)DEFENSE_ACTION_BASE.BaseH) ? ReachType.R_TO_2ND : ReachType.R_TO_1ST);
     }
     private void OnUpdatesteal()
     {

@@ -240,7 +240,7 @@ namespace Match
 
             Debug.Log(Misc.kr("발신: ") + PROTOCOL_TYPE_AX.N_MATCH_HIT);
             var writer = netMgr.PacketEx(PROTOCOL_TYPE_AX.N_MATCH_HIT);
-            writer.Serialize((byte)(HitResult)gameInfo.hitResult);
+            writer.Serialize((byte)gameInfo.hitResult);
             writer.SendPacketAx();
         }
 

@@ -158,7 +158,7 @@ namespace Match
 
                 byte changeCount = reader.ReadByte();
                 int cnt = 0;
-                var changeList = new List<ChangeData>((int)changeCount);
+                var changeList = new List<ChangeData>(changeCount);
                 while (cnt < changeCount)
                 {
                     int outPlayerID = reader.ReadInt32();
@@ -378,13 +378,13 @@ namespace Match
                 // example, 300 is sent as 44.
                 writer.Serialize((byte)gameSituationInfo.inning);
 
-                writer.Serialize((byte)(int)gameSituationInfo.inningType);
+                writer.Serialize((byte)gameSituationInfo.inningType);
 
-                writer.Serialize((byte)(int)gameSituationInfo.situation);
+                writer.Serialize((byte)gameSituationInfo.situation);
 
                 writer.Serialize((byte)gameSituationInfo.enchant);
 
-                writer.Serialize((byte)(int)gameSituationInfo.position);
+                writer.Serialize((byte)gameSituationInfo.position);
 
                 writer.Serialize((byte)gameSituationInfo.index);
 

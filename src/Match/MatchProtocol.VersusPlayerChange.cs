@@ -27,9 +27,9 @@ namespace Match
                 {
                     Player player = null;
                     if (gameMgr.playerMgr.IsEmptyRunner())
-                        player = gameMgr.playerMgr.GetPlayer((E_PLAYER_POSITION)((int)E_PLAYER_POSITION.ePP_ON_1B + idx));
+                        player = gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_ON_1B + idx);
                     else
-                        player = gameMgr.playerMgr.GetPlayer((E_PLAYER_POSITION)((int)E_PLAYER_POSITION.ePP_ON_2B + idx));
+                        player = gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_ON_2B + idx);
 
                     if (player != null)
                         uiPlayerID[idx] = player.playerID;
@@ -38,7 +38,7 @@ namespace Match
                 // The count is a single byte, so a reply holds 0 to 255 swaps. With zero swaps the
                 // state still moves to ChangePlayer.
                 byte size = reader.ReadByte();
-                List<ChangeData> changeList = new List<ChangeData>((int)size);
+                List<ChangeData> changeList = new List<ChangeData>(size);
                 for (int idx = 0; idx < size; ++idx)
                 {
                     // Each swap is read as the outgoing ID and then the incoming ID, 4 bytes each,
