@@ -299,11 +299,11 @@ public partial class PlayerManager
             {
                 Player tPitcher = GetPlayer(E_PLAYER_POSITION.ePP_P);
                 if (tPitcher != null)
-                    tPitcher.parameter.SetParameterBOOL(E_PARAMETER_DEFENDER.bHit.ToString(), (gameInfo.isHit) ? true : false);
+                    tPitcher.parameter.SetParameterBOOL(E_PARAMETER_DEFENDER.bHit.ToString(), gameInfo.isHit);
 
                 Player tCatcher = GetPlayer(E_PLAYER_POSITION.ePP_C);
                 if (tCatcher != null)
-                    tCatcher.parameter.SetParameterBOOL(E_PARAMETER_DEFENDER.bHit.ToString(), (gameInfo.isHit) ? true : false);
+                    tCatcher.parameter.SetParameterBOOL(E_PARAMETER_DEFENDER.bHit.ToString(), gameInfo.isHit);
 
                 if (!gameInfo.isHit)
                     runnerMgr.SetRunnerActionState(E_PLAYER_POSITION.TOTAL, AttackStatus.returnbase, false, false);

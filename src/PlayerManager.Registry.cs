@@ -66,8 +66,8 @@ public partial class PlayerManager
             // for the player's own hand; each is hidden right after creation.
             for (cnt = 0; cnt < 2; cnt++)
             {
-                goBatter1 = _CreateCharacter(E_PLAYER_POSITION.ePP_BATTER, (cnt == 0) ? true : false, bHomeTeam);
-                AddPlayerHash(bHomeTeam, team.batters[i].playerID, (cnt == 0) ? true : false, true, goBatter1);
+                goBatter1 = _CreateCharacter(E_PLAYER_POSITION.ePP_BATTER, cnt == 0, bHomeTeam);
+                AddPlayerHash(bHomeTeam, team.batters[i].playerID, cnt == 0, true, goBatter1);
 
                 if (null != goBatter1)
                     goBatter1.SetActive(false);

@@ -281,8 +281,8 @@ namespace Match
 			WaitingUI.Active(false);
 			// 응답만 빠르게 돌리면, 공격팀이 예전 값을 서버에 다시 보낸다.
 			// - 통합하여 돌리는게 아니라, 각각 확인한다.
-			bool isMyPause = reader.ReadByte() > 0 ? true : false;
-			bool isOtherPause = reader.ReadByte() > 0 ? true : false;
+			bool isMyPause = reader.ReadByte() > 0;
+			bool isOtherPause = reader.ReadByte() > 0;
 			int myPauseCount = reader.ReadInt32();
 			int otherPauseCount = reader.ReadInt32();
 			// -- //
