@@ -238,10 +238,10 @@ public partial class PlayerAIAttack : PlayerAI
 
         Vector3 pos = Match.Utility.GetDugOutPos(m_Player.isHomeTeam);
 
-        const int lastPlayerPosition = 13;
+        const int lastPlayerPosition = (int)E_PLAYER_POSITION.ePP_RUNNER_3B;
         bool isOtherRunner = false;
-        // Any other role from ePP_BATTER up to 13 that still has a runner counts as play
-        // continuing.
+        // Any other role from ePP_BATTER up to ePP_RUNNER_3B that still has a runner counts as
+        // play continuing.
         for (var role = E_PLAYER_POSITION.ePP_BATTER; (int)role <= lastPlayerPosition; role++)
         {
             if (role == m_Player.playerRole)
