@@ -295,8 +295,8 @@ public partial class PlayerManager
 
     #region 타격시 애님
     /// <summary>
-    /// Bunts and normal hits use different triggers and swing type values (22 and 1). Both set
-    /// bHit.
+    /// Bunts and normal hits use different triggers and swing type values (BuntSwing and Normal).
+    /// Both set bHit.
     /// </summary>
     public void OnHit(bool bBunt)
     {
@@ -304,13 +304,13 @@ public partial class PlayerManager
         {
             m_PlayerBatter.parameter.SetParameterTRIGGER(E_PARAMETER_ATTACKER.tBuntHit.ToString(), true);
             m_PlayerBatter.parameter.SetParameterBOOL(E_PARAMETER_ATTACKER.bHit.ToString(), 1);
-            m_PlayerBatter.parameter.SetParameterINT(E_PARAMETER_ATTACKER.nSwingType.ToString(), 22);
+            m_PlayerBatter.parameter.SetParameterINT(E_PARAMETER_ATTACKER.nSwingType.ToString(), (int)SwingType.BuntSwing);
         }
         else
         {
             m_PlayerBatter.parameter.SetParameterTRIGGER(E_PARAMETER_ATTACKER.tHit.ToString(), true);
             m_PlayerBatter.parameter.SetParameterBOOL(E_PARAMETER_ATTACKER.bHit.ToString(), 1);
-            m_PlayerBatter.parameter.SetParameterINT(E_PARAMETER_ATTACKER.nSwingType.ToString(), 1);
+            m_PlayerBatter.parameter.SetParameterINT(E_PARAMETER_ATTACKER.nSwingType.ToString(), (int)SwingType.Normal);
         }
     }
     #endregion

@@ -203,9 +203,9 @@ public partial class PlayerManager
             case E_PLAYER_POSITION.ePP_RUNNER_3B:
                 // The runnerMgr entry is removed even when this slot is already empty.
                 runnerMgr.DestroyRunner(ePosition);
-                // Runner positions must stay consecutive in the enum so that subtracting 11 gives
-                // slot 0, 1 or 2 for 1B, 2B and 3B.
-                int idx = (int)ePosition - 11;
+                // Runner positions must stay consecutive in the enum so that subtracting ePP_RUNNER_1B
+                // gives slot 0, 1 or 2 for 1B, 2B and 3B.
+                int idx = (int)ePosition - (int)E_PLAYER_POSITION.ePP_RUNNER_1B;
                 if (m_PlayerRunner[idx] != null)
                 {
                     runnerMgr.DestroyRunner(ePosition);
