@@ -297,21 +297,21 @@ public partial class AttackAIManager
     public void EnableCatchFail2Run()
     {
         // A forced runner always advances one base. An unforced runner is considered only from
-        // second or third, and only if IsEnableInFieldGroundBallRun allows it. (i + 10) maps the
-        // index to that runner's E_PLAYER_POSITION.
+        // second or third, and only if IsEnableInFieldGroundBallRun allows it. ePP_BATTER + i maps
+        // the index to that runner's E_PLAYER_POSITION.
         for (int i = 3; 0 <= i; i--)
         {
 			if(m_PlayerRunner[i] != null)
 			{
 				if(m_PlayerRunner[i].isForce)
 				{
-					SetBaseRun((E_PLAYER_POSITION)(i + 10), m_PlayerRunner[i].startBase + 1);
+					SetBaseRun(E_PLAYER_POSITION.ePP_BATTER + i, m_PlayerRunner[i].startBase + 1);
 				}
 				else if(2 <= i)
 				{
 					if(IsEnableInFieldGroundBallRun(m_PlayerRunner[i].startBase + 1, m_PlayerRunner[i].m_Player, true))
 					{
-						SetBaseRun((E_PLAYER_POSITION)(i + 10), m_PlayerRunner[i].startBase + 1);
+						SetBaseRun(E_PLAYER_POSITION.ePP_BATTER + i, m_PlayerRunner[i].startBase + 1);
 					}
 				}
 			}
