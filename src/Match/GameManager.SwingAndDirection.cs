@@ -175,8 +175,8 @@ namespace Match {
 					return SwingType.BuntOut;
 				}
 
-				// The integer Random.Range excludes its upper bound, so this yields 17 or 18.
-				return (SwingType)UnityEngine.Random.Range(17, 19);
+				// The integer Random.Range excludes its upper bound, so this yields OutRight or OutLeft.
+				return (SwingType)UnityEngine.Random.Range((int)SwingType.OutRight, (int)SwingType.OutLeft + 1);
 			}
 		}
 
