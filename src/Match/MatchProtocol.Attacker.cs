@@ -149,7 +149,7 @@ namespace Match
                 }
 
                 // 2-3. 조종 대상 선수
-                if (catchErrorPlayerPos != 0)
+                if (catchErrorPlayerPos != E_PLAYER_POSITION.ePP_NONE)
                 {
                     // 실책 수비 설정
                     gameMgr.defenseAIMgr.CatchPlayerPosition = catchPlayerPos;
@@ -162,7 +162,7 @@ namespace Match
                     gameMgr.defenseAIMgr.Receive_Error_DefenseSenario(catchAction, catchErrorAction);
                     gameMgr.ballMgr.ResetPhysics();
                 }
-                else if (catchPlayerPos != 0)
+                else if (catchPlayerPos != E_PLAYER_POSITION.ePP_NONE)
                 {
                     // 인간수비 동작 설정
                     gameMgr.defenseAIMgr.CatchPlayerPosition = catchPlayerPos;
@@ -272,7 +272,7 @@ namespace Match
             var writer = netMgr.PacketEx(PROTOCOL_TYPE_AX.N_MATCH_ATTACKER_BASE_REACH);
             // On the wire a role is sent as its value minus 10, and receivers add 10 back. For
             // example, role 11 is sent as 1.
-            writer.Serialize((byte)(player.playerRole - 10));
+            writer.Serialize((byte)(player.playerRole - E_PLAYER_POSITION.ePP_BATTER));
             writer.Serialize((byte)player.runState);
             writer.Serialize((byte)player.aiAttack.currentBase);
             writer.SendPacketAx();
@@ -292,7 +292,7 @@ namespace Match
             if (gameMgr.GetGameState() == StateType.ControlEnd)
                 gameMgr.SetGameState(StateType.Control);
 
-            var pos = (E_PLAYER_POSITION)(10 + roleOffset); // 선수 포지션
+            var pos = E_PLAYER_POSITION.ePP_BATTER + roleOffset; // 선수 포지션
             var player = gameMgr.playerMgr.GetPlayer(pos);
             if (player == null) return;
 
@@ -349,7 +349,7 @@ namespace Match
             }
 
             var writer = netMgr.PacketEx(PROTOCOL_TYPE_AX.N_MATCH_ATTACKER_CHANGE_TOBASE);
-            writer.Serialize((byte)(role - 10));
+            writer.Serialize((byte)(role - E_PLAYER_POSITION.ePP_BATTER));
             writer.Serialize((byte)runState); // 뛰던 상태
             var player = playerMgr.GetPlayer(role);
             var pos = player.GetPosition();
@@ -369,7 +369,7 @@ namespace Match
                 gameMgr.SetGameState(StateType.Control);
 
             var roleOffset = reader.ReadByte();
-            var role = (E_PLAYER_POSITION)(10 + roleOffset);
+            var role = E_PLAYER_POSITION.ePP_BATTER + roleOffset;
             var runState = (E_RUN_STATE)reader.ReadByte(); // 뛰던 상태
             var pos = new Vector3(reader.ReadFloat(), reader.ReadFloat(), reader.ReadFloat());
 

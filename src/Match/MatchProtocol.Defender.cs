@@ -123,7 +123,7 @@ namespace Match
 			PacketWriter writer = netMgr.PacketEx(PROTOCOL_TYPE_AX.N_MATCH_DEFENDER_BASE_REACH);
 			// The role travels as an offset from 10 and the receiver adds 10 back, so role 12 goes
 			// out as byte 2. Roles below 10 would wrap around in the byte cast.
-			writer.Serialize((byte)(role - 10));
+			writer.Serialize((byte)(role - E_PLAYER_POSITION.ePP_BATTER));
 			writer.Serialize((byte)throwErrorPlayer);
 			writer.Serialize(bOut);
 			writer.SendPacketAx();
@@ -133,7 +133,7 @@ namespace Match
 			Debug.Log("[E] " + PROTOCOL_TYPE_AX.E_MATCH_DEFENDER_BASE_REACH);
 			byte role = reader.ReadByte();
 			// Undoes the sender's minus-10 offset, so byte 2 becomes role 12.
-			E_PLAYER_POSITION roleE = (E_PLAYER_POSITION)(role + 10);
+			E_PLAYER_POSITION roleE = E_PLAYER_POSITION.ePP_BATTER + role;
 			E_PLAYER_POSITION throwErrorPlayer = (E_PLAYER_POSITION)reader.ReadByte();
 			bool bOut = reader.ReadBoolean();
 			// A late event arriving after ControlEnd puts the game back in Control before it is
@@ -142,10 +142,10 @@ namespace Match
 				gameMgr.SetGameState(StateType.Control, true);	// "E_MATCH_DEFENDER_BASE_REACH"
 			//
 			// run 태운 선수들과 구분하여 예외처리 개선
-			if (10 <= (int)roleE && (int)roleE <= 13)
+			if (E_PLAYER_POSITION.ePP_BATTER <= roleE && roleE <= E_PLAYER_POSITION.ePP_RUNNER_3B)
 				gameMgr.OnJudgeRunnerOut(roleE, bOut);
 			// A value of 0 means no fielder made a throwing error.
-			if (throwErrorPlayer != 0)
+			if (throwErrorPlayer != E_PLAYER_POSITION.ePP_NONE)
 			{
 				// The lookup may return null; in that case no error is counted.
 				DefenseAI player = gameMgr.defenseAIMgr.GetDefensePlayer(throwErrorPlayer);
@@ -171,7 +171,7 @@ namespace Match
 			}
 			PacketWriter writer = netMgr.PacketEx(PROTOCOL_TYPE_AX.N_MATCH_DEFENDER_BASE_TAG);
 			// Same minus-10 role offset as the base-reach packet, undone on receipt.
-			writer.Serialize((byte)(role - 10));
+			writer.Serialize((byte)(role - E_PLAYER_POSITION.ePP_BATTER));
 			writer.Serialize((byte)throwErrorPlayer);
 			writer.Serialize(bOut);
 			writer.SendPacketAx();
@@ -180,16 +180,16 @@ namespace Match
 		{
 			Debug.Log("[E] " + PROTOCOL_TYPE_AX.E_MATCH_DEFENDER_BASE_TAG);
 			byte role = reader.ReadByte();
-			E_PLAYER_POSITION roleE = (E_PLAYER_POSITION)(role + 10);
+			E_PLAYER_POSITION roleE = E_PLAYER_POSITION.ePP_BATTER + role;
 			E_PLAYER_POSITION throwErrorPlayer = (E_PLAYER_POSITION)reader.ReadByte();
 			bool bOut = reader.ReadBoolean();
 			if (gameMgr.GetGameState() == StateType.ControlEnd)
 				gameMgr.SetGameState(StateType.Control, true);	// "E_MATCH_DEFENDER_BASE_TAG"
 			//
 			// run 태운 선수들과 구분하여 예외처리 개선
-			if (10 <= (int)roleE && (int)roleE <= 13)
+			if (E_PLAYER_POSITION.ePP_BATTER <= roleE && roleE <= E_PLAYER_POSITION.ePP_RUNNER_3B)
 				gameMgr.OnJudgeRunnerOut(roleE, bOut);
-			if (throwErrorPlayer != 0)
+			if (throwErrorPlayer != E_PLAYER_POSITION.ePP_NONE)
 			{
 				DefenseAI player = gameMgr.defenseAIMgr.GetDefensePlayer(throwErrorPlayer);
 				// 타임 체크가 필요한 데이터가 아님. AI 카운트는 증가시켜야 한다.
@@ -227,7 +227,7 @@ namespace Match
 			for (int i = 0; i < signalDist.Length; ++i)
 			{
 				// Index 0 to 2 maps to roles 11 to 13, the runners on first, second and third.
-				PlayerAIAttack aiAttack = Instance.gameMgr.playerMgr.runnerMgr.GetRunner((E_PLAYER_POSITION)(10 + (i + 1)));
+				PlayerAIAttack aiAttack = Instance.gameMgr.playerMgr.runnerMgr.GetRunner(E_PLAYER_POSITION.ePP_RUNNER_1B + i);
 				if (aiAttack == null)
 					continue;
 				// A distance of zero or less leaves that runner's current lead unchanged.

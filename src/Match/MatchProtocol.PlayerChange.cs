@@ -147,7 +147,7 @@ namespace Match
                     while (i < 3)
                     {
                         // This reads the three consecutive positions starting at 11.
-                        playerByPosition = gameMgr.playerMgr.GetPlayer((E_PLAYER_POSITION)(11 + i));
+                        playerByPosition = gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B + i);
                         if (playerByPosition != null)
                         {
                             runnerIDs[i] = playerByPosition.playerID;
