@@ -79,7 +79,7 @@ namespace Match
             if (gameInfo.isBuntReady)
             {
                 // 번트 스윙이 아니면 번트 자세를 푼다.
-                if ((int)gameInfo.swingType < 20 || 23 < (int)gameInfo.swingType)
+                if (gameInfo.swingType < SwingType.BuntOut || SwingType.BuntFoul < gameInfo.swingType)
                 {
                     gameInterface.OnReleaseBunt(gameInfo.buntType, true);
                     gameInfo.aiBunt = false;
