@@ -44,7 +44,7 @@ namespace Match
 				gameMgr.awayTeam.controlType = ControlType.AI;
 			}
 			
-			if (homeSt == 0)
+			if (homeSt == MatchPlayerStatus.Disconnect)
 			{
 				if (gameMgr.awayTeam.isControl || awaySt == MatchPlayerStatus.View)
 				{
@@ -70,7 +70,7 @@ namespace Match
 					gameInfo.mainClient = true;
 				
 				// Switches to waiting only while the game state is still zero.
-				if (gameMgr.homeTeam.isMyTeam && gameMgr.GetGameState() == 0)
+				if (gameMgr.homeTeam.isMyTeam && gameMgr.GetGameState() == StateType.None)
 					gameMgr.SetGameState(StateType.Wait, true);
 			}
 			else if (homeSt != MatchPlayerStatus.Play)
@@ -79,7 +79,7 @@ namespace Match
 					gameInfo.mainClient = true;
 			}
 			
-			if (awaySt == 0)
+			if (awaySt == MatchPlayerStatus.Disconnect)
 			{
 				if (gameMgr.homeTeam.isControl || homeSt == MatchPlayerStatus.View)
 				{
@@ -104,7 +104,7 @@ namespace Match
 				if (gameMgr.homeTeam.isMyTeam)
 					gameInfo.mainClient = true;
 				
-				if (gameMgr.awayTeam.isMyTeam && gameMgr.GetGameState() == 0)
+				if (gameMgr.awayTeam.isMyTeam && gameMgr.GetGameState() == StateType.None)
 					gameMgr.SetGameState(StateType.Wait, true);
 			}
 			else if (awaySt != MatchPlayerStatus.Play)
