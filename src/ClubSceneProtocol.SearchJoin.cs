@@ -47,9 +47,9 @@ public partial class ClubSceneProtocol : IProtocol
             return;
         }
 
-        // When subSceneUI fails the acc check, the screen is only redrawn and the stored list is
+        // When subSceneUI is null or destroyed, the screen is only redrawn and the stored list is
         // not touched.
-        if ( acc(searchScene.subSceneUI, null) == false || schList == null )
+        if ( searchScene.subSceneUI == null || schList == null )
         {
             searchScene.Refresh();
             return;
@@ -303,11 +303,11 @@ public partial class ClubSceneProtocol : IProtocol
                     if ( searchScene == null )
                         break;
 
-                    if ( acc(searchScene.subSceneUI, null) && schList != null )
+                    if ( searchScene.subSceneUI != null && schList != null )
                     {
                         // Unlike a search, the stored list is replaced outright by the server's
-                        // pending-request list. This happens only when subSceneUI passes acc and
-                        // schList is non-null.
+                        // pending-request list. This happens only when subSceneUI (not destroyed)
+                        // and schList are non-null.
                         clubMgr.searchInfo.lstResult     = schList.lstSearch;
                         clubMgr.searchInfo.joinSendCount = schList.joinSendCount;
                         clubMgr.searchInfo.inviteCount   = schList.inviteColunt;
@@ -347,7 +347,4 @@ public partial class ClubSceneProtocol : IProtocol
         GProtocol.OnSend_R_CLUB_JOIN_SEND_CANCEL(clubKey);
     }
     #endregion // 클럽 가입 신청 취소 요청
-
-    /// <summary> Unity object inequality (a destroyed object counts as null). </summary>
-    static bool acc(UnityEngine.Object lhs, UnityEngine.Object rhs) { return lhs != rhs; }
 }
