@@ -10,7 +10,7 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 {
 	private static List<int> tempRelStaffUIDs;
 
-	private dgMsgInvoke bir;
+	private dgMsgInvoke extendPlayerInvenCallback;
 
 	private static UserBase userBase { get { return Singleton<UserBase>.Inst; } }
 

@@ -210,12 +210,12 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
                     int iQuestion = 1;
 
                     // The callback is created once and reused on later replies with this code.
-                    if (bir == null)
-                        bir = new dgMsgInvoke(CallBackMsg.OnExtendPlayerInven);
+                    if (extendPlayerInvenCallback == null)
+                        extendPlayerInvenCallback = new dgMsgInvoke(CallBackMsg.OnExtendPlayerInven);
 
                     MessageBoxUI.Open(
                         (MsgType)iQuestion,
-                        bir,
+                        extendPlayerInvenCallback,
                         NotiType.Question,
                         null,
                         Manage.Utility.GetString(981025));
