@@ -8,9 +8,9 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 {
 	public void OnRecv_A_USER_CASH_INFO(PacketRead reader)
 	{
-		long num = 0L;
-		long num2 = 0L;
-		Net.GProtocol.OnRecv_A_USER_CASH_INFO(reader, ref num, ref num2);
+		long realCash = 0L;
+		long freeCash = 0L;
+		Net.GProtocol.OnRecv_A_USER_CASH_INFO(reader, ref realCash, ref freeCash);
 		RefreshUI.Action(RefreshType.UserCashInfo);
 	}
 
@@ -34,10 +34,9 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 		DataGlobalProtocol.tempRelStaffUIDs = uIDs;
 		if (uIDs != null && 0 < uIDs.Count)
 		{
-			long num = 0L;
-			foreach (int index in uIDs)
+			long totalReturn = 0L;
+			foreach (int staff_uid in uIDs)
 			{
-				int staff_uid = index;
 				StaffBase staffBase = Singleton<StaffManager>.Inst.FindCard(staff_uid);
 				if (staffBase == null)
 				{
@@ -51,25 +50,25 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 					return;
 				}
 				// The box shows the summed refund: grades returning 100, 100 and 250 give 450.
-				num += data.releaseReturn;
+				totalReturn += data.releaseReturn;
 			}
 			// The first ID was already found in the loop above, so this lookup is expected to
 			// succeed.
-			StaffBase staffBase2 = Singleton<StaffManager>.Inst.FindCard(uIDs[0]);
+			StaffBase firstStaff = Singleton<StaffManager>.Inst.FindCard(uIDs[0]);
 			string argMsg = string.Empty;
 			if (1 >= uIDs.Count)
 			{
-				argMsg = string.Format(Utility.GetString(941114), staffBase2.fullName);
+				argMsg = string.Format(Utility.GetString(941114), firstStaff.fullName);
 			}
 			else
 			{
 				// The count excludes the named staff member: four selected shows the first name
 				// plus 3.
-				argMsg = string.Format(Utility.GetString(941115), staffBase2.fullName, uIDs.Count - 1);
+				argMsg = string.Format(Utility.GetString(941115), firstStaff.fullName, uIDs.Count - 1);
 			}
 			// Nothing is sent here; the request only goes out from OnMsgStaffRelease once the
 			// player confirms.
-			MessageBoxUI.Open(MsgType.OkCancel, new dgMsgInvoke(this.OnMsgStaffRelease), NotiType.Notification, string.Empty, argMsg, string.Empty, string.Empty, -1L, num, -1L);
+			MessageBoxUI.Open(MsgType.OkCancel, new dgMsgInvoke(this.OnMsgStaffRelease), NotiType.Notification, string.Empty, argMsg, string.Empty, string.Empty, -1L, totalReturn, -1L);
 			return;
 		}
 		// Reached for a null or empty list.
@@ -277,8 +276,8 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 
 	public void OnRecv_A_SHOP_MONTHLY_LIST(PacketRead reader)
 	{
-		byte b = 0;
-		if (Net.GProtocol.OnRecv_A_SHOP_MONTHLY_LIST(reader, ref b).isOK)
+		byte monthlyFlag = 0;
+		if (Net.GProtocol.OnRecv_A_SHOP_MONTHLY_LIST(reader, ref monthlyFlag).isOK)
 		{
 		}
 	}
@@ -290,12 +289,12 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 
 	public void OnRecv_A_SHOP_BIGSALE_LIST(PacketRead reader)
 	{
-		byte b = 0;
-		if (Net.GProtocol.OnRecv_A_SHOP_BIGSALE_LIST(reader, ref b).isOK)
+		byte soldOutFlag = 0;
+		if (Net.GProtocol.OnRecv_A_SHOP_BIGSALE_LIST(reader, ref soldOutFlag).isOK)
 		{
 			SpecialProductUI.Open();
 			// A nonzero flag adds a message after the special product UI opens.
-			if (1 <= b)
+			if (1 <= soldOutFlag)
 			{
 				MessageUI.Active(936390, -1f, true, false, null, true);
 			}
@@ -309,13 +308,13 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 
 	public void OnRecv_A_SHOP_PREMIUM_BUFF_LIST(PacketRead reader)
 	{
-		byte b = 0;
-		Net.Result o = Net.GProtocol.OnRecv_A_SHOP_PREMIUM_BUFF_LIST(reader, ref b);
-		if (o.isOK)
+		byte premiumFlag = 0;
+		Net.Result result = Net.GProtocol.OnRecv_A_SHOP_PREMIUM_BUFF_LIST(reader, ref premiumFlag);
+		if (result.isOK)
 		{
 		}
 		// Runs whatever the result; a flag of 1 or more turns the premium service display on.
-		SpecialItemBoxUI.Refresh_PremiumServiceUI(1 <= b);
+		SpecialItemBoxUI.Refresh_PremiumServiceUI(1 <= premiumFlag);
 		if (MainUI.IsActiveUI(UI.SpecialItemBoxUI))
 		{
 		}
@@ -328,8 +327,8 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 
 	public void OnRecv_A_SHOP_COMEBACK_LIST(PacketRead reader)
 	{
-		Net.Result o = Net.GProtocol.OnRecv_A_SHOP_COMEBACK_LIST(reader);
-		ushort server = o.server;
+		Net.Result result = Net.GProtocol.OnRecv_A_SHOP_COMEBACK_LIST(reader);
+		ushort server = result.server;
 		if (server != 0)
 		{
 			if (server != 1)
