@@ -207,14 +207,12 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
                 break;
             case 10:
                 {
-                    int iQuestion = 1;
-
                     // The callback is created once and reused on later replies with this code.
                     if (extendPlayerInvenCallback == null)
                         extendPlayerInvenCallback = new dgMsgInvoke(CallBackMsg.OnExtendPlayerInven);
 
                     MessageBoxUI.Open(
-                        (MsgType)iQuestion,
+                        MsgType.OkCancel,
                         extendPlayerInvenCallback,
                         NotiType.Question,
                         null,

@@ -216,7 +216,7 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 	{
 		// The byte type must be read before the 16-bit count to keep the reader aligned.
 		byte notice_type = reader.ReadByte();
-		int count = (int)reader.ReadInt16();
+		int count = reader.ReadInt16();
 		Utility.SetNoticeMarkData((ClubNoticeType)notice_type, count);
 	}
 
