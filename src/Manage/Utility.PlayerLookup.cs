@@ -15,9 +15,8 @@ namespace Manage
 		public static string GetGradeRating(int value)
 		{
 			PlayerDefinePitchGradeData data = PlayerDefinePitchColorTBL.GetData(value);
-			bool flag = data != null;
 			string result;
-			if (flag)
+			if (data != null)
 			{
 				result = data.grade;
 			}
@@ -31,9 +30,8 @@ namespace Manage
 		public static string GetPositionGrade(int value)
 		{
 			PlayerDefinePositionGradeData data = PlayerDefinePositionColorTBL.GetData(value);
-			bool flag = data != null;
 			string result;
-			if (flag)
+			if (data != null)
 			{
 				result = data.grade;
 			}
@@ -50,9 +48,8 @@ namespace Manage
 		public static Texture2D GetItemIcon(int nItemUID)
 		{
 			ItemTBLData data = ItemTBL.GetData(nItemUID);
-			bool flag = data != null;
 			Texture2D result;
-			if (flag)
+			if (data != null)
 			{
 				result = Utility.GetItemIcon(data.itemIcon);
 			}
@@ -82,14 +79,14 @@ namespace Manage
 		{
 			string text;
 			string result = string.Empty;
-			float num = value * (float)Math.Pow(10.0, (double)precision) * 100f;
-			int num2 = (int)num;
-			double num3 = Math.Pow(10.0, (double)(-(double)precision));
-			double num4 = (double)num2 * num3;
+			float scaled = value * (float)Math.Pow(10.0, precision) * 100f;
+			int truncated = (int)scaled;
+			double scale = Math.Pow(10.0, -precision);
+			double percent = truncated * scale;
 			// The format string is built from the precision digit itself, so it changes with
 			// precision.
 			text = "{0:F" + precision.ToString() + "}%";
-			result = string.Format(text, num4);
+			result = string.Format(text, percent);
 			return result;
 		}
 
@@ -97,12 +94,12 @@ namespace Manage
 		{
 			// The ratio is clamped to 0..1, so minValue above maxValue counts as 1. Example: 1 of
 			// 3 at precision 1 gives 333.33, then 333, then 33.3.
-			double num = (double)Mathf.Clamp01((float)minValue / (float)maxValue);
-			int num2 = (int)(num * Math.Pow(10.0, (double)precision) * 100.0);
-			double num3 = Math.Pow(10.0, (double)(-(double)precision));
-			double num4 = (double)num2 * num3;
+			double ratio = Mathf.Clamp01((float)minValue / (float)maxValue);
+			int truncated = (int)(ratio * Math.Pow(10.0, precision) * 100.0);
+			double scale = Math.Pow(10.0, -precision);
+			double percent = truncated * scale;
 			string str = "{0:F" + precision.ToString() + "}%";
-			return string.Format(str, num4);
+			return string.Format(str, percent);
 		}
 
 		public static Texture2D GetEventDaily7DBGTexture()
@@ -124,9 +121,9 @@ namespace Manage
 		public static List<string> GetPlayerListByInputString(string name)
 		{
 			List<string> list = new List<string>();
-			List<string> list2 = new List<string>();
-			List<string> list3 = new List<string>();
-			List<string> list4 = new List<string>();
+			List<string> lastNameMatches = new List<string>();
+			List<string> firstNameMatches = new List<string>();
+			List<string> blankOnlyMatches = new List<string>();
 			bool contains = name.Contains(" ");
 			Dictionary<int, PlayerData> playerDataList = PlayerTBL.GetPlayerDataList();
 			using (Dictionary<int, PlayerData>.ValueCollection.Enumerator enumerator = playerDataList.Values.GetEnumerator())
@@ -134,43 +131,38 @@ namespace Manage
 				while (enumerator.MoveNext())
 				{
 					PlayerData player = enumerator.Current;
-					bool flag = !contains;
-					if (flag)
+					if (!contains)
 					{
 						// Matches only when removing blanks is what makes the match. A plain
 						// full-name hit is left to the first-name and last-name checks.
-						bool flag2 = 0 == GameSetting.Name_Language && Utility.ReplaceBlank(player.fullName).Contains(Utility.ReplaceBlank(name)) && !player.fullName.Contains(name);
-						if (flag2)
+						if (0 == GameSetting.Name_Language && Utility.ReplaceBlank(player.fullName).Contains(Utility.ReplaceBlank(name)) && !player.fullName.Contains(name))
 						{
-							if (!list4.Contains(player.fullName))
+							if (!blankOnlyMatches.Contains(player.fullName))
 							{
-								list4.Add(player.fullName);
+								blankOnlyMatches.Add(player.fullName);
 							}
-							list4.Sort(Utility.CompareString);
+							blankOnlyMatches.Sort(Utility.CompareString);
 						}
-						bool flag3 = Utility.ReplaceBlank(player.firstName).Contains(Utility.ReplaceBlank(name));
-						if (flag3)
+						if (Utility.ReplaceBlank(player.firstName).Contains(Utility.ReplaceBlank(name)))
 						{
-							if (!list3.Contains(player.fullName))
+							if (!firstNameMatches.Contains(player.fullName))
 							{
-								list3.Add(player.fullName);
+								firstNameMatches.Add(player.fullName);
 							}
-							list3.Sort(Utility.CompareString);
+							firstNameMatches.Sort(Utility.CompareString);
 						}
-						bool flag4 = Utility.ReplaceBlank(player.lastName).Contains(Utility.ReplaceBlank(name));
-						if (flag4)
+						if (Utility.ReplaceBlank(player.lastName).Contains(Utility.ReplaceBlank(name)))
 						{
-							if (!list2.Contains(player.fullName))
+							if (!lastNameMatches.Contains(player.fullName))
 							{
-								list2.Add(player.fullName);
+								lastNameMatches.Add(player.fullName);
 							}
-							list2.Sort(Utility.CompareString);
+							lastNameMatches.Sort(Utility.CompareString);
 						}
 					}
 					else
 					{
-						bool flag5 = Utility.ReplaceBlank(player.fullName).Contains(Utility.ReplaceBlank(name));
-						if (flag5)
+						if (Utility.ReplaceBlank(player.fullName).Contains(Utility.ReplaceBlank(name)))
 						{
 							if (!list.Contains(player.fullName))
 							{
@@ -183,28 +175,25 @@ namespace Manage
 			}
 			// In the no-space case, list is still empty here, so the blank-only full-name group
 			// comes first.
-			foreach (string current in list4)
+			foreach (string fullName in blankOnlyMatches)
 			{
-				bool flag6 = !list.Contains(current);
-				if (flag6)
+				if (!list.Contains(fullName))
 				{
-					list.Add(current);
+					list.Add(fullName);
 				}
 			}
-			foreach (string current2 in list3)
+			foreach (string fullName in firstNameMatches)
 			{
-				bool flag7 = !list.Contains(current2);
-				if (flag7)
+				if (!list.Contains(fullName))
 				{
-					list.Add(current2);
+					list.Add(fullName);
 				}
 			}
-			foreach (string current3 in list2)
+			foreach (string fullName in lastNameMatches)
 			{
-				bool flag8 = !list.Contains(current3);
-				if (flag8)
+				if (!list.Contains(fullName))
 				{
-					list.Add(current3);
+					list.Add(fullName);
 				}
 			}
 			return list;
@@ -223,8 +212,7 @@ namespace Manage
 				while (enumerator.MoveNext())
 				{
 					PlayerData playerData = enumerator.Current;
-					bool flag = Utility.ReplaceBlank(playerData.fullName).Contains(Utility.ReplaceBlank(name));
-					if (flag)
+					if (Utility.ReplaceBlank(playerData.fullName).Contains(Utility.ReplaceBlank(name)))
 					{
 						list.Add(playerData.playerID);
 					}
@@ -244,11 +232,9 @@ namespace Manage
 					LegendPlayerTBLData legendPlayerTBLData = enumerator.Current;
 					// Legend rows whose playerID has no PlayerTBL entry are skipped.
 					PlayerData data = PlayerTBL.GetData(legendPlayerTBLData.playerID);
-					bool flag = data == null;
-					if (!flag)
+					if (data != null)
 					{
-						bool flag2 = teamNo != data.teamNo;
-						if (!flag2)
+						if (teamNo == data.teamNo)
 						{
 							list.Add(legendPlayerTBLData);
 						}
@@ -268,11 +254,9 @@ namespace Manage
 				{
 					LegendPlayerTBLData legendPlayerTBLData = enumerator.Current;
 					PlayerData data = PlayerTBL.GetData(legendPlayerTBLData.playerID);
-					bool flag = data == null;
-					if (!flag)
+					if (data != null)
 					{
-						bool flag2 = positionNo != data.mainPosition;
-						if (!flag2)
+						if (positionNo == data.mainPosition)
 						{
 							list.Add(legendPlayerTBLData);
 						}
@@ -288,9 +272,8 @@ namespace Manage
 		public static List<LegendPlayerTBLData> GetLegendPlayerTBLDataByIndex(int index)
 		{
 			LegendLaunchTBLData dataListByIndex = LegendLaunchTBL.GetDataListByIndex(index);
-			bool flag = dataListByIndex == null;
 			List<LegendPlayerTBLData> result;
-			if (flag)
+			if (dataListByIndex == null)
 			{
 				result = null;
 			}
@@ -309,15 +292,13 @@ namespace Manage
 		{
 			List<LegendPlayerTBLData> list = new List<LegendPlayerTBLData>();
 			bool result = false;
-			bool flag = type == Legend.FilterType.Position;
-			if (flag)
+			if (type == Legend.FilterType.Position)
 			{
 				list = Utility.GetLegendPlayerTBLDataByPosNo(index);
 			}
 			else
 			{
-				bool flag2 = type == Legend.FilterType.Team;
-				if (flag2)
+				if (type == Legend.FilterType.Team)
 				{
 					list = Utility.GetLegendPlayerTBLDataByTeamNo(index);
 				}
@@ -335,8 +316,7 @@ namespace Manage
 				while (enumerator.MoveNext())
 				{
 					LegendPlayerTBLData legendPlayerTBLData = enumerator.Current;
-					bool flag3 = Utility.CheckLegendMaterialRegist(legendPlayerTBLData.legendUID);
-					if (flag3)
+					if (Utility.CheckLegendMaterialRegist(legendPlayerTBLData.legendUID))
 					{
 						result = true;
 						break;
@@ -354,55 +334,49 @@ namespace Manage
 		{
 			CardInfo cardInfo = Singleton<LegendManager>.Inst.FindCard(legendUID);
 			MaterialInfo materialInfo = Singleton<LegendManager>.Inst.FindMaterial(legendUID);
-			bool flag = materialInfo == null;
 			bool result;
-			if (flag)
+			if (materialInfo == null)
 			{
 				result = false;
 			}
 			else
 			{
 				List<PlayerMaterial> lstPlayer = materialInfo.lstPlayer;
-				bool flag2 = lstPlayer == null;
-				if (flag2)
+				if (lstPlayer == null)
 				{
 					result = false;
 				}
 				else
 				{
-					bool flag3 = cardInfo == null;
-					if (flag3)
+					if (cardInfo == null)
 					{
 						result = false;
 					}
 					else
 					{
-						bool flag4 = cardInfo.cardState == CardState.FinalComplete;
-						if (flag4)
+						if (cardInfo.cardState == CardState.FinalComplete)
 						{
 							result = false;
 						}
 						else
 						{
-							bool flag5 = false;
+							bool anyPossible = false;
 							using (List<PlayerMaterial>.Enumerator enumerator = lstPlayer.GetEnumerator())
 							{
 								while (enumerator.MoveNext())
 								{
 									PlayerMaterial current = enumerator.Current;
 									// FixEnchant materials never make a card registerable.
-									bool flag6 = current.cardType == CardType.FixEnchant;
-									if (!flag6)
+									if (current.cardType != CardType.FixEnchant)
 									{
-										bool flag7 = current.registerState == RegisterState.Possible;
-										if (flag7)
+										if (current.registerState == RegisterState.Possible)
 										{
-											flag5 = true;
+											anyPossible = true;
 										}
 									}
 								}
 							}
-							result = flag5;
+							result = anyPossible;
 						}
 					}
 				}
@@ -416,8 +390,7 @@ namespace Manage
 		/// </summary>
 		public static PlayerAddStat GetPlayerAddState(AddStatType statType)
 		{
-			AddStatType addStatType = statType;
-			switch (addStatType)
+			switch (statType)
 			{
 			case AddStatType.B_Contact:
 			{
