@@ -126,50 +126,46 @@ namespace Manage
 			List<string> blankOnlyMatches = new List<string>();
 			bool contains = name.Contains(" ");
 			Dictionary<int, PlayerData> playerDataList = PlayerTBL.GetPlayerDataList();
-			using (Dictionary<int, PlayerData>.ValueCollection.Enumerator enumerator = playerDataList.Values.GetEnumerator())
+			foreach (PlayerData player in playerDataList.Values)
 			{
-				while (enumerator.MoveNext())
+				if (!contains)
 				{
-					PlayerData player = enumerator.Current;
-					if (!contains)
+					// Matches only when removing blanks is what makes the match. A plain
+					// full-name hit is left to the first-name and last-name checks.
+					if (0 == GameSetting.Name_Language && Utility.ReplaceBlank(player.fullName).Contains(Utility.ReplaceBlank(name)) && !player.fullName.Contains(name))
 					{
-						// Matches only when removing blanks is what makes the match. A plain
-						// full-name hit is left to the first-name and last-name checks.
-						if (0 == GameSetting.Name_Language && Utility.ReplaceBlank(player.fullName).Contains(Utility.ReplaceBlank(name)) && !player.fullName.Contains(name))
+						if (!blankOnlyMatches.Contains(player.fullName))
 						{
-							if (!blankOnlyMatches.Contains(player.fullName))
-							{
-								blankOnlyMatches.Add(player.fullName);
-							}
-							blankOnlyMatches.Sort(Utility.CompareString);
+							blankOnlyMatches.Add(player.fullName);
 						}
-						if (Utility.ReplaceBlank(player.firstName).Contains(Utility.ReplaceBlank(name)))
-						{
-							if (!firstNameMatches.Contains(player.fullName))
-							{
-								firstNameMatches.Add(player.fullName);
-							}
-							firstNameMatches.Sort(Utility.CompareString);
-						}
-						if (Utility.ReplaceBlank(player.lastName).Contains(Utility.ReplaceBlank(name)))
-						{
-							if (!lastNameMatches.Contains(player.fullName))
-							{
-								lastNameMatches.Add(player.fullName);
-							}
-							lastNameMatches.Sort(Utility.CompareString);
-						}
+						blankOnlyMatches.Sort(Utility.CompareString);
 					}
-					else
+					if (Utility.ReplaceBlank(player.firstName).Contains(Utility.ReplaceBlank(name)))
 					{
-						if (Utility.ReplaceBlank(player.fullName).Contains(Utility.ReplaceBlank(name)))
+						if (!firstNameMatches.Contains(player.fullName))
 						{
-							if (!list.Contains(player.fullName))
-							{
-								list.Add(player.fullName);
-							}
-							list.Sort(Utility.CompareString);
+							firstNameMatches.Add(player.fullName);
 						}
+						firstNameMatches.Sort(Utility.CompareString);
+					}
+					if (Utility.ReplaceBlank(player.lastName).Contains(Utility.ReplaceBlank(name)))
+					{
+						if (!lastNameMatches.Contains(player.fullName))
+						{
+							lastNameMatches.Add(player.fullName);
+						}
+						lastNameMatches.Sort(Utility.CompareString);
+					}
+				}
+				else
+				{
+					if (Utility.ReplaceBlank(player.fullName).Contains(Utility.ReplaceBlank(name)))
+					{
+						if (!list.Contains(player.fullName))
+						{
+							list.Add(player.fullName);
+						}
+						list.Sort(Utility.CompareString);
 					}
 				}
 			}
@@ -207,15 +203,11 @@ namespace Manage
 		{
 			List<int> list = new List<int>();
 			Dictionary<int, PlayerData> playerDataList = PlayerTBL.GetPlayerDataList();
-			using (Dictionary<int, PlayerData>.ValueCollection.Enumerator enumerator = playerDataList.Values.GetEnumerator())
+			foreach (PlayerData playerData in playerDataList.Values)
 			{
-				while (enumerator.MoveNext())
+				if (Utility.ReplaceBlank(playerData.fullName).Contains(Utility.ReplaceBlank(name)))
 				{
-					PlayerData playerData = enumerator.Current;
-					if (Utility.ReplaceBlank(playerData.fullName).Contains(Utility.ReplaceBlank(name)))
-					{
-						list.Add(playerData.playerID);
-					}
+					list.Add(playerData.playerID);
 				}
 			}
 			return list;
@@ -225,19 +217,15 @@ namespace Manage
 		{
 			List<LegendPlayerTBLData> dataList = LegendPlayerListTBL.GetDataList();
 			List<LegendPlayerTBLData> list = new List<LegendPlayerTBLData>();
-			using (List<LegendPlayerTBLData>.Enumerator enumerator = dataList.GetEnumerator())
+			foreach (LegendPlayerTBLData legendPlayerTBLData in dataList)
 			{
-				while (enumerator.MoveNext())
+				// Legend rows whose playerID has no PlayerTBL entry are skipped.
+				PlayerData data = PlayerTBL.GetData(legendPlayerTBLData.playerID);
+				if (data != null)
 				{
-					LegendPlayerTBLData legendPlayerTBLData = enumerator.Current;
-					// Legend rows whose playerID has no PlayerTBL entry are skipped.
-					PlayerData data = PlayerTBL.GetData(legendPlayerTBLData.playerID);
-					if (data != null)
+					if (teamNo == data.teamNo)
 					{
-						if (teamNo == data.teamNo)
-						{
-							list.Add(legendPlayerTBLData);
-						}
+						list.Add(legendPlayerTBLData);
 					}
 				}
 			}
@@ -248,18 +236,14 @@ namespace Manage
 		{
 			List<LegendPlayerTBLData> dataList = LegendPlayerListTBL.GetDataList();
 			List<LegendPlayerTBLData> list = new List<LegendPlayerTBLData>();
-			using (List<LegendPlayerTBLData>.Enumerator enumerator = dataList.GetEnumerator())
+			foreach (LegendPlayerTBLData legendPlayerTBLData in dataList)
 			{
-				while (enumerator.MoveNext())
+				PlayerData data = PlayerTBL.GetData(legendPlayerTBLData.playerID);
+				if (data != null)
 				{
-					LegendPlayerTBLData legendPlayerTBLData = enumerator.Current;
-					PlayerData data = PlayerTBL.GetData(legendPlayerTBLData.playerID);
-					if (data != null)
+					if (positionNo == data.mainPosition)
 					{
-						if (positionNo == data.mainPosition)
-						{
-							list.Add(legendPlayerTBLData);
-						}
+						list.Add(legendPlayerTBLData);
 					}
 				}
 			}
@@ -311,16 +295,12 @@ namespace Manage
 			{
 				return result;
 			}
-			using (List<LegendPlayerTBLData>.Enumerator enumerator = list.GetEnumerator())
+			foreach (LegendPlayerTBLData legendPlayerTBLData in list)
 			{
-				while (enumerator.MoveNext())
+				if (Utility.CheckLegendMaterialRegist(legendPlayerTBLData.legendUID))
 				{
-					LegendPlayerTBLData legendPlayerTBLData = enumerator.Current;
-					if (Utility.CheckLegendMaterialRegist(legendPlayerTBLData.legendUID))
-					{
-						result = true;
-						break;
-					}
+					result = true;
+					break;
 				}
 			}
 			return result;
@@ -361,18 +341,14 @@ namespace Manage
 						else
 						{
 							bool anyPossible = false;
-							using (List<PlayerMaterial>.Enumerator enumerator = lstPlayer.GetEnumerator())
+							foreach (PlayerMaterial current in lstPlayer)
 							{
-								while (enumerator.MoveNext())
+								// FixEnchant materials never make a card registerable.
+								if (current.cardType != CardType.FixEnchant)
 								{
-									PlayerMaterial current = enumerator.Current;
-									// FixEnchant materials never make a card registerable.
-									if (current.cardType != CardType.FixEnchant)
+									if (current.registerState == RegisterState.Possible)
 									{
-										if (current.registerState == RegisterState.Possible)
-										{
-											anyPossible = true;
-										}
+										anyPossible = true;
 									}
 								}
 							}
