@@ -88,8 +88,8 @@ namespace Manage
         {
             if (addStat == null)
                 return string.Empty;
-            StringBuilder stringBuilder1 = ArrayPool.GetSB();
-            StringBuilder stringBuilder2 = ArrayPool.GetSB();
+            StringBuilder pitcherLines = ArrayPool.GetSB();
+            StringBuilder batterLines = ArrayPool.GetSB();
             for (var index = 0; index < addStat.Length; ++index) {
                     // Non-positive values are skipped, and index 8 is always left out whatever its
                     // value.
@@ -101,17 +101,17 @@ namespace Manage
                     // Indices 0–6 fill the first block and 7–13 the second; any index above 13 is
                     // dropped.
                     if (index <= 6)
-                        StringBuilderUtil.AppendLine(stringBuilder1, line);
+                        StringBuilderUtil.AppendLine(pitcherLines, line);
                     else if (index <= 13)
-                        StringBuilderUtil.AppendLine(stringBuilder2, line);
+                        StringBuilderUtil.AppendLine(batterLines, line);
             }
             // The separator heading goes in only when both blocks have lines, so a single block
             // prints with no heading.
-            if (stringBuilder1.Length > 0 && stringBuilder2.Length > 0)
-                StringBuilderUtil.AppendLine(stringBuilder1, UIString.instance.GetString("GameUI_Unsuitability"));
-            stringBuilder1.Append(stringBuilder2);
+            if (pitcherLines.Length > 0 && batterLines.Length > 0)
+                StringBuilderUtil.AppendLine(pitcherLines, UIString.instance.GetString("GameUI_Unsuitability"));
+            pitcherLines.Append(batterLines);
 
-            return stringBuilder1.ToString();
+            return pitcherLines.ToString();
         }
 
         public static Texture2D GetPlayerSignatureImage(int playerNo)
@@ -219,33 +219,33 @@ namespace Manage
         /// </summary>
         public static int GetBatterPower(List<PlayerBase> batterLineup)
         {
-            var num = 0;
+            var totalPower = 0;
             foreach (PlayerBase playerBase in batterLineup) {
                     if (playerBase != null) {
                         // Only batters with batterIndex at most 8 count, and null slots are
                         // skipped.
                         if (playerBase.batterIndex <= 8)
-                            num += playerBase.GetPower(false);
+                            totalPower += playerBase.GetPower(false);
                     }
             }
-            return num;
+            return totalPower;
         }
 
         public static int GetBatterPower(TeamInfo teamInfo)
         {
             if (teamInfo == null)
                 return 0;
-            var num = 0;
+            var totalPower = 0;
             PlayerBase[] lineupBatters = teamInfo.GetLineupBatters();
             var index = 0;
             while (index < lineupBatters.Length) {
                     if (lineupBatters[index] != null) {
                         if (lineupBatters[index].batterIndex <= 8)
-                            num += lineupBatters[index].GetPower(false);
+                            totalPower += lineupBatters[index].GetPower(false);
                     }
                     ++index;
             }
-            return num;
+            return totalPower;
         }
 
         public static int GetPitcherPower(int rosterNo)
@@ -262,28 +262,28 @@ namespace Manage
         {
             if (teamInfo == null)
                 return 0;
-            var num = 0;
+            var totalPower = 0;
             PlayerBase[] lineupPitchers = teamInfo.GetLineupPitchers();
-            var num2 = 0;
-            while (num2 < lineupPitchers.Length)
+            var index = 0;
+            while (index < lineupPitchers.Length)
             {
-                    if (lineupPitchers[num2] != null)
-                        num += lineupPitchers[num2].GetPower(true);
-                ++num2;
+                    if (lineupPitchers[index] != null)
+                        totalPower += lineupPitchers[index].GetPower(true);
+                ++index;
             }
 
-            return num;
+            return totalPower;
         }
 
         public static int GetPitcherPower(List<PlayerBase> pitcherLineup)
         {
-            var num = 0;
+            var totalPower = 0;
             foreach (PlayerBase playerBase in pitcherLineup)
             {
                 if (playerBase != null)
-                    num += playerBase.GetPower(true);
+                    totalPower += playerBase.GetPower(true);
             }
-            return num;
+            return totalPower;
         }
 
         public static string GetString_PowerGrade(PowerRankingType type, int power)
