@@ -93,16 +93,16 @@ namespace Manage
             for (var index = 0; index < addStat.Length; ++index) {
                     // Non-positive values are skipped, and index 8 is always left out whatever its
                     // value.
-                    if (addStat[index] <= 0 || index == 8)
+                    if (addStat[index] <= 0 || index == (int)PlayerAddStat.B_RContact)
                         continue;
                     // Index 7 takes its label from string 929065 rather than the stat name table.
-                    string name = index == 7 ? GetString(929065) : GetAddStatName((PlayerAddStat)index);
+                    string name = index == (int)PlayerAddStat.B_LContact ? GetString(929065) : GetAddStatName((PlayerAddStat)index);
                     string line = StringUtil.Format("{0} {1} {2}", name, UIString.instance.GetString("GameUI_SpaceNoReturn"), addStat[index]);
                     // Indices 0–6 fill the first block and 7–13 the second; any index above 13 is
                     // dropped.
-                    if (index <= 6)
+                    if (index <= (int)PlayerAddStat.P_Power)
                         StringBuilderUtil.AppendLine(pitcherLines, line);
-                    else if (index <= 13)
+                    else if (index <= (int)PlayerAddStat.B_Eye)
                         StringBuilderUtil.AppendLine(batterLines, line);
             }
             // The separator heading goes in only when both blocks have lines, so a single block
