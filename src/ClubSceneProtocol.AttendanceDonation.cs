@@ -51,19 +51,19 @@ public partial class ClubSceneProtocol : IProtocol
                 break;
             // Results 95 to 99 map to strings 970265 to 970269 in every handler of this class;
             // keep the mapping the same across them.
-            case 95:
+            case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER:
                 MessageUI.Active(970265, -1f);
                 break;
-            case 96:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED:
                 MessageUI.Active(970266, -1f);
                 break;
-            case 97:
+            case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY:
                 MessageUI.Active(970267, -1f);
                 break;
-            case 98:
+            case (int)SYS_PROTOCOL.SERVER_ERROR:
                 MessageUI.Active(970268, -1f);
                 break;
-            case 99:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING:
                 MessageUI.Active(970269, -1f);
                 break;
             default:
@@ -129,19 +129,19 @@ public partial class ClubSceneProtocol : IProtocol
                     }
                     break;
                 }
-            case 95:
+            case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER:
                 MessageUI.Active(970265, -1f);
                 break;
-            case 96:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED:
                 MessageUI.Active(970266, -1f);
                 break;
-            case 97:
+            case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY:
                 MessageUI.Active(970267, -1f);
                 break;
-            case 98:
+            case (int)SYS_PROTOCOL.SERVER_ERROR:
                 MessageUI.Active(970268, -1f);
                 break;
-            case 99:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING:
                 MessageUI.Active(970269, -1f);
                 break;
             default:
@@ -167,19 +167,19 @@ public partial class ClubSceneProtocol : IProtocol
             case 0:
                 ClubDailyCheckBoxUI.Open(lstCheckInSeq);
                 break;
-            case 95:
+            case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER:
                 MessageUI.Active(970265, -1f);
                 break;
-            case 96:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED:
                 MessageUI.Active(970266, -1f);
                 break;
-            case 97:
+            case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY:
                 MessageUI.Active(970267, -1f);
                 break;
-            case 98:
+            case (int)SYS_PROTOCOL.SERVER_ERROR:
                 MessageUI.Active(970268, -1f);
                 break;
-            case 99:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING:
                 MessageUI.Active(970269, -1f);
                 break;
             default:
@@ -219,19 +219,19 @@ public partial class ClubSceneProtocol : IProtocol
                 // open.
                 ClubDonateBoxUI.Close();
                 break;
-            case 95:
+            case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER:
                 MessageUI.Active(970265, -1f);
                 break;
-            case 96:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED:
                 MessageUI.Active(970266, -1f);
                 break;
-            case 97:
+            case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY:
                 MessageUI.Active(970267, -1f);
                 break;
-            case 98:
+            case (int)SYS_PROTOCOL.SERVER_ERROR:
                 MessageUI.Active(970268, -1f);
                 break;
-            case 99:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING:
                 MessageUI.Active(970269, -1f);
                 break;
             default:
@@ -281,19 +281,19 @@ public partial class ClubSceneProtocol : IProtocol
             case 4:
                 MessageUI.Active(971029, -1f);
                 break;
-            case 95:
+            case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER:
                 MessageUI.Active(970265, -1f);
                 break;
-            case 96:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED:
                 MessageUI.Active(970266, -1f);
                 break;
-            case 97:
+            case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY:
                 MessageUI.Active(970267, -1f);
                 break;
-            case 98:
+            case (int)SYS_PROTOCOL.SERVER_ERROR:
                 MessageUI.Active(970268, -1f);
                 break;
-            case 99:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING:
                 MessageUI.Active(970269, -1f);
                 break;
             default:
@@ -335,19 +335,19 @@ public partial class ClubSceneProtocol : IProtocol
                     ClubTopRankBoxUI.RefreshBox(boxSetInfo);
                     break;
                 }
-            case 95:
+            case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER:
                 MessageUI.Active(970265, -1f);
                 break;
-            case 96:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED:
                 MessageUI.Active(970266, -1f);
                 break;
-            case 97:
+            case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY:
                 MessageUI.Active(970267, -1f);
                 break;
-            case 98:
+            case (int)SYS_PROTOCOL.SERVER_ERROR:
                 MessageUI.Active(970268, -1f);
                 break;
-            case 99:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING:
                 MessageUI.Active(970269, -1f);
                 break;
             default:
@@ -384,19 +384,19 @@ public partial class ClubSceneProtocol : IProtocol
                     Singleton<MissionNoticeManager>.Inst.Add(Utility.GetString(tWeeklyData.defaultData.name));
                 }
                 break;
-            case 95:
+            case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER:
                 MessageUI.Active(970265, -1f);
                 break;
-            case 96:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED:
                 MessageUI.Active(970266, -1f);
                 break;
-            case 97:
+            case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY:
                 MessageUI.Active(970267, -1f);
                 break;
-            case 98:
+            case (int)SYS_PROTOCOL.SERVER_ERROR:
                 MessageUI.Active(970268, -1f);
                 break;
-            case 99:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING:
                 MessageUI.Active(970269, -1f);
                 break;
             default:

@@ -47,19 +47,19 @@ public partial class ClubSceneProtocol : IProtocol
 			// After this message the member list is also requested again.
 			OnSend_R_CLUB_MEMBER_SYNC();
 			break;
-		case 95:
+		case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER:
 			MessageUI.Active(970265, -1f, true, false, null, true);
 			break;
-		case 96:
+		case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED:
 			MessageUI.Active(970266, -1f, true, false, null, true);
 			break;
-		case 97:
+		case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY:
 			MessageUI.Active(970267, -1f, true, false, null, true);
 			break;
-		case 98:
+		case (int)SYS_PROTOCOL.SERVER_ERROR:
 			MessageUI.Active(970268, -1f, true, false, null, true);
 			break;
-		case 99:
+		case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING:
 			MessageUI.Active(970269, -1f, true, false, null, true);
 			break;
 		default:

@@ -64,11 +64,11 @@ public partial class ClubSceneProtocol : IProtocol
                 }
                 break;
             case  1:  MessageUI.Active(970234, -1f, true, false, null, true); break;
-            case 95:  MessageUI.Active(970265, -1f, true, false, null, true); break;
-            case 96:  MessageUI.Active(970266, -1f, true, false, null, true); break;
-            case 97:  MessageUI.Active(970267, -1f, true, false, null, true); break;
-            case 98:  MessageUI.Active(970268, -1f, true, false, null, true); break;
-            case 99:  MessageUI.Active(970269, -1f, true, false, null, true); break;
+            case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER:  MessageUI.Active(970265, -1f, true, false, null, true); break;
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED:  MessageUI.Active(970266, -1f, true, false, null, true); break;
+            case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY:  MessageUI.Active(970267, -1f, true, false, null, true); break;
+            case (int)SYS_PROTOCOL.SERVER_ERROR:  MessageUI.Active(970268, -1f, true, false, null, true); break;
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING:  MessageUI.Active(970269, -1f, true, false, null, true); break;
             default:  MessageUI.Active(Manage.Utility.GetStringFormat(970093, result.server), -1f, true, false, null, true); break;
         }
     }
@@ -117,11 +117,11 @@ public partial class ClubSceneProtocol : IProtocol
                 case  9: MessageBoxUI.Open(MessageBoxUI.MsgType.Ok, 970156); break;
                 case 10: MessageBoxUI.Open(MessageBoxUI.MsgType.Ok, 970159); break;
                 case 11: MessageBoxUI.Open(MessageBoxUI.MsgType.Ok, 970436); break;
-                case 95: MessageUI.Active(970265, -1f, true, false, null, true); break;
-                case 96: MessageUI.Active(970266, -1f, true, false, null, true); break;
-                case 97: MessageUI.Active(970267, -1f, true, false, null, true); break;
-                case 98: MessageUI.Active(970268, -1f, true, false, null, true); break;
-                case 99: MessageUI.Active(970269, -1f, true, false, null, true); break;
+                case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER: MessageUI.Active(970265, -1f, true, false, null, true); break;
+                case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED: MessageUI.Active(970266, -1f, true, false, null, true); break;
+                case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY: MessageUI.Active(970267, -1f, true, false, null, true); break;
+                case (int)SYS_PROTOCOL.SERVER_ERROR: MessageUI.Active(970268, -1f, true, false, null, true); break;
+                case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING: MessageUI.Active(970269, -1f, true, false, null, true); break;
                 default: MessageUI.Active(Manage.Utility.GetStringFormat(970093, result.server), -1f, true, false, null, true); break;
             }
         }
@@ -174,11 +174,11 @@ public partial class ClubSceneProtocol : IProtocol
                 ClubBuffBoxUI.Close();
                 MessageUI.Active(970070, -1f, true, false, null, true);
                 break;
-            case 95:  MessageUI.Active(970265, -1f, true, false, null, true); break;
-            case 96:  MessageUI.Active(970266, -1f, true, false, null, true); break;
-            case 97:  MessageUI.Active(970267, -1f, true, false, null, true); break;
-            case 98:  MessageUI.Active(970268, -1f, true, false, null, true); break;
-            case 99:  MessageUI.Active(970269, -1f, true, false, null, true); break;
+            case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER:  MessageUI.Active(970265, -1f, true, false, null, true); break;
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED:  MessageUI.Active(970266, -1f, true, false, null, true); break;
+            case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY:  MessageUI.Active(970267, -1f, true, false, null, true); break;
+            case (int)SYS_PROTOCOL.SERVER_ERROR:  MessageUI.Active(970268, -1f, true, false, null, true); break;
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING:  MessageUI.Active(970269, -1f, true, false, null, true); break;
             default:
                 ClubBuffBoxUI.Close();
                 MessageUI.Active(Manage.Utility.GetStringFormat(970093, result.server), -1f, true, false, null, true);
@@ -205,11 +205,11 @@ public partial class ClubSceneProtocol : IProtocol
                    ShopPopUp.IsOpenShopBySceneType())
                    ShopPopUp.CloseBox();
                 break;
-            case 95:  MessageUI.Active(970265, -1f, true, false, null, true); break;
-            case 96:  MessageUI.Active(970266, -1f, true, false, null, true); break;
-            case 97:  MessageUI.Active(970267, -1f, true, false, null, true); break;
-            case 98:  MessageUI.Active(970268, -1f, true, false, null, true); break;
-            case 99:  MessageUI.Active(970269, -1f, true, false, null, true); break;
+            case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER:  MessageUI.Active(970265, -1f, true, false, null, true); break;
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED:  MessageUI.Active(970266, -1f, true, false, null, true); break;
+            case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY:  MessageUI.Active(970267, -1f, true, false, null, true); break;
+            case (int)SYS_PROTOCOL.SERVER_ERROR:  MessageUI.Active(970268, -1f, true, false, null, true); break;
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING:  MessageUI.Active(970269, -1f, true, false, null, true); break;
         }
     }
     public void OnSend_R_CLUB_BUFF_SHOP_BUY(GoodsData goods, ClubMemberLevel authLevel)

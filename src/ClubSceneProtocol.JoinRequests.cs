@@ -70,19 +70,19 @@ public partial class ClubSceneProtocol : IProtocol
                 break;
             // Codes 95 to 99 map in order to messages 970265 to 970269, and every handler here
             // uses the same mapping.
-            case 95:
+            case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER:
                 MessageUI.Active(970265, -1, true, false, null, true);
                 break;
-            case 96:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED:
                 MessageUI.Active(970266, -1, true, false, null, true);
                 break;
-            case 97:
+            case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY:
                 MessageUI.Active(970267, -1, true, false, null, true);
                 break;
-            case 98:
+            case (int)SYS_PROTOCOL.SERVER_ERROR:
                 MessageUI.Active(970268, -1, true, false, null, true);
                 break;
-            case 99:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING:
                 MessageUI.Active(970269, -1, true, false, null, true);
                 break;
             default:
@@ -144,19 +144,19 @@ public partial class ClubSceneProtocol : IProtocol
                 // Code 3 shows its message and then requests a member sync.
                 OnSend_R_CLUB_MEMBER_SYNC();
                 break;
-            case 95:
+            case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER:
                 MessageUI.Active(970265, -1, true, false, null, true);
                 break;
-            case 96:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED:
                 MessageUI.Active(970266, -1, true, false, null, true);
                 break;
-            case 97:
+            case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY:
                 MessageUI.Active(970267, -1, true, false, null, true);
                 break;
-            case 98:
+            case (int)SYS_PROTOCOL.SERVER_ERROR:
                 MessageUI.Active(970268, -1, true, false, null, true);
                 break;
-            case 99:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING:
                 MessageUI.Active(970269, -1, true, false, null, true);
                 break;
             default:
@@ -242,19 +242,19 @@ public partial class ClubSceneProtocol : IProtocol
                 MessageUI.Active(970197, -1, true, false, null, true);
                 OnSend_R_CLUB_MEMBER_SYNC();
                 break;
-            case 95:
+            case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER:
                 MessageUI.Active(970265, -1, true, false, null, true);
                 break;
-            case 96:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED:
                 MessageUI.Active(970266, -1, true, false, null, true);
                 break;
-            case 97:
+            case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY:
                 MessageUI.Active(970267, -1, true, false, null, true);
                 break;
-            case 98:
+            case (int)SYS_PROTOCOL.SERVER_ERROR:
                 MessageUI.Active(970268, -1, true, false, null, true);
                 break;
-            case 99:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING:
                 MessageUI.Active(970269, -1, true, false, null, true);
                 break;
             default:
@@ -325,19 +325,19 @@ public partial class ClubSceneProtocol : IProtocol
                     mainScene.subSceneUI.RefreshInfoList();
                 }
                 break;
-            case 95:
+            case (int)SYS_PROTOCOL.CLUBSERVER_FULLUSER:
                 MessageUI.Active(970265, -1, true, false, null, true);
                 break;
-            case 96:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSED:
                 MessageUI.Active(970266, -1, true, false, null, true);
                 break;
-            case 97:
+            case (int)SYS_PROTOCOL.CSERVER_ERROR_USER_KEY:
                 MessageUI.Active(970267, -1, true, false, null, true);
                 break;
-            case 98:
+            case (int)SYS_PROTOCOL.SERVER_ERROR:
                 MessageUI.Active(970268, -1, true, false, null, true);
                 break;
-            case 99:
+            case (int)SYS_PROTOCOL.CLUBSERVER_CLOSETTING:
                 MessageUI.Active(970269, -1, true, false, null, true);
                 break;
             default:
