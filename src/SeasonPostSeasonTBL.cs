@@ -77,16 +77,11 @@ public class SeasonPostSeasonTBL : Singleton<SeasonPostSeasonTBL>, ITable
 		// A new list is built on every call, so callers may modify it without touching the table.
 		// It returns false when no row has this seriesCase.
 		outData = new List<PostSeasonMatchData>(lstMatchData.Count);
-        using (List<PostSeasonMatchData>.Enumerator enumerator = lstMatchData.GetEnumerator())
+        foreach (PostSeasonMatchData matchData in lstMatchData)
         {
-            PostSeasonMatchData matchData;
-            while (enumerator.MoveNext())
+            if (matchData.seriesCase == seriesCase)
             {
-                matchData = enumerator.Current;
-                if (matchData.seriesCase == seriesCase)
-                {
-                    outData.Add(matchData);
-                }
+                outData.Add(matchData);
             }
         }
         return 0 < outData.Count;
@@ -124,16 +119,11 @@ public class SeasonPostSeasonTBL : Singleton<SeasonPostSeasonTBL>, ITable
 	private bool TryGetScheduleData(int seriesType, out List<PostSeasonScheduleData> outData)
 	{
 		outData = new List<PostSeasonScheduleData>(lstScheduleData.Count);
-        using (List<PostSeasonScheduleData>.Enumerator enumerator = lstScheduleData.GetEnumerator())
+        foreach (PostSeasonScheduleData scheduleData in lstScheduleData)
         {
-            PostSeasonScheduleData scheduleData;
-            while (enumerator.MoveNext())
+            if (scheduleData.seriesType == seriesType)
             {
-                scheduleData = enumerator.Current;
-                if (scheduleData.seriesType == seriesType)
-                {
-                    outData.Add(scheduleData);
-                }
+                outData.Add(scheduleData);
             }
         }
         return 0 < outData.Count;
