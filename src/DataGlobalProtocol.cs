@@ -40,13 +40,13 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 				StaffBase staffBase = Singleton<StaffManager>.Inst.FindCard(staff_uid);
 				if (staffBase == null)
 				{
-					MessageUI.Active(Utility.GetStringFormat(941103, new object[]{ staff_uid }), -1f, true, false, null, true);
+					MessageUI.Active(Utility.GetStringFormat(941103, staff_uid), -1f, true, false, null, true);
 					return;
 				}
 				ManageStaffReleaseData data = ManageStaffReleaseTBL.GetData(staffBase.grade);
 				if (data == null)
 				{
-					MessageUI.Active(Utility.GetStringFormat(941113, new object[]{ staffBase.grade }), -1f, true, false, null, true);
+					MessageUI.Active(Utility.GetStringFormat(941113, staffBase.grade), -1f, true, false, null, true);
 					return;
 				}
 				// The box shows the summed refund: grades returning 100, 100 and 250 give 450.
@@ -87,11 +87,11 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 			string argMessage;
 			if (1 >= list.Count)
 			{
-				argMessage = Utility.GetStringFormat(941117, new object[]{ staffBase.fullName });
+				argMessage = Utility.GetStringFormat(941117, staffBase.fullName);
 			}
 			else
 			{
-				argMessage = Utility.GetStringFormat(941116, new object[]{ staffBase.fullName, list.Count - 1 });
+				argMessage = Utility.GetStringFormat(941116, staffBase.fullName, list.Count - 1);
 			}
 			MessageUI.Active(argMessage, -1f, true, false, null, true);
 		}
@@ -144,7 +144,7 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 
 	private void OnRecv_UnknownProtocolAx(PROTOCOL_TYPE_AX type)
 	{
-		Debug.LogErrorFormat(StaffLocalizationMsg.StaffLocalizationMsg_00001, new object[]{ type });
+		Debug.LogErrorFormat(StaffLocalizationMsg.StaffLocalizationMsg_00001, type);
 	}
 
 	public void OnRecvMessageCx(PROTOCOL_TYPE_CX type, PacketRead reader)
@@ -192,7 +192,7 @@ public partial class DataGlobalProtocol : Singleton<DataGlobalProtocol>
 
 	private void OnRecv_UnknownProtocolCx(PROTOCOL_TYPE_CX type)
 	{
-		Debug.LogErrorFormat(StaffLocalizationMsg.StaffLocalizationMsg_00002, new object[]{ type });
+		Debug.LogErrorFormat(StaffLocalizationMsg.StaffLocalizationMsg_00002, type);
 	}
 
 	private void OnRecv_A_CLUB_USERJOIN(PacketRead reader)
