@@ -28,15 +28,15 @@ public class ChargeData
 		string text = string.Copy(this.UseMoney);
 		if (!string.IsNullOrEmpty(this.currencyType))
 		{
-			double num = 0.0;
-			if (double.TryParse(this.UseMoney, out num))
+			double price = 0.0;
+			if (double.TryParse(this.UseMoney, out price))
 			{
 				// Only KRW output uses the value scaled by 1.1, grouped with no decimals, so
 				// UseMoney "1000" shows as "1,100". Other currencies return UseMoney unchanged.
-				double num2 = num * 1.1;
+				double scaledPrice = price * 1.1;
 				if (this.currencyType.Equals("KRW"))
 				{
-					text = string.Format("{0:#,0}", num2);
+					text = string.Format("{0:#,0}", scaledPrice);
 				}
 			}
 		}
