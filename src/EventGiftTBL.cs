@@ -83,13 +83,13 @@ public class EventGiftTBL : Singleton<EventGiftTBL>, ITable
 				EventGiftData eventGiftData = new EventGiftData();
 				// int.Parse throws on a non-numeric cell, and a short row throws on indexing,
 				// ending the whole load.
-				int num = int.Parse(items[index++]);
-				eventGiftData.attendType = (EventGiftData.AttendType)num;
+				int attendType = int.Parse(items[index++]);
+				eventGiftData.attendType = (EventGiftData.AttendType)attendType;
 				eventGiftData.attendCount = int.Parse(items[index++]);
-				int num2 = 0;
+				int rewardIndex = 0;
 				// Each row holds five type/value pairs; a pair with either half zero is skipped,
 				// so lstItem may end up shorter than five or empty.
-				while (num2 < REWARD_MAX)
+				while (rewardIndex < REWARD_MAX)
 				{
 					int type = int.Parse(items[index++]);
 					int value = int.Parse(items[index++]);
@@ -97,7 +97,7 @@ public class EventGiftTBL : Singleton<EventGiftTBL>, ITable
 					{
 						eventGiftData.lstItem.Add(new EventGiftReward(type, value));
 					}
-					num2++;
+					rewardIndex++;
 				}
 				// The text id sits between the normal and bonus reward blocks, so the read order
 				// here must match the column order.
@@ -113,16 +113,16 @@ public class EventGiftTBL : Singleton<EventGiftTBL>, ITable
 					periodStringID = eventGiftData.stringID;
 					periodCnt++;
 				}
-				int num3 = 0;
-				while (num3 < REWARD_MAX)
+				int bonusIndex = 0;
+				while (bonusIndex < REWARD_MAX)
 				{
-					int type2 = int.Parse(items[index++]);
-					int value2 = int.Parse(items[index++]);
-					if (type2 != 0 && value2 != 0)
+					int bonusType = int.Parse(items[index++]);
+					int bonusValue = int.Parse(items[index++]);
+					if (bonusType != 0 && bonusValue != 0)
 					{
-						eventGiftData.lstBonusItem.Add(new EventGiftReward(type2, value2));
+						eventGiftData.lstBonusItem.Add(new EventGiftReward(bonusType, bonusValue));
 					}
-					num3++;
+					bonusIndex++;
 				}
 				// Dictionary.Add throws on a duplicate kind and day pair, so each row must have a
 				// distinct key.
