@@ -35,35 +35,35 @@ public class StadiumTBL : Singleton<StadiumTBL> , ITable
             while (tableReader.ReadLine(out fields))
             {
                 StadiumData stadiumData = new StadiumData();
-                int num2 = 0;
-                stadiumData.uID = int.Parse(fields[num2++]);
-                stadiumData.name = fields[num2++];
-                stadiumData.regionName = fields[num2++];
-                stadiumData.resource = fields[num2++];
+                int index = 0;
+                stadiumData.uID = int.Parse(fields[index++]);
+                stadiumData.name = fields[index++];
+                stadiumData.regionName = fields[index++];
+                stadiumData.resource = fields[index++];
                 // Four columns between resource and icon are skipped, so the field order here must
                 // match the file's column order exactly.
-                num2++;
-                num2++;
-                num2++;
-                num2++;
-                stadiumData.icon = fields[num2++];
-                stadiumData.penceL = float.Parse(fields[num2++], CultureInfo.InvariantCulture);
-                stadiumData.penceC = float.Parse(fields[num2++], CultureInfo.InvariantCulture);
-                stadiumData.penceR = float.Parse(fields[num2++], CultureInfo.InvariantCulture);
-                stadiumData.length = float.Parse(fields[num2++], CultureInfo.InvariantCulture);
-                stadiumData.home = int.Parse(fields[num2++]);
-                stadiumData.szInitial = fields[num2++];
+                index++;
+                index++;
+                index++;
+                index++;
+                stadiumData.icon = fields[index++];
+                stadiumData.penceL = float.Parse(fields[index++], CultureInfo.InvariantCulture);
+                stadiumData.penceC = float.Parse(fields[index++], CultureInfo.InvariantCulture);
+                stadiumData.penceR = float.Parse(fields[index++], CultureInfo.InvariantCulture);
+                stadiumData.length = float.Parse(fields[index++], CultureInfo.InvariantCulture);
+                stadiumData.home = int.Parse(fields[index++]);
+                stadiumData.szInitial = fields[index++];
                 // Only the value 1 counts as true; any other integer reads as false.
-                stadiumData.isUsed = ((int.Parse(fields[num2++]) == 1) ? true : false);
-                stadiumData.isDome = ((int.Parse(fields[num2++]) == 1) ? true : false);
-                stadiumData.HRFlashPath = fields[num2++];
-                stadiumData.HRFirePath = fields[num2++];
-                stadiumData.displayPath = fields[num2++];
-                stadiumData.timePath = fields[num2++];
+                stadiumData.isUsed = ((int.Parse(fields[index++]) == 1) ? true : false);
+                stadiumData.isDome = ((int.Parse(fields[index++]) == 1) ? true : false);
+                stadiumData.HRFlashPath = fields[index++];
+                stadiumData.HRFirePath = fields[index++];
+                stadiumData.displayPath = fields[index++];
+                stadiumData.timePath = fields[index++];
                 stadiumData.lensFlareData = new StadiumLensFlareData();
-                stadiumData.lensFlareData.path_day = fields[num2++];
-                stadiumData.lensFlareData.path_night = fields[num2++];
-                stadiumData.lensFlareData.changeInning = int.Parse(fields[num2++]);
+                stadiumData.lensFlareData.path_day = fields[index++];
+                stadiumData.lensFlareData.path_night = fields[index++];
+                stadiumData.lensFlareData.changeInning = int.Parse(fields[index++]);
                 // A duplicate uID makes Add throw, which stops the rest of the load.
                 dicData.Add(stadiumData.uID, stadiumData);
             }
