@@ -54,8 +54,8 @@ public class StadiumTBL : Singleton<StadiumTBL> , ITable
                 stadiumData.home = int.Parse(fields[index++]);
                 stadiumData.szInitial = fields[index++];
                 // Only the value 1 counts as true; any other integer reads as false.
-                stadiumData.isUsed = ((int.Parse(fields[index++]) == 1) ? true : false);
-                stadiumData.isDome = ((int.Parse(fields[index++]) == 1) ? true : false);
+                stadiumData.isUsed = (int.Parse(fields[index++]) == 1);
+                stadiumData.isDome = (int.Parse(fields[index++]) == 1);
                 stadiumData.HRFlashPath = fields[index++];
                 stadiumData.HRFirePath = fields[index++];
                 stadiumData.displayPath = fields[index++];
