@@ -162,12 +162,12 @@ public class EquipEnchantUI : UIBase
 		{
 			lstGroupDatas.Clear();
 			// Full rows come first, then one partial row, sharing curCount so no item is skipped
-			// or repeated. Example: 14 items give num 2 and num2 2.
-			int num = customDatas.Count / wrapItemMaxCount;
-			int num2 = customDatas.Count % wrapItemMaxCount;
+			// or repeated. Example: 14 items give fullRowCount 2 and remainCount 2.
+			int fullRowCount = customDatas.Count / wrapItemMaxCount;
+			int remainCount = customDatas.Count % wrapItemMaxCount;
 			int curCount = 0;
-			SetMaximumItem(num, ref curCount, customDatas);
-			SetMinimumItem(num2, ref curCount, customDatas);
+			SetMaximumItem(fullRowCount, ref curCount, customDatas);
+			SetMinimumItem(remainCount, ref curCount, customDatas);
 			// Only wrapLineMaxCount row objects exist. Any rows beyond them are shown by
 			// SetWrapContent reusing these objects while scrolling.
 			for (int i = 0; i < wrapLineMaxCount; i++)
@@ -210,8 +210,8 @@ public class EquipEnchantUI : UIBase
 	private bool IsVilidWrapItem(int realIndex)
 	{
 		// Indices outside the built rows are ignored, so the recycled row keeps its old content.
-		int num = -realIndex;
-		if (0 <= num && num < lstGroupDatas.Count)
+		int rowIndex = -realIndex;
+		if (0 <= rowIndex && rowIndex < lstGroupDatas.Count)
 		{
 			return true;
 		}
@@ -249,7 +249,7 @@ public class EquipEnchantUI : UIBase
 
 	private void SetEffectByEnableTranscend()
 	{
-		bool flag = false;
+		bool hasTranscendable = false;
 		if (itemListDatas != null && itemListDatas.Count > 0)
 		{
 			foreach (EquipBase current in itemListDatas)
@@ -258,7 +258,7 @@ public class EquipEnchantUI : UIBase
 				// transcendable, whether or not the toggle is on.
 				if (Utility.IsFilter(setInfo, current) && current.isTranscend)
 				{
-					flag = true;
+					hasTranscendable = true;
 					break;
 				}
 			}
@@ -266,7 +266,7 @@ public class EquipEnchantUI : UIBase
 		Animation animation = GameObjectUtil.FindChildInComponent<Animation>(toggle_EnableUpgrade.transform);
 		if (animation != null)
 		{
-			UIUtil.SetActive(animation.gameObject, flag);
+			UIUtil.SetActive(animation.gameObject, hasTranscendable);
 		}
 	}
 
