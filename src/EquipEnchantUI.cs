@@ -190,7 +190,7 @@ public class EquipEnchantUI : UIBase
 			uiWrapContent.SortBasedOnScrollMovement();
 			uiScrollView.ResetPosition();
 			// Scrolling is enabled only when there are at least 3 rows.
-			uiScrollView.enabled = ((3 <= lstGroupDatas.Count) ? true : false);
+			uiScrollView.enabled = (3 <= lstGroupDatas.Count);
 			uiPanel.transform.localPosition = Vector3.zero;
 			uiPanel.clipOffset = Vector2.zero;
 			uiPanel.Refresh();
