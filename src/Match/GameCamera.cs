@@ -456,16 +456,16 @@ namespace Match
 					h.y = 0;
 
 					float magnitude = h.magnitude;
-					float num = Singleton<GameGlobal>.Inst.limitAngleX;
+					float limitAngle = Singleton<GameGlobal>.Inst.limitAngleX;
 					// 0.0174532924 converts degrees to radians. This caps the look height at the
 					// point seen limitAngleX degrees above horizontal. For example, 45 degrees at
 					// 30 units away allows camera height + 30.
-					float num2 = magnitude * Mathf.Tan(num * 0.0174532924f);
-					float y2 = goCamera.transform.position.y;
-					float num3 = num2 + y2;
-					if (num3 < lookPos.y)
+					float maxRise = magnitude * Mathf.Tan(limitAngle * 0.0174532924f);
+					float cameraY = goCamera.transform.position.y;
+					float maxLookY = maxRise + cameraY;
+					if (maxLookY < lookPos.y)
 					{
-						lookPos.y = num3;
+						lookPos.y = maxLookY;
 					}
 				}
 				else if (gameMgr.ballMgr.ballType == BallType.HitBall)
