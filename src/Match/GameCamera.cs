@@ -457,10 +457,9 @@ namespace Match
 
 					float magnitude = h.magnitude;
 					float limitAngle = Singleton<GameGlobal>.Inst.limitAngleX;
-					// 0.0174532924 converts degrees to radians. This caps the look height at the
-					// point seen limitAngleX degrees above horizontal. For example, 45 degrees at
-					// 30 units away allows camera height + 30.
-					float maxRise = magnitude * Mathf.Tan(limitAngle * 0.0174532924f);
+					// This caps the look height at the point seen limitAngleX degrees above
+					// horizontal. For example, 45 degrees at 30 units away allows camera height + 30.
+					float maxRise = magnitude * Mathf.Tan(limitAngle * Mathf.Deg2Rad);
 					float cameraY = goCamera.transform.position.y;
 					float maxLookY = maxRise + cameraY;
 					if (maxLookY < lookPos.y)
