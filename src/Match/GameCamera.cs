@@ -565,7 +565,7 @@ namespace Match
 
 			public void Initialize(GameObject camera, CameraLevel level)
 			{
-				camData = new ICameraData[159];
+				camData = new ICameraData[(int)CameraType.Max];
 				autoCamData = new List<ICameraData>();
 				camLevel = level;
 
@@ -575,7 +575,7 @@ namespace Match
 
 				// One slot per CameraType value from 0 to 158. Types without table rows stay null,
 				// and GetCameraData returns null for them.
-				for (int i = 0; i < 159; i++)
+				for (int i = 0; i < (int)CameraType.Max; i++)
 				{
 					var list = new List<CameraData>();
 					if (!CameraDataTBL.GatherFromTBL((CameraType)i, camLevel, list))
