@@ -78,19 +78,19 @@ public class OptionEnvironmentUI : UIBase
 		UIUtil.SetLabel(label[0], 991032);
 		UIUtil.SetLabel(label[1], 991044);
 		UIUtil.SetLabel(label[2], 991045);
-		int num = 0;
-		while (num < 3)
+		int qualityIndex = 0;
+		while (qualityIndex < 3)
 		{
 			// One string ID per toggle, in toggle order: 991041 to 991043 here, 991046 to 991048
 			// for frame rates.
-			UIUtil.SetLabel(Toggle_Graphic[num].textLabel, 991041 + num);
-			num++;
+			UIUtil.SetLabel(Toggle_Graphic[qualityIndex].textLabel, 991041 + qualityIndex);
+			qualityIndex++;
 		}
-		int num2 = 0;
-		while (num2 < 3)
+		int frameIndex = 0;
+		while (frameIndex < 3)
 		{
-			UIUtil.SetLabel(Toggle_Frame[num2].textLabel, 991046 + num2);
-			num2++;
+			UIUtil.SetLabel(Toggle_Frame[frameIndex].textLabel, 991046 + frameIndex);
+			frameIndex++;
 		}
 		UIUtil.SetLabel(label[3], 991049);
 		UIUtil.SetLabel(label[4], 991050);
