@@ -79,7 +79,7 @@ public class OptionEnvironmentUI : UIBase
 		UIUtil.SetLabel(label[1], 991044);
 		UIUtil.SetLabel(label[2], 991045);
 		int qualityIndex = 0;
-		while (qualityIndex < 3)
+		while (qualityIndex < (int)GameSetting.GrapicQuality.total)
 		{
 			// One string ID per toggle, in toggle order: 991041 to 991043 here, 991046 to 991048
 			// for frame rates.
