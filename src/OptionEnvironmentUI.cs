@@ -61,16 +61,12 @@ public class OptionEnvironmentUI : UIBase
 		Slider_volume[1].value = GameSetting.fVolume_EFFECT;
 		Slider_volume[2].value = GameSetting.fVolume_COMMENTARY;
 		Slider_volume[3].value = GameSetting.fVolume_CHEERSONG;
-		UISlider obj = Slider_volume[0];
-		// Combine appends, so each Init call adds one more handler per slider. These fire when a
+		// += appends, so each Init call adds one more handler per slider. These fire when a
 		// drag ends, not when code sets a slider's value.
-		obj.onDragFinished = (UIProgressBar.OnDragFinished)Delegate.Combine(obj.onDragFinished, new UIProgressBar.OnDragFinished(OnSliderBGM));
-		UISlider obj2 = Slider_volume[1];
-		obj2.onDragFinished = (UIProgressBar.OnDragFinished)Delegate.Combine(obj2.onDragFinished, new UIProgressBar.OnDragFinished(OnSliderEffect));
-		UISlider obj3 = Slider_volume[2];
-		obj3.onDragFinished = (UIProgressBar.OnDragFinished)Delegate.Combine(obj3.onDragFinished, new UIProgressBar.OnDragFinished(OnSliderCommentary));
-		UISlider obj4 = Slider_volume[3];
-		obj4.onDragFinished = (UIProgressBar.OnDragFinished)Delegate.Combine(obj4.onDragFinished, new UIProgressBar.OnDragFinished(OnSliderCheersong));
+		Slider_volume[0].onDragFinished += OnSliderBGM;
+		Slider_volume[1].onDragFinished += OnSliderEffect;
+		Slider_volume[2].onDragFinished += OnSliderCommentary;
+		Slider_volume[3].onDragFinished += OnSliderCheersong;
 	}
 
 	private void SetString()
