@@ -160,24 +160,24 @@ public class PlayerBuffStatUI : MonoBehaviour {
     private void SetAddStat(int index, StatUnit statUnit, PlayerAddStat statType) {
         UIUtil.SetActive(stateColor[index], true);
         UIUtil.SetActive(itemValue[index], true);
-        int a = 0; // 서포터
+        int bonus = 0; // 서포터
         if (statUnit != null) {
-            a = statUnit.Get(statType);
+            bonus = statUnit.Get(statType);
         }
-        int num = (player!=null) ? player.GetStat(statType) : 0; //플레이어
+        int playerStat = (player!=null) ? player.GetStat(statType) : 0; //플레이어
         // Only the upper bound is capped. If the limit were 100, a bonus of 5 on a stat of 98
         // shows 100.
-        int c = Mathf.Min(a + num, (int)Singleton<GameGlobal>.Inst.maxStatusLimit);
+        int total = Mathf.Min(bonus + playerStat, (int)Singleton<GameGlobal>.Inst.maxStatusLimit);
 
-        if (0 > a) {
+        if (0 > bonus) {
             UIUtil.SetColor(stateColor[index], new UnityEngine.Color(0f, 0.44313725490196076f, 0.73333333333333328f, 1f));
-            UIUtil.SetLabel(itemValue[index], string.Format("{0}", a), null);
+            UIUtil.SetLabel(itemValue[index], string.Format("{0}", bonus), null);
             return;
         }
         UIUtil.SetColor(stateColor[index], new UnityEngine.Color(0.58823529411764708f, 0f, 0f, 1f));
-        if (a != 0) {
-            UIUtil.SetLabel(itemValue[index], string.Format("{0}", a), null);
-            UIUtil.SetLabel(buffaddValue[index], c.ToString(), null);
+        if (bonus != 0) {
+            UIUtil.SetLabel(itemValue[index], string.Format("{0}", bonus), null);
+            UIUtil.SetLabel(buffaddValue[index], total.ToString(), null);
         }
         else {
             UIUtil.SetLabel(itemValue[index], "—", null);
@@ -192,25 +192,25 @@ public class PlayerBuffStatUI : MonoBehaviour {
     private void SetBuffStat(int index, StatUnit statUnit, PlayerAddStat statType) {
         UIUtil.SetActive(stateColor[index], true);
         UIUtil.SetActive(itemValue[index], true);
-        int num = (statUnit != null) ? statUnit.Get(statType) : 0;
-        int num2 = (player != null) ? player.GetStat(statType) : 0;
+        int bonus = (statUnit != null) ? statUnit.Get(statType) : 0;
+        int stat = (player != null) ? player.GetStat(statType) : 0;
 
         // Capped at the top only, so a loss can lower the total freely: a bonus of -3 on a stat of
         // 50 shows 47.
-        num2 = Mathf.Min(num + num2, (int)Singleton<GameGlobal>.Inst.maxStatusLimit);
+        stat = Mathf.Min(bonus + stat, (int)Singleton<GameGlobal>.Inst.maxStatusLimit);
 
-        if (0 > num) {
+        if (0 > bonus) {
             UIUtil.SetActive(stateColor[index], true);
             UIUtil.SetActive(buffaddValue[index], true);
             UIUtil.SetColor(stateColor[index], new UnityEngine.Color(0f, 0.44313725490196076f, 0.73333333333333328f, 1f));
-            UIUtil.SetLabel(itemValue[index], string.Format("{0}", num), null);
-            UIUtil.SetLabel(buffaddValue[index], num2.ToString(), null);
+            UIUtil.SetLabel(itemValue[index], string.Format("{0}", bonus), null);
+            UIUtil.SetLabel(buffaddValue[index], stat.ToString(), null);
             return;
         }
 
         UIUtil.SetColor(stateColor[index], new UnityEngine.Color(0.58823529411764708f, 0f, 0f, 1f));
         // A zero bonus hides the colour and total and shows "0" rather than a dash.
-        if (num == 0) {
+        if (bonus == 0) {
             UIUtil.SetActive(stateColor[index], false);
             UIUtil.SetActive(buffaddValue[index], false);
             UIUtil.SetLabel(itemValue[index], "0", null);
@@ -222,8 +222,8 @@ public class PlayerBuffStatUI : MonoBehaviour {
             UIUtil.SetActive(buffaddValue[index], true);
         }
 
-        UIUtil.SetLabel(itemValue[index], string.Format("{0}", num), null);
-        UIUtil.SetLabel(buffaddValue[index], num2.ToString(), null);
+        UIUtil.SetLabel(itemValue[index], string.Format("{0}", bonus), null);
+        UIUtil.SetLabel(buffaddValue[index], stat.ToString(), null);
     }
 
     /// <summary>
@@ -232,15 +232,15 @@ public class PlayerBuffStatUI : MonoBehaviour {
     /// </summary>
     private void SetUI(int index, AddStatData data) {
         UIUtil.SetActive(stateColor[index], true);
-        int num = data.statValue + this.player.GetStat(this.ConvertTypeToStat(data.statType));
+        int total = data.statValue + this.player.GetStat(this.ConvertTypeToStat(data.statType));
         if (data.statValue >= 0) {
             UIUtil.SetColor(this.stateColor[index], new Color(0.58823529411764708f, 0f, 0f, 1f));
             UIUtil.SetActive(this.buffaddValue[index], true);
-            UIUtil.SetLabel(this.buffaddValue[index], num, null);
+            UIUtil.SetLabel(this.buffaddValue[index], total, null);
         }
         else {
             UIUtil.SetActive(this.buffaddValue[index], true);
-            UIUtil.SetLabel(this.buffaddValue[index], num, null);
+            UIUtil.SetLabel(this.buffaddValue[index], total, null);
             UIUtil.SetColor(this.stateColor[index], new Color(0f, 0.44313725490196076f, 0.73333333333333328f, 1f));
         }
     }
