@@ -84,32 +84,32 @@ public class SeasonCommonInfoUI : UIBase
   public void SetRoster(int roster)
   {
     // Roster 1 gets one label, and any other value gets the other.
-    string str1 = roster == 1 ? Module1.kf<string>(3314344319U) : Module1.kh<string>(852248189U);
+    string rosterName = roster == 1 ? Module1.kf<string>(3314344319U) : Module1.kh<string>(852248189U);
     UIUtil.SetButton(this.button_Roster, true, Manage.Utility.GetStringFormat(912017, new object[1]
     {
-      (object) str1
+      (object) rosterName
     }), (UIColor) null);
   }
 
   private void SetLeagueInfo()
   {
-    int num1 = this.seasonMgr.userTeam.division;
-    // For a division outside 1–3, num2 stays 0 and GetString(0) is shown.
-    int num2 = 0;
-    switch (num1)
+    int division = this.seasonMgr.userTeam.division;
+    // For a division outside 1–3, divisionStringID stays 0 and GetString(0) is shown.
+    int divisionStringID = 0;
+    switch (division)
     {
       case 1:
-        num2 = 900404;
+        divisionStringID = 900404;
         break;
       case 2:
-        num2 = 900405;
+        divisionStringID = 900405;
         break;
       case 3:
-        num2 = 900406;
+        divisionStringID = 900406;
         break;
     }
     // League 1 uses string 900424, and every other league uses 900425.
-    string str = string.Format(Module1.ki<string>(2557618556U), (object) (this.seasonMgr.userTeamLeague != 1 ? Manage.Utility.GetString(900425) : Manage.Utility.GetString(900424)), (object) Manage.Utility.GetString(num2));
+    string str = string.Format(Module1.ki<string>(2557618556U), (object) (this.seasonMgr.userTeamLeague != 1 ? Manage.Utility.GetString(900425) : Manage.Utility.GetString(900424)), (object) Manage.Utility.GetString(divisionStringID));
     UIUtil.SetLabel(this.label_LeagueInfo, str, (UIColor) null);
     UIUtil.SetLabel(this.label_SeasonName, Season.App.Utility.GetSeasonSeriesName(this.seasonMgr.seriesType), (UIColor) null);
   }
