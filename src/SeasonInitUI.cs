@@ -59,21 +59,21 @@ public class SeasonInitUI : UIBase
     {
       ItemUnit itemUnit = default (ItemUnit);
       UIUtil.SetActive((MonoBehaviour) this.label[5], true);
-      for (int index1 = 0; index1 < this.uxRewardItems.Length; ++index1)
-        this.uxRewardItems[index1].Apply(itemUnit, true, false);
+      for (int index = 0; index < this.uxRewardItems.Length; ++index)
+        this.uxRewardItems[index].Apply(itemUnit, true, false);
       return;
     }
-    int num1 = 0;
+    int validCount = 0;
     // Each slot index asks for its own step, and the step depends on the current action points.
-    for (int num2 = 0; num2 < this.uxRewardItems.Length; ++num2)
+    for (int index = 0; index < this.uxRewardItems.Length; ++index)
     {
-      SeasonActionPointRewardData.Step rewardStep = data.GetRewardStep(num2, sInfo.actionPoint);
+      SeasonActionPointRewardData.Step rewardStep = data.GetRewardStep(index, sInfo.actionPoint);
       if (rewardStep.rewardItem.isValid)
-        ++num1;
-      this.uxRewardItems[num2].Apply(rewardStep.rewardItem, true, false);
+        ++validCount;
+      this.uxRewardItems[index].Apply(rewardStep.rewardItem, true, false);
     }
     // label[5] is visible only when no step yielded a valid item.
-    UIUtil.SetActive((MonoBehaviour) this.label[5], num1 == 0);
+    UIUtil.SetActive((MonoBehaviour) this.label[5], validCount == 0);
   }
 
   public void OnClose()
