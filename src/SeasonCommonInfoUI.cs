@@ -43,7 +43,7 @@ public class SeasonCommonInfoUI : UIBase
   public override void Init()
   {
     base.Init();
-    if ((UnityEngine.Object) this.uiMainAwardRank != (UnityEngine.Object) null)
+    if (this.uiMainAwardRank != null)
       this.uiMainAwardRank.Init();
     this.SetDefaultUI();
   }
@@ -56,7 +56,7 @@ public class SeasonCommonInfoUI : UIBase
   private void SetDefaultUI()
   {
     Unit.StringUIs.SetLabel(this.stringUIs, 0, 911016);
-    if ((UnityEngine.Object) this.tooltip_ActionPoint != (UnityEngine.Object) null)
+    if (this.tooltip_ActionPoint != null)
     {
       this.tooltip_ActionPoint.SetString(Manage.Utility.GetString(911027));
       this.tooltip_ActionPoint.gameObject.SetActive(true);
@@ -87,7 +87,7 @@ public class SeasonCommonInfoUI : UIBase
     string rosterName = roster == 1 ? Module1.kf<string>(3314344319U) : Module1.kh<string>(852248189U);
     UIUtil.SetButton(this.button_Roster, true, Manage.Utility.GetStringFormat(912017, new object[1]
     {
-      (object) rosterName
+      rosterName
     }), (UIColor) null);
   }
 
@@ -109,7 +109,7 @@ public class SeasonCommonInfoUI : UIBase
         break;
     }
     // League 1 uses string 900424, and every other league uses 900425.
-    string str = string.Format(Module1.ki<string>(2557618556U), (object) (this.seasonMgr.userTeamLeague != 1 ? Manage.Utility.GetString(900425) : Manage.Utility.GetString(900424)), (object) Manage.Utility.GetString(divisionStringID));
+    string str = string.Format(Module1.ki<string>(2557618556U), this.seasonMgr.userTeamLeague != 1 ? Manage.Utility.GetString(900425) : Manage.Utility.GetString(900424), Manage.Utility.GetString(divisionStringID));
     UIUtil.SetLabel(this.label_LeagueInfo, str, (UIColor) null);
     UIUtil.SetLabel(this.label_SeasonName, Season.App.Utility.GetSeasonSeriesName(this.seasonMgr.seriesType), (UIColor) null);
   }
@@ -122,7 +122,7 @@ public class SeasonCommonInfoUI : UIBase
 
   private void SetRosterSelectBox(bool bActive)
   {
-    if (!((UnityEngine.Object) this.uiRosterSelectBox != (UnityEngine.Object) null))
+    if (!(this.uiRosterSelectBox != null))
       return;
     // Init, Apply and the delegate assignment run on every open, so the box reflects the current
     // playRoster. Plain assignment keeps the handler from stacking.
@@ -157,14 +157,14 @@ public class SeasonCommonInfoUI : UIBase
   public void OnClick_RosterBoxOpen()
   {
     AppSound.PlayUISound(UIEffectSound.MenuSelect, true, 0.0f, 0.0f);
-    if (!((UnityEngine.Object) this.uiRosterSelectBox != (UnityEngine.Object) null))
+    if (!(this.uiRosterSelectBox != null))
       return;
     this.SetRosterSelectBox(true);
   }
 
   public void OnClick_SelectRoster(int roster)
   {
-    if ((UnityEngine.Object) this.uiRosterSelectBox != (UnityEngine.Object) null)
+    if (this.uiRosterSelectBox != null)
       this.uiRosterSelectBox.SetActive(false);
     // Picking the roster already in play only closes the box, and no change is raised.
     if (this.seasonMgr.playRoster == roster)
@@ -222,7 +222,7 @@ public class SeasonCommonInfoUI : UIBase
       return;
     }
     SeasonLineupViewBoxUI lineupViewBoxUi = SeasonLineupViewBoxUI.Open(this.seasonMgr.playRoster, this.seasonMgr.matchDataMgr.userTeamInfo, this.seasonMgr.userTeam);
-    if ((UnityEngine.Object) null == (UnityEngine.Object) lineupViewBoxUi)
+    if (null == lineupViewBoxUi)
       return;
     // Change-lineup from the box goes back through OnClick_ChangeLineup, so it gets the same
     // in-match check.

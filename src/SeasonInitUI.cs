@@ -16,7 +16,7 @@ public class SeasonInitUI : UIBase
   public static SeasonInitUI Open(SeasonInfo sInfo)
   {
     SeasonInitUI seasonInitUi = MainUI.ActiveUI<SeasonInitUI>(UI.SeasonInitUI, new UIResc(Module1.kf<string>(1243736771U)), true, false);
-    if ((UnityEngine.Object) seasonInitUi != (UnityEngine.Object) null)
+    if (seasonInitUi != null)
       seasonInitUi.Apply(sInfo);
     return seasonInitUi;
   }
@@ -31,7 +31,7 @@ public class SeasonInitUI : UIBase
     UIUtil.SetLabel(this.label[4], 900082, (UIColor) null);
     UIUtil.SetLabel(this.label[5], 911163, (UIColor) null);
     for (int index = 0; index < this.uxRewardItems.Length; ++index)
-      this.uxRewardItems[index].Init(new UIResc((UIBase) AppResc.uiItemUnit64R), (Unit.ItemUnitUI.ToolTip) Singleton<ItemToolTip>.Inst);
+      this.uxRewardItems[index].Init(new UIResc(AppResc.uiItemUnit64R), Singleton<ItemToolTip>.Inst);
   }
 
   public override void Clear()
