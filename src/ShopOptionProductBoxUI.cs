@@ -63,13 +63,13 @@ public class ShopOptionProductBoxUI : UIBase
 
 		private void SetBonusInfo(GoodsData goods)
 		{
-			int num = 0;
+			int slotIndex = 0;
 			GoodsSlotData goodsSlotData = null;
-			// Finds the first non-null slot with a bonus item. num equals Count when none is
+			// Finds the first non-null slot with a bonus item. slotIndex equals Count when none is
 			// found, including when slotData is empty, and the bonus block is then hidden.
-			while(num < goods.slotData.Count)
+			while(slotIndex < goods.slotData.Count)
 			{
-				goodsSlotData = goods.slotData[num];
+				goodsSlotData = goods.slotData[slotIndex];
 				if(goodsSlotData != null)
 				{
 					if(goodsSlotData.bonusItemUID > 0)
@@ -77,18 +77,18 @@ public class ShopOptionProductBoxUI : UIBase
 						break;
 					}
 				}
-				num++;
+				slotIndex++;
 			}
-			if(num < goods.slotData.Count)
+			if(slotIndex < goods.slotData.Count)
 			{
 				UIUtil.SetActive(this.go_BonusInfo, true);
-				string label = Manage.Utility.GetStringFormat(936432, new object[]
+				string bonusCondition = Manage.Utility.GetStringFormat(936432, new object[]
 				{
 					goodsSlotData.saleCount
 				});
-				UIUtil.SetLabel(this.label_BonusCondition, label, null);
-				string label2 = Manage.Utility.GetItemName(goodsSlotData.bonusItemUID, (long)goodsSlotData.bonusCount, true);
-				UIUtil.SetLabel(this.label_BonusItemName, label2, null);
+				UIUtil.SetLabel(this.label_BonusCondition, bonusCondition, null);
+				string bonusItemName = Manage.Utility.GetItemName(goodsSlotData.bonusItemUID, (long)goodsSlotData.bonusCount, true);
+				UIUtil.SetLabel(this.label_BonusItemName, bonusItemName, null);
 			}
 			else
 			{
@@ -128,11 +128,11 @@ public class ShopOptionProductBoxUI : UIBase
 		{
 			this.ClearListItem();
 			this.selectCountIndex = 0;
-			int num = 0;
-			while(num < goods.slotData.Count)
+			int slotIndex = 0;
+			while(slotIndex < goods.slotData.Count)
 			{
-				this.lstSaleCount.Add(goods.slotData[num].saleCount);
-				num++;
+				this.lstSaleCount.Add(goods.slotData[slotIndex].saleCount);
+				slotIndex++;
 			}
 			RulePlayerOptionData rulePlayerOptionData = null;
 			if(!Manage.Utility.GetShopPackageOptionData(goods.itemUID, out rulePlayerOptionData))
@@ -145,17 +145,17 @@ public class ShopOptionProductBoxUI : UIBase
 				return;
 			}
 			byte[] shopPackageOptionSalePer = Manage.Utility.GetShopPackageOptionSalePer(goods.itemUID);
-			int num2 = 0;
+			int lastFilterType = 0;
 			// Consecutive entries with the same filterType add only one list item, so entries of
-			// one type must be adjacent. num2 starts at 0, so filterType 0 entries are skipped;
-			// the quantity row is added separately below with the slot data.
+			// one type must be adjacent. lastFilterType starts at 0, so filterType 0 entries are
+			// skipped; the quantity row is added separately below with the slot data.
 			foreach(RulePlayerOptionListData.OptionFilterInfo current in rulePlayerOptionListData.filterInfoList)
 			{
-				if(num2 == current.filterType)
+				if(lastFilterType == current.filterType)
 				{
 					continue;
 				}
-				num2 = current.filterType;
+				lastFilterType = current.filterType;
 				UIGrid grid = null;
 				ShopOptionFilterType shopOptionFilterType = (ShopOptionFilterType)current.filterType;
 				// Under Config.isCPBL the position filter goes in the top grid; otherwise it goes
@@ -215,11 +215,11 @@ public class ShopOptionProductBoxUI : UIBase
 
 		private void OnClickOption(int filter, int index)
 		{
-			int num = 0;
-			while(num < this.uiGrid_Top.transform.childCount)
+			int topIndex = 0;
+			while(topIndex < this.uiGrid_Top.transform.childCount)
 			{
-				SelectOptionProductItemUI component = this.uiGrid_Top.GetChild(num).GetComponent<SelectOptionProductItemUI>();
-				if(component != null)
+				SelectOptionProductItemUI topItem = this.uiGrid_Top.GetChild(topIndex).GetComponent<SelectOptionProductItemUI>();
+				if(topItem != null)
 				{
 					// Only the quantity filter (0) changes the selected slot. Every item is then
 					// refreshed with that slot's sale count, so option prices follow the chosen
@@ -228,23 +228,23 @@ public class ShopOptionProductBoxUI : UIBase
 					{
 						this.selectCountIndex = index;
 					}
-					component.Refresh(filter, this.lstSaleCount[this.selectCountIndex]);
+					topItem.Refresh(filter, this.lstSaleCount[this.selectCountIndex]);
 				}
-				num++;
+				topIndex++;
 			}
-			int num2 = 0;
-			while(num2 < this.uiGrid_Bottom.transform.childCount)
+			int bottomIndex = 0;
+			while(bottomIndex < this.uiGrid_Bottom.transform.childCount)
 			{
-				SelectOptionProductItemUI component2 = this.uiGrid_Bottom.GetChild(num2).GetComponent<SelectOptionProductItemUI>();
-				if(component2 != null)
+				SelectOptionProductItemUI bottomItem = this.uiGrid_Bottom.GetChild(bottomIndex).GetComponent<SelectOptionProductItemUI>();
+				if(bottomItem != null)
 				{
 					if(filter == 0)
 					{
 						this.selectCountIndex = index;
 					}
-					component2.Refresh(filter, this.lstSaleCount[this.selectCountIndex]);
+					bottomItem.Refresh(filter, this.lstSaleCount[this.selectCountIndex]);
 				}
-				num2++;
+				bottomIndex++;
 			}
 			// The owner is told after all items have been refreshed.
 			if(this.onSelectOption != null)
@@ -312,26 +312,26 @@ public class ShopOptionProductBoxUI : UIBase
 
 		private void CulcSelectedOptionCost(ref long saleCost, ref long realCost)
 		{
-			long num = 0L;
-			long num2 = 0L;
+			long optionCost = 0L;
+			long optionRealCost = 0L;
 			for(int i = 0; i < this.goodsData.selOption.Length; i++)
 			{
 				// Option indices start at 1 because filter 0 is the quantity row. selOption[i]
 				// therefore belongs to filter i + 1, the same mapping OnClick_SelectOption uses.
 				int index = i + 1;
-				num += Manage.Utility.GetShopPackageOptionCost(this.optionType, index, this.goodsData.selOption[i]);
-				num2 += Manage.Utility.GetShopPackageOptionRealCost(this.optionType, index, this.goodsData.selOption[i]);
+				optionCost += Manage.Utility.GetShopPackageOptionCost(this.optionType, index, this.goodsData.selOption[i]);
+				optionRealCost += Manage.Utility.GetShopPackageOptionRealCost(this.optionType, index, this.goodsData.selOption[i]);
 			}
 			// When the slot has no original price but the options carry both costs, the sale price
 			// stands in as the base original price, so the struck-out total still includes the
 			// package. Example: salePrice 100, realPrice 0, saleCount 2, option cost 10 and real
 			// cost 15 give 120 final and 130 original.
-			if(realCost == 0L && 0L < num2 && 0L < num)
+			if(realCost == 0L && 0L < optionRealCost && 0L < optionCost)
 			{
 				realCost = saleCost;
 			}
-			saleCost += (long)this.selectCount * num;
-			realCost += (long)this.selectCount * num2;
+			saleCost += (long)this.selectCount * optionCost;
+			realCost += (long)this.selectCount * optionRealCost;
 		}
 
 		private void SetFinalCost(long optionCost, long optionRealCost)
@@ -487,23 +487,23 @@ public class ShopOptionProductBoxUI : UIBase
 		{
 			return;
 		}
-		string optionItemFilterName = this.GetOptionItemFilterName(rulePlayerOptionData.optionType, ShopOptionFilterType.League, this.m_goodsData.selOption[0]);
-		string optionItemFilterName2 = this.GetOptionItemFilterName(rulePlayerOptionData.optionType, ShopOptionFilterType.Division, this.m_goodsData.selOption[1]);
-		string optionItemFilterName3 = this.GetOptionItemFilterName(rulePlayerOptionData.optionType, ShopOptionFilterType.Position, this.m_goodsData.selOption[2]);
-		string optionItemFilterName4 = this.GetOptionItemFilterName(rulePlayerOptionData.optionType, ShopOptionFilterType.Overall, this.m_goodsData.selOption[3]);
+		string leagueName = this.GetOptionItemFilterName(rulePlayerOptionData.optionType, ShopOptionFilterType.League, this.m_goodsData.selOption[0]);
+		string divisionName = this.GetOptionItemFilterName(rulePlayerOptionData.optionType, ShopOptionFilterType.Division, this.m_goodsData.selOption[1]);
+		string positionName = this.GetOptionItemFilterName(rulePlayerOptionData.optionType, ShopOptionFilterType.Position, this.m_goodsData.selOption[2]);
+		string overallName = this.GetOptionItemFilterName(rulePlayerOptionData.optionType, ShopOptionFilterType.Overall, this.m_goodsData.selOption[3]);
 		UIUtil.SetLabel(this.label_OptionItemName, Manage.Utility.GetStringFormat(936449, new object[]
 		{
-			optionItemFilterName,
-			optionItemFilterName2,
-			optionItemFilterName3,
-			optionItemFilterName4
+			leagueName,
+			divisionName,
+			positionName,
+			overallName
 		}), null);
 	}
 
 	private string GetOptionItemFilterName(byte optionType, ShopOptionFilterType filterType, int index)
 	{
-		string text = string.Empty;
-		string text2 = string.Empty;
+		string filterName = string.Empty;
+		string optionText = string.Empty;
 		int id = 0;
 		if(filterType == ShopOptionFilterType.League)
 		{
@@ -526,25 +526,25 @@ public class ShopOptionProductBoxUI : UIBase
 		// Index 0 shows the shared label 936446 in place of option text.
 		if(index == 0)
 		{
-			text2 = Manage.Utility.GetString(936446);
+			optionText = Manage.Utility.GetString(936446);
 		}
 		else
 		{
-			text2 = Manage.Utility.GetShopPackageOptionText(optionType, (int)filterType, index);
+			optionText = Manage.Utility.GetShopPackageOptionText(optionType, (int)filterType, index);
 		}
 		// Overall text is used as is. id stays 0 for it and is not used.
 		if(filterType != ShopOptionFilterType.Overall)
 		{
-			text = Manage.Utility.GetStringFormat(id, new object[]
+			filterName = Manage.Utility.GetStringFormat(id, new object[]
 			{
-				text2
+				optionText
 			});
 		}
 		else
 		{
-			text = text2;
+			filterName = optionText;
 		}
-		return text;
+		return filterName;
 	}
 
 	/// <summary>
