@@ -113,9 +113,9 @@ namespace TeamManage.Upgrade.Enchant
 		{
 			// The trainer share is clamped to 0–1, and the shown total is capped at 100, e.g. 0.4
 			// and 0.3 show 70.0.
-			float num = Mathf.Clamp(slider_Trainer.value - slider_Material.value, 0f, 1f);
-			float num2 = (slider_Material.value + num) * 100f;
-			UIUtil.SetLabel(label_Value, Manage.Utility.GetStringFormat(925525, ((num2 > 100f) ? 100f : num2).ToString("0.0")));
+			float trainerShare = Mathf.Clamp(slider_Trainer.value - slider_Material.value, 0f, 1f);
+			float percent = (slider_Material.value + trainerShare) * 100f;
+			UIUtil.SetLabel(label_Value, Manage.Utility.GetStringFormat(925525, ((percent > 100f) ? 100f : percent).ToString("0.0")));
 		}
 	}
 }
