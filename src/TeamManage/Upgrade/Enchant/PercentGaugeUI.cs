@@ -31,7 +31,7 @@ namespace TeamManage.Upgrade.Enchant
 		{
 			get
 			{
-				if ((bool)slider_Material)
+				if (slider_Material)
 				{
 					return slider_Material.value;
 				}
@@ -72,11 +72,11 @@ namespace TeamManage.Upgrade.Enchant
 
 		public void Clear()
 		{
-			if ((bool)slider_Material)
+			if (slider_Material)
 			{
 				slider_Material.value = 0f;
 			}
-			if ((bool)slider_Trainer)
+			if (slider_Trainer)
 			{
 				slider_Trainer.value = 0f;
 			}
