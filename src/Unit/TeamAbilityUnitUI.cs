@@ -26,13 +26,13 @@ namespace Unit
 			UIUtil.SetActive(abilityInfo.sprite_Icon, data != null);
 			UIUtil.SetActive(abilityInfo.sprite_Frame, data != null);
 			UIUtil.SetActive(abilityInfo.sprite_ActiveBG, data != null);
-			for (int num = 0; num < addStat.Length; num++)
+			for (int i = 0; i < addStat.Length; i++)
 			{
-				UIUtil.SetActive(addStat[num].label_Addstat, data != null);
+				UIUtil.SetActive(addStat[i].label_Addstat, data != null);
 			}
-			for (int num2 = 0; num2 < abilityInfo.go_rank.Length; num2++)
+			for (int i = 0; i < abilityInfo.go_rank.Length; i++)
 			{
-				UIUtil.SetActive(abilityInfo.go_rank[num2], false);
+				UIUtil.SetActive(abilityInfo.go_rank[i], false);
 			}
 			if (data != null)
 			{
@@ -78,18 +78,18 @@ namespace Unit
 		/// </summary>
 		public void SetTeamAbilityIconBG(TEAM_ABILITY_EFFECT_CATEGORY type, int grade)
 		{
-			string empty = string.Empty;
+			string spriteName = string.Empty;
 			if (type == TEAM_ABILITY_EFFECT_CATEGORY.Circle)
 			{
-				empty = "DFAD_Icn01_1";
+				spriteName = "DFAD_Icn01_1";
 			}
 			else if (type == TEAM_ABILITY_EFFECT_CATEGORY.Square)
 			{
-				empty = "DFAD_Icn01_2";
+				spriteName = "DFAD_Icn01_2";
 			}
 			else if (type == TEAM_ABILITY_EFFECT_CATEGORY.Hexagon)
 			{
-				empty = "DFAD_Icn01_3";
+				spriteName = "DFAD_Icn01_3";
 			}
 			// Grades 1 to 5 map to colours C, B, A, S and SS. Any other grade keeps the colour
 			// from an earlier call.
@@ -111,27 +111,27 @@ namespace Unit
 				UIUtil.SetColor(abilityInfo.sprite_IconBG, ContentsColorTBL.GetColor_Grade(ContentsColorData.Color_Grade.SS));
 				break;
 			}
-			UIUtil.SetSprite(abilityInfo.sprite_IconBG, empty);
+			UIUtil.SetSprite(abilityInfo.sprite_IconBG, spriteName);
 		}
 
 		public void SetTeamAbilityFrame(TEAM_ABILITY_EFFECT_CATEGORY type, bool isBM)
 		{
-			string empty = string.Empty;
+			string spriteName = string.Empty;
 			if (!(abilityInfo.sprite_Frame == null))
 			{
 				if (type == TEAM_ABILITY_EFFECT_CATEGORY.Circle)
 				{
-					empty = "DFAD_Icn02_1";
+					spriteName = "DFAD_Icn02_1";
 				}
 				else if (type == TEAM_ABILITY_EFFECT_CATEGORY.Square)
 				{
-					empty = "DFAD_Icn02_2";
+					spriteName = "DFAD_Icn02_2";
 				}
 				else if (type == TEAM_ABILITY_EFFECT_CATEGORY.Hexagon)
 				{
-					empty = "DFAD_Icn02_3";
+					spriteName = "DFAD_Icn02_3";
 				}
-				UIUtil.SetSprite(abilityInfo.sprite_Frame, empty);
+				UIUtil.SetSprite(abilityInfo.sprite_Frame, spriteName);
 				// isBM picks colour entry 30, otherwise entry 7.
 				UIUtil.SetColor(abilityInfo.sprite_Frame, ContentsColorTBL.GetColor((!isBM) ? 7 : 30));
 			}
@@ -145,7 +145,7 @@ namespace Unit
 			}
 			string effect_BG_Path = string.Empty;
 			// Colour entry 16 is the default. Both Pentagon categories use entry 1002.
-			int num = 16;
+			int colorID = 16;
 			switch (type)
 			{
 			case TEAM_ABILITY_EFFECT_CATEGORY.Circle:
@@ -159,18 +159,18 @@ namespace Unit
 				break;
 			case TEAM_ABILITY_EFFECT_CATEGORY.Pentagon_Team:
 				effect_BG_Path = string.Empty;
-				num = 1002;
+				colorID = 1002;
 				break;
 			case TEAM_ABILITY_EFFECT_CATEGORY.Pentagon_Enchant:
 				effect_BG_Path = string.Empty;
-				num = 1002;
+				colorID = 1002;
 				break;
 			}
-			UIUtil.SetActive(abilityInfo.sprite_ActiveBG, num != -1);
-			if (num != -1)
+			UIUtil.SetActive(abilityInfo.sprite_ActiveBG, colorID != -1);
+			if (colorID != -1)
 			{
 				UIUtil.SetSprite(abilityInfo.sprite_ActiveBG, effect_BG_Path, false);
-				UIUtil.SetColor(abilityInfo.sprite_ActiveBG, ContentsColorTBL.GetColor(num));
+				UIUtil.SetColor(abilityInfo.sprite_ActiveBG, ContentsColorTBL.GetColor(colorID));
 			}
 			if (abilityInfo.texture_ActiveEff != null)
 			{
@@ -210,15 +210,15 @@ namespace Unit
 		/// </summary>
 		public void SetAddStat(TeamAbilityData data)
 		{
-			int num = 0;
+			int i = 0;
 			while (true)
 			{
-				if (num >= addStat.Length)
+				if (i >= addStat.Length)
 				{
 					return;
 				}
-				UIUtil.SetLabel(addStat[num].label_Addstat, TeamAbility.Utility.GetAddStat(data.addStat[num]));
-				num++;
+				UIUtil.SetLabel(addStat[i].label_Addstat, TeamAbility.Utility.GetAddStat(data.addStat[i]));
+				i++;
 			}
 		}
 
@@ -273,7 +273,7 @@ namespace Unit
 
 		public void ApplyEnchantData(TeamAbilityData data)
 		{
-			UIColor c = null;
+			UIColor frameColor = null;
 			UIUtil.SetActive(abilityInfo.sprite_Frame, data != null);
 			if (data != null)
 			{
@@ -282,25 +282,25 @@ namespace Unit
 				// 240), and anything below 2, including 0 or negative, gets the last colour.
 				if (data.deckEnchant >= 10)
 				{
-					c = new UIColor(227, 43, 43);
+					frameColor = new UIColor(227, 43, 43);
 				}
 				else if (data.deckEnchant >= 7)
 				{
-					c = new UIColor(28, 143, 240);
+					frameColor = new UIColor(28, 143, 240);
 				}
 				else if (data.deckEnchant >= 4)
 				{
-					c = new UIColor(253, 215, 101);
+					frameColor = new UIColor(253, 215, 101);
 				}
 				else if (data.deckEnchant >= 2)
 				{
-					c = new UIColor(201, 201, 201);
+					frameColor = new UIColor(201, 201, 201);
 				}
 				else
 				{
-					c = new UIColor(103, 53, 42);
+					frameColor = new UIColor(103, 53, 42);
 				}
-				UIUtil.SetColor(abilityInfo.sprite_Frame, c);
+				UIUtil.SetColor(abilityInfo.sprite_Frame, frameColor);
 			}
 		}
 
@@ -309,11 +309,11 @@ namespace Unit
 			// With null data or no rank objects, the marks keep their earlier state.
 			if (abilityInfo.go_rank.Length != 0 && data != null)
 			{
-				for (int num = 0; num < abilityInfo.go_rank.Length; num++)
+				for (int rankIndex = 0; rankIndex < abilityInfo.go_rank.Length; rankIndex++)
 				{
-					if (null != abilityInfo.go_rank[num])
+					if (null != abilityInfo.go_rank[rankIndex])
 					{
-						UISprite[] sprites = abilityInfo.go_rank[num].transform.GetComponentsInChildren<UISprite>();
+						UISprite[] sprites = abilityInfo.go_rank[rankIndex].transform.GetComponentsInChildren<UISprite>();
 						for (int i = 0; i < sprites.Length; i++)
 						{
 							// Rank sprites with no atlas, or an atlas without a texture, get the
@@ -324,7 +324,7 @@ namespace Unit
 							}
 						}
 					}
-					UIUtil.SetActive(abilityInfo.go_rank[num], false);
+					UIUtil.SetActive(abilityInfo.go_rank[rankIndex], false);
 				}
 				// deckRank counts from 1, so rank 3 shows go_rank[2]. Rank 0 or a rank past the
 				// array shows no mark.
@@ -338,26 +338,26 @@ namespace Unit
 		private void SetTeamAbilityName(int deckStringID, int enchantStringID, bool bLineBreak = false)
 		{
 			string format = "{0} {1}";
-			string text = string.Empty;
-			string text2 = string.Empty;
-			string empty = string.Empty;
+			string deckName = string.Empty;
+			string enchantName = string.Empty;
+			string abilityName = string.Empty;
 			if (deckStringID != -1)
 			{
-				text = Manage.Utility.GetString(deckStringID);
+				deckName = Manage.Utility.GetString(deckStringID);
 			}
 			if (enchantStringID != -1)
 			{
-				text2 = Manage.Utility.GetString(enchantStringID);
+				enchantName = Manage.Utility.GetString(enchantStringID);
 			}
 			// The enchant name wins when only one name is found. When both are found, they are
 			// joined with the format.
-			if (!string.IsNullOrEmpty(text2))
+			if (!string.IsNullOrEmpty(enchantName))
 			{
-				empty = text2;
+				abilityName = enchantName;
 			}
-			else if (!string.IsNullOrEmpty(text))
+			else if (!string.IsNullOrEmpty(deckName))
 			{
-				empty = text;
+				abilityName = deckName;
 			}
 			// With bLineBreak, a wide run of spaces separates the two names instead of a single
 			// space.
@@ -365,12 +365,12 @@ namespace Unit
 			{
 				format = "{0}               {1}";
 			}
-			if (!string.IsNullOrEmpty(text) && !string.IsNullOrEmpty(text2))
+			if (!string.IsNullOrEmpty(deckName) && !string.IsNullOrEmpty(enchantName))
 			{
-				empty = string.Format(format, text, text2);
+				abilityName = string.Format(format, deckName, enchantName);
 			}
-			UIUtil.SetActive(abilityInfo.label_Name, !string.IsNullOrEmpty(empty));
-			UIUtil.SetLabel(abilityInfo.label_Name, empty);
+			UIUtil.SetActive(abilityInfo.label_Name, !string.IsNullOrEmpty(abilityName));
+			UIUtil.SetLabel(abilityInfo.label_Name, abilityName);
 		}
 
 		private void SetAddStat(TeamAbilityData teamData, TeamAbilityData enchantData)
