@@ -109,30 +109,30 @@ public class VersusMainListItem : UIBase, IVersusMode
 	}
 	private void SetTitleName(Versus.eModeType type)
 	{
-		int num = 0;
+		int titleStringID = 0;
 		if (type != Versus.eModeType.Simulation)
 		{
-			num = 912013;
+			titleStringID = 912013;
 		}
 		else
 		{
-			num = 912012;
+			titleStringID = 912012;
 		}
-		UIUtil.SetLabel(this.label_TitleName, Utility.GetString(num), null);
+		UIUtil.SetLabel(this.label_TitleName, Utility.GetString(titleStringID), null);
 	}
 	private void SetBackground(Versus.eModeType type)
 	{
 		Versus.eModeType eModeType = this.currVsInfo.modeType;
-		string text = string.Empty;
+		string spriteName = string.Empty;
 		if (eModeType != Versus.eModeType.Simulation)
 		{
-			text = Module1.kg<string>(2754969458u);
+			spriteName = Module1.kg<string>(2754969458u);
 		}
 		else
 		{
-			text = Module1.ki<string>(1417337155u);
+			spriteName = Module1.ki<string>(1417337155u);
 		}
-		UIUtil.SetSprite(this.sprite_ModeType, text, true);
+		UIUtil.SetSprite(this.sprite_ModeType, spriteName, true);
 	}
 	private void SetMatchResultCount()
 	{
@@ -155,7 +155,7 @@ public class VersusMainListItem : UIBase, IVersusMode
 	{
 		this.go_NeedMatchGroup.SetActive(true);
 		UIColor uIColor = null;
-		bool flag = false;
+		bool reachedCurrent = false;
 		// Indexes go_NeedMatchCount directly, so needMatchCount must not exceed that array's
 		// length.
 		for (int i = 0; i < needMatchCount; i++)
@@ -171,7 +171,7 @@ public class VersusMainListItem : UIBase, IVersusMode
 			// Color_10.
 			if (currMatchCount == i)
 			{
-				flag = true;
+				reachedCurrent = true;
 			}
 			if (currMatchCount < i)
 			{
@@ -180,7 +180,7 @@ public class VersusMainListItem : UIBase, IVersusMode
 			else
 			{
 				uIColor = CustomColor.Color_22;
-				if (!flag)
+				if (!reachedCurrent)
 				{
 					uIColor = new UIColor(119, 147, 60);
 				}
@@ -205,60 +205,60 @@ public class VersusMainListItem : UIBase, IVersusMode
 	private void CulcProgressbarInfo(VersusUserGroupPointData data)
 	{
 		int width = GameObjectUtil.FindChildComponentByName<UISprite>(this.pb_RankingPoint.transform, Module1.ki<string>(1130180574u)).width;
-		int num = data.pointMax - data.pointMin;
+		int pointRange = data.pointMax - data.pointMin;
 		// Fill ratio of the bar within the current class band. Example: pointMin 1000, pointMax
 		// 1500, nowRankPoint 1250 gives 250 / 500 = 0.5.
-		float num2 = (float)(this.currVsInfo.nowRankPoint - data.pointMin) / (float)num;
-		this.pb_RankingPoint.Set(num2, true);
-		int num3 = data.UpgradePoint;
+		float fillRatio = (float)(this.currVsInfo.nowRankPoint - data.pointMin) / (float)pointRange;
+		this.pb_RankingPoint.Set(fillRatio, true);
+		int upgradePoint = data.UpgradePoint;
 		// Converts the promotion threshold to an x offset along the bar's child sprite. The float
 		// cast keeps width / range from truncating. Example: width 400, band 1000..1500,
 		// UpgradePoint 1400 gives 400 * 400 / 500 = 320.
-		float num4 = (num3 - data.pointMin) * (width / (float)num);
+		float upgradeX = (upgradePoint - data.pointMin) * (width / (float)pointRange);
 		// A threshold at either end of the band (offset 0 or the full width) puts no promotion
 		// marker on the bar.
-		if (num4 == 0f || width == num4)
+		if (upgradeX == 0f || width == upgradeX)
 		{
 			this.sprite_Upgrade.gameObject.SetActive(false);
 		}
 		else
 		{
 			this.sprite_Upgrade.gameObject.SetActive(true);
-			this.sprite_Upgrade.transform.localPosition = new Vector3(num4, this.sprite_Degrade.transform.localPosition.y, 0f);
+			this.sprite_Upgrade.transform.localPosition = new Vector3(upgradeX, this.sprite_Degrade.transform.localPosition.y, 0f);
 		}
 		int degradePoint = data.DegradePoint;
-		float num5 = (degradePoint - data.pointMin) * (width / (float)num);
+		float degradeX = (degradePoint - data.pointMin) * (width / (float)pointRange);
 		// The demotion marker is hidden only when its threshold sits at the band's start.
-		if (num5 == 0f)
+		if (degradeX == 0f)
 		{
 			this.sprite_Degrade.gameObject.SetActive(false);
 		}
 		else
 		{
 			this.sprite_Degrade.gameObject.SetActive(true);
-			this.sprite_Degrade.transform.localPosition = new Vector3(num5, this.sprite_Degrade.transform.localPosition.y, 0f);
+			this.sprite_Degrade.transform.localPosition = new Vector3(degradeX, this.sprite_Degrade.transform.localPosition.y, 0f);
 		}
 	}
 	private void SetProgressbarColorInfo(VersusUserGroupPointData data)
 	{
 		string text = string.Empty;
-		Color color = default(Color);
-		Color color2 = default(Color);
+		Color labelColor = default(Color);
+		Color pointColor = default(Color);
 		// Challenger and Demotion states replace the point text with a status message. Only the
 		// default state shows nowRankPoint.
 		if (this.currVsInfo.GetBalance(true) == Versus.eBalanceType.Challenger)
 		{
 			text = Utility.GetString(912020);
-			color = CustomColor.Color_17;
-			color2 = CustomColor.Color_17;
+			labelColor = CustomColor.Color_17;
+			pointColor = CustomColor.Color_17;
 		}
 		else
 		{
 			if (this.currVsInfo.GetBalance(true) == Versus.eBalanceType.Demotion)
 			{
 				text = Utility.GetString(912021);
-				color = new Color(255f, 0f, 0f);
-				color2 = new Color(255f, 0f, 0f);
+				labelColor = new Color(255f, 0f, 0f);
+				pointColor = new Color(255f, 0f, 0f);
 			}
 			else
 			{
@@ -266,12 +266,12 @@ public class VersusMainListItem : UIBase, IVersusMode
 				{
 					this.currVsInfo.nowRankPoint
 				});
-				color = CustomColor.Color_07;
-				color2 = CustomColor.Color_22;
+				labelColor = CustomColor.Color_07;
+				pointColor = CustomColor.Color_22;
 			}
 		}
-		UIUtil.SetLabel(this.label_RankingPoint, text, color);
-		this.sprite_CurrPoint.color = color2;
+		UIUtil.SetLabel(this.label_RankingPoint, text, labelColor);
+		this.sprite_CurrPoint.color = pointColor;
 	}
 	private void SetMatchPlayTypeUI()
 	{
@@ -301,15 +301,15 @@ public class VersusMainListItem : UIBase, IVersusMode
 	}
 	public void SetRoster(int roster)
 	{
-		string text = Module1.kh<string>(852248189u);
+		string rosterName = Module1.kh<string>(852248189u);
 		// Roster 1 gets its own label. Every other value uses the default one.
 		if (roster == 1)
 		{
-			text = Module1.kh<string>(926395515u);
+			rosterName = Module1.kh<string>(926395515u);
 		}
 		UIUtil.SetButton(this.button_Roster, true, Utility.GetStringFormat(912017, new object[]
 		{
-			text
+			rosterName
 		}), null);
 	}
 	private void SetNowRankIcon(VersusInfo vsInfo)
