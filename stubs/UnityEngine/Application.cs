@@ -42,8 +42,7 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform
 		{
-			// 2 is Unity's WindowsPlayer.
-			get { return OperatingSystem.IsWindows() ? (RuntimePlatform)2 : RuntimePlatform.LinuxPlayer; }
+			get { return OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : RuntimePlatform.LinuxPlayer; }
 		}
 
 		public static bool isEditor { get { return false; } }
