@@ -136,7 +136,7 @@ namespace GameServer
 			session.account = Club.GameServerOf(session.server).accounts.FindOrCreate(pID);
 			ClubEntry club = ClubOf(session);
 			Answer answer = new Answer();
-			answer.Write(club != null && club.clubKey == clubKey ? Club.OK : (byte)RES_NOT_CLUB_USER);
+			answer.Write(club != null && club.clubKey == clubKey ? Club.OK : RES_NOT_CLUB_USER);
 			Send(session, Cx.A_CLUB_USERJOIN, answer);
 		}
 
@@ -254,7 +254,7 @@ namespace GameServer
 			Answer answer = new Answer();
 			if (club == null)
 			{
-				answer.Write((byte)RES_NOT_EXISTS_CLUB);
+				answer.Write(RES_NOT_EXISTS_CLUB);
 				session.Send(PROTOCOL_TYPE.A_CLUB_MEMBER_LIST, answer);
 				return;
 			}
@@ -286,7 +286,7 @@ namespace GameServer
 			Answer answer = new Answer();
 			if (club == null)
 			{
-				answer.Write((byte)RES_NOT_CLUB_USER);
+				answer.Write(RES_NOT_CLUB_USER);
 				session.Send(PROTOCOL_TYPE.A_CLUB_MEMBER_SYNC, answer);
 				return;
 			}
@@ -611,7 +611,7 @@ namespace GameServer
 			Answer answer = new Answer();
 			if (club == null)
 			{
-				answer.Write((byte)RES_NOT_CLUB_USER);
+				answer.Write(RES_NOT_CLUB_USER);
 				session.Send(PROTOCOL_TYPE.A_CLUB_ATTENDANCE_INFO, answer);
 				return;
 			}
@@ -666,7 +666,7 @@ namespace GameServer
 			Answer answer = new Answer();
 			if (club == null)
 			{
-				answer.Write((byte)RES_NOT_CLUB_USER);
+				answer.Write(RES_NOT_CLUB_USER);
 				session.Send(PROTOCOL_TYPE.A_CLUB_BUFF_INFO, answer);
 				return;
 			}

@@ -713,7 +713,7 @@ namespace GameServer
 				short other;
 				lock (random)
 					other = (short)random.Next(4);
-				match.innings.Add(new[] { (short)match.turnRuns, other });
+				match.innings.Add(new[] { match.turnRuns, other });
 				// The kept team's half against the user's starter: its three outs, its runs.
 				AddRecord(match.records[0], StartingPitcher(session.account), P_OUTS, 3);
 				if (other > 0)
