@@ -190,7 +190,7 @@ namespace UnityEngine.Networking
 			UnityWebRequestAsyncOperation op = m_Operation;
 			byte[] body = uploadHandler == null ? null : uploadHandler.data;
 			string type = uploadHandler == null ? null : uploadHandler.contentType;
-			m_Transfer = WebTransfer.Begin(url, method, body, type, m_Headers, timeout, () => { bool d = op.isDone; });
+			m_Transfer = WebTransfer.Begin(url, method, body, type, m_Headers, timeout, () => { _ = op.isDone; });
 			if (downloadHandler != null) downloadHandler.m_Transfer = m_Transfer;
 			op.m_Poll = () => m_Transfer.done;
 			return op;
