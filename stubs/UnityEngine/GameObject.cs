@@ -303,10 +303,10 @@ namespace UnityEngine
 			foreach (Component c in src.m_Components)
 			{
 				if (c is Transform) continue;
-				Component k = (Component)Activator.CreateInstance(c.GetType(), true);
-				k.m_GameObject = go;
-				go.m_Components.Add(k);
-				map[c] = k;
+				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				copy.m_GameObject = go;
+				go.m_Components.Add(copy);
+				map[c] = copy;
 			}
 			foreach (Transform child in src.m_Transform.m_Children) CloneTree(child.m_GameObject, go.m_Transform, map);
 			return go;
