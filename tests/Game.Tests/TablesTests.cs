@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The tables that the jobs read: all of them load from Resources/Table, and the strings reach the screens.
+	// The tables that the game reads: all of them load from Resources/Table, and the strings reach the screens.
 	public class TablesTests
 	{
 		[Fact]
