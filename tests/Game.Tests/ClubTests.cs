@@ -238,7 +238,7 @@ namespace Game.Tests
 				Assert.Equal("Team club-test-members", Live<ClubSmallMemberItemUI>().GetComponentInChildren<UILabel>().text);		// who took it today
 				ClubInterface.OnDailyCheckRecv();
 				StepUntil(() => Answered(PROTOCOL_TYPE_CX.R_CLUB_ATTENDANCE_RECV));
-				Assert.Equal((long)server::GameServer.ClubChannel.GIFT_CLUB_POINT, club.clubPoint);
+				Assert.Equal(server::GameServer.ClubChannel.GIFT_CLUB_POINT, club.clubPoint);
 
 				// A buff is paid with club point; one dearer than what is left is refused.
 				ClubSceneProtocol protocol = Live<ClubScene>().sceneProtocol;

@@ -256,7 +256,7 @@ namespace Game.Tests
 				// plate, the bat meets it and the ball is in play (a home run or not, as the swing's angles fall).
 				Match.GameManager gameMgr = null;
 				StepUntil(() => (gameMgr = Match.Instance.gameMgr) != null && gameMgr.GetGameState() == Match.StateType.Throw && gameMgr.gameInfo.hitRatio > 0.5f);
-				Assert.Equal(18.44, (double)gameMgr.defenseTeam.pitcher.playerObject.transform.position.z, 2);
+				Assert.Equal(18.44, gameMgr.defenseTeam.pitcher.playerObject.transform.position.z, 2);
 				Live<MatchBatterUI>().OnSwing();
 				Assert.True(gameMgr.gameInfo.isHit);
 				StepUntil(() => gameMgr.GetGameState() == Match.StateType.Hit);

@@ -339,7 +339,7 @@ namespace Game.Tests
 			BallManager ballMgr = new BallManager();
 			ballMgr.BuildSplinePoint(null, 0, new Vector3(0f, 1f, 18.44f), new Vector3(0f, 1f, 0f));
 			ballMgr.UpdateBallLocation(0.2f, 130f);
-			Assert.Equal(1.0, (double)ballMgr.GetBallPos().y, 3);
+			Assert.Equal(1.0, ballMgr.GetBallPos().y, 3);
 		}
 
 		[Fact]

@@ -243,7 +243,7 @@ namespace Game.Tests
 				Assert.True(hrDerby.GetPlayerRound().isPlaying);
 				Assert.Equal(Match.HRDerbyStatus.Playing, hrDerby.info.status);
 				Assert.Equal(hrDerby.GetPlayerRound().GetUserPlayer().player.playerID, gameMgr.attackTeam.curBatter.playerID);
-				Assert.Equal(18.44, (double)gameMgr.defenseTeam.pitcher.playerObject.transform.position.z, 2);
+				Assert.Equal(18.44, gameMgr.defenseTeam.pitcher.playerObject.transform.position.z, 2);
 
 				// The computer's batter is ahead when the round's time runs out: its result goes to the server,
 				// whose answer (a loss) ends the user's derby and the match; the season plays the derby's other
