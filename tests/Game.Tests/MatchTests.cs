@@ -245,7 +245,6 @@ namespace Game.Tests
 			MatchSimulator sim = Match.Instance.matchSimulator;
 			sim.GameStart();
 			// Both starters are spent: the table's first row sends a reliever in for the side in the field.
-			Match.Player starter = gm.homeTeam.pitcher;
 			gm.homeTeam.pitcher.StaminaValue = 10f;
 			gm.awayTeam.pitcher.StaminaValue = 10f;
 
