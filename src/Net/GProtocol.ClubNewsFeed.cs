@@ -40,16 +40,16 @@ namespace Net
 			WaitingUI.Active(false, null);
 			// Codes 0 and 1 both carry a page of feeds; any other code carries no body and leaves
 			// the current feed untouched.
-			byte b = reader.ReadByte();
-			if (b == 0 || b == 1)
+			byte result = reader.ReadByte();
+			if (result == 0 || result == 1)
 			{
-				int num = (int)reader.ReadByte();
-				int num2 = (int)reader.ReadByte();
+				int pageNo = (int)reader.ReadByte();
+				int feedCount = (int)reader.ReadByte();
 				// The list is replaced, not appended, so it holds only the received page; a count
 				// of zero leaves it empty.
 				clubMgr.community.newsfeed.Clear();
 				int i = 0;
-				while (i < num2)
+				while (i < feedCount)
 				{
 					int feed_idx = reader.ReadInt32();
 					Club.NewsFeeds.FeedType type = (Club.NewsFeeds.FeedType)reader.ReadByte();
@@ -60,10 +60,10 @@ namespace Net
 					clubMgr.community.newsfeed.Add(new Club.NewsFeeds.Feed(feed_idx, type, content, nationNO, teamNO, timestamp));
 					i++;
 				}
-				clubMgr.community.newsfeed.pageNo = num;
+				clubMgr.community.newsfeed.pageNo = pageNo;
 				clubMgr.community.newsfeed.SortByIndex();
 			}
-			return new Result((int)b);
+			return new Result((int)result);
 		}
 		
 		public static Result OnSend_R_CLUB_ONLINE_MEMBER()
@@ -86,7 +86,7 @@ namespace Net
 		{
 			Packet.Unlock(PROTOCOL_TYPE_CX.R_CLUB_ONLINE_MEMBER);
 			WaitingUI.Active(false, null);
-			int num = (int)reader.ReadByte();
+			int onlineCount = (int)reader.ReadByte();
 			// Every member is marked offline first, so anyone missing from the reply stays
 			// offline. Keys not found in the member list are skipped.
 			for (int i = 0; i < clubMgr.members.length; i++)
@@ -94,7 +94,7 @@ namespace Net
 				clubMgr.members[i].isLogin = false;
 			}
 			int j = 0;
-			while (j < num)
+			while (j < onlineCount)
 			{
 				int userkey = reader.ReadInt32();
 				Club.User user = clubMgr.members.Find(userkey);
@@ -109,10 +109,10 @@ namespace Net
 		
 		public static Result OnRecv_E_CLUB_NEW_MEMBERJOIN(PacketRead reader)
 		{
-			int num = reader.ReadInt32();
+			int clubKey = reader.ReadInt32();
 			// The rest of the body is read only when the club key matches; on a mismatch it
 			// returns Failed without consuming the member fields.
-			if (clubMgr.userClub.clubBase.clubKey == num)
+			if (clubMgr.userClub.clubBase.clubKey == clubKey)
 			{
 				Club.User user = new Club.User();
 				user.userKey = reader.ReadInt32();
@@ -128,8 +128,8 @@ namespace Net
 		
 		public static Result OnRecv_E_CLUB_OTHER_MEMBER_EXPEL(PacketRead reader)
 		{
-			int num = reader.ReadInt32();
-			clubMgr.userClub.members.Remove(num);
+			int userKey = reader.ReadInt32();
+			clubMgr.userClub.members.Remove(userKey);
 			return Result.OK;
 		}
 		
@@ -137,14 +137,14 @@ namespace Net
 		{
 			// All fields are read before the key check so the reader is consumed the same way
 			// whether or not the event is for this club.
-			int num = reader.ReadInt32();
+			int clubKey = reader.ReadInt32();
 			byte level = reader.ReadByte();
 			long clubExp = reader.ReadInt64();
 			long actionPoint = reader.ReadInt64();
 			long clubPoint = reader.ReadInt64();
 			byte curMemberCnt = reader.ReadByte();
 			byte maxMemberCnt = reader.ReadByte();
-			if (clubMgr.clubBase.clubKey == num)
+			if (clubMgr.clubBase.clubKey == clubKey)
 			{
 				clubMgr.clubBase.level = level;
 				clubMgr.clubBase.clubExp = clubExp;
@@ -182,8 +182,8 @@ namespace Net
 		{
 			Packet.Unlock(PROTOCOL_TYPE_CX.R_CLUB_BUFF_CHANGE_CONFIRM);
 			WaitingUI.Active(false, null);
-			byte b = reader.ReadByte();
-			if (b == 0)
+			byte result = reader.ReadByte();
+			if (result == 0)
 			{
 				byte slotIdx = reader.ReadByte();
 				int buffID = reader.ReadInt32();
@@ -196,7 +196,7 @@ namespace Net
 				clubMgr.buffs.SetBuffEmptyList();
 				clubMgr.buffs.SetBuffType();
 			}
-			return new Result((int)b);
+			return new Result((int)result);
 		}
 		
 		public static Result OnRecv_E_CLUB_BUFF_CHANGE(PacketRead reader)
@@ -238,7 +238,7 @@ namespace Net
 			WaitingUI.Active(true, null);
 			packetWriter = netMgr.PacketEx(PROTOCOL_TYPE.R_COLLECTION_REWARD, PACKET_ENCRYPT_TYPE.pET_NONE);
 			packetWriter.Serialize(collectionUID);
-			byte b = 0;
+			byte cardCount = 0;
 			int j;
 			// Both loops must use the same positive-UID filter so the count byte matches the
 			// number of UIDs written after it.
@@ -246,11 +246,11 @@ namespace Net
 			{
 				if (0 < cardInfo[i].InvenCardUID)
 				{
-					b += 1;
+					cardCount += 1;
 				}
 				j = i;
 			}
-			packetWriter.Serialize(b);
+			packetWriter.Serialize(cardCount);
 			int k = 0;
 			while (k < cardInfo.Count)
 			{
@@ -271,14 +271,14 @@ namespace Net
 		{
 			Packet.Unlock(PROTOCOL_TYPE.R_COLLECTION_REWARD);
 			WaitingUI.Active(false, null);
-			byte b = reader.ReadByte();
-			if (b == 0)
+			byte result = reader.ReadByte();
+			if (result == 0)
 			{
 				collectionUID = reader.ReadInt32();
 				collectionMgr.SettingRewardCollection(collectionUID);
 				Utility.CheckNoticeMark_Collection();
 			}
-			return new Result((int)b);
+			return new Result((int)result);
 		}
 		
 		public static Result OnSend_R_COMEBACK_USER_INFO()
@@ -301,8 +301,8 @@ namespace Net
 		{
 			Packet.Unlock(PROTOCOL_TYPE.R_COMEBACK_USER_INFO);
 			WaitingUI.Active(false, null);
-			byte b = reader.ReadByte();
-			if (b == 0)
+			byte result = reader.ReadByte();
+			if (result == 0)
 			{
 				byte mission_Current = reader.ReadByte();
 				byte mission_Schedule = reader.ReadByte();
@@ -313,7 +313,7 @@ namespace Net
 				// The reply has no login count, so the stored one is passed back unchanged.
 				newDailyData.Apply(mission_Current, newDailyData.loginCnt, point, mission_Schedule, recvCount, missionCount, mission_RecvCount);
 			}
-			return new Result((int)b);
+			return new Result((int)result);
 		}
 		
 		public static Result OnRecv_E_COMEBACK_MISSION_CHECK(PacketRead reader, ref byte count)
@@ -345,12 +345,12 @@ namespace Net
 		{
 			Packet.Unlock(PROTOCOL_TYPE.R_COMEBACKMISSION_REWARD);
 			WaitingUI.Active(false, null);
-			byte b = reader.ReadByte();
-			if (b == 0)
+			byte result = reader.ReadByte();
+			if (result == 0)
 			{
-				int num = reader.ReadInt32();
-				int num2 = reader.ReadInt32();
-				rewardItem = new ItemUnitEx(num, num2);
+				int itemID = reader.ReadInt32();
+				int itemCount = reader.ReadInt32();
+				rewardItem = new ItemUnitEx(itemID, itemCount);
 				// The received count is refreshed first, so the checks below see the new value:
 				// the analytics events fire when it reaches exactly 7 or 14.
 				newDailyData.RefeshMissionRecvCnt();
@@ -368,15 +368,15 @@ namespace Net
 				// The balances follow the reward item in the packet and must be read in this
 				// order: point, cash, mileage.
 				long point = reader.ReadInt64();
-				long num3 = reader.ReadInt64();
-				long num4 = reader.ReadInt64();
+				long cash = reader.ReadInt64();
+				long mileage = reader.ReadInt64();
 				// Called before the three balance changes.
 				userBase.InitPrevExchange();
 				userBase.Point_Change(point);
-				userBase.Cash_Change(num3);
-				userBase.Mileage_Change(num4);
+				userBase.Cash_Change(cash);
+				userBase.Mileage_Change(mileage);
 			}
-			return new Result((int)b);
+			return new Result((int)result);
 		}
 		
 		public static void OnRead_TEAMABILITY(PacketRead reader, ref int[] teamAbilityIDs)
@@ -398,10 +398,10 @@ namespace Net
 		private static void OnRead_A_STAFF_INFO(PacketRead reader, out List<xStaffData> list)
 		{
 			// The staff block always holds exactly three entries.
-			int num = 3;
-			list = new List<xStaffData>(num);
-			int num2 = 0;
-			while (num2 < num)
+			int staffCount = 3;
+			list = new List<xStaffData>(staffCount);
+			int i = 0;
+			while (i < staffCount)
 			{
 				xStaffData item = new xStaffData
 				{
@@ -410,7 +410,7 @@ namespace Net
 					playStyle = reader.ReadByte()
 				};
 				list.Add(item);
-				num2++;
+				i++;
 			}
 		}
 	}
