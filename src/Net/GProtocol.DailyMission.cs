@@ -14,17 +14,17 @@ namespace Net
 		/// </summary>
 		private static void OnRead_A_STAFF_STAT(PacketRead reader, ref List<xStaffData> list)
 		{
-			byte b = reader.ReadByte();
-			for (int i = 0; i < b; i++)
+			byte statCount = reader.ReadByte();
+			for (int i = 0; i < statCount; i++)
 			{
-				int num = reader.ReadInt32();
-				byte b2 = reader.ReadByte();
+				int staffUID = reader.ReadInt32();
+				byte statType = reader.ReadByte();
 				byte stat = reader.ReadByte();
 				foreach (xStaffData item in list)
 				{
-					if (item.uniqueID == num)
+					if (item.uniqueID == staffUID)
 					{
-						item.SetAddStat(b2, stat);
+						item.SetAddStat(statType, stat);
 						break;
 					}
 				}
@@ -56,23 +56,23 @@ namespace Net
 			// Cleared before applying, so missions missing from this packet do not carry over from
 			// an earlier reply.
 			missionDailyMgr.ResetMissionDaily();
-			byte b = reader.ReadByte();
-			for (int i = 0; i < b; i++)
+			byte missionCount = reader.ReadByte();
+			for (int i = 0; i < missionCount; i++)
 			{
-				int num2 = reader.ReadInt32();
+				int missionUID = reader.ReadInt32();
 				byte infoIdx = reader.ReadByte();
 				byte nState = reader.ReadByte();
-				missionDailyMgr.ApplyDailyMission(num2, infoIdx, nState);
+				missionDailyMgr.ApplyDailyMission(missionUID, infoIdx, nState);
 			}
 			missionDailyMgr.SortDailyMission();
-			// Wire order is state, b2, current count, then two ints. The call below takes the
-			// count before b2.
-			byte nState2 = reader.ReadByte();
-			byte b2 = reader.ReadByte();
-			byte nCurrCount2 = reader.ReadByte();
-			int num = reader.ReadInt32();
-			int num3 = reader.ReadInt32();
-			missionDailyMgr.ApplyEventMissionData(nState2, nCurrCount2, b2, num, num3);
+			// Wire order is state, max count, current count, then two ints. The call below takes the
+			// current count before the max count.
+			byte eventState = reader.ReadByte();
+			byte eventMaxCount = reader.ReadByte();
+			byte eventCurrCount = reader.ReadByte();
+			int rewardItemID = reader.ReadInt32();
+			int rewardCount = reader.ReadInt32();
+			missionDailyMgr.ApplyEventMissionData(eventState, eventCurrCount, eventMaxCount, rewardItemID, rewardCount);
 			return Result.OK;
 		}
 
@@ -104,26 +104,26 @@ namespace Net
 			// Replaced even when the result is nonzero, so on failure the caller gets an empty
 			// list.
 			dailyMission = new List<MissionDailyData>();
-			byte b = reader.ReadByte();
-			if (b == 0)
+			byte result = reader.ReadByte();
+			if (result == 0)
 			{
-				byte b2 = reader.ReadByte();
-				for (int i = 0; i < b2; i++)
+				byte completeCount = reader.ReadByte();
+				for (int i = 0; i < completeCount; i++)
 				{
-					int num2 = reader.ReadInt32();
+					int missionUID = reader.ReadInt32();
 					// Every UID is read. Only those that CompleteDailyMission accepts are
 					// returned.
-					if (missionDailyMgr.CompleteDailyMission(num2))
+					if (missionDailyMgr.CompleteDailyMission(missionUID))
 					{
-						dailyMission.Add(missionDailyMgr.GetMissionDailyData(num2));
+						dailyMission.Add(missionDailyMgr.GetMissionDailyData(missionUID));
 					}
 				}
 				missionDailyMgr.SortDailyMission();
 				missionDailyMgr.CheckFinishMission();
 				// These are pairs of ints that are read and dropped to reach the event and
 				// currency fields.
-				byte b3 = reader.ReadByte();
-				for (int j = 0; j < b3; j++)
+				byte pairCount = reader.ReadByte();
+				for (int j = 0; j < pairCount; j++)
 				{
 					reader.ReadInt32();
 					reader.ReadInt32();
@@ -141,7 +141,7 @@ namespace Net
 				userBase.Cash_Change(nCach);
 				userBase.Mileage_Change(mileage);
 			}
-			return new Result((int)b);
+			return new Result((int)result);
 		}
 
 		public static Result OnSend_R_DAILY_MISSION_EVENT_REWARD()
@@ -163,13 +163,13 @@ namespace Net
 		{
 			Packet.Unlock(PROTOCOL_TYPE.R_DAILY_MISSION_EVENT_REWARD);
 			WaitingUI.Active(false, null);
-			byte b = reader.ReadByte();
-			if (b == 0)
+			byte result = reader.ReadByte();
+			if (result == 0)
 			{
-				int num = reader.ReadInt32();
-				int num2 = reader.ReadInt32();
+				int itemID = reader.ReadInt32();
+				int itemCount = reader.ReadInt32();
 				// Assigned only on success. Otherwise the caller's value stays as it was.
-				item = new ItemUnitEx(num, num2);
+				item = new ItemUnitEx(itemID, itemCount);
 				missionDailyMgr.CompleteEventMission();
 				long nPoint = reader.ReadInt64();
 				long nCach = reader.ReadInt64();
@@ -179,7 +179,7 @@ namespace Net
 				userBase.Cash_Change(nCach);
 				userBase.Mileage_Change(mileage);
 			}
-			return new Result((int)b);
+			return new Result((int)result);
 		}
 
 		/// <summary>
@@ -218,28 +218,28 @@ namespace Net
 		{
 			Packet.Unlock(PROTOCOL_TYPE.R_TEAMCARD_EQUIP_ITEM);
 			WaitingUI.Active(false, null);
-			byte b = reader.ReadByte();
-			if (b != 0)
+			byte result = reader.ReadByte();
+			if (result != 0)
 			{
-				return new Result((int)b);
+				return new Result((int)result);
 			}
-			int num = reader.ReadInt32();
-			int num2 = reader.ReadInt32();
+			int playerUID = reader.ReadInt32();
+			int equipUID = reader.ReadInt32();
 			// Read before the lookups, so it is consumed even when they fail. resultInfo is set
 			// only when both the card and the equipment are found.
-			byte b2 = reader.ReadByte();
-			PlayerBase playerBase = Manage.Utility.FindPlayerCard(num);
+			byte itemType = reader.ReadByte();
+			PlayerBase playerBase = Manage.Utility.FindPlayerCard(playerUID);
 			if (playerBase == null)
 			{
 				return new Result(0, 1001);
 			}
-			EquipBase equipBase = equipMgr.FindEquip(num2);
+			EquipBase equipBase = equipMgr.FindEquip(equipUID);
 			if (equipBase != null)
 			{
 				resultInfo = new PlayerEquipResultInfo(playerBase);
-				resultInfo.OnEquip(b2, equipBase);
-				equipMgr.OnEquip(num2, num);
-				return new Result((int)b);
+				resultInfo.OnEquip(itemType, equipBase);
+				equipMgr.OnEquip(equipUID, playerUID);
+				return new Result((int)result);
 			}
 			return new Result(0, 1002);
 		}
@@ -269,22 +269,22 @@ namespace Net
 		{
 			Packet.Unlock(PROTOCOL_TYPE.R_TEAMCARD_UNEQUIP_ITEM);
 			WaitingUI.Active(false, null);
-			byte b = reader.ReadByte();
-			if (b == 0)
+			byte result = reader.ReadByte();
+			if (result == 0)
 			{
-				int num = reader.ReadInt32();
-				PlayerBase playerBase = Manage.Utility.FindPlayerCard(num);
+				int playerUID = reader.ReadInt32();
+				PlayerBase playerBase = Manage.Utility.FindPlayerCard(playerUID);
 				if (playerBase == null)
 				{
 					return new Result(0, 1001);
 				}
 				PlayerEquipData playerEquipData = new PlayerEquipData();
 				resultInfo = new PlayerEquipResultInfo(playerBase);
-				byte b3 = reader.ReadByte();
-				for (byte b2 = 0; b2 < b3; b2 = (byte)(b2 + 1))
+				byte equipCount = reader.ReadByte();
+				for (byte i = 0; i < equipCount; i = (byte)(i + 1))
 				{
-					int num2 = reader.ReadInt32();
-					EquipBase equipBase = equipMgr.FindEquip(num2);
+					int equipUID = reader.ReadInt32();
+					EquipBase equipBase = equipMgr.FindEquip(equipUID);
 					if (equipBase == null)
 					{
 						// Returning here leaves the rest of the packet unread. Items earlier in
@@ -294,13 +294,13 @@ namespace Net
 					resultInfo.UnEquip(equipBase.equipType, equipBase.itemID);
 					equipMgr.UnEquip(equipBase);
 				}
-				long num3 = reader.ReadInt64();
-				long num4 = reader.ReadInt64();
+				long point = reader.ReadInt64();
+				long cash = reader.ReadInt64();
 				userBase.InitPrevExchange();
-				userBase.Point_Change(num3);
-				userBase.Cash_Change(num4);
+				userBase.Point_Change(point);
+				userBase.Cash_Change(cash);
 			}
-			return new Result((int)b);
+			return new Result((int)result);
 		}
 
 		public static Result OnSend_R_EQUIP_ITEM_MIX(int[] eqUID)
@@ -327,38 +327,38 @@ namespace Net
 		{
 			Packet.Unlock(PROTOCOL_TYPE.R_EQUIP_ITEM_MIX);
 			WaitingUI.Active(false, null);
-			byte b = reader.ReadByte();
+			byte result = reader.ReadByte();
 			nMatrialList = new List<int>();
 			// The outs are set before the result check, so a failure still gives -1 and an empty
 			// list.
 			NewUid = -1;
-			if (b != 0)
+			if (result != 0)
 			{
-				Debug.LogErrorFormat("[NetLog][Rcv] A_EQUIP_ITEM_MIX error - Result:{0}", b);
-				return new Result((int)b);
+				Debug.LogErrorFormat("[NetLog][Rcv] A_EQUIP_ITEM_MIX error - Result:{0}", result);
+				return new Result((int)result);
 			}
-			int num = reader.ReadInt32();
-			int num2 = reader.ReadInt32();
+			int newEquipUID = reader.ReadInt32();
+			int itemID = reader.ReadInt32();
 			// This int and the one before cash are skipped. Fields come in this order: new UID,
 			// item ID, skipped int, point, skipped int, cash.
 			reader.ReadInt32();
-			long num3 = reader.ReadInt64();
+			long point = reader.ReadInt64();
 			reader.ReadInt32();
-			long num4 = reader.ReadInt64();
-			NewUid = num;
+			long cash = reader.ReadInt64();
+			NewUid = newEquipUID;
 			// The new item is added before the materials are removed.
-			equipMgr.AddEquip(num, num2, 0, 0);
-			byte b2 = reader.ReadByte();
-			for (byte b3 = 0; b3 < b2; b3 = (byte)(b3 + 1))
+			equipMgr.AddEquip(newEquipUID, itemID, 0, 0);
+			byte materialCount = reader.ReadByte();
+			for (byte i = 0; i < materialCount; i = (byte)(i + 1))
 			{
-				int num5 = reader.ReadInt32();
-				nMatrialList.Add(num5);
-				equipMgr.RemoveEquip(num5);
+				int materialUID = reader.ReadInt32();
+				nMatrialList.Add(materialUID);
+				equipMgr.RemoveEquip(materialUID);
 			}
 			userBase.InitPrevExchange();
-			userBase.Point_Change(num3);
-			userBase.Cash_Change(num4);
-			return new Result((int)b);
+			userBase.Point_Change(point);
+			userBase.Cash_Change(cash);
+			return new Result((int)result);
 		}
 
 		public static Result OnSend_R_EQUIP_EXPUP(int eqUID, List<int> srcEquipUIDs)
@@ -367,16 +367,16 @@ namespace Net
 			// null array.
 			if (srcEquipUIDs != null)
 			{
-				int[] array = null;
+				int[] srcUIDs = null;
 				if (srcEquipUIDs.Count > 0)
 				{
-					array = new int[srcEquipUIDs.Count];
+					srcUIDs = new int[srcEquipUIDs.Count];
 					for (int i = 0; i < srcEquipUIDs.Count; i++)
 					{
-						array[i] = srcEquipUIDs[i];
+						srcUIDs[i] = srcEquipUIDs[i];
 					}
 				}
-				return OnSend_R_EQUIP_EXPUP(eqUID, array);
+				return OnSend_R_EQUIP_EXPUP(eqUID, srcUIDs);
 			}
 			return Result.Failed;
 		}
