@@ -37,7 +37,7 @@ namespace Net
 			info = new List<Auction.DefaultRegistInfo>();
 			if( result == 0 )
 			{
-				Auction.DefaultRegistInfo _info;
+				Auction.DefaultRegistInfo entry;
 				int i;
 				
 				auctionMgr.registCount = reader.ReadByte();
@@ -45,18 +45,18 @@ namespace Net
 				
 				for(i = 0;i<count;++i)
 				{
-					_info = new Auction.DefaultRegistInfo( );
+					entry = new Auction.DefaultRegistInfo( );
 					
-					_info.defInfo.playerID = reader.ReadInt32();
-					_info.defInfo.enchant = reader.ReadByte();
-					_info.defInfo.rank = reader.ReadByte();
-					_info.defInfo.price = reader.ReadInt64();
-					_info.defInfo.tradeNo = reader.ReadInt64();
-					_info.btEventSell = reader.ReadByte();
-					_info.stat = (Auction.AuctionRegistState)reader.ReadByte();
-					_info.expireTime = reader.ReadInt32();
+					entry.defInfo.playerID = reader.ReadInt32();
+					entry.defInfo.enchant = reader.ReadByte();
+					entry.defInfo.rank = reader.ReadByte();
+					entry.defInfo.price = reader.ReadInt64();
+					entry.defInfo.tradeNo = reader.ReadInt64();
+					entry.btEventSell = reader.ReadByte();
+					entry.stat = (Auction.AuctionRegistState)reader.ReadByte();
+					entry.expireTime = reader.ReadInt32();
 					
-					info.Add(_info);
+					info.Add(entry);
 				}
 				
 				auctionMgr.registInfo.btEventSell = reader.ReadByte();
@@ -90,7 +90,7 @@ namespace Net
 		public static Result OnRecv_A_AUCTION_SOLD_RECV(PacketRead reader, out Auction.RegistReward info)
 		{
 			int result;
-			long index;
+			long point;
 			byte count;
 			int i;
 			long tradeNo;
@@ -111,8 +111,8 @@ namespace Net
 				info.discountGold = reader.ReadInt64();
 				info.discountPercent = reader.ReadByte();
 								
-				index = reader.ReadInt64();
-				userBase.Point_Change(index);
+				point = reader.ReadInt64();
+				userBase.Point_Change(point);
 				
 				count = reader.ReadByte();
 				for(i = 0;i<count;++i)
@@ -276,7 +276,7 @@ namespace Net
 			int result;
 			int playerID;
 			byte enchant;
-			int count;
+			int todayDayNo;
 			long lastPrice;
 			
 			Packet.Unlock(PROTOCOL_TYPE.R_AUCTION_GOODS_GRAPH);
@@ -292,15 +292,15 @@ namespace Net
 			{
 				byte rank;
 				byte dayCount;
-				int _int;
-				long _long;
+				int dayNo;
+				long price;
 
 				Auction.DefaultInfo defInfo;
 				int i;
 				
 				playerID = reader.ReadInt32();
 				enchant = reader.ReadByte();
-				count = reader.ReadInt32();
+				todayDayNo = reader.ReadInt32();
 				lastPrice = reader.ReadInt64();
 				
 				byte regCount = reader.ReadByte();
@@ -319,14 +319,14 @@ namespace Net
 				
 				graph.playerID = playerID;
 				graph.enchant = enchant;
-				graph.SetToday( count, lastPrice );
+				graph.SetToday( todayDayNo, lastPrice );
 				
 				dayCount = reader.ReadByte();
 				for(i=0;i<dayCount;++i)
 				{
-					_int = reader.ReadInt32();
-					_long = reader.ReadInt64();
-					graph.AddAuctionInfo( new Auction.WeeklyPrice.DayInfo(_int, _long));
+					dayNo = reader.ReadInt32();
+					price = reader.ReadInt64();
+					graph.AddAuctionInfo( new Auction.WeeklyPrice.DayInfo(dayNo, price));
 				}
 				
 				rank = reader.ReadByte();
