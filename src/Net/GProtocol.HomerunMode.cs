@@ -54,9 +54,9 @@ namespace Net
 
 			// The first byte is the result code. Any nonzero value returns before the rest of the
 			// packet is read.
-			byte cnt 				= reader.ReadByte();
-			Result errCode 			= new Result( ( int )cnt );
-			if( 0 != cnt ) return errCode;
+			byte resultCode 		= reader.ReadByte();
+			Result errCode 			= new Result( ( int )resultCode );
+			if( 0 != resultCode ) return errCode;
 
             byte evtByte                        = reader.ReadByte();
 			// Any nonzero byte turns the flag on.
@@ -120,9 +120,9 @@ namespace Net
 		{
 			Packet.Unlock( PROTOCOL_TYPE.R_SHOP_EVENT );
 			WaitingUI.Active( false );
-			byte cnt 				= reader.ReadByte();
-			Result errCode 			= new Result( ( int )cnt );
-			if( 0 != cnt ) return errCode;
+			byte resultCode 		= reader.ReadByte();
+			Result errCode 			= new Result( ( int )resultCode );
+			if( 0 != resultCode ) return errCode;
 
 			// Cleared only on success, so an error answer keeps the previous event info.
 			goodsMgr.ResetGoodsEventInfo();
@@ -171,8 +171,8 @@ namespace Net
 			Packet.Unlock( PROTOCOL_TYPE.R_SHOP_DAILY_CARD_CHECK );
 			WaitingUI.Active( false );
 
-			byte cnt 				= reader.ReadByte();
-			Result errCode 			= new Result( ( int )cnt );
+			byte resultCode 		= reader.ReadByte();
+			Result errCode 			= new Result( ( int )resultCode );
 			// This answer carries only the result code.
 			return errCode;
 		}
@@ -197,7 +197,7 @@ namespace Net
 			WaitingUI.Active( false );
 
 			int tempInt = 0;
-			byte tempByte = 0;
+			byte rankCount = 0;
 
 			// 공통정보
 			Homerun.BaseInfo base_info = homerunMgr.GetBaseInfo();		
@@ -237,10 +237,10 @@ namespace Net
 			tempInt = reader.ReadInt32();
 			specialball_info.SetEventRemainTime( tempInt );
 
-			tempByte = reader.ReadByte();
+			rankCount = reader.ReadByte();
 
 			// One byte holds the count, so at most 255 ranked users arrive.
-			for ( int i = 0; i < tempByte; i++ )
+			for ( int i = 0; i < rankCount; i++ )
 			{
 				Homerun.UserRankInfo tempRankInfo = new Homerun.UserRankInfo();
 				int record_first = reader.ReadInt32();
