@@ -19,7 +19,7 @@ namespace Net
             int rewardPoint = 0, rewardMoney = 0;
 
             // 보상 아이템에 넘길 값
-            long money = 0, point2 = 0L;
+            long money = 0, curPoint = 0L;
             byte count = 0, maxCount = 0;
             int itemID = 0, itemCnt = 0;
             ItemUnitEx reward = null;
@@ -106,12 +106,12 @@ namespace Net
 
                 // Both values are always read to keep the reader in step, but only positive ones
                 // are applied.
-                point2 = reader.ReadInt64();
+                curPoint = reader.ReadInt64();
                 money = reader.ReadInt64();
 
-                if (0L < point2)
+                if (0L < curPoint)
                 {
-                    userBase.Point_Change(point2);
+                    userBase.Point_Change(curPoint);
                 }
                 if (0L < money)
                 {
@@ -397,7 +397,7 @@ namespace Net
             bool selable;
 
             byte cardCount = 0;
-            byte temp = 0;
+            byte cardIndex = 0;
 
             int partSlot = 0;
             int partIndex = 0;
@@ -467,8 +467,8 @@ namespace Net
 
             cardCount = reader.ReadByte();
 
-            temp = 0;
-            while (temp < cardCount)
+            cardIndex = 0;
+            while (cardIndex < cardCount)
             {
                 partSlot = reader.ReadInt32();
                 partIndex = reader.ReadInt32();
@@ -509,7 +509,7 @@ namespace Net
                     selCard.SetRentalState(0);
                 }
 
-                temp++;
+                cardIndex++;
             }
 
             return Result.OK;
