@@ -359,9 +359,9 @@ namespace Net
 				scoutMgr.AddScoutOptionEventInfo((SCOUTER_OPTION_TYPE)j, eventCount);
 			}
 			
-			byte btSell = reader.ReadByte();
+			byte scouterCount = reader.ReadByte();
 			
-			for(i = 0; i < btSell; ++i)
+			for(i = 0; i < scouterCount; ++i)
 			{
 				Scouter scouter;
 				
