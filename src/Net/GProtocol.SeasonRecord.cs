@@ -309,11 +309,11 @@ namespace Net
             Packet.Unlock(PROTOCOL_TYPE.R_SEASON_CONDITION);
             WaitingUI.Active(false);
 
-            byte last = reader.ReadByte();
+            byte result = reader.ReadByte();
             // A nonzero first byte is the server's result code, and the method returns before
             // touching the item or the players.
-            if (last != 0)
-                return new Result(last);
+            if (result != 0)
+                return new Result(result);
 
             info.uID = reader.ReadInt32();
 
@@ -358,7 +358,7 @@ namespace Net
             // Runs after all conditions are applied so the team status reflects the new values.
             TeamFactory.RefreshMyTeamPlayerStatus(seasonMgr.matchDataMgr.userTeamInfo);
 
-            return new Result(last);
+            return new Result(result);
         }
     }
 }
