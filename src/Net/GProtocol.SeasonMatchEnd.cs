@@ -171,17 +171,17 @@ namespace Net
                 {
                     MatchPlaying matchPlaying = seasonMgr.pennantRace.matchPlaying;
 
-                    System.Collections.Generic.List<BatterRecord> records;
-                    System.Collections.Generic.List<PitcherRecord> records2;
-                    if (matchPlaying.GatherAIPlayerRecords(out records, out records2, league))
+                    System.Collections.Generic.List<BatterRecord> batterRecords;
+                    System.Collections.Generic.List<PitcherRecord> pitcherRecords;
+                    if (matchPlaying.GatherAIPlayerRecords(out batterRecords, out pitcherRecords, league))
                     {
-                        if(records.Count != 0)
+                        if(batterRecords.Count != 0)
                         {
                             PacketWriter writer = Singleton<NetworkManager>.Inst.PacketEx(PROTOCOL_TYPE.N_SEASON_MATCHEND, PACKET_ENCRYPT_TYPE.pET_NONE);
                             // Counts go out as one byte and each stat as a ushort, so values are
                             // cut to those widths.
-                            writer.Serialize((byte)records.Count);
-                            foreach (BatterRecord batter in records)
+                            writer.Serialize((byte)batterRecords.Count);
+                            foreach (BatterRecord batter in batterRecords)
                             {
                                 int i = 0;
 
@@ -197,8 +197,8 @@ namespace Net
 
                             // The pitcher count is written even when it is zero, so the server can
                             // always read both blocks.
-                            writer.Serialize((byte)records2.Count);
-                            foreach (PitcherRecord pitcher in records2)
+                            writer.Serialize((byte)pitcherRecords.Count);
+                            foreach (PitcherRecord pitcher in pitcherRecords)
                             {
                                 int i = 0;
                                 while (i < 18)
@@ -286,12 +286,12 @@ namespace Net
             byte activeDifficulty = reader.ReadByte();
             byte numPlayerStatus = reader.ReadByte();
 
-            for (int num = 0; num < numPlayerStatus; ++num)
+            for (int i = 0; i < numPlayerStatus; ++i)
             {
-                int to = reader.ReadInt32();
+                int cardUniqueID = reader.ReadInt32();
                 int staminaScaling = reader.ReadUInt16();
 
-                PlayerBase myPlayer = Manage.Utility.FindPlayerCard(to);
+                PlayerBase myPlayer = Manage.Utility.FindPlayerCard(cardUniqueID);
                 if (myPlayer != null)
                 {
                     myPlayer.staminaScaling = staminaScaling;
