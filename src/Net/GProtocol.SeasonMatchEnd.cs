@@ -244,24 +244,22 @@ namespace Net
                 }
                 writer.Serialize((byte)validCount);
 
-                using (var iter = matchPlaying.roundMatches.GetEnumerator())
-                    for (MatchPlay matchPlay; iter.MoveNext(); )
+                foreach (MatchPlay matchPlay in matchPlaying.roundMatches)
+                {
+                    if (matchPlay.matchResult.isValid)
                     {
-                        matchPlay = iter.Current;
-                        if (matchPlay.matchResult.isValid)
-                        {
-                            writer.Serialize(seasonMgr.ConvertToSeasonTeamID(matchPlay.matchInfo.homeTeamID));
-                            writer.Serialize((ushort)matchPlay.matchResult.homeScore); //homeScore
-                            writer.Serialize(matchPlay.matchResult.homePitcherUID);
-                            writer.Serialize(seasonMgr.ConvertToSeasonTeamID(matchPlay.matchInfo.awayTeamID));
-                            writer.Serialize((ushort)matchPlay.matchResult.awayScore); //awayScore
-                            writer.Serialize(matchPlay.matchResult.awayPitcherUID);
-                        }
-                        else
-                        {
-                            Debug.LogError("invalid match play result.");
-                        }
+                        writer.Serialize(seasonMgr.ConvertToSeasonTeamID(matchPlay.matchInfo.homeTeamID));
+                        writer.Serialize((ushort)matchPlay.matchResult.homeScore); //homeScore
+                        writer.Serialize(matchPlay.matchResult.homePitcherUID);
+                        writer.Serialize(seasonMgr.ConvertToSeasonTeamID(matchPlay.matchInfo.awayTeamID));
+                        writer.Serialize((ushort)matchPlay.matchResult.awayScore); //awayScore
+                        writer.Serialize(matchPlay.matchResult.awayPitcherUID);
                     }
+                    else
+                    {
+                        Debug.LogError("invalid match play result.");
+                    }
+                }
 
                 return (!writer.SendPacketEx(false)) ? Result.Failed : Result.OK;
             }
