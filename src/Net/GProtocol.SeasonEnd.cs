@@ -120,13 +120,13 @@ namespace Net
                 }
 
                 // Each trophy ID is credited with a quantity of 1.
-                byte countResult = reader.ReadByte();
-                int rewardItemCount = 0;
-                while (rewardItemCount < countResult)
+                byte trophyCount = reader.ReadByte();
+                int trophyIndex = 0;
+                while (trophyIndex < trophyCount)
                 {
                     int uItemID = reader.ReadInt32();
                     trophyMgr.AddTrophyDataForReward(uItemID, 1);
-                    rewardItemCount++;
+                    trophyIndex++;
                 }
 
                 // The reward is stored in info even when there is no active match play to notify.
