@@ -264,7 +264,7 @@ namespace Net
 				int[] orderPlayerID = new int[3];
                 if (gameMgr.playerMgr.IsEmptyRunner() == false) {
                     for (int cnt = 0; cnt < 3; ++cnt) {
-                        Player orderPlayer = gameMgr.playerMgr.GetPlayer((E_PLAYER_POSITION)(11 + cnt));
+                        Player orderPlayer = gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B + cnt);
                         if (orderPlayer != null) {
                             orderPlayerID[cnt] = orderPlayer.playerID;
                         }
