@@ -320,7 +320,7 @@ namespace Net
       int uniqueId = reader.ReadInt32();
       byte newEnchant = reader.ReadByte();
       long newPrice = reader.ReadInt64();
-      long point = reader.ReadInt64();
+      long cash = reader.ReadInt64();
 
       // prevPlayer and curPlayer stay null when the card is not held locally, but cash is still
       // updated.
@@ -333,7 +333,7 @@ namespace Net
         curPlayer = player.Clone();
       }
 
-      userBase.Cash_Change(point);
+      userBase.Cash_Change(cash);
       MainTopUI.RefreshMyMoney();
 
       return new Result(errCode);
