@@ -112,11 +112,11 @@ namespace Net
         {
             Packet.Unlock(PROTOCOL_TYPE.R_TEAM_ABILITY_INFO);
 
-            byte result = reader.ReadByte();
+            byte abilityCount = reader.ReadByte();
 
             // This reply has no status byte; the first byte is the number of ability entries that
             // follow, and zero means none.
-            for(int c = 0; c < result; ++c)
+            for(int c = 0; c < abilityCount; ++c)
             {
                 int teamAbilityID = reader.ReadInt32();
                 byte state = reader.ReadByte();
@@ -190,8 +190,8 @@ namespace Net
                 int productIndex = reader.ReadInt32();
 
                 // Same packing as the info reply: 1203 splits into slot 12 and player 3.
-                int slotIndex2 = productIndex / 100;
-                int playerUID2 = productIndex % 100;
+                int decodedSlotIndex = productIndex / 100;
+                int decodedPlayerUID = productIndex % 100;
 
                 // The card is looked up by the full playerUID from the packet, not the two-digit
                 // value decoded from productIndex.
@@ -201,7 +201,7 @@ namespace Net
 
                 // The echoed slotIndex byte is used as the material position, and the decoded pair
                 // is stored at that position.
-                teamAbilityMgr.SetPlayerMaterial(teamAbilityID, slotIndex, slotIndex2, playerUID2);
+                teamAbilityMgr.SetPlayerMaterial(teamAbilityID, slotIndex, decodedSlotIndex, decodedPlayerUID);
             }
 
             return new Result(result);
