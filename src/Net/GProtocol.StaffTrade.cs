@@ -135,15 +135,15 @@ namespace Net
                 {
                     // Only the card found by the second id is applied to the lineup, at that
                     // card's own staff position.
-                    StaffBase staff1 = staffMgr.FindCard(destUID);
-                    StaffBase staff2 = staffMgr.FindCard(srcUId);
+                    StaffBase destStaff = staffMgr.FindCard(destUID);
+                    StaffBase srcStaff = staffMgr.FindCard(srcUId);
 
                     // The staff from the inventory joins the roster first, as ApplyStaffLineup
                     // takes only the roster's staff.
-                    if (staff2 != null)
+                    if (srcStaff != null)
                     {
-                        staff2.OnActiveRoster(rosterNo);
-                        roster.ApplyStaffLineup(staff2.staffPosition, staff2);
+                        srcStaff.OnActiveRoster(rosterNo);
+                        roster.ApplyStaffLineup(srcStaff.staffPosition, srcStaff);
                     }
                 }
             }
