@@ -413,15 +413,15 @@ public static partial class GProtocol {
 
     //리벤지/상태 변경 응답
     public static Result OnRecv_E_PLAYER_STATUS(PacketRead reader) {
-        var matchID = 0;
+        var userID = 0;
         var matchPlayerStatus = MatchPlayerStatus.Wait;
 
         // The payload always holds exactly two entries, one per participant. Each entry is an
         // Int32 ID followed by a status byte.
         for (int i = 0; i < 2; ++i) {
-            matchID = reader.ReadInt32();
+            userID = reader.ReadInt32();
             matchPlayerStatus = (MatchPlayerStatus)reader.ReadByte();
-            versusMgr.UpdateUserStatus(matchID, matchPlayerStatus);
+            versusMgr.UpdateUserStatus(userID, matchPlayerStatus);
         }
 
         return Result.OK;
