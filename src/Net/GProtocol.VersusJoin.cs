@@ -13,11 +13,11 @@ namespace Net
         {
             // The mode is sent as a single byte: Ranking sends 0 and Simulation sends 1. Any mode
             // not listed here also sends 0.
-            int month = 0;
+            int mode = 0;
             switch (modeType)
             {
-                case Versus.eModeType.Ranking: month = 0; break;
-                case Versus.eModeType.Simulation: month = 1; break;
+                case Versus.eModeType.Ranking: mode = 0; break;
+                case Versus.eModeType.Simulation: mode = 1; break;
                 // Friendly has no history request; it returns Locked without taking the lock or
                 // sending anything.
                 case Versus.eModeType.Friendly: return Result.Locked;
@@ -29,7 +29,7 @@ namespace Net
 
             WaitingUI.Active(true);
             var writer = netMgr.PacketEx(PROTOCOL_TYPE.R_VERSUS_HISTORY);
-            writer.Serialize((byte)month);
+            writer.Serialize((byte)mode);
             if (!writer.SendPacketEx())
             {
                 Packet.Unlock(PROTOCOL_TYPE.R_VERSUS_HISTORY);
