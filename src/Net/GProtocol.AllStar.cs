@@ -41,7 +41,7 @@ namespace Net {
             TeamInfo awayTeam = dataManager.teamMgr.GetTeam(awayTeamID);
             TeamInfo homeTeam = dataManager.teamMgr.GetTeam(homeTeamID);
             if (awayTeam == null || homeTeam == null) {
-                return new Result((ushort)0, (ushort)1001);
+                return new Result(0, 1001);
             }
             // itemID is a unique ID. usedItemID gets the item's nItemID, and stays unchanged when
             // itemID is zero or less or the item is not found.
@@ -93,7 +93,7 @@ namespace Net {
                 dataLoader.awayTeamData.staffs = new List<xStaffData>();
             }
             if (!dataLoader.ApplyMatchData(dataManager)) {
-                return new Result((ushort)0, (ushort)1002);
+                return new Result(0, 1002);
             }
             // AdjustPlayType runs after type, quick, style and pass inning are set. The module
             // type is still derived from seasonMgr.playType.
@@ -141,7 +141,7 @@ namespace Net {
         public static Result OnSend_R_SEASON_ALLSTAR_END() {
             if (seasonMgr.pennantRace == null || seasonMgr.pennantRace.matchPlaying == null || !seasonMgr.pennantRace.matchPlaying.IsRoundEnd()) {
                 Debug.LogError("[ASSERT] 페넌트 레이스 설정 되지 않았다!");
-                return new Result((ushort)0, (ushort)1001);
+                return new Result(0, 1001);
             }
             if (!Packet.Lock(PROTOCOL_TYPE.R_SEASON_ALLSTAR_END)) {
                 return Result.Locked;

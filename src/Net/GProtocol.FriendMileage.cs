@@ -12,7 +12,7 @@ namespace Net
             // A null or empty list returns result 0/2001 before the lock is taken, so no request
             // is pending and the waiting UI is never shown.
             if( null == lstData || lstData.Count == 0)
-                return new Result((ushort)0, (ushort)2001);
+                return new Result(0, 2001);
             
             // Lock fails while a request of this type is still pending.
             // OnRecv_A_FRIEND_SEND_MILEAGE releases it.
@@ -93,7 +93,7 @@ namespace Net
         public static Result OnSend_R_FRIEND_RECV_MILEAGE(System.Collections.Generic.List<FriendData> lstData)
         {
             if( null == lstData || lstData.Count == 0)
-                return new Result((ushort)0, (ushort)2001);
+                return new Result(0, 2001);
             
             if( Packet.Lock(PROTOCOL_TYPE.R_FRIEND_RECV_MILEAGE) == false )
                 return Result.Locked;
@@ -153,7 +153,7 @@ namespace Net
                 // On a nonzero code, an invalid giftInfo yields result 0/1001 instead of the
                 // server's code.
                 if( !giftInfo.isValid)
-                    return new Result((ushort)0, (ushort)1001);
+                    return new Result(0, 1001);
             }
 
             return new Result((int)btRetCode);

@@ -332,7 +332,7 @@ namespace Net
 			{
 				Debug.LogError( "Error! Cur game Homerun GameSetInfo is NULL!!" );
 				Debug.Break();
-				return new Result( (UInt16)0, (UInt16)2001 );
+				return new Result( 0, 2001 );
 			}
 
 			for( int i = 0; i < 4; i++ )

@@ -48,7 +48,7 @@ namespace Net
 
                     // Returning here leaves the rest of the packet unread. The lock and waiting UI
                     // have already been released above.
-                    return new Result((ushort)0U, (ushort)2001U);
+                    return new Result(0, 2001);
                 }
 
                 /* 홈런모드 리워드 수신 성공 */
@@ -101,7 +101,7 @@ namespace Net
                     Debug.LogError("No Loaded! ResultInfo!");
                     Debug.Break();
 
-                    return new Result((ushort)0U, (ushort)2002U);
+                    return new Result(0, 2002);
                 }
 
                 // Both values are always read to keep the reader in step, but only positive ones
@@ -221,7 +221,7 @@ namespace Net
                 Debug.LogError("WeeklyRewardInfo is null");
                 Debug.Break();
 
-                return new Result((ushort)0U, (ushort)2001U);
+                return new Result(0, 2001);
             }
 
             return Result.OK;
@@ -293,7 +293,7 @@ namespace Net
                 if (itemMgr.GetItemByUniqueID(nItemUniqueID, out item) == false)
                 {
                     Debug.LogErrorFormat("아이템이 존재하지 않습니다. {0}", nItemUniqueID);
-                    return new Result((ushort)errCode, (ushort)1001U);
+                    return new Result(errCode, 1001);
                 }
 
                 useInfo = new ItemUseInfo();
@@ -347,7 +347,7 @@ namespace Net
                 if (itemMgr.GetItemByUniqueID(nItemUniqueID, out item) == false)
                 {
                     Debug.LogErrorFormat("아이템이 존재하지 않습니다. {0}", nItemUniqueID);
-                    return new Result((ushort)0U, (ushort)1001U);
+                    return new Result(0, 1001);
                 }
 
                 useInfo = new ItemUseInfo();
@@ -462,7 +462,7 @@ namespace Net
             // case.
             if (selectInfo.isValid == false)
             {
-                return new Result((ushort)0U, (ushort)1001U);
+                return new Result(0, 1001);
             }
 
             cardCount = reader.ReadByte();

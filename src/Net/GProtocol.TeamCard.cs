@@ -97,7 +97,7 @@ namespace Net
             PlayerBase player = Utility.FindPlayerCard ( playerUID );
 
             if ( player == null )
-                return new Result ( ( UInt16 ) 0 , ( UInt16 ) 1001 );
+                return new Result ( 0 , 1001 );
 
             resultInfo = new PlayerSkillResultInfo ( player );
 
@@ -165,7 +165,7 @@ namespace Net
 
             var curPlayer = Utility.FindPlayerCard ( playerUID );
             if( curPlayer == null )
-                return new Result ( ( UInt16 ) 0 , ( UInt16 ) 1001 );
+                return new Result ( 0 , 1001 );
 
             resultInfo = new PlayerRecordInfo ( curPlayer );
 
@@ -279,7 +279,7 @@ namespace Net
             if( byStaffCount == 0 )
             {
                 Debug.LogError ( "S_TEAMSTAFF_RELEASE DB ERROR = FailCode" );
-                return new Result ( ( UInt16 ) 0 , ( UInt16 ) 1001 );
+                return new Result ( 0 , 1001 );
             }
 
             staffs = new List <StaffBase>( byStaffCount );
@@ -423,7 +423,7 @@ namespace Net
             PlayerBase player = Utility.FindPlayerCard ( playerUID );
 
             if ( player == null )
-                return new Result ( ( UInt16 ) 0 , ( UInt16 ) 1001 );
+                return new Result ( 0 , 1001 );
 
             // The material item is used up only when the player card is found.
             itemMgr.UseItem ( lastItemInvenUID , needMaterialItemUID );

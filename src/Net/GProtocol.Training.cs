@@ -279,7 +279,7 @@ namespace Net
 				var newRoster = rosterMgr.BuildRoster(purchaseRosterNo);
 				if (newRoster == null)
 				{
-					return new Result((ushort)0, (ushort)1001);
+					return new Result(0, 1001);
 				}
 
 				// Each lineup entry is 8 bytes: rank, position and slot as bytes, a card uid as
