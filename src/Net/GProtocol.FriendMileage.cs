@@ -215,7 +215,7 @@ namespace Net
                 if(mgr.seasonInfo.isExistSetInfo)
                 {
                     btVersusLevel   = (byte)mgr.seasonInfo.seasonLevel;
-                    btSeriesType    = (byte)(int)mgr.seasonInfo.seriesType;
+                    btSeriesType    = (byte)mgr.seasonInfo.seriesType;
                     btSeasonRound   = (byte)mgr.seasonInfo.roundIndex;
                     btWin           = (byte)mgr.userTeam.rankInfo.winCount;
                     btLose          = (byte)mgr.userTeam.rankInfo.loseCount;

@@ -168,7 +168,7 @@ namespace Net
                 {
                     writer.Serialize(data.uniqueId);
                     writer.Serialize((byte)data.lineupIndex);
-                    writer.Serialize((byte)(int)data.position);
+                    writer.Serialize((byte)data.position);
                     writer.Serialize(isDH ? (byte)1 : data.btDH); 
                 }
             }

@@ -85,7 +85,7 @@ namespace Net
             {
                 for ( i = 0; i < 3; i++ )
                 {
-                    player = gameMgr.playerMgr.GetPlayer( (E_PLAYER_POSITION)( (int)E_PLAYER_POSITION.RUNNER01_BASE + i ) );
+                    player = gameMgr.playerMgr.GetPlayer( E_PLAYER_POSITION.RUNNER01_BASE + i );
                     if ( player != null )
                     {
                         lineup[i] = player.playerID;
@@ -245,9 +245,9 @@ namespace Net
                 pw.Serialize( info.playerID );
                 pw.Serialize( (byte)info.inning );
                 pw.Serialize( (byte)info.inningType );
-                pw.Serialize( (byte)(int)info.situation );
+                pw.Serialize( (byte)info.situation );
                 pw.Serialize( (byte)info.enchant );
-                pw.Serialize( (byte)(int)info.position );
+                pw.Serialize( (byte)info.position );
                 pw.Serialize( (byte)info.index );
                 pw.Serialize( (byte)info.overall );
                 pw.Serialize( (byte)info.extraValue );

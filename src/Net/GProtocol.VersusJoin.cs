@@ -119,8 +119,8 @@ namespace Net
             writer.Serialize(sInfo.btRosterNum);
             writer.Serialize(sInfo.btVersusType);
             // Enums are narrowed to one byte each; values above 255 would wrap.
-            writer.Serialize((byte)(int)sInfo.ruleType);
-            writer.Serialize((byte)(int)sInfo.inningType);
+            writer.Serialize((byte)sInfo.ruleType);
+            writer.Serialize((byte)sInfo.inningType);
             if (!writer.SendPacketEx()) return Result.Failed;
             return Result.OK;
         }
@@ -144,8 +144,8 @@ namespace Net
             var writer = netMgr.PacketEx(PROTOCOL_TYPE.R_VERSUS_JOIN);
             writer.Serialize(sInfo.btRosterNum);
             writer.Serialize(sInfo.btVersusType);
-            writer.Serialize((byte)(int)sInfo.ruleType);
-            writer.Serialize((byte)(int)sInfo.inningType);
+            writer.Serialize((byte)sInfo.ruleType);
+            writer.Serialize((byte)sInfo.inningType);
             if (!writer.SendPacketEx()) return Result.Failed;
             return Result.OK;
         }
