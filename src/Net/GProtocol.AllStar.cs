@@ -221,7 +221,7 @@ namespace Net {
             seasonMgr.resumeInfo.Clear();
             seasonMgr.SetAllStar(allStarIndex);
             // Entries for players not found are still fully read, so later fields stay aligned.
-            for (int index = 0; index < (int)playerCount; ++index) {
+            for (int index = 0; index < playerCount; ++index) {
                 int playerID = reader.ReadInt32();
                 reader.ReadByte();
                 byte condition = reader.ReadByte();
@@ -233,7 +233,7 @@ namespace Net {
                 }
             }
             byte itemCount = reader.ReadByte();
-            for (int index = 0; index < (int)itemCount; ++index) {
+            for (int index = 0; index < itemCount; ++index) {
                 byte itemType = reader.ReadByte();
                 int itemID = reader.ReadInt32();
                 int itemValue = reader.ReadInt32();
@@ -249,7 +249,7 @@ namespace Net {
             byte decoCount = reader.ReadByte();
             // Deco storage is sized from the count before the entries are added.
             gameReward.NewDecoItems(decoCount);
-            for (int index = 0; index < (int)decoCount; ++index) {
+            for (int index = 0; index < decoCount; ++index) {
                 int decoID = reader.ReadInt32();
                 int decoValue = reader.ReadInt32();
                 gameReward.AddDecoItem(decoID, decoValue);

@@ -21,7 +21,7 @@ namespace Net
 
             // The count is one byte, so a reply holds at most 255 entries.
             byte count = reader.ReadByte();
-            lstInfo = new List<Auction.DefaultInfo>((int)count);
+            lstInfo = new List<Auction.DefaultInfo>(count);
             for (int i = 0; i < count; i++)
             {
                 var info = new Auction.DefaultInfo();

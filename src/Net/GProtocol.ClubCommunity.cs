@@ -347,7 +347,7 @@ namespace Net
             int i;
             // Here the notice index arrives as a single byte, while the full community load reads
             // it as Int32.
-            int index = (int)reader.ReadByte();
+            int index = reader.ReadByte();
             string writer = reader.ReadString();
             string desc = reader.ReadString();
             desc = CommonClubSlangTBL.ReplaceSlang(desc);

@@ -43,8 +43,8 @@ namespace Net
 			byte result = reader.ReadByte();
 			if (result == 0 || result == 1)
 			{
-				int pageNo = (int)reader.ReadByte();
-				int feedCount = (int)reader.ReadByte();
+				int pageNo = reader.ReadByte();
+				int feedCount = reader.ReadByte();
 				// The list is replaced, not appended, so it holds only the received page; a count
 				// of zero leaves it empty.
 				clubMgr.community.newsfeed.Clear();
@@ -86,7 +86,7 @@ namespace Net
 		{
 			Packet.Unlock(PROTOCOL_TYPE_CX.R_CLUB_ONLINE_MEMBER);
 			WaitingUI.Active(false, null);
-			int onlineCount = (int)reader.ReadByte();
+			int onlineCount = reader.ReadByte();
 			// Every member is marked offline first, so anyone missing from the reply stays
 			// offline. Keys not found in the member list are skipped.
 			for (int i = 0; i < clubMgr.members.length; i++)
@@ -119,7 +119,7 @@ namespace Net
 				user.userName = reader.ReadString();
 				user.teamNO = reader.ReadByte();
 				user.authLevel = (ClubMemberLevel)reader.ReadByte();
-				user.nationNO = (int)reader.ReadByte();
+				user.nationNO = reader.ReadByte();
 				clubMgr.userClub.members.Add(user);
 				return Result.OK;
 			}
@@ -205,14 +205,14 @@ namespace Net
 			// counts or the derived lists.
 			byte slotIdx = reader.ReadByte();
 			int buffID = reader.ReadInt32();
-			int clubPoint = (int)reader.ReadInt32();
+			int clubPoint = reader.ReadInt32();
 			clubMgr.buffs.Equip(slotIdx, buffID, clubPoint);
 			return Result.OK;
 		}
 		
 		public static Result OnRecv_E_CLUB_OCCUPY_PARTYMATCH_NEW_MATCH(PacketRead reader, out int fieldIdx)
 		{
-			fieldIdx = (int)reader.ReadByte();
+			fieldIdx = reader.ReadByte();
 			return Result.OK;
 		}
 		
@@ -319,7 +319,7 @@ namespace Net
 		public static Result OnRecv_E_COMEBACK_MISSION_CHECK(PacketRead reader, ref byte count)
 		{
 			count = reader.ReadByte();
-			Utility.CheckNoticeMark_NewDailyMission((int)count);
+			Utility.CheckNoticeMark_NewDailyMission(count);
 			return Result.OK;
 		}
 		
@@ -390,7 +390,7 @@ namespace Net
 			int i = 0;
 			while (i < teamAbilityIDs.Length)
 			{
-				teamAbilityIDs[i] = (int)reader.ReadInt32();
+				teamAbilityIDs[i] = reader.ReadInt32();
 				i++;
 			}
 		}
@@ -405,7 +405,7 @@ namespace Net
 			{
 				xStaffData item = new xStaffData
 				{
-					staffID = (int)reader.ReadInt32(),
+					staffID = reader.ReadInt32(),
 					uniqueID = reader.ReadInt32(),
 					playStyle = reader.ReadByte()
 				};

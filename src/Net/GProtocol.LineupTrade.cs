@@ -362,7 +362,7 @@ namespace Net
                 PlayerBase newCard = cardMgr.BuildCard(cardUID, playerID, 0, 0);
 
                 long nCash = reader.ReadInt64();
-                userBase.Point_Change((long) usePoint); //유저가 사용한 포인트
+                userBase.Point_Change(usePoint); //유저가 사용한 포인트
                 userBase.InitPrevExchange();
 
                 userBase.Cash_Change(nCash);
@@ -376,7 +376,7 @@ namespace Net
                 if (newCard != null)
                 {
                     // The card's price is the points the user spent on it.
-                    newCard.price = (long) usePoint;
+                    newCard.price = usePoint;
 
                     newCard.SetRentalState(check);
 
@@ -441,7 +441,7 @@ namespace Net
             // Cash is applied whatever the result byte says.
             long nCash = reader.ReadInt64();
             invenCount = outCount;
-            userBase.Cash_Change((long) nCash);
+            userBase.Cash_Change(nCash);
             userBase.InitPrevExchange();
 
             return new Result(res);

@@ -23,7 +23,7 @@ namespace Net
 				return new Result((int)result);
 			}
 			byte cardCount = reader.ReadByte();
-			for (int cardIndex = 0; cardIndex < (int)cardCount; cardIndex++)
+			for (int cardIndex = 0; cardIndex < cardCount; cardIndex++)
 			{
 				int offerIndex = reader.ReadInt32();
 				int cardID = reader.ReadInt32();
@@ -46,7 +46,7 @@ namespace Net
 				lstSuggestData.Add(new TradeStaffSuggestData(offerIndex, staffBase));
 			}
 			byte statCount = reader.ReadByte();
-			for (int statIndex = 0; statIndex < (int)statCount; statIndex++)
+			for (int statIndex = 0; statIndex < statCount; statIndex++)
 			{
 				int iReofferIndex = reader.ReadInt32();
 				// This value is unused but must still be read to keep each stat entry the same
@@ -72,7 +72,7 @@ namespace Net
 				}
 				else
 				{
-					tradeStaffSuggestData.staff.AddStat((PlayerAddStat)addStatType, (int)addStatValue);
+					tradeStaffSuggestData.staff.AddStat((PlayerAddStat)addStatType, addStatValue);
 				}
 			}
 			// Point and cash come after both lists, so they can only be read once every card and
@@ -122,7 +122,7 @@ namespace Net
 			// Any nonzero flag counts as a re-offer.
 			reoffer = 0 < reofferFlag;
 			byte cardCount = reader.ReadByte();
-			for (int cardIndex = 0; cardIndex < (int)cardCount; cardIndex++)
+			for (int cardIndex = 0; cardIndex < cardCount; cardIndex++)
 			{
 				int offerIndex = reader.ReadInt32();
 				int cardID = reader.ReadInt32();
@@ -144,7 +144,7 @@ namespace Net
 			}
 			TradeStaffSuggestData tradeStaffSuggestData = null;
 			byte statCount = reader.ReadByte();
-			for (int statIndex = 0; statIndex < (int)statCount; statIndex++)
+			for (int statIndex = 0; statIndex < statCount; statIndex++)
 			{
 				int uiIndex = reader.ReadInt32();
 				// This value is unused but must still be read to keep each stat entry the same
@@ -172,7 +172,7 @@ namespace Net
 				}
 				else
 				{
-					tradeStaffSuggestData.staff.AddStat((PlayerAddStat)addStatType, (int)addStatValue);
+					tradeStaffSuggestData.staff.AddStat((PlayerAddStat)addStatType, addStatValue);
 				}
 			}
 			return new Result((int)result);
@@ -198,7 +198,7 @@ namespace Net
 			Packet.Unlock(PROTOCOL_TYPE.R_TROPHY_INFO);
 			WaitingUI.Active(false, null);
 			byte count = reader.ReadByte();
-			for (int i = 0; i < (int)count; i++)
+			for (int i = 0; i < count; i++)
 			{
 				int trophyUID = reader.ReadInt32();
 				int trophyInfo1 = reader.ReadInt32();
@@ -236,8 +236,8 @@ namespace Net
 			int trophyInfo2 = reader.ReadInt32();
 			trophyMgr.SetTrophyInfo(trophyUID, trophyInfo1, trophyInfo2);
 			byte count = reader.ReadByte();
-			lstRankData = new System.Collections.Generic.List<Trophy.TrophyRoomRankData>((int)count);
-			for (int i = 0; i < (int)count; i++)
+			lstRankData = new System.Collections.Generic.List<Trophy.TrophyRoomRankData>(count);
+			for (int i = 0; i < count; i++)
 			{
 				Trophy.TrophyRoomRankData trophyRoomRankData = new Trophy.TrophyRoomRankData();
 				trophyRoomRankData.UID = reader.ReadInt32();

@@ -380,7 +380,7 @@ namespace Net
             userBase.Point_Change(lastPoint);
 
             matchReward.matchIDx = 0;
-            matchReward.isMatchEnd = (byte)isGameEnd == 0 ? false : true;
+            matchReward.isMatchEnd = isGameEnd == 0 ? false : true;
             // Read after the addition above, so it already includes this inning's points.
             matchReward.sumActivePoint = turnVsMgr.gradePoint;
             matchReward.addActivePoint = activePoint_add;
