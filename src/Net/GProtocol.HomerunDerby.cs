@@ -21,7 +21,7 @@ namespace Net
 				// packet is not read.
 				if (seasonMgr.ApplyHomerunDerby() == false)
 				{
-					Debug.LogError(unchecked("NETWORK : No More Matchs."));
+					Debug.LogError("NETWORK : No More Matchs.");
 					Debug.Break();
 
 					return new Result(RError.OK, RErrorKR.SEASON_COMMON_HRDERBY_ERROR_APPLY);
@@ -141,7 +141,7 @@ namespace Net
 					Match.HRDerbyRound round = sHRDerbyMgr.rounds.FindRound(it.roundNumber, it.awayNoPlayer, it.homeNoPlayer);
 					if (round == null)
 					{
-						Debug.LogError(unchecked("No Search Round."));
+						Debug.LogError("No Search Round.");
 						Debug.Break();
 						continue;
 					}
@@ -190,7 +190,7 @@ namespace Net
 			// protocol unlocked.
 			if (rankers == null || rankers.isValid == false)
 			{
-				Debug.LogError(unchecked("Error Search Rank."));
+				Debug.LogError("Error Search Rank.");
 				Debug.Break();
 
 				return new Result(RError.OK, RErrorKR.SEASON_COMMON_HRDERBY_ERROR);
@@ -205,7 +205,7 @@ namespace Net
 
 				if (rankers.GetMyRanker(seasonMgr.userTeamID, ref myMaster, ref myRank) == false)
 				{
-					Debug.LogError(unchecked("Error Search My Rank."));
+					Debug.LogError("Error Search My Rank.");
 					Debug.Break();
 
 					return new Result(RError.OK, RErrorKR.SEASON_COMMON_HRDERBY_ERROR_MY_RANK);
@@ -227,7 +227,7 @@ namespace Net
 					BatterRecord ranker = null;
 					if (rankers.GetAIRanker(i, ref ranker) == false)
 					{
-						Debug.LogError(unchecked("Error Search Rank."));
+						Debug.LogError("Error Search Rank.");
 						Debug.Break();
 
 						return new Result(RError.OK, RErrorKR.SEASON_COMMON_HRDERBY_ERROR_RANK);
@@ -270,7 +270,7 @@ namespace Net
 
 			if (seasonMgr.ApplyHomerunDerby() == false)
 			{
-				Debug.LogError(unchecked("No Search Round."));
+				Debug.LogError("No Search Round.");
 				Debug.Break();
 
 				return new Result(RError.OK, RErrorKR.SEASON_COMMON_HRDERBY_ERROR);
@@ -363,7 +363,7 @@ namespace Net
 
 			if (round == null || round.isValid == false)
 			{
-				Debug.LogError(unchecked("NETWORK : No More Matchs."));
+				Debug.LogError("NETWORK : No More Matchs.");
 				Debug.Break();
 
 				return new Result(RError.OK, RErrorKR.SEASON_COMMON_HRDERBY_ERROR);
