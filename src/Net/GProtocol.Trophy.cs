@@ -65,10 +65,7 @@ namespace Net
 				}
 				if (tradeStaffSuggestData == null)
 				{
-					Debug.LogErrorFormat("[유저 ID({0})] 인재 리롤 하단UI 인덱스 번호 문제, 이벤트 정보에서는 찾을 수 없음", new object[]
-					{
-						iReofferIndex
-					});
+					Debug.LogErrorFormat("[유저 ID({0})] 인재 리롤 하단UI 인덱스 번호 문제, 이벤트 정보에서는 찾을 수 없음", iReofferIndex);
 				}
 				else
 				{
@@ -165,10 +162,7 @@ namespace Net
 				// stat from landing on that earlier card.
 				if (tradeStaffSuggestData == null || uiIndex != tradeStaffSuggestData.offerIndex)
 				{
-					Debug.LogErrorFormat("[유저({0})] 인재 선정 이벤트 오퍼 정보에 UI 인덱스가 없습니다.", new object[]
-					{
-						uiIndex
-					});
+					Debug.LogErrorFormat("[유저({0})] 인재 선정 이벤트 오퍼 정보에 UI 인덱스가 없습니다.", uiIndex);
 				}
 				else
 				{
