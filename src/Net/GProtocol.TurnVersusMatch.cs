@@ -208,13 +208,9 @@ namespace Net
         /// </summary>
         static private void OnPack_N_TURNVERSUS_MATCH_RECORD( PacketWriter pw, List<xPlayerRecord> records )
         {
-            xPlayerRecord target;
-
             pw.Serialize( (byte)records.Count );
-            foreach ( var item in records )
+            foreach ( var target in records )
             {
-                target = (xPlayerRecord)item;
-
                 pw.Serialize( target.playerID );
                 pw.Serialize( (byte)target.recordType );
                 pw.Serialize( (byte)target.recordValue );
