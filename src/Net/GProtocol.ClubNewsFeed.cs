@@ -239,16 +239,14 @@ namespace Net
 			packetWriter = netMgr.PacketEx(PROTOCOL_TYPE.R_COLLECTION_REWARD, PACKET_ENCRYPT_TYPE.pET_NONE);
 			packetWriter.Serialize(collectionUID);
 			byte cardCount = 0;
-			int j;
 			// Both loops must use the same positive-UID filter so the count byte matches the
 			// number of UIDs written after it.
-			for (int i = 0; i < cardInfo.Count; i = j + 1)
+			for (int i = 0; i < cardInfo.Count; i++)
 			{
 				if (0 < cardInfo[i].InvenCardUID)
 				{
 					cardCount += 1;
 				}
-				j = i;
 			}
 			packetWriter.Serialize(cardCount);
 			int k = 0;
