@@ -249,7 +249,7 @@ namespace Net
 			}
 
 			int homePlayerNumber = reader.ReadByte();
-			// The wire order is home number, play result, away number. ApplyInfo takes play result
+			// The wire order is home number, play result, away number. ApplyMatchEnd takes play result
 			// first.
 			int playResult = reader.ReadByte();
 
