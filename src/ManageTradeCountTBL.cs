@@ -33,29 +33,29 @@ public class ManageTradeCountTBL : Singleton<ManageTradeCountTBL>, ITable
     private bool LoadData(string path, string file)
     {
         TableReader tableReader = new TableReader();
-        string[] array = default(string[]);
+        string[] columns = default(string[]);
         if (!tableReader.Open(path, file))
         {
             return false;
         }
         ManageTradeCountData manageTradeCountData = new ManageTradeCountData();
-        int num = 0;
-        while (tableReader.ReadLine(out array))
+        int index = 0;
+        while (tableReader.ReadLine(out columns))
         {
-            manageTradeCountData.tradeRegCount = int.Parse(array[num++]);
-            manageTradeCountData.offerCount = int.Parse(array[num++]);
-            manageTradeCountData.tradeCostMoney = int.Parse(array[num++]);
-            manageTradeCountData.tradeCostCash = int.Parse(array[num++]);
-            manageTradeCountData.reOfferCount = int.Parse(array[num++]);
-            manageTradeCountData.reOfferMoney = int.Parse(array[num++]);
-            manageTradeCountData.reOfferCash = int.Parse(array[num++]);
-            manageTradeCountData.offerUpCostMoney = int.Parse(array[num++]);
-            manageTradeCountData.offerUPCostCash = int.Parse(array[num++]);
+            manageTradeCountData.tradeRegCount = int.Parse(columns[index++]);
+            manageTradeCountData.offerCount = int.Parse(columns[index++]);
+            manageTradeCountData.tradeCostMoney = int.Parse(columns[index++]);
+            manageTradeCountData.tradeCostCash = int.Parse(columns[index++]);
+            manageTradeCountData.reOfferCount = int.Parse(columns[index++]);
+            manageTradeCountData.reOfferMoney = int.Parse(columns[index++]);
+            manageTradeCountData.reOfferCash = int.Parse(columns[index++]);
+            manageTradeCountData.offerUpCostMoney = int.Parse(columns[index++]);
+            manageTradeCountData.offerUPCostCash = int.Parse(columns[index++]);
             AddData(manageTradeCountData);
             // Each row needs a new instance because the list stores references. Reusing one object
             // would make every entry the last row.
             manageTradeCountData = new ManageTradeCountData();
-            num = 0;
+            index = 0;
         }
         tableReader.Close();
         return true;
