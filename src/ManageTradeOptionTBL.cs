@@ -22,25 +22,25 @@ public class ManageTradeOptionTBL : Singleton<ManageTradeOptionTBL>, ITable
     private bool LoadData(string path, string file)
     {
         TableReader tableReader = new TableReader();
-        string[] array = default(string[]);
+        string[] columns = default(string[]);
         if (tableReader.Open(path, file))
         {
             TradeOptionData tradeOptionData = new TradeOptionData();
-            int num = 0;
-            while (tableReader.ReadLine(out array))
+            int index = 0;
+            while (tableReader.ReadLine(out columns))
             {
-                tradeOptionData.uid = int.Parse(array[num++]);
-                tradeOptionData.optionGroup = byte.Parse(array[num++]);
-                tradeOptionData.optionName = int.Parse(array[num++]);
-                tradeOptionData.optionValue = byte.Parse(array[num++]);
-                tradeOptionData.optionUseCheck = byte.Parse(array[num++]);
-                tradeOptionData.optionCostMoney = byte.Parse(array[num++]);
-                tradeOptionData.optionCostCash = int.Parse(array[num++]);
+                tradeOptionData.uid = int.Parse(columns[index++]);
+                tradeOptionData.optionGroup = byte.Parse(columns[index++]);
+                tradeOptionData.optionName = int.Parse(columns[index++]);
+                tradeOptionData.optionValue = byte.Parse(columns[index++]);
+                tradeOptionData.optionUseCheck = byte.Parse(columns[index++]);
+                tradeOptionData.optionCostMoney = byte.Parse(columns[index++]);
+                tradeOptionData.optionCostCash = int.Parse(columns[index++]);
                 // Dictionary.Add throws on a repeated key, so each group/value pair may appear
                 // only once in the file.
                 dicData.Add(MakeKey(tradeOptionData.optionGroup, tradeOptionData.optionValue), tradeOptionData);
                 tradeOptionData = new TradeOptionData();
-                num = 0;
+                index = 0;
             }
             tableReader.Close();
             return true;
