@@ -31,21 +31,21 @@ public class ManageTradeOfferOverallTBL : Singleton<ManageTradeOfferOverallTBL>,
         {
             return false;
         }
-        string[] array = default(string[]);
-        while (tableReader.ReadLine(out array))
+        string[] columns = default(string[]);
+        while (tableReader.ReadLine(out columns))
         {
             ManageTradeOfferOverallTBLData manageTradeOfferOverallTBLData = new ManageTradeOfferOverallTBLData();
-            int num = 0;
-            manageTradeOfferOverallTBLData.playerKind = int.Parse(array[num++]);
-            manageTradeOfferOverallTBLData.averageOverallMin = int.Parse(array[num++]);
-            manageTradeOfferOverallTBLData.averageOverallMax = int.Parse(array[num++]);
+            int index = 0;
+            manageTradeOfferOverallTBLData.playerKind = int.Parse(columns[index++]);
+            manageTradeOfferOverallTBLData.averageOverallMin = int.Parse(columns[index++]);
+            manageTradeOfferOverallTBLData.averageOverallMax = int.Parse(columns[index++]);
             // Each line must hold 3 + 10×3 = 33 columns. The ten ranges keep their file order.
             for (int i = 0; i < 10; i++)
             {
                 ManageTradeOfferOverallTBLData.OverallRange overallRange = new ManageTradeOfferOverallTBLData.OverallRange();
-                overallRange.overallMin = int.Parse(array[num++]);
-                overallRange.overallMax = int.Parse(array[num++]);
-                overallRange.probability = int.Parse(array[num++]);
+                overallRange.overallMin = int.Parse(columns[index++]);
+                overallRange.overallMax = int.Parse(columns[index++]);
+                overallRange.probability = int.Parse(columns[index++]);
                 manageTradeOfferOverallTBLData.lst.Add(overallRange);
             }
             lst.Add(manageTradeOfferOverallTBLData);
@@ -68,24 +68,24 @@ public class ManageTradeOfferOverallTBL : Singleton<ManageTradeOfferOverallTBL>,
             {
                 continue;
             }
-            foreach (ManageTradeOfferOverallTBLData.OverallRange item2 in item.lst)
+            foreach (ManageTradeOfferOverallTBLData.OverallRange range in item.lst)
             {
                 // Ranges with zero probability never affect the outputs.
-                if (item2.probability != 0)
+                if (range.probability != 0)
                 {
-                    averageMin = item2.overallMin;
-                    averageMax = item2.overallMax;
+                    averageMin = range.overallMin;
+                    averageMax = range.overallMax;
                     if (averageMax == 0)
                     {
-                        averageMax = item2.overallMin;
+                        averageMax = range.overallMin;
                     }
                     if (averageMin == 0)
                     {
-                        averageMin = item2.overallMax;
+                        averageMin = range.overallMax;
                         averageMax = averageMin;
                     }
-                    averageMin = ((item2.overallMin < averageMin) ? item2.overallMin : averageMin);
-                    averageMax = ((averageMin <= item2.overallMin) ? item2.overallMax : averageMax);
+                    averageMin = ((range.overallMin < averageMin) ? range.overallMin : averageMin);
+                    averageMax = ((averageMin <= range.overallMin) ? range.overallMax : averageMax);
                 }
             }
         }
