@@ -30,23 +30,23 @@ public class ManageTradeOfferPlayerKindTBL : Singleton<ManageTradeOfferPlayerKin
     public bool LoadData(string path, string file)
     {
         TableReader tableReader = new TableReader();
-        string[] array = default(string[]);
+        string[] columns = default(string[]);
         if (!tableReader.Open(path, file))
         {
             return false;
         }
         ManageTradeOfferPlayerKindTBLData manageTradeOfferPlayerKindTBLData = new ManageTradeOfferPlayerKindTBLData();
-        int num = 0;
-        while (tableReader.ReadLine(out array))
+        int index = 0;
+        while (tableReader.ReadLine(out columns))
         {
-            manageTradeOfferPlayerKindTBLData.playerPointMin = int.Parse(array[num++]);
-            manageTradeOfferPlayerKindTBLData.playerPointMax = int.Parse(array[num++]);
-            manageTradeOfferPlayerKindTBLData.PlayerKind = int.Parse(array[num++]);
-            manageTradeOfferPlayerKindTBLData.Probability = int.Parse(array[num++]);
+            manageTradeOfferPlayerKindTBLData.playerPointMin = int.Parse(columns[index++]);
+            manageTradeOfferPlayerKindTBLData.playerPointMax = int.Parse(columns[index++]);
+            manageTradeOfferPlayerKindTBLData.PlayerKind = int.Parse(columns[index++]);
+            manageTradeOfferPlayerKindTBLData.Probability = int.Parse(columns[index++]);
             lst.Add(manageTradeOfferPlayerKindTBLData);
             // A new instance per row is needed because the list keeps references.
             manageTradeOfferPlayerKindTBLData = new ManageTradeOfferPlayerKindTBLData();
-            num = 0;
+            index = 0;
         }
         tableReader.Close();
         return true;
