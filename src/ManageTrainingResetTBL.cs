@@ -25,9 +25,9 @@ public class TrainingResetData
 	/// </summary>
 	public static int GetCost(int tblCost, int evtRate)
 	{
-		float num = (float)tblCost * ((100f - (float)evtRate) / 100f);
-		num = Mathf.Max(Mathf.Floor(num), 1f);
-		return (int)num;
+		float cost = (float)tblCost * ((100f - (float)evtRate) / 100f);
+		cost = Mathf.Max(Mathf.Floor(cost), 1f);
+		return (int)cost;
 	}
 }
 
