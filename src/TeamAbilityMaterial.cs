@@ -65,30 +65,30 @@ public class TeamAbilityMaterial
 
     public int GetPlayerMaterialCount()
     {
-      int num = 0;
+      int validCount = 0;
       using (List<PlayerMaterial>.Enumerator enumerator = this.lstPlayer.GetEnumerator())
       {
         while (enumerator.MoveNext())
         {
           if (enumerator.Current.data.isValid)
-            ++num;
+            ++validCount;
         }
       }
-      return num;
+      return validCount;
     }
 
     public float GetPlayerRegistCount()
     {
-      int num = 0;
+      int registCount = 0;
       using (List<PlayerMaterial>.Enumerator enumerator = this.lstPlayer.GetEnumerator())
       {
         while (enumerator.MoveNext())
         {
           if (enumerator.Current.bRegister)
-            ++num;
+            ++registCount;
         }
       }
-      return num;
+      return registCount;
     }
 
     public void InitTrophyMaterial(TeamAbilityCreateData data)
