@@ -25,7 +25,7 @@ public class TrainingResetData
 	/// </summary>
 	public static int GetCost(int tblCost, int evtRate)
 	{
-		float cost = (float)tblCost * ((100f - (float)evtRate) / 100f);
+		float cost = tblCost * ((100f - evtRate) / 100f);
 		cost = Mathf.Max(Mathf.Floor(cost), 1f);
 		return (int)cost;
 	}
