@@ -79,12 +79,12 @@ public class TeamAbilityInfo
     // Only an ability in progress costs cash to finish.
     if (this.state != TeamAbilityState.Progress)
       return 0;
-    int data = GameCommonTBL.GetData(GameCommonData.LEGEND_MAKING_UNIT_CASH);
-    int num = GameCommonTBL.GetData(GameCommonData.LEGEND_MATKING_UNIT_TIME);
+    int unitCash = GameCommonTBL.GetData(GameCommonData.LEGEND_MAKING_UNIT_CASH);
+    int unitTime = GameCommonTBL.GetData(GameCommonData.LEGEND_MATKING_UNIT_TIME);
     int totalMinutes = (int) this.timer.totalMinutes;
     // Charges per started time unit plus one. With a 60-minute unit costing 10, 125 minutes gives
     // (2+1)*10 = 30, and exactly 120 minutes also gives 30.
-    return (totalMinutes / num + 1) * data;
+    return (totalMinutes / unitTime + 1) * unitCash;
   }
 
   public void OnActiveRoster(int rosterNo) => this.rosterFlag.Active(rosterNo);
@@ -103,18 +103,18 @@ public class TeamAbilityInfo
 
   public bool GetEnchantDeckActive(int roster)
   {
-    int num1 = 0;
+    int eligibleCount = 0;
     if (this.data.abilityType == TeamAbilityType.Enchant)
     {
       foreach (PlayerBase player in Singleton<CardManager>.Inst.GetRosterPlayers(roster))
       {
         if (TeamAbility.Utility.IsEnabledTeamAbilityEnchant(this.data, player))
-          ++num1;
+          ++eligibleCount;
       }
     }
     // Active only for an enchant ability with at least deckPlayerCount eligible players in the
     // roster.
-    return this.data.abilityType == TeamAbilityType.Enchant && this.data.deckPlayerCount <= num1;
+    return this.data.abilityType == TeamAbilityType.Enchant && this.data.deckPlayerCount <= eligibleCount;
   }
 
   public string GetTimeToString()
