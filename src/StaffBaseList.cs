@@ -145,7 +145,7 @@ public class StaffBaseList
     /// </summary>
     public int GetStaffCount(dgIsEqualCard isEqualCard)
     {
-        int num = 0;
+        int count = 0;
         using (List<StaffBase>.Enumerator enumerator = this.cards.GetEnumerator())
         {
             while (enumerator.MoveNext())
@@ -153,11 +153,11 @@ public class StaffBaseList
                 StaffBase current = enumerator.Current;
                 if (!isEqualCard(current))
                     continue;
-                ++num;
+                ++count;
             }
         }
 
-        return num;
+        return count;
     }
 
     /// <summary>
