@@ -170,7 +170,7 @@ public class StaffBaseList
 
     public static bool IsManager(StaffBase card)
     {
-        return card.staffData.position.Equals(1);
+        return card.staffData.position.Equals((int)Staff.Position.Manager);
     }
 
     /// <summary>
@@ -178,19 +178,19 @@ public class StaffBaseList
     /// </summary>
     public static bool IsCoach(StaffBase card)
     {
-        if (!card.staffData.position.Equals(3))
-            return card.staffData.position.Equals(2);
+        if (!card.staffData.position.Equals((int)Staff.Position.Batter))
+            return card.staffData.position.Equals((int)Staff.Position.Pitcher);
         return true;
     }
 
     public static bool IsBatter(StaffBase card)
     {
-        return card.staffData.position.Equals(3);
+        return card.staffData.position.Equals((int)Staff.Position.Batter);
     }
 
     public static bool IsPitcher(StaffBase card)
     {
-        return card.staffData.position.Equals(2);
+        return card.staffData.position.Equals((int)Staff.Position.Pitcher);
     }
 
     /// <summary>
@@ -204,28 +204,28 @@ public class StaffBaseList
     public static bool IsRosterManager(StaffBase card)
     {
         if (card.IsIncludeToRoster())
-            return card.staffData.position.Equals(1);
+            return card.staffData.position.Equals((int)Staff.Position.Manager);
         return false;
     }
 
     public static bool IsRosterCoach(StaffBase card)
     {
         if (card.IsIncludeToRoster())
-            return card.staffData.position.Equals(3) || card.staffData.position.Equals(2);
+            return card.staffData.position.Equals((int)Staff.Position.Batter) || card.staffData.position.Equals((int)Staff.Position.Pitcher);
         return false;
     }
 
     public static bool IsRosterBatter(StaffBase card)
     {
         if (card.IsIncludeToRoster())
-            return card.staffData.position.Equals(3);
+            return card.staffData.position.Equals((int)Staff.Position.Batter);
         return false;
     }
 
     public static bool IsRosterPitcher(StaffBase card)
     {
         if (card.IsIncludeToRoster())
-            return card.staffData.position.Equals(2);
+            return card.staffData.position.Equals((int)Staff.Position.Pitcher);
         return false;
     }
 
@@ -237,28 +237,28 @@ public class StaffBaseList
     public static bool IsNonAllRosterManager(StaffBase card)
     {
         if (!card.IsIncludeToRoster())
-            return card.staffData.position.Equals(1);
+            return card.staffData.position.Equals((int)Staff.Position.Manager);
         return false;
     }
 
     public static bool IsNonAllRosterCoach(StaffBase card)
     {
         if (!card.IsIncludeToRoster())
-            return card.staffData.position.Equals(3) || card.staffData.position.Equals(2);
+            return card.staffData.position.Equals((int)Staff.Position.Batter) || card.staffData.position.Equals((int)Staff.Position.Pitcher);
         return false;
     }
 
     public static bool IsNonAllRosterBatter(StaffBase card)
     {
         if (!card.IsIncludeToRoster())
-            return card.staffData.position.Equals(3);
+            return card.staffData.position.Equals((int)Staff.Position.Batter);
         return false;
     }
 
     public static bool IsNonAllRosterPitcher(StaffBase card)
     {
         if (!card.IsIncludeToRoster())
-            return card.staffData.position.Equals(2);
+            return card.staffData.position.Equals((int)Staff.Position.Pitcher);
         return false;
     }
 
@@ -273,23 +273,23 @@ public class StaffBaseList
 
     public static bool IsNonRosterManager(StaffBase card)
     {
-        return card.staffData.position.Equals(1);
+        return card.staffData.position.Equals((int)Staff.Position.Manager);
     }
 
     public static bool IsNonRosterCoach(StaffBase card)
     {
-        if (!card.staffData.position.Equals(3))
-            return card.staffData.position.Equals(2);
+        if (!card.staffData.position.Equals((int)Staff.Position.Batter))
+            return card.staffData.position.Equals((int)Staff.Position.Pitcher);
         return true;
     }
 
     public static bool IsNonRosterBatter(StaffBase card)
     {
-        return card.staffData.position.Equals(3);
+        return card.staffData.position.Equals((int)Staff.Position.Batter);
     }
 
     public static bool IsNonRosterPitcher(StaffBase card)
     {
-        return card.staffData.position.Equals(2);
+        return card.staffData.position.Equals((int)Staff.Position.Pitcher);
     }
 }
