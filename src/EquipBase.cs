@@ -107,9 +107,9 @@ public class EquipBase
   /// </summary>
   public static int CompareHigh(EquipBase left, EquipBase right)
   {
-    int num = EquipBase.CompareGrade(left, right);
-    if (num != 0)
-      return num;
+    int grade = EquipBase.CompareGrade(left, right);
+    if (grade != 0)
+      return grade;
     int equipType = EquipBase.CompareEquipType(left, right);
     if (equipType != 0)
       return equipType;
@@ -122,9 +122,9 @@ public class EquipBase
   /// </summary>
   public static int CompareLow(EquipBase left, EquipBase right)
   {
-    int equipBase = EquipBase.CompareGrade(right, left);
-    if (equipBase != 0)
-      return equipBase;
+    int grade = EquipBase.CompareGrade(right, left);
+    if (grade != 0)
+      return grade;
     int equipType = EquipBase.CompareEquipType(left, right);
     if (equipType != 0)
       return equipType;
