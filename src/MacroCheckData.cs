@@ -93,12 +93,12 @@ public class MacroCheckData
 		{
 			int random = UnityEngine.Random.Range(0, listPrevName.Count);
 			string str = listPrevName[random];
-			int num = listPrevNo[random];
+			int no = listPrevNo[random];
 			listSelectName.Add(str);
-			listSelectNo.Add(num);
+			listSelectNo.Add(no);
 
 			listPrevName.Remove(str);
-			listPrevNo.Remove(num);
+			listPrevNo.Remove(no);
 		}
 	}
 
