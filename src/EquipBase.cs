@@ -46,7 +46,7 @@ public class EquipBase
   /// <summary>
   /// Gives a fill ratio from 0 to 1, for example 40 / 80 = 0.5.
   /// </summary>
-  public float expAmount => 0 >= this.exp || this.partsData == null ? 0.0f : (float) this.exp / (float) this.partsData.maxExpPoint;
+  public float expAmount => 0 >= this.exp || this.partsData == null ? 0.0f : (float) this.exp / this.partsData.maxExpPoint;
   public int expPrecent => this.GetExpPercent(this.expAmount);
   public byte transcend { get; set; }
   /// <summary>
