@@ -71,7 +71,7 @@ public class ClubAuthorityTBL : Singleton<ClubAuthorityTBL>, ITable
             // read 1 0 0 0 0 0 0 0 0 0 gives authority[0] true and the rest false.
             data.authority = new bool[10];
             for (; count < data.authority.Length; ++count)
-                data.authority[count] = false == (0 >= int.Parse(words[count + 4])) ? true : false;
+                data.authority[count] = 0 < int.Parse(words[count + 4]);
 
             // A repeated uID makes Dictionary.Add throw, so uIDs must be unique in the file.
             dicData.Add(data.uID, data);
