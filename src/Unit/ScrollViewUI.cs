@@ -106,8 +106,8 @@ namespace Unit
 
 		public T AddItem<T>() where T : MonoBehaviour
 		{
-			GameObject gameObject = AddItem();
-			return (!(gameObject != null)) ? null : gameObject.GetComponent<T>();
+			GameObject item = AddItem();
+			return (!(item != null)) ? null : item.GetComponent<T>();
 		}
 
 		public GameObject AddItem()
@@ -119,21 +119,21 @@ namespace Unit
 					return null;
 				}
 				MakeGameObjectPool();
-				GameObject gameObject = goPool.AddChild(gridObject);
-				if (gameObject != null)
+				GameObject item = goPool.AddChild(gridObject);
+				if (item != null)
 				{
-					Transform transform = gameObject.transform;
-					transform.parent = transRoot;
-					transform.localPosition = Vector3.zero;
-					transform.localRotation = Quaternion.identity;
-					transform.localScale = Vector3.one;
-					gameObject.layer = base.gameObject.layer;
-					list.Add(gameObject);
+					Transform itemTransform = item.transform;
+					itemTransform.parent = transRoot;
+					itemTransform.localPosition = Vector3.zero;
+					itemTransform.localRotation = Quaternion.identity;
+					itemTransform.localScale = Vector3.one;
+					item.layer = base.gameObject.layer;
+					list.Add(item);
 					if (uiGrid != null)
 					{
 						uiGrid.repositionNow = true;
 					}
-					return gameObject;
+					return item;
 				}
 			}
 			return null;
@@ -154,17 +154,17 @@ namespace Unit
 			{
 				return;
 			}
-			int num = 0;
+			int index = 0;
 			Transform t;
 			while (true)
 			{
-				if (num < transRoot.childCount)
+				if (index < transRoot.childCount)
 				{
-					t = transRoot.GetChild(num);
-					T component2 = t.GetComponent<T>();
-					if (!component2.Equals(component))
+					t = transRoot.GetChild(index);
+					T childComponent = t.GetComponent<T>();
+					if (!childComponent.Equals(component))
 					{
-						num++;
+						index++;
 						continue;
 					}
 					break;
@@ -198,8 +198,8 @@ namespace Unit
 
 		public T FindItem<T>(int idx) where T : MonoBehaviour
 		{
-			GameObject gameObject = FindItem(idx);
-			return (!(gameObject != null)) ? null : gameObject.GetComponent<T>();
+			GameObject item = FindItem(idx);
+			return (!(item != null)) ? null : item.GetComponent<T>();
 		}
 
 		public GameObject FindItem(int idx)
@@ -288,11 +288,11 @@ namespace Unit
 		{
 			// cellWidth is truncated before multiplying: a width of 100.5 with 4 items gives 400.
 			// Only the horizontal extent is compared.
-			int num = (int)grid.cellWidth * Count;
+			int contentWidth = (int)grid.cellWidth * Count;
 			Vector2 viewSize = scrollView.panel.GetViewSize();
 			// When every item fits inside the view, the list is centred and dragging is turned
 			// off.
-			if (viewSize.x > (float)num)
+			if (viewSize.x > (float)contentWidth)
 			{
 				SortingScroll(bDragFit: true, UIWidget.Pivot.Center);
 			}
@@ -329,14 +329,14 @@ namespace Unit
 		{
 			// Vertical wrap indices are negative, so the absolute value maps both arrangements
 			// onto the same 0-based row number.
-			int num = Mathf.Abs(realIndex);
+			int row = Mathf.Abs(realIndex);
 			if (onWrapUpdate != null)
 			{
-				onWrapUpdate(go, wrapIndex, num);
+				onWrapUpdate(go, wrapIndex, row);
 			}
 			// Fires when the last row is initialised, and again each time it scrolls back into
 			// view. It never fires when wrapLength is 0.
-			if (0 < wrapLength && wrapLength <= num && onWrapFinish != null)
+			if (0 < wrapLength && wrapLength <= row && onWrapFinish != null)
 			{
 				onWrapFinish();
 			}
