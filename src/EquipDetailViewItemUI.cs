@@ -78,7 +78,7 @@ public class EquipDetailViewItemUI : UIBase
 		private void SetEquipStat(EquipBase _eqBase)
 		{
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-			int num = 0;
+			int statLines = 0;
 			AddStatData[] addStat = _eqBase.equipData.addStat;
 			int i = 0;
 			while (i < addStat.Length)
@@ -91,7 +91,7 @@ public class EquipDetailViewItemUI : UIBase
 				{
 					break;
 				}
-				if (0 < num)
+				if (0 < statLines)
 				{
 					stringBuilder.Append("\n");
 				}
@@ -100,7 +100,7 @@ public class EquipDetailViewItemUI : UIBase
 					Manage.Utility.GetAddStatName(addStatData.statType),
 					addStatData.statValue
 				}));
-				num++;
+				statLines++;
 				i++;
 			}
 			UIUtil.SetLabel(this.label_EquipStat, stringBuilder.ToString(), null);
@@ -118,28 +118,28 @@ public class EquipDetailViewItemUI : UIBase
 
 		private void SetExpPrecent(EquipBase _eqBase)
 		{
-			string text = Manage.Utility.GetStringFormat(932130, new object[]
+			string percentText = Manage.Utility.GetStringFormat(932130, new object[]
 			{
 				_eqBase.expPrecent
 			});
-			UIUtil.SetLabel(this.label_ExpPercent, text, null);
+			UIUtil.SetLabel(this.label_ExpPercent, percentText, null);
 		}
 
 		private void SetExpPoint(EquipBase _eqBase)
 		{
 			// Shows the current exp against the part's maximum exp.
-			string text = Manage.Utility.GetStringFormat(932129, new object[]
+			string pointText = Manage.Utility.GetStringFormat(932129, new object[]
 			{
 				_eqBase.exp,
 				_eqBase.partsData.maxExpPoint
 			});
-			UIUtil.SetLabel(this.label_ExpPoint, text, null);
+			UIUtil.SetLabel(this.label_ExpPoint, pointText, null);
 		}
 
 		private void SetSrcCount(EquipBase _eqBase)
 		{
 			UIUtil.SetLabel(this.label_srcDesc, 932102, null);
-			System.Collections.Generic.List<EquipBase> list = new System.Collections.Generic.List<EquipBase>();
+			System.Collections.Generic.List<EquipBase> materials = new System.Collections.Generic.List<EquipBase>();
 			System.Collections.Generic.List<EquipBase> noneEquips = Singleton<EquipManager>.Inst.GetNoneEquips();
 			// Counts unequipped items that pass the filter for this item's type, as candidate
 			// materials.
@@ -150,18 +150,18 @@ public class EquipDetailViewItemUI : UIBase
 				TeamManage.Equip.EquipFilterType filterTypeByEquipType = Equip.Utility.GetFilterTypeByEquipType(_eqBase.enum_EquipType);
 				if (Equip.Utility.IsFilter(filterTypeByEquipType, current))
 				{
-					list.Add(current);
+					materials.Add(current);
 				}
 			}
-			if (null != list)
+			if (null != materials)
 			{
 				// With one or more matches the formatted count is shown. With none, a fixed
 				// message is shown instead.
-				if (0 < list.Count)
+				if (0 < materials.Count)
 				{
 					UIUtil.SetLabel(this.label_SrcCount, Manage.Utility.GetStringFormat(932101, new object[]
 					{
-						Manage.Utility.GetMoneyText(list.Count)
+						Manage.Utility.GetMoneyText(materials.Count)
 					}), null);
 				}
 				else
@@ -241,7 +241,7 @@ public class EquipDetailViewItemUI : UIBase
 		private void SetEquipStat(EquipBase _eqBase)
 		{
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-			int num = 0;
+			int statLines = 0;
 			AddStatData[] addStat = _eqBase.equipData.addStat;
 			int i = 0;
 			while (i < addStat.Length)
@@ -249,7 +249,7 @@ public class EquipDetailViewItemUI : UIBase
 				AddStatData addStatData = addStat[i];
 				if (0 < addStatData.statValue)
 				{
-					if (0 < num)
+					if (0 < statLines)
 					{
 						stringBuilder.Append("\n");
 					}
@@ -258,7 +258,7 @@ public class EquipDetailViewItemUI : UIBase
 						Manage.Utility.GetAddStatName(addStatData.statType),
 						addStatData.statValue
 					}));
-					num++;
+					statLines++;
 				}
 				i++;
 			}
@@ -275,18 +275,18 @@ public class EquipDetailViewItemUI : UIBase
 
 		private void SetExpPrecent(EquipBase _eqBase)
 		{
-			string text = string.Format(Module1.ke<string>(3671140758u), _eqBase.expPrecent);
-			UIUtil.SetLabel(this.label_ExpPercent, text, null);
+			string percentText = string.Format(Module1.ke<string>(3671140758u), _eqBase.expPrecent);
+			UIUtil.SetLabel(this.label_ExpPercent, percentText, null);
 		}
 
 		private void SetExpPoint(EquipBase _eqBase)
 		{
-			string text = Manage.Utility.GetStringFormat(932129, new object[]
+			string pointText = Manage.Utility.GetStringFormat(932129, new object[]
 			{
 				_eqBase.exp,
 				_eqBase.partsData.maxExpPoint
 			});
-			UIUtil.SetLabel(this.label_ExpPoint, text, null);
+			UIUtil.SetLabel(this.label_ExpPoint, pointText, null);
 		}
 
 		private void SetSrcCount(EquipBase _eqBase)
@@ -294,9 +294,9 @@ public class EquipDetailViewItemUI : UIBase
 			UIUtil.SetLabel(this.label_srcDesc, 932136, null);
 			// Both the label text and its color follow the same transcend check, with the Warning
 			// color when transcend is not possible.
-			bool flag = Equip.Utility.IsPossibleTranscend(_eqBase.grade, _eqBase.equipType);
-			UIUtil.SetLabel(this.label_SrcCount, (!flag) ? 932138 : 932137, null);
-			UIUtil.SetColor(this.label_SrcCount, (!flag) ? ContentsColorTBL.GetColor(ContentsColor.Warning) : ContentsColorTBL.GetColor(ContentsColor.Normal));
+			bool canTranscend = Equip.Utility.IsPossibleTranscend(_eqBase.grade, _eqBase.equipType);
+			UIUtil.SetLabel(this.label_SrcCount, (!canTranscend) ? 932138 : 932137, null);
+			UIUtil.SetColor(this.label_SrcCount, (!canTranscend) ? ContentsColorTBL.GetColor(ContentsColor.Warning) : ContentsColorTBL.GetColor(ContentsColor.Normal));
 		}
 	}
 
@@ -389,7 +389,7 @@ public class EquipDetailViewItemUI : UIBase
 		private void SetEquipStat(EquipBase _eqBase)
 		{
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-			int num = 0;
+			int statLines = 0;
 			AddStatData[] addStat = _eqBase.equipData.addStat;
 			int i = 0;
 			while (i < addStat.Length)
@@ -397,7 +397,7 @@ public class EquipDetailViewItemUI : UIBase
 				AddStatData addStatData = addStat[i];
 				if (0 < addStatData.statValue)
 				{
-					if (0 < num)
+					if (0 < statLines)
 					{
 						stringBuilder.Append("\n");
 					}
@@ -406,7 +406,7 @@ public class EquipDetailViewItemUI : UIBase
 						Manage.Utility.GetAddStatName(addStatData.statType),
 						addStatData.statValue
 					}));
-					num++;
+					statLines++;
 				}
 				i++;
 			}
@@ -523,9 +523,9 @@ public class EquipDetailViewItemUI : UIBase
 				return;
 			}
 			// The row is shown only when a tier exists at this view's index.
-			bool flag = _eqSet.setDatas != null && (int)this.enum_SetType < _eqSet.setDatas.Count;
-			UIUtil.SetActive(this.goRootStat1, flag);
-			if (flag)
+			bool hasTier = _eqSet.setDatas != null && (int)this.enum_SetType < _eqSet.setDatas.Count;
+			UIUtil.SetActive(this.goRootStat1, hasTier);
+			if (hasTier)
 			{
 				EquipSetUnit equipSetUnit = _eqSet.setDatas[(int)this.enum_SetType];
 				UIUtil.SetLabel(this.label_Stat1, Manage.Utility.GetStringFormat(932127, new object[]
