@@ -47,16 +47,16 @@ public class MatchMinimapUI : UIBase, Match.IGameStateUI
 		{
 			return;
 		}
-		UnityEngine.Vector3[] array = new UnityEngine.Vector3[4];
-		for (int num = 0; num < array.Length; num++)
+		UnityEngine.Vector3[] basePositions = new UnityEngine.Vector3[4];
+		for (int i = 0; i < basePositions.Length; i++)
 		{
-			array[num] = Match.Utility.GetBasePos((Match.BaseType)num);
+			basePositions[i] = Match.Utility.GetBasePos((Match.BaseType)i);
 		}
 		// Stadium span comes from the bases: width from base 0 to base 2 on x, depth from base 1
 		// to base 3 on z.
-		float x = array[0].x - array[2].x;
-		float z = array[1].z - array[3].z;
-		stadiumSize = new UnityEngine.Vector2(x, z);
+		float width = basePositions[0].x - basePositions[2].x;
+		float depth = basePositions[1].z - basePositions[3].z;
+		stadiumSize = new UnityEngine.Vector2(width, depth);
 		// Without the widget, minimapSize stays zero, so every marker lands at the minimap origin.
 		if (widget_Minimap != null)
 		{
