@@ -89,17 +89,10 @@ public class MatchMinimapUI : UIBase, Match.IGameStateUI
 			{
 				item_MinimapItem[nBase].SetActive(true);
 				UnityEngine.Vector3 footStepPos = runner.GetFootStepPos();
-				UnityEngine.Vector2 vector = minimapSize;
-				float x = vector.x;
-				UnityEngine.Vector2 vector2 = stadiumSize;
 				// World x and z scale by minimap size over stadium span. For example, width 200
 				// over span 40 gives 5, so foot x 4 lands at 20.
-				float x2 = x / vector2.x;
-				float z = footStepPos.z;
-				UnityEngine.Vector2 vector3 = minimapSize;
-				float y = vector3.y;
-				UnityEngine.Vector2 vector4 = stadiumSize;
-				UnityEngine.Vector3 localPosition = new UnityEngine.Vector2(x2 * footStepPos.x, z * (y / vector4.y));
+				float scaleX = minimapSize.x / stadiumSize.x;
+				UnityEngine.Vector3 localPosition = new UnityEngine.Vector2(scaleX * footStepPos.x, footStepPos.z * (minimapSize.y / stadiumSize.y));
 				item_MinimapItem[nBase].transform.localPosition = localPosition;
 				// The speed label is optional per slot; a shorter label array just skips it.
 				if (nBase < label_Speed.Length && label_Speed[nBase] != null)
