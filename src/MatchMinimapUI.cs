@@ -61,7 +61,7 @@ public class MatchMinimapUI : UIBase, Match.IGameStateUI
 		if (widget_Minimap != null)
 		{
 			minimapHB = widget_Minimap.transform.localPosition;
-			minimapSize = new UnityEngine.Vector2((float)widget_Minimap.width, (float)widget_Minimap.height);
+			minimapSize = new UnityEngine.Vector2(widget_Minimap.width, widget_Minimap.height);
 		}
 		isInit = true;
 	}
@@ -127,7 +127,7 @@ public class MatchMinimapUI : UIBase, Match.IGameStateUI
 		{
 			return false;
 		}
-		// Runners who are out or have scored, and those with runState 0, are hidden.
+		// Runners who are out or have scored, and those with runState None, are hidden.
 		if (runner.aiAttack.isOut)
 		{
 			return false;
@@ -136,7 +136,7 @@ public class MatchMinimapUI : UIBase, Match.IGameStateUI
 		{
 			return false;
 		}
-		if ((int)runner.runState == 0)
+		if (runner.runState == E_RUN_STATE.None)
 		{
 			return false;
 		}
