@@ -51,23 +51,13 @@ public class StaffInfoBoxUI : UIBase
 
 		if (roster == null)
 		{
-			UILabel uiLabel = label_Count;
-			string @string = Manage.Utility.GetString(941105);
-			int num = 0;
-			string arg = num.ToString();
-			num = 0;
-			UIUtil.SetLabel(uiLabel, string.Format(@string, arg, num.ToString()));
+			UIUtil.SetLabel(label_Count, string.Format(Manage.Utility.GetString(941105), 0.ToString(), 0.ToString()));
 		}
 		else
 		{
-			UILabel uiLabel2 = label_Count;
-			string string2 = Manage.Utility.GetString(941105);
-			int num = roster.GetSamePlayStyleCount(staff.staffStyle, setInfo.isDH);
-			string arg2 = num.ToString();
 			// The limit shown is one less than the roster's maximum count; for a maximum of 26 the
 			// label reads "n / 25".
-			num = roster.GetMaxCount() - 1;
-			UIUtil.SetLabel(uiLabel2, string.Format(string2, arg2, num.ToString()));
+			UIUtil.SetLabel(label_Count, string.Format(Manage.Utility.GetString(941105), roster.GetSamePlayStyleCount(staff.staffStyle, setInfo.isDH).ToString(), (roster.GetMaxCount() - 1).ToString()));
 		}
 	}
 
