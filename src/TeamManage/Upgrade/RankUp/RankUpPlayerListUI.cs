@@ -76,13 +76,13 @@ namespace TeamManage.Upgrade.RankUp
                     continue;
 
                 arrContainerItem[i].gameObject.name = Module1.ki<string>(1329686506u) + i + Module1.kh<string>(4193792969u);
-                Transform transform = arrContainerItem[i].transform;
+                Transform rowTransform = arrContainerItem[i].transform;
                 // Parent under the grid with an identity local transform and the panel's layer, so
                 // the row renders and lays out with the rest of the grid.
-                transform.parent = uiGrid.transform;
-                transform.localPosition = Vector3.zero;
-                transform.localRotation = Quaternion.identity;
-                transform.localScale = Vector3.one;
+                rowTransform.parent = uiGrid.transform;
+                rowTransform.localPosition = Vector3.zero;
+                rowTransform.localRotation = Quaternion.identity;
+                rowTransform.localScale = Vector3.one;
                 arrContainerItem[i].gameObject.layer = gameObject.layer;
             }
 
@@ -98,17 +98,17 @@ namespace TeamManage.Upgrade.RankUp
 
             for (int i = 0; i < menuSort.count; i++)
             {
-                PlayerListMenuItem playerListMenuItem2 = menuSort.Get<PlayerListMenuItem>(i);
+                PlayerListMenuItem sortItem = menuSort.Get<PlayerListMenuItem>(i);
                 // Sort entries use their menu position as the type index. The first entry is
                 // selected by default.
-                playerListMenuItem2.Initialize(PlayerListMenuItem.Type.Sort, i, i == 0);
-                playerListMenuItem2.onClick = OnSelectMenuItem;
+                sortItem.Initialize(PlayerListMenuItem.Type.Sort, i, i == 0);
+                sortItem.onClick = OnSelectMenuItem;
             }
 
-            PlayerListMenuItem playerListMenuItem = menuSort.Get<PlayerListMenuItem>(0);
-            playerListMenuItem.SetLabel(925601);
+            PlayerListMenuItem firstSortItem = menuSort.Get<PlayerListMenuItem>(0);
+            firstSortItem.SetLabel(925601);
             // The title copies the label text, so it must be read after SetLabel.
-            UIUtil.SetLabel(sortTitle, playerListMenuItem.text);
+            UIUtil.SetLabel(sortTitle, firstSortItem.text);
 
             menuSort.Get<PlayerListMenuItem>(1).SetLabel(925602);
             menuSort.Get<PlayerListMenuItem>(2).SetLabel(925518);
@@ -121,17 +121,17 @@ namespace TeamManage.Upgrade.RankUp
 
             for (int j = 0; j < menuCategory.count; j++)
             {
-                PlayerListMenuItem playerListMenuItem4 = menuCategory.Get<PlayerListMenuItem>(j);
+                PlayerListMenuItem categoryItem = menuCategory.Get<PlayerListMenuItem>(j);
                 // Category entries take type indices from 1 upward, not from 0. Index 1 is
                 // selected by default, and the category property casts this index directly.
-                playerListMenuItem4.Initialize(PlayerListMenuItem.Type.Category, 1 + j, j + 1 == 1);
-                playerListMenuItem4.onClick = OnSelectMenuItem;
+                categoryItem.Initialize(PlayerListMenuItem.Type.Category, 1 + j, j + 1 == 1);
+                categoryItem.onClick = OnSelectMenuItem;
             }
 
-            PlayerListMenuItem playerListMenuItem3 = menuCategory.Get<PlayerListMenuItem>(0);
-            curItem = playerListMenuItem3;
-            playerListMenuItem3.SetLabel(925801);
-            UIUtil.SetLabel(categoryTitle, playerListMenuItem3.text);
+            PlayerListMenuItem firstCategoryItem = menuCategory.Get<PlayerListMenuItem>(0);
+            curItem = firstCategoryItem;
+            firstCategoryItem.SetLabel(925801);
+            UIUtil.SetLabel(categoryTitle, firstCategoryItem.text);
 
             menuCategory.Get<PlayerListMenuItem>(1).SetLabel(925802);
             menuCategory.Get<PlayerListMenuItem>(2).SetLabel(925803);
@@ -217,18 +217,18 @@ namespace TeamManage.Upgrade.RankUp
             {
                 // count is the number of rows, not cards. An empty list still gets one row index,
                 // 0.
-                int num = Mathf.Max(0, count - 1);
+                int lastRow = Mathf.Max(0, count - 1);
 
                 if (uiGrid.arrangement == UIGrid.Arrangement.Horizontal)
                 {
                     uiWrapContent.minIndex = 0;
-                    uiWrapContent.maxIndex = num;
+                    uiWrapContent.maxIndex = lastRow;
                 }
                 else if (uiGrid.arrangement == UIGrid.Arrangement.Vertical)
                 {
-                    // Vertical wrap content counts rows downward, so the range runs from -num to
+                    // Vertical wrap content counts rows downward, so the range runs from -lastRow to
                     // 0. With count = 5, the indices run from -4 to 0.
-                    uiWrapContent.minIndex = -num;
+                    uiWrapContent.minIndex = -lastRow;
                     uiWrapContent.maxIndex = 0;
                 }
 
