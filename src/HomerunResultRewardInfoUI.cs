@@ -81,8 +81,8 @@ public class HomerunResultRewardInfoUI : UIBase
 
 		private void SetBonusRewardInfo(ItemUnitEx itemInfo)
 		{
-			bool flag = false;
-			string text = string.Empty;
+			bool baseEntrySeen = false;
+			string bonusText = string.Empty;
 			RewardInfo rewardInfo = Singleton<HomerunManager>.Inst.GetRewardInfo();
 
 			if (rewardInfo != null)
@@ -96,37 +96,37 @@ public class HomerunResultRewardInfoUI : UIBase
 					// listed in full.
 					if (itemInfo.itemID == rewardItem.itemID)
 					{
-						if (flag)
+						if (baseEntrySeen)
 						{
-							text = this.GetBounsRewardText(rewardItem, text);
+							bonusText = this.GetBounsRewardText(rewardItem, bonusText);
 						}
 						else
 						{
-							flag = true;
+							baseEntrySeen = true;
 							long itemCount = rewardItem.itemCount;
 							itemCount -= itemInfo.itemCount;
 							if (itemCount > 0L)
 							{
 								ItemUnitEx bonusItem = new ItemUnitEx(rewardItem.itemID, itemCount);
-								text = this.GetBounsRewardText(bonusItem, text);
+								bonusText = this.GetBounsRewardText(bonusItem, bonusText);
 							}
 						}
 					}
 					else
 					{
-						text = this.GetBounsRewardText(rewardItem, text);
+						bonusText = this.GetBounsRewardText(rewardItem, bonusText);
 					}
 				}
 
 				// When nothing was listed, the no-reward text is shown instead. If rewardInfo is
 				// null, the label is set empty.
-				if (text.Equals(string.Empty))
+				if (bonusText.Equals(string.Empty))
 				{
-					text = this.GetRewardText(null, 0L);
+					bonusText = this.GetRewardText(null, 0L);
 				}
 			}
 
-			UIUtil.SetLabel(this.label_BonusReward, text, null);
+			UIUtil.SetLabel(this.label_BonusReward, bonusText, null);
 		}
 
 		/// <summary>
@@ -195,19 +195,19 @@ public class HomerunResultRewardInfoUI : UIBase
 				return -1L;
 			}
 
-			long num = 0L;
+			long adjustedCount = 0L;
 			if (Club.Utility.IsUseBuff(ClubBuffType.Homerun_RewardGold))
 			{
 				long baseCount = itemInfo.itemCount;
 				long buffCount = Club.Utility.CalcBuff_Discount(baseCount, ClubBuffType.Homerun_RewardGold);
 				// The buff amount is added on top of the base count, not used in place of it.
-				num = baseCount + buffCount;
+				adjustedCount = baseCount + buffCount;
 			}
 			else
 			{
-				num = itemInfo.itemCount;
+				adjustedCount = itemInfo.itemCount;
 			}
-			return num;
+			return adjustedCount;
 		}
 
 	#endregion
