@@ -85,13 +85,13 @@ public class SeasonMainBatterRecordUI : SeasonPlayerRecordListGroupUI
 			// again.
 			batterRecordRanking.Reverse();
 		}
-		int num = 0;
+		int row = 0;
 		foreach (BatterRecord batterRecord in batterRecordRanking)
 		{
 			bool isUserTeam = this.seasonMgr.IsUserTeam(batterRecord.teamID);
 			// The row index is the position in the displayed list, after any reversal.
-			this.ApplyRecord(num, batterRecord, false, isUserTeam);
-			num++;
+			this.ApplyRecord(row, batterRecord, false, isUserTeam);
+			row++;
 		}
 		this.RefreshUI();
 	}
