@@ -53,14 +53,14 @@ public class SeasonMainMissionListUI : UIBase
 
 	private void AddItem(Season.MissionInfo missionInfo)
 	{
-		GameObject gameObject = this.pool_ListItem.AddChild(this.uiGrid.gameObject);
-		if (gameObject != null)
+		GameObject itemObject = this.pool_ListItem.AddChild(this.uiGrid.gameObject);
+		if (itemObject != null)
 		{
-			SeasonMissionListItem component = gameObject.GetComponent<SeasonMissionListItem>();
-			if (component != null)
+			SeasonMissionListItem item = itemObject.GetComponent<SeasonMissionListItem>();
+			if (item != null)
 			{
-				component.Apply(missionInfo);
-				component.onClickSeasonMission = new dgOnUIEventArg1(this.OnClickSelectMission);
+				item.Apply(missionInfo);
+				item.onClickSeasonMission = new dgOnUIEventArg1(this.OnClickSelectMission);
 			}
 		}
 	}
@@ -81,16 +81,16 @@ public class SeasonMainMissionListUI : UIBase
 
 	private void RefreshMissionItems(int selectedMissionID)
 	{
-		int num = this.uiGrid.transform.childCount;
-		for (int i = 0; i < num; i++)
+		int childCount = this.uiGrid.transform.childCount;
+		for (int i = 0; i < childCount; i++)
 		{
-			SeasonMissionListItem component = this.uiGrid.GetChild(i).GetComponent<SeasonMissionListItem>();
+			SeasonMissionListItem item = this.uiGrid.GetChild(i).GetComponent<SeasonMissionListItem>();
 			bool refresh = false;
-			if (component.SEASON_MISSON_UID == selectedMissionID)
+			if (item.SEASON_MISSON_UID == selectedMissionID)
 			{
 				refresh = true;
 			}
-			component.RefreshSelectMark(refresh);
+			item.RefreshSelectMark(refresh);
 		}
 	}
 
