@@ -84,10 +84,10 @@ public class MatchResultClubWarToolTipUI : UIBase
 
         // Entry n fills serialized row n, so the point list must not hold more entries than
         // lstClubWarRecord has rows; null entries leave their row unchanged.
-        int num = 0;
-        foreach (ClubBattleClassPointInfo data2 in pointList.lstData)
+        int row = 0;
+        foreach (ClubBattleClassPointInfo pointInfo in pointList.lstData)
         {
-            ApplyInfo(num++, data2);
+            ApplyInfo(row++, pointInfo);
         }
 
         SetActiveInfo(isActive);
