@@ -133,11 +133,11 @@ public class MatchOffenceLineupUI : UIBase, Match.IGameStateUI
 		{
 			return;
 		}
-		TeamAbilityData data2 = TeamAbilityTBL.GetData(this.team.teamInfo.teamAbilityIDs[3]);
-		TeamAbilityData teamAbilityData = TeamAbilityTBL.GetData(this.team.teamInfo.teamAbilityIDs[4]);
-		this.unit_TeamAbility[this.unit_TeamAbility.Length - 1].Apply(data2, teamAbilityData);
+		TeamAbilityData fourthAbility = TeamAbilityTBL.GetData(this.team.teamInfo.teamAbilityIDs[3]);
+		TeamAbilityData fifthAbility = TeamAbilityTBL.GetData(this.team.teamInfo.teamAbilityIDs[4]);
+		this.unit_TeamAbility[this.unit_TeamAbility.Length - 1].Apply(fourthAbility, fifthAbility);
 		// The team icon is shown only when the ability is in the AI list.
-		if (data2 != null && TeamAbilityTBL.IsInAIList(data2.teamAbilityID))
+		if (fourthAbility != null && TeamAbilityTBL.IsInAIList(fourthAbility.teamAbilityID))
 		{
 			this.unit_TeamAbility[this.unit_TeamAbility.Length - 1].SetTeamIcon(this.team.teamInfo.teamNo);
 		}
@@ -150,22 +150,22 @@ public class MatchOffenceLineupUI : UIBase, Match.IGameStateUI
 		// card is hidden and the empty label shown instead.
 		for (int i = 0; i < this.go_Staffs.Length; i++)
 		{
-			StaffBase staffBase = null;
+			StaffBase slotStaff = null;
 			if (staffs != null)
 			{
 				for (int j = 0; j < staffs.Length; j++)
 				{
-					StaffBase staffBase2 = staffs[j];
-					if (staffBase2 != null && (int)staffBase2.staffPosition == i + 1)
+					StaffBase candidate = staffs[j];
+					if (candidate != null && (int)candidate.staffPosition == i + 1)
 					{
-						staffBase = staffBase2;
+						slotStaff = candidate;
 						break;
 					}
 				}
 			}
-			this.staffCards[i].Apply(staffBase);
-			UIUtil.SetActive(this.staffCards[i], staffBase != null);
-			UIUtil.SetActive(this.label_Empty[i], staffBase == null);
+			this.staffCards[i].Apply(slotStaff);
+			UIUtil.SetActive(this.staffCards[i], slotStaff != null);
+			UIUtil.SetActive(this.label_Empty[i], slotStaff == null);
 		}
 	}
 
@@ -235,11 +235,11 @@ public class MatchOffenceLineupUI : UIBase, Match.IGameStateUI
 
 	public void SetActive(Match.StateType state)
 	{
-		bool flag = false;
+		bool active = false;
 		if (state == Match.StateType.AttackLineupInfo)
 		{
-			flag = true;
+			active = true;
 		}
-		base.SetActive(flag);
+		base.SetActive(active);
 	}
 }
