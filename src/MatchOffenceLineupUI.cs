@@ -208,10 +208,8 @@ public class MatchOffenceLineupUI : UIBase, Match.IGameStateUI
 			this.frontCard.Apply(this.item_lineupPlayers[this.selectedIDx].player);
 			this.frontCard.SetConditionActive(true);
 		}
-		int num = this.selectedIDx;
-		this.selectedIDx = num + 1;
-		string methodName = "OnClickDecide";
-		base.Invoke(methodName, 1f);
+		this.selectedIDx++;
+		base.Invoke("OnClickDecide", 1f);
 	}
 
 	public void OnEnter(Match.StateType state)
