@@ -564,10 +564,10 @@ public class MatchGameMenuUI : UIBase, Match.IGameStateUI
 
 	private string GetCameraNO()
 	{
-		int num = gameMgr.gameCamera.curCameraNO + 1;
+		int cameraNumber = gameMgr.gameCamera.curCameraNO + 1;
 		// curCameraNO is zero-based, so 0 shows "1" and 9 shows "10"; 10 or higher gives 11 or
 		// more and shows localized text 910082 instead of a number.
-		return num < 11 ? num.ToString() : Manage.Utility.GetString(910082);
+		return cameraNumber < 11 ? cameraNumber.ToString() : Manage.Utility.GetString(910082);
 	}
 	#endregion
 
