@@ -127,9 +127,9 @@ public class MatchGameMenuUI : UIBase, Match.IGameStateUI
 			ButtonItem.Refresh(parents.item_Time, true, false);
 			
 			ButtonItem.SetDesc(parents.item_ChangeCamera, parents.camNO);
-			// The camera button shows only while the phase's numeric value is 9 to 12 inclusive,
-			// so reordering Match.StateType changes which phases show it.
-			ButtonItem.SetActive(parents.item_ChangeCamera, (int)state >= 9 && (int)state <= 12);
+			// The camera button shows only from PitchAndSteal through Throw (values 9 to 12), so
+			// reordering Match.StateType changes which phases show it.
+			ButtonItem.SetActive(parents.item_ChangeCamera, state >= Match.StateType.PitchAndSteal && state <= Match.StateType.Throw);
 			
 			parents.Reposition();
 		}
@@ -170,7 +170,7 @@ public class MatchGameMenuUI : UIBase, Match.IGameStateUI
 			ButtonItem.Refresh(parents.item_Time, true, false);
 			
 			ButtonItem.SetDesc(parents.item_ChangeCamera, parents.camNO);
-			ButtonItem.SetActive(parents.item_ChangeCamera, (int)state >= 9 && (int)state <= 12);
+			ButtonItem.SetActive(parents.item_ChangeCamera, state >= Match.StateType.PitchAndSteal && state <= Match.StateType.Throw);
 			
 			parents.Reposition();
 		}
@@ -241,7 +241,7 @@ public class MatchGameMenuUI : UIBase, Match.IGameStateUI
 			
 			ButtonItem.SetDesc(parents.item_ChangeCamera, parents.camNO);
 			ButtonItem.SetDesc(parents.item_ChangePlayer, string.Format("IDS_MATCH_CHANGEPLAYER", parents.pauseCount, parents.maxPauseCount));
-			ButtonItem.SetActive(parents.item_ChangeCamera, (int)state >= 9 && (int)state <= 12);
+			ButtonItem.SetActive(parents.item_ChangeCamera, state >= Match.StateType.PitchAndSteal && state <= Match.StateType.Throw);
 			// Shown only while substitutions remain (pauseCount above zero) and only during
 			// PitchAndSteal.
 			ButtonItem.SetActive(parents.item_ChangePlayer, parents.pauseCount > 0 && state == Match.StateType.PitchAndSteal);
@@ -281,7 +281,7 @@ public class MatchGameMenuUI : UIBase, Match.IGameStateUI
 			ButtonItem.Refresh(parents.item_ChangePlayer, true, false);
 			
 			ButtonItem.SetDesc(parents.item_ChangeCamera, parents.camNO);
-			ButtonItem.SetActive(parents.item_ChangeCamera, (int)state >= 9 && (int)state <= 12);
+			ButtonItem.SetActive(parents.item_ChangeCamera, state >= Match.StateType.PitchAndSteal && state <= Match.StateType.Throw);
 			ButtonItem.SetActive(parents.item_ChangePlayer, false);
 
 			parents.Reposition();
@@ -380,7 +380,7 @@ public class MatchGameMenuUI : UIBase, Match.IGameStateUI
 			ButtonItem.Refresh(parents.item_Time, true, false);
 			
 			ButtonItem.SetDesc(parents.item_ChangeCamera, parents.camNO);
-			ButtonItem.SetActive(parents.item_ChangeCamera, (int)state >= 9 && (int)state <= 12);
+			ButtonItem.SetActive(parents.item_ChangeCamera, state >= Match.StateType.PitchAndSteal && state <= Match.StateType.Throw);
 			
 			parents.Reposition();
 		}
