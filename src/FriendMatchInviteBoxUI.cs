@@ -82,9 +82,7 @@ public class FriendMatchInviteBoxUI : UIBase
 			OnCancel();
 			return;
 		}
-		UILabel uILabel = label_timer;
-		int num = (int)InviteTime;
-		UIUtil.SetLabel(uILabel, num.ToString());
+		UIUtil.SetLabel(label_timer, ((int)InviteTime).ToString());
 		// The bar shows the remaining fraction, e.g. 15 s left gives 0.5.
 		slier_timer.value = InviteTime / 30f;
 	}
