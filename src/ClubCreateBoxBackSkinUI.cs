@@ -70,9 +70,9 @@ public class ClubCreateBoxBackSkinUI : UIBase, ClubCreateBoxUI.IState
 		unit_SkinList.RemoveAll();
 		// Table IDs are 1-based. With length 4, this looks up IDs 1 to 4. Missing entries are
 		// skipped.
-		for (int num = 0; num < Singleton<ClubEmblemBackSkinTBL>.Inst.length; num++)
+		for (int i = 0; i < Singleton<ClubEmblemBackSkinTBL>.Inst.length; i++)
 		{
-			EmblemBackSkinData data = ClubEmblemBackSkinTBL.GetData(num + 1);
+			EmblemBackSkinData data = ClubEmblemBackSkinTBL.GetData(i + 1);
 			if (data == null)
 			{
 				continue;
