@@ -292,7 +292,7 @@ namespace Unit
 			Vector2 viewSize = scrollView.panel.GetViewSize();
 			// When every item fits inside the view, the list is centred and dragging is turned
 			// off.
-			if (viewSize.x > (float)contentWidth)
+			if (viewSize.x > contentWidth)
 			{
 				SortingScroll(bDragFit: true, UIWidget.Pivot.Center);
 			}
