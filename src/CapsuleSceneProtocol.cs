@@ -88,7 +88,7 @@ public class CapsuleSceneProtocol : IProtocol
         int remainCoin;
         long remainCash;
 
-        Result result = GProtocol.OnSend_A_CAPSULEGACHA_TRIGGER(reader, out triggerResult, out remainQts, out remainCoin, out remainCash);
+        Result result = GProtocol.OnRecv_A_CAPSULEGACHA_TRIGGER(reader, out triggerResult, out remainQts, out remainCoin, out remainCash);
         if (!result.isOK || triggerResult == null)
         {
             scene.OnTriggerFail();

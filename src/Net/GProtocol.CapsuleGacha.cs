@@ -242,7 +242,7 @@ namespace Net
             return Result.OK;
         }
 
-        public static Result OnSend_A_CAPSULEGACHA_TRIGGER(PacketRead reader, out Capsule.CapsuleTriggerResult result, out int[] remainQts, out int remainCoin, out Int64 remainCash)
+        public static Result OnRecv_A_CAPSULEGACHA_TRIGGER(PacketRead reader, out Capsule.CapsuleTriggerResult result, out int[] remainQts, out int remainCoin, out Int64 remainCash)
         {
             Packet.Unlock(PROTOCOL_TYPE.R_CAPSULEGACHA_TRIGGER);
 
