@@ -127,19 +127,19 @@ public class AppMoveTBL : Singleton<AppMoveTBL>, ITable
 		{
 			return false;
 		}
-		string[] array;
+		string[] columns;
 		// Each row needs six numeric columns in this order. A short or non-numeric row throws
 		// instead of returning false.
-		while (tableReader.ReadLine(out array))
+		while (tableReader.ReadLine(out columns))
 		{
-			int num = 0;
+			int column = 0;
 			AppMoveData appMoveData = new AppMoveData();
-			appMoveData.uid = int.Parse(array[num++]);
-			appMoveData.linkType = int.Parse(array[num++]);
-			appMoveData.linkSubType = int.Parse(array[num++]);
-			appMoveData.sceneType = int.Parse(array[num++]);
-			appMoveData.sceneSubType = int.Parse(array[num++]);
-			appMoveData.moveType = byte.Parse(array[num++]);
+			appMoveData.uid = int.Parse(columns[column++]);
+			appMoveData.linkType = int.Parse(columns[column++]);
+			appMoveData.linkSubType = int.Parse(columns[column++]);
+			appMoveData.sceneType = int.Parse(columns[column++]);
+			appMoveData.sceneSubType = int.Parse(columns[column++]);
+			appMoveData.moveType = byte.Parse(columns[column++]);
 			this.lstData.Add(appMoveData);
 		}
 		tableReader.Close();
