@@ -257,12 +257,12 @@ namespace Net
         /// </summary>
         private static void OnRead_A_SEASON_ONGAME_P_LIST(PACKET reader, out List<xPlayerData> list)
         {
-            int i, j, num = reader.ReadByte();
+            int i, j, playerCount = reader.ReadByte();
 
-            list = new List<xPlayerData>(num);
+            list = new List<xPlayerData>(playerCount);
             xPlayerData temp;
 
-            for (i = 0; i < num; i++)
+            for (i = 0; i < playerCount; i++)
             {
                 temp = new xPlayerData();
 
@@ -297,7 +297,7 @@ namespace Net
         /// </summary>
         private static void OnRead_A_SEASON_ONGAME_P_STAT(PACKET reader, ref List<xPlayerData> list)
         {
-            int i, num = reader.ReadByte();
+            int i, statCount = reader.ReadByte();
             int statKey;
             int statValue;
             int playerID;
@@ -306,7 +306,7 @@ namespace Net
             xPlayerData hitter = null;
             List<xPlayerData>.Enumerator _enum;
 
-            for (i = 0; i < num; i++)
+            for (i = 0; i < statCount; i++)
             {
                 playerID = reader.ReadInt32();
                 statKey = reader.ReadByte();
