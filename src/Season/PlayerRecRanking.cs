@@ -103,11 +103,11 @@ namespace Season
 					{
 						continue;
 					}
-					using (List<BatterRecord>.Enumerator enumerator2 = team.recordInfo.batterRecords.GetEnumerator())
+					using (List<BatterRecord>.Enumerator recordEnumerator = team.recordInfo.batterRecords.GetEnumerator())
 					{
-						while (enumerator2.MoveNext())
+						while (recordEnumerator.MoveNext())
 						{
-							BatterRecord batterRecord = enumerator2.Current;
+							BatterRecord batterRecord = recordEnumerator.Current;
 							this.batterRecords.Add(batterRecord);
 						}
 					}
@@ -184,7 +184,7 @@ namespace Season
 			if (isRequireBats)
 			{
 				Team team = null;
-				float num = 3.1f;
+				float batsThreshold = 3.1f;
 				using (List<BatterRecord>.Enumerator enumerator = this.batterRecords.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
@@ -196,11 +196,11 @@ namespace Season
 							// The threshold scales with that team's games played, and the test
 							// below is strict. With a threshold of 31.0, a batter with exactly 31
 							// bats is left out and one with 32 is kept.
-							num = (float)team.rankInfo.gameCount * Utility.regulationsBats;
+							batsThreshold = (float)team.rankInfo.gameCount * Utility.regulationsBats;
 						}
 						// isSkipValidCheck skips only the per-type check, including the zero-games
 						// test; the bats threshold still applies.
-						if ((isSkipValidCheck || this.IsValidBatterRecord(type, batterRecord)) && num < (float)batterRecord.GetRecord(BatterRecord.Type.Bat))
+						if ((isSkipValidCheck || this.IsValidBatterRecord(type, batterRecord)) && batsThreshold < (float)batterRecord.GetRecord(BatterRecord.Type.Bat))
 						{
 							records.Add(batterRecord);
 						}
@@ -209,11 +209,11 @@ namespace Season
 			}
 			else
 			{
-				foreach (BatterRecord batterRecord2 in this.batterRecords)
+				foreach (BatterRecord batterRecord in this.batterRecords)
 				{
-					if (isSkipValidCheck || this.IsValidBatterRecord(type, batterRecord2))
+					if (isSkipValidCheck || this.IsValidBatterRecord(type, batterRecord))
 					{
-						records.Add(batterRecord2);
+						records.Add(batterRecord);
 					}
 				}
 			}
@@ -314,11 +314,11 @@ namespace Season
 					// two in step.
 					if (0 >= this.league || this.league == team.league)
 					{
-						using (List<PitcherRecord>.Enumerator enumerator2 = team.recordInfo.pitcherRecords.GetEnumerator())
+						using (List<PitcherRecord>.Enumerator recordEnumerator = team.recordInfo.pitcherRecords.GetEnumerator())
 						{
-							while (enumerator2.MoveNext())
+							while (recordEnumerator.MoveNext())
 							{
-								PitcherRecord pitcherRecord = enumerator2.Current;
+								PitcherRecord pitcherRecord = recordEnumerator.Current;
 								this.pitcherRecords.Add(pitcherRecord);
 							}
 						}
@@ -386,7 +386,7 @@ namespace Season
 			if (isRequireInning)
 			{
 				Team team = null;
-				float num = 3f;
+				float outsThreshold = 3f;
 				using (List<PitcherRecord>.Enumerator enumerator = this.pitcherRecords.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
@@ -397,9 +397,9 @@ namespace Season
 							team = this.teamMgr.FindTeam(pitcherRecord.teamID);
 							// Same rule as for batters, but counted in outs. With a threshold of
 							// 30.0, exactly 30 outs does not qualify.
-							num = (float)team.rankInfo.gameCount * Utility.regulationsOuts;
+							outsThreshold = (float)team.rankInfo.gameCount * Utility.regulationsOuts;
 						}
-						if ((isSkipValidCheck || this.IsValidPitcherRecord(type, pitcherRecord)) && num < (float)pitcherRecord.GetRecord(PitcherRecord.Type.Outs))
+						if ((isSkipValidCheck || this.IsValidPitcherRecord(type, pitcherRecord)) && outsThreshold < (float)pitcherRecord.GetRecord(PitcherRecord.Type.Outs))
 						{
 							records.Add(pitcherRecord);
 						}
@@ -408,11 +408,11 @@ namespace Season
 			}
 			else
 			{
-				foreach (PitcherRecord pitcherRecord2 in this.pitcherRecords)
+				foreach (PitcherRecord pitcherRecord in this.pitcherRecords)
 				{
-					if (isSkipValidCheck || this.IsValidPitcherRecord(type, pitcherRecord2))
+					if (isSkipValidCheck || this.IsValidPitcherRecord(type, pitcherRecord))
 					{
-						records.Add(pitcherRecord2);
+						records.Add(pitcherRecord);
 					}
 				}
 			}
