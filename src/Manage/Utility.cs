@@ -287,17 +287,17 @@ namespace Manage
 		{
 			bool result = true;
 			string text = _teamName;
-			int num = 0;
+			int index = 0;
 			// An empty string returns true. The loop stops at the first non-Hangul character.
-			while (num < text.Length && result)
+			while (index < text.Length && result)
 			{
-				char current = text[num];
+				char current = text[index];
 				bool flag = Utility.IsKoreanChar(current);
 				if (!flag)
 				{
 					result = false;
 				}
-				num++;
+				index++;
 			}
 			return result;
 		}
