@@ -286,14 +286,12 @@ namespace Manage
 		public static bool IsKorean(string _teamName)
 		{
 			bool result = true;
-			string text = _teamName;
 			int index = 0;
 			// An empty string returns true. The loop stops at the first non-Hangul character.
-			while (index < text.Length && result)
+			while (index < _teamName.Length && result)
 			{
-				char current = text[index];
-				bool flag = Utility.IsKoreanChar(current);
-				if (!flag)
+				char current = _teamName[index];
+				if (!Utility.IsKoreanChar(current))
 				{
 					result = false;
 				}
