@@ -17,7 +17,7 @@ public class CapsuleSceneProtocol : IProtocol
     public bool Initialize(IScene obj)
     {
         this.scene = obj as CapsuleScene;
-        if ((UnityEngine.Object)this.scene == (UnityEngine.Object)null)
+        if (this.scene == null)
         {
             UnityEngine.Debug.LogError("[CapsuleSceneProtocol] scene is not a CapsuleScene");
             return false;
