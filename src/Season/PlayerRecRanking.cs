@@ -196,11 +196,11 @@ namespace Season
 							// The threshold scales with that team's games played, and the test
 							// below is strict. With a threshold of 31.0, a batter with exactly 31
 							// bats is left out and one with 32 is kept.
-							batsThreshold = (float)team.rankInfo.gameCount * Utility.regulationsBats;
+							batsThreshold = team.rankInfo.gameCount * Utility.regulationsBats;
 						}
 						// isSkipValidCheck skips only the per-type check, including the zero-games
 						// test; the bats threshold still applies.
-						if ((isSkipValidCheck || this.IsValidBatterRecord(type, batterRecord)) && batsThreshold < (float)batterRecord.GetRecord(BatterRecord.Type.Bat))
+						if ((isSkipValidCheck || this.IsValidBatterRecord(type, batterRecord)) && batsThreshold < batterRecord.GetRecord(BatterRecord.Type.Bat))
 						{
 							records.Add(batterRecord);
 						}
@@ -397,9 +397,9 @@ namespace Season
 							team = this.teamMgr.FindTeam(pitcherRecord.teamID);
 							// Same rule as for batters, but counted in outs. With a threshold of
 							// 30.0, exactly 30 outs does not qualify.
-							outsThreshold = (float)team.rankInfo.gameCount * Utility.regulationsOuts;
+							outsThreshold = team.rankInfo.gameCount * Utility.regulationsOuts;
 						}
-						if ((isSkipValidCheck || this.IsValidPitcherRecord(type, pitcherRecord)) && outsThreshold < (float)pitcherRecord.GetRecord(PitcherRecord.Type.Outs))
+						if ((isSkipValidCheck || this.IsValidPitcherRecord(type, pitcherRecord)) && outsThreshold < pitcherRecord.GetRecord(PitcherRecord.Type.Outs))
 						{
 							records.Add(pitcherRecord);
 						}
