@@ -35,14 +35,14 @@ namespace Net
                 loader.playStyle = netPlayStyle;                
 
                 loader.passInning = reader.ReadByte();
-                gLoader.playQuick = reader.ReadByte() > 0 ? true : false;
+                gLoader.playQuick = reader.ReadByte() > 0;
 
                 // These must run before the Relay decision further down, which reads playType,
                 // playStyle and passInning back from seasonMgr rather than from these locals.
                 seasonMgr.ApplyPlayType(netPlayType, loader.playStyle, gLoader.playQuick);
                 seasonMgr.ApplyPassInning(loader.passInning);
 
-                loader.isAllStar = reader.ReadByte() > 0 ? true : false;
+                loader.isAllStar = reader.ReadByte() > 0;
 
                 allStarTeamID = reader.ReadInt32();
                 if (allStarTeamID > 0) seasonMgr.SetUserAllStarTeamID(allStarTeamID);
