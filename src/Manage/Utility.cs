@@ -24,14 +24,14 @@ namespace Manage
 			// For category 5, the count is shown as "(+N)" and the trailing multiplier is
 			// localized string 936459, not the count. A count of 0 falls through to the generic
 			// formatting.
-			if (iTblData.itemEffectCategory == 5 && nItemCount != 0)
+			if (iTblData.itemEffectCategory == (int)ITEM_EFFECT_CATEGORY.Uniform && nItemCount != 0)
 			{
 				return StrUtils.Format("{0}(+{1}) X {2}", GetString(iTblData.itemName), nItemCount, GetString(936459));
 			}
 
 			// For category 106, nItemCount is read as a player ID, not a quantity. The card count
 			// passed to the format is fixed at 1.
-			if (iTblData.itemEffectCategory == 106)
+			if (iTblData.itemEffectCategory == (int)ITEM_EFFECT_CATEGORY.PlayerPiece)
 			{
 				pData = PlayerTBL.GetData((int)nItemCount);
 				if (pData == null)
@@ -44,7 +44,7 @@ namespace Manage
 			// Only reached without the name mark and with a zero count. It returns just the buff
 			// value, or an empty string when the buff is missing or its effect type is neither 1
 			// nor 2.
-			if (iTblData.itemEffectCategory == 22 && !isNameMark && nItemCount == 0)
+			if (iTblData.itemEffectCategory == (int)ITEM_EFFECT_CATEGORY.ClubBuff && !isNameMark && nItemCount == 0)
 			{
 				cBuffData	= ClubBuffTBL.GetData(iTblData.itemEffectValue);
 				if (cBuffData != null)
