@@ -115,7 +115,7 @@ namespace Season
 			}
 			// Sorting by team keeps each team's records next to each other, so the qualifying
 			// loops look up a team and its threshold once per team rather than once per record.
-			this.batterRecords.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByTeam));
+			this.batterRecords.Sort(BatterRecord.CompareByTeam);
 		}
 
 		/// <summary>
@@ -220,64 +220,64 @@ namespace Season
 			switch (type)
 			{
 				case UnitEnum.PlayerRecord.B_Game:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByGame));
+					records.Sort(BatterRecord.CompareByGame);
 					break;
 				case UnitEnum.PlayerRecord.B_Bat:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByBat));
+					records.Sort(BatterRecord.CompareByBat);
 					break;
 				case UnitEnum.PlayerRecord.B_SacrificeHit:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareBySacrificeHit));
+					records.Sort(BatterRecord.CompareBySacrificeHit);
 					break;
 				case UnitEnum.PlayerRecord.B_Hit1:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByHit1));
+					records.Sort(BatterRecord.CompareByHit1);
 					break;
 				case UnitEnum.PlayerRecord.B_Hit2:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByHit2));
+					records.Sort(BatterRecord.CompareByHit2);
 					break;
 				case UnitEnum.PlayerRecord.B_Hit3:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByHit3));
+					records.Sort(BatterRecord.CompareByHit3);
 					break;
 				case UnitEnum.PlayerRecord.B_Homerun:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByHomerun));
+					records.Sort(BatterRecord.CompareByHomerun);
 					break;
 				case UnitEnum.PlayerRecord.B_RBI:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByRBI));
+					records.Sort(BatterRecord.CompareByRBI);
 					break;
 				case UnitEnum.PlayerRecord.B_Runs:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByRuns));
+					records.Sort(BatterRecord.CompareByRuns);
 					break;
 				case UnitEnum.PlayerRecord.B_StrikeOut:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByStrikeOut));
+					records.Sort(BatterRecord.CompareByStrikeOut);
 					break;
 				case UnitEnum.PlayerRecord.B_Balls:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByBalls));
+					records.Sort(BatterRecord.CompareByBalls);
 					break;
 				case UnitEnum.PlayerRecord.B_BallD:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByBallD));
+					records.Sort(BatterRecord.CompareByBallD);
 					break;
 				case UnitEnum.PlayerRecord.B_StealTry:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByStealTry));
+					records.Sort(BatterRecord.CompareByStealTry);
 					break;
 				case UnitEnum.PlayerRecord.B_StealSuccess:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByStealSuccess));
+					records.Sort(BatterRecord.CompareByStealSuccess);
 					break;
 				case UnitEnum.PlayerRecord.B_AB:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByAB));
+					records.Sort(BatterRecord.CompareByAB);
 					break;
 				case UnitEnum.PlayerRecord.B_HIT:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByHIT));
+					records.Sort(BatterRecord.CompareByHIT);
 					break;
 				case UnitEnum.PlayerRecord.B_AVG:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByAVG));
+					records.Sort(BatterRecord.CompareByAVG);
 					break;
 				case UnitEnum.PlayerRecord.B_OBP:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByOBP));
+					records.Sort(BatterRecord.CompareByOBP);
 					break;
 				case UnitEnum.PlayerRecord.B_SLG:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareBySLG));
+					records.Sort(BatterRecord.CompareBySLG);
 					break;
 				case UnitEnum.PlayerRecord.B_OPS:
-					records.Sort(new Comparison<BatterRecord>(BatterRecord.CompareByOPS));
+					records.Sort(BatterRecord.CompareByOPS);
 					break;
 				default:
 					return false;
@@ -325,7 +325,7 @@ namespace Season
 					}
 				}
 			}
-			this.pitcherRecords.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByTeam));
+			this.pitcherRecords.Sort(PitcherRecord.CompareByTeam);
 		}
 
 		private bool IsValidPitcherRecord(UnitEnum.PlayerRecord type, PitcherRecord record)
@@ -419,70 +419,70 @@ namespace Season
 			switch (type)
 			{
 				case UnitEnum.PlayerRecord.P_Game:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByGame));
+					records.Sort(PitcherRecord.CompareByGame);
 					break;
 				case UnitEnum.PlayerRecord.P_Outs:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByOuts));
+					records.Sort(PitcherRecord.CompareByOuts);
 					break;
 				case UnitEnum.PlayerRecord.P_Win:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByWin));
+					records.Sort(PitcherRecord.CompareByWin);
 					break;
 				case UnitEnum.PlayerRecord.P_Lose:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByLose));
+					records.Sort(PitcherRecord.CompareByLose);
 					break;
 				case UnitEnum.PlayerRecord.P_Save:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareBySave));
+					records.Sort(PitcherRecord.CompareBySave);
 					break;
 				case UnitEnum.PlayerRecord.P_OpponentBat:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByOpponentBat));
+					records.Sort(PitcherRecord.CompareByOpponentBat);
 					break;
 				case UnitEnum.PlayerRecord.P_SacrificeHit:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareBySacrificeHit));
+					records.Sort(PitcherRecord.CompareBySacrificeHit);
 					break;
 				case UnitEnum.PlayerRecord.P_PHit:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByPHit));
+					records.Sort(PitcherRecord.CompareByPHit);
 					break;
 				case UnitEnum.PlayerRecord.P_PHomerun:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByPHomerun));
+					records.Sort(PitcherRecord.CompareByPHomerun);
 					break;
 				case UnitEnum.PlayerRecord.P_PRuns:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByPRuns));
+					records.Sort(PitcherRecord.CompareByPRuns);
 					break;
 				case UnitEnum.PlayerRecord.P_PStrikeOut:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByPStrikeOut));
+					records.Sort(PitcherRecord.CompareByPStrikeOut);
 					break;
 				case UnitEnum.PlayerRecord.P_Balls:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByBalls));
+					records.Sort(PitcherRecord.CompareByBalls);
 					break;
 				case UnitEnum.PlayerRecord.P_BallD:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByBallD));
+					records.Sort(PitcherRecord.CompareByBallD);
 					break;
 				case UnitEnum.PlayerRecord.P_QS:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByQS));
+					records.Sort(PitcherRecord.CompareByQS);
 					break;
 				case UnitEnum.PlayerRecord.P_CG:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByCG));
+					records.Sort(PitcherRecord.CompareByCG);
 					break;
 				case UnitEnum.PlayerRecord.P_SHO:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareBySHO));
+					records.Sort(PitcherRecord.CompareBySHO);
 					break;
 				case UnitEnum.PlayerRecord.P_Inning:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByInning));
+					records.Sort(PitcherRecord.CompareByInning);
 					break;
 				case UnitEnum.PlayerRecord.P_BSD:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByBSD));
+					records.Sort(PitcherRecord.CompareByBSD);
 					break;
 				case UnitEnum.PlayerRecord.P_ERA:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByERA));
+					records.Sort(PitcherRecord.CompareByERA);
 					break;
 				case UnitEnum.PlayerRecord.P_OBA:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByOBA));
+					records.Sort(PitcherRecord.CompareByOBA);
 					break;
 				case UnitEnum.PlayerRecord.P_WHIP:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByWHIP));
+					records.Sort(PitcherRecord.CompareByWHIP);
 					break;
 				case UnitEnum.PlayerRecord.P_Hold:
-					records.Sort(new Comparison<PitcherRecord>(PitcherRecord.CompareByHold));
+					records.Sort(PitcherRecord.CompareByHold);
 					break;
 				default:
 					return false;
