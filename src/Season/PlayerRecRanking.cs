@@ -294,10 +294,7 @@ namespace Season
 			// is logged too. The list is returned either way and is never null.
 			if (!this.GetBatterRecordRanking(type, isRequireBats, isSkipValidCheck, out result))
 			{
-				Debug.LogWarningFormat("Invalid PlayerRecord [{0}]", new object[]
-				{
-					type
-				});
+				Debug.LogWarningFormat("Invalid PlayerRecord [{0}]", type);
 			}
 			return result;
 		}
@@ -507,10 +504,7 @@ namespace Season
 			List<PitcherRecord> result;
 			if (!this.GetPitcherRecordRanking(type, isRequireInning, isSkipValidCheck, out result))
 			{
-				Debug.LogWarningFormat("Invalid PlayerRecord [{0}]", new object[]
-				{
-					type
-				});
+				Debug.LogWarningFormat("Invalid PlayerRecord [{0}]", type);
 			}
 			return result;
 		}
