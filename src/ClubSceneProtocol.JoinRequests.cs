@@ -15,7 +15,7 @@ public partial class ClubSceneProtocol : IProtocol
     private void OnRecv_A_CLUB_JOIN_SEND_CANCEL(PacketRead reader)
     {
         int clubKey;
-        var result = GProtocol.OnSend_A_CLUB_JOIN_SEND_CANCEL(reader, out clubKey);
+        var result = GProtocol.OnRecv_A_CLUB_JOIN_SEND_CANCEL(reader, out clubKey);
 
         switch (result.server)
         {

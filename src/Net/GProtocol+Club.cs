@@ -191,7 +191,7 @@ namespace Net
 			return Result.OK;
 		}
 
-		public static Result OnSend_A_CLUB_JOIN_SEND_CANCEL(PacketRead reader, out int clubKey)
+		public static Result OnRecv_A_CLUB_JOIN_SEND_CANCEL(PacketRead reader, out int clubKey)
 		{
 			Packet.Unlock(PROTOCOL_TYPE.R_CLUB_JOIN_SEND_CANCEL);
 			WaitingUI.Active(false);
