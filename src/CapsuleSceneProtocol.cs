@@ -17,7 +17,7 @@ public class CapsuleSceneProtocol : IProtocol
     public bool Initialize(IScene obj)
     {
         this.scene = obj as CapsuleScene;
-        if ((UnityEngine.Object)this.scene == (UnityEngine.Object)null)
+        if (this.scene == null)
         {
             UnityEngine.Debug.LogError("[CapsuleSceneProtocol] scene is not a CapsuleScene");
             return false;
@@ -88,7 +88,7 @@ public class CapsuleSceneProtocol : IProtocol
         int remainCoin;
         long remainCash;
 
-        Result result = GProtocol.OnSend_A_CAPSULEGACHA_TRIGGER(reader, out triggerResult, out remainQts, out remainCoin, out remainCash);
+        Result result = GProtocol.OnRecv_A_CAPSULEGACHA_TRIGGER(reader, out triggerResult, out remainQts, out remainCoin, out remainCash);
         if (!result.isOK || triggerResult == null)
         {
             scene.OnTriggerFail();

@@ -46,7 +46,7 @@ public class EquipBase
   /// <summary>
   /// Gives a fill ratio from 0 to 1, for example 40 / 80 = 0.5.
   /// </summary>
-  public float expAmount => 0 >= this.exp || this.partsData == null ? 0.0f : (float) this.exp / (float) this.partsData.maxExpPoint;
+  public float expAmount => 0 >= this.exp || this.partsData == null ? 0.0f : (float) this.exp / this.partsData.maxExpPoint;
   public int expPrecent => this.GetExpPercent(this.expAmount);
   public byte transcend { get; set; }
   /// <summary>
@@ -107,9 +107,9 @@ public class EquipBase
   /// </summary>
   public static int CompareHigh(EquipBase left, EquipBase right)
   {
-    int num = EquipBase.CompareGrade(left, right);
-    if (num != 0)
-      return num;
+    int grade = EquipBase.CompareGrade(left, right);
+    if (grade != 0)
+      return grade;
     int equipType = EquipBase.CompareEquipType(left, right);
     if (equipType != 0)
       return equipType;
@@ -122,9 +122,9 @@ public class EquipBase
   /// </summary>
   public static int CompareLow(EquipBase left, EquipBase right)
   {
-    int equipBase = EquipBase.CompareGrade(right, left);
-    if (equipBase != 0)
-      return equipBase;
+    int grade = EquipBase.CompareGrade(right, left);
+    if (grade != 0)
+      return grade;
     int equipType = EquipBase.CompareEquipType(left, right);
     if (equipType != 0)
       return equipType;

@@ -47,21 +47,21 @@ public class MatchMinimapUI : UIBase, Match.IGameStateUI
 		{
 			return;
 		}
-		UnityEngine.Vector3[] array = new UnityEngine.Vector3[4];
-		for (int num = 0; num < array.Length; num++)
+		UnityEngine.Vector3[] basePositions = new UnityEngine.Vector3[4];
+		for (int i = 0; i < basePositions.Length; i++)
 		{
-			array[num] = Match.Utility.GetBasePos((Match.BaseType)num);
+			basePositions[i] = Match.Utility.GetBasePos((Match.BaseType)i);
 		}
 		// Stadium span comes from the bases: width from base 0 to base 2 on x, depth from base 1
 		// to base 3 on z.
-		float x = array[0].x - array[2].x;
-		float z = array[1].z - array[3].z;
-		stadiumSize = new UnityEngine.Vector2(x, z);
+		float width = basePositions[0].x - basePositions[2].x;
+		float depth = basePositions[1].z - basePositions[3].z;
+		stadiumSize = new UnityEngine.Vector2(width, depth);
 		// Without the widget, minimapSize stays zero, so every marker lands at the minimap origin.
 		if (widget_Minimap != null)
 		{
 			minimapHB = widget_Minimap.transform.localPosition;
-			minimapSize = new UnityEngine.Vector2((float)widget_Minimap.width, (float)widget_Minimap.height);
+			minimapSize = new UnityEngine.Vector2(widget_Minimap.width, widget_Minimap.height);
 		}
 		isInit = true;
 	}
@@ -89,17 +89,10 @@ public class MatchMinimapUI : UIBase, Match.IGameStateUI
 			{
 				item_MinimapItem[nBase].SetActive(true);
 				UnityEngine.Vector3 footStepPos = runner.GetFootStepPos();
-				UnityEngine.Vector2 vector = minimapSize;
-				float x = vector.x;
-				UnityEngine.Vector2 vector2 = stadiumSize;
 				// World x and z scale by minimap size over stadium span. For example, width 200
 				// over span 40 gives 5, so foot x 4 lands at 20.
-				float x2 = x / vector2.x;
-				float z = footStepPos.z;
-				UnityEngine.Vector2 vector3 = minimapSize;
-				float y = vector3.y;
-				UnityEngine.Vector2 vector4 = stadiumSize;
-				UnityEngine.Vector3 localPosition = new UnityEngine.Vector2(x2 * footStepPos.x, z * (y / vector4.y));
+				float scaleX = minimapSize.x / stadiumSize.x;
+				UnityEngine.Vector3 localPosition = new UnityEngine.Vector2(scaleX * footStepPos.x, footStepPos.z * (minimapSize.y / stadiumSize.y));
 				item_MinimapItem[nBase].transform.localPosition = localPosition;
 				// The speed label is optional per slot; a shorter label array just skips it.
 				if (nBase < label_Speed.Length && label_Speed[nBase] != null)
@@ -134,7 +127,7 @@ public class MatchMinimapUI : UIBase, Match.IGameStateUI
 		{
 			return false;
 		}
-		// Runners who are out or have scored, and those with runState 0, are hidden.
+		// Runners who are out or have scored, and those with runState None, are hidden.
 		if (runner.aiAttack.isOut)
 		{
 			return false;
@@ -143,7 +136,7 @@ public class MatchMinimapUI : UIBase, Match.IGameStateUI
 		{
 			return false;
 		}
-		if ((int)runner.runState == 0)
+		if (runner.runState == E_RUN_STATE.None)
 		{
 			return false;
 		}

@@ -1,93 +1,232 @@
-using UnityEngine;
+using System;
 using System.Collections.Generic;
-using LitJson;
-public class PackagePurchaseData
+
+/// <summary>
+/// Holds one entry per package in the direct-shop define table; the Add and Refresh calls re-sort
+/// it after each change.
+/// </summary>
+public class MissionPackageManager : Singleton<MissionPackageManager>
 {
-    public int nMissionProductUID;
-    public int nCurrentAchievementCount;
-    public byte btCurrentRecvCount;
-    public ExpireTimer expireTime;
-    public bool isPurchased;
+	private List<MissionPackageData> missionPackageList;
 
-    public PackagePurchaseData()
-    {
-        nMissionProductUID = 0;
-        nCurrentAchievementCount = 0;
-        btCurrentRecvCount = 0;
-        this.expireTime = new ExpireTimer();
-        isPurchased = false;
-    }
+	public List<MissionPackageData> packageList { get { return missionPackageList; } }
+	
+	public void		Initialize()
+	{
+		missionPackageList = new List<MissionPackageData>();
+		
+		// Entries start in table order and stay that way until the first SortList call.
+		for(int i = 0; i < Singleton<ShopDirectDefineTBL>.Inst.tblList.Count; i++)
+		{
+			MissionPackageData	data = new MissionPackageData();
+			data.defineTBLData = Singleton<ShopDirectDefineTBL>.Inst.GetData(Singleton<ShopDirectDefineTBL>.Inst.tblList[i].packageUID);
+			data.lstTBLData = Singleton<ShopDirectListTBL>.Inst.GetMissionListByUID(data.defineTBLData.packageUID);
+			missionPackageList.Add(data);
+		}
+	}
+	
+	public void		Destroy()
+	{
+		if(missionPackageList != null)
+		{
+			missionPackageList.Clear();
+			missionPackageList = null;
+		}
+	}
+	
+	/// <summary>
+	/// Keeps the list instance, so later Add and Refresh calls still run; Destroy nulls it and
+	/// makes them return early.
+	/// </summary>
+	public void		Cleanup()
+	{
+		if(missionPackageList != null)
+		{
+			missionPackageList.Clear();
+		}
+	}
 
-    public void Clear()
-    {
-        nMissionProductUID = 0;
-        nCurrentAchievementCount = 0;
-        btCurrentRecvCount = 0;
-        // A fresh timer is made rather than resetting the old one, so anyone holding the old timer
-        // is unaffected.
-        expireTime = new ExpireTimer();
-        isPurchased = false;
-    }
-}
+	public void		ClearPurchaseData()
+	{
+		if(packageList != null)
+		{
+			foreach(var item in packageList)
+			{
+				if(item.purchaseData != null)
+					item.purchaseData.Clear();
+			}
+		}
+	}
+	
+	public void		AddGoodsData(GoodsData data)
+	{
+		if(data == null)
+			return ;
+		
+		if(missionPackageList == null)
+			return ;
+		
+		foreach(var item in missionPackageList)
+		{
+			if( item == null)
+				continue;
+		
+			if(item.UID == data.itemUID)
+				item.goodsData = data;
+		}
+		
+		SortList();
+	}
+	
+	public void		AddPurchaseData(PackagePurchaseData data)
+	{
+		if(data == null)
+			return ;
+		
+		if(missionPackageList == null)
+			return ;
+		
+		// Every entry's purchase data is cleared first, so after this call only the entry whose
+		// UID matches holds purchase data.
+		foreach(var item in missionPackageList)
+		{					
+			if( item != null)
+				item.purchaseData.Clear();
+			
+			if(item.UID == data.nMissionProductUID)
+				item.purchaseData = data;
+		}
+		
+		SortList();
+	}
 
-public class MissionPackageData
-{
-    public GoodsData goodsData;
-    public PackagePurchaseData purchaseData;
-    public List<ShopDirectListData> lstTBLData;
-    public ShopDirectDefineData defineTBLData;
+	/// <summary>
+	/// recvIndex is the count of steps already received; IsEnableTakeMissionReward compares it with
+	/// the step number.
+	/// </summary>
+	public void 	RefreshPurchaseData(int uid, byte recvIndex)
+	{
+		if(missionPackageList == null)
+			return ;
 
-    public MissionPackageData()
-    {        
-        goodsData = new GoodsData();
-        purchaseData = new PackagePurchaseData();
-        lstTBLData = new List<ShopDirectListData>();
-        defineTBLData = null;
-    }
+		foreach(var item in missionPackageList)
+		{
+			if(item == null)
+				continue;
 
-    public int UID
-    {
-        // 0 until define data is set.
-        get { return defineTBLData != null ? defineTBLData.packageUID : 0; }
-    }
+			if(item.UID == uid)
+				item.purchaseData.btCurrentRecvCount = recvIndex;
+		}
 
-    public bool isCompletedMission
-    {
-        // Completed once rewards received equal the table rows, e.g. 5 rows and 5 received.
-        get { return lstTBLData.Count == purchaseData.btCurrentRecvCount; }
-    }
+		SortList();
+	}
+	
+	/// <summary>
+	/// Returns a new list without purchased packages or packages with no goods data, so callers can
+	/// change it without touching the stored list.
+	/// </summary>
+	public List<MissionPackageData>		GetMissionPackageList()
+	{
+		List<MissionPackageData>	temp = new List<MissionPackageData>();
+		if(missionPackageList != null)
+		{
+			foreach(var item in missionPackageList)
+			{
+				if(item == null)
+					continue;
+				
+				if(item.purchaseData.isPurchased)
+					continue;
+				
+				if(item.goodsData.itemUID == 0)
+					continue;
+				
+				temp.Add(item);
+			}
+		}
+		
+		return temp;
+	}
+	
+	public MissionPackageData	GetMissionPackageDataByUID(int uid)
+	{
+		if(uid <= 0)
+			return null;
+		
+		if(missionPackageList == null)
+			return null;
+		
+		foreach(var item in missionPackageList)
+		{
+			if(item == null)
+				continue;
+			
+			if(item.UID == uid)
+				return item;
+		}
+		
+		return null;
+	}
+	
+	/// <summary>
+	/// Steps are 1-based. With an add condition of 30 and 22 achieved, 8 remain: that is Progress
+	/// if the step's clear condition is at least 8, otherwise Lock.
+	/// </summary>
+	public MissionPackage_StepState		IsEnableTakeMissionReward(int uid, byte step)
+	{
+		MissionPackageData	data = GetMissionPackageDataByUID(uid);
+		
+		if(data != null)
+		{
+			if(data.purchaseData.isPurchased != true)
+				return MissionPackage_StepState.NotPurchase;
+			
+			if(data.lstTBLData.Count < step)
+				return MissionPackage_StepState.Error;
+			
+			if(data.lstTBLData[step-1].missionAddClearCondition > data.purchaseData.nCurrentAchievementCount)
+			{
+				int remainCount = data.lstTBLData[step-1].missionAddClearCondition - data.purchaseData.nCurrentAchievementCount;
+				if(remainCount <= data.lstTBLData[step-1].missionClearCondition)
+					return MissionPackage_StepState.Progress;
+				
+				return MissionPackage_StepState.Lock;
+			}
+			
+			if(step > 0)
+			{
+				if (data.purchaseData.btCurrentRecvCount >= step)		// ステップ達成済みです
+					return MissionPackage_StepState.Complete;
+				
+				// 下のステップがクリアしていないと、このステップは受け取れません
+				if(data.purchaseData.btCurrentRecvCount < (step-1))
+					return MissionPackage_StepState.Ready_Over;
+			}
+			
+			return MissionPackage_StepState.Ready_Reward;
+		}
 
-    /// <summary>
-    /// Sort order is unfinished missions first, then purchased before unpurchased, then ascending
-    /// goods order. If either side lacks purchase or goods data, the pair counts as equal.
-    /// </summary>
-    public static int CompareData(MissionPackageData left, MissionPackageData right)
-    {
-        if (left.purchaseData != null)
-        {
-            if (right.purchaseData != null)
-            {
-                if (left.goodsData != null)
-                {
-                    if (right.goodsData != null)
-                    {
-                        // The two sides differ in completion, so the completed one sorts after.
-                        if ((!left.isCompletedMission && right.isCompletedMission) || (left.isCompletedMission && !right.isCompletedMission))
-                        {
-                            return left.isCompletedMission ? 1 : -1;
-                        }
+		return MissionPackage_StepState.None;
+	}
+	
+	public void		RemoveData(int uid)
+	{
+		if(missionPackageList == null)
+			return ;
+		
+		// Removes only the first entry with a matching UID.
+		for(int i = 0;i < missionPackageList.Count;i++)
+		{
+			if(missionPackageList[i].UID == uid) 
+			{
+				missionPackageList.RemoveAt(i);
+				break;
+			}
+		}
+	}
 
-                        if ((left.purchaseData.isPurchased && !right.purchaseData.isPurchased) || (!left.purchaseData.isPurchased && right.purchaseData.isPurchased))
-                        {
-                            return left.purchaseData.isPurchased ? -1 : 1;
-                        }
-
-                        return left.goodsData.order < right.goodsData.order ? -1 : left.goodsData.order > right.goodsData.order ? 1 : 0;
-                    }
-                }
-            }
-        }
-
-        return 0;
-    }
+	public void		SortList()
+	{
+		missionPackageList.Sort(MissionPackageData.CompareData);
+	}
 }

@@ -61,16 +61,12 @@ public class OptionEnvironmentUI : UIBase
 		Slider_volume[1].value = GameSetting.fVolume_EFFECT;
 		Slider_volume[2].value = GameSetting.fVolume_COMMENTARY;
 		Slider_volume[3].value = GameSetting.fVolume_CHEERSONG;
-		UISlider obj = Slider_volume[0];
-		// Combine appends, so each Init call adds one more handler per slider. These fire when a
+		// += appends, so each Init call adds one more handler per slider. These fire when a
 		// drag ends, not when code sets a slider's value.
-		obj.onDragFinished = (UIProgressBar.OnDragFinished)Delegate.Combine(obj.onDragFinished, new UIProgressBar.OnDragFinished(OnSliderBGM));
-		UISlider obj2 = Slider_volume[1];
-		obj2.onDragFinished = (UIProgressBar.OnDragFinished)Delegate.Combine(obj2.onDragFinished, new UIProgressBar.OnDragFinished(OnSliderEffect));
-		UISlider obj3 = Slider_volume[2];
-		obj3.onDragFinished = (UIProgressBar.OnDragFinished)Delegate.Combine(obj3.onDragFinished, new UIProgressBar.OnDragFinished(OnSliderCommentary));
-		UISlider obj4 = Slider_volume[3];
-		obj4.onDragFinished = (UIProgressBar.OnDragFinished)Delegate.Combine(obj4.onDragFinished, new UIProgressBar.OnDragFinished(OnSliderCheersong));
+		Slider_volume[0].onDragFinished += OnSliderBGM;
+		Slider_volume[1].onDragFinished += OnSliderEffect;
+		Slider_volume[2].onDragFinished += OnSliderCommentary;
+		Slider_volume[3].onDragFinished += OnSliderCheersong;
 	}
 
 	private void SetString()
@@ -78,19 +74,19 @@ public class OptionEnvironmentUI : UIBase
 		UIUtil.SetLabel(label[0], 991032);
 		UIUtil.SetLabel(label[1], 991044);
 		UIUtil.SetLabel(label[2], 991045);
-		int num = 0;
-		while (num < 3)
+		int qualityIndex = 0;
+		while (qualityIndex < (int)GameSetting.GrapicQuality.total)
 		{
 			// One string ID per toggle, in toggle order: 991041 to 991043 here, 991046 to 991048
 			// for frame rates.
-			UIUtil.SetLabel(Toggle_Graphic[num].textLabel, 991041 + num);
-			num++;
+			UIUtil.SetLabel(Toggle_Graphic[qualityIndex].textLabel, 991041 + qualityIndex);
+			qualityIndex++;
 		}
-		int num2 = 0;
-		while (num2 < 3)
+		int frameIndex = 0;
+		while (frameIndex < 3)
 		{
-			UIUtil.SetLabel(Toggle_Frame[num2].textLabel, 991046 + num2);
-			num2++;
+			UIUtil.SetLabel(Toggle_Frame[frameIndex].textLabel, 991046 + frameIndex);
+			frameIndex++;
 		}
 		UIUtil.SetLabel(label[3], 991049);
 		UIUtil.SetLabel(label[4], 991050);

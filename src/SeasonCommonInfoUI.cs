@@ -43,7 +43,7 @@ public class SeasonCommonInfoUI : UIBase
   public override void Init()
   {
     base.Init();
-    if ((UnityEngine.Object) this.uiMainAwardRank != (UnityEngine.Object) null)
+    if (this.uiMainAwardRank != null)
       this.uiMainAwardRank.Init();
     this.SetDefaultUI();
   }
@@ -56,7 +56,7 @@ public class SeasonCommonInfoUI : UIBase
   private void SetDefaultUI()
   {
     Unit.StringUIs.SetLabel(this.stringUIs, 0, 911016);
-    if ((UnityEngine.Object) this.tooltip_ActionPoint != (UnityEngine.Object) null)
+    if (this.tooltip_ActionPoint != null)
     {
       this.tooltip_ActionPoint.SetString(Manage.Utility.GetString(911027));
       this.tooltip_ActionPoint.gameObject.SetActive(true);
@@ -84,32 +84,32 @@ public class SeasonCommonInfoUI : UIBase
   public void SetRoster(int roster)
   {
     // Roster 1 gets one label, and any other value gets the other.
-    string str1 = roster == 1 ? Module1.kf<string>(3314344319U) : Module1.kh<string>(852248189U);
+    string rosterName = roster == 1 ? Module1.kf<string>(3314344319U) : Module1.kh<string>(852248189U);
     UIUtil.SetButton(this.button_Roster, true, Manage.Utility.GetStringFormat(912017, new object[1]
     {
-      (object) str1
+      rosterName
     }), (UIColor) null);
   }
 
   private void SetLeagueInfo()
   {
-    int num1 = this.seasonMgr.userTeam.division;
-    // For a division outside 1–3, num2 stays 0 and GetString(0) is shown.
-    int num2 = 0;
-    switch (num1)
+    int division = this.seasonMgr.userTeam.division;
+    // For a division outside 1–3, divisionStringID stays 0 and GetString(0) is shown.
+    int divisionStringID = 0;
+    switch (division)
     {
       case 1:
-        num2 = 900404;
+        divisionStringID = 900404;
         break;
       case 2:
-        num2 = 900405;
+        divisionStringID = 900405;
         break;
       case 3:
-        num2 = 900406;
+        divisionStringID = 900406;
         break;
     }
     // League 1 uses string 900424, and every other league uses 900425.
-    string str = string.Format(Module1.ki<string>(2557618556U), (object) (this.seasonMgr.userTeamLeague != 1 ? Manage.Utility.GetString(900425) : Manage.Utility.GetString(900424)), (object) Manage.Utility.GetString(num2));
+    string str = string.Format(Module1.ki<string>(2557618556U), this.seasonMgr.userTeamLeague != 1 ? Manage.Utility.GetString(900425) : Manage.Utility.GetString(900424), Manage.Utility.GetString(divisionStringID));
     UIUtil.SetLabel(this.label_LeagueInfo, str, (UIColor) null);
     UIUtil.SetLabel(this.label_SeasonName, Season.App.Utility.GetSeasonSeriesName(this.seasonMgr.seriesType), (UIColor) null);
   }
@@ -122,7 +122,7 @@ public class SeasonCommonInfoUI : UIBase
 
   private void SetRosterSelectBox(bool bActive)
   {
-    if (!((UnityEngine.Object) this.uiRosterSelectBox != (UnityEngine.Object) null))
+    if (!(this.uiRosterSelectBox != null))
       return;
     // Init, Apply and the delegate assignment run on every open, so the box reflects the current
     // playRoster. Plain assignment keeps the handler from stacking.
@@ -157,14 +157,14 @@ public class SeasonCommonInfoUI : UIBase
   public void OnClick_RosterBoxOpen()
   {
     AppSound.PlayUISound(UIEffectSound.MenuSelect, true, 0.0f, 0.0f);
-    if (!((UnityEngine.Object) this.uiRosterSelectBox != (UnityEngine.Object) null))
+    if (!(this.uiRosterSelectBox != null))
       return;
     this.SetRosterSelectBox(true);
   }
 
   public void OnClick_SelectRoster(int roster)
   {
-    if ((UnityEngine.Object) this.uiRosterSelectBox != (UnityEngine.Object) null)
+    if (this.uiRosterSelectBox != null)
       this.uiRosterSelectBox.SetActive(false);
     // Picking the roster already in play only closes the box, and no change is raised.
     if (this.seasonMgr.playRoster == roster)
@@ -222,7 +222,7 @@ public class SeasonCommonInfoUI : UIBase
       return;
     }
     SeasonLineupViewBoxUI lineupViewBoxUi = SeasonLineupViewBoxUI.Open(this.seasonMgr.playRoster, this.seasonMgr.matchDataMgr.userTeamInfo, this.seasonMgr.userTeam);
-    if ((UnityEngine.Object) null == (UnityEngine.Object) lineupViewBoxUi)
+    if (null == lineupViewBoxUi)
       return;
     // Change-lineup from the box goes back through OnClick_ChangeLineup, so it gets the same
     // in-match check.

@@ -456,16 +456,15 @@ namespace Match
 					h.y = 0;
 
 					float magnitude = h.magnitude;
-					float num = Singleton<GameGlobal>.Inst.limitAngleX;
-					// 0.0174532924 converts degrees to radians. This caps the look height at the
-					// point seen limitAngleX degrees above horizontal. For example, 45 degrees at
-					// 30 units away allows camera height + 30.
-					float num2 = magnitude * Mathf.Tan(num * 0.0174532924f);
-					float y2 = goCamera.transform.position.y;
-					float num3 = num2 + y2;
-					if (num3 < lookPos.y)
+					float limitAngle = Singleton<GameGlobal>.Inst.limitAngleX;
+					// This caps the look height at the point seen limitAngleX degrees above
+					// horizontal. For example, 45 degrees at 30 units away allows camera height + 30.
+					float maxRise = magnitude * Mathf.Tan(limitAngle * Mathf.Deg2Rad);
+					float cameraY = goCamera.transform.position.y;
+					float maxLookY = maxRise + cameraY;
+					if (maxLookY < lookPos.y)
 					{
-						lookPos.y = num3;
+						lookPos.y = maxLookY;
 					}
 				}
 				else if (gameMgr.ballMgr.ballType == BallType.HitBall)
@@ -566,7 +565,7 @@ namespace Match
 
 			public void Initialize(GameObject camera, CameraLevel level)
 			{
-				camData = new ICameraData[159];
+				camData = new ICameraData[(int)CameraType.Max];
 				autoCamData = new List<ICameraData>();
 				camLevel = level;
 
@@ -576,7 +575,7 @@ namespace Match
 
 				// One slot per CameraType value from 0 to 158. Types without table rows stay null,
 				// and GetCameraData returns null for them.
-				for (int i = 0; i < 159; i++)
+				for (int i = 0; i < (int)CameraType.Max; i++)
 				{
 					var list = new List<CameraData>();
 					if (!CameraDataTBL.GatherFromTBL((CameraType)i, camLevel, list))

@@ -245,7 +245,6 @@ namespace Game.Tests
 			MatchSimulator sim = Match.Instance.matchSimulator;
 			sim.GameStart();
 			// Both starters are spent: the table's first row sends a reliever in for the side in the field.
-			Match.Player starter = gm.homeTeam.pitcher;
 			gm.homeTeam.pitcher.StaminaValue = 10f;
 			gm.awayTeam.pitcher.StaminaValue = 10f;
 
@@ -339,7 +338,7 @@ namespace Game.Tests
 			BallManager ballMgr = new BallManager();
 			ballMgr.BuildSplinePoint(null, 0, new Vector3(0f, 1f, 18.44f), new Vector3(0f, 1f, 0f));
 			ballMgr.UpdateBallLocation(0.2f, 130f);
-			Assert.Equal(1.0, (double)ballMgr.GetBallPos().y, 3);
+			Assert.Equal(1.0, ballMgr.GetBallPos().y, 3);
 		}
 
 		[Fact]
