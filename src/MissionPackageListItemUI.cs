@@ -400,6 +400,7 @@ public class MissionPackageListItemUI : UIBase
             {
             case MissionPackage_StepState.None:
             case MissionPackage_StepState.NotPurchase:
+            case MissionPackage_StepState.Lock:
             case MissionPackage_StepState.Progress:
             case MissionPackage_StepState.Complete:
             case MissionPackage_StepState.Error:
@@ -409,9 +410,8 @@ public class MissionPackageListItemUI : UIBase
                 MessageBoxUI.Open(MsgType.Ok, null, NotiType.Alert, Manage.Utility.GetString(936403), Manage.Utility.GetString(936414));
                 break;
 
-            // Lock and Ready_Reward both go to onComplete with this step's table row. Ready_Over
-            // only shows an alert, and every other state ignores the click.
-            case MissionPackage_StepState.Lock:
+            // Ready_Reward goes to onComplete with this step's table row. Ready_Over only shows an
+            // alert, and every other state ignores the click.
             case MissionPackage_StepState.Ready_Reward:
                 if (onComplete != null)
                     onComplete(missionData);

@@ -313,5 +313,35 @@ namespace Game.Tests
 				Stop(server);
 			}
 		}
+
+		[Fact]
+		public void ABoughtMissionPackageGivesAReachedStepsRewardButNotALockedOnes()
+		{
+			EngineLoop.Reset();
+			// A bought package of three steps of five missions each, five done: the first step is reached, the third locked.
+			MissionPackageData package = new MissionPackageData();
+			package.defineTBLData = new ShopDirectDefineData { packageUID = 9001, packageImageName = "package" };
+			for (byte step = 1; step <= 3; ++step)
+				package.lstTBLData.Add(new ShopDirectListData { packageUID = 9001, missionStep = step, missionClearCondition = 5, missionAddClearCondition = 5 * step, missionRewardItemID = 72000001, missionRewardItemCount = 1 });
+			package.purchaseData.isPurchased = true;
+			package.purchaseData.nCurrentAchievementCount = 5;
+			Singleton<MissionPackageManager>.Inst.Initialize();
+			Singleton<MissionPackageManager>.Inst.packageList.Add(package);
+			UIScrollView view = new GameObject("packages").AddComponent<UIScrollView>();
+			ShopDirectListData claimed = null;
+
+			MissionPackageListItemUI locked = new GameObject("03").AddComponent<MissionPackageListItemUI>();
+			locked.ApplyMission(package, 3, view);
+			locked.onComplete = data => claimed = data;
+			locked.OnClickPackage();
+			Assert.Null(claimed);
+
+			MissionPackageListItemUI reached = new GameObject("01").AddComponent<MissionPackageListItemUI>();
+			reached.ApplyMission(package, 1, view);
+			reached.onComplete = data => claimed = data;
+			reached.OnClickPackage();
+			Assert.Same(package.lstTBLData[0], claimed);
+			Singleton<MissionPackageManager>.Inst.Initialize();
+		}
 	}
 }
