@@ -106,6 +106,7 @@ public class ScouterListItem : UIBase
 
         SetTitle();
         SetScoutIcon();
+        SetActiveInfo(false);
 
         ScoutEventInfo info = scoutMgr.GetEventInfo();
 
@@ -130,7 +131,6 @@ public class ScouterListItem : UIBase
 
         SetSpecialInfo(false);
 
-        SetActiveInfo(false);
         SetCardEmblemInfo();
     }
 
@@ -150,6 +150,9 @@ public class ScouterListItem : UIBase
         SetDefaultUI();
         SetTitle();
         SetScoutIcon();
+        // A positive expire time means a scout of this kind is running, so the countdown replaces
+        // the cost.
+        SetActiveInfo((scouterInfo.nExpireSecond > 0) ? true : false);
 
         ScoutEventInfo eventInfo = scoutMgr.GetEventInfo();
 
@@ -174,9 +177,6 @@ public class ScouterListItem : UIBase
 
         SetSpecialInfo(false);
         
-        // A positive expire time means a scout of this kind is running, so the countdown replaces
-        // the cost.
-        SetActiveInfo((scouterInfo.nExpireSecond > 0) ? true : false);
         SetCardEmblemInfo();
     }
 

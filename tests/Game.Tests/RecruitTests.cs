@@ -420,6 +420,38 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ScouterShowsItsCostOnTheScoutScreenAndAgainWhenItsScoutHasEnded()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			ScoutManager scoutMgr = Singleton<ScoutManager>.Inst;
+			try
+			{
+				EnterLobby(server, "recruit-test-scout-cost", 5000);
+				Live<MainMenuSceneUI>().OnScout();
+				StepUntil(() => AppScene.scene is PlayerRecruitScene && Live<PlayerRecruitLobbySceneUI>() != null);
+				Live<PlayerRecruitLobbySceneUI>().OnClickScene(PlayerRecruitLobbySceneUI.ButtonType.Scout);
+				StepUntil(() => Live<PlayerRecruitScoutSceneUI>() != null && scoutMgr.isLoaded_ScoutPacket);
+				ScouterListItem amateur = EngineLoop.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<ScouterListItem>()).Single(i => i.SCOUT_KIND == (byte)SCOUTER_KIND.AMATEUR);
+				UILabel cost = amateur.gameObject.FindChildComponentByName<UILabel>("label_Cost");
+				Assert.Equal(Manage.Utility.GetMoneyText(1000), cost.text);
+
+				// A half-price dispatch event starts while a scout runs: once it has ended, the new price shows.
+				amateur.Apply(new Scouter { btScoutKind = (byte)SCOUTER_KIND.AMATEUR, nExpireSecond = 600 });
+				scoutMgr.scoutEventInfo.lstEvent[(byte)SCOUTER_KIND.AMATEUR - 1] = new ScouterEvent(50, 0, 0, 0);
+				amateur.Apply(new Scouter { btScoutKind = (byte)SCOUTER_KIND.AMATEUR, nExpireSecond = 0 });
+				Assert.True(amateur.gameObject.FindChildComponentByName<Transform>("go_CostGroup").gameObject.activeSelf);
+				Assert.Equal(Manage.Utility.GetMoneyText(500), cost.text);
+			}
+			finally
+			{
+				if (scoutMgr.scoutEventInfo != null)
+					scoutMgr.scoutEventInfo.lstEvent[(byte)SCOUTER_KIND.AMATEUR - 1] = null;
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void LegendFromTheLobbyIsManufacturedFromItsMaterials()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
