@@ -30,11 +30,11 @@ public class PlayerRecruitLobbySceneUI : UIBase
         base.Init();
 
         Unit.StringUIs.SetLabel(uiStrings, 0, 901074);
-        uiShopList.Init();
 
         // The labels and the lobby select UI are set up only when the shop list is assigned.
         if (uiShopList != null)
         {
+            uiShopList.Init();
             Unit.StringUIs.SetLabel(uiStrings, 1, 901075);
             Unit.StringUIs.SetLabel(uiStrings, 2, 936486);
 

@@ -51,6 +51,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LobbyWithoutAShopListIsSetUpAndApplied()
+		{
+			EngineLoop.Reset();
+			PlayerRecruitLobbySceneUI lobby = new GameObject("lobby").AddComponent<PlayerRecruitLobbySceneUI>();
+			typeof(PlayerRecruitLobbySceneUI).GetField("uiShopList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(lobby, null);
+			Assert.Null(Record.Exception(() => lobby.Init()));
+			Assert.Null(Record.Exception(() => lobby.Apply()));
+		}
+
+		[Fact]
 		public void ScoutFromTheLobbyReportsPlayersAndOneIsRecruited()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
