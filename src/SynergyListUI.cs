@@ -104,6 +104,12 @@ public class SynergyListUI : UIBase {
 
             int idx = 0;
             foreach (var item in filterDatas) {
+                // At most eight rows are built (idx 0 to 7); scrolling rebinds them to the
+                // remaining entries.
+                if (7 < idx) {
+                    break;
+                }
+
                 GameObject go = goPool.AddChild(uiWrapContent.gameObject);
                 if (null == go) {
                     continue;
@@ -111,12 +117,6 @@ public class SynergyListUI : UIBase {
 
                 SynergyListItemUI obj = go.GetComponent<SynergyListItemUI>();
                 if (null != obj) {
-                    // At most eight rows are built (idx 0 to 7); scrolling rebinds them to the
-                    // remaining entries.
-                    if (7 < idx) {
-                        break;
-                    }
-
                     obj.Init();
                     obj.Apply(item);
                     obj.onClickSynergy = OnClick_SynergyItem;

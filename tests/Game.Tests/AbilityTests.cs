@@ -195,5 +195,33 @@ namespace Game.Tests
 				Stop(server);
 			}
 		}
+
+		[Fact]
+		public void SynergyListOfNineEntriesBuildsEightRows()
+		{
+			EngineLoop.Reset();
+			System.Collections.Generic.List<SynergyData> table = PlayerSynergyTBL.GetDataList();
+			SynergyData[] nine = Enumerable.Range(1, 9).Select(i => new SynergyData { uID = i, orderNo = i }).ToArray();
+			table.AddRange(nine);
+			try
+			{
+				// The list's vertical scroll view holds its wrap content, as on the team screen.
+				SynergyListUI list = new GameObject("synergy").AddComponent<SynergyListUI>();
+				UIScrollView scroll = list.gameObject.FindChildComponentByName<UIScrollView>("uiScrollView");
+				UIWrapContent wrap = list.gameObject.FindChildComponentByName<UIWrapContent>("uiWrapContent");
+				scroll.movement = UIScrollView.Movement.Vertical;
+				wrap.transform.SetParent(scroll.transform);
+				list.Init();
+
+				list.Apply(1, (int)CharYearType.ALL);
+				Assert.Equal(8, wrap.transform.childCount);
+				Assert.Equal(8, list.lstSynergyItems.Count);
+			}
+			finally
+			{
+				foreach (SynergyData data in nine)
+					table.Remove(data);
+			}
+		}
 	}
 }
