@@ -60,8 +60,8 @@ public class TrophyRoomBoxRankUI : UIBase
             }
         }
         // Runs after all rows are added, so the list starts at the top with every row laid out.
-        uiScrollView.ResetPosition();
         uiGrid.Reposition();
+        uiScrollView.ResetPosition();
     }
 
 
