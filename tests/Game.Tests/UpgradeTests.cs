@@ -314,6 +314,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheMaterialPlayersConditionIsTheNextRanksMinimumEnchant()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				PlayerRankUpUI rankUp = OpenRankUp(server, "upgrade-test-rankup-condition");
+				rankUp.OnSelectTargetPlayer(5);
+				rankUp.OnRegisterTargetPlayer();
+				StepUntil(() => rankUp.GetComponentsInChildren<RankUpViewUI>(true)[0].gameObject.activeSelf);
+
+				// The player material slot's condition (the first; the coach's follows): the target's overall and
+				// rank 1's minimum enchant, 0, not its minimum coach rank, 1.
+				UILabel condition = rankUp.GetComponentsInChildren<UILabel>(true).First(label => label.name == "conditionDesc");
+				Assert.Equal(rankUp.targetBaseOverall + " 0", condition.text);
+			}
+			finally
+			{
+				Stop(server);
+			}
+		}
+
+		[Fact]
 		public void InventoryShowsEachFilterAndDeletesAStack()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());

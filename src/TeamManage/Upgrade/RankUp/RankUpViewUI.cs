@@ -144,8 +144,8 @@ namespace TeamManage.Upgrade.RankUp
             if(data_Step != null)
             {
                 // The material player condition shows the given overall together with the step's
-                // minimum staff rank.
-                uiMaterialPlayerSlot.UpdateConditionDesc(baseOverall , data_Step.matStaffRankMin);
+                // minimum enchant.
+                uiMaterialPlayerSlot.UpdateConditionDesc(baseOverall , data_Step.matEnchantMin);
 
                 uiMaterialStaffSlot.UpdateConditionDesc(player.isPitcher, data_Step);
             }
@@ -409,7 +409,7 @@ namespace TeamManage.Upgrade.RankUp
             {
                 if (conditionDesc != null)
                 {
-                    // The condition text is formatted with the required overall and minimum rank
+                    // The condition text is formatted with the required overall and minimum enchant
                     // in that order.
                     UIUtil.SetLabel(conditionDesc, Manage.Utility.GetStringFormat(925584, condition_OVR.ToString(), condition_MinEnchant.ToString()));
                 }
