@@ -52,6 +52,10 @@ public class TeamAbilityCreateTBL : Singleton<TeamAbilityCreateTBL>, ITable
         {
             index           = 0;
             addData         = new TeamAbilityCreateData();
+            addData.parentID        = new int[TeamAbilityCreateData.treeCount];
+            addData.childeID        = new int[TeamAbilityCreateData.treeCount];
+            addData.trophyDatas     = new TrophyMaterial[TeamAbilityCreateData.trophyCount];
+            addData.playerDatas     = new PlayerMaterial[TeamAbilityCreateData.playerCount];
 
             // Row layout is ID, type, column, row, then treeCount parent IDs, then completeTime.
             // After that come trophyCount pairs (uid, value) and playerCount groups of seven
@@ -66,6 +70,7 @@ public class TeamAbilityCreateTBL : Singleton<TeamAbilityCreateTBL>, ITable
             for( treeCnt=0; treeCnt<TeamAbilityCreateData.treeCount; ++treeCnt )
             {
                 addData.parentID[treeCnt] = int.Parse( cells[index++] );
+                addData.childeID[treeCnt] = -1;     // an empty child slot, for SetChilde to fill
             }
 
             addData.completeTime    = int.Parse( cells[index++] );

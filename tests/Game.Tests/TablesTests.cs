@@ -1,4 +1,7 @@
+using System;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -39,6 +42,32 @@ namespace Game.Tests
 			finally
 			{
 				CultureInfo.CurrentCulture = culture;
+			}
+		}
+
+		[Fact]
+		public void TeamAbilityRowsLoadWithTheirParentsChildrenAndMaterials()
+		{
+			// The shipped table has no rows; two are put in its place: ability 1, and ability 2 under it with a player material.
+			string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "Table", "TeamAbilityCreateBO.txt");
+			string shipped = File.ReadAllText(file);
+			string first = string.Join("\t", new[] { 1, 0, 1, 1, -1, -1, -1, -1, 5 }.Concat(Enumerable.Repeat(0, 8 + 56)));
+			string second = string.Join("\t", new[] { 2, 0, 2, 1, 1, -1, -1, -1, 5 }.Concat(Enumerable.Repeat(0, 8)).Concat(new[] { 100005 }).Concat(Enumerable.Repeat(0, 55)));
+			try
+			{
+				File.WriteAllText(file, first + "\n" + second + "\n");
+				EngineLoop.Reset();
+				Singleton<TeamAbilityCreateTBL>.Inst.Destroy();
+
+				Assert.True(Singleton<TeamAbilityCreateTBL>.Inst.Initialize());
+				Assert.Equal(new[] { 2, -1, -1, -1 }, TeamAbilityCreateTBL.GetData(1).childeID);
+				Assert.Same(TeamAbilityCreateTBL.GetData(2), TeamAbilityCreateTBL.GetDataByPlayerID(100005));
+			}
+			finally
+			{
+				File.WriteAllText(file, shipped);
+				EngineLoop.Reset();
+				Singleton<TeamAbilityCreateTBL>.Inst.Destroy();
 			}
 		}
 
