@@ -51,10 +51,10 @@ public class MatchPlayerGrowthListItemUI : UIBase
         if( pData != null )
         {
             SetPlayerInfo( exp, pData );
+            uniqueID = exp.uID;
             SetEnableButton( exp.uID );
 
             onClickGrow = onClick;
-            uniqueID = exp.uID;
         }
     }
 

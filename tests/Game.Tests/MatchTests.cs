@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -12,7 +13,7 @@ namespace Game.Tests
 		static bool tablesLoaded;
 
 		/// <summary> A side as the match start packet brings it: nine batters with their positions, four pitchers, five ability slots. </summary>
-		static Match.xTeamLoadData Side(int teamID, int firstUnique)
+		static void LoadTables()
 		{
 			if (tablesLoaded == false)
 			{
@@ -20,6 +21,11 @@ namespace Game.Tests
 				AppTables.Initialize();
 				tablesLoaded = true;
 			}
+		}
+
+		static Match.xTeamLoadData Side(int teamID, int firstUnique)
+		{
+			LoadTables();
 			Match.Instance.Destroy();
 			Match.xTeamLoadData team = new Match.xTeamLoadData();
 			team.userID = teamID;
@@ -365,6 +371,28 @@ namespace Game.Tests
 			Assert.True(gm.gameInfo.IsGameEnd());
 			Assert.DoesNotContain(SimulationResult._NONE, plays);
 			Assert.Equal(gm.gameInfo.awayScore, Sum(gm.gameInfo.gameScore.awayInningScore, gm.gameInfo.inning));
+		}
+
+		[Fact]
+		public void AGrowthRowOfTheRewardTakesItsPlayerWithoutAFailedCheck()
+		{
+			LoadTables();
+			MatchPlayerGrowthListItemUI row = new GameObject("row").AddComponent<MatchPlayerGrowthListItemUI>();
+			int clicked = 0;
+			TextWriter console = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
+			try
+			{
+				row.Apply(new Match.GameReward.EXP(new PlayerBase(1007, lineupIDs[0]), 0), uID => clicked = uID);
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			Assert.DoesNotContain("Assert Failed", log.ToString());
+			row.OnClickGrow();
+			Assert.Equal(1007, clicked);
 		}
 	}
 }
