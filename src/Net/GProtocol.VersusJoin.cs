@@ -419,8 +419,10 @@ namespace Net
 
             WaitingUI.Active(true);
             var writer = netMgr.PacketEx(PROTOCOL_TYPE.R_EXERCISE_INVITE_JOIN);
-            // The game to join is identified by the stored invitation's exercise ID.
+            // The game to join is identified by the stored invitation's exercise ID, followed by
+            // the roster the player joins with.
             writer.Serialize(vsInvitation.exerciseID);
+            writer.Serialize((byte)playRosterNo);
             if (!writer.SendPacketEx()) return Result.Failed;
             return Result.OK;
         }

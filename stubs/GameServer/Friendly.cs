@@ -1,8 +1,9 @@
 // Stands in for the game's server (not part of the game): the friendly match (exercise) seen from the
 // invited side. A player's invitation (R_EXERCISE_INVITE_SEND, Versus.cs) reaches the invited friend's
 // session with E_EXERCISE_INVITE; so does, once a session, one from a friend the server keeps, who sees
-// the player open a versus mode. R_EXERCISE_INVITE_JOIN joins the inviter's room (A_EXERCISE_INVITE_JOIN,
-// then E_EXERCISE_INFO with the inviter as host, the home team; the inviting player gets its own) and
+// the player open a versus mode. R_EXERCISE_INVITE_JOIN joins the inviter's room with the roster the
+// player picked (A_EXERCISE_INVITE_JOIN, then E_EXERCISE_INFO with the inviter as host, the home team,
+// and the player's roster; the inviting player gets its own) and
 // N_EXERCISE_INVITE_DENY declines it (the inviting player is told), answered the way the client's
 // GProtocol.OnRecv_* read them. In the room, N_EXERCISE_READY (the guest; the host is told, a kept
 // friend hosting starts at once) or N_EXERCISE_START (the host) starts the match for both, which the
@@ -210,13 +211,14 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>The player joins the friend's room: the friend hosts (home), the player is away. An
-		/// inviting player is answered too, unless it stopped waiting.</summary>
+		/// <summary>The player joins the friend's room with its roster: the friend hosts (home), the player
+		/// is away. An inviting player is answered too, unless it stopped waiting.</summary>
 		static void OnJoin(Session session, PacketRead request)
 		{
 			uint id = request.ReadUInt32();
+			byte roster = request.ReadByte();
 			Invitation invitation = Take(session.account, id);
-			if (invitation != null && invitation.host != null && Versus.AnswerInvite(invitation.host, session, true) == false)
+			if (invitation != null && invitation.host != null && Versus.AnswerInvite(invitation.host, session, true, roster) == false)
 				invitation = null;
 
 			Answer answer = new Answer();
@@ -232,7 +234,7 @@ namespace GameServer
 			info.Write((byte)0);					// action type
 			info.Write((byte)Versus.TURN_INNINGS);
 			info.Write(0);							// stadium: the home team's own
-			Versus.WriteExerciseTeam(info, session.account, Versus.StartingPitcher(session.account));
+			Versus.WriteExerciseTeam(info, session.account, Versus.StartingPitcher(session.account), roster);
 			Versus.WriteExerciseTeam(info, invitation.friend, Versus.StartingPitcher(invitation.friend));
 			Open(session.account, invitation.friend, false, invitation.host);
 			session.Send(PROTOCOL_TYPE.E_EXERCISE_INFO, info);

@@ -925,8 +925,8 @@ namespace GameServer
 		}
 
 		/// <summary>The invited friend's answer to a still waiting invitation (false: it waits no
-		/// more): it declines, or it joins and the inviter hosts the room (the home team).</summary>
-		internal static bool AnswerInvite(Session session, Session friendSession, bool joins)
+		/// more): it declines, or it joins with its roster and the inviter hosts the room (the home team).</summary>
+		internal static bool AnswerInvite(Session session, Session friendSession, bool joins, byte rosterNo = Team.ROSTER_NO)
 		{
 			Account friend = friendSession.account;
 			lock (invites)
@@ -946,7 +946,7 @@ namespace GameServer
 				answer.Write((byte)0);					// action type
 				answer.Write((byte)TURN_INNINGS);
 				answer.Write(0);						// stadium: the home team's own
-				WriteExerciseTeam(answer, friend, StartingPitcher(friend));
+				WriteExerciseTeam(answer, friend, StartingPitcher(friend), rosterNo);
 				WriteExerciseTeam(answer, session.account, StartingPitcher(session.account));
 				Friendly.Open(session.account, friend, true, friendSession);
 			}
@@ -972,15 +972,15 @@ namespace GameServer
 			}
 		}
 
-		// One side of E_EXERCISE_INFO as GProtocol.OnRecv_E_EXERCISE_INFO reads it.
-		internal static void WriteExerciseTeam(Answer answer, Account account, int pitcherID)
+		// One side of E_EXERCISE_INFO as GProtocol.OnRecv_E_EXERCISE_INFO reads it, with the roster it plays.
+		internal static void WriteExerciseTeam(Answer answer, Account account, int pitcherID, byte rosterNo = Team.ROSTER_NO)
 		{
 			answer.Write(account.userKey);
 			answer.Write((byte)1);						// division
 			answer.Write(100 + account.teamNo);			// team id
 			answer.Write(account.nation);
 			answer.Write(account.teamName);
-			answer.Write(Team.ROSTER_NO);
+			answer.Write(rosterNo);
 			for (int i = 0; i < 5; i++)
 				answer.Write(0);						// no team abilities
 			answer.Write((byte)0);						// starter

@@ -252,6 +252,7 @@ namespace Game.Tests
 				id = second.Receive(PROTOCOL_TYPE.E_EXERCISE_INVITE).ReadUInt32();
 				server::GameServer.Answer join = new server::GameServer.Answer();
 				join.Write((int)id);
+				join.Write((byte)Roster.defRosterNo);								// the roster it joins with
 				second.Send(PROTOCOL_TYPE.R_EXERCISE_INVITE_JOIN, join);
 				Assert.Equal(0, second.Receive(PROTOCOL_TYPE.A_EXERCISE_INVITE_JOIN).ReadByte());
 				Assert.Equal(0, second.Receive(PROTOCOL_TYPE.E_EXERCISE_INFO).ReadByte());			// the friend's side: away
@@ -326,16 +327,18 @@ namespace Game.Tests
 				string friendName = MakeFriend(server, "friendly-accept-team", "Guest Team").friendName;
 				VersusManager versusMgr = Singleton<VersusManager>.Inst;
 
-				// Accepted, the invitation opens the friendly room, where it is joined.
+				// Accepted, the invitation opens the friendly room, where it is joined with the roster picked.
 				ReceiveInvitation().OnAccept();
 				StepUntil(() => SubScene() is FriendShipMatchScene && Live<FriendShipMatchMainUI>() != null);
 				Assert.Equal(friendName, versusMgr.vsInvitation.friendName);
+				versusMgr.vsFriendly.setInfo.SetPlayRoster(Roster.maxRosterNo);
 				Live<FriendShipMatchMainUI>().OnClickAccept();
 
 				// The friend hosts the room (home); the user plays the away side.
 				Versus.MatchInfo info = versusMgr.vsFriendly.vsMatchInfo;
 				StepUntil(() => info.awayTeam.teamName == "Guest Team");
 				Assert.True(info.awayTeam.isPlayTeam);
+				Assert.Equal(Roster.maxRosterNo, info.awayTeam.btRoster);
 				Assert.Equal(friendName, info.homeTeam.teamName);
 				Assert.Equal(Versus.eModeType.Friendly, versusMgr.curModeType);
 				Assert.Null(server::GameServer.Friendly.Of(server.accounts.FindOrCreate("friendly-accept-team")));
