@@ -240,7 +240,7 @@ public class MatchGameMenuUI : UIBase, Match.IGameStateUI
 			ButtonItem.Refresh(parents.item_ChangePlayer, true, false);
 			
 			ButtonItem.SetDesc(parents.item_ChangeCamera, parents.camNO);
-			ButtonItem.SetDesc(parents.item_ChangePlayer, string.Format("IDS_MATCH_CHANGEPLAYER", parents.pauseCount, parents.maxPauseCount));
+			ButtonItem.SetDesc(parents.item_ChangePlayer, string.Format(StringData.GetStringByStrKey("IDS_MATCH_CHANGEPLAYER"), parents.pauseCount, parents.maxPauseCount));
 			ButtonItem.SetActive(parents.item_ChangeCamera, state >= Match.StateType.PitchAndSteal && state <= Match.StateType.Throw);
 			// Shown only while substitutions remain (pauseCount above zero) and only during
 			// PitchAndSteal.
