@@ -181,7 +181,7 @@ public partial class PlayerManager
 
         // Batters who hit only left or only right use their own hand. Everyone else is treated as
         // a switch hitter.
-        if (m_PlayerBatter.playerBase.batterHand == PlayerHand.LTBH || m_PlayerBatter.playerBase.batterHand == PlayerHand.RTBH)
+        if (m_PlayerBatter.playerBase.batterHand != PlayerHand.LTBH && m_PlayerBatter.playerBase.batterHand != PlayerHand.RTBH)
 		{
 			_CreatePlayer(m_PlayerBatter, E_PLAYER_POSITION.ePP_BATTER, Match.Utility.IsLeftHand( false, m_PlayerBatter.playerBase.batterHand ), true);
 		}
