@@ -67,11 +67,11 @@ public class HRDerbyScheduleUI : UIBase
     {
         if (uiRoundUIs != null)
         {
-            // Only the animated call passes true; otherwise the overload's default is used.
+            // The animated call queues the finished rounds' results; otherwise true shows them at once.
             if (isAnim)
-                uiRoundUIs.ApplyRounds(hrDerby.rounds, true);
-            else
                 uiRoundUIs.ApplyRounds(hrDerby.rounds);
+            else
+                uiRoundUIs.ApplyRounds(hrDerby.rounds, true);
         }
     }
 

@@ -103,10 +103,10 @@ public class SeasonHRDerbyResultBoxUI : UIBase {
             return;
         }
         if (isAnim) {
-            this.uiRoundUIs.ApplyRounds(seasonMgr.hrDerbyMgr.rounds, true);
+            this.uiRoundUIs.ApplyRounds(seasonMgr.hrDerbyMgr.rounds);
         }
         else {
-            this.uiRoundUIs.ApplyRounds(seasonMgr.hrDerbyMgr.rounds);
+            this.uiRoundUIs.ApplyRounds(seasonMgr.hrDerbyMgr.rounds, true);
         }
     }
     private void SetResult(int result)

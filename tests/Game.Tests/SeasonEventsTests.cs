@@ -192,6 +192,12 @@ namespace Game.Tests
 				Live<SeasonHRDerbyStartBoxUI>().OnOk();
 				StepUntil(() => Live<SeasonHRDerbyResultBoxUI>() != null);
 				HRDerbyRoundUI[] result = Live<SeasonHRDerbyResultBoxUI>().GetComponentsInChildren<HRDerbyRoundUI>();
+				Func<HRDerbyRoundUI, bool> shown = ui => ui.gameObject.FindChildComponentByName<Transform>("go_Result").gameObject.activeSelf;
+
+				// The rounds' results play in turn: the first round's at once, the final's after them.
+				Assert.All(result.Where(u => u.noRound == 1), u => Assert.True(u.isAnim));
+				Assert.False(shown(result.Single(u => u.noRound == 3)));
+				StepUntil(() => result.All(u => shown(u) && u.isAnim == false));
 				foreach (Match.HRDerbyRound round in rounds.rounds)
 				{
 					HRDerbyRoundUI ui = result.Single(u => u.noRound == round.noRound && u.noMatch == round.playIndex);
@@ -295,6 +301,33 @@ namespace Game.Tests
 				Assert.True(hrDerby.rounds.GetRounds(2).TrueForAll(r => r.isValid));
 				Assert.Same(user, hrDerby.GetPlayerRound().GetUserPlayer().derbyPlayer);
 				Assert.True(AppScene.scene is GamePlayScene);
+			}
+			finally
+			{
+				SeasonManager.Inst.ClearHomerunDerby();
+				Finish(server);
+			}
+		}
+
+		[Fact]
+		public void TheDerbysScheduleInTheMatchSceneShowsAFinishedRoundsResultsAtOnceOrPlaysThemWhenAnimated()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				Match.HRDerby hrDerby = StartDerbyInTheMatchScene(server, "events-derby-schedule");
+				hrDerby.GetPlayerRound().GetUserPlayer().AddHomerun(2, 130f, 0, 0);
+				hrDerby.info.playTime = 0f;
+				StepUntil(() => hrDerby.info.roundNo == 2 && hrDerby.GetPlayerRound() != null && hrDerby.GetPlayerRound().isPlaying, 20);
+
+				// Shown still, the first round's results are up at once; animated, they play.
+				HRDerbyScheduleUI schedule = UIBase.MakeUI<HRDerbyScheduleUI>(null, new UIResc("HRDerbyScheduleUI"));
+				HRDerbyRoundUI[] first = schedule.GetComponentsInChildren<HRDerbyRoundUI>().Where(u => u.noRound == 1).ToArray();
+				Assert.Equal(4, first.Length);
+				schedule.Apply(false);
+				Assert.All(first, u => Assert.True(u.gameObject.FindChildComponentByName<Transform>("go_Result").gameObject.activeSelf && u.isAnim == false));
+				schedule.Apply(true);
+				Assert.All(first, u => Assert.True(u.isAnim));
 			}
 			finally
 			{
