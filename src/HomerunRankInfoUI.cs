@@ -50,7 +50,6 @@ public class HomerunRankInfoUI : UIBase
 			if (info.lstUserRank != null)
 			{
 				uiScrollView.ResetPosition();
-				uiScrollView.scrollView.enabled = (uiScrollView.grid.transform.childCount >= 6);
 
 				int count = info.lstUserRank.Count;
 				for (int i = 0; i < count; ++i)
@@ -59,6 +58,7 @@ public class HomerunRankInfoUI : UIBase
 					// the record.
 					AddItem(info.lstUserRank[i], i + 1);
 				}
+				uiScrollView.scrollView.enabled = (uiScrollView.grid.transform.childCount >= 6);
 			}
 		}
 	}

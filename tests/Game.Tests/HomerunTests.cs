@@ -104,6 +104,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ARankingLongerThanItsViewScrolls()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				EnterHomerun(server, "homerun-scroll-team");
+				HomerunManager homerunMgr = Singleton<HomerunManager>.Inst;
+				HomerunRankInfoUI rankInfo = Live<HomerunRankInfoUI>();
+				Unit.ScrollViewUI list = rankInfo.GetComponentInChildren<Unit.ScrollViewUI>();
+
+				// The week's two entries fit the view; eight do not, and the list scrolls to the last.
+				rankInfo.ApplyRankInfo(homerunMgr);
+				Assert.Equal(2, list.grid.transform.childCount);
+				Assert.False(list.scrollView.enabled);
+				var ranks = homerunMgr.GetRankInfo().lstUserRank;
+				ranks.AddRange(ranks.Concat(ranks).Concat(ranks).ToList());
+				rankInfo.ApplyRankInfo(homerunMgr);
+				Assert.Equal(8, list.grid.transform.childCount);
+				Assert.True(list.scrollView.enabled);
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void ADerbyBattedToItsTimeEndsOnTheResultScreenAndTheRankingShowsTheUser()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
