@@ -66,10 +66,6 @@ public class SeasonTeamRankListItem : UIDragScrollView {
 
 		SetBG ();
 
-		SetTeamInfo ();
-
-		SetRecord ();
-
 		// Color
 
 		if(team.teamID == Singleton<UserBase>.Inst.TeamID)
@@ -77,6 +73,10 @@ public class SeasonTeamRankListItem : UIDragScrollView {
 		else 
 			color = CustomColor.Color_04;
 		// <! Color		
+
+		SetTeamInfo ();
+
+		SetRecord ();
 	}
 
 	void SetBG(){

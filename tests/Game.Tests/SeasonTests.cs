@@ -254,6 +254,31 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void TheStandingsShowTheUsersTeamAndTheOthersEachInTheirColour()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				CreateSeason(server, "season-colour-team", 1);
+				SeasonManager seasonMgr = SeasonManager.Inst;
+				Live<SeasonMainTabUI>().OnClickSeasonRecordTab();
+				StepUntil(() => Live<SeasonMainTeamRankUI>() != null);
+				Season.TeamRanking ranking = seasonMgr.teamRanking.GetRanking(seasonMgr.userTeam.league, seasonMgr.userTeam.division);
+				Assert.Contains(ranking.teamRanks, t => t.teamID == UserBase.Inst.TeamID);
+				SeasonTeamRankListItem[] rows = Live<SeasonMainTeamRankUI>().GetComponentsInChildren<SeasonTeamRankListItem>();
+				Func<SeasonTeamRankListItem, string, Color> colour = (row, name) => row.GetComponentsInChildren<UILabel>(true).First(l => l.name == name).color;
+				var expected = ranking.teamRanks.Select(t => t.teamID == UserBase.Inst.TeamID ? CustomColor.Color_07 : CustomColor.Color_04);
+				Assert.Equal(expected, rows.Select(r => colour(r, "label_teamname")));
+				Assert.Equal(expected, rows.Select(r => colour(r, "label_win")));
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
 		/// <summary>The achievers the season's mission tab shows for its team mission.</summary>
 		static string TeamMissionAchievers()
 		{
