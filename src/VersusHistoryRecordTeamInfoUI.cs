@@ -36,10 +36,9 @@ public class VersusHistoryRecordTeamInfoUI : UIBase {
     public GameObjectPool goPool { get; private set; }
 
     private void SetRecentGamesList(Versus.History history) {
-        // An empty result list leaves the previous rows in place.
+        // The previous rows go first, so an empty result list shows none.
+        ClearListItem();
         if (0 < history.matchResultPoints.Count) {
-            ClearListItem();
-
             int count = 0;
             while (count < history.matchResultPoints.Count) {
                 var go = goPool.AddChild(grid.gameObject);

@@ -339,6 +339,36 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AModesRecordWithoutGamesShowsNoRowOfTheRecordShownBefore()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				ServerData(server, "versus-norow-team").games.Add(new server::GameServer.Versus.Game { home = 2, away = 1, result = server::GameServer.Versus.WIN });
+				EnterVersusMain(server, "versus-norow-team");
+				Func<string, VersusMainListItem> item = name => EngineLoop.AllObjects.Where(go => go.activeInHierarchy && go.name == "List_Tutorial_ModeTypeItem." + name)
+					.Select(go => go.GetComponent<VersusMainListItem>()).FirstOrDefault();
+				StepUntil(() => item("1") != null && Singleton<VersusManager>.Inst.vsSimulation.vsHistory.matchResultPoints.Count == 1);
+
+				// The simulation's record lists its game; the action mode's, with none, lists no row.
+				item("0").OnClick_History();
+				StepUntil(() => Live<VersusHistoryBoxUI>() != null);
+				VersusHistoryBoxUI box = Live<VersusHistoryBoxUI>();
+				Func<int> rows = () => box.GetComponentsInChildren<VersusLatesMatchListItemUI>().Count(row => row.gameObject.activeInHierarchy);
+				Assert.Equal(1, rows());
+				box.OnClose();
+				item("1").OnClick_History();
+				StepUntil(() => box.isActive && box.modeType == Versus.eModeType.Action);
+				Assert.Equal(0, rows());
+			}
+			finally
+			{
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void AVersusTicketBoughtFromTheModeScreensShopIsCountedAtTheClose()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
