@@ -28,7 +28,7 @@ public class VersusMatchRecordBoxUI : UIBase {
 
     public override void Init() {
         base.Init();
-        uiSituationRec = MakeUI<MatchSituationRecordUI>(goRoot_Situation, new UIResc("Social_Versus/List_Sit_Versus_BatterRec", prefab_Situation));
+        uiSituationRec = MakeUI<MatchSituationRecordUI>(goRoot_Situation, new UIResc("UI/MatchPlay/Prefab/MatchSituationRecord", prefab_Situation));
         uiPitcherRec = MakeUI<MatchPlayerRecordListUI>(goRoot_PitcherRec, new UIResc("Social_Versus/List_Sit_Versus_PitcherRec", prefab_PitcherRec));
         uiBatterRec = MakeUI<MatchPlayerRecordListUI>(goRoot_BatterRec, new UIResc("Social_Versus/List_Sit_Versus_BatterRec", prefab_BatterRec));
     }
