@@ -69,7 +69,7 @@ public class MatchSimulPlayUI : UIManager, IGameStateUI
 		simulMenuUI		= LoadUI<GameSimulMenuUI>(MatchUI.SimulMenu			, "App/UI/GameSimulMenu");
 		if(simulMenuUI != null)
 			simulMenuUI.onLinup = OnLineup;
-		optionUI			= LoadUI<GameOptionUI>(MatchUI.GameOption			, "GameOptionUIPath");
+		optionUI			= LoadUI<GameOptionUI>(MatchUI.GameOption			, UIPathRes.MatchDir + "GameOptionUI");
 		pausePopupUI		= LoadUI<MatchPausePopupUI>(MatchUI.PausePopup		, "App/UI/MatchPausePopup");
 		if(pausePopupUI != null)
 			pausePopupUI.onClickConfig = OnOpenConfig;
