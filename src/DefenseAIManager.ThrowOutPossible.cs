@@ -105,8 +105,8 @@ public partial class DefenseAIManager
         if (CatchType == BALL_CATCH_TYPE.Hitball)
         {
             // This is the time left from now until the thrower's catch. The throw cannot start
-            // earlier.
-            fBaseDiff = Thrower.HitCatchDelayTime - CurTime;
+            // earlier. A relay throw starts at the positive start offset instead, added below.
+            fBaseDiff = fAddTime > 0 ? 0 : Thrower.HitCatchDelayTime - CurTime;
             if (Thrower.GetValueDelegate(DefenseValueType.OnCatchMotion))
             {
                 fReachTime = CalcRealThrowTime(Thrower.m_Player.GetFootStepPos_YZero(), BallReachBasePos2, Thrower.fThrowSpeed, fTheta) + fBaseDiff + DefenseConst_No_TBL.Throw_Motion_Time_Infielder;
@@ -114,6 +114,11 @@ public partial class DefenseAIManager
             else
             {
                 fReachTime = CalcRealThrowTime(Thrower.m_Player.GetFootStepPos_YZero(), BallReachBasePos2, Thrower.fThrowSpeed, fTheta) + fBaseDiff + DefenseConst_No_TBL.Normal_Throw_Action_Time;
+            }
+
+            if (fAddTime > 0)
+            {
+                fReachTime += fAddTime;
             }
         }
         else if (CatchType == BALL_CATCH_TYPE.SimulationThrowBall)
@@ -151,8 +156,8 @@ public partial class DefenseAIManager
                 fReachTime = CalcRealThrowTime( Thrower.m_Player.GetFootStepPos_YZero() , BallReachBasePos2 , Thrower.fThrowSpeed , fTheta) + fBaseDiff + DefenseConst_No_TBL.Default_Throw_Action_Time;
             }
 
-            // Only the catch types in this branch add the start offset, and a zero or negative
-            // fAddTime is ignored.
+            // The catch types in this branch and Hitball add the start offset, and a zero or
+            // negative fAddTime is ignored.
             if (fAddTime > 0)
             {
                 fReachTime += fAddTime;
