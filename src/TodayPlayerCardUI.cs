@@ -167,7 +167,7 @@ public class TodayPlayerCardUI : UIBase
 
     /// <summary>
     /// An event counts when the player event is not fixed and its percent is above zero; otherwise
-    /// any non-empty list gives true, so an empty list gives false.
+    /// only when a player of the list has a discount, so an empty list gives false.
     /// </summary>
     bool GetIsEvent(List<TodayPlayerInfo> lstInfo)
     {
@@ -181,7 +181,7 @@ public class TodayPlayerCardUI : UIBase
         {
             info = tInfo;
 
-            isEvt = true;
+            isEvt = info.isDiscountEvt;
 
             if (info.isDiscountEvt) break;
         }

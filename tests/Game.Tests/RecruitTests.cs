@@ -527,6 +527,8 @@ namespace Game.Tests
 				EnterLobby(server, account.userID, 0);
 				Live<MainMenuSceneUI>().OnScout();
 				StepUntil(() => AppScene.scene is PlayerRecruitScene && Live<TodayPlayerCardUI>() != null);
+				// No player offered has a discount: the card shows no event tag.
+				Assert.False(Live<TodayPlayerCardUI>().gameObject.FindChildComponentByName<Transform>("go_EventGroup").gameObject.activeSelf);
 				Live<TodayPlayerCardUI>().OnClickGoods();
 				StepUntil(() => Live<TodayPlayerBoxUI>() != null);
 				TodayPlayerBoxUI box = Live<TodayPlayerBoxUI>();
