@@ -383,11 +383,11 @@ namespace Net
 				{
 					var invenID = reader.ReadInt32();
 					var rosterNo = reader.ReadByte();
+					int teamUniformIdx = reader.ReadInt32();
 
 					Roster roster = rosterMgr.FindRoster(rosterNo);
 					if (roster != null)
 					{
-						int teamUniformIdx = reader.ReadInt32();
 						roster.ApplyTeamUniform(teamUniformIdx);
 						lstInfo.Add(new EquipInfo(teamUniformIdx, rosterNo));
 
