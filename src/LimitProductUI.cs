@@ -261,12 +261,12 @@ public class LimitProductUI : UIBase
 
     void SetBuyIcon(GoodsBuyMethod buyMethod)
     {
-        // Re-enabled first because a previous Directly item hides it; ClubGold gets no case, so it
-        // keeps whatever sprite was set before.
+        // Re-enabled first because a previous Directly item hides it; ClubGold shows the gold icon.
         UIUtil.SetActive(sprite_BuyIcon, true);
         switch (buyMethod)
         {
             case GoodsBuyMethod.Gold:
+            case GoodsBuyMethod.ClubGold:
                 sprite_BuyIcon.spriteName = "CASH_GOLD_001";
                 sprite_BuyIcon.width = 18;
                 sprite_BuyIcon.height = 18;

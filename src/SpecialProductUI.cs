@@ -518,7 +518,7 @@ public class SpecialProductUI : UIBase
     void SetBuyIcon(GoodsBuyMethod buyMethod)
     {
         // Activates the icon before the switch; only store purchases hide it again, and ClubGold
-        // keeps whichever sprite it already had.
+        // shows the gold icon.
         UIUtil.SetActive(sprite_BuyIcon, true);
 
         switch (buyMethod)
@@ -530,6 +530,7 @@ public class SpecialProductUI : UIBase
                 break;
 
             case GoodsBuyMethod.Gold:
+            case GoodsBuyMethod.ClubGold:
                 sprite_BuyIcon.spriteName = AppResc.ui_icon_purc;
                 sprite_BuyIcon.width = 18;
                 sprite_BuyIcon.height = 18;
