@@ -133,6 +133,7 @@ public class SeasonAwardRankItemUI : UIBase
 		// through Debug.Break.
 		if (player != null)
 		{
+			playerID = player.playerID;
 			var goPrefab = UIUtil.GetPrefab<CardUI>(go_CardDummy, prefab_SmallCard, false);
 			if (goPrefab != null)
 			{

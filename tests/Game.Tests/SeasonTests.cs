@@ -468,6 +468,37 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnAwardRankingsLeaderAsksForHisOwnDetail()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				CreateSeason(server, "season-award-rank-team", 1);
+				SeasonManager.Inst.ApplyPlayType(Match.PlayType.View, Match.PlayPart.All, true);
+				SeasonAutoTool.isTest = true;
+				((SeasonMainScene)SubScene()).OnMatchStart();
+				StepUntil(() => SubScene() is SeasonMatchResultScene);
+				LeaveResult();
+
+				// The hits ranking's panel, after a game: a tap on it asks for the detail of its leader.
+				var hitters = SeasonManager.Inst.playerRecRanking.GetTopPlayers(UnitEnum.PlayerRecord.B_HIT, true, 5);
+				Assert.NotEmpty(hitters);
+				SeasonAwardRankItemUI panel = UIBase.MakeUI<SeasonAwardRankItemUI>(null, new UIResc("SeasonAwardRankItemUI"));
+				int asked = 0;
+				panel.onClickPlayerDetail = id => asked = id;
+				panel.Apply(UnitEnum.PlayerRecord.B_HIT, hitters);
+				panel.OnClickValueListItem();
+				Assert.Equal(Season.Utility.GetPlayerBase(hitters[0].record).playerID, asked);
+			}
+			finally
+			{
+				SeasonAutoTool.isTest = false;
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void AutoPlayChosenInThePlayBoxPlaysSeveralSeasonGamesInARow()
 		{
 			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
