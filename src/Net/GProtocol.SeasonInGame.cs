@@ -336,6 +336,7 @@ namespace Net
                 return Result.OK;
             }
 
+            WaitingUI.Active(false);
             return Result.Failed;
 		}
     }

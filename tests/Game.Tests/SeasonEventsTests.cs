@@ -163,6 +163,34 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void TheDerbyAskedForWithTheConnectionLostLeavesNoWaitingOverlay()
+		{
+			server::GameServer.Server server = server::GameServer.Server.Start(server::GameServer.Program.ConfigPort());
+			try
+			{
+				CreateSeason(server, "events-derby-lost");
+				PlayRound();
+				Assert.Equal(SeasonMainScene.Mode.HomerunDerby, Main().mode);
+
+				// The connection is gone when the derby is asked for: nothing is sent and the waiting overlay goes.
+				Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+				Main().OnMatchStart();
+				StepUntil(() => Live<WaitingUI>() == null);
+
+				// Logged in again, the derby is asked for and its box opens.
+				EnterSeason(server, "events-derby-lost");
+				StepUntil(() => Main() != null);
+				Main().OnMatchStart();
+				StepUntil(() => Live<SeasonHRDerbyStartBoxUI>() != null);
+			}
+			finally
+			{
+				SeasonManager.Inst.ClearHomerunDerby();
+				Finish(server);
+			}
+		}
+
 		static string Label(HRDerbyRoundUI ui, string name)
 		{
 			return ui.gameObject.FindChildComponentByName<UILabel>(name).text;
