@@ -208,6 +208,7 @@ namespace Net
 					Debug.LogError("Error Search My Rank.");
 					Debug.Break();
 
+					Packet.Unlock(PROTOCOL_TYPE.R_SEASON_HRDERBY_START);
 					return new Result(RError.OK, RErrorKR.SEASON_COMMON_HRDERBY_ERROR_MY_RANK);
 				}
 
@@ -230,6 +231,7 @@ namespace Net
 						Debug.LogError("Error Search Rank.");
 						Debug.Break();
 
+						Packet.Unlock(PROTOCOL_TYPE.R_SEASON_HRDERBY_START);
 						return new Result(RError.OK, RErrorKR.SEASON_COMMON_HRDERBY_ERROR_RANK);
 					}
 
