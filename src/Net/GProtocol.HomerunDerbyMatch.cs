@@ -84,7 +84,10 @@ namespace Net
 			WaitingUI.Active(true);
 
 			if (!writer.SendPacketEx())
+			{
+				WaitingUI.Active(false);
 				return Result.Failed;
+			}
 			return Result.OK;
 		}
 
@@ -223,7 +226,10 @@ namespace Net
 				}
 
 				if (!writer.SendPacketEx())
+				{
+					WaitingUI.Active(false);
 					return Result.Failed;
+				}
 				return Result.OK;
 			}
 			else
@@ -231,7 +237,10 @@ namespace Net
 				// Without a user round, a zero is sent in place of the round list.
 				writer.Serialize(0);
 				if (!writer.SendPacketEx())
+				{
+					WaitingUI.Active(false);
 					return Result.Failed;
+				}
 				return Result.OK;
 			}
 		}
@@ -273,7 +282,10 @@ namespace Net
 			WaitingUI.Active(true);
 
 			if (!writer.SendPacketEx())
+			{
+				WaitingUI.Active(false);
 				return Result.Failed;
+			}
 			return Result.OK;
 		}
 
@@ -336,7 +348,10 @@ namespace Net
 			WaitingUI.Active(true);
 
 			if (!writer.SendPacketEx())
+			{
+				WaitingUI.Active(false);
 				return Result.Failed;
+			}
 			return Result.OK;
 		}
 
@@ -377,7 +392,10 @@ namespace Net
 			writer.Serialize(btDH);
 
 			if (!writer.SendPacketEx())
+			{
+				WaitingUI.Active(false);
 				return Result.Failed;
+			}
 			return Result.OK;
 		}
 
@@ -445,7 +463,10 @@ namespace Net
 			writer.Serialize(btDH);
 
 			if (!writer.SendPacketEx())
+			{
+				WaitingUI.Active(false);
 				return Result.Failed;
+			}
 			return Result.OK;
 		}
 	}
