@@ -284,7 +284,7 @@ public class MissionSceneProtocol : IProtocol
 				{
                 var missionData = achievementRewardData[0].missionAchieveData;
                 int index = achievementRewardData[0].nClearLevel - 1;
-                string str = string.Format("FORMAT_ACHIEVE_CLEAR", Manage.Utility.GetString(missionData.szMission_Small_Name), Manage.Utility.GetStringFormat(missionData.szMission_Text, new object[] { missionData.nMission_Condition[index].ToString() }));
+                string str = string.Format(StringData.GetStringByStrKey("FORMAT_ACHIEVE_CLEAR"), Manage.Utility.GetString(missionData.szMission_Small_Name), Manage.Utility.GetStringFormat(missionData.szMission_Text, new object[] { missionData.nMission_Condition[index].ToString() }));
 				MessageItemBoxExUI.OpenDialog( rewardItem[0].itemID, rewardItem[0].itemCount,MsgType.Ok, null, NotiType.Notification, Manage.Utility.GetString (952003),str, Manage.Utility.GetString (991060));
 				}
 
