@@ -132,7 +132,7 @@ namespace Unit
 			{
 				if( clubMember.label_WeekExp != null )
 				{
-					UIUtil.SetLabel( clubMember.label_WeekExp, string.Format( "클럽유저_기여도", Manage.Utility.GetMoneyText( weekExp ), Manage.Utility.GetMoneyText( accExp ) ) );
+					UIUtil.SetLabel( clubMember.label_WeekExp, string.Format( StringData.GetStringByStrKey( "클럽유저_기여도" ), Manage.Utility.GetMoneyText( weekExp ), Manage.Utility.GetMoneyText( accExp ) ) );
 				}
 			}		
 		}
